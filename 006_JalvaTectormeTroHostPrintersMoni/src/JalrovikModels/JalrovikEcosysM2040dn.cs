@@ -1,0 +1,56 @@
+using System;
+
+using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.Business.Supplies;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.JalrovikModels
+{
+    /// <summary>
+    /// Capability flags come from the base class, and only supplies and counters are
+    /// model-specific.
+    /// </summary>
+    public class JalrovikEcosysM2040dn : JalrovikStatistics
+    {
+        public JalrovikEcosysM2040dn(JalvaTec.tormeTro.Host.Business.PrinterDevice pd)
+        {
+            _printerDevice = pd;
+        }
+
+        public override void LoadSuppliesList()
+        {
+            base.LoadSuppliesList();
+
+            foreach (Supply s in _printerDevice.SuppliesList)
+            {
+                // Only black toner gets the part number. ColorantValue must be non-null, or
+                // ToLower throws.
+                if (s.Type == SupplyType.Toner && (s.ColorantValue.ToLower() == "black"))
+                {
+                    s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1",
+                        _printerDevice).ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds flatbed scan and mono copy counters on top of the base set, with Mono mirrored from
+        /// Total.
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+
+            //Scan
+            var counter = new Counter(CounterType.ScanMonoFlatbed);
+            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+            counter.Mono = counter.Total;
+            Statistic.AddCounter(_printerDevice, counter);
+
+            //Copy
+            counter = new Counter(CounterType.CopyMono);
+            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+            counter.Mono = counter.Total;
+            Statistic.AddCounter(_printerDevice, counter);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace JalvaTec.tormeTro.Host.Business.MibProvider
+{
+    /// <summary>
+    /// Empty type with only a default constructor.
+    /// </summary>
+    class NetworkMibProvider
+    {
+        public NetworkMibProvider()
+        { }
+    }
+}

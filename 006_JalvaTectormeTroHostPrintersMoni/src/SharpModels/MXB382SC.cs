@@ -1,0 +1,47 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
+{
+    /// <summary>
+    /// Same fixed capabilities as MXB382: copier, scanner and duplex, with no fax and no colour.
+    /// Counters also come from the default engine.
+    /// </summary>
+    class MXB382SC : SharpStatistics
+    {
+        public MXB382SC(PrinterDevice printerDevice)
+        {
+            _printerDevice = printerDevice;
+        }
+
+        public override void LoadCountersList()
+        {
+            SharpDefaultEngine engine = new SharpDefaultEngine(_printerDevice);
+            engine.LoadCountersList();
+        }
+
+        public override void GetIsCopier()
+        {
+            _printerDevice.IsCopier = true;
+        }
+
+        public override void GetIsFax()
+        {
+            _printerDevice.IsFax = false;
+        }
+
+        public override void GetIsColor()
+        {
+            _printerDevice.IsColor = false;
+        }
+
+        public override void GetIsDuplex()
+        {
+            _printerDevice.IsDuplex = true;
+        }
+
+        public override void GetIsScan()
+        {
+            _printerDevice.IsScan = true;
+        }
+    }
+}

@@ -1,0 +1,514 @@
+using System;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Supplies;
+using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
+{
+    #region Classe XeroxWordCentre3550
+    /// <summary>
+    /// Same supply walk and parsing as the WorkCentre 3210 class, with a different capacity table
+    /// and different "p/n" handling.
+    /// </summary>
+    class XeroxWorkCentre3550 : XeroxStatistics
+    {
+        #region Construtor
+        public XeroxWorkCentre3550(PrinterDevice printerDevice)
+		{
+			_printerDevice = printerDevice;
+		}
+        #endregion
+
+        #region Métodos Sobrescritos
+        /// <summary>
+        /// Carrega lista de contadores
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            base.LoadCountersList();
+            foreach (Counter counter in _printerDevice.CountersList)
+            {
+                if (counter.Type == CounterType.Total)
+                {
+                    counter.Mono = 0;
+                    counter.Color = 0;
+                }
+            }
+        }
+        /// <summary>
+        /// Carrega lista de suprimentos
+        /// </summary>
+        public override void LoadSuppliesList()
+        {
+            string take = ".1.3.6.1.2.1.43.11.1.1.6.1";
+            string takeMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
+            string takeCurrentLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
+            string takeType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
+            string takeUnit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
+            string takeColor = ".1.3.6.1.2.1.43.12.1.1.4.1.";
+
+            // The loop ends when the walk leaves the description column, when a read throws, or
+            // when a description is empty.
+            while (true)
+            {
+                Supply s = new Supply();
+
+                try
+                {
+                    s.Description = SnmpHelper.GetNextResponse(ref take, _printerDevice).ToString();
+                    // The walk has stepped past the description column, so the table is finished.
+                    if (!take.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
+                        break;
+
+                    if (s.Description != null)
+                    {
+                        s.Description = s.Description.Replace("?", "ç").Replace("‡", "ç").Replace("Æ", "ã");
+
+                        // The last OID arc is the supply index, and the other columns are read
+                        // with the same index.
+                        int ctrl = Convert.ToInt32(take.Substring(take.LastIndexOf(".") + 1));
+                        s.ClientControlID = ctrl.ToString();
+                        s.Type = (SupplyType)SnmpHelper.GetResponseInt32(takeType + ctrl.ToString(), _printerDevice);
+                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(takeColor + ctrl.ToString(), _printerDevice).ToString());
+                        s.Level = SnmpHelper.GetResponseInt32(takeCurrentLevel + ctrl.ToString(), _printerDevice);
+                        s.Unit = SnmpHelper.GetResponseInt32(takeUnit + ctrl.ToString(), _printerDevice);
+                        s.MaxCapacity = SnmpHelper.GetResponseInt32(takeMaxCapacity + ctrl.ToString(), _printerDevice);
+
+                        // Unit 19 is percent, and capacity -2 marks that no page capacity applies.
+                        if (s.Unit == 19)
+                            s.MaxCapacity = -2;
+
+                        try
+                        {
+                            // Negative codes other than -3 are re-read from a single vendor OID,
+                            // shared by every supply in that state.
+                            if (s.Level < 0 && s.Level != -3)
+                            {
+                                s.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", _printerDevice);
+                                s.StatusRemain = s.Level;
+                            }
+
+                            // A level above 100 with no capacity cannot be a percentage, so it is
+                            // marked -3.
+                            if (s.Level > 100 && s.MaxCapacity <= 0)
+                            {
+                                s.Level = -3;
+                                s.StatusRemain = -3;
+                            }
+
+                            // A count is converted to a percentage, for example level 7000 with
+                            // capacity 14000 gives 50. Capacity is not reset here, so the later
+                            // CalcStatusSupply call may recompute it.
+                            if (s.Level > 100 && s.MaxCapacity > 100)
+                                s.StatusRemain = Convert.ToInt32(((double)s.Level / (double)s.MaxCapacity) * 100);
+                        }
+                        catch
+                        {
+                            // -999 marks an unreadable level, and the supply is still added.
+                            s.Level = -999;
+                        }
+                    }
+                }
+                catch
+                {
+                    // A read failure, including a null response, ends the walk and keeps the
+                    // supplies collected so far.
+                    break;
+                }
+
+                // An empty description stops the walk and hides any later rows.
+                if (s.Description.Length == 0)
+                    break;
+
+                Statistic.AddSupply(_printerDevice, s);
+            }
+
+            foreach (Supply item in _printerDevice.SuppliesList)
+            {
+                #region Tratamento
+                try
+                {
+                    if (item.Description.ToLower().IndexOf("p/n") > -1)
+                    {
+                        int startChar = item.Description.LastIndexOf(" ");
+                        int endChar = item.Description.Length;
+
+                        if (item.Description.IndexOf("(") == -1)
+                        {
+                            // Without parentheses, a description holding "sn" has its part number
+                            // between "p/n" and "sn" and its serial number after "sn". The
+                            // description is cut at the first comma and throws if there is none.
+                            if (item.Description.ToLower().IndexOf("sn") > -1)
+                            {
+                                startChar = item.Description.ToLower().IndexOf("p/n");
+                                endChar = item.Description.ToLower().IndexOf("sn");
+
+                                string partNumber = item.Description.Substring(startChar, endChar - startChar).Trim().Replace("P/N", "").Replace(";", "");
+
+                                item.PartNumber = partNumber;
+                                int startChar2 = item.Description.ToLower().IndexOf("sn");
+                                // Only an upper-case "SN" is stripped, although the position was
+                                // found case-insensitively.
+                                item.SerialNumber = item.Description.Substring(startChar2).Trim().Replace("SN", "");
+                                item.Description = item.Description.Substring(0, item.Description.IndexOf(","));
+                            }
+                            else
+                            {
+                                endChar = item.Description.Length - startChar;
+
+                                string resultado = item.Description.Substring(startChar, endChar).Trim();
+                                item.PartNumber = resultado;
+                                item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+                            }
+                        }
+                        else if (item.Description.ToLower().IndexOf("110 v") > -1)
+                        {
+                            //processo utilizado para retirar mais de 1 espaco do ulitmo carateres
+                            startChar -= 14;
+
+                            endChar = item.Description.LastIndexOf("(");
+
+                            item.PartNumber = item.Description.Substring(startChar, endChar - startChar).Trim();
+                            item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+                            // return ends the whole method, so later supplies are not parsed or
+                            // rated.
+                            return;
+                        }
+                        else
+                            endChar = item.Description.IndexOf("(") - startChar;
+
+                        // The part number sits between the last space and the "(", or the last
+                        // space and the end of the text.
+                        if (item.PartNumber.Length == 0)
+                        {
+                            string resultado = item.Description.Substring(startChar, endChar).Trim();
+
+                            item.PartNumber = resultado;
+                            item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+
+                            // The description is replaced by the text after "genuine xerox" only
+                            // when that text is present and none of these part numbers is present.
+                            // The match is case-sensitive.
+                            if (item.Description.ToLower().IndexOf("108r00723") == -1 &&
+                                item.Description.ToLower().IndexOf("108r00724") == -1 &&
+                                item.Description.ToLower().IndexOf("108r00725") == -1 &&
+                                item.Description.ToLower().IndexOf("108r00727") == -1 &&
+                                item.Description.ToLower().IndexOf("108r00676") == -1 &&
+                                item.Description.ToLower().IndexOf("109r00754") == -1 &&
+                                item.Description.ToLower().IndexOf("genuine xerox") > -1)
+                            {
+                                startChar = (item.Description.IndexOf("genuine xerox") + "genuine xerox".Length) + 1;
+                                endChar = item.Description.Length - startChar;
+
+                                item.Description = item.Description.Substring(startChar, endChar).Trim() + " (" + item.PartNumber + ")";
+                            }
+                        }
+                    }
+                    else if (item.Description.ToLower().IndexOf("sn") > -1)
+                    {
+                        int startIndex = item.Description.ToLower().IndexOf("sn");
+                        item.SerialNumber = item.Description.Substring(startIndex + 2);
+                        item.Description = item.Description.Substring(0, startIndex);
+                        item.Description = item.Description.Replace(";", " ");
+                    }
+                    else if (item.Description.ToLower().IndexOf("s/n:crum") > -1)
+                    {
+                        int startIndex = item.Description.ToLower().IndexOf("s/n:crum");
+                        item.SerialNumber = item.Description.Substring(startIndex + 9);
+                        item.Description = item.Description.Substring(0, startIndex);
+                    }
+                    else if (item.Description.ToLower().IndexOf("s/n") > -1)
+                    {
+                        int startIndex = item.Description.ToLower().IndexOf("s/n");
+                        // The serial number keeps its "S/N" prefix.
+                        item.SerialNumber = item.Description.Substring(startIndex);
+                        item.Description = item.Description.Substring(0, startIndex);
+                    }
+                    else if (item.Description.ToLower().IndexOf(", pn") > -1)
+                    {
+                        int startChar = item.Description.LastIndexOf(" ");
+                        int endChar = item.Description.Length;
+
+                        if (item.Description.IndexOf("(") == -1)
+                        {
+                            endChar = item.Description.Length - startChar;
+
+                            string resultado = item.Description.Substring(startChar, endChar).Trim();
+
+                            item.PartNumber = resultado;
+                            item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+                        }
+                        else if (item.Description.ToLower().IndexOf("110 v") > -1)
+                        {
+                            //processo utilizado para retirar mais de 1 espaco do ulitmo carateres
+                            startChar -= 14;
+
+                            endChar = item.Description.LastIndexOf("(");
+
+                            item.PartNumber = item.Description.Substring(startChar, endChar - startChar).Trim();
+                            item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+                            // continue skips the capacity and status steps for this supply.
+                            continue;
+                        }
+                        else
+                            endChar = item.Description.IndexOf("(") - startChar;
+                    }
+                    else if (item.Description.ToLower().IndexOf("reorder number") > -1 && item.Description.ToLower().IndexOf("reorder numbers") == -1)
+                    {
+                        item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(" ")).Trim();
+                        item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
+                    }
+                    else if (item.Description.ToLower().IndexOf("reorder numbers") > -1)
+                    {
+                        if (item.Description.ToLower().IndexOf("(standard capacity)") > -1)
+                        {
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(" "), item.Description.LastIndexOf(",") - item.Description.LastIndexOf(" ")).Trim().Replace(",", "");
+                        }
+                        else
+                        {
+                            // The part number keeps a leading comma, which line 965 removes.
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                        }
+                        item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
+                    }
+                }
+                catch
+                {
+                    item.PartNumber = "";
+                }
+
+                // Removes separators so the capacity lookup sees only the part number.
+                item.PartNumber = item.PartNumber.Replace(",", "").Replace(";", "");
+
+                if (item.PartNumber.Length > 0)
+                {
+                    // Toner on this model keeps the capacity the device reported and skips the
+                    // status step.
+                    if (_printerDevice.Model.ToLower() == "workcentre 6400x" && item.Type == SupplyType.Toner)
+                        continue;
+
+                    // Rated page capacities keyed by lower-case part number. An unlisted part
+                    // keeps the capacity read from the device.
+                    switch (item.PartNumber.ToLower())
+                    {
+
+                        #region WorkCentre 3210
+                        // 108R00668, 108R00669, 108R00670 e 108R00671 - 3000p [Toner Cartridge]
+                        //Capacidade 3.000 páginas
+                        case "108r00668":
+                        case "108r00669":
+                        case "108r00670":
+                        case "108r00671":
+                            item.MaxCapacity = 3000;
+                            break;
+
+                        // 108R00672 (?) - 6000p [Toner Cartridge]
+                        //Capacidade 6.000 páginas
+                        case "108r00672":
+                            item.MaxCapacity = 6000;
+                            break;
+
+                        // 108R00688 (?) - 1000p [Waste Toner Container]
+                        //Capacidade 1.000 páginas
+                        case "108r00688":
+                            item.MaxCapacity = 1000;
+                            break;
+
+                        // 108R00723, 108R00724, 108R00725, 108R00727 - 3400p [Cartuchos de toner]
+                        //Capacidade 3.400 páginas
+                        case "108r00723":
+                        case "108r00724":
+                        case "108r00725":
+                        case "108r00727":
+                            item.MaxCapacity = 3400;
+                            break;
+
+                        // 108R00676 - 30000p [Cilindro]
+                        //Capacidade 30.000 páginas
+                        case "108r00676":
+                            item.MaxCapacity = 30000;
+                            break;
+
+                        // 113R00711 / 108R00796 / 108R00675 - 10000p [Black Toner Cartridge]
+                        //Capacidade 10.000 páginas
+                        case "113r00711":
+                        case "108r00796":
+                        case "108r00675":
+                            item.MaxCapacity = 10000;
+                            break;
+
+                        // 113R00712 - 19000p [Waste Toner Container]
+                        //Capacidade 19.000 páginas
+                        case "113r00712":
+                            item.MaxCapacity = 19000;
+                            break;
+
+                        // 108R00717 / 108R00718 - 200000p [Toner Cartridge]
+                        //Capacidade 200.000 páginas
+                        case "108r00717":
+                        case "108r00718":
+                            item.MaxCapacity = 200000;
+                            break;
+
+                        // 006R01275 (?) - 20000p [Imaging Unit]
+                        //Capacidade 20.000 páginas
+                        case "006r01275":
+                            item.MaxCapacity = 20000;
+                            break;
+
+                        // 106R01294 (?) - 35000p [Transfer Roll]
+                        //Capacidade 35.000 páginas
+                        case "106r01294":
+                            item.MaxCapacity = 35000;
+                            break;
+
+                        // 108R00746, 108R00747, 108R00748 e 108R00749 (?) - 14000p [Cartucho de toner]
+                        //Capacidade 14.000 páginas
+                        case "108r00746":
+                        case "108r00747":
+                        case "108r00748":
+                        case "108r00749":
+                            item.MaxCapacity = 14000;
+                            break;
+
+                        // 113R00736 (?) - 30000p [Unidade de Imagem]
+                        //Capacidade 30.000 páginas
+                        case "113r00736":
+                            item.MaxCapacity = 30000;
+                            break;
+                        #endregion
+
+                        #region WorkCentre 3335/3345
+                        // 106R01218, 106R01219, 106R01220 - Black Toner Cartridge (12K)
+                        //Capacidade de 12.000 páginas
+                        case "106r01218":
+                        case "106r01219":
+                        case "106r01220":
+                            item.MaxCapacity = 12000;
+                            break;
+
+                        // 106R01221 - Black Toner Cartridge (18K)
+                        //Capacidade de 18.000 páginas
+                        case "106r01221":
+                            item.MaxCapacity = 18000;
+                            break;
+
+                        // 115R00055 e 115R00056 - Drum (100K)
+                        //Capacidade de 100.000 páginas
+                        case "115r00055":
+                        case "115r00056":
+                            item.MaxCapacity = 100000;
+                            break;
+                        //106R01316 -  capacidade 12000
+                        case "106r01316":
+                            item.MaxCapacity = 12000;
+                            break;
+                        case "106r01317":
+                        case "106r01318":
+                        case "106r01319":
+                            item.MaxCapacity = 14000;
+                            break;
+
+                        case "108r00774": //Cylinder CMY
+                        case "108r00775":
+                        case "108r00776":
+                        case "108r00777":
+                            item.MaxCapacity = 30000;
+                            break;
+                        // 115R00059 - Toner Collector
+                        //Capacidade de 150.000 páginas
+                        case "115r00059":
+                            item.MaxCapacity = 150000;
+                            break;
+
+                        // 106R01368 - Black Toner Cartridge [HC] (22K)
+                        //Capacidade de 22.000 páginas
+                        case "106r01368":
+                            item.MaxCapacity = 22000;
+                            break;
+
+                        // 108R00815 e 108R00816 - Drum Cartridge (120K)
+                        //Capacidade de 120.000 páginas
+                        case "108r00815":
+                        case "108r00816":
+                            item.MaxCapacity = 120000;
+                            break;
+
+                        #endregion
+
+                        #region WorkCentre 6400x
+
+                        // 604K62200 - Print Cartridge Magenta - Long Life
+                        //Capacidade de 600.000 páginas
+                        case "604k62200":
+                        case "604k62210":
+                            item.MaxCapacity = 600000;
+                            break;
+
+                        #endregion
+                    }
+                }
+                else
+                {
+                    #region WorkCentre 5020
+                    // With no part number, this model gets fixed capacities chosen from words in
+                    // the description.
+                    if (_printerDevice.Model.ToLower().Contains("workcentre 5020"))
+                    {
+                        if (item.Description.ToLower().Contains("toner"))
+                            item.MaxCapacity = 12000;
+                        else if (item.Description.ToLower().Contains("drum"))
+                            item.MaxCapacity = 22000;
+                    }
+                    #endregion
+                }
+
+                // Page-based supplies get their percentage from CalcStatusSupply. Unit 19 is
+                // already a percentage.
+                if (item.Unit != 19 && item.MaxCapacity > 0)
+                {
+                    item.CalcStatusSupply();
+                }
+                else if (item.MaxCapacity == 0 && item.Level > 100 && item.Unit == 7)
+                {
+                    item.StatusRemain = -3;
+                    item.Level = -3;
+                }
+                else if (item.StatusRemain <= 0)
+                {
+                    item.StatusRemain = item.Level;
+                }
+            }
+            #endregion
+        }
+
+        /// <summary>
+        /// The first matching colour word wins, checked in order across English, Spanish and
+        /// Portuguese, and unmatched text gives "NoApply".
+        /// </summary>
+        private string GetColorantValue(string lexColorValue)
+        {
+            if (lexColorValue.ToLower().IndexOf("black") > -1 || lexColorValue.ToLower().Contains("negro") || lexColorValue.ToLower().Contains("preto"))
+                return "Black";
+            if (lexColorValue.ToLower().IndexOf("cyan") > -1 || lexColorValue.ToLower().Contains("ciano"))
+                return "Cyan";
+            if (lexColorValue.ToLower().IndexOf("magenta") > -1)
+                return "Magenta";
+            if (lexColorValue.ToLower().IndexOf("yellow") > -1 || lexColorValue.ToLower().Contains("amarillo") || lexColorValue.ToLower().Contains("amarelo"))
+                return "Yellow";
+            if (lexColorValue.ToLower().IndexOf("white") > -1)
+                return "White";
+            if (lexColorValue.ToLower().IndexOf("red") > -1)
+                return "Red";
+            if (lexColorValue.ToLower().IndexOf("green") > -1)
+                return "Green";
+            if (lexColorValue.ToLower().IndexOf("blue") > -1)
+                return "Blue";
+
+            return "NoApply";
+        }
+        #endregion
+    }
+    #endregion
+}

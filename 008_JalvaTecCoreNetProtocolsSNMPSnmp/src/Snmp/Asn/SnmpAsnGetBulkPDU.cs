@@ -1,0 +1,10 @@
+namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Snmp.Asn
+{
+	class SnmpAsnGetBulkPDU : SnmpAsnPDUBase
+	{
+      public SnmpAsnGetBulkPDU() : base()
+      {
+        _tag = SnmpAsnType.GetBulkPDU;
+      }
+	}
+}

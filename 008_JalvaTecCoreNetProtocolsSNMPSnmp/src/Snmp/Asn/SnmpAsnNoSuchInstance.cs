@@ -1,0 +1,10 @@
+namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Snmp.Asn
+{
+	class SnmpAsnNoSuchInstance : SnmpAsnExceptionBase
+	{
+      public SnmpAsnNoSuchInstance() : base()
+      {
+        _tag = SnmpAsnType.NoSuchInstance;
+      }
+	}
+}

@@ -1,0 +1,11 @@
+namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Snmp.Asn
+{
+	class SnmpAsnReportPDU : SnmpAsnPDUBase
+	{
+		public SnmpAsnReportPDU() : base()
+		{
+			_tag = SnmpAsnType.ReportPDU;
+		}
+
+	}
+}

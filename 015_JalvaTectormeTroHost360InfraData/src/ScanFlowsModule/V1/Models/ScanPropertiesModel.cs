@@ -1,0 +1,24 @@
+using tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models;
+
+namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V1.Models
+{
+	/// <summary>
+	/// Scan settings. Each Changeable flag controls whether the value next to it may be altered
+	/// when scanning.
+	/// </summary>
+	public class ScanPropertiesModel : IScanProperties
+	{
+		public int DigitalizationQuality { get; set; }
+		public bool ChangeableDigitalizationQuality { get; set; }
+		public int PaperSize { get; set; }
+		public bool ChangeablePaperSize { get; set; }
+		public Orientation Orientation { get; set; }
+		public bool ChangeableOrientation { get; set; }
+		public ColorMode ColorMode { get; set; }
+		public bool ChangeableColorMode { get; set; }
+		public bool KeepBlankPages { get; set; }
+		public bool ChangeableKeepBlankPages { get; set; }
+		public ScanMode ScanMode { get; set; }
+		public bool ChangeableScanMode { get; set; }
+	}
+}

@@ -1,0 +1,17 @@
+using tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5;
+
+namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V5.Models
+{
+    /// <summary>
+    /// V5 key and value pair attached to an integration.
+    /// </summary>
+    public class TagModel : ITag
+    {
+        #region ITag
+
+        public string Key { get; set; }
+
+        public string Value { get; set; }
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace JalvaTec.tormeTro.Host.Domain.MailModule
+{
+    /// <summary>
+    /// Gives the mail server settings and whether scan-flow mail notifications are on.
+    /// </summary>
+    public interface IMailService
+    {
+        MailServerSettings GetMailServerSettings();
+        bool ScanFlowMailNotificationEnabled { get; }
+    }
+}

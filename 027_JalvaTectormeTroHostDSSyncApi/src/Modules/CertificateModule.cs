@@ -1,0 +1,24 @@
+using Nancy;
+using JalvaTec.tormeTro.Host.Application.Interfaces;
+using JalvaTec.tormeTro.Host.DS.SyncApi.Utils;
+using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
+
+namespace JalvaTec.tormeTro.Host.DS.SyncApi.Modules
+{
+    public class CertificateModule : NancyModule
+    {
+        public CertificateModule() : base("/JalvaTec/tormeTro/Host/Certificates")
+        {
+            Post("Install/", parameters =>
+            {
+                var certificateBytes = NancyUtils.GetRawPostContent(Request);
+
+                var result = IoC.GetInstance()
+                    .Get<ICertificateService>()
+                    .InstallCertificate(certificateBytes);
+
+                return result;
+            });
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
+
+namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
+{
+    /// <summary>
+    /// Cache repository for DriversQualities, keyed by DriverID.
+    /// </summary>
+    public class RepositorioAdoDriversQualities : IRepositorioDriversQualities
+    {
+        public DriversQualities Retrieve(int id)
+        {
+            var db = new DB();
+            // Select * ties the result to the column names Converter reads: DriverID, DriverName
+            // and DraftQuality.
+            return db.Retrieve("Select * From DriversQualities Where DriverID = '" + id.ToString() + "'", Converter);
+        }
+       
+
+        public int Insert(DriversQualities driversQualities)
+        {
+            var db = new DB();
+
+            var sql = new StringBuilder();
+            // handle scape para single quote
+            if (driversQualities.DriverName != null && driversQualities.DriverName.Contains("'"))
+            {
+                // The escaped name is written back into the caller's object, so repeated calls
+                // with it double the quotes again.
+                driversQualities.DriverName = driversQualities.DriverName.Replace("'", "''");
+            }
+
+            sql.Append("Insert Into DriversQualities (DriverID, DriverName, DraftQuality)");
+            sql.Append("Values('" + driversQualities.DriverID + "', '" + driversQualities.DriverName + "', '" + driversQualities.DraftQuality + "')");
+
+
+
+            try
+            {
+                var id = db.Insert(sql.ToString());
+                return id;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Erro ao inserir objeto no banco de dados. Descrição: " + ex.Message);
+
+            }
+
+        }
+
+        public void Update(DriversQualities driversQualities)
+        {
+
+            var db = new DB();
+
+            var sql = new StringBuilder();
+            // handle scape para single quote
+            if (driversQualities.DriverName != null && driversQualities.DriverName.Contains("'"))
+            {
+                // Same write-back escape as Insert.
+                driversQualities.DriverName = driversQualities.DriverName.Replace("'", "''");
+            }
+
+
+            sql.Append("Update DriversQualities Set DriverName = '" + driversQualities.DriverName + "' ,DraftQuality = '" + driversQualities.DraftQuality.ToString() + "'");
+            sql.Append("Where DriverID = '" + driversQualities.DriverID.ToString() + "' ");
+
+
+
+
+
+            db.Update(sql.ToString());
+
+
+        }
+        public List<DriversQualities> RetrieveAll()
+        {
+            var db = new DB();
+            return db.RetrieveAll("Select * From DriversQualities", Converter);
+
+        }
+
+        public void Remove()
+        {
+            var db = new DB();
+            // The DELETE is sent through db.Retrieve with Converter. A DELETE returns no rows to
+            // convert.
+            db.Retrieve("DELETE From DriversQualities", Converter);
+        }
+
+
+        /// <summary>
+        /// DraftQuality must hold a value convertible to int, and a NULL DriverName comes back as
+        /// an empty string.
+        /// </summary>
+        public DriversQualities Converter(IDataReader reader)
+        {
+            return new DriversQualities
+            {
+
+                DriverID = Convert.ToInt32(reader["DriverID"]),
+                DriverName = Convert.ToString(reader["DriverName"]),
+                DraftQuality = Convert.ToInt32(reader["DraftQuality"])
+            };
+        }
+    }
+
+}

@@ -1,0 +1,93 @@
+using System; 
+using System.Collections.Generic; 
+using System.Data;
+using System.Text;
+using JalvaTec.tormeTro.Host.Cache.Business.DataAccess;
+using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
+
+
+namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
+{
+    public class RepositorioAdoPrinterDeviceBillingRule : IRepositorioPrinterDeviceBillingRule
+    {
+        public PrinterDeviceBillingRule Retrieve(int id)
+        {
+            DB db = new DB();
+
+            PrinterDeviceBillingRule printerDeviceBillingRule = db.Retrieve<PrinterDeviceBillingRule>("Select * From PrintersDevicesBillingRules Where BillingRuleID = '" + id + "'",Converter);
+
+            return printerDeviceBillingRule;
+        }
+
+        public int Insert(PrinterDeviceBillingRule printerDeviceBillingRule)
+        {
+            if (printerDeviceBillingRule.BillingRule != null && printerDeviceBillingRule.BillingRule.Contains("'"))
+            {
+                printerDeviceBillingRule.BillingRule = printerDeviceBillingRule.BillingRule.Replace("'", "''");
+            }
+   
+            DB db = new DB();
+
+	        StringBuilder s = new StringBuilder();
+	        s.Append("Insert Into PrintersDevicesBillingRules (BillingRuleID, BillingRule,BillingRuleTypeID ) ");
+	        s.Append("Values('" + printerDeviceBillingRule.BillingRuleID + "','" + printerDeviceBillingRule.BillingRule + "', '" + printerDeviceBillingRule.BillingRuleTypeID + "')");
+
+	        int id;
+
+	        try
+	        {
+		        id = db.Insert(s.ToString());
+	        }
+	        catch (Exception ex)
+	        {
+		        throw new Exception("Erro ao inserir objeto no banco de dados. Descrição: " + ex.Message);
+	        }
+
+            return id;
+        }
+
+        public void Update(PrinterDeviceBillingRule printerDeviceBillingRule)
+        {
+            if (printerDeviceBillingRule.BillingRule != null && printerDeviceBillingRule.BillingRule.Contains("'"))
+            {
+                printerDeviceBillingRule.BillingRule = printerDeviceBillingRule.BillingRule.Replace("'", "''");
+            }
+
+            DB db = new DB();
+
+            StringBuilder s = new StringBuilder();
+            s.Append("Update PrintersDevicesBillingRules Set BillingRule = '" + printerDeviceBillingRule.BillingRule + "' ,BillingRuleTypeID = '" + printerDeviceBillingRule.BillingRuleTypeID + "' ");
+            s.Append("Where BillingRuleID = '" + printerDeviceBillingRule.BillingRuleID + "' ");
+
+            db.Update(s.ToString());
+        }
+
+        public List<PrinterDeviceBillingRule> RetrieveAll()
+        {   
+            DB db = new DB();
+
+            List<PrinterDeviceBillingRule> PrinterDeviceBillingRuleList = db.RetrieveAll<PrinterDeviceBillingRule>("Select * From PrintersDevicesBillingRules",Converter);
+
+            return PrinterDeviceBillingRuleList;
+        }
+
+        public void RemoveAll()
+        {
+            DB db = new DB();
+
+            db.Remove("DELETE From PrintersDevicesBillingRules");
+        }
+
+        public PrinterDeviceBillingRule Converter(IDataReader reader)
+        {
+            PrinterDeviceBillingRule printerDeviceBillingRule = new PrinterDeviceBillingRule()
+            {
+                BillingRuleID = Convert.ToInt32(reader["BillingRuleID"]),
+                BillingRule = Convert.ToString(reader["BillingRule"]),
+                BillingRuleTypeID = Convert.ToInt32(reader["BillingRuleTypeID"])
+            };
+
+            return printerDeviceBillingRule;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Newtonsoft.Json.Linq;
+using JalvaTec.tormeTro.Host.Cache.Business;
+
+namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
+{
+    public class PrintApplicationFeature : IFeature
+    {
+        public PrintApplicationFeature(PolicyFeatureParameter _objPolicyFeatureParameter) : base(_objPolicyFeatureParameter) { }
+
+        public override bool Process(Job objJob, User user)
+        {
+            try
+            {
+                return (CompareInteger(objPolicyFeatureParameter.PolicyCompareTypeID, objPolicyFeatureParameter.Value, objJob.appId));
+            }
+            catch
+            {
+
+            }
+
+            return false;
+        }
+    }
+}

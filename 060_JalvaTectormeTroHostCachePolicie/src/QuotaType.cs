@@ -1,0 +1,13 @@
+namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
+{
+    /// <summary>
+    /// None is zero, the default of an unset field.
+    /// </summary>
+    public enum QuotaType
+    {
+        None = 0,
+        Printer,
+        User,
+        Shared,
+    }
+}

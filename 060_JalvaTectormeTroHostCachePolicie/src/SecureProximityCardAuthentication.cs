@@ -1,0 +1,99 @@
+using JalvaTec.tormeTro.Common.ActivitiesEventLog;
+using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
+using JalvaTec.tormeTro.Host.Cache.Business.LegacyIoC;
+using JalvaTec.Core.Globalization;
+using System;
+using System.Diagnostics;
+using System.Linq;
+
+namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
+{
+    public class SecureProximityCardAuthentication : IAuthentication
+    {
+        public SecureProximityCardAuthentication(AccessUserAuthentication _objAccessUserAuthentication) : base(_objAccessUserAuthentication)
+        { }
+
+        public override bool Process()
+        {
+            string errorDescript = "";
+
+            try
+            {
+               
+                string card = objAccessUserAuthentication.authenticationData.ElementAt(0); // PhysicalAccessCode
+                
+                string securePin = objAccessUserAuthentication.authenticationData.ElementAt(1);
+
+                Host.Cache.Business.UserPhysicalAccess userPhysicalAccess = this.GetCard(card);
+
+                if (userPhysicalAccess == null)
+                {
+                    _errorId = 1001001;
+                    _errorDescription = "Cartão inválido!";
+                    
+                    JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
+                        ActivitiesSources.TormeTroHost,
+                        String.Format((ResourceHelper.GetString("AutenticFaillCard") + " {0}"), card),
+                        EventLogEntryType.Information, ActivitiesType.NoneType);
+
+                    return false;
+                }
+
+                // Get user secureCode
+                Host.Cache.Business.UserSecurePin userSecurePin =
+                    CacheRepositoryIoC.GetInstance().Get<Host.Cache.Business.DataAccess.Repositorio.Interfaces.IRepositorioUserSecurePin>().Retrieve(
+                        userPhysicalAccess.UserID);
+
+                if (userSecurePin == null)
+                {
+                    _errorId = 1001001;
+                    _errorDescription = "Não há pin seguro cadastrado!";
+
+                    JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
+                        ActivitiesSources.TormeTroHost,
+                        String.Format((ResourceHelper.GetString("AutenticFaillPinSecNotFound") + " {0}"), card),
+                        EventLogEntryType.Information, ActivitiesType.NoneType);
+
+                    return false;
+                }
+
+                // User Autheticate
+                if (!securePin.Equals(userSecurePin.PinSecure, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    _errorId = 1001001;
+                    _errorDescription = "Login inválido!";
+
+                    JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
+                        ActivitiesSources.TormeTroHost,
+                        String.Format((ResourceHelper.GetString("AutenticFaillPinSecIncorrect") + " {0}"), card),
+                        EventLogEntryType.Information, ActivitiesType.NoneType);
+
+                    return false;
+                }
+
+                this.GetUser(userPhysicalAccess.UserID);
+                
+                JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(ActivitiesSources.TormeTroHost,
+                    String.Format((ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}"), card, _login, _domainName),
+                    EventLogEntryType.Information, ActivitiesType.NoneType);
+
+                return true;
+
+            }
+            catch (Exception e)
+            {
+                errorDescript = e.Message;
+            }
+
+            _errorId = 1001001;
+            _errorDescription = "Cartão inválido!";
+
+            JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
+                    ActivitiesSources.TormeTroHost,
+                    String.Format((ResourceHelper.GetString("AutenticFaillCardPinSecEx") + " {0}"), errorDescript),
+                    EventLogEntryType.Information, ActivitiesType.NoneType);
+
+            return false;
+        }
+    }
+}

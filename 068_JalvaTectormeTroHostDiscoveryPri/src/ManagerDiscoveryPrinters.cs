@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using JalvaTec.tormeTro.Host.Business.Tracer;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics;
+using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
+
+namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
+{
+    /// <summary>
+    /// Runs broadcast and IP range discovery, gathers answering printers into
+    /// PrintersDevicesListFound, and raises FoundPrinterDeviceEvent for each one it accepts.
+    /// </summary>
+    public class ManagerDiscoveryPrinters
+    {
+        private TraceHelper _trace;
+
+        private RangeIPSearch _rangeIPSearch;
+        private BroacastSearch _broadcastSearch;
+        private string[] _communitiesToSearch;
+
+        private List<PrinterDevice> _printersDevicesListFound;
+        private bool _isRunning;
+
+        private bool _discoveryManufacturerRestrictionEnabled;
+        private List<string> _discoveryPrintersAllowedManufacturers;
+
+        private List<DiscardRule> _printerDiscardRules;
+
+
+        public ManagerDiscoveryPrinters(string[] communitesToSearch)
+        {
+            _trace = new TraceHelper("DiscoveryPrinters");
+            _printersDevicesListFound = new List<PrinterDevice>();
+            _isRunning = false;
+
+            _communitiesToSearch = communitesToSearch;
+        }
+
+        public delegate void FindPrinterDevice(PrinterDevice printerDevice);
+        public event FindPrinterDevice FoundPrinterDeviceEvent;
+
+        public List<PrinterDevice> PrintersDevicesListFound
+        {
+            get
+            {
+                return _printersDevicesListFound;
+            }
+        }
+
+        /// <summary>
+        /// When range search is enabled and has started, running state follows the range search
+        /// alone, because broadcast searches are not tracked here.
+        /// </summary>
+        public bool IsRunning
+        {
+            get
+            {
+                if (AdvancedSettings.DiscoverySettings.UnicastSearchEnabled && _rangeIPSearch != null)
+                {
+                    _isRunning = _rangeIPSearch.IsRunning;
+                }
+
+                return _isRunning;
+            }
+        }
+
+        public void Start()
+        {
+            _isRunning = true;
+            _trace.Write("");
+            _trace.Write("Busca de impressoras iniciada");
+            // A new list on each run, so printers from an earlier run are neither kept nor counted
+            // as duplicates.
+            _printersDevicesListFound = new List<PrinterDevice>();
+
+            _discoveryManufacturerRestrictionEnabled = AdvancedSettings.DiscoverySettings.DiscoveryManufacturerRestrictionEnabled;
+            if (_discoveryManufacturerRestrictionEnabled)
+            {
+                _discoveryPrintersAllowedManufacturers = AdvancedSettings.DiscoverySettings.DiscoveryAllowedManufacturers;
+            }
+
+            _printerDiscardRules = DiscardRule.GetAll();
+
+            if (AdvancedSettings.DiscoverySettings.BroadcastSearchEnabled)
+            {
+                _trace.Write("Broadcast ativada");
+                
+                // Only the last BroacastSearch created is kept in _broadcastSearch, so Cancel
+                // reaches only that one.
+                foreach (IPBroadcast ipBroadcast in IPBroadcast.GetIpsBroadcastList())
+                {
+                    _trace.Write("Buscando em: "+ ipBroadcast.IPAddress);
+                    _broadcastSearch = new BroacastSearch(ipBroadcast, _communitiesToSearch);
+                    _broadcastSearch.FoundPrinterDeviceEvent += new BroacastSearch.FindPrinterDevice(FoundHostEvent);
+                    _broadcastSearch.Start();
+                }
+
+                _trace.Write("Busca via broadcast finalizada.");
+            }
+            // Range search relies on ping to find live hosts, so it is skipped whenever the ping
+            // test is disabled.
+            if (!AdvancedSettings.MonitorationSettings.EnablePingTest)
+            {
+                _trace.Write("Busca via range de IP cancelado devia a não estar habilitado o comando de teste PING.");
+            }
+            else if (AdvancedSettings.DiscoverySettings.UnicastSearchEnabled)
+            {
+                _trace.Write("Busca via range IP ativada");
+
+                // Each RangeIPSearch.Start blocks until its range has been scanned, so ranges are
+                // searched one after another, and _rangeIPSearch refers to the current one.
+                foreach (IPRange ipRange in IPRange.GetIpsRangeList())
+                {
+                    _trace.Write("Buscando em: " + ipRange.InitialIP + " - " + ipRange.FinalIP);
+                    _rangeIPSearch = new RangeIPSearch(ipRange, _communitiesToSearch, AdvancedSettings.DiscoverySettings.PrintersDiscoveryConcurrency);
+                    _rangeIPSearch.FoundHostEvent += new RangeIPSearch.FindHost(FoundHostEvent);
+                    _rangeIPSearch.Start();
+                }
+
+                _trace.Write("busca via range IP finalizada.");
+            }
+
+            // By this point range searches have finished, but broadcast replies can still come in
+            // afterwards.
+            _isRunning = false;
+            _trace.Write("Busca de impressoras finalizada.");
+        }
+
+        public void Cancel()
+        {
+            _trace.Write("Chamado método para cancelar busca");
+
+            if (_isRunning)
+            {
+                _isRunning = false;
+                if (AdvancedSettings.DiscoverySettings.UnicastSearchEnabled && _rangeIPSearch != null)
+                {
+                    _rangeIPSearch.Cancel();
+                }
+                if (AdvancedSettings.DiscoverySettings.BroadcastSearchEnabled && _broadcastSearch != null)
+                {
+                    _broadcastSearch.Cancel();
+                }
+            }
+            
+            _trace.Write("Busca cancelada.");
+
+        }
+
+        /// <summary>
+        /// Handler shared by broadcast and range searches, so it may be called from more than one
+        /// thread at a time.
+        /// </summary>
+        private void FoundHostEvent(string ip, string snmpCommunity)
+        {
+            _trace.Write("Enderço IP encontrado: " + ip+ " Comunidade: "+snmpCommunity);
+
+            PrinterDevice pdFound = new PrinterDevice();
+
+            pdFound.AddressName = ip;
+
+            pdFound.SnmpEntry = new SnmpEntry();
+            pdFound.SnmpEntry.Version = SnmpVersion.SNMPv2c;
+            pdFound.SnmpEntry.CommunityRead = snmpCommunity;
+
+            //verifica se o endereço IP já não esta na lista antes de cara a classe de gerenciamento de SNMP
+            if (_printersDevicesListFound.Find(x => x.AddressName == pdFound.AddressName) == null)
+            {
+                try
+                {
+                    pdFound.IsUseMibPrinterDeviceName = Settings.GetDeviceNamedFromDeviceMIB;
+                    // This call is expected to fill in Manufacturer and SerialNumber on pdFound,
+                    // which the filters below read.
+                    Statistic.GetInstance(pdFound, null, AdvancedSettings.MonitorationSettings.EnablePingTest);
+
+                    // Manufacturers are compared without regard to case; a printer whose
+                    // manufacturer is not on the list is dropped without a trace message.
+                    if (_discoveryManufacturerRestrictionEnabled && !_discoveryPrintersAllowedManufacturers.Contains(pdFound.Manufacturer, StringComparer.InvariantCultureIgnoreCase))
+                    {
+                        return;
+                    }
+
+                    if (ShouldDiscardPrinter(pdFound))
+                    {
+                        _trace.Write(String.Format("Impressora cadastrada para descarte. SerialNumber: {0}\tAddressName: {1}", pdFound.SerialNumber, pdFound.AddressName));
+                        return;
+                    }
+
+                    _printersDevicesListFound.Add(pdFound);
+                    FoundPrinterDeviceEvent(pdFound);
+                    _trace.Write("Host adicionado com sucesso a lista de monitoração.");
+                }
+                catch{}
+            }
+            else
+            {
+                _trace.Write("Host já encontra-se a lista de monitoração.");
+            }
+        }
+
+        /// <summary>
+        /// A printer is discarded if any rule matches its serial number or its address, ignoring
+        /// case.
+        /// </summary>
+        private bool ShouldDiscardPrinter(PrinterDevice printerDevice)
+        {
+            return _printerDiscardRules.Exists(d =>
+                (d.DiscardRuleType == DiscardRuleType.SerialNumber && d.DiscardRuleValue.Equals(printerDevice.SerialNumber, StringComparison.InvariantCultureIgnoreCase))
+                || (d.DiscardRuleType == DiscardRuleType.AddressName && d.DiscardRuleValue.Equals(printerDevice.AddressName, StringComparison.InvariantCultureIgnoreCase))
+            );
+        }
+
+        /// <summary>
+        /// Blocking form of Start that polls IsRunning every 100 ms and then returns the list that
+        /// was found.
+        /// </summary>
+        public List<PrinterDevice> Execute()
+        {
+            Start();
+            while (IsRunning)
+            {
+                Thread.Sleep(100);
+            }
+            return _printersDevicesListFound;
+        }
+    }
+}

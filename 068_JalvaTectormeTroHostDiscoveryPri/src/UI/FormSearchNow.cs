@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using JalvaTec.Core.Globalization;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.Properties;
+
+namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
+{
+    public partial class FormSearchNow : Form
+    {
+        public delegate void ListViewPrinterHandler(ListView Target, PrinterDevice e);
+        public List<PrinterDevice> PrintersDeviceDiscovered { get; set; }
+        private bool Searching { get; set; }
+        public bool Aux { get; set; }
+        public Form FormMain { get; set; }
+
+        public Thread Viewer { get; set; }
+        public Thread[] ThreadsSearch { get; set; }
+        public List<PrinterDevice> PrintersDiscovered;
+        public Queue<PrinterDevice> QueuePrinters;
+        /// <summary>
+        /// The search starts as soon as the dialog is constructed, before it is shown.
+        /// </summary>
+        public FormSearchNow(Form form)
+        {
+            GlobalizationSettings.InitializeCulture();
+            FormMain = form;
+
+            InitializeComponent();
+            PrintersDeviceDiscovered = new List<PrinterDevice>();
+            PrintersDeviceDiscovered.Clear();
+
+            SetResources();
+            // Keeps the list and buttons usable when the window is shrunk.
+            MinimumSize = new Size(385, 250);
+            InitSearch();
+        }
+
+        public void AddPrinterToList(ListView target, PrinterDevice e)
+          {
+            // Column order matches the IP, model and serial number headers.
+            var printer = new ListViewItem(new []{e.IpAddressResolved, e.Model, e.SerialNumber})
+            {
+                // This Name is the lookup key used when the checked rows are turned back into
+                // PrinterDevice objects.
+                Name = e.Model + e.Manufacturer,
+                Checked = true
+            };
+            target.Items.Add(printer);
+        }
+
+        public void SetResources()
+        {
+            lblTitle.Text = ResourceHelper.GetString("FormSearchNowSubTitle");
+            lblDescription.Text = ResourceHelper.GetString("FormSearchNowDescription");
+            btnunMarkAll.Text = ResourceHelper.GetString("FormSearchNowCheBox1Text");
+            btnAddAllPrinters.Text = ResourceHelper.GetString("FormSearchNowAdicionarSelecionadas");
+
+            ColunaIP.Text = ResourceHelper.GetString("FormSearchNowListViewColummIP");
+            ColunaModelo.Text = ResourceHelper.GetString("FormSearchNowListViewColummModelo");
+            ColunaNumeroSerie.Text = ResourceHelper.GetString("FormSearchNowListViewColummSerialNumber");
+
+            btOK.Text = ResourceHelper.GetString("Close");
+            btCancel.Text = ResourceHelper.GetString("FormSearchNowParar");
+
+            this.Text = ResourceHelper.GetString("FormSearchNowTitle");
+        }
+
+        #region "Search"
+
+        private void InitSearch()
+        {
+            // Adding stays disabled until ViewerEnd re-enables it.
+            btnAddAllPrinters.Enabled = false;
+
+            if(lvwPrinters.Items.Count > 0)
+                lvwPrinters.Items.Clear();
+
+            if(PrintersDiscovered != null)
+                PrintersDiscovered.Clear();
+
+            if(pictureBoxLoadingIcon.Visible == false)
+                pictureBoxLoadingIcon.Visible = true;
+
+            if(QueuePrinters != null)
+                QueuePrinters.Clear();
+
+            // Viewer is created with lower priority than the UI but is not started here.
+            Viewer = new Thread(ViewerAction)
+            {
+                Priority = ThreadPriority.BelowNormal
+            };
+
+            // All search threads receive this same queue instance as their start argument.
+            QueuePrinters = new Queue<PrinterDevice>();
+
+            // The worker threads are started from a separate thread so the constructor and button
+            // handler return at once to the UI thread.
+            var th = new Thread(initAllSearchs);
+            th.Start(QueuePrinters);
+
+            Searching = true;
+        }
+        /// <summary>
+        /// ThreadsSearch is assigned here on a background thread, so DisposeObjects may still see
+        /// null if stop is pressed right after a start.
+        /// </summary>
+        private void initAllSearchs(object list)
+        {
+            ThreadsSearch = new Thread[]
+                                {
+                                    new Thread(InitSearchIp), new Thread(InitSearchSnmp),
+                                };
+
+            foreach(var th in ThreadsSearch)
+            {
+                th.Start(list);
+            }
+        }
+
+        private void InitSearchIp(object list)
+        {
+            // Each search thread requires the queue handed over by InitSearch; any other argument
+            // type throws.
+            if(!(list is Queue<PrinterDevice>))
+                throw new Exception("List must be Queue<NetworkPrinter>");
+
+        }
+
+        private void InitSearchSnmp(object list)
+        {
+            if(!(list is Queue<PrinterDevice>))
+                throw new Exception("List must be Queue<NetworkPrinter>");
+        }
+        #endregion
+
+        #region "End"
+        /// <summary>
+        /// Restores the idle state: adding becomes possible again, the button offers a restart and
+        /// the loading icon is hidden.
+        /// </summary>
+        private void ViewerEnd()
+        {
+
+            btnAddAllPrinters.Enabled = true;
+            Searching = false;
+            btCancel.Text = ResourceHelper.GetString("FormSearchNowStart");
+
+            Viewer = null;
+
+            if(pictureBoxLoadingIcon.Visible)
+                pictureBoxLoadingIcon.Visible = false;
+        }
+        #endregion
+
+        #region "Viewer"
+        private void ViewerAction(object manager)
+        {
+
+        }
+        #endregion
+
+        #region "Botões"
+        private void BtnAddSelectedPrintersClick(object sender, EventArgs e)
+        {
+
+            try
+            {
+                if(lvwPrinters.CheckedItems.Count > 0)
+                {
+                    // A checked count equal to the stored list's count is treated as "already
+                    // added", even when a different set of rows with the same count is checked.
+                    if(PrintersDeviceDiscovered.Count != lvwPrinters.CheckedItems.Count)
+                    {
+                        PrintersDeviceDiscovered.Clear();
+                        foreach(ListViewItem i in lvwPrinters.CheckedItems)
+                        {
+
+                            // Each checked row is mapped back through the Model + Manufacturer key
+                            // set as its Name, so two printers sharing both values resolve to the
+                            // first match in PrintersDiscovered.
+                            PrintersDeviceDiscovered.Add(PrintersDiscovered.Find(x => x.Model + x.Manufacturer == i.Name));
+                        }
+
+                        MessageBox.Show(ResourceHelper.GetString("AddWithSucess"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
+
+
+                    }
+                    else
+                        MessageBox.Show(ResourceHelper.GetString("PrinterAlreadySelected"), "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                else
+                {
+                    MessageBox.Show(ResourceHelper.GetString("NoPrinterSelected"), "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+            catch(Exception)
+            {
+
+            }
+
+        }
+
+        private void BtOkClick(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        private void BtCancelClick(object sender, EventArgs e)
+        {
+            // The button's caption doubles as the search state: text equal to the "stop" resource
+            // means a search is running, so both captions must stay distinct.
+            if(btCancel.Text == ResourceHelper.GetString("FormSearchNowParar"))
+            {
+                btCancel.Text = ResourceHelper.GetString("FormSearchNowStart");
+                DisposeObjects();
+
+            }
+            else
+            {
+                btCancel.Text = ResourceHelper.GetString("FormSearchNowParar");
+
+                btnAddAllPrinters.Enabled = false;
+                InitSearch();
+            }
+            Refresh();
+        }
+        #endregion
+
+        #region "Events"
+        /// <summary>
+        /// While Searching is true the user must confirm closing; any answer other than Yes keeps
+        /// the dialog open.
+        /// </summary>
+        private void FormSearchNowFormClosing(object sender, FormClosingEventArgs e)
+        {
+            if(Searching == true)
+            {
+                if(Searching)
+                    if(MessageBox.Show(ResourceHelper.GetString("FormSearchNowClosingWarningPart1") + "\n\n" + ResourceHelper.GetString("FormSearchNowClosingWarningPart2"), ResourceHelper.GetString("Attention"),
+                       MessageBoxButtons.YesNo,
+                       MessageBoxIcon.Question) != DialogResult.Yes)
+                        e.Cancel = true;
+            }
+        }
+        #endregion
+
+        #region "Outros"
+        protected override void Dispose(bool disposing)
+        {
+            if(disposing)
+            {
+                if(components != null)
+                    components.Dispose();
+
+                DisposeObjects();
+
+                GC.Collect();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Called from Dispose and from the stop button, so a second call must return early once
+        /// ThreadsSearch has been set to null.
+        /// </summary>
+        private void DisposeObjects()
+        {
+            if(ThreadsSearch == null)
+                return;
+
+            lock(ThreadsSearch)
+            {
+                foreach(var th in ThreadsSearch.Where(item => item != null))
+                {
+                    th.Abort();
+                }
+                // Clearing the array lets a later InitSearch build a fresh set of threads and
+                // makes repeated stop or dispose calls no-ops.
+                ThreadsSearch = null;
+                GC.Collect();
+            }
+        }
+        #endregion
+
+        private void BtnUnmarkAllClicked(object sender, EventArgs e)
+        {
+
+            for(int i = 0; i < lvwPrinters.Items.Count; i++)
+            {
+
+                lvwPrinters.Items[i].Checked = false;
+            }
+        }
+
+        /// <summary>
+        /// Returns the printers last stored by the add button; the list is empty if nothing was
+        /// added.
+        /// </summary>
+        public List<PrinterDevice> GetAllDiscoveryPrinters()
+        {
+            if(PrintersDeviceDiscovered != null)
+                return PrintersDeviceDiscovered;
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using JalvaTec.tormeTro.Host.Domain.Interfaces.Services.Infra;
+using JalvaTec.tormeTro.Host.Domain.Interfaces.Repositories;
+using JalvaTec.tormeTro.Host.Domain.LogFileModule;
+
+namespace tormeTro.Host.Infra.Data.LogFiles
+{
+    public class LogFileRepositoryFactory : ILogFileRepositoryFactory
+    {
+        /// <summary>
+        /// Callers must check for null: only Print and Status map to a writer, and every other
+        /// LogFileType gets no repository.
+        /// </summary>
+        public ILogFileRepository Create(LogFileType logFileType)
+        {
+            switch (logFileType)
+            {
+                case LogFileType.Print:
+                    return new PrintLogFileRepository();
+                case LogFileType.Status:
+                    return new StatusLogFileRepository();
+                default:
+                    return null;
+            }
+        }
+
+
+    }
+}

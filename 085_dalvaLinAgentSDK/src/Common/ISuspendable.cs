@@ -1,0 +1,10 @@
+namespace dalvaLin.Agent.SDK.Common
+{
+    /// <summary>
+    /// For components that can be paused on demand.
+    /// </summary>
+    internal interface ISuspendable
+    {
+        void Suspend();
+    }
+}
