@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
 			_printersApiService = printersApiService;
 			_identityService = identityService;
 			_agentSdkManager = agentSdkManager;
-			_logger = Logger.GetLogger(LogType.FILE);
+			_logger = Logger.GetLogger(LogType.File);
 		}
 
 		public void DownloadPrinters(_360SyncExecutionInfo syncInfo) {

@@ -57,7 +57,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                                     ISyncExecutionInfoService syncExecutionInfoService,
                                     IUserDomainRulesService userDomainRulesService)
         {
-            _logger = Logger.GetLogger(LogType.FILE);
+            _logger = Logger.GetLogger(LogType.File);
 
             _enterpriseKey = enterpriseKey;
             _workFolder = syncWorkFolder;
@@ -362,7 +362,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     moreUpdate = false;
                 }
 
-                FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.None, CryptographyMethod.None);
+                FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.cmpNone, CryptographyMethod.crtNone);
                 // Keeping history follows the account settings, and only when account sync is
                 // enabled.
                 nsu.KeepHistoric = domainSyncSettings.AccountsSettings.Enabled ? domainSyncSettings.AccountsSettings.KeepHistoric : false;
@@ -508,7 +508,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     moreRemove = false;
                 }
 
-                FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.None, CryptographyMethod.None);
+                FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.cmpNone, CryptographyMethod.crtNone);
                 if (!Directory.Exists(workFolder))
                     Directory.CreateDirectory(workFolder);
                 string nsuFileName = Nsu.Write(nsu, workFolder, logFile);
@@ -589,7 +589,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     moreUpdate = false;
                 }
 
-                FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.None, CryptographyMethod.None);
+                FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.cmpNone, CryptographyMethod.crtNone);
                 if (!Directory.Exists(workFolder))
                     Directory.CreateDirectory(workFolder);
                 string nsuFileName = Nsu.Write(nsu, workFolder, logFile);

@@ -21,7 +21,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher
 
         public GroupsLdapSearcher()
         {
-            _logger = Host.Infra.Framework.Logger.Logger.GetLogger(LogType.FILE);
+            _logger = Host.Infra.Framework.Logger.Logger.GetLogger(LogType.File);
             _basesDNWithError = new List<string>();
         }
 

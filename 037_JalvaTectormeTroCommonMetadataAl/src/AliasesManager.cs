@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
         {
             _enterpriseKey = "";
             _aliasCollection = new Aliases();
-            _fullPathALD = "";
+            _fullPathALD = filePath;
             _xml = content;
             _fileName = filePath;
             Open();
@@ -80,8 +80,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
         {
             // These two values are fixed here, so every generated name carries the same two
             // attribute digits.
-            _compressionMethod = CompressionMethod.GZip;
-            _cryptographyMethod = CryptographyMethod.NotSpecified;
+            _compressionMethod = CompressionMethod.cmpGZipStream;
+            _cryptographyMethod = CryptographyMethod.crtNone;
 
             // Enum GetHashCode returns the underlying integer, so each method adds one digit after
             // "01-". GetAttributes reads them back from positions 0 and 1, which only works while
@@ -107,7 +107,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
 
             if (isSaveMode)
             {
-                xml = Manager.GetDataFile(_fullPathALD, isSaveMode, CompressionMethod.GZip, CryptographyMethod.NotSpecified);
+                xml = Manager.GetDataFile(_fullPathALD, isSaveMode, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone);
 
                 // Code page 28591 is ISO-8859-1, which maps each character from 0 to 255 to a
                 // single byte. It matches the encoding declared by Save, so the text round-trips
@@ -117,7 +117,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
             }
             else
             {
-                xml = Manager.GetDataFile(_xml, isSaveMode, CompressionMethod.GZip, CryptographyMethod.NotSpecified);
+                xml = Manager.GetDataFile(_xml, isSaveMode, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone);
 
                 var byteArray = Encoding.GetEncoding(28591).GetBytes(xml);
                 stream = new MemoryStream(byteArray);
@@ -176,10 +176,10 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
         /// </summary>
         private void GetAttributes(string attributes)
         {
-            // Each attribute falls back to NotSpecified when its digit is not a defined enum
+            // Each attribute falls back to cmpNone/crtNone when its digit is not a defined enum
             // value.
-            _compressionMethod = CompressionMethod.NotSpecified;
-            _cryptographyMethod = CryptographyMethod.NotSpecified;
+            _compressionMethod = CompressionMethod.cmpNone;
+            _cryptographyMethod = CryptographyMethod.crtNone;
 
             // The attributes string must have at least two characters, or Substring throws
             // ArgumentOutOfRangeException. Each character must be a digit, or Convert.ToInt32
@@ -241,7 +241,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
                 sbXml.Append("<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>");
                 sbXml.Append(aliasesDataDataSet.GetXml());
 
-                byte[] xml = Encoding.GetEncoding(28591).GetBytes(Manager.SetDataFile(sbXml.ToString(), CompressionMethod.GZip, CryptographyMethod.NotSpecified));
+                byte[] xml = Encoding.GetEncoding(28591).GetBytes(Manager.SetDataFile(sbXml.ToString(), CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone));
                 // File.Create overwrites any existing file at this path. WriteThrough makes writes
                 // go through the cache to the disk.
                 FileStream file = File.Create(_fullPathALD, xml.Length, FileOptions.WriteThrough);

@@ -43,8 +43,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
             }
             else
             {
-                _compressionMethod = CompressionMethod.NotDefined;
-                _cryptographyMethod = CryptographyMethod.NotEncrypted;
+                _compressionMethod = CompressionMethod.cmpNone;
+                _cryptographyMethod = CryptographyMethod.crtNone;
             }
             
             _dateTimeFile = GetDateTime(_fileName.Split('-').GetValue(index++).ToString());

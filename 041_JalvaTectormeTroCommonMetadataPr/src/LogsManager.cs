@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using Pollux.Parser;
 using System.Text;
+using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
 
 namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 {
@@ -1114,7 +1115,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                 else
                 {
                     strToWrite = General.Manager.SetDataFile(GetExportXMLV8(),
-                                                General.CompressionMethod.CompressionExtension, General.CryptographyMethod.JalvaTec);
+                                                General.CompressionMethod.cmpNone, General.CryptographyMethod.crtNone);
                 }
                 // The byte count equals the string length because code page 28591 has one byte per
                 // character. Characters outside Latin-1 are written as '?'.
@@ -1156,7 +1157,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                 else
                 {
                     strToWrite = General.Manager.SetDataFile(GetExportXMLV8(),
-                                                General.CompressionMethod.CompressionExtension, General.CryptographyMethod.JalvaTec);
+                                                General.CompressionMethod.cmpNone, General.CryptographyMethod.crtNone);
                 }
                 FileStream objFSWriter = File.Create(FullName, strToWrite.Length, FileOptions.WriteThrough);
                 //0028591 - ISO Latin-1

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
 
 namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 {

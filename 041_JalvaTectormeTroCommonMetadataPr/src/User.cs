@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
 
 namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 {

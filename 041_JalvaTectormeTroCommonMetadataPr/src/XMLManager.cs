@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security;
 using System.Text;
+using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
 
 namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 {

@@ -89,14 +89,14 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
         /// <param name="fullPathXML">Caminho do arquivo QTD</param>
         /// <param name="sourceContent">Conteudo para conversão</param>
         public QuoteManager(string fullPathXML, string sourceContent) : this() {
-            // _isFile is true only when the path is null or empty, so the File.Exists check and
-            // the Folder setup below only run for an empty path.
+            // An empty path means sourceContent is the path of the file to read, which then
+            // becomes FullPathXML and gives the Folder.
             this._isFile = String.IsNullOrEmpty(fullPathXML);
             this._objectsQuotasList = new List<ObjectQuota>();
-            this._fullPathXML = fullPathXML;
+            this._fullPathXML = this._isFile ? sourceContent : fullPathXML;
 
             if(this._isFile) {
-                if(!File.Exists(fullPathXML))
+                if(!File.Exists(this._fullPathXML))
                     throw new Exception("Caminho do arquivo inválido ou inexistente! Nome do arquivo: " + this._fullPathXML);
 
                 FileInfo fileInfo = new FileInfo(this.FullPathXML);
@@ -107,7 +107,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
 
             // The content always goes through Manager.GetDataFile with TarGZip and no
             // cryptography, whatever the file name says.
-            _content = Manager.GetDataFile(sourceContent, this._isFile, CompressionMethod.TarGZip, CryptographyMethod.None);
+            _content = Manager.GetDataFile(sourceContent, this._isFile, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone);
 
             // Parse throws on malformed XML, so a bad file stops construction here.
             this._root = System.Xml.Linq.XElement.Parse(_content);
@@ -159,7 +159,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
         /// Construtor que recebe o caminho do QTD
         /// </summary>
         /// <param name="fullPathXML">Caminho do arquivo QTD</param>
-        public QuoteManager(string fullPathXML) : this(fullPathXML, String.Empty)
+        public QuoteManager(string fullPathXML) : this(String.Empty, fullPathXML)
         {
             // Repeats the assignment already made by the chained constructor.
             this._fullPathXML = fullPathXML;
@@ -264,8 +264,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
         public string Generate(string ipAddress, DateTime dateTimeFile, CompressionMethod compressionMethod, CryptographyMethod cryptographyMethod) {
             // The compressionMethod and cryptographyMethod arguments are not used; these fixed
             // values always go into the name.
-            this._compressionMethod = CompressionMethod.TarGZip;
-            this._cryptographyMethod = CryptographyMethod.None;
+            this._compressionMethod = CompressionMethod.cmpGZipStream;
+            this._cryptographyMethod = CryptographyMethod.crtNone;
             // The enum values' hash codes give their numeric values, which are joined as two
             // strings.
             string hash = _compressionMethod.GetHashCode().ToString() + _cryptographyMethod.GetHashCode().ToString();
@@ -446,7 +446,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
             string contentCoded = strBuilder.ToString().Replace("&", "&amp;");
             // Code page 28591 is ISO-8859-1, the encoding named in the header. Characters outside
             // it are lost.
-            byte[] bytes = Encoding.GetEncoding(28591).GetBytes(Manager.SetDataFile(contentCoded, CompressionMethod.TarGZip, CryptographyMethod.None));
+            byte[] bytes = Encoding.GetEncoding(28591).GetBytes(Manager.SetDataFile(contentCoded, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone));
 
             // Folder is set only by the path constructor or by the caller. A null or empty folder
             // skips directory creation.

@@ -116,8 +116,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2
         }
 
         /// <summary>
-        /// The account name is also written under UserGroupName, and each account is wrapped in
-        /// Accounts, so readers must expect these tags for one account.
+        /// The account name is written under AccountName, as Save writes it and ReadAccounts reads
+        /// it, and each account is wrapped in Accounts.
         /// </summary>
         internal static String BuilElementAccount(AccountQuota accountQuota)
         {
@@ -126,7 +126,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2
             xmlAccountQuota.AppendLine("<Accounts>");
 
             xmlAccountQuota.AppendLine(BuilElement("Code", accountQuota.Code));
-            xmlAccountQuota.AppendLine(BuilElement("UserGroupName", accountQuota.Name));
+            xmlAccountQuota.AppendLine(BuilElement("AccountName", accountQuota.Name));
 
             xmlAccountQuota.AppendLine(BuilElement("IsUnlimited", accountQuota.IsUnlimited.ToString()));
             xmlAccountQuota.AppendLine(BuilElement("IsPrivateQuota", accountQuota.IsPrivateQuota.ToString()));

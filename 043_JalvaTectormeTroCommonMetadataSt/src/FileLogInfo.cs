@@ -61,8 +61,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
       // Definindo os atributos (caso não seja a versão 4).
       if (_version.Equals("04"))
       {
-        _compressionMethod = CompressionMethod.NSL04;
-        _cryptographyMethod = CryptographyMethod.None;
+        _compressionMethod = CompressionMethod.cmpStatusLogs4;
+        _cryptographyMethod = CryptographyMethod.crtNone;
       }
       else
       {
@@ -149,7 +149,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
     public string Generate(string ipAddress, DateTime dateTimeFile, CompressionMethod compressionMethod, CryptographyMethod cryptographyMethod)
     {
       // This builder writes only the version 6 layout; version 4 names need their own generator.
-      if (compressionMethod == CompressionMethod.NSL04)
+      if (compressionMethod == CompressionMethod.cmpStatusLogs4)
       {
         throw new Exception("Use o gerador de nome NSL para a versão 4.");
       }

@@ -12,6 +12,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
       Local = 1,
       Shared = 2,
       Network = 4,
+      SNMP = 8,
+      Multifunctional = 16,
     }
 
     /// <summary>
@@ -28,6 +30,10 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
           return Types.Network;
         case "shared":
           return Types.Shared;
+        case "snmp":
+          return Types.SNMP;
+        case "multifunctional":
+          return Types.Multifunctional;
         default:
           return Types.Network;
       }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Security;
 using System.Runtime.Remoting;
+using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
 
 namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
 {

@@ -29,7 +29,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
 		/// <param name="args">A <see cref="UnhandledExceptionEventArgs" /> that contains the event data.</param>
 		private static void UnahdledExceptionHandler(object sender, UnhandledExceptionEventArgs args)
 		{
-			Logger.GetLogger(LogType.FILE).Error($"Falha não tratada: {args.ExceptionObject}");
+			Logger.GetLogger(LogType.File).Error($"Falha não tratada: {args.ExceptionObject}");
 		}
 	}
 }

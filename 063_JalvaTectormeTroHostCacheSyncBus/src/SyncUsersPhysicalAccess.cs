@@ -87,7 +87,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 }
 
                 //Gerar aqui o arquivo e enviar para o DC.
-                string fileName = new FileLogInfo().Generate("013.013.013.013", DateTime.Now, CompressionMethod.Gzip, CryptographyMethod.AES256);
+                string fileName = new FileLogInfo().Generate("013.013.013.013", DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged);
                 // The folder is created before the file is written. A failure here only goes to
                 // the Windows event log, and the later write may then fail.
                 CreateFolder();

@@ -160,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
 
                     // Compresses with GZip and applies no cryptography before the data is
                     // attached.
-                    string jsonDataCompactToSend = ndd_Common_Metadata_General.Manager.SetDataFile(jsonAttachment, ndd_Common_Metadata_General.CompressionMethod.GZip, ndd_Common_Metadata_General.CryptographyMethod.None);
+                    string jsonDataCompactToSend = ndd_Common_Metadata_General.Manager.SetDataFile(jsonAttachment, ndd_Common_Metadata_General.CompressionMethod.cmpGZipStream, ndd_Common_Metadata_General.CryptographyMethod.crtNone);
 
                     // Code page 28591 maps each char 0–255 to one byte, so the compacted text goes
                     // into the attachment byte for byte. A char above 255 would not survive this

@@ -8,7 +8,7 @@ using System.Threading;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using System.Diagnostics;
 using JalvaTec.tormeTro.Host.Business;
-using JalvaTec.Core.Net.Protocols.SnmpJalvaTec;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec;
 
 namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
 {

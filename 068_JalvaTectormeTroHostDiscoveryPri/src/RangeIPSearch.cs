@@ -5,7 +5,7 @@ using Amib.Threading;
 using System.Threading;
 using System.Diagnostics;
 using JalvaTec.Core.Net;
-using JalvaTec.Core.Net.Protocols.SnmpJalvaTec;
+using JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec;
 using JalvaTec.tormeTro.Host.Business;
 
 namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business

@@ -40,7 +40,7 @@ namespace tormeTro.Host.MPS.Application
             _validationDataCenterService = validationDataCenterService;
             _statusApi = statusApi;
             _serviceManager = serviceManager;
-            _logger = Logger.GetLogger(LogType.HOST);
+            _logger = Logger.GetLogger(LogType.Host);
         }
 
         public void ValidateHostServices()

@@ -181,13 +181,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             try
             {
                 filename = new FileLogInfo().Generate(computerMetadata.NetworksAddresses[0].IP, DateTime.Now,
-                    CompressionMethod.NONE, CryptographyMethod.NONE);
+                    CompressionMethod.cmpNone, CryptographyMethod.crtNone);
             }
             catch (Exception ex)
             {
                 _trace.Write("Erro ao gerar novo nome para o NSL. Description: " + ex.Message);
                 filename = new FileLogInfo().Generate("0.0.0.0", DateTime.Now,
-                    CompressionMethod.NONE, CryptographyMethod.NONE);
+                    CompressionMethod.cmpNone, CryptographyMethod.crtNone);
             }
 
             // The parsed info and the raw filename are both set from the same generated string.

@@ -5,7 +5,7 @@ namespace JalvaTec.tormeTro.Common.ActivitiesEventLog
     #region Enumeradores
 
     public enum ActivitiesSources { tormeTroReleaser = 1, tormeTroHostAccess = 2 }
-    public enum ActivitiesType { General = 0 }
+    public enum ActivitiesType { General = 0, UserLogonPinSuccessful = 1, UserLogonPinFailed = 2, UserLogonCardSuccessful = 3, UserLogonCardFailed = 4 }
 
     #endregion Enumeradores
 

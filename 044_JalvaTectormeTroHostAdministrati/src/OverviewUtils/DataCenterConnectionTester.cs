@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
                 // hosting mode, so an empty mode gives an empty URL.
                 service.Url = serverAddress;
 
-                string packageStr = Common.Metadata.General.Manager.SetDataFile("{\"ObjectName\": \"IsItWorkingAttach\", \"Version\": \"5.1.1\"}", Common.Metadata.General.CompressionMethod.GZip, Common.Metadata.General.CryptographyMethod.None);                           
+                string packageStr = Common.Metadata.General.Manager.SetDataFile("{\"ObjectName\": \"IsItWorkingAttach\", \"Version\": \"5.1.1\"}", Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtNone);                           
                 // Code page 28591 maps each char to one byte, so the packed string reaches the
                 // server as the same bytes.
                 MemoryStream anexo = new MemoryStream(System.Text.Encoding.GetEncoding(28591).GetBytes(packageStr));    

@@ -221,7 +221,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
                 try
                 {
-                    string json = JalvaTec.tormeTro.Common.Metadata.General.Manager.SetDataFile("{\"ObjectName\": \"IsItWorkingAttach\", \"Version\": \"5.1.1\"}", JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.None, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.None);
+                    string json = JalvaTec.tormeTro.Common.Metadata.General.Manager.SetDataFile("{\"ObjectName\": \"IsItWorkingAttach\", \"Version\": \"5.1.1\"}", JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.crtNone);
                     Stream StreamUploadToTest = new MemoryStream(Encoding.GetEncoding(28591).GetBytes(json));
                     DimeAttachment attachment = new DimeAttachment("text/plain", Microsoft.Web.Services2.Dime.TypeFormat.MediaType, StreamUploadToTest);
                     // The attachment goes on the request context before the call, so it is sent

@@ -158,7 +158,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                     if (cnsl.Version == 4 || cnsl.Version == 5)
                     {
                         logFile.Filename = cnsl.Generate(cnsl.IPAddress, cnsl.DateTimeFile,
-                            Common.Metadata.General.CompressionMethod.Zip, Common.Metadata.General.CryptographyMethod.AES256);
+                            Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtRijndaelManaged);
 
                         // IndexOf > 0 needs "usb.nsl" after at least one character, so a file
                         // named just "usb.nsl" is not treated as USB.
@@ -186,7 +186,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                         try
                         {
                             logFile.Filename = cnsl.Generate(cnsl.IPAddress, cnsl.DateTimeFile,
-                                Common.Metadata.General.CompressionMethod.Zip, Common.Metadata.General.CryptographyMethod.AES256);
+                                Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtRijndaelManaged);
 
                             if (cs.Name.ToLower().IndexOf("usb.nsl") > 0)
                                 logFile.Filename = logFile.Filename.ToUpper().Replace(cnsl.Hash + ".NSL", "USB.NSL");
@@ -537,13 +537,13 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
             try
             {
                 filename = new Common.Metadata.StatusLogs6.FileLogInfo().Generate(computerMetadata.NetworksAddresses[0].IP, DateTime.Now,
-                    Common.Metadata.General.CompressionMethod.Zip, Common.Metadata.General.CryptographyMethod.AES256);
+                    Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtRijndaelManaged);
             }
             catch (Exception e)
             {
                 trace.Write("Erro ao gerar novo nome para o NSL. Description: " + e.Message);
                 filename = new Common.Metadata.StatusLogs6.FileLogInfo().Generate("0.0.0.0", DateTime.Now,
-                    Common.Metadata.General.CompressionMethod.Zip, Common.Metadata.General.CryptographyMethod.AES256);
+                    Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtRijndaelManaged);
             }
 
             log5.FileLogInfo = new Common.Metadata.StatusLogs6.FileLogInfo(filename);

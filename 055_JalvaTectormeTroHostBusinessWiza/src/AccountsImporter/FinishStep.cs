@@ -216,7 +216,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
             var newFileASDGenerator = new FileASDInfo();
             // The file name records whether accounts and users are present, plus the compression
             // and encryption in use.
-            var fileASDName = newFileASDGenerator.Generate(MiscUtils.LocalIPAddress(), DateTime.Now, Common.Metadata.General.CompressionMethod.Gzip, Common.Metadata.General.CryptographyMethod.Aes, haveAccount, false, haveUser);
+            var fileASDName = newFileASDGenerator.Generate(MiscUtils.LocalIPAddress(), DateTime.Now, Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtRijndaelManaged, haveAccount, false, haveUser);
 
             _importerManager.CreatedDate = DateTime.Now;
 

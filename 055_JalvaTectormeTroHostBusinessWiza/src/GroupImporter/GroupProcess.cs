@@ -1061,7 +1061,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                         CreateDirectories(folder);
 
                     var fileName = new FileASDInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                        CompressionMethod.LZ77_TL, CryptographyMethod.AES256, false, true, _impUsers.Count > 0);
+                        CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged, false, true, _impUsers.Count > 0);
 
                     var uim = new UserImporterManager();
                     uim.CreatedDate = DateTime.Now;
@@ -1131,8 +1131,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                     CreateDirectories(folder);
 
                 var fileName = new FileASDInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                    CompressionMethod.LZ77_TL,
-                    CryptographyMethod.AES256, false, true, false);
+                    CompressionMethod.cmpGZipStream,
+                    CryptographyMethod.crtRijndaelManaged, false, true, false);
 
                 var uim = new UserImporterManager();
                 uim.CreatedDate = DateTime.Now;

@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter
             ProccessCsvFile();
             // A separate QuoteManager is used only to produce the file name; the one below is
             // configured and saved.
-            string filename = new QuoteManager().Generate(MiscUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.Gzip, CryptographyMethod.Unprotected);
+            string filename = new QuoteManager().Generate(MiscUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone);
 
             var quoteManager = new QuoteManager();
 

@@ -166,7 +166,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SelectableAccountsImpo
                     // the first pass hold the previous batch's subsets rather than the full
                     // import.
                     fileAsdName = new FileASDInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                    tormeTro.Common.Metadata.General.CompressionMethod.None, tormeTro.Common.Metadata.General.CryptographyMethod.None,
+                    tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, tormeTro.Common.Metadata.General.CryptographyMethod.crtNone,
                     (_importManager.AccountsList.Count > 0), (_importManager.GroupsList.Count > 0), (_importManager.UsersList.Count > 0));
                     _importManager.FileASDName = fileAsdName;
                     _importManager.UsersList = usersListAux.GetRange(i * 1000, 1000);
@@ -185,7 +185,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SelectableAccountsImpo
             // written.
             if (usersListAux.Count % 1000 != 0) {
                 fileAsdName = new FileASDInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                    tormeTro.Common.Metadata.General.CompressionMethod.None, tormeTro.Common.Metadata.General.CryptographyMethod.None,
+                    tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, tormeTro.Common.Metadata.General.CryptographyMethod.crtNone,
                     (_importManager.AccountsList.Count > 0), (_importManager.GroupsList.Count > 0), (_importManager.UsersList.Count > 0));
                 _importManager.FileASDName = fileAsdName;
                 // Starts right after the last full batch. Example: 2500 users gives start 2000 and

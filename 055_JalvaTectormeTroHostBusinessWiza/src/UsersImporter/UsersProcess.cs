@@ -366,7 +366,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
         {
             FileLogInfo info = new FileLogInfo();
             string fileNameASD = info.Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                                                    JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.None, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.MD5);
+                                                    JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.crtTripleDES);
 
             LogsManager logsManager = new LogsManager();
             var erpk = "";
@@ -407,7 +407,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             {
                 FileASDInfo info = new FileASDInfo();
                 string fileNameASD = info.Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                                                       JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.None, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.MD5, HasAccounts, false, HasUsers);
+                                                       JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.crtTripleDES, HasAccounts, false, HasUsers);
 
                 UserImporterManager userManager = new UserImporterManager();
                 userManager.CreatedDate = DateTime.Now;
@@ -1465,7 +1465,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
 
             FileASDInfo info = new FileASDInfo();
             string fileNameASD = info.Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
-                                                   JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.None, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.MD5, (mng.AccountsList.Count > 0), false, (mng.UsersList.Count > 0));
+                                                   JalvaTec.tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, JalvaTec.tormeTro.Common.Metadata.General.CryptographyMethod.crtTripleDES, (mng.AccountsList.Count > 0), false, (mng.UsersList.Count > 0));
             mng.CreatedDate = DateTime.Now;
 
             _traceHelper.Write("Total de usuários no arquivo " + fileNameASD + ": " + mng.UsersList.Count);

@@ -342,11 +342,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
 
             if (isTempFile)
             {
-                tempFile = new FileEventInfo(ipAddress, CompressionMethod.None, CryptographyMethod.None);
+                tempFile = new FileEventInfo(ipAddress, CompressionMethod.cmpNone, CryptographyMethod.crtNone);
             }
             else
             {
-                tempFile = new FileEventInfo(ipAddress, CompressionMethod.Gzip, CryptographyMethod.Aes256);
+                tempFile = new FileEventInfo(ipAddress, CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged);
             }
             
             string[] splits = tempFile.Name.Split(new Char[] { '-' });

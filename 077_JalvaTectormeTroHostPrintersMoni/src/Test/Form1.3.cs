@@ -62,15 +62,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                 fileLogInfo = new FileLogInfo().Generate(
                     computerMetadata.NetworksAddresses[0].IP,
                     DateTime.Now,
-                    CompressionMethod.TarAndGZip,
-                    CryptographyMethod.AES);
+                    CompressionMethod.cmpGZipStream,
+                    CryptographyMethod.crtRijndaelManaged);
             }
             catch (Exception)
             {
                 fileLogInfo = new FileLogInfo().Generate("0.0.0.0",
                     DateTime.Now,
-                    CompressionMethod.TarAndGZip,
-                    CryptographyMethod.AES);
+                    CompressionMethod.cmpGZipStream,
+                    CryptographyMethod.crtRijndaelManaged);
             }
 
             // The generated name is parsed back into FileLogInfo and also used as the file name,

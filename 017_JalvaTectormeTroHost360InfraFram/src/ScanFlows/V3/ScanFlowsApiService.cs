@@ -29,7 +29,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         public ScanFlowsApiService(ScanFlowsApi scanFlowsApi)
         {
             _scanFlowsApi = scanFlowsApi;
-            _logger = Logger.GetLogger(LogType.API);
+            _logger = Logger.GetLogger(LogType.Api);
         }
 
         /// <summary>

@@ -285,7 +285,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             {
                 LogsManager logMngr = new LogsManager();
                 logMngr.EnterpriseKey = enterpriseKey;
-                logMngr.Filename = new FileLogInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.Native, CryptographyMethod.Aes128Base64);
+                logMngr.Filename = new FileLogInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged);
                 logMngr.Folder = _physicalAccessFolder;
                 logMngr.CredentialList = group;
                 logMngr.IsSyncPhysicalAccess = true;

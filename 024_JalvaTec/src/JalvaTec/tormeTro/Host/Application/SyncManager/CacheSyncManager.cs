@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
             _syncQueue = new CacheSync.CacheTaskQueue();
             _cacheSynchronizationManager = cacheSynchronizationManager;
             _cacheSyncExecutionInfoService = cacheSyncExecutionInfoService;
-            _logger = Logger.GetLogger(LogType.SYNC);
+            _logger = Logger.GetLogger(LogType.Sync);
             // First poll after 5 seconds, then every minute.
             _dequeuerTimer = new Timer(DequeueTask, null,
                     TimeSpan.FromSeconds(5), TimeSpan.FromMinutes(1));

@@ -317,7 +317,7 @@ namespace JalvaTec.tormeTro.Host.Administration.ContractManager
 
                 try
                 {                    
-                    var data = Metadata.General.Manager.SetDataFile("{\"ObjectName\": \"IsItWorkingAttach\", \"Version\": \"5.1.1\"}", Metadata.General.CompressionMethod.Tw1, Metadata.General.CryptographyMethod.None);
+                    var data = Metadata.General.Manager.SetDataFile("{\"ObjectName\": \"IsItWorkingAttach\", \"Version\": \"5.1.1\"}", Metadata.General.CompressionMethod.cmpGZipStream, Metadata.General.CryptographyMethod.crtNone);
                     // Code page 28591 maps each character from 0 to 255 to a single byte, so the
                     // payload string passes through byte for byte.
                     var mStream = new MemoryStream(Encoding.GetEncoding(28591).GetBytes(data));

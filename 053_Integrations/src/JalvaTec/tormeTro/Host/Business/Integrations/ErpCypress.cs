@@ -194,7 +194,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             _logMgr.Folder = _filesFolder;
             _logMgr.EnterpriseKey = _enterpriseKey;
             
-            FileLogInfo fileInfo = new FileLogInfo("12.12.12.12", DateTime.Now, CompressionMethod.Zlib, CryptographyMethod.Xor);
+            FileLogInfo fileInfo = new FileLogInfo("12.12.12.12", DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtTripleDES);
             _logMgr.LogName = fileInfo.Name;
             _logMgr.FileLogInfo = fileInfo;
             _logMgr.CreateQueues = false;
@@ -474,7 +474,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
 
             _logMgr.Folder = _filesFolder;
             _logMgr.EnterpriseKey = _enterpriseKey;
-            FileLogInfo fileInfo = new FileLogInfo("12.12.12.12", DateTime.Now, CompressionMethod.Zlib, CryptographyMethod.Xor);
+            FileLogInfo fileInfo = new FileLogInfo("12.12.12.12", DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtTripleDES);
             _logMgr.LogName = fileInfo.Name;
             _logMgr.FileLogInfo = fileInfo;
             _logMgr.CreateQueues = false;

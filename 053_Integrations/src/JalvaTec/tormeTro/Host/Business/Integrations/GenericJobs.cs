@@ -135,7 +135,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 // The package name is built from a fixed address and the current time, so names
                 // differ only by timestamp; the one-second sleep below keeps consecutive names
                 // apart.
-                FileLogInfo flinf = new FileLogInfo("14.14.14.14", DateTime.Now, CompressionMethod.Compacted, CryptographyMethod.Encrypted);
+                FileLogInfo flinf = new FileLogInfo("14.14.14.14", DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged);
 
                 string nameLog = flinf.Name;
 
@@ -364,12 +364,12 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 _isFalseIP = true;
                 // The fixed date makes the cache name depend only on the address, so every record
                 // from one computer maps to the same cache.
-                cacheName = new FileLogInfo(GetNextIP(data[0].Replace(".local", "")), new DateTime(2012, 1, 1, 0, 0, 0), CompressionMethod.Compacted, CryptographyMethod.Encrypted).Name;
+                cacheName = new FileLogInfo(GetNextIP(data[0].Replace(".local", "")), new DateTime(2012, 1, 1, 0, 0, 0), CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged).Name;
             }
             else
             {
                 _isFalseIP = false;
-                cacheName = new FileLogInfo(data[1], new DateTime(2012, 1, 1, 0, 0, 0), CompressionMethod.Compacted, CryptographyMethod.Encrypted).Name;
+                cacheName = new FileLogInfo(data[1], new DateTime(2012, 1, 1, 0, 0, 0), CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged).Name;
                 _lastIP = data[1];
             }
 
@@ -646,7 +646,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 // afterwards, but the printers stay.
                 LogsManager logBreak = new LogsManager(_lstLog9Mgr[cacheID], true);
 
-                var flinf = new FileLogInfo("14.14.14.14", DateTime.Now, CompressionMethod.Compacted, CryptographyMethod.Encrypted);
+                var flinf = new FileLogInfo("14.14.14.14", DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtRijndaelManaged);
 
                 string nameLog = flinf.Name;
 
