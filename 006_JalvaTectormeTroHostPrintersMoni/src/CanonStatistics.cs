@@ -323,7 +323,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 copiedCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.112", _printerDevice);
 
             AddCounter(_printerDevice, copiedCounter);
-            Counter emailCounter = new Counter(CounterType.Email);
+            Counter emailCounter = new Counter(CounterType.EMAIL);
             emailCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1602.1.11.1.3.1.4.201", _printerDevice);
 
             AddCounter(_printerDevice, emailCounter);

@@ -104,7 +104,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				if (item.Description.ToLower().Contains("courroie de transfert" ) ||  item.Description.ToLower().Contains("transfer belt" ) ||  item.Description.ToLower().Contains("correia transf" ) ||  item.Description.ToLower().Contains("cinta de transferencia" ) || 
 					item.Description.ToLower().Contains("overdrachtband" ) ||  item.Description.ToLower().Contains("pasek transferu" ) ||  item.Description.ToLower().Contains("cinturó de transferència" ) ||  item.Description.ToLower().Contains("cinghia di trasferimento" ) ||  item.Description.ToLower().Contains("crios aistrithe" ) ) 
 				{
-					item.Type = SupplyType.transferUnit;
+					item.Type = SupplyType.TransferUnit;
 					// Only some part types get a part number here. The fuser kit and tray roll kit
 					// keep whatever the base set.
 					item.PartNumber = GetPartNumberOnSupply( item.Description );
@@ -118,7 +118,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				if (item.Description.ToLower().Contains("kit de fusion" ) ||  item.Description.ToLower().Contains("fusion kit" ) ||  item.Description.ToLower().Contains("kit do fusor" ) ||  item.Description.ToLower().Contains("fusiekit" ) || 
 					item.Description.ToLower().Contains("kit de fusio" ) ||  item.Description.ToLower().Contains("kit de fusio" ) ||  item.Description.ToLower().Contains("kit di fusione" ) ||  item.Description.ToLower().Contains("trealamh comhleá" ) ) 
 				{
-					item.Type = SupplyType.fuserUnit;
+					item.Type = SupplyType.FuserUnit;
 				}
 				if (item.Description.ToLower().Contains("paration baa" ) ||  item.Description.ToLower().Contains("rolo separador" ) ||  item.Description.ToLower().Contains("rodillo separador" ) ||  item.Description.ToLower().Contains("scheidingsrol" ) || 
 					item.Description.ToLower().Contains("rotlle separador" ) ||  item.Description.ToLower().Contains("rullo separatore" ) ||  item.Description.ToLower().Contains("rolla deighilteora" ) ) 
@@ -134,13 +134,13 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				if (item.Description.ToLower().Contains("ration de toner" ) ||  item.Description.ToLower().Contains("toner collection unit" ) ||  item.Description.ToLower().Contains("unidade de coleta de toner" ) ||  item.Description.ToLower().Contains("unidad de recogida de tóner" ) || 
 					item.Description.ToLower().Contains("tonerafvaleenheid" ) ||  item.Description.ToLower().Contains("unitat de recollida de tòner" ) ||  item.Description.ToLower().Contains("unità di raccolta del toner" ) ||  item.Description.ToLower().Contains("aonad bailiúcháin tonóra" ) ) 
 				{
-					item.Type = SupplyType.wasteContainer;
+					item.Type = SupplyType.WasteContainer;
 					item.PartNumber = GetPartNumberOnSupply( item.Description );
 				}
 				if (item.Description.ToLower().Contains("rouleaux de transfert" ) ||  item.Description.ToLower().Contains("transfer roll" ) ||  item.Description.ToLower().Contains("rolo de transferência" ) ||  item.Description.ToLower().Contains("cinta de transferencia" ) || 
 					item.Description.ToLower().Contains("overdrachtbroodje" ) ||  item.Description.ToLower().Contains("rotllo de transferència" ) ||  item.Description.ToLower().Contains("rullo di trasferimento" ) ||  item.Description.ToLower().Contains("rolla aistrithe" ) ) 
 				{
-					item.Type = SupplyType.transferRoller;
+					item.Type = SupplyType.TransferRoller;
 					item.PartNumber = GetPartNumberOnSupply( item.Description );
 				}
 				if (item.Description.ToLower().Contains("agrafeuse" ) ||  item.Description.ToLower().Contains("stapler" ) ||  item.Description.ToLower().Contains("agrafador" ) ||  item.Description.ToLower().Contains("engrapadora" ) || 
@@ -166,7 +166,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				}
 				// Image units and photoconductors come typed from the base, and get their part
 				// number from the description here.
-				if (item.Type == SupplyType.imageUnit || item.Type == SupplyType.photoConductor) {
+				if (item.Type == SupplyType.ImageUnit || item.Type == SupplyType.PhotoConductor) {
 						item.PartNumber = GetPartNumberOnSupply( item.Description );
 				}
  
@@ -234,7 +234,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				List<Host.Business.Counters.Counter> countersList = _printerDevice.CountersList.ToList();
 				foreach (Host.Business.Counters.Counter counter_ in countersList) 
 				{
-					if (counter_.Type.Equals(Host.Business.Counters.CounterType.general) )
+					if (counter_.Type.Equals(Host.Business.Counters.CounterType.General) )
 						_printerDevice.CountersList.Remove(counter_);
 					if (counter_.Type.Equals(Host.Business.Counters.CounterType.a42) )
 						_printerDevice.CountersList.Remove(counter_);
@@ -242,7 +242,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 					if (counter_.Type.Equals(Host.Business.Counters.CounterType.duplexUnits) )
 						_printerDevice.CountersList.Remove(counter_);
 
-					if (counter_.Type.Equals(Host.Business.Counters.CounterType.print) )
+					if (counter_.Type.Equals(Host.Business.Counters.CounterType.Print) )
 						_printerDevice.CountersList.Remove(counter_);
 
 					if (counter_.Type.Equals(Host.Business.Counters.CounterType.sendFax) )
@@ -252,7 +252,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 						_printerDevice.CountersList.Remove(counter_);
 
 					// Reaching a duplex counter ends the loop.
-					if (counter_.Type.Equals(Host.Business.Counters.CounterType.duplex) )
+					if (counter_.Type.Equals(Host.Business.Counters.CounterType.Duplex) )
 					{
 						_printerDevice.CountersList.Remove(counter_);
 						break;
@@ -270,7 +270,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				hpScan. LoadCountersList();
 
 				#region Copy
-				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.copy );
+				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.Copy );
 				counter . Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.6.0", _printerDevice);
 				counter . Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.7.0", _printerDevice);
 				// The total is the plain sum, e.g. mono 1200 + colour 800 = 2000.
@@ -279,7 +279,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				#endregion Copy
 
 				#region General
-				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.general );
+				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.General );
 				// General takes only a total, read from the OIDGeneral value, with no mono/colour
 				// split.
 				counter . Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
@@ -287,7 +287,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 				#endregion General
 
 				#region Print
-				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.print );
+				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.Print );
 				counter . Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.2.0", _printerDevice);
 				// Mono print is the sum of two device counters, and colour likewise. For example
 				// 5000 + 300 mono and 2000 + 100 colour give a total of 7400.
@@ -318,7 +318,7 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 
 				#region Duplex
 				//Duplex sides counter
-				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.duplex );
+				counter = new Host.Business.Counters.Counter( Host.Business.Counters.CounterType.Duplex );
 				counter . Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.27.0", _printerDevice);
 				counter . Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.2.27.0", _printerDevice);
 				counter.Total = counter.Mono + counter.Color;

@@ -502,7 +502,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 // The total comes from OIDGeneral alone; Color and Mono are set to zero on purpose
                 // so that this counter carries only the overall figure.
-                Counter counter = new Counter(CounterType.ALL);
+                Counter counter = new Counter(CounterType.All);
                 counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
                 counter.Color = 0;
                 counter.Mono = 0;
@@ -530,7 +530,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // The COPY counter is always added. Its copy-unit values are used only when Copy
                 // is non-empty, and the engine-level copy values at index 1 are added on top of
                 // them.
-                counter = new Counter(CounterType.COPY);
+                counter = new Counter(CounterType.Copy);
                 if (Copy.Length > 0)
                 {
                     counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + Copy + ".20.5", _printerDevice);
@@ -557,7 +557,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     AddCounter(_printerDevice, counter);
                 }
 
-                counter = new Counter(CounterType.PRINTER);
+                counter = new Counter(CounterType.Printer);
                 counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + hwUnit + ".20.10", _printerDevice);
                 counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + hwUnit + ".20.32", _printerDevice);
                 counter.Total = counter.Mono + counter.Color;
@@ -1060,7 +1060,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     // On the WorkCentre 6400X toner capacity is never overwritten; every other
                     // model and supply type uses the known-parts table.
-                    if (_printerDevice.Model.ToLower() != "workcentre 6400x" || supply.Type != SupplyType.TONER)
+                    if (_printerDevice.Model.ToLower() != "workcentre 6400x" || supply.Type != SupplyType.Toner)
                     {
                         // Known page yields by part number. Parts that are not listed keep the
                         // capacity the device reported.

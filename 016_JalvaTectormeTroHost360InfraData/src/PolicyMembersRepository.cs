@@ -5,7 +5,7 @@ using System.Data.Entity;
 using System.Data.SqlServerCe;
 using System.Linq;
 using System.Text;
-using torrelio.EntityFramework.Extensions;
+using ndd.EntityFramework.Extensions;
 using JalvaTec.tormeTro.Host._360.Domain.ParametersModule;
 using JalvaTec.tormeTro.Host._360.Domain.PoliciesModule.PolicyMembersModule;
 using JalvaTec.tormeTro.Host._360.Infra.Data.EF.Common;

@@ -1,4 +1,4 @@
-using torrelio.EntityFramework.Extensions;
+using ndd.EntityFramework.Extensions;
 using JalvaTec.tormeTro.Host._360.Domain.ParametersModule;
 using JalvaTec.tormeTro.Host._360.Domain.SaveTonerModule;
 using JalvaTec.tormeTro.Host._360.Infra.Data.EF.Common;

@@ -12,7 +12,7 @@ using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule;
 using JalvaTec.tormeTro.Host._360.Domain.UsersModule.UserGroupsModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowMembersModule;
 
-using torrelio.EntityFramework.Extensions;
+using ndd.EntityFramework.Extensions;
 
 using JalvaTec.tormeTro.Host.Infra.EFManager;
 

@@ -6,7 +6,7 @@ using JalvaTec.tormeTro.Host._360.Infra.Data.EF.Common;
 using JalvaTec.tormeTro.Host._360.Infra.Data.EF.Entities;
 using JalvaTec.tormeTro.Host._360.Infra.Data.EF.RepositoryServices;
 using JalvaTec.tormeTro.Host.Infra.EFManager;
-using torrelio.EntityFramework.Extensions;
+using ndd.EntityFramework.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -37,7 +37,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Application.Sync
                 if (snmpCredentials.Count == 0)
                 {
                     _trace.Write("Retorno do DC vazio, criar uma credencial padrão para as impressoras.");
-                    snmpCredentials.Add(new SnmpEntry {Name="Default", Version= SnmpVersion.V1_V2});
+                    snmpCredentials.Add(new SnmpEntry {Name="Default", Version= SnmpVersion.Version2});
                 }
 
                 _trace.Write("Atualizar propriedades da SnmpCredential Default para o primeiro item da lista.");

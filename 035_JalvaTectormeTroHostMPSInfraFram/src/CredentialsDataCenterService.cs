@@ -67,7 +67,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
 
             if (snmpModel.IsSNMPVersion3)
             {
-                _snmp.Version = SnmpVersion.Ver3;
+                _snmp.Version = SnmpVersion.Version3;
                 // The data center provides one user and one password, so the same values serve for
                 // both reading and writing.
                 _snmp.UserReadV3 = snmpModel.SnmpUser;
@@ -84,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
             }
             else
             {
-                _snmp.Version = SnmpVersion.Ver2;
+                _snmp.Version = SnmpVersion.Version2;
                 _snmp.CommunityRead = snmpModel.ReadingCommunity;
                 _snmp.CommunityWrite = snmpModel.WritingCommunity;
             }

@@ -29,7 +29,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
                     // bool.Parse accepts only "true" or "false" (any case, surrounding spaces
                     // allowed). Anything else, such as "1", throws FormatException rather than
                     // ParameterNotFoundException.
-                    cloudConfig = bool.Parse(mpsParameterValue) ? HostMonitoringConfigurationMode.CLOUD_CONFIGURATION : HostMonitoringConfigurationMode.LOCAL_CONFIGURATION;
+                    cloudConfig = bool.Parse(mpsParameterValue) ? HostMonitoringConfigurationMode.Cloud : HostMonitoringConfigurationMode.Local;
                     // The local side stores the mode as the enum's integer value in text form, not
                     // as the enum name.
                     return new Parameter() { Name = "HostMonitoringConfigurationMode", Value = ((int)cloudConfig).ToString() };
@@ -92,7 +92,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
                 case "USE_FIXED_TIME":
                     // The stored value is the enum's integer value. The reverse mapping of
                     // SendTimeType passes that text through as-is, not as a boolean.
-                    sendOption = bool.Parse(mpsParameterValue) ? SendTimeType.Specific : SendTimeType.Interval;
+                    sendOption = bool.Parse(mpsParameterValue) ? SendTimeType.SpecificHour : SendTimeType.Interval;
                     return new Parameter() { Name = "SendTimeType", Value = ((int)sendOption).ToString() };
                 case "ENABLED_BROADCAST_SEARCH":
                     return new Parameter() { Name = "BroadcastSearchEnabled", Value = mpsParameterValue };
@@ -156,7 +156,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
                 case "HOSTMONITORINGCONFIGURATIONMODE":
                     // The value must be "true" or "false". The integer form written by
                     // GetHostParameter would make bool.Parse throw here.
-                    cloudConfig = bool.Parse(hostParameterValue) ? HostMonitoringConfigurationMode.CLOUD_CONFIGURATION : HostMonitoringConfigurationMode.LOCAL_CONFIGURATION;
+                    cloudConfig = bool.Parse(hostParameterValue) ? HostMonitoringConfigurationMode.Cloud : HostMonitoringConfigurationMode.Local;
                     return new Parameter() { Name = "USE_CLOUD_CONFIG", Value = ((int)cloudConfig).ToString() };
                 case "COUNTERSSUPPLIESMONITORENABLED":
                     return new Parameter() { Name = "COUNTERS_AND_SUPPLIES_MONITORING", Value = hostParameterValue };

@@ -172,7 +172,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
             snmpcommunities.SnmpCommunitiesV3 = new List<SnmpCommunitiesV3Command>();
             foreach (var snmpEntry in snmpCredentials)
             {
-                if (snmpEntry.Version == SnmpVersion.Ver3)
+                if (snmpEntry.Version == SnmpVersion.Version3)
                 {
                     var v3Snmp = new SnmpCommunitiesV3Command();
                     // The enum names from ToString() are sent as the algorithm strings, so for

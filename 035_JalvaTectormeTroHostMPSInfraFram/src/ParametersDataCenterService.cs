@@ -33,11 +33,11 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
             // "false".
             if (bool.Parse(_parametersApi.GetConfiguration("USE_CLOUD_CONFIG").PrintHostConfigurationValue))
             {
-                return HostMonitoringConfigurationMode.CLOUD_CONFIGURATION;
+                return HostMonitoringConfigurationMode.Cloud;
             }
             else
             {
-                return HostMonitoringConfigurationMode.LOCAL_CONFIGURATION;
+                return HostMonitoringConfigurationMode.Local;
             }
         }
 

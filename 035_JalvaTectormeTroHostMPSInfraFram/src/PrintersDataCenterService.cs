@@ -94,7 +94,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
                 printersMonitoringConfiguration.DiscardRulesAdded.AddRange(printerMonitorationModel.AddressesToIgnore.Where(a => !a.Removed).Select(a => new Host.Business.DiscardRule()
                 {
                     DiscardRuleValue = a.Address,
-                    DiscardRuleType = Host.Business.DiscardRuleType.IpAddress
+                    DiscardRuleType = Host.Business.DiscardRuleType.NetworkAddress
                 }));
 
                 // Serial-number and address rules share one list, and DiscardRuleType tells them
@@ -108,7 +108,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
                 printersMonitoringConfiguration.DiscardRulesRemoved.AddRange(printerMonitorationModel.AddressesToIgnore.Where(a => a.Removed).Select(a => new Host.Business.DiscardRule()
                 {
                     DiscardRuleValue = a.Address,
-                    DiscardRuleType = Host.Business.DiscardRuleType.IpAddress
+                    DiscardRuleType = Host.Business.DiscardRuleType.NetworkAddress
                 }));
 
                 printersMonitoringConfiguration.PrintersToMonitorAdded = printerMonitorationModel.AddressesToMonitor.Where(a => !a.Removed).Select(a => new Host.Business.PrinterDevice()

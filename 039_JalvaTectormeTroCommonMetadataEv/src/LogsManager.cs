@@ -58,7 +58,6 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
         public LogsManager(string filePath)
             : this(string.Empty, filePath)
         {
-            _timeZoneID = -1;
         }
         /// <summary>
         /// An empty logName means sourceContent is a file path, and the name and folder come from

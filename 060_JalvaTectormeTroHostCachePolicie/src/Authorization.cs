@@ -357,7 +357,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                             case ServerSettings.ServerType.Hybrid:
                                 enterpriseKey = (JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360) ? JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                                 break;
-                            case ServerSettings.ServerType.On_Premise:
+                            case ServerSettings.ServerType.Local:
                                 enterpriseKey = string.Empty;
                                 break;
                         }

@@ -50,15 +50,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     (objEmbeddedSettings.EnableUserPass))
                 {
                     _primaryAuthenticationType = GetCardType();
-                    _secondaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.both) ? GetPINType() : "UserPassword";
-                    _thirdAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.both) ? "UserPassword" : GetPINType();
+                    _secondaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.PinCode) ? GetPINType() : "UserPassword";
+                    _thirdAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.PinCode) ? "UserPassword" : GetPINType();
                 }
                 else if (objEmbeddedSettings.EnablePhysicalAccess)
                 {
                     _primaryAuthenticationType = GetCardType();
                     if (objEmbeddedSettings.EnablePIN && objEmbeddedSettings.EnableUserPass)
                     {
-                        _secondaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.both) ? GetPINType() : "UserPassword";
+                        _secondaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.PinCode) ? GetPINType() : "UserPassword";
                     }                    
                     else if (objEmbeddedSettings.EnablePIN)
                     {
@@ -72,8 +72,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 else if ((objEmbeddedSettings.EnablePIN) &&
                         (objEmbeddedSettings.EnableUserPass))
                 {
-                    _primaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.both) ? GetPINType() : "UserPassword";
-                    _secondaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.both) ? "UserPassword" : GetPINType();
+                    _primaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.PinCode) ? GetPINType() : "UserPassword";
+                    _secondaryAuthenticationType = (objEmbeddedSettings.FisrtAuthentication == AccessControl.FisrtAuthenticationShow.PinCode) ? "UserPassword" : GetPINType();
                 }
                 else if (objEmbeddedSettings.EnablePIN)
                 {
@@ -97,9 +97,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         {
             switch (objEmbeddedSettings.PinCodeType)
             {
-                case AccessControl.AuthenticationPinCodeType.Alphabetic:
+                case AccessControl.AuthenticationPinCodeType.OnlyPinCode:
                     return "PIN";
-                case AccessControl.AuthenticationPinCodeType.AlphabeticSecure:
+                case AccessControl.AuthenticationPinCodeType.PinCodeAndPinSecure:
                     return "SecurePIN";
                 default:
                     return "PIN";
@@ -114,9 +114,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         {
             switch (objEmbeddedSettings.PhysicalAccessType)
             {
-                case AccessControl.AuthenticationPhysicalAccessType.ClearCode:
+                case AccessControl.AuthenticationPhysicalAccessType.OnlyPhysicalAccess:
                     return "ProximityCard";
-                case AccessControl.AuthenticationPhysicalAccessType.SecureCode:
+                case AccessControl.AuthenticationPhysicalAccessType.PhysicalAccessAndPinSecure:
                     return "SecureProximityCard";
                 default:
                     return "ProximityCard";

@@ -72,7 +72,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             // ServerType outside these three cases leaves enterpriseName null.
             switch (Settings.ServerType)
             {
-                case ServerSettings.ServerType.Standard:
+                case ServerSettings.ServerType.Local:
                     enterpriseName = string.Empty;
                     break;
 

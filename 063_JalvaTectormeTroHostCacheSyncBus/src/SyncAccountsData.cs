@@ -42,7 +42,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 case (ServerSettings.ServerType.Hybrid):
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case (ServerSettings.ServerType.OnPremisses):
+                case (ServerSettings.ServerType.Local):
                     enterpriseKey = string.Empty;
                     break;
             }
@@ -99,7 +99,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 case (ServerSettings.ServerType.Hybrid):
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case (ServerSettings.ServerType.OnPremisses):
+                case (ServerSettings.ServerType.Local):
                     enterpriseKey = string.Empty;
                     break;
             }

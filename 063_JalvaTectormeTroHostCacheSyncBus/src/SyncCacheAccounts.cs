@@ -33,7 +33,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 case (ServerSettings.ServerType.Hybrid):
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case (ServerSettings.ServerType.OnPremisses):
+                case (ServerSettings.ServerType.Local):
                     enterpriseKey = string.Empty;
                     break;
             }
@@ -166,7 +166,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 case (ServerSettings.ServerType.Hybrid):
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case (ServerSettings.ServerType.OnPremisses):
+                case (ServerSettings.ServerType.Local):
                     enterpriseKey = string.Empty;
                     break;
             }
@@ -190,7 +190,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 case (ServerSettings.ServerType.Hybrid):
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case (ServerSettings.ServerType.OnPremisses):
+                case (ServerSettings.ServerType.Local):
                     enterpriseKey = string.Empty;
                     break;
             }
@@ -237,7 +237,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 case (ServerSettings.ServerType.Hybrid):
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case (ServerSettings.ServerType.OnPremisses):
+                case (ServerSettings.ServerType.Local):
                     enterpriseKey = string.Empty;
                     break;
             }

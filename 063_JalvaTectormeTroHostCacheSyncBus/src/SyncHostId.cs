@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
                     switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
                     {
-                        case (ServerSettings.ServerType.OnPremisses):
+                        case (ServerSettings.ServerType.Local):
                             enterpriseKey = string.Empty;
                             break;
                         case (ServerSettings.ServerType.Cloud):

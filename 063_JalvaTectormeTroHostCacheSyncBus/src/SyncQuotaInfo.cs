@@ -25,14 +25,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             var enterpriseKey = "";
             switch (Settings.ServerType)
             {
-                case ServerSettings.ServerType.TORRELIOCloud:
+                case ServerSettings.ServerType.Cloud:
                     enterpriseKey = ServerSettings.CloudTormetro.EnterpriseKeyCloud;
                     break;
 
-                case ServerSettings.ServerType.TORRELIOHybrid:
+                case ServerSettings.ServerType.Hybrid:
                     enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case ServerSettings.ServerType.TORRELIOOnPremisse:
+                case ServerSettings.ServerType.Local:
                     enterpriseKey = string.Empty;
                     break;
             }

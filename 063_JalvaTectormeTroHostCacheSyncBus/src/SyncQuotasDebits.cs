@@ -325,14 +325,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 				// 360 key is turned on, and on-premise sends none. An unknown type keeps "".
 				switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
 				{
-					case ServerSettings.ServerType.CLOUD:
+					case ServerSettings.ServerType.Cloud:
 						enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
 						break;
-					case ServerSettings.ServerType.HYBRID:
+					case ServerSettings.ServerType.Hybrid:
 						enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ?
 																				  JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
 						break;
-					case ServerSettings.ServerType.ON_PREMISE:
+					case ServerSettings.ServerType.Local:
 						enterpriseKey = string.Empty;
 						break;
 				}
@@ -745,14 +745,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 				string enterpriseKey = "";
 				switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
 				{
-					case ServerSettings.ServerType.CLOUD:
+					case ServerSettings.ServerType.Cloud:
 						enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
 						break;
-					case ServerSettings.ServerType.HYBRID:
+					case ServerSettings.ServerType.Hybrid:
 						enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ?
 																				  JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
 						break;
-					case ServerSettings.ServerType.ON_PREMISE:
+					case ServerSettings.ServerType.Local:
 						enterpriseKey = string.Empty;
 						break;
 				}

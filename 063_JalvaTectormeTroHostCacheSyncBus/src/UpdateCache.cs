@@ -28,7 +28,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
             switch (Settings.ServerType)
             {
-                case ServerType.NddKeyCloud:
+                case ServerType.Cloud:
                     enterpriseKey = CloudTormetro.EnterpriseKeyCloud;
                     break;
                 case ServerType.Hybrid:
@@ -36,7 +36,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                         ? HybridTormetro.EnterpriseKey360
                         : string.Empty);
                     break;
-                case ServerType.Cloud:
+                case ServerType.Local:
                     enterpriseKey = string.Empty;
                     break;
                 default:

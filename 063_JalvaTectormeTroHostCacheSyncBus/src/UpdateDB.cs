@@ -457,7 +457,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
       // other type, sends an empty string.
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -468,7 +468,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -549,7 +549,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -560,7 +560,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -696,7 +696,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -707,7 +707,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -754,7 +754,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -765,7 +765,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -782,7 +782,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -793,7 +793,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -856,7 +856,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -867,7 +867,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -884,7 +884,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           enterpriseKey = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -895,7 +895,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           enterpriseKey = string.Empty;
           break;
       }
@@ -911,7 +911,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           keyPolicyUser = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -922,7 +922,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           keyPolicyUser = string.Empty;
           break;
       }
@@ -938,7 +938,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
           keyPolicyUser = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
           break;
 
@@ -949,7 +949,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
               : string.Empty;
           break;
 
-        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Enterprise:
+        case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
           keyPolicyUser = string.Empty;
           break;
       }
@@ -1125,7 +1125,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
           // a status API that does not answer, or a status API that reports a version below 5. Any
           // exception in these calls is caught below, so a failing status call skips the local
           // save instead of stopping the policy parameter sync.
-          if (JalvaTec.tormeTro.Host.Business.Settings.ServerType == ServerSettings.ServerType.Enterprise  || !_statusApi.IsWorking() || _statusApi.GetVersion() < 5)
+          if (JalvaTec.tormeTro.Host.Business.Settings.ServerType == ServerSettings.ServerType.Local  || !_statusApi.IsWorking() || _statusApi.GetVersion() < 5)
           {
             SaveUsbMonitorParameters(policyParameter);
           }
@@ -1163,7 +1163,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
       {
-        case ServerSettings.ServerType.JalvaTec_Cloud_Server:
+        case ServerSettings.ServerType.Cloud:
           address = ServerSettings.CloudTormetro.IsUseHTTPSCloud ? "https://" : "http://";
 
           if (ServerSettings.CloudTormetro.IsDatacenterJalvaTecCloud)

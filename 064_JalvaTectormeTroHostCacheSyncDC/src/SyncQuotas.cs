@@ -72,7 +72,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                         url += ServerSettings.CloudTormetro.OtherAddressCloud + "/nCWS_5/Quotas.asmx"; 
                     break;
 
-                case ServerSettings.ServerType.Hibrid:
+                case ServerSettings.ServerType.Hybrid:
                     url = ServerSettings.HybridTormetro.IsUseHTTPS360 ? "https://" : "http://";
                     url += ServerSettings.HybridTormetro.OtherAddress360 + "/nCWS_5/Quotas.asmx"; 
                     break;

@@ -23,7 +23,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
             string urlPrinterDataService = String.Empty;
             switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
             {
-                case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.ND_Cloud:
+                case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Cloud:
                     urlPrinterDataService = JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.IsUseHTTPSCloud ? "https://" : "http://";
                     if (JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.IsDatacenterJalvaTecCloud)
                     {
@@ -34,11 +34,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                         urlPrinterDataService += JalvaTec.tormeTro.Host.Business.ServerSettings.CloudTormetro.OtherAddressCloud + "/nCWS_5/Releaser.asmx";
                     }
                     break;
-                case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.ND_Hybrid_All_Printers_on_360:
+                case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Hybrid:
                     urlPrinterDataService = JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.IsUseHTTPS360 ? "https://" : "http://";
                     urlPrinterDataService += JalvaTec.tormeTro.Host.Business.ServerSettings.HybridTormetro.OtherAddress360 + "/nCWS_5/Releaser.asmx";
                     break;
-                case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.ND_Local:
+                case JalvaTec.tormeTro.Host.Business.ServerSettings.ServerType.Local:
                     urlPrinterDataService = JalvaTec.tormeTro.Host.Business.ServerSettings.LocalTormetro.UseHTTPS ? "https://" : "http://";
                     urlPrinterDataService += JalvaTec.tormeTro.Host.Business.ServerSettings.LocalTormetro.ServerAddress + "/nCWS_5/Releaser.asmx";
                     break;

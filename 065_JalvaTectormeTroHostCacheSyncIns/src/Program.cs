@@ -41,7 +41,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
             {
                 // Any exception that escapes, including the rethrows from the collection loops,
                 // ends up here as "1", and no marker is saved.
-                Registry.Write(RegistryRoot.CURRENT_USER, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "1");
+                Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "1");
                 return 1;
             }
         }
@@ -56,7 +56,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
             // method returns before the marker is saved.
             if (QuotaIfoAllocation.QuotasState == 0 || QuotaIfoAllocation.QuotaObjectType == QuotaObjectTypes.Disabled)   //se 0, nao tem que sincronizar as allocations
             {
-                Registry.Write(RegistryRoot.CURRENT_USER, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
+                Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
                 return 0;
             }
             
@@ -232,7 +232,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
             repUnSync = null;
 
             SalveLastID();
-            Registry.Write(RegistryRoot.CURRENT_USER, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
+            Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
             return 0;
 
 
@@ -258,7 +258,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
                         // empty key. On-premise servers always send an empty key.
                         enterpriseKey = ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360 ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                         break;
-                    case ServerSettings.ServerType.OnPremisse:
+                    case ServerSettings.ServerType.Local:
                         enterpriseKey = string.Empty;
                         break;
                     default:
@@ -272,19 +272,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
                 //Testa se o WS retornou string de erro, se sim utilizado a mesma string de retorno.
                 if (result is string)
                 {
-                    Registry.Write(RegistryRoot.CURRENT_USER, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "1");
+                    Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "1");
                     SalveLastID();
                     return 1;
                 }
 
-                Registry.Write(RegistryRoot.CURRENT_USER, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
+                Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
                 SalveLastID();                
                 return 0;
             }
             catch (Exception ex)
             {
                 EventLog.WriteEntry("JalvaTec tormeTro Host", ex.Message + ResourceHelper.GetString("InstallSyncSendDebitsError"), EventLogEntryType.Error);
-                Registry.Write(RegistryRoot.CURRENT_USER, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "1");
+                Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "1");
                 
                 SalveLastID();
 
@@ -303,7 +303,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
             if (insert > 0)
             {
                 // "last_debit_id" salvar o lastid em (SalveLastID quando mandar debitos manuais)
-                Registry.Write(RegistryRoot.CURRENT_USER, @"SYSTEM\CurrentControlSet\Control\Print\Printers", "last_debit_id", insert.ToString());
+                Registry.Write(RegistryRoot.CurrentUser, @"SYSTEM\CurrentControlSet\Control\Print\Printers", "last_debit_id", insert.ToString());
             }
         }
         

@@ -234,7 +234,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Service
             {
                 case Host.Business.ServerSettings.ServerType.Cloud:
                     return Host.Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
-                case Host.Business.ServerSettings.ServerType.HybridTormetro:
+                case Host.Business.ServerSettings.ServerType.Hybrid:
                     return Host.Business.ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360
                         ? Host.Business.ServerSettings.HybridTormetro.EnterpriseKey360
                         : string.Empty;

@@ -163,7 +163,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             pdFound.AddressName = ip;
 
             pdFound.SnmpEntry = new SnmpEntry();
-            pdFound.SnmpEntry.Version = SnmpVersion.SNMPv2c;
+            pdFound.SnmpEntry.Version = SnmpVersion.Version2;
             pdFound.SnmpEntry.CommunityRead = snmpCommunity;
 
             //verifica se o endereço IP já não esta na lista antes de cara a classe de gerenciamento de SNMP
@@ -209,7 +209,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
         {
             return _printerDiscardRules.Exists(d =>
                 (d.DiscardRuleType == DiscardRuleType.SerialNumber && d.DiscardRuleValue.Equals(printerDevice.SerialNumber, StringComparison.InvariantCultureIgnoreCase))
-                || (d.DiscardRuleType == DiscardRuleType.AddressName && d.DiscardRuleValue.Equals(printerDevice.AddressName, StringComparison.InvariantCultureIgnoreCase))
+                || (d.DiscardRuleType == DiscardRuleType.NetworkAddress && d.DiscardRuleValue.Equals(printerDevice.AddressName, StringComparison.InvariantCultureIgnoreCase))
             );
         }
 

@@ -40,21 +40,21 @@ namespace tormeTro.Host.Infra.Settings
 
             // Provider types are stored as the enum's integer rendered as a string, so a provider
             // value of 3 is written as "3".
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "DataProviderType", Convert.ToInt32(settings.HostDatabaseProviderType).ToString());
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "PrintersMonitorConnectString", settings.HostConnectionString);
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "CacheDataProviderType", Convert.ToInt32(settings.CacheDatabaseProviderType).ToString());
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "AccountsCacheConnectString", settings.CacheConnectionString);
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "Host360DataProviderType", Convert.ToInt32(settings.Host360DatabaseProviderType).ToString());
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "Host360ConnectionString", settings.Host360ConnectionString);
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "LdapSyncCacheDataProviderType", Convert.ToInt32(settings.LdapSyncCacheDatabaseProviderType).ToString());
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "LdapSyncCacheConnectionString", settings.LdapSyncCacheConnectionString);
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "DataProviderType", Convert.ToInt32(settings.HostDatabaseProviderType).ToString());
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "PrintersMonitorConnectString", settings.HostConnectionString);
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "CacheDataProviderType", Convert.ToInt32(settings.CacheDatabaseProviderType).ToString());
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "AccountsCacheConnectString", settings.CacheConnectionString);
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "Host360DataProviderType", Convert.ToInt32(settings.Host360DatabaseProviderType).ToString());
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "Host360ConnectionString", settings.Host360ConnectionString);
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "LdapSyncCacheDataProviderType", Convert.ToInt32(settings.LdapSyncCacheDatabaseProviderType).ToString());
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "LdapSyncCacheConnectionString", settings.LdapSyncCacheConnectionString);
             // WorkFolder goes under the JalvaTec root key, not under the Host subkey used by the
             // other values.
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec", "WorkFolder", settings.Workfolder);
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "StrongNameControl", settings.HostStrongName);
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec", "WorkFolder", settings.Workfolder);
+            Registry.Write(RegistryRoot.LocalMachine, "SOFTWARE\\JalvaTec\\tormeTro\\Host", "StrongNameControl", settings.HostStrongName);
             // The same strong name is written a second time, under the print Printers key, next to
             // StrongNameControl.
-            Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, "SYSTEM\\CurrentControlSet\\Control\\Print\\Printers", "JalvaTecSN", settings.HostStrongName);
+            Registry.Write(RegistryRoot.LocalMachine, "SYSTEM\\CurrentControlSet\\Control\\Print\\Printers", "JalvaTecSN", settings.HostStrongName);
         }
 
         /// <summary>

@@ -48,14 +48,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             // For a server type not listed below, _key stays null; LOCAL sets it to "" explicitly.
             switch (Settings.ServerType)
             {
-                case ServerSettings.ServerType.CLOUD:
+                case ServerSettings.ServerType.Cloud:
                     this._key = ServerSettings.CloudTormetro.EnterpriseKeyCloud;
                     break;
-                case ServerSettings.ServerType.HYBRID:
+                case ServerSettings.ServerType.Hybrid:
                     this._key = ServerSettings.HybridTormetro.EnterpriseKeyMPS;
 
                     break;
-                case ServerSettings.ServerType.LOCAL:
+                case ServerSettings.ServerType.Local:
                     this._key = "";
                     break;
 
@@ -317,7 +317,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
 
             // A stored value is reused as the host identity, and a new one is generated only when
             // the value is absent (the default is the empty string).
-            string strongName = Registry.Read(RegistryRoot.LOCAL_MACHINE
+            string strongName = Registry.Read(RegistryRoot.LocalMachine
                 , @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers"
                 , "JalvaTecSN"
                 , "");

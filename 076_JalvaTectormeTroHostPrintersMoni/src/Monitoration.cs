@@ -79,7 +79,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         {
             return _printerDiscardRules.Exists(
                     d => ((d.DiscardRuleType == DiscardRuleType.SerialNumber && d.DiscardRuleValue.Equals(printerDevice.SerialNumber, StringComparison.InvariantCultureIgnoreCase)) ||
-                        (d.DiscardRuleType == DiscardRuleType.IpAddress && d.DiscardRuleValue.Equals(printerDevice.AddressName, StringComparison.InvariantCultureIgnoreCase)))
+                        (d.DiscardRuleType == DiscardRuleType.NetworkAddress && d.DiscardRuleValue.Equals(printerDevice.AddressName, StringComparison.InvariantCultureIgnoreCase)))
                 );
         }
 
@@ -87,19 +87,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         {
             // This rule only applies to devices whose serial is empty or whitespace. The None type
             // never discards.
-            if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.None ||
+            if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.Disabled ||
                 (!string.IsNullOrWhiteSpace(printerDevice.SerialNumber)))
             {
                 return false;
             }
 
-            if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.All)
+            if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.AllDevices)
             {
                 return true;
             }
 
             // Specific rules must match the manufacturer. AllModels skips the model comparison.
-            if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.Specific &&
+            if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.ByManufacturer &&
                 _discardMonitorationRules.DiscardMonitorationPrinterRules.Exists(d =>
                     string.Equals(d.ManufacturerName, printerDevice.Manufacturer,
                         StringComparison.InvariantCultureIgnoreCase) &&

@@ -231,7 +231,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             gbHosLdapSyncConfigurations.Enabled = false;
             btnHostLdapSyncqlCePass.Enabled = false;
 
-            Object drivePath = Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE,
+            Object drivePath = Registry.Read(RegistryRoot.LocalMachine,
                                                     @"Software\JalvaTec\tormeTro\Host", "DataProviderType",
                                                     "");
             // A value read back as the empty default maps to 1. Mapping: 1 SQL Compact, 2 OLEDB
@@ -257,7 +257,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     gbSQLServerConfig.Enabled = true;
                     break;
             }
-            Object drivePath2 = Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE,
+            Object drivePath2 = Registry.Read(RegistryRoot.LocalMachine,
                                                     @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType",
                                                     "");
             var dataProviderTypeCache = Convert.ToInt32((drivePath2 == "") ? 1 : drivePath2);
@@ -299,7 +299,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     // Only this branch loads the stored password, so switching to SQL Compact
                     // later starts from an empty password.
                     _currentHost360SqlCePassword = Registry
-                        .Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "Host360ConnectionString", string.Empty)
+                        .Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Host360ConnectionString", string.Empty)
                         .ToString();
                     _host360SqlCePasswordChanged = false;
 
@@ -331,7 +331,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             #region Tab Host Ldap Sync
 
             Object host360DataProviderTypeResult = Registry.Read(
-                    RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "");
+                    RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "");
             // Only types 1 and 3 exist on this tab. Any other value leaves both the panel and the
             // password button disabled.
             int host360DataProviderType = Convert.ToInt32((host360DataProviderTypeResult == "") ? 1 : host360DataProviderTypeResult);
@@ -446,7 +446,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
         public static bool TestConnectionOLEDB(string dbServer, string dbUser, string dbPass, string dbName)
         {
             dbName = string.IsNullOrWhiteSpace(dbName) ? "Master" : dbName;
-            var provider = DataBaseProvider.CreateProvider(DataBaseProviders.SQLOLEDB,
+            var provider = DataBaseProvider.CreateProvider(DataBaseProviders.OleDb,
                     "Provider=SQLOLEDB.1; Data Source=" + dbServer + "; Initial Catalog=" + dbName + "; Application Name =tormeTroHost; User Id=" + dbUser + "; Password=" + dbPass + ";");
             provider.Connection.Open();
             provider.Connection.Close();
@@ -535,15 +535,15 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     // The SQL Compact options ignore the text boxes. The stored
                     // PrintersMonitorConnect value is decrypted and re-encrypted with the same key
                     // into PrintersMonitorConnectString.
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
                 }
                 else if (rbOLEDBCE.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "2");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "2");
                 }
                 else if (rbSQLServer.Checked)
                 {
@@ -557,7 +557,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         MessageBox.Show(ResourceHelper.GetString("FailedToTestConnectionWithDB") + txtDBName.Text + ". " + ResourceHelper.GetString("PleaseCheckInformationProvided") + ResourceHelper.GetString("Details") + ": " + ex.Message, ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         throw (ex);
                     }
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "3");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "3");
                     // Fields are joined with "|||" in the order user, password, database,
                     // instance. Example: sa, pw, HostDb, SRV gives "sa|||pw|||HostDb|||SRV".
                     Settings.PrintersMonitorConnectString = txtUser.Text + "|||" + txtPass.Text + "|||" + txtDBName.Text + "|||" + txtServer.Text;
@@ -573,7 +573,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         MessageBox.Show(ResourceHelper.GetString("FailedToTestConnectionWithDB") + txtDBName.Text + ". " + ResourceHelper.GetString("PleaseCheckInformationProvided") + ResourceHelper.GetString("Details") + ": " + ex.Message, ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         throw (ex);
                     }
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "4");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "4");
                     Settings.PrintersMonitorConnectString = txtUser.Text + "|||" + txtPass.Text + "|||" + txtDBName.Text + "|||" + txtServer.Text;
                 }
             }
@@ -586,16 +586,16 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 }
                 if (rbSQLCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
 
                 }
                 else if (rbOLEDBCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "2");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "2");
                 }
                 else if (rbSQLServer2.Checked)
                 {
@@ -609,7 +609,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         throw (ex);
                     }
 
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "3");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "3");
                     // Same "|||" layout as the Printers Monitor setting: user, password, database,
                     // instance.
                     JalvaTec.tormeTro.Host.Cache.Business.Settings.AccountsCacheConnectString = txtUser2.Text + "|||" + txtPass2.Text + "|||" + txtDBName2.Text + "|||" + txtServer2.Text;
@@ -629,7 +629,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         throw (ex);
                     }
 
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "4");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "4");
                     JalvaTec.tormeTro.Host.Cache.Business.Settings.AccountsCacheConnectString = txtUser2.Text + "|||" + txtPass2.Text + "|||" + txtDBName2.Text + "|||" + txtServer2.Text;
                 }
             }
@@ -654,15 +654,15 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
 
                 if (rbSQLCE.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
                 }
                 else if (rbOLEDBCE.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "2");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "2");
                 }
                 else if (rbSQLServer.Checked)
                 {
@@ -675,7 +675,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         MessageBox.Show(ResourceHelper.GetString("FailedToTestConnectionWithDB") + txtDBName.Text + ". " + ResourceHelper.GetString("PleaseCheckInformationProvided") + ResourceHelper.GetString("Details") + ": " + ex.Message, ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         throw (ex);
                     }
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "3");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "3");
                     Settings.PrintersMonitorConnectString = txtUser.Text + "|||" + txtPass.Text + "|||" + txtDBName.Text + "|||" + txtServer.Text;
                 }
                 else
@@ -689,7 +689,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         MessageBox.Show(ResourceHelper.GetString("FailedToTestConnectionWithDB") + txtDBName.Text + ". " + ResourceHelper.GetString("PleaseCheckInformationProvided") + ResourceHelper.GetString("Details") + ": " + ex.Message, ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         throw (ex);
                     }
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "4");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "4");
                     Settings.PrintersMonitorConnectString = txtUser.Text + "|||" + txtPass.Text + "|||" + txtDBName.Text + "|||" + txtServer.Text;
                 }
 
@@ -701,16 +701,16 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 }
                 if (rbSQLCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
 
                 }
                 else if (rbOLEDBCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "2");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "2");
                 }
                 else if (rbSQLServer2.Checked)
                 {
@@ -724,7 +724,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         throw (ex);
                     }
 
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "3");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "3");
                     JalvaTec.tormeTro.Host.Cache.Business.Settings.AccountsCacheConnectString = txtUser2.Text + "|||" + txtPass2.Text + "|||" + txtDBName2.Text + "|||" + txtServer2.Text;
 
 
@@ -741,7 +741,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         MessageBox.Show(ResourceHelper.GetString("FailedToTestConnectionWithDB") + txtDBName2.Text + ". " + ResourceHelper.GetString("PleaseCheckInformationProvided") + ResourceHelper.GetString("Details") + ": " + ex.Message, ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         throw (ex);
                     }
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "4");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "4");
                     JalvaTec.tormeTro.Host.Cache.Business.Settings.AccountsCacheConnectString = txtUser2.Text + "|||" + txtPass2.Text + "|||" + txtDBName2.Text + "|||" + txtServer2.Text;
                 }
                 // Reached only when both components were saved.
@@ -1018,7 +1018,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
 
             try
             {
-                var drivePath = Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")
+                var drivePath = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")
                     ?.ToString() + @"\tormeTroHost360.sdf";
 
                 if (!File.Exists(drivePath))
@@ -1168,7 +1168,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             {
                 // Always SQL Server and connected to Master, since the target catalog does not
                 // exist until the script has run.
-                var provider = DataBaseProvider.CreateProvider(DataBaseProviders.SQL2008,
+                var provider = DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer,
                     "Data Source=" + txtHost360SqlInstance.Text + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" +
                     txtHost360SqlUser.Text + "; Password=" + txtHost360SqlPass.Text + ";");
                 // Every occurrence of "DB_Name" in the script becomes the entered name. Example:
@@ -1243,7 +1243,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 {
                     if (_host360SqlCePasswordChanged)
                     {
-                        var connectionString = Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE,
+                        var connectionString = Registry.Read(RegistryRoot.LocalMachine,
                             @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")?.ToString() + @"\tormeTroHost360.sdf";
                         var engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", connectionString, Cryptography.Decrypt("<encryption-key>", _currentHost360SqlCePassword)));
                         // Compacting in place with the current password fails if that password no
@@ -1290,8 +1290,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
 
                 // Both values are written only after every check above has passed. A failed test
                 // leaves the previous registry state untouched.
-                Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "Host360ConnectionString", host360ConnectionString);
-                Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "Host360DataProviderType", host360DataProviderType);
+                Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Host360ConnectionString", host360ConnectionString);
+                Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Host360DataProviderType", host360DataProviderType);
             }
             catch (Exception ex)
             {
@@ -1545,9 +1545,9 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
 
                 if (rbLdapSyncCe.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "1");
+                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "1");
                     return true;
                 }
                 else if (rbHostLdapSyncSqlServer.Checked)
@@ -1569,8 +1569,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         throw (ex);
                     }
 
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "3");
-                    Registry.Write(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", ConnectionString);
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "3");
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", ConnectionString);
                 }
             }
             catch (Exception ex)

@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host.Tools.ExportPrintersData
                 // A V3 line has 17 fields: address, four web-login fields, SNMP name, version,
                 // then ten V3 fields. Any other version gives 9 fields, ending with the two
                 // community strings.
-                if (pd.SnmpEntry.Version == SnmpVersion.V3)
+                if (pd.SnmpEntry.Version == SnmpVersion.Version3)
                 {
                     line.Append(pd.SnmpEntry.UserReadV3).Append(",");
                     line.Append(pd.SnmpEntry.UserWriteV3).Append(",");

@@ -141,7 +141,7 @@ namespace JalvaTec.tormeTro.Host.Tools.ExportPrintersData
                         JalvaTec.tormeTro.Host.Business.SnmpVersion sversion = (JalvaTec.tormeTro.Host.Business.SnmpVersion)Enum.Parse(typeof(JalvaTec.tormeTro.Host.Business.SnmpVersion), fields[5]);
                         s.Version = sversion;
 
-                        if (s.Version == JalvaTec.tormeTro.Host.Business.SnmpVersion.V3)
+                        if (s.Version == JalvaTec.tormeTro.Host.Business.SnmpVersion.Version3)
                         {
                             s.UserReadV3 = fields[6];
                             s.UserWriteV3 = fields[7];

@@ -191,7 +191,7 @@ namespace JalvaTec.tormeTro.Host.Tools.QuotaRefresh
             string enterpriseName;
             switch (Settings.ServerType)
             {
-                case ServerType.NddCloud:
+                case ServerType.Cloud:
                     enterpriseKey = ServerSettings.CloudTormetro.EnterpriseKeyCloud;
                     enterpriseName = ServerSettings.CloudTormetro.EnterpriseNameCloud;
                     break;

@@ -1469,7 +1469,7 @@ namespace Pollux.Parser
             try
             {
                 reader = new XmlValidatingReader(ValidXml, XmlNodeType.Document, null);
-                reader.XmlResolver = null;
+                reader.XmlResolver = new NoXmlResolver();
                 reader.Schemas.Add(xmlSchColl);  
 
                 reader.ValidationType = ValidationType.Schema;
@@ -1510,7 +1510,7 @@ namespace Pollux.Parser
             try
             {
                 reader = new XmlValidatingReader(ValidXml, XmlNodeType.Document, null);
-                reader.XmlResolver = null;
+                reader.XmlResolver = new NoXmlResolver();
                 reader.Schemas.Add(xmlSchColl);  
                 reader.ValidationType = ValidationType.Schema;
                 reader.ValidationEventHandler += new ValidationEventHandler(ValidationHandler);

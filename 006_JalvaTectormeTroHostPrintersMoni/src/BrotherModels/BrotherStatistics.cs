@@ -159,7 +159,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         Statistic.AddCounter(_printerDevice, counter);
                         break;
                     case 891:
-                        counter = new Counter(CounterType.CopyTotal);
+                        counter = new Counter(CounterType.copyTotal);
                         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + index.ToString(), _printerDevice);
                         if (!_printerDevice.IsColor)
                             counter.Mono = counter.Total;

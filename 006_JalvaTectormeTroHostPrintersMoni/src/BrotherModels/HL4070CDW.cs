@@ -188,7 +188,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
                         case 25://fax printer                        
                         case 910://fax counter 
-                            counter = new Counter(CounterType.faxMono);
+                            counter = new Counter(CounterType.FaxMono);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + loopResultList.ToString(), _printerDevice);
                             if (!_printerDevice.IsColor)
                                 counter.Mono = counter.Total;
@@ -207,7 +207,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         case 45:                           
                         case 100:
                         case 899://mono copy counter
-                            counter = new Counter(CounterType.copyMono);
+                            counter = new Counter(CounterType.CopyMono);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + loopResultList.ToString(), _printerDevice);
                             if (!_printerDevice.IsColor)
                                 counter.Mono = counter.Total;
@@ -254,7 +254,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
                         case 1://Copy counter
                         case 895:
-                            counter = new Counter(CounterType.copyColor);
+                            counter = new Counter(CounterType.CopyColor);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + loopResultList.ToString(), _printerDevice);
                             if (!_printerDevice.IsColor)
                                 counter.Mono = counter.Total;
@@ -262,7 +262,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
                         case 903://Scanner counter
-                            counter = new Counter(CounterType.media);
+                            counter = new Counter(CounterType.Media);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + loopResultList.ToString(), _printerDevice);
                             if (!_printerDevice.IsColor)
                                 counter.Mono = counter.Total;

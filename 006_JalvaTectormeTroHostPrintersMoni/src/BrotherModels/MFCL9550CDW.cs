@@ -24,13 +24,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             // The COPY counter takes its total from the shared OIDGeneral value, not from this
             // model's own counter table.
-            var counter = new Counter(CounterType.COPY)
+            var counter = new Counter(CounterType.Copy)
             {
                 Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice)
             };
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.PRINT)
+            counter = new Counter(CounterType.Print)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", _printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice),
@@ -38,7 +38,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             };
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.FAX)
+            counter = new Counter(CounterType.Fax)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", _printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", _printerDevice),

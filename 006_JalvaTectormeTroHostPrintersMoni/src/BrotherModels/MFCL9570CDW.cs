@@ -100,10 +100,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
 
                     if (supply.Description.ToLower().Contains("belt"))
-                        supply.Type = SupplyType.BELT_UNIT;
+                        supply.Type = SupplyType.Belt_Unit;
 
                     if (supply.Description.ToLower().Contains("laser"))
-                        supply.Type = SupplyType.LASER;
+                        supply.Type = SupplyType.Laser;
 
                     // Descriptions containing "pf kit" are reported as fuser units.
                     if (supply.Description.ToLower().Contains("pf kit"))
@@ -120,11 +120,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter counter = new Counter(CounterType.COPY) { Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice) };
+            Counter counter = new Counter(CounterType.Copy) { Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice) };
 
             Statistic.AddCounter(this._printerDevice, counter);
 
-            counter = new Counter(CounterType.PRINT)
+            counter = new Counter(CounterType.Print)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this._printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this._printerDevice),
@@ -133,7 +133,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             Statistic.AddCounter(this._printerDevice, counter);
 
-            counter = new Counter(CounterType.FAX)
+            counter = new Counter(CounterType.Fax)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this._printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", this._printerDevice),

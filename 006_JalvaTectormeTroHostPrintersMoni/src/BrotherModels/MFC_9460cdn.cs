@@ -24,7 +24,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter counter = new Counter(CounterType.COPY);
+            Counter counter = new Counter(CounterType.Copy);
 
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             // Runs after Total is set, since mono is worked out as Total minus the color value
@@ -33,7 +33,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.PRINT);
+            counter = new Counter(CounterType.Print);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice);
             // Mono is taken as what is left over after color; e.g. total 1200 and color 300 give
@@ -42,14 +42,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.FAX);
+            counter = new Counter(CounterType.Fax);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", _printerDevice);
             counter.Mono = counter.Total - counter.Color;
 
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.SCANNER);
+            counter = new Counter(CounterType.Scanner);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", _printerDevice);
             counter.Mono = counter.Total - counter.Color;

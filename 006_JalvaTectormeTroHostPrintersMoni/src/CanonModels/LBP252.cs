@@ -93,7 +93,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             cC.Total = GetCounterFromList( 6);
             Statistic.AddCounter(_printerDevice, cC);
 
-            cC = new Counter(CounterType.Postcard);
+            cC = new Counter(CounterType.PostCard);
             cC.Total = GetCounterFromList( 7);
             Statistic.AddCounter(_printerDevice, cC);
 

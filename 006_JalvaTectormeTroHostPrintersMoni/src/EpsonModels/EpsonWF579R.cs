@@ -61,7 +61,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             new EpsonDefaultEngine(_printerDevice).LoadCountersList();
             Counter c = new Counter();
-            c.Type = CounterType.scanner;
+            c.Type = CounterType.Scanner;
             // Convert.ToInt32 on the string form throws when a reply is not numeric.
             c.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice).ToString()) 
                 + Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", _printerDevice).ToString());

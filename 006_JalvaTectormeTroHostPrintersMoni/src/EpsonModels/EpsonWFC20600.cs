@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             s2.Level = s2.StatusRemain;
             _printerDevice.SuppliesList.Add(s2);
 
-            Supply s3 = new Supply(SupplyType.wasteInk);
+            Supply s3 = new Supply(SupplyType.WasteInk);
             // The waste ink box is read from slot 6 of the vendor supply table.
             s3.Description = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.5.1.6", _printerDevice).ToString();
             s3.StatusRemain = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.6", _printerDevice));
@@ -127,13 +127,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             new EpsonDefaultEngine(_printerDevice).LoadCountersList();
             foreach (Counter s in _printerDevice.CountersList.ToList())
             {
-                if (s.Type == CounterType.scanner)
+                if (s.Type == CounterType.Scanner)
                 {
                     _printerDevice.CountersList.Remove(s);
                 }
             }
 
-            Counter c = new Counter(CounterType.scanner)
+            Counter c = new Counter(CounterType.Scanner)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice)
                         + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", _printerDevice),

@@ -93,7 +93,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Scanner counters the engine may already have added are not removed before this one
             // is appended.
             new EpsonDefaultEngine(_printerDevice).LoadCountersList();
-            Counter c = new Counter(CounterType.scanner);
+            Counter c = new Counter(CounterType.Scanner);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice)
                         + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", _printerDevice)

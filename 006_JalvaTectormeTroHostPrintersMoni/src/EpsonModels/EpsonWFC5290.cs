@@ -56,7 +56,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             int c = 1;
             foreach(Supply s in _printerDevice.SuppliesList)
             {
-                if (s.Type.Equals(SupplyType.inkCartridge))
+                if (s.Type.Equals(SupplyType.InkCartridge))
                 {                    
                     // Only ink cartridges take a part number from the description table; other
                     // supplies keep the one the engine gave them.

@@ -63,19 +63,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // yellow 4.
             foreach (Supply s in _printerDevice.SuppliesList)
             {
-                if (s.Type.Equals(SupplyType.inkCartridge) && s.ColorantValue.ToLower().Contains("black"))
+                if (s.Type.Equals(SupplyType.InkCartridge) && s.ColorantValue.ToLower().Contains("black"))
                 {
                     s.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1.1", _printerDevice).ToString();
                 }
-                if (s.Type.Equals(SupplyType.inkCartridge) && s.ColorantValue.ToLower().Contains("cyan"))
+                if (s.Type.Equals(SupplyType.InkCartridge) && s.ColorantValue.ToLower().Contains("cyan"))
                 {
                     s.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1.2", _printerDevice).ToString();
                 }
-                if (s.Type.Equals(SupplyType.inkCartridge) && s.ColorantValue.ToLower().Contains("magenta"))
+                if (s.Type.Equals(SupplyType.InkCartridge) && s.ColorantValue.ToLower().Contains("magenta"))
                 {
                     s.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1.3", _printerDevice).ToString();
                 }
-                if (s.Type.Equals(SupplyType.inkCartridge) && s.ColorantValue.ToLower().Contains("yellow"))
+                if (s.Type.Equals(SupplyType.InkCartridge) && s.ColorantValue.ToLower().Contains("yellow"))
                 {
                     s.SerialNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.9.1.4", _printerDevice).ToString();
                 }
@@ -94,7 +94,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     _printerDevice.CountersList.Remove(s);
                 }
-                if (s.Type.Equals(CounterType.scanner))
+                if (s.Type.Equals(CounterType.Scanner))
                 {
                     _printerDevice.CountersList.Remove(s);
                 }
@@ -107,7 +107,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Cleaning mono is derived: Total 40 with Color 15 gives 25.
             c.Mono = c.Total - c.Color;
             Statistic.AddCounter(_printerDevice, c);
-            Counter counter = new Counter(CounterType.scanner)
+            Counter counter = new Counter(CounterType.Scanner)
             {                
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice),
                 Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", _printerDevice)

@@ -59,13 +59,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (Counter s in _printerDevice.CountersList.ToList())
             {
                 // Only the first scanner counter is removed; the break stops at one.
-                if (s.Type.Equals(CounterType.scanner))
+                if (s.Type.Equals(CounterType.Scanner))
                 {
                     _printerDevice.CountersList.Remove(s);
                     break;
                 }
             }
-            Counter c = new Counter(CounterType.scanner)
+            Counter c = new Counter(CounterType.Scanner)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice)
                         + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.2", _printerDevice),
@@ -107,7 +107,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                 }
                 // Waste toner takes row 5 of the same table with no trimming of the reply.
-                if (s.Type == SupplyType.wasteToner)
+                if (s.Type == SupplyType.WasteToner)
                 {
                     s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.28.1.1.18.1.5", _printerDevice).ToString();
                 }

@@ -67,7 +67,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (Counter s in _printerDevice.CountersList.ToList())
             {
-                if (s.Type == CounterType.scanner)
+                if (s.Type == CounterType.Scanner)
                 {
                     // Only the first scanner counter is removed before the replacement is added.
                     _printerDevice.CountersList.Remove(s);
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
             }
             Counter c = new Counter();
-            c.Type = CounterType.scanner;
+            c.Type = CounterType.Scanner;
             // Unlike sibling models, only row 1 is read; row 2 is not added.
             c.Total = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice).ToString());
             c.Color = Convert.ToInt32(SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.7.3.1", _printerDevice).ToString());

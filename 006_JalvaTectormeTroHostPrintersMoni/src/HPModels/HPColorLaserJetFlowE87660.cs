@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             supply.ColorantValue = "Yellow";
                         }
                     }
-                    if (supply.Type == SupplyType.DeveloperCartridge)
+                    if (supply.Type == SupplyType.DEVELOPERCARTRIDGE)
                     {
                         if (supply.Description.ToLower().Contains("noir") || supply.Description.ToLower().Contains("preto") || supply.Description.ToLower().Contains("negro"))
                         {

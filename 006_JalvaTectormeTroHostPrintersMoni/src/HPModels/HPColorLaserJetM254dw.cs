@@ -82,7 +82,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 _counter.Color = (int)Convert.ToDouble(_node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", _nsddmgr).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 Statistic.AddCounter(_printerDevice, _counter);
 
-                _counter = new Counter(CounterType.DUPLEX);
+                _counter = new Counter(CounterType.Duplex);
                 // A missing DuplexSheets element makes SelectSingleNode return null and this line
                 // throw, after the earlier counters for this subunit were already added.
                 _counter.Total = Convert.ToInt32(_node.SelectSingleNode("dd:DuplexSheets", _nsddmgr).InnerText);

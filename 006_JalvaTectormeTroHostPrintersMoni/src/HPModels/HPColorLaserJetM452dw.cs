@@ -54,7 +54,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 _counter.Color = (int)Convert.ToDouble(_node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", _nsddmgr).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 Statistic.AddCounter(_printerDevice, _counter);
 
-                _counter = new Counter(CounterType.DUPLEX);
+                _counter = new Counter(CounterType.Duplex);
                 _counter.Total = Convert.ToInt32(_node.SelectSingleNode("dd:DuplexSheets", _nsddmgr).InnerText);
                 Statistic.AddCounter(_printerDevice, _counter);
             }

@@ -97,7 +97,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // waste unit ends up with its specific type.
                 if (_supply.Description.ToLower().Contains("kit do fusor"))
                 {
-                    _supply.Type = SupplyType.FUSER;
+                    _supply.Type = SupplyType.Fuser;
                 }
 
                 if (_supply.Description.ToLower().Contains("unidade de coleta"))

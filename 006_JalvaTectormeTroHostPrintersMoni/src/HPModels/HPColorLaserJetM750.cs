@@ -564,7 +564,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // Supplies typed "other" are reported as waste barrels; the description checks
                 // below can still change the type afterwards.
-                if (item.Type == SupplyType.other)
+                if (item.Type == SupplyType.Other)
                 {
                     item.Type = SupplyType.WasteBarrel;
                 }

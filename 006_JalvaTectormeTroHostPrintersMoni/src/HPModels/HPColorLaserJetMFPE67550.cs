@@ -82,7 +82,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.7");
                 }
-                if (item.Type == SupplyType.ADFKit && item.Description.ToLower().Contains("document feeder kit"))
+                if (item.Type == SupplyType.AdfKit && item.Description.ToLower().Contains("document feeder kit"))
                 {
                     item.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.8");
                 }

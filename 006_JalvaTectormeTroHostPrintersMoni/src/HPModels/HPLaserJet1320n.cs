@@ -31,7 +31,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             totalCounter.Mono = basicCounter.Mono;
             Statistic.AddCounter(_printerDevice, totalCounter);
 
-            var faxCounter = new Counter(CounterType.FAX);
+            var faxCounter = new Counter(CounterType.Fax);
             // A failure here propagates, because no catch surrounds any of these reads.
             faxCounter.Total = faxCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0",
                 _printerDevice);

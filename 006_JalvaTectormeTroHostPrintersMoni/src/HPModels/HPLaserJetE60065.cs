@@ -48,19 +48,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             };
             Statistic.AddCounter(_printerDevice, partsCounter);
 
-            Counter pagesCounter = new Counter(CounterType.pages)
+            Counter pagesCounter = new Counter(CounterType.Pages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", _printerDevice)
             };
             Statistic.AddCounter(_printerDevice, pagesCounter);
 
-            Counter srcPagesCountr = new Counter(CounterType.scannedPages)
+            Counter srcPagesCountr = new Counter(CounterType.ScannedPages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", _printerDevice)
             };
             Statistic.AddCounter(_printerDevice, srcPagesCountr);
 
-            Counter printedPagesCounter = new Counter(CounterType.printedPages)
+            Counter printedPagesCounter = new Counter(CounterType.PrintedPages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", _printerDevice)
             };

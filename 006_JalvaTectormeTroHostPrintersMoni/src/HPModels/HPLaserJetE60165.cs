@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // monoPrints counter gets Mono set to its Total.
             foreach (Counter count in _printerDevice.CountersList.ToList())
             {
-                if (count.Type.Equals(CounterType.monoPrints))
+                if (count.Type.Equals(CounterType.MonoPrints))
                 {
                     count.Mono = count.Total;
                     break;
@@ -76,14 +76,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             partsCounter.Mono = partsCounter.Total;
             Statistic.AddCounter(_printerDevice, partsCounter);
 
-            Counter pagesCounter = new Counter(CounterType.pages);
+            Counter pagesCounter = new Counter(CounterType.Pages);
             // The pages counter here uses a different OID branch from the other models'
             // .8.5.1.3.0.
             pagesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", _printerDevice);
             pagesCounter.Mono = pagesCounter.Total;
             Statistic.AddCounter(_printerDevice, pagesCounter);
 
-            Counter srcPagesCountr = new Counter(CounterType.scannedPages);
+            Counter srcPagesCountr = new Counter(CounterType.ScannedPages);
             srcPagesCountr.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.10.0", _printerDevice);
             srcPagesCountr.Mono = srcPagesCountr.Total;
             Statistic.AddCounter(_printerDevice, srcPagesCountr);
@@ -95,7 +95,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             copiedPagesCounter.Mono = copiedPagesCounter.Total;
             Statistic.AddCounter(_printerDevice, copiedPagesCounter);
 
-            Counter printedPagesCounter = new Counter(CounterType.printedPages);
+            Counter printedPagesCounter = new Counter(CounterType.PrintedPages);
             printedPagesCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", _printerDevice);
             printedPagesCounter.Mono = printedPagesCounter.Total;
             Statistic.AddCounter(_printerDevice, printedPagesCounter);

@@ -155,13 +155,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             };
             Statistic.AddCounter(_printerDevice, partsCounter);
 
-            Counter pagesCounter = new Counter(CounterType.pages)
+            Counter pagesCounter = new Counter(CounterType.Pages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0", _printerDevice)
             };
             Statistic.AddCounter(_printerDevice, pagesCounter);
 
-            Counter copiedPagesCounter = new Counter(CounterType.copiedPages)
+            Counter copiedPagesCounter = new Counter(CounterType.CopiedPages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.11.0", _printerDevice)
             };
@@ -175,7 +175,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             };
             Statistic.AddCounter(_printerDevice, printedPagesCounter);
 
-            Counter duplexCounter = new Counter(CounterType.printedPages)
+            Counter duplexCounter = new Counter(CounterType.PrintedPages)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.26.0", _printerDevice)
             };

@@ -101,13 +101,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			Statistic.AddCounter(base._printerDevice, counter1);
 			// Each counter below reads one SNMP value into Mono and copies it to Total. Only the
 			// CounterType and the last OID index differ.
-			Counter counter2 = new Counter(CounterType.FAX_SENT)
+			Counter counter2 = new Counter(CounterType.Fax_Sent)
 			{
 				Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.258.0", base._printerDevice)
 			};
 			counter2.Total = counter2.Mono;
 			Statistic.AddCounter(base._printerDevice, counter2);
-			Counter counter3 = new Counter(CounterType.ADF)
+			Counter counter3 = new Counter(CounterType.Adf)
 			{
 				Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0", base._printerDevice)
 			};

@@ -111,7 +111,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 }
 
-                JalvaTec.tormeTro.Host.Business.Supplies.Supply supply1 = new JalvaTec.tormeTro.Host.Business.Supplies.Supply(JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.Photoconductor);
+                JalvaTec.tormeTro.Host.Business.Supplies.Supply supply1 = new JalvaTec.tormeTro.Host.Business.Supplies.Supply(JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.PhotoConductor);
 
                 supply1.Description = "Photoconductor";
                 // -2 marks the capacity as not applicable, and the level is the remaining

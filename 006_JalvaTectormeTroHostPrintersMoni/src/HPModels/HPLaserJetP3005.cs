@@ -27,7 +27,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, counterObject);
 
             //CopyPages
-            counterObject = new Counter(CounterType.CopyTotal);
+            counterObject = new Counter(CounterType.copyTotal);
             counterObject.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.26.0", _printerDevice);
             counterObject.Mono = counterObject.Total;
             Statistic.AddCounter(_printerDevice, counterObject);

@@ -119,7 +119,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counter.Mono = counter.Total;
                 }
 
-                if (counter.Type == CounterType.Fax || counter.Type == CounterType.CopyTotal || counter.Type == CounterType.FaxMono)
+                if (counter.Type == CounterType.Fax || counter.Type == CounterType.copyTotal || counter.Type == CounterType.FaxMono)
                 {
                     counter.Mono = counter.Total;
                 }

@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 				}
 				// Each block fetches its level from a fixed Printer-MIB index (1 to 5). This
 				// relies on the device always listing supplies in that order.
-				if (supply.Description.ToLower().Contains("kit aliment") && supply.Type == SupplyType.OTHER)
+				if (supply.Description.ToLower().Contains("kit aliment") && supply.Type == SupplyType.Other)
 				{
 					supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", base._printerDevice);
 					string[] strArrays1 = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", base._printerDevice).ToString().Split(new char[] { ' ' });

@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (XmlNode productUsageOidTotalImpressionsNode in productUsageOidTotalImpressions)
             {
-					counter = new Counter(CounterType.prints);
+					counter = new Counter(CounterType.Prints);
 					// A missing element makes SelectSingleNode return null and then InnerText
 					// throws, as does non-integer text in Convert.ToInt32. Nothing in this method
 					// catches either, so one bad field stops every counter after it.
@@ -74,7 +74,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                     // This duplex counter is built and filled but never passed to AddCounter. The
                     // next assignment to counter replaces it.
-                    counter = new Counter(CounterType.duplex);
+                    counter = new Counter(CounterType.Duplex);
                     counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:DuplexSheets", nsmgr).InnerText);
 
                     // This is an absolute path, so every UsageByMedia under every PrinterSubunit
@@ -89,7 +89,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         switch (productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MediaSizeName", nsmgr).InnerText.ToLower())
                         {
                             case "na_letter_8.5x11in":
-                                counter = new Counter(CounterType.letter);
+                                counter = new Counter(CounterType.Letter);
                                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                                 counter.Color = counter.Total - counter.Mono;
@@ -100,7 +100,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 break;
 
                             case "na_legal_8.5x14in":
-                                counter = new Counter(CounterType.legal);
+                                counter = new Counter(CounterType.Legal);
                                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                                 counter.Color = counter.Total - counter.Mono;
@@ -111,7 +111,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 break;
 
                             case "iso_a4_210x297mm":
-                                counter = new Counter(CounterType.a4);
+                                counter = new Counter(CounterType.A4);
                                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                                 counter.Color = counter.Total - counter.Mono;
@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 break;
 
                             case "iso_a3_297x420mm":
-                                counter = new Counter(CounterType.a3);
+                                counter = new Counter(CounterType.A3);
                                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                                 counter.Color = counter.Total - counter.Mono;
@@ -133,7 +133,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 break;
 
                             case "iso_a5_148x210mm":
-                                counter = new Counter(CounterType.a5);
+                                counter = new Counter(CounterType.A5);
                                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                                 counter.Color = counter.Total - counter.Mono;
@@ -144,7 +144,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 break;
 
                             case "na_executive_7.25x10.5in":
-                                counter = new Counter(CounterType.executive);
+                                counter = new Counter(CounterType.Executive);
                                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                                 counter.Color = counter.Total - counter.Mono;
@@ -166,7 +166,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                     // Scans come only from ScanImages. The 7500 class instead adds the AdfImages
                     // and FlatbedImages counts together.
-                    counter = new Counter(CounterType.scans);
+                    counter = new Counter(CounterType.Scans);
                     counter.Total = Convert.ToInt32(productUsageOidScannerNode.SelectSingleNode("dd:ScanImages", nsmgr).InnerText);
                     if (counter.Total > 0)
                     {
@@ -179,7 +179,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (XmlNode productUsageOidCopiesNode in productUsageOidCopies)
             {
-                    counter = new Counter(CounterType.copies);
+                    counter = new Counter(CounterType.Copies);
                     counter.Total = Convert.ToInt32(productUsageOidCopiesNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                     counter.Mono = Convert.ToInt32(productUsageOidCopiesNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                     counter.Color = counter.Total - counter.Mono;
@@ -196,14 +196,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                     // A missing TotalImpressions or TotalImagesSent throws here, because this
                     // class has no try/catch around the fax fields.
-                    counter = new Counter(CounterType.fax);
+                    counter = new Counter(CounterType.Fax);
                     counter.Total = Convert.ToInt32(productUsageOidFaxNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                     if (counter.Total > 0)
                     {
                         Statistic.AddCounter(_printerDevice, counter);
                     }
 
-                    counter = new Counter(CounterType.faxImages);
+                    counter = new Counter(CounterType.FaxImages);
                     counter.Total = Convert.ToInt32(productUsageOidFaxNode.SelectSingleNode("dd:TotalImagesSent", nsmgr).InnerText);
                     if (counter.Total > 0)
                     {

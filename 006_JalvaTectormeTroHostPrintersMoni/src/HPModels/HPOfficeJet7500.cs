@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (XmlNode productUsageOidTotalImpressionsNode in productUsageOidTotalImpressions)
             {
-                counter = new Counter(CounterType.prints);
+                counter = new Counter(CounterType.Prints);
                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                 _trace.Write("Valor print mono : " + counter.Mono);
                 // Colour is read directly from ColorImpressions here, so Mono + Color need not
@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Statistic.AddCounter(_printerDevice, counter);
 
                 _trace.Write("Counter a4 util");
-                counter = new Counter(CounterType.a4Util);
+                counter = new Counter(CounterType.A4Util);
                 // A4-equivalent counts can be fractional. They are parsed with the invariant
                 // culture so "12.5" reads the same on any host locale, and the cast truncates
                 // toward zero, so 12.9 becomes 12.
@@ -74,14 +74,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 _trace.Write("Counter total");
                 // Total here is recomputed as Mono + Color, while the prints counter above keeps
                 // the device's own TotalImpressions.
-                counter = new Counter(CounterType.total);
+                counter = new Counter(CounterType.Total);
                 counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                 counter.Color = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:ColorImpressions", nsmgr).InnerText);
                 counter.Total = counter.Color + counter.Mono;
                 Statistic.AddCounter(_printerDevice, counter);
 
                 _trace.Write("Counter duplex");
-                counter = new Counter(CounterType.duplex);
+                counter = new Counter(CounterType.Duplex);
                 // Unlike the 6500 class, the duplex count is recorded.
                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:DuplexSheets", nsmgr).InnerText);
 				Statistic.AddCounter(_printerDevice, counter);
@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // A4 and A3 sum Mono and Color. The other sizes derive Color as Total -
                         // Mono, for example Total 40 with Mono 30 gives Color 10.
                         case "iso_a4_210x297mm":
-                            counter = new Counter(CounterType.a4);
+                            counter = new Counter(CounterType.A4);
                             counter.Color = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:ColorImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Total = counter.Mono + counter.Color;
@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "iso_a3_297x420mm": //a3
-                            counter = new Counter(CounterType.a3);
+                            counter = new Counter(CounterType.A3);
                             counter.Color = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:ColorImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Total = counter.Mono + counter.Color;
@@ -114,7 +114,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "iso_a5_148x210mm":
-                            counter = new Counter(CounterType.a5);
+                            counter = new Counter(CounterType.A5);
                             counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Color = counter.Total - counter.Mono;
@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "na_executive_7.25x10.5in":
-                            counter = new Counter(CounterType.executive);
+                            counter = new Counter(CounterType.Executive);
                             counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Color = counter.Total - counter.Mono;
@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "jis_b5_182x257mm":
-                            counter = new Counter(CounterType.b5);
+                            counter = new Counter(CounterType.B5);
                             counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Color = counter.Total - counter.Mono;
@@ -138,9 +138,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "jpn_hagaki_100x148mm":
-                            // This case records under CounterType.b5, the same type as the JIS B5
+                            // This case records under CounterType.B5, the same type as the JIS B5
                             // case above.
-                            counter = new Counter(CounterType.b5);
+                            counter = new Counter(CounterType.B5);
                             counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Color = counter.Total - counter.Mono;
@@ -148,7 +148,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "iso_a6_105x148mm": //a6
-                            counter = new Counter(CounterType.a6);
+                            counter = new Counter(CounterType.A6);
                             counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Color = counter.Total - counter.Mono;
@@ -187,7 +187,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (XmlNode productUsageOidScannerNode in productUsageOidScanner)
             {
-                var counterScan = new Counter(CounterType.scans);
+                var counterScan = new Counter(CounterType.Scans);
                 // The scan total is ADF images plus flatbed images, for example 120 + 35 = 155.
                 counterScan.Total = Convert.ToInt32(productUsageOidScannerNode.SelectSingleNode("dd:AdfImages", nsmgr).InnerText);
                 counterScan.Total += Convert.ToInt32(productUsageOidScannerNode.SelectSingleNode("dd:FlatbedImages", nsmgr).InnerText);
@@ -200,7 +200,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (XmlNode productUsageOidFaxNode in productUsageOidFax)
             {
                 _trace.Write("Counter fax");
-                Counter counterFax = new Counter(CounterType.fax);
+                Counter counterFax = new Counter(CounterType.Fax);
                 // A missing or non-numeric fax field is swallowed, and the counter is still added
                 // with the Total it had when constructed.
                 try
@@ -210,7 +210,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 catch { /*Ignorar */ }
                 Statistic.AddCounter(_printerDevice, counterFax);
 
-                counterFax = new Counter(CounterType.faxImages);
+                counterFax = new Counter(CounterType.FaxImages);
                 try
                 {
                     counterFax.Total = Convert.ToInt32(productUsageOidFaxNode.SelectSingleNode("dd:TotalImagesSent", nsmgr).InnerText);

@@ -162,14 +162,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
                         case "iso_c5_162x229mm":
-                            counter = new Counter(CounterType.C5);
+                            counter = new Counter(CounterType.c5);
                             counter.Total = Convert.ToInt32(itemruleta.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(itemruleta.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
                         case "iso_c6_114x162mm":
-                            counter = new Counter(CounterType.C6);
+                            counter = new Counter(CounterType.c6);
                             counter.Total = Convert.ToInt32(itemruleta.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(itemruleta.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;

@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         public override void LoadCountersList()
         {
-            var Counter = new Counter(CounterType.IMPRESSAO);
+            var Counter = new Counter(CounterType.Impressao);
             Counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, Counter);
 
@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Only the parse result is used here; total itself is never read afterwards.
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11", _printerDevice).ToString(), out total))
             {
-                Counter = new Counter(CounterType.TOTAL);
+                Counter = new Counter(CounterType.Total);
                 Counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
                 Counter.Mono = Counter.Total;
                 // Mono is first set from Total and then immediately overwritten by the device's

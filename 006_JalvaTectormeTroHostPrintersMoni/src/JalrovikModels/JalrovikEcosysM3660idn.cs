@@ -59,7 +59,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string serial = "";
             foreach (var s in _printerDevice.SuppliesList)
             {
-                if (s.Type == SupplyType.tonerCartridge)
+                if (s.Type == SupplyType.TonerCartridge)
                 {
                     // This reads a single fixed index, so if the base list held several toner
                     // entries they would all get the same value.

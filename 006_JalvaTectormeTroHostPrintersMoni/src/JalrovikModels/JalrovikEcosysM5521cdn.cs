@@ -57,7 +57,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (var s in _printerDevice.SuppliesList)
             {
-                if (s.Type == SupplyType.tonerCartridge)
+                if (s.Type == SupplyType.TonerCartridge)
                 {
                     // The colorant comparison is case sensitive, so "Black" would not match. Each
                     // colour reads its own index of the same SNMP column.

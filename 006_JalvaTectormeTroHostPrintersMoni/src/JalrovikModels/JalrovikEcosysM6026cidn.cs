@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // IMPRESSAO keeps only its Total; any mono/color split from the base is cleared to
                 // zero.
-                if (c.Type == CounterType.IMPRESSAO)
+                if (c.Type == CounterType.Impressao)
                 {
                     c.Mono = 0;
                     c.Color = 0;
@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // BASIC, INTERMEDIATE and FULL come from indexes 1 to 3 of the same row; the "_2"
             // variants read the same columns at row 2.
-            var counter = new Counter(CounterType.BASIC);
+            var counter = new Counter(CounterType.Basic);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
@@ -61,7 +61,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.FULL);
+            counter = new Counter(CounterType.Full);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 

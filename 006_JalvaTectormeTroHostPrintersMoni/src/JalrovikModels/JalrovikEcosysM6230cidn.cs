@@ -45,25 +45,25 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // ToLower throws if ColorantValue is null on a toner entry. Each colour sets both
                 // the description and the part number from its own index.
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower() == "cyan")
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower() == "cyan")
                 {
                     serial = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
                     s.Description = "Toner Cyan " + serial;
                     s.PartNumber = serial;
                 }
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower() == "magenta")
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower() == "magenta")
                 {
                     serial = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", _printerDevice).ToString();
                     s.Description = "Toner Magenta " + serial;
                     s.PartNumber = serial;
                 }
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower() == "yellow")
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower() == "yellow")
                 {
                     serial = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", _printerDevice).ToString();
                     s.Description = "Toner Yellow " + serial;
                     s.PartNumber = serial;
                 }
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower() == "black")
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower() == "black")
                 {
                     serial = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", _printerDevice).ToString();
                     s.Description = "Toner Black " + serial;

@@ -44,19 +44,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (var s in _printerDevice.SuppliesList)
             {
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower().Equals("cyan"))
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower().Equals("cyan"))
                 {
                     s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
                 }
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower().Equals("magenta"))
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower().Equals("magenta"))
                 {
                     s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", _printerDevice).ToString();
                 }
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower().Equals("yellow"))
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower().Equals("yellow"))
                 {
                     s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", _printerDevice).ToString();
                 }
-                if (s.Type == SupplyType.tonerCartridge && s.ColorantValue.ToLower().Equals("black"))
+                if (s.Type == SupplyType.TonerCartridge && s.ColorantValue.ToLower().Equals("black"))
                 {
                     s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", _printerDevice).ToString();
                 }

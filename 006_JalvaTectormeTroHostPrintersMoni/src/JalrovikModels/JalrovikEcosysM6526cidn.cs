@@ -26,7 +26,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (var c in _printerDevice.CountersList)
             {
-                if (c.Type == CounterType.IMPRESSAO)
+                if (c.Type == CounterType.Impressao)
                 {
                     c.Mono = 0;
                     c.Color = 0;

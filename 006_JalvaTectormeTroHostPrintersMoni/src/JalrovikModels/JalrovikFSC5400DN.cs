@@ -37,7 +37,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter counterItem = new Counter(CounterType.DEVICE);
+            Counter counterItem = new Counter(CounterType.Device);
             counterItem.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, counterItem);
 

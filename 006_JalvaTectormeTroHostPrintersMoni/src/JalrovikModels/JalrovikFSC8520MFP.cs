@@ -28,7 +28,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (var counter in _printerDevice.CountersList)
             {
                 //zera cores falsas
-                if (counter.Type == CounterType.TOTAL)
+                if (counter.Type == CounterType.Total)
                 {
                     counter.Mono = 0;
                     counter.Color = 0;

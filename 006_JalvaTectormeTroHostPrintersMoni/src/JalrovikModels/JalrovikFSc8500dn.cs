@@ -24,18 +24,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         public override void LoadCountersList()
         {
-            Counter counter = new Counter(CounterType.TOTAL);
+            Counter counter = new Counter(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             // Prints and scans are read as one figure and recorded entirely as mono; no color part
             // is read for them.
-            counter = new Counter(CounterType.PRINTS);
+            counter = new Counter(CounterType.Prints);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.COPIES);
+            counter = new Counter(CounterType.Copies);
             // Copies come as separate mono and color values, and the total is their sum, e.g. 1200
             // mono and 300 color give 1500.
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.2.1.1.3.1.1", _printerDevice);
@@ -43,7 +43,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = counter.Mono + counter.Color;
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.SCANS);
+            counter = new Counter(CounterType.Scans);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);

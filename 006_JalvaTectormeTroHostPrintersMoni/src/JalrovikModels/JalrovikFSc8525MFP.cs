@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadCountersList()
         {
         
-            Counter counter = new Counter(CounterType.TOTAL);
+            Counter counter = new Counter(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             // A mono device puts its whole total into Mono. A color device adds up per-size mono
             // values 1 to 9, and the rest of the total counts as color.
@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.PRINTS);
+            counter = new Counter(CounterType.Prints);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", _printerDevice);
             // Color prints add up two separate entries, .2.3 and .2.2, and mono comes from .2.1.
             // Total is mono plus color.
@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = counter.Mono + counter.Color;
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.COPIES);
+            counter = new Counter(CounterType.Copies);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", _printerDevice);
             // Copies use the same split as prints under the .1.1 branch: entry 1 is mono, and
             // entries 3 and 2 together make color.

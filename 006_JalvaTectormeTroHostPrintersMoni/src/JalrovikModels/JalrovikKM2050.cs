@@ -70,7 +70,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
-            c = new Counter(CounterType.ScanFAX);
+            c = new Counter(CounterType.ScanFax);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 

@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, _c);
             #endregion
             #region Todas
-            Counter jalrovikCounter = new Counter(CounterType.total);
+            Counter jalrovikCounter = new Counter(CounterType.Total);
             // Preto
             jalrovikCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", _printerDevice);
             // Colorido RGB color impressora colorida
@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, jalrovikCounter);
             #endregion
             #region Impressão
-            jalrovikCounter = new Counter(CounterType.print);
+            jalrovikCounter = new Counter(CounterType.Print);
             // Preto
             jalrovikCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.2.1", _printerDevice);
             // Colorido RGB color impressora colorida
@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #endregion
             #region Cópia
             // Todas as cópias
-            jalrovikCounter = new Counter(CounterType.copy);
+            jalrovikCounter = new Counter(CounterType.Copy);
             // Preto
             jalrovikCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", _printerDevice);
             // Colorido RGB color impressora colorida
@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // zeros.
             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.11".ToString(), _printerDevice).ToString(), out val))
             {
-                jalrovikCounter = new Counter(CounterType.scanAll);
+                jalrovikCounter = new Counter(CounterType.ScanAll);
                 jalrovikCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
                 jalrovikCounter.Mono = jalrovikCounter.Total;
                 // This read replaces the Mono copied from Total one line above, so Mono ends up as
@@ -132,7 +132,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Statistic.AddCounter(_printerDevice, jalrovikCounter);
                 #endregion
                 #region Página de fax
-                jalrovikCounter = new Counter(CounterType.scanFax);
+                jalrovikCounter = new Counter(CounterType.ScanFax);
                 jalrovikCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", _printerDevice);
                 jalrovikCounter.Mono = jalrovikCounter.Total; // Mono
                 jalrovikCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.5", _printerDevice);
@@ -164,7 +164,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Statistic.AddCounter(_printerDevice, jalrovikCounter);
                 #endregion
                 #region Página para e-mail
-                jalrovikCounter = new Counter(CounterType.scanEmail);
+                jalrovikCounter = new Counter(CounterType.ScanEmail);
                 jalrovikCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", _printerDevice);
                 jalrovikCounter.Mono = jalrovikCounter.Total; // Mono
                 jalrovikCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.9", _printerDevice);

@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // Only ink supplies receive a part number; other supply types keep whatever the
                 // base set.
-                if (s.Type.Equals(SupplyType.ink))
+                if (s.Type.Equals(SupplyType.Ink))
                 {
                     #region Obtém Cyan
                     // The colorant is compared in lower case, so "Cyan" and "CYAN" also match.

@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Pega o PartNumber
             foreach (Supply s in _printerDevice.SuppliesList)
             {
-                if (s.Type.Equals(SupplyType.ink))
+                if (s.Type.Equals(SupplyType.Ink))
                 {
                     // Every ink supply gets the part number from supply row 1, because a
                     // monochrome device has a single toner.
@@ -124,7 +124,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region Total
             // Statistic.AddCounter is called with a second total and print counter after the base
             // ones; any merging of duplicate types happens in AddCounter.
-            jalrovikCounter = new Counter(CounterType.total);
+            jalrovikCounter = new Counter(CounterType.Total);
             jalrovikCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
             // Mono is copied from Total because this monochrome device gives a single value; for
             // example a total of 8000 also gives 8000 mono.
@@ -132,7 +132,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, jalrovikCounter);
             #endregion
             #region Impressão
-            jalrovikCounter = new Counter(CounterType.print);
+            jalrovikCounter = new Counter(CounterType.Print);
             jalrovikCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             jalrovikCounter.Mono = jalrovikCounter.Total;
             Statistic.AddCounter(_printerDevice, jalrovikCounter);

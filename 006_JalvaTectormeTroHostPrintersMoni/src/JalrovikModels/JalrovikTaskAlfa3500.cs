@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadCountersList()
         {
             // The overall copier counter uses the base class OID and is recorded with Total only.
-            Counter counter = new Counter(CounterType.copier);
+            Counter counter = new Counter(CounterType.Copier);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
             ApplyMonoAndAdd(counter, false);
 
-            counter = new Counter(CounterType.faxes);
+            counter = new Counter(CounterType.Faxes);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             ApplyMonoAndAdd(counter, false);
 

@@ -80,7 +80,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // The description becomes the part number, and waste supplies have it cleared
                 // again.
                 supply.PartNumber = supply.Description;
-                if (supply.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.WASTE)
+                if (supply.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.Waste)
                 {
                     supply.PartNumber = string.Empty;
                 }

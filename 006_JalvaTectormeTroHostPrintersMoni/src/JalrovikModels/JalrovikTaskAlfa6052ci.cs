@@ -83,7 +83,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Here the description serves as the part number. Waste containers are then
                 // cleared, so only replaceable supplies carry one.
                 supply.PartNumber = supply.Description;
-                if (supply.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.WASTE)
+                if (supply.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.Waste)
                 {
                     supply.PartNumber = string.Empty;
                 }

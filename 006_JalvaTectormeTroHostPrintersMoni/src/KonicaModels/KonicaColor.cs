@@ -224,7 +224,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             #region Fax
             // Fax sent and fax received are separate counters, each listed only when positive.
-            cTemp = new Counter(CounterType.SendFax);
+            cTemp = new Counter(CounterType.sendFax);
             if (int.TryParse(SnmpHelper.GetResponse(@".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", _printerDevice).ToString(), out result) && result > 0)
             {
                 cTemp.Total = result;

@@ -59,7 +59,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             scanColorCounter.Total = scanColorCounter.Mono + scanColorCounter.Color;
             Statistic.AddCounter(_printerDevice, scanColorCounter);
 
-            Counter scanBwCounter = new Counter(CounterType.ScanBw);
+            Counter scanBwCounter = new Counter(CounterType.ScanBW);
             scanBwCounter.Color = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.2.1", _printerDevice);
             scanBwCounter.Color += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.4.1", _printerDevice);
             scanBwCounter.Mono = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", _printerDevice);

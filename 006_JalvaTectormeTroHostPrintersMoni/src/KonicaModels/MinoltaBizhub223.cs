@@ -56,7 +56,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             this.Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //Total Printed and Copied
-            cnoCounter = new Counter(CounterType.OTHER);
+            cnoCounter = new Counter(CounterType.Other);
             cnoCounter.Total = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", this._printerDevice);
             this.Statistic.AddCounter(this._printerDevice, cnoCounter);
 
@@ -84,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (!bHasPageCount)
             {
                 int tmpPageCount = 0;
-                cnoCounter = new Counter(CounterType.PAGECOUNT);
+                cnoCounter = new Counter(CounterType.PageCount);
                 if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", this._printerDevice).ToString(), out tmpPageCount) && tmpPageCount > 0)
                 {
                     cnoCounter.Total = tmpPageCount;

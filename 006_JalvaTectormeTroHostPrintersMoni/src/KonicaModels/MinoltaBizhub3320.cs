@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // ---------------------------- //
             Counter printCounter     = new Counter(CounterType.CPL);
             Counter copyCounter      = new Counter(CounterType.CPY);
-            Counter faxCounter       = new Counter(CounterType.FAX);
+            Counter faxCounter       = new Counter(CounterType.Fax);
             Counter printTotalCoutner= new Counter(CounterType.IMP);
             Counter printGeneralCounter = new Counter(CounterType.IMP_GeneralMinolta);
 

@@ -327,7 +327,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "1559":
-                            counter = new Counter(CounterType.Paper_Letter);
+                            counter = new Counter(CounterType.PAPER_LETTER);
                             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;
@@ -337,7 +337,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "1553":
-                            counter = new Counter(CounterType.Paper_Legal);
+                            counter = new Counter(CounterType.PAPER_LEGAL);
                             if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out value))
                             {
                                 counter.Total = value;

@@ -150,7 +150,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.18", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(CounterType.Paper_Executive);
+            counter = new Counter(CounterType.PAPER_EXECUTIVE);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1.19", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 

@@ -509,7 +509,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         case "1":
                             {
-                                c = new Counters.Counter(Counters.CounterType.PLAINPAPER);
+                                c = new Counters.Counter(Counters.CounterType.PlainPaper);
                                 if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, _printerDevice).ToString(), out valor) == true)
                                 {
                                     c.Total = valor;
@@ -551,7 +551,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
                         case "261":
                             {
-                                c = new Counters.Counter(Counters.CounterType.ENVELOPE);
+                                c = new Counters.Counter(Counters.CounterType.Envelope);
                                 if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i, _printerDevice).ToString(), out valor) == true)
                                 {
                                     c.Total = valor;

@@ -27,7 +27,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             int intTest;
 
-            Counter totalCounter = new Counter(CounterType.totalPages);
+            Counter totalCounter = new Counter(CounterType.TotalPages);
 
             // OIDGeneral comes from the base class; the total-pages counter is added even when the
             // read fails, so the list always holds at least this entry.
@@ -38,7 +38,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             _countersList.Add(totalCounter);
 
             // Print Output
-            totalCounter = new Counter(CounterType.printedPages);
+            totalCounter = new Counter(CounterType.PrintedPages);
 
             // Black/White Integral
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", _printerDevice).ToString(), out intTest)
@@ -149,7 +149,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var totalDuplex = new Counter(CounterType.totalDuplexMonoColorPages);
             var totalDuplexColor = new Counter(CounterType.totalDuplexColorPages);
 
-            totalCounter = new Counter(CounterType.totalFaxPages);
+            totalCounter = new Counter(CounterType.TotalFaxPages);
 
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", _printerDevice).ToString(), out intTest)
                 && intTest > 0)
@@ -215,7 +215,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // A second counter of the same type is built from the index-1 column and may be added
             // alongside the earlier one.
-            totalCounter = new Counter(CounterType.totalFaxPages);
+            totalCounter = new Counter(CounterType.TotalFaxPages);
 
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", _printerDevice).ToString(), out intTest)
                 && intTest > 0)
@@ -345,7 +345,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                         case "1541":
 
-                            totalCounter = new Counter(CounterType.faxPages);
+                            totalCounter = new Counter(CounterType.FaxPages);
 
                             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out intTest)) 
                             {
@@ -359,7 +359,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                         case "1540":
 
-                            totalCounter = new Counter(CounterType.printedPages);
+                            totalCounter = new Counter(CounterType.PrintedPages);
 
                             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out intTest)) 
                             {
@@ -371,7 +371,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                         case "1551":
 
-                            totalCounter = new Counter(CounterType.copiedPages);
+                            totalCounter = new Counter(CounterType.CopiedPages);
 
                             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out intTest)) 
                             {
@@ -383,7 +383,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                         case "1547":
 
-                            totalCounter = new Counter(CounterType.scannedPages);
+                            totalCounter = new Counter(CounterType.ScannedPages);
 
                             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out intTest)) 
                             {

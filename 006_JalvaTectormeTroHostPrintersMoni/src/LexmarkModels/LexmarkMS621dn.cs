@@ -61,11 +61,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // a maintenance kit, since that assignment comes second.
                 if (s.Description.ToLower().Contains("imaging"))
                 {
-                    s.Type = SupplyType.drum;
+                    s.Type = SupplyType.Drum;
                 }
                 if (s.Description.ToLower().Contains("maintenance"))
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                 }
             }
         }

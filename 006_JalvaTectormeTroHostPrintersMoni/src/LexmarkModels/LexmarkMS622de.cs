@@ -69,11 +69,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // maintenance check wins.
                 if (s.Description.ToLower().Contains("imaging"))
                 {
-                    s.Type = JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.drum;
+                    s.Type = JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.Drum;
                 }
                 if (s.Description.ToLower().Contains("maintenance"))
                 {
-                    s.Type = JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.maintenanceKit;
+                    s.Type = JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.MaintenanceKit;
                 }
             }
         }

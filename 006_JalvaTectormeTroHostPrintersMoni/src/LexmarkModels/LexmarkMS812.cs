@@ -70,19 +70,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // Colour is set from the type the base load assigned, before the keyword checks
                 // below can change that type.
-                if (s.Type.Equals(SupplyType.opc))
+                if (s.Type.Equals(SupplyType.Opc))
                 {
                     s.ColorantValue = "Black";
                 }
                 if (s.Description.ToLower().Contains("maintenance") || s.Description.ToLower().Contains("manuten"))
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                 }
                 // The roller check runs last, so a description matching both maintenance and
                 // roller becomes a transfer module.
                 if (s.Description.ToLower().Contains("roller") || s.Description.ToLower().Contains("rolo"))
                 {
-                    s.Type = SupplyType.transferModule;
+                    s.Type = SupplyType.TransferModule;
                 }
             }
         }

@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // the base load gave it.
                 if (s.Description.ToLower().Contains("maintenance kit"))
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                 }
             }
         }

@@ -30,11 +30,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 if (s.Description.ToLower().Contains("imaging"))
                 {
-                    s.Type = SupplyType.drum;
+                    s.Type = SupplyType.Drum;
                 }
                 if (s.Description.ToLower().Contains("maintenance"))
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                 }
             }
         }

@@ -69,13 +69,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (Supply s in _printerDevice.SuppliesList)
             {
                 // Colour is set from the incoming type before the maintenance retyping.
-                if (s.Type.Equals(SupplyType.drum))
+                if (s.Type.Equals(SupplyType.Drum))
                 {
                     s.ColorantValue = "Black";
                 }
                 if (s.Description.ToLower().Contains("maintenance") || s.Description.ToLower().Contains("manuten"))
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                 }
             }
         }

@@ -63,15 +63,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // Every supply the base typed as other becomes a drum, whatever its description
                 // says.
-                if (s.Type == SupplyType.other)
+                if (s.Type == SupplyType.Other)
                 {
-                    s.Type = SupplyType.drum;
+                    s.Type = SupplyType.Drum;
                 }
 
                 // A fuser reported by the base is counted as a maintenance kit for this model.
-                if (s.Type == SupplyType.fuser)
+                if (s.Type == SupplyType.Fuser)
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                 }
             }
         }

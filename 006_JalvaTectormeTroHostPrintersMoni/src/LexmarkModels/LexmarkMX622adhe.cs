@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // later matches with their base type.
                 if (s.Description.ToLower().Contains("maintenance"))
                 {
-                    s.Type = SupplyType.maintenanceKit;
+                    s.Type = SupplyType.MaintenanceKit;
                     break;
                 }
             }

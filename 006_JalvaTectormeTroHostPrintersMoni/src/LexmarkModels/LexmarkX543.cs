@@ -73,7 +73,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Spaces are removed so that grouped digits such as "12 345" become "12345", which
                 // Convert.ToInt32 can parse.
                 string generalCounter = generalCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
-                counter = new Counter(Counters.CounterType.GENERAL);
+                counter = new Counter(Counters.CounterType.General);
                 counter.Total = Convert.ToInt32(generalCounter);
                 // A zero total is not reported, although the method still carries on to parse the
                 // other counters.
@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 indexOfEnd = printCounters.IndexOf("</p></td>", indexOfStart);
                 string printTotal = printCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
 
-                counter = new Counter(Counters.CounterType.PRINT);
+                counter = new Counter(Counters.CounterType.Print);
                 counter.Total = Convert.ToInt32(printTotal);
                 counter.Mono = Convert.ToInt32(printMono);
                 // Color is not read from the page. It is whatever is left after subtracting mono
@@ -158,7 +158,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 indexOfEnd = printCounters.IndexOf("</p></td>", indexOfStart);
                 string printTotal = printCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
 
-                counter = new Counter(Counters.CounterType.COPY);
+                counter = new Counter(Counters.CounterType.Copy);
                 counter.Total = Convert.ToInt32(printTotal);
                 counter.Mono = Convert.ToInt32(printMono);
                 counter.Color = counter.Total - counter.Mono;
@@ -1068,7 +1068,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // then swallowed by the catch, so no duplex counter is added.
                 if (lados > paginas)
                 {
-                    counter = new Counter(Counters.CounterType.DUPLEX);
+                    counter = new Counter(Counters.CounterType.Duplex);
                     counter.Total = (lados - paginas) * 2;
                     if (counter.Total > 0) counters.Add(counter);
                 }

@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter counter = new Counter(Counters.CounterType.GENERAL);
+            Counter counter = new Counter(Counters.CounterType.General);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.1", _printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.34", _printerDevice);
             // Color is derived by subtraction: for example, a total of 5000 with 3200 mono gives
@@ -27,18 +27,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, counter);
 
 
-            counter = new Counter(Counters.CounterType.PRINT);
+            counter = new Counter(Counters.CounterType.Print);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.7", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.29", _printerDevice);
             // The print total is the sum of the two values read, not a value read from the device.
             counter.Total = counter.Color + counter.Mono;
             Statistic.AddCounter(_printerDevice, counter);
 
-            counter = new Counter(Counters.CounterType.FAX);
+            counter = new Counter(Counters.CounterType.Fax);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
             
-            counter = new Counter(Counters.CounterType.COPY);
+            counter = new Counter(Counters.CounterType.Copy);
             // The copy OIDs use the .103 branch and the scan OIDs use the .102 branch, not the .1
             // branch used by the other counters.
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.25", _printerDevice);

@@ -97,7 +97,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = htmlParsed.IndexOf("</p></td>", begin);
                 string pb = htmlParsed.Substring(begin, (end - begin)).Replace(" ", "");
 
-                counter = new Counter(CounterType.PAGES);
+                counter = new Counter(CounterType.Pages);
                 counter.Total = Convert.ToInt32(pb);
                 if (counter.Total > 0) counters.Add(counter);
             }
@@ -128,7 +128,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = print.IndexOf("</p></td>", begin);
                 string total = print.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.PRINT);
+                counter = new Counter(CounterType.Print);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(mono);
                 // Color is derived rather than read from the page. For example, a total of 1200
@@ -157,7 +157,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = fax.IndexOf("</p></td>", begin);
                 string total = fax.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.FAX);
+                counter = new Counter(CounterType.Fax);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(mono);
                 counter.Color = counter.Total - counter.Mono;
@@ -183,7 +183,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = cop.IndexOf("</p></td>", begin);
                 string total = cop.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.COPY);
+                counter = new Counter(CounterType.Copy);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(mono);
                 counter.Color = counter.Total - counter.Mono;
@@ -240,7 +240,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // When sides are not greater than sheets, the exception is caught and no duplex
                 // counter is added.
                 if (duplex_page_pb > page_pb) {
-                    counter = new Counter(CounterType.DUPLEX);
+                    counter = new Counter(CounterType.Duplex);
                     counter.Total = ((duplex_page_pb - page_pb) * 2);
                     if (counter.Total > 0) counters.Add(counter);
                 } else {
@@ -283,7 +283,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = htmlParsed.IndexOf("</p></td>", begin);
                 string pb = htmlParsed.Substring(begin, (end - begin)).Replace(" ", "").Replace(">", "");
 
-                counter = new Counter(CounterType.PAGES);
+                counter = new Counter(CounterType.Pages);
                 counter.Total = Convert.ToInt32(pb);
                 if (counter.Total > 0) counters.Add(counter);
             }
@@ -303,7 +303,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = print.IndexOf("</p></td>", begin);
                 string total = print.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.PRINT);
+                counter = new Counter(CounterType.Print);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(mono);
                 counter.Color = counter.Total - counter.Mono;
@@ -326,7 +326,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = fax.IndexOf("</p></td>", begin);
                 string total = fax.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.FAX);
+                counter = new Counter(CounterType.Fax);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(mono);
                 counter.Color = counter.Total - counter.Mono;
@@ -349,7 +349,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = cop.IndexOf("</p></td>", begin);
                 string total = cop.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.COPY);
+                counter = new Counter(CounterType.Copy);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(mono);
                 counter.Color = counter.Total - counter.Mono;
@@ -698,7 +698,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 int sides_qtd = Convert.ToInt32(html.Substring(begin, end - begin).Replace(" ", ""));
                 
                 if (sides_qtd > sheet_qtd) {
-                    counter = new Counter(CounterType.DUPLEX);
+                    counter = new Counter(CounterType.Duplex);
                     counter.Total = ((sides_qtd - sheet_qtd) * 2);
                     if (counter.Total > 0) counters.Add(counter);
                 } else {
@@ -718,7 +718,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 string scanner = html.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.SCAN_TOTAL);
+                counter = new Counter(CounterType.Scan_Total);
                 counter.Total = Convert.ToInt32(scanner);
                 
                 if (counter.Total > 0) counters.Add(counter);
@@ -748,7 +748,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = htmlParsed.IndexOf("</p></td>", begin);
                 string pb = htmlParsed.Substring(begin, (end - begin)).Replace(" ", "").Replace(">", "");
 
-                counter = new Counter(CounterType.PAGES);
+                counter = new Counter(CounterType.Pages);
                 counter.Total = Convert.ToInt32(pb);
                 if (counter.Total > 0) counters.Add(counter);
             }
@@ -768,7 +768,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = imp.IndexOf("</p></td>", begin);
                 string total = imp.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.PRINT);
+                counter = new Counter(CounterType.Print);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(pto);
                 counter.Color = counter.Total - counter.Mono;
@@ -791,7 +791,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = fax.IndexOf("</p></td>", begin);
                 string total = fax.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.FAX);
+                counter = new Counter(CounterType.Fax);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(pto);
                 counter.Color = counter.Total - counter.Mono;
@@ -816,7 +816,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = fax.IndexOf("</p></td>", begin);
                 string total = fax.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.COPY);
+                counter = new Counter(CounterType.Copy);
                 counter.Total = Convert.ToInt32(total);
                 counter.Mono = Convert.ToInt32(pto);
                 counter.Color = counter.Total - counter.Mono;
@@ -1158,7 +1158,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 int ptc = Convert.ToInt32(html.Substring(begin, end - begin).Replace(" ", ""));
 
                 if (ptc > pb) {
-                    counter = new Counter(CounterType.DUPLEX);
+                    counter = new Counter(CounterType.Duplex);
                     counter.Total = ((ptc - pb) * 2);
                     if (counter.Total > 0) counters.Add(counter);
                 } else {
@@ -1178,7 +1178,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 string scanner = html.Substring(begin, end - begin).Replace(" ", "");
 
-                counter = new Counter(CounterType.SCAN_TOTAL);
+                counter = new Counter(CounterType.Scan_Total);
                 counter.Total = Convert.ToInt32(scanner);
                 
                 if (counter.Total > 0) counters.Add(counter);

@@ -297,7 +297,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 case 14:                
                     return CounterType.A6Cartao;
                 case 15:                
-                    return CounterType.EnvelopeCom10;
+                    return CounterType.EnvelopeCOM10;
                 case 16:                
                     return CounterType.EnvelopeC5;
                 case 17:                

@@ -76,7 +76,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
              
 
-            counter = new Counter(CounterType.PAGESPRINTED);
+            counter = new Counter(CounterType.PagesPrinted);
             // This counter is the only one read by a direct SNMP get instead of from the walked
             // table.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);

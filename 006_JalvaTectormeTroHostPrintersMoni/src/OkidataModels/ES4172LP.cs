@@ -19,13 +19,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter objCounter = new Counter(CounterType.GENERAL);
+            Counter objCounter = new Counter(CounterType.General);
             objCounter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);
 
             // In this subtree, the column ending .1 is read as the total and the one ending .3 as
             // mono. The same pattern is used for sheets below.
-            objCounter = new Counter(CounterType.TOTAL);
+            objCounter = new Counter(CounterType.Total);
             objCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", this._printerDevice);
             objCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.3", this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);

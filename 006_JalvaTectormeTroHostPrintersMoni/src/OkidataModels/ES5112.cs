@@ -40,11 +40,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             // GENERAL and TOTAL read the same OID. TOTAL copies its total into Mono, and no color
             // count is set.
-            Counter objCounter = new Counter(CounterType.GENERAL);
+            Counter objCounter = new Counter(CounterType.General);
             objCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.100", this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);
 
-            objCounter = new Counter(CounterType.TOTAL);
+            objCounter = new Counter(CounterType.Total);
             objCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.100", this._printerDevice);
             objCounter.Mono = objCounter.Total;
             Statistic.AddCounter(this._printerDevice, objCounter);

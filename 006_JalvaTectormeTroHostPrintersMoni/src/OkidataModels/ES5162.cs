@@ -31,14 +31,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter objCounter = new Counter(CounterType.GENERAL);
+            Counter objCounter = new Counter(CounterType.General);
             objCounter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);
 
             // TOTAL reuses the GENERAL value instead of a second read, so both always agree within
             // one poll.
             Counter generalCounter = objCounter;
-            objCounter = new Counter(CounterType.TOTAL);
+            objCounter = new Counter(CounterType.Total);
             objCounter.Total = generalCounter.Total;
             objCounter.Mono = objCounter.Total;
             Statistic.AddCounter(this._printerDevice, objCounter);
@@ -53,11 +53,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             objCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.21.1", this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);
 
-            objCounter = new Counter(CounterType.FAX_SENT);
+            objCounter = new Counter(CounterType.Fax_Sent);
             objCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.17.1", this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);
 
-            objCounter = new Counter(CounterType.SCAN_TO_EMAIL);
+            objCounter = new Counter(CounterType.Scan_To_Email);
             objCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.23.1", this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);
         }

@@ -95,7 +95,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The copier, fax, scan and ID card counters that follow set only Total. They come
             // from consecutive columns 25 to 31 of the 170.1 table.
-            objCounter = new Counter(CounterType.COPIER_TOTAL)
+            objCounter = new Counter(CounterType.Copier_Total)
             {Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.25.1", this._printerDevice)
             };
             Statistic.AddCounter(this._printerDevice, objCounter);
@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             };
             Statistic.AddCounter(this._printerDevice, objCounter);
 
-            objCounter = new Counter(CounterType.FAX)
+            objCounter = new Counter(CounterType.Fax)
             {
                 Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.28.1", this._printerDevice)
             };

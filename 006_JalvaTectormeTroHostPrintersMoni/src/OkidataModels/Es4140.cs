@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             // GENERAL Mono and PRINTER_PAGES Total use the same OID, so the print pages count
             // always equals the general mono part.
-            Counter objCounter = new Counter(CounterType.GENERAL);
+            Counter objCounter = new Counter(CounterType.General);
             objCounter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
             objCounter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.130.0", this._printerDevice);
             Statistic.AddCounter(this._printerDevice, objCounter);

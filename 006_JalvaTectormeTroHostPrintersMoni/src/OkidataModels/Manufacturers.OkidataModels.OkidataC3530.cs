@@ -208,7 +208,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 catch
                 {
-                    s.Type = SupplyType.other;
+                    s.Type = SupplyType.Other;
                 }
                 try
                 {

@@ -39,12 +39,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (var item in _printerDevice.SuppliesList)
             {
                 // Assumes ColorantValue is never null here; a null value would throw.
-                if (item.Type == SupplyType.maintenanceKit && item.ColorantValue.ToLower() == "noapply")
+                if (item.Type == SupplyType.MaintenanceKit && item.ColorantValue.ToLower() == "noapply")
                 {
                     //Fuser using MaxCapacity and level, because it isn't informed on IndexDescription
                     item.StatusRemain = item.CalcStatusSupply(item.MaxCapacity, item.Level, false) ;
                 }
-                if (item.Type == SupplyType.transferKit && item.ColorantValue.ToLower() == "noapply")
+                if (item.Type == SupplyType.TransferKit && item.ColorantValue.ToLower() == "noapply")
                 {
                     //Fuser using MaxCapacity and level, because it isn't informed on IndexDescription
                     item.StatusRemain = item.CalcStatusSupply(item.MaxCapacity, item.Level, false); 

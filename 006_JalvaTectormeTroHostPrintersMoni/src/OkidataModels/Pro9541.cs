@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter c = null;
 
             // General
-            c = new Counter(CounterType.TOTAL);
+            c = new Counter(CounterType.Total);
             // OIDGeneral is inherited. The printer's own total is stored as reported and is never
             // checked against the sums below.
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
@@ -111,14 +111,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (Supply s in this._printerDevice.SuppliesList)
             {
-                if (s.Type == SupplyType.TONERCARTRIDGE)
+                if (s.Type == SupplyType.TonerCartridge)
                 {
                     // This runs before the developer check below, so a toner cartridge that is
                     // renamed here gets the cyan override in the same pass.
                     s.Type = SupplyType.DEVELOPERCARTRIDGE;
                 }
 
-                if (s.Type == SupplyType.FUSER)
+                if (s.Type == SupplyType.Fuser)
                 {
                     // -2 is a marker value that is read somewhere else. It is not a real capacity.
                     s.MaxCapacity = -2;

@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter c = null;
 
             // General
-            c = new Counter(CounterType.TOTAL);
+            c = new Counter(CounterType.Total);
             // The device's own total is stored as given and is not reconciled with the component
             // sums.
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
@@ -109,14 +109,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             foreach (Supply s in this._printerDevice.SuppliesList)
             {
-                if (s.Type == SupplyType.TONERCARTRIDGE)
+                if (s.Type == SupplyType.TonerCartridge)
                 {
                     // Toner entries are retyped first, so the black developer check further down
                     // also matches cartridges that were reported as toner.
                     s.Type = SupplyType.DEVELOPERCARTRIDGE;
                 }
 
-                if (s.Type == SupplyType.FUSER)
+                if (s.Type == SupplyType.Fuser)
                 {
                     // -2 is a marker capacity that is consumed elsewhere.
                     s.MaxCapacity = -2;
@@ -124,7 +124,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 // Only the capacity is replaced, from a vendor-private object. The level and
                 // StatusRemain are left as the base class set them.
-                if (s.Type == SupplyType.PRINTCARTRIDGE && s.ColorantValue.ToLower() == "white")
+                if (s.Type == SupplyType.PrintCartridge && s.ColorantValue.ToLower() == "white")
                 {
                     // If ColorantValue is null, ToLower throws and the loop stops.
                     s.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.5", this._printerDevice);

@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter c = null;
 
             // General
-            c = new Counter(CounterType.TOTAL);
+            c = new Counter(CounterType.Total);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
 
             // On colour devices Mono is left at its default. Only monochrome devices are given the

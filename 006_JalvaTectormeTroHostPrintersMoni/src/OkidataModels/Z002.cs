@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter c = null;
 
             // General
-            c = new Counter(CounterType.TOTAL);
+            c = new Counter(CounterType.Total);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             // This value is always overwritten at line 306, so Mono ends up being the .130.0
             // reading. Total is not recomputed from the split.

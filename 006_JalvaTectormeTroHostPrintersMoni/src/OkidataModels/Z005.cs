@@ -19,7 +19,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter c = null;
 
             // General
-            c = new Counter(CounterType.TOTAL);
+            c = new Counter(CounterType.Total);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             // Mono defaults to the whole total. This value is kept whenever the colour reading is
             // zero or negative.

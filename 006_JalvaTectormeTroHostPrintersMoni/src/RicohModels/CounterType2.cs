@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter COUNT;
 
-            COUNT = new Counter(CounterType.GENERAL);
+            COUNT = new Counter(CounterType.General);
             COUNT.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
 
             // Mono and colour are both read directly rather than derived, so they need not add up

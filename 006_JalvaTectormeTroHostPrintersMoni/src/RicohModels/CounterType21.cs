@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter COUNT;
 
-            COUNT = new Counter(CounterType.GENERAL);
+            COUNT = new Counter(CounterType.General);
             COUNT.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
 
             // Colour is total minus mono, so it goes negative if the mono value exceeds the total.

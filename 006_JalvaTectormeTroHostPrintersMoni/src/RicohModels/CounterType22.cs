@@ -92,7 +92,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter COUNT;
             List<Counter> ret = new List<Counter>();
 
-            COUNT = new Counter(CounterType.GENERAL);
+            COUNT = new Counter(CounterType.General);
             COUNT.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, COUNT);
 
@@ -163,7 +163,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             Counter COUNT;
 
-            COUNT = new Counter(CounterType.GENERAL);
+            COUNT = new Counter(CounterType.General);
             COUNT.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
 
             COUNT = new Counter(CounterType.NUM_PRINT_PAGES);

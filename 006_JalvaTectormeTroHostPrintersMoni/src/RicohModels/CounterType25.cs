@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter COUNT;
 
-            COUNT = new Counter(CounterType.GENERAL);
+            COUNT = new Counter(CounterType.General);
             COUNT.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
 
             // The general mono value comes from index 14 of the counter table, unlike the

@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter COUNT;
 
-            COUNT = new Counter(CounterType.GENERAL);
+            COUNT = new Counter(CounterType.General);
             COUNT.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             // Mono mirrors Total, so a report of 5000 general pages shows mono 5000.
             COUNT.Mono = COUNT.Total;

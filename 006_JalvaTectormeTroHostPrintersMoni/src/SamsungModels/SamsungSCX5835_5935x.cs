@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadSuppliesList();
             foreach (Supply supply in this._printerDevice.SuppliesList)
             {
-                if (supply.Type == SupplyType.TONERCARTRIDGE)
+                if (supply.Type == SupplyType.TonerCartridge)
                 {
                     // Each toner cartridge gets the same part number, because this OID carries no
                     // per-supply index.
@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region General Counter
             try
             {
-                Counter g = new Counter(CounterType.GENERAL);
+                Counter g = new Counter(CounterType.General);
                 
                
                 int generalCounter = 0;
@@ -121,7 +121,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region PRINT
             try
             {
-                Counter c1 = new Counter(CounterType.PRINT);
+                Counter c1 = new Counter(CounterType.Print);
                 // The +10 only moves the search start past the label. The value lies between the
                 // next 'font">' and "</td>", and the +6 skips the six characters of 'font">'.
                 startIndex = html.ToLower().IndexOf("black printed impressions") +10;
@@ -147,7 +147,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region COPY
             try
             {
-                 Counter c2 = new Counter(CounterType.COPY);
+                 Counter c2 = new Counter(CounterType.Copy);
                  startIndex = html.ToLower().IndexOf("black copied impressions");
                 startIndex = html.ToLower().IndexOf("font\">", startIndex) + 6;
                  endIndex = html.ToLower().IndexOf("</td>", startIndex);
@@ -272,7 +272,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region General Counter
             try
             {
-                Counter g = new Counter(CounterType.GENERAL);
+                Counter g = new Counter(CounterType.General);
 
 
                 int generalCounter = 0;
@@ -293,7 +293,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region PRINT
             try
             {
-                Counter c1 = new Counter(CounterType.PRINT);
+                Counter c1 = new Counter(CounterType.Print);
                 // "es a preto" occurs more than once, and the print value follows its second
                 // occurrence. The first search only positions the second one.
                 startIndex = html.ToLower().IndexOf("es a preto") + 10;
@@ -317,7 +317,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region COPY
             try
             {
-                 Counter c2 = new Counter(CounterType.COPY);
+                 Counter c2 = new Counter(CounterType.Copy);
                  startIndex = html.ToLower().IndexOf("pias a preto");
                 startIndex = html.ToLower().IndexOf("font\">", startIndex) + 6;
                  endIndex = html.ToLower().IndexOf("</td>", startIndex);

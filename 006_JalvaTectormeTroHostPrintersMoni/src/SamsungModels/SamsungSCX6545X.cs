@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 //SNMP COUNTER
                 monoCounter = new Counter();
-                monoCounter = new Counter(CounterType.GENERAL);
+                monoCounter = new Counter(CounterType.General);
                 // The SNMP total is recorded even when it reads zero, unlike the HTML counters.
                 monoCounter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
                 Statistic.AddCounter(this._printerDevice, monoCounter);
@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Copy counter
                 try
                 {
-                    monoCounter = new Counter(CounterType.COPY);
+                    monoCounter = new Counter(CounterType.Copy);
                     // The offset is the length of the page's literal label and markup plus 4,
                     // measured from the label's start, so whitespace changes in the page shift the
                     // read position.
@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Print counter
                 try
                 {
-                    monoCounter = new Counter(CounterType.PRINT);
+                    monoCounter = new Counter(CounterType.Print);
                     nStartIndex = htmlSplitted.ToLower().IndexOf("black printed impressions") + "Black Printed Impressions\t\t\t\t\t\t&nbsp;:</td>\t\t\t\t\t\t<td class=\"valueFont\">".Length + 4;
                     nEndIndex = htmlSplitted.ToLower().IndexOf("</td>", nStartIndex);
                     monoCounter.Total = monoCounter.Mono = Convert.ToInt32(htmlSplitted.Substring(nStartIndex, nEndIndex - nStartIndex));
@@ -219,7 +219,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadSuppliesList();
             foreach (Supply supply in this._printerDevice.SuppliesList)
             {
-                if (supply.Type != SupplyType.TONERCARTRIDGE)
+                if (supply.Type != SupplyType.TonerCartridge)
                 {
                     supply.ColorantValue = "NoApply";
                 }

@@ -87,13 +87,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 //Counter SNMP
                 monoCounter = new Counter();
-                monoCounter = new Counter(CounterType.GENERAL);
+                monoCounter = new Counter(CounterType.General);
                 monoCounter.Total = monoCounter.Mono = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
                 Statistic.AddCounter(this._printerDevice, monoCounter);
                 // Copy counter
                 try
                 {
-                    monoCounter = new Counter(CounterType.COPY);
+                    monoCounter = new Counter(CounterType.Copy);
                     // The fixed offset assumes the exact tab and &nbsp; markup of the page, plus 4
                     // characters, from the label's start.
                     nStartIndex = htmlSplitted.ToLower().IndexOf("black copied impressions") + "Black Copied Impressions\t\t\t\t\t\t&nbsp;:</td>\t\t\t\t\t\t<td class=\"valueFont\">".Length + 4;
@@ -108,7 +108,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Print counter
                 try
                 {
-                    monoCounter = new Counter(CounterType.PRINT);
+                    monoCounter = new Counter(CounterType.Print);
                     nStartIndex = htmlSplitted.ToLower().IndexOf("black printed impressions") + "Black Printed Impressions\t\t\t\t\t\t&nbsp;:</td>\t\t\t\t\t\t<td class=\"valueFont\">".Length + 4;
                     nEndIndex = htmlSplitted.ToLower().IndexOf("</td>", nStartIndex);
                     monoCounter.Total = monoCounter.Mono = Convert.ToInt32(htmlSplitted.Substring(nStartIndex, nEndIndex - nStartIndex));
@@ -178,7 +178,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // ends with Mono at 0 even though it was set above. It runs only on the HTML path.
                 foreach (Counter count in this._printerDevice.CountersList)
                 {
-                    if (count.Type == CounterType.GENERAL)
+                    if (count.Type == CounterType.General)
                     {
                         count.Mono = 0;
                     }
@@ -224,10 +224,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadSuppliesList();
             foreach (Supply supply in this._printerDevice.SuppliesList)
             {
-                if (supply.Type == SupplyType.DRUM)
+                if (supply.Type == SupplyType.Drum)
                 {
                     supply.ColorantValue = "Black";
-                    supply.Type = SupplyType.DEVELOPERUNIT;
+                    supply.Type = SupplyType.DeveloperUnit;
                 }
             }
         }

@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     getColorValues(item);
                     item.Total = item.Mono + item.Color;
                 }
-                if (item.Type == CounterType.COPY)
+                if (item.Type == CounterType.Copy)
                 {
                     GetA3Values(item);
                     item.Total = item.Mono + item.Color;
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadSuppliesList();
             foreach (Host.Business.Supplies.Supply supply in _printerDevice.SuppliesList)
             {
-                if (supply.Type == Host.Business.Supplies.SupplyType.UNKNOWN)
+                if (supply.Type == Host.Business.Supplies.SupplyType.Unknown)
                 {
                     supply.Type = Host.Business.Supplies.SupplyType.ROLLER;
                 }

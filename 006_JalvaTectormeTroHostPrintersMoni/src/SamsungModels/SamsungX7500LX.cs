@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadSuppliesList();
             foreach (var s in _printerDevice.SuppliesList)
             {
-                if (s.Type == Host.Business.Supplies.SupplyType.UNKNOWN)
+                if (s.Type == Host.Business.Supplies.SupplyType.Unknown)
                     s.Type = Host.Business.Supplies.SupplyType.ROLLER;
             }
         }

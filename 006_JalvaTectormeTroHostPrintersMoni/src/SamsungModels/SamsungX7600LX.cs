@@ -150,8 +150,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var counterTotalA3_2 = new Counter(CounterType.BlackAndWhiteA3);
             var counterTotal2 = new Counter(CounterType.BlackOnly);
 
-            var counterTotal_FAX = new Counter(CounterType.FAXPages);
-            var counterTotal_PRINTS = new Counter(CounterType.TotalPAGES);
+            var counterTotal_FAX = new Counter(CounterType.FaxPages);
+            var counterTotal_PRINTS = new Counter(CounterType.TotalPages);
             var counterTotal_2K = new Counter(CounterType.Duplex2K);
 
 

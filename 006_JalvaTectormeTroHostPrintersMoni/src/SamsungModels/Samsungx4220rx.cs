@@ -88,9 +88,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string oidTypePrinting = ".1.3.6.1.4.1.236.11.5.11.53.11.2.1.6.1.";
             string oidImpressions = ".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.";
 
-            Host.Business.Counters.Counter printCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.PRINT);
-            Host.Business.Counters.Counter copyCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.COPY);
-            Host.Business.Counters.Counter faxCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.FAX);
+            Host.Business.Counters.Counter printCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.Print);
+            Host.Business.Counters.Counter copyCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.Copy);
+            Host.Business.Counters.Counter faxCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.Fax);
             Host.Business.Counters.Counter scanCounter = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.SCAN);
             Host.Business.Counters.Counter saveToFile = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.SAVE_FILE);
             Host.Business.Counters.Counter electronicDocument = new Host.Business.Counters.Counter(Host.Business.Counters.CounterType.ELECTRONIC_DOCUMENT);

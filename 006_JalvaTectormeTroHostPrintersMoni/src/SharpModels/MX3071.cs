@@ -167,7 +167,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.20", PrinterDevice),
                 MaxCapacity = -2,
                 ColorantValue = "NoApply",
-                Type = JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.PHOTOCONDUCTOR,
+                Type = JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.PhotoConductor,
             };
             supply.Level = supply.StatusRemain;
             _printerDevice.SuppliesList.Add(supply);

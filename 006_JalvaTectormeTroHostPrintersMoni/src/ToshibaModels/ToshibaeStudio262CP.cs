@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     s.CalcStatusSupply();
                     // Developer levels are reported the other way round, so after the percent
                     // calculation the remaining share is flipped. For example, 30 becomes 70.
-                    if ((s.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.DeveloperCartridge)
+                    if ((s.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.DEVELOPERCARTRIDGE)
                         || (s.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.Developer))
                     {
                         s.StatusRemain = 100 - s.StatusRemain;

@@ -114,7 +114,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supply.ColorantValue = "Cyan";
                 }
 
-                if (supply.Type == SupplyType.OPCUnit)
+                if (supply.Type == SupplyType.OpcUnit)
                 {
                     supply.MaxCapacity = SetMaxCapacity(12);
                 }

@@ -32,13 +32,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Mono and colour here come from background counters 34 and 33, so Total is not
             // required to equal Mono plus Color.
-            Counter c = new Counter(CounterType.TOTAL);
+            Counter c = new Counter(CounterType.Total);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + background + ".20.34", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + background + ".20.33", _printerDevice);/*Total Impresiones realizadas (Monocromáticas + Color)*/
             Statistic.AddCounter(_printerDevice, c);
 
-            c = new Counter(CounterType.PAGES);
+            c = new Counter(CounterType.Pages);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + background + ".20.7", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + background + ".20.29", _printerDevice);
             // Total is derived, for example 1200 mono plus 300 colour gives 1500.
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + background + ".20.31", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
-            c = new Counter(CounterType.SCANNED_PAGES);
+            c = new Counter(CounterType.Scanned_Pages);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copy + ".20.6", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copy + ".20.28", _printerDevice);
             c.Total = c.Mono + c.Color;

@@ -224,7 +224,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (s.PartNumber.Length > 0)
                 {
                     // For this model, toners keep the capacity reported by the device.
-                    if(_printerDevice.Model.ToLower() == "workcentre 6400x" && s.Type == SupplyType.TONER)
+                    if(_printerDevice.Model.ToLower() == "workcentre 6400x" && s.Type == SupplyType.Toner)
                     {
                        //No poner Máx. Capacidad
                     }
@@ -364,7 +364,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (Counter c in _printerDevice.CountersList)
             {
                 // Mono and colour are cleared for this model, so only the grand total is reported.
-                if (c.Type == CounterType.TOTAL)
+                if (c.Type == CounterType.Total)
                 {
                     c.Mono = 0;
                     c.Color = 0;

@@ -13,7 +13,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            Counter cTotal = new Counter(CounterType.TOTAL);
+            Counter cTotal = new Counter(CounterType.Total);
             cTotal.Total =
                 SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             cTotal.Mono =
@@ -26,7 +26,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
 
             // The fax counter holds a total only.
-            Counter cFax = new Counter(CounterType.FAX_SENT);
+            Counter cFax = new Counter(CounterType.Fax_Sent);
             cFax.Total =
                 SnmpHelper.GetResponseInt32(
                 ".1.3.6.1.4.1.253.8.53.13.2.1.8.101.20.3", _printerDevice);

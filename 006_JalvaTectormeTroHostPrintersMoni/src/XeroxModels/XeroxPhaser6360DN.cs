@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Every supply gets -2 as its maximum capacity.
                 item.MaxCapacity = -2;
 
-                if (item.Type == SupplyType.WasteTonerBox)
+                if (item.Type == SupplyType.WastetonerBox)
                 {
                     // For the waste toner box, the remaining status mirrors the reported level.
                     item.StatusRemain = item.Level;

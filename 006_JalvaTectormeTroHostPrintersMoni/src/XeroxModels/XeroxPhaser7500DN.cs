@@ -440,15 +440,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Description keywords override the MIB type. "roller" is checked first.
                 if (Supp.Description.ToLower().Contains("roller"))
                 {
-                    Supp.Type = SupplyType.transferRoller;
+                    Supp.Type = SupplyType.TransferRoller;
                 }
 
                 // A description containing "belt" becomes developer even if it also contains
                 // "roller", unless the type is tonerWasteContainer.
                 if (Supp.Description.ToLower().Contains("belt") &&
-                    Supp.Type != (SupplyType.tonerWasteContainer))
+                    Supp.Type != (SupplyType.TonerWasteContainer))
                 {
-                    Supp.Type = SupplyType.developer;
+                    Supp.Type = SupplyType.Developer;
                 }
             }
         }

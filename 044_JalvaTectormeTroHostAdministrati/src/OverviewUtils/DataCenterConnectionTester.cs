@@ -62,8 +62,8 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
 
             // The 360 key is checked only in cloud mode, or in hybrid mode when a separate 360 key
             // is enabled. Local mode skips the key check.
-            if (Business.Settings.ServerType == Business.ServerSettings.ServerType.CloudTormetro
-                || (Business.Settings.ServerType == Business.ServerSettings.ServerType.HybridTormetro
+            if (Business.Settings.ServerType == Business.ServerSettings.ServerType.Cloud
+                || (Business.Settings.ServerType == Business.ServerSettings.ServerType.Hybrid
                     && Business.ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360))
             {
                 string serverKey = Get360EnterpriseKey();
@@ -208,7 +208,7 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
 
             switch (Business.Settings.ServerType)
             {
-                case Business.ServerSettings.ServerType.CloudTormetro:
+                case Business.ServerSettings.ServerType.Cloud:
                     // Cloud mode uses the same HTTPS flag for 360 and MPS.
                     output = Business.ServerSettings.CloudTormetro.IsUseHTTPSCloud ? "https://" : "http://";
                     if (Business.ServerSettings.CloudTormetro.IsDatacenterJalvaTecCloud)
@@ -218,12 +218,12 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
 
                     break;
 
-                case Business.ServerSettings.ServerType.HybridTormetro:
+                case Business.ServerSettings.ServerType.Hybrid:
                     output = Business.ServerSettings.HybridTormetro.IsUseHTTPS360 ? "https://" : "http://";
                     output += Business.ServerSettings.HybridTormetro.OtherAddress360 + "/nHWS_5/FilesTransfer.asmx";
                     break;
 
-                case Business.ServerSettings.ServerType.LocalTormetro:
+                case Business.ServerSettings.ServerType.Local:
                     output = Business.ServerSettings.LocalTormetro.UseHTTPS ?  "https://" : "http://";
                     output += Business.ServerSettings.LocalTormetro.ServerAddress + "/nHWS_5/FilesTransfer.asmx";
                     break;                
@@ -240,7 +240,7 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
 
             switch (Business.Settings.ServerType)
             {
-                case Business.ServerSettings.ServerType.CloudTormetro:
+                case Business.ServerSettings.ServerType.Cloud:
                     output = Business.ServerSettings.CloudTormetro.IsUseHTTPSCloud ? "https://" : "http://";
                     // The company data center uses the NSL host for MPS, while the 360 service
                     // uses the NPL host.
@@ -251,7 +251,7 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
 
                     break;
 
-                case Business.ServerSettings.ServerType.HybridTormetro:
+                case Business.ServerSettings.ServerType.Hybrid:
                     output = Business.ServerSettings.HybridTormetro.IsUseHTTPSMPS ? "https://" : "http://";
                     if (Business.ServerSettings.HybridTormetro.IsDatacenterJalvaTecMPS)
                         output += Business.ServerSettings.URlsDatacenterJalvaTec.NSL_JalvaTec_Server + "/nHWS_5/FilesTransfer.asmx";
@@ -270,10 +270,10 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
         {
             switch (Business.Settings.ServerType)
             {
-                case Business.ServerSettings.ServerType.CloudTormetro:
+                case Business.ServerSettings.ServerType.Cloud:
                     return Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;                    
 
-                case Business.ServerSettings.ServerType.HybridTormetro:
+                case Business.ServerSettings.ServerType.Hybrid:
                     return Business.ServerSettings.HybridTormetro.EnterpriseKeyMPS;                   
             }
 
@@ -284,10 +284,10 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
         {
             switch (Business.Settings.ServerType)
             {
-                case Business.ServerSettings.ServerType.CloudTormetro:
+                case Business.ServerSettings.ServerType.Cloud:
                     return Business.ServerSettings.CloudTormetro.EnterpriseKeyCloud;
 
-                case Business.ServerSettings.ServerType.HybridTormetro:
+                case Business.ServerSettings.ServerType.Hybrid:
 
                     // Returns empty when the 360 key is disabled, matching the check in
                     // Test360ServerConnection.

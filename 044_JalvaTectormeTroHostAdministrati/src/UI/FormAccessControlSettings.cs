@@ -143,10 +143,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // access and user/password in the switches below.
             switch (pinType)
             {
-                case AccessControl.AuthenticationPinCodeType.OnlyPIN:
+                case AccessControl.AuthenticationPinCodeType.OnlyPinCode:
                     rbOnlyPin.Checked = true;
                     break;
-                case AccessControl.AuthenticationPinCodeType.PINAndPINSecure:
+                case AccessControl.AuthenticationPinCodeType.PinCodeAndPinSecure:
                     rbPinAndPinSecure.Checked = true;
                     break;
             }
@@ -158,7 +158,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 case AccessControl.AuthenticationPhysicalAccessType.OnlyPhysicalAccess:
                     rbOnlyPhysicalAccess.Checked = true;
                     break;
-                case AccessControl.AuthenticationPhysicalAccessType.PINAndPhysicalAccessType:
+                case AccessControl.AuthenticationPhysicalAccessType.PhysicalAccessAndPinSecure:
                     rbPinSecureRequired.Checked = true;
                     break;
             }
@@ -171,7 +171,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             AccessControl.FisrtAuthenticationShow firstAuthentication = _accessControl.FisrtAuthentication;
             switch (firstAuthentication)
             {
-                case AccessControl.FisrtAuthenticationShow.UserPass:
+                case AccessControl.FisrtAuthenticationShow.UserAndPass:
                     rbUserPass.Checked = true;
                     break;
                 case AccessControl.FisrtAuthenticationShow.PinCode:
@@ -348,19 +348,19 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // Anything other than only PIN is saved as PIN plus secure PIN; the two mappings
                 // below follow the same pattern.
                 if (rbOnlyPin.Checked)
-                    _accessControl.PinCodeType = AccessControl.AuthenticationPinCodeType.OnlyPIN;
+                    _accessControl.PinCodeType = AccessControl.AuthenticationPinCodeType.OnlyPinCode;
                 else
-                    _accessControl.PinCodeType = AccessControl.AuthenticationPinCodeType.PINAndPINSecure;
+                    _accessControl.PinCodeType = AccessControl.AuthenticationPinCodeType.PinCodeAndPinSecure;
 
                 _accessControl.EnablePhysicalAccess = chkPhysicalAccess.Checked;
                 _accessControl.AllowAddPhysicalAccess = chkAllowRegisterPhysical.Checked;
                 if (rbOnlyPhysicalAccess.Checked)
                     _accessControl.PhysicalAccessType = AccessControl.AuthenticationPhysicalAccessType.OnlyPhysicalAccess;
                 else
-                    _accessControl.PhysicalAccessType = AccessControl.AuthenticationPhysicalAccessType.PINAndPhysicalAccessType;
+                    _accessControl.PhysicalAccessType = AccessControl.AuthenticationPhysicalAccessType.PhysicalAccessAndPinSecure;
 
                 if (rbUserPass.Checked)
-                    _accessControl.FisrtAuthentication = AccessControl.FisrtAuthenticationShow.UserPass;
+                    _accessControl.FisrtAuthentication = AccessControl.FisrtAuthenticationShow.UserAndPass;
                 else
                     _accessControl.FisrtAuthentication = AccessControl.FisrtAuthenticationShow.PinCode;
                 

@@ -63,12 +63,12 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             cmbPrivacy.Items.Clear();
             cmbAuthetication.Items.Clear();
 
-            cmbPrivacy.Items.Add(PrivacyProtocols.DESCrypToV3);
-            cmbPrivacy.Items.Add(PrivacyProtocols.AES128V3);
-            cmbPrivacy.Items.Add(PrivacyProtocols.AES192V3);
-            cmbPrivacy.Items.Add(PrivacyProtocols.AES256V3);
-            cmbPrivacy.Items.Add(PrivacyProtocols.AES256CV3);
-            cmbPrivacy.Items.Add(PrivacyProtocols.NoPrivacy);
+            cmbPrivacy.Items.Add(PrivacyProtocols.DES);
+            cmbPrivacy.Items.Add(PrivacyProtocols.AES128);
+            cmbPrivacy.Items.Add(PrivacyProtocols.AES192);
+            cmbPrivacy.Items.Add(PrivacyProtocols.AES256);
+            cmbPrivacy.Items.Add(PrivacyProtocols.AES256C);
+            cmbPrivacy.Items.Add(PrivacyProtocols.None);
 
             cmbAuthetication.Items.Add(AuthenticationDigests.None);
             cmbAuthetication.Items.Add(AuthenticationDigests.MD5);
@@ -82,7 +82,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // NumericUpDown throws if the stored retry count falls outside its 2..6 range.
             nudRetriesNumber.Value = Convert.ToInt32(_snmp.Retries);
 
-            if (_snmp.Version == SnmpVersion.V3)
+            if (_snmp.Version == SnmpVersion.Version3)
             {
                 rbV3.Checked = true;
                 txtUser.Text = _snmp.UserReadV3;
@@ -222,13 +222,13 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 if (rbV1eV2.Checked)
                 {
                     // Version 1 and 2 entries are always stored as V2.
-                    _snmp.Version = SnmpVersion.V2;
+                    _snmp.Version = SnmpVersion.Version2;
                     _snmp.CommunityRead = txtCommunityRead.Text;
                     _snmp.CommunityWrite = txtCommunityWrite.Text;
                 }
                 else
                 {
-                    _snmp.Version = SnmpVersion.V3;
+                    _snmp.Version = SnmpVersion.Version3;
                     _snmp.UserReadV3 = txtUser.Text;
                     _snmp.ContextNameV3 = txtContextName.Text;
                     _snmp.UserWriteV3 = txtUser.Text;

@@ -360,7 +360,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             // Terminal servers never run the forced sync. The user gets a warning and no thread is
             // started.
-            if (Settings.ServerType == Business.ServerSettings.ServerType.Terminal)
+            if (Settings.ServerType == Business.ServerSettings.ServerType.Local)
             {
                 MessageBox.Show(ResourceHelper.GetString("TormeTroHostSynchronizeMPSDataDisable"), ResourceHelper.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -736,7 +736,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             // Terminal servers cannot configure local printer search. The user is warned and no
             // dialog opens.
-            if (Settings.ServerType == Business.ServerSettings.ServerType.Terminal)
+            if (Settings.ServerType == Business.ServerSettings.ServerType.Local)
             {
                 MessageBox.Show(ResourceHelper.GetString("TormeTroHostLocalSearchPrintersDisable"), ResourceHelper.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;

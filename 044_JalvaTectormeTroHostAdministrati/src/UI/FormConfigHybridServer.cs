@@ -355,7 +355,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 									{
 
 										// Written only after both groups have passed every check.
-										Settings.ServerType = Business.ServerSettings.ServerType.PremiumServices;
+										Settings.ServerType = Business.ServerSettings.ServerType.Hybrid;
                                         if (this.rbJalvaTecDatacenter.Checked)
                                         {
                                             Business.ServerSettings.HybridTormetro.IsDatacenterJalvaTecMPS = true;
@@ -391,7 +391,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                                         // Clears the MPS host key and leaves cloud mode, since the
                                         // host now follows this hybrid configuration.
                                         Settings.MPSHostKey = string.Empty;
-                                        Settings.HostMonitoringConfigurationMode = HostMonitoringConfigurationMode.GeneralConfiguration;
+                                        Settings.HostMonitoringConfigurationMode = HostMonitoringConfigurationMode.Local;
 
                                         // btnOk_Click takes a disabled Apply as the sign that
                                         // everything was saved.

@@ -211,7 +211,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                             ServerSettings.HybridTormetro.OtherAddress360 + @"/nHWS_5/FilesTransfer.asmx";
                         break;
 
-                    case ServerSettings.ServerType.OnPremise:
+                    case ServerSettings.ServerType.Local:
                         enterpriseKey = string.Empty;
                         url = (ServerSettings.LocalTormetro.UseHTTPS ? "https://" : "http://") +
                             ServerSettings.LocalTormetro.ServerAddress + @"/nHWS_5/FilesTransfer.asmx";

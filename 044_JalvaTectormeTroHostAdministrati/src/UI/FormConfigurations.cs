@@ -79,7 +79,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             txtFolderName.Text = Settings.WorkFolder;
 
-            var localizeLanguage = JalvaTec.Core.Win32.Registry.Read64(RegistryRoot.LOCAL_MACHINE, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", "pt-BR");
+            var localizeLanguage = JalvaTec.Core.Win32.Registry.Read64(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", "pt-BR");
 
             // The registry value is matched against the list ignoring case. A missing or unknown
             // value falls back to "pt-BR".
@@ -193,7 +193,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
                 Settings.GetDeviceNamedFromDeviceMIB = rbGetDeviceNamedFromDeviceMIB.Checked;
 
-                var localizeLanguage = JalvaTec.Core.Win32.Registry.Read64(RegistryRoot.LOCAL_MACHINE, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", "");
+                var localizeLanguage = JalvaTec.Core.Win32.Registry.Read64(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", "");
 
                 // This is an ordinal, case-sensitive comparison. A stored "PT-BR" counts as
                 // different from "pt-BR", and the language is written again.
@@ -206,8 +206,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                         // restart.
                         var result = MessageBox.Show(ResourceHelper.GetString("TheChangedLanguage"), ResourceHelper.GetString("Attention"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-                        JalvaTec.Core.Win32.Registry.Write64(RegistryRoot.LOCAL_MACHINE, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", cmbLanguage.SelectedItem.ToString());
-                        JalvaTec.Core.Win32.Registry.Write(RegistryRoot.LOCAL_MACHINE, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", cmbLanguage.SelectedItem.ToString());
+                        JalvaTec.Core.Win32.Registry.Write64(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", cmbLanguage.SelectedItem.ToString());
+                        JalvaTec.Core.Win32.Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\Framework\Globalization", "LocalizeLanguage", cmbLanguage.SelectedItem.ToString());
 
                         if (result == DialogResult.Yes)
                             System.Windows.Forms.Application.Restart();

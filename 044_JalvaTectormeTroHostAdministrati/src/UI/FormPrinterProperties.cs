@@ -138,7 +138,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             var entry = (SnmpEntry)cmbSnmpEntries.SelectedItem;
 
-            if (entry.Version == SnmpVersion.Snmp3Version)
+            if (entry.Version == SnmpVersion.Version3)
             {
                 // Refills the lists before selecting, so the entry's values are picked from a
                 // fresh item set.
@@ -238,20 +238,20 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         private void LoadPrivacy()
         {
             cmbPrivacy.Items.Clear();
-            cmbPrivacy.Items.Add(PrivacyProtocols.NoProtocol);
+            cmbPrivacy.Items.Add(PrivacyProtocols.None);
             cmbPrivacy.Items.Add(PrivacyProtocols.DES);
             cmbPrivacy.Items.Add(PrivacyProtocols.AES128);
             cmbPrivacy.Items.Add(PrivacyProtocols.AES192);
             cmbPrivacy.Items.Add(PrivacyProtocols.AES256);
-            cmbPrivacy.Items.Add(PrivacyProtocols.Blumenthal);
+            cmbPrivacy.Items.Add(PrivacyProtocols.AES256C);
         }
 
         private void LoadAutehntication()
         {
             cmbAuthentication.Items.Clear();
-            cmbAuthentication.Items.Add(AuthenticationDigests.NoDigest);
+            cmbAuthentication.Items.Add(AuthenticationDigests.None);
             cmbAuthentication.Items.Add(AuthenticationDigests.MD5);
-            cmbAuthentication.Items.Add(AuthenticationDigests.SHA);
+            cmbAuthentication.Items.Add(AuthenticationDigests.SHA1);
         }
 
         /// <summary>
@@ -434,7 +434,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             try
             {
                 // Writing needs a write community (v1/v2) or an SNMPv3 entry.
-                if (_printer.SnmpEntry.CommunityWrite != string.Empty || _printer.SnmpEntry.Version == SnmpVersion.Snmp3Version)
+                if (_printer.SnmpEntry.CommunityWrite != string.Empty || _printer.SnmpEntry.Version == SnmpVersion.Version3)
                 {
                     FormSetLocation fsl = new FormSetLocation(txtLocation.Text);
                     fsl.ShowDialog();
@@ -506,7 +506,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             try
             {
-                if (_printer.SnmpEntry.CommunityWrite != string.Empty || _printer.SnmpEntry.Version == SnmpVersion.Snmp3Version)
+                if (_printer.SnmpEntry.CommunityWrite != string.Empty || _printer.SnmpEntry.Version == SnmpVersion.Version3)
                 {
                     FormSetMibPrinterDeviceName fsmpdn = new FormSetMibPrinterDeviceName(txtPrinterName.Text);
                     fsmpdn.ShowDialog();
@@ -549,7 +549,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             try
             {
-                if (_printer.SnmpEntry.CommunityWrite != string.Empty || _printer.SnmpEntry.Version == SnmpVersion.Snmp3Version)
+                if (_printer.SnmpEntry.CommunityWrite != string.Empty || _printer.SnmpEntry.Version == SnmpVersion.Version3)
                 {
                     FormSetContactName fscn = new FormSetContactName(txtContacName.Text);
                     fscn.ShowDialog();

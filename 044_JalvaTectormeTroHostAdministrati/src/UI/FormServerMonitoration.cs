@@ -52,7 +52,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 			{
 				// apiVersion stays 0 for the service server type or when the call fails, which
 				// keeps the USB controls disabled.
-				if (Settings.ServerType != ServerSettings.ServerType.IS_SERVICE)
+				if (Settings.ServerType != ServerSettings.ServerType.Local)
 				{
 					apiVersion = _statusApi.GetVersion();
 
@@ -388,7 +388,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 		{
 			// USB capture needs an API version of at least 5 and is not offered for the service
 			// server type.
-			if (Settings.ServerType == ServerSettings.ServerType.IS_SERVICE || apiVersion < 5)
+			if (Settings.ServerType == ServerSettings.ServerType.Local || apiVersion < 5)
 			{
 				cbEnableUsbMonitoring.Enabled = false;
 				lblUsbInterval.Enabled = false;
@@ -448,14 +448,14 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
 			switch (Settings.ServerType)
 			{
-				case ServerSettings.ServerType.IS_CLOUD:
+				case ServerSettings.ServerType.Cloud:
 					mpsServerAddress = ServerSettings.CloudTormetro.IsUseHTTPSCloud ? @"https://" : @"http://";
 					if (ServerSettings.CloudTormetro.IsDatacenterJalvaTecCloud)
 						mpsServerAddress += ServerSettings.URlsDatacenterJalvaTec.HostCloud_JalvaTec_Server;
 					else
 						mpsServerAddress += ServerSettings.CloudTormetro.OtherAddressCloud;
 					break;
-				case ServerSettings.ServerType.IS_HYBRID:
+				case ServerSettings.ServerType.Hybrid:
 					mpsServerAddress = ServerSettings.HybridTormetro.IsUseHTTPSMPS ? @"https://" : @"http://";
 					if (ServerSettings.HybridTormetro.IsDatacenterJalvaTecMPS)
 						mpsServerAddress += ServerSettings.URlsDatacenterJalvaTec.HostCloud_JalvaTec_Server;

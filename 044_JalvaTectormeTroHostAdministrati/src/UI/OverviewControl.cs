@@ -1398,7 +1398,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     return askResource.GetString("GPVCloud");
                 case ServerSettings.ServerType.Hybrid:
                     return askResource.GetString("Hybrid");
-                case ServerSettings.ServerType.FullLocal:
+                case ServerSettings.ServerType.Local:
                     return askResource.GetString("NotConfigured");
                 default:
                     return askResource.GetString("NotConfigured");
@@ -1413,7 +1413,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             switch (Business.Settings.ServerType)
             {
-                case ServerSettings.ServerType.FullLocal:
+                case ServerSettings.ServerType.Local:
                     return askResource.GetString("Local");
                 case ServerSettings.ServerType.Cloud:
                     return askResource.GetString("GPVCloud");

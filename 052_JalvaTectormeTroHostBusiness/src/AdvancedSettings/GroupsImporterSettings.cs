@@ -734,7 +734,7 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             {
                 // A missing value is read as "false"; surrounding spaces are trimmed before
                 // comparing.
-                string importGroupsFromGroups = Registry.Read(RegistryRoot.HKEY_LOCAL_MACHINE, @"Software\JalvaTec\tormeTro\Host", "ImportGroupsFromGroup", "false").ToString().Trim();
+                string importGroupsFromGroups = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "ImportGroupsFromGroup", "false").ToString().Trim();
                 // "true" in any case or exactly "1" turn it on; anything else, "yes" included, is
                 // false.
                 return importGroupsFromGroups.Equals("true", StringComparison.InvariantCultureIgnoreCase) ||

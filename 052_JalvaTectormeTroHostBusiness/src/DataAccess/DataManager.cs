@@ -111,13 +111,13 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
             switch (Settings.DataProviderType)
             {
                 case DataProviderType.OLEDBSQLServer:
-                    return DataBaseProvider.CreateProvider(DataBaseProviders.OLEDBSQLServer, _connectionString);
+                    return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, _connectionString);
                 case DataProviderType.MicrosoftSQLCompactEdition:
-                    return DataBaseProvider.CreateProvider(DataBaseProviders.MicrosoftSQLCompactEdition, _connectionString);
+                    return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, _connectionString);
                 case DataProviderType.MicrosoftSQLServer:
-                    return DataBaseProvider.CreateProvider(DataBaseProviders.MicrosoftSQLServer, _connectionString);
+                    return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, _connectionString);
                 case DataProviderType.OLEDBSQLCompactEdition:
-                    return DataBaseProvider.CreateProvider(DataBaseProviders.OLEDBSQLCompactEdition, _connectionString);
+                    return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, _connectionString);
                 default:
                     throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));
             }

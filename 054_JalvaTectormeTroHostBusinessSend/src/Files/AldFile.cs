@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                     _fullURL = HybridTormetro.IsUseHTTPS360 ? "https://" : "http://";
                     _fullURL = _fullURL + HybridTormetro.OtherAddress360 + "/nHWS_5/FilesTransfer.asmx";
                     break;
-                case ServerType.JalvaTec:                    
+                case ServerType.Local:                    
                     _key = string.Empty;
                     _fullURL = LocalTormetro.UseHTTPS ? "https://" : "http://";
                     _fullURL = _fullURL + LocalTormetro.ServerAddress + "/nHWS_5/FilesTransfer.asmx";

@@ -40,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                         _fullURL += CloudTormetro.OtherAddressCloud + @"/nAWS_5/Filestransfer.asmx";
                     }
                     break;
-                case ServerType.Hibrido:
+                case ServerType.Hybrid:
                     // Hybrid mode uses the MPS key and address, not the 360 settings that the
                     // import files use.
                     _key = (HybridTormetro.EnterpriseKeyMPS);

@@ -41,7 +41,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
     {
       try
       {
-        this._copyNPLFiles = Convert.ToBoolean(Registry.Read(RegistryRoot.HKLM, "Software\\JalvaTec\\tormeTro\\Host", "CopyNPLFiles", "False"));
+        this._copyNPLFiles = Convert.ToBoolean(Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\tormeTro\\Host", "CopyNPLFiles", "False"));
       }
       catch (Exception ex)
       {
@@ -84,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
           this._fullURL = this._fullURL + HybridTormetro.OtherAddress360 + "/nHWS_5/FilesTransfer.asmx";
           return;
 
-        case ServerSettings.ServerType.Standart:
+        case ServerSettings.ServerType.Local:
           this._key = string.Empty;
           this._fullURL = LocalTormetro.UseHTTPS ? "https://" : "http://";
           this._fullURL = this._fullURL + LocalTormetro.ServerAddress + "/nHWS_5/FilesTransfer.asmx";

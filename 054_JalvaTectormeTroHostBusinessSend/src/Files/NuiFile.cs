@@ -42,7 +42,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                         _fullURL += CloudTormetro.OtherAddressCloud + @"/nHWS_5/FilesTransfer.asmx";
                     }
                     break;
-                case ServerType.Hibrido:
+                case ServerType.Hybrid:
                     // In hybrid mode the enterprise key is sent only when the 360 option turns it
                     // on; otherwise it is empty.
                     _key = HybridTormetro.IsUseEnterpriseKeyFor360 ? HybridTormetro.EnterpriseKey360 : string.Empty;

@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                         _fullURL += CloudTormetro.OtherAddressCloud + @"/nHWS_5/FilesTransfer.asmx";
                     }
                     break;
-                case ServerType.Hibrido:
+                case ServerType.Hybrid:
                     _key = HybridTormetro.IsUseEnterpriseKeyFor360 ? HybridTormetro.EnterpriseKey360 : string.Empty;
                     _fullURL = HybridTormetro.IsUseHTTPS360 ? @"https://" : @"http://";
                     _fullURL += HybridTormetro.OtherAddress360 + @"/nHWS_5/FilesTransfer.asmx";

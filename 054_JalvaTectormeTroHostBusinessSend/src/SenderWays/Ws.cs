@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.SenderWays
 
             // The key check applies only to non-NPA uploads to a Cloud or Hybrid server, and in
             // Hybrid mode only when the key is enabled for 360.
-            if (ObjectToSendInstance.FileType != FileTypes.NPA && Settings.ServerType != ServerType.JalvaTec) //verifica se enviará para o 360
+            if (ObjectToSendInstance.FileType != FileTypes.NPA && Settings.ServerType != ServerType.Local) //verifica se enviará para o 360
             {
                 var isUse360 = true;
                 if (Settings.ServerType == ServerType.Hybrid)

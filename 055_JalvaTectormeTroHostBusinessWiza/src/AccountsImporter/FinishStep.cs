@@ -225,13 +225,13 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
             // any other type sends an empty key.
             switch (Settings.ServerType)
             {
-                case ServerType.cloud:
+                case ServerType.Cloud:
                     enterpriseKey = CloudTormetro.EnterpriseKeyCloud;
                     break;
-                case ServerType.hybrid:
+                case ServerType.Hybrid:
                     enterpriseKey = HybridTormetro.IsUseEnterpriseKeyFor360 ? HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case ServerType.local:
+                case ServerType.Local:
                 default:
                     enterpriseKey = string.Empty;
                     break;

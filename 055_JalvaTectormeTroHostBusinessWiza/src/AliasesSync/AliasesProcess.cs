@@ -164,7 +164,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync
             // when that option is on, and every other server type saves with an empty key.
             switch (Settings.ServerType)
             {
-                case Host.Business.ServerSettings.ServerType.CloudClient:
+                case Host.Business.ServerSettings.ServerType.Cloud:
                     enterpriseKey = CloudTormetro.EnterpriseKeyCloud;
                     break;
                 case Host.Business.ServerSettings.ServerType.Hybrid:

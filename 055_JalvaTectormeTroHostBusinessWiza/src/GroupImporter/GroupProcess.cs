@@ -1080,7 +1080,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                             : string.Empty;
                             break;
 
-                        case ServerType.Regular:
+                        case ServerType.Local:
                             enterpriseKey = string.Empty;
                             break;
                     }
@@ -1149,7 +1149,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                         : string.Empty;
                         break;
 
-                    case ServerType.Regular:
+                    case ServerType.Local:
                         enterpriseKey = string.Empty;
                         break;
                 }

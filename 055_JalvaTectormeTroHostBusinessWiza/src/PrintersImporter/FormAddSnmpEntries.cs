@@ -72,14 +72,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter
             this.cmbPrivacy.Items.Clear();
             this.cmbAuthetication.Items.Clear();
             this.cmbPrivacy.Items.Add(PrivacyProtocols.None);
-            this.cmbPrivacy.Items.Add(PrivacyProtocols.Des56);
-            this.cmbPrivacy.Items.Add(PrivacyProtocols.Tripledes);
-            this.cmbPrivacy.Items.Add(PrivacyProtocols.Aes128);
-            this.cmbPrivacy.Items.Add(PrivacyProtocols.Aes192);
-            this.cmbPrivacy.Items.Add(PrivacyProtocols.Aes256);
+            this.cmbPrivacy.Items.Add(PrivacyProtocols.DES);
+            this.cmbPrivacy.Items.Add(PrivacyProtocols.TripleDES);
+            this.cmbPrivacy.Items.Add(PrivacyProtocols.AES128);
+            this.cmbPrivacy.Items.Add(PrivacyProtocols.AES192);
+            this.cmbPrivacy.Items.Add(PrivacyProtocols.AES256);
             this.cmbAuthetication.Items.Add(AuthenticationDigests.None);
             this.cmbAuthetication.Items.Add(AuthenticationDigests.MD5);
-            this.cmbAuthetication.Items.Add(AuthenticationDigests.Sha2Auth);
+            this.cmbAuthetication.Items.Add(AuthenticationDigests.SHA1);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter
             this.txtEntryName.Text = this._snmp.Name;
 
             // Any version other than V3 is shown as version 1/2.
-            if (this._snmp.Version == SnmpVersion.V3)
+            if (this._snmp.Version == SnmpVersion.Version3)
             {
                 this.rbV3.Checked = true;
                 this.txtUser.Text = this._snmp.UserReadV3;
@@ -230,14 +230,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter
                 // Versions 1 and 2 are both stored as V2.
                 if (this.rbV1eV2.Checked)
                 {
-                    this._snmp.Version = SnmpVersion.V2;
+                    this._snmp.Version = SnmpVersion.Version2;
 
                     this._snmp.CommunityRead = this.txtCommunityRead.Text;
                     this._snmp.CommunityWrite = this.txtCommunityWrite.Text;
                 }
                 else
                 {
-                    this._snmp.Version = SnmpVersion.V3;
+                    this._snmp.Version = SnmpVersion.Version3;
 
                     // One user is stored for both reading and writing.
                     this._snmp.UserReadV3 = this.txtUser.Text;

@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter
                 case ServerType.Hybrid:
                     enterprisekey = HybridTormetro.IsUseEnterpriseKeyFor360 ? HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case ServerType.OnPremisse:
+                case ServerType.Local:
                     enterprisekey = string.Empty;
                     break;
             }

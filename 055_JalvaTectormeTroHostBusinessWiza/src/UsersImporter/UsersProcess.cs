@@ -372,14 +372,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             var erpk = "";
             switch (Settings.ServerType)
             {
-                case ServerSettings.ServerType.c:
+                case ServerSettings.ServerType.Cloud:
                     erpk = ServerSettings.CloudTormetro.EnterpriseKeyCloud;
                     break;
-                case ServerSettings.ServerType.h:
+                case ServerSettings.ServerType.Hybrid:
                     erpk = (ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360)
                         ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case ServerSettings.ServerType.p:
+                case ServerSettings.ServerType.Local:
                     erpk = string.Empty;
                     break;
             }
@@ -414,14 +414,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
                 var erpk = "";
                 switch (Settings.ServerType)
                 {
-                    case ServerSettings.ServerType.c:
+                    case ServerSettings.ServerType.Cloud:
                         erpk = ServerSettings.CloudTormetro.EnterpriseKeyCloud;
                         break;
-                    case ServerSettings.ServerType.h:
+                    case ServerSettings.ServerType.Hybrid:
                         erpk = (ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360)
                             ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                         break;
-                    case ServerSettings.ServerType.p:
+                    case ServerSettings.ServerType.Local:
                         erpk = string.Empty;
                         break;
                 }
@@ -1088,7 +1088,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
         }
         private string GetAdLogonAttribute()
         {
-            RegistryRoot registryRoot = RegistryRoot.HKEY_LOCAL_MACHINE;
+            RegistryRoot registryRoot = RegistryRoot.LocalMachine;
             string emailValue = (string)Registry.Read(registryRoot, @"Software\JalvaTec\tormeTro\Host", "AdSearchUserByEmail", "");
 
             return emailValue == "1" ? "cn" : "uid";
@@ -1473,14 +1473,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             var erpk = "";
             switch (Settings.ServerType)
             {
-                case ServerSettings.ServerType.c:
+                case ServerSettings.ServerType.Cloud:
                     erpk = ServerSettings.CloudTormetro.EnterpriseKeyCloud;
                     break;
-                case ServerSettings.ServerType.h:
+                case ServerSettings.ServerType.Hybrid:
                     erpk = (ServerSettings.HybridTormetro.IsUseEnterpriseKeyFor360)
                         ? ServerSettings.HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case ServerSettings.ServerType.p:
+                case ServerSettings.ServerType.Local:
                     erpk = string.Empty;
                     break;
             }

@@ -138,19 +138,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess
                 switch (Settings.DataProviderType)
                 {
                     case DataProviderType.OLEDBSQLServer:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.OLEDBSQLServer,
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb,
                             _connectionString);
 
                     case DataProviderType.MicrosoftSQLCompactEdition:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.MicrosoftSQLCompactEdition,
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe,
                             _connectionString);
 
                     case DataProviderType.MicrosoftSQLServer:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.MicrosoftSQLServer,
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer,
                             _connectionString);
 
                     case DataProviderType.OLEDBSQLCompactEdition:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.OLEDBSQLCompactEdition,
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb,
                             _connectionString);
 
                     default:

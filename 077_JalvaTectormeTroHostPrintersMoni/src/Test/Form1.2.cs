@@ -190,7 +190,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
             // Timeout are set only in the v1 branch below.
             if (ckbSNMPV3.Checked)
             {
-                _printer.SnmpEntry.Version = Host.Business.SnmpVersion.v3;
+                _printer.SnmpEntry.Version = Host.Business.SnmpVersion.Version3;
                 _printer.SnmpEntry.UserReadV3 = txtUserSNMPv3.Text;
                 _printer.SnmpEntry.PassUserReadV3 = txtPasswordSNMPv3.Text;
                 _printer.SnmpEntry.ContextNameV3 = txtContextV3.Text;
@@ -202,15 +202,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                     // Aes192, 3 Aes256, 4 Aes192C. Any other index, including -1 for no selection,
                     // gives None.
                     if (cbPrivacyLevel.SelectedIndex == 0)
-                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.Des;
+                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.DES;
                     else if (cbPrivacyLevel.SelectedIndex == 1)
-                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.Aes128;
+                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.AES128;
                     else if (cbPrivacyLevel.SelectedIndex == 2)
-                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.Aes192;
+                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.AES192;
                     else if (cbPrivacyLevel.SelectedIndex == 3)
-                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.Aes256;
+                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.AES256;
                     else if (cbPrivacyLevel.SelectedIndex == 4)
-                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.Aes192C;
+                        _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.AES192C;
                     else
                         _printer.SnmpEntry.AuthenticationLevelV3 = Host.Business.PrivacyProtocols.None;
                 }
@@ -220,9 +220,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                     // Index 0 is Md5 and 1 is Sha. Any other index, including no selection, gives
                     // None.
                     if (cbAuthLevel.SelectedIndex == 0)
-                        _printer.SnmpEntry.AuthenticationHashV3 = Host.Business.AuthenticationDigests.Md5;
+                        _printer.SnmpEntry.AuthenticationHashV3 = Host.Business.AuthenticationDigests.MD5;
                     else if (cbAuthLevel.SelectedIndex == 1)
-                        _printer.SnmpEntry.AuthenticationHashV3 = Host.Business.AuthenticationDigests.Sha;
+                        _printer.SnmpEntry.AuthenticationHashV3 = Host.Business.AuthenticationDigests.SHA1;
                     else
                         _printer.SnmpEntry.AuthenticationHashV3 = Host.Business.AuthenticationDigests.None;
                 }
@@ -233,7 +233,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                 _printer.SnmpEntry.CommunityRead = txtCommunity.Text;
                 _printer.SnmpEntry.Retries = 3;
                 _printer.SnmpEntry.Timeout = 7000;
-                _printer.SnmpEntry.Version = Host.Business.SnmpVersion.v1;
+                _printer.SnmpEntry.Version = Host.Business.SnmpVersion.Version1;
             }
         }
 
@@ -373,7 +373,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
             // The window title shows the product version of the running executable.
             Text = @"tormeTro Host - Printers Monitor Test - Version: " + Application.ProductVersion;
             ckbUseAuthenticationHttp.Checked = false;
-            var pathInstall = Core.Win32.Registry.Read(Core.Win32.RegistryRoot.HKEY_LOCAL_MACHINE,
+            var pathInstall = Core.Win32.Registry.Read(Core.Win32.RegistryRoot.LocalMachine,
                            @"SOFTWARE\JalvaTec\n-Billing\n-Host",
                            @"PathInstall", "").ToString();
 

@@ -43,7 +43,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
             string _path = string.Empty;
             switch (Business.Settings.DataProviderType)
             {
-                case Business.DataAccess.DataProviderType.ServerCompactEditionOleDb:
+                case Business.DataAccess.DataProviderType.OLEDBSQLCompactEdition:
                     _path = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")?.ToString() + "\\tormeTroHost.sdf";
                     if (!File.Exists(_path))
                         throw new Exception(ResourceHelper.GetString("DatabaseTormeTroHostNotFound"));
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                         _connectionString = string.Format("Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={0}; SSCE:Database Password={1}", _path, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", oleDbPassword));
                     }
                     break;
-                case Business.DataAccess.DataProviderType.ServerCompactEdition:
+                case Business.DataAccess.DataProviderType.MicrosoftSQLCompactEdition:
                     _path = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")?.ToString() + "\\tormeTroHost.sdf";
                     if (!File.Exists(_path))
                         throw new Exception(ResourceHelper.GetString("DatabaseTormeTroHostNotFound"));
@@ -70,10 +70,10 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                     // empty.
                     _connectionString = string.Format("Data Source={0};Password={1}", _path, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", password));
                     break;
-                case Business.DataAccess.DataProviderType.ServerSql:
+                case Business.DataAccess.DataProviderType.MicrosoftSQLServer:
                     _connectionString = Business.Settings.PrintersMonitorConnectString;
                     break;
-                case Business.DataAccess.DataProviderType.ServerOleDb:
+                case Business.DataAccess.DataProviderType.OLEDBSQLServer:
                     // The configured string is reused with an OLE DB provider prefix added.
                     _connectionString = "Provider=SQLOLEDB.1; " + Business.Settings.PrintersMonitorConnectString;
                     break;
@@ -91,14 +91,14 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
         {
             switch (Business.Settings.DataProviderType)
             {
-                case Business.DataAccess.DataProviderType.ServerOleDb:
+                case Business.DataAccess.DataProviderType.OLEDBSQLServer:
                     return Core.DataAccess.DataBaseProvider.CreateProvider(Core.DataAccess.DataBaseProviders.OleDb, _connectionString);
-                case Business.DataAccess.DataProviderType.ServerCompactEdition:
+                case Business.DataAccess.DataProviderType.MicrosoftSQLCompactEdition:
                     return Core.DataAccess.DataBaseProvider.CreateProvider(Core.DataAccess.DataBaseProviders.SqlServerCe, _connectionString);
-                case Business.DataAccess.DataProviderType.ServerSql:
+                case Business.DataAccess.DataProviderType.MicrosoftSQLServer:
                     return Core.DataAccess.DataBaseProvider.CreateProvider(Core.DataAccess.DataBaseProviders.SqlServer, _connectionString);
-                case Business.DataAccess.DataProviderType.ServerCompactEditionOleDb:
-                    return Core.DataAccess.DataBaseProvider.CreateProvider(Core.DataAccess.DataBaseProviders.SqlServerCeOleDb, _connectionString);
+                case Business.DataAccess.DataProviderType.OLEDBSQLCompactEdition:
+                    return Core.DataAccess.DataBaseProvider.CreateProvider(Core.DataAccess.DataBaseProviders.OleDb, _connectionString);
                 default:
                     throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));
             }

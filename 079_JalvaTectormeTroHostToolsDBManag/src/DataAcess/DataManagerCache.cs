@@ -126,13 +126,13 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                 switch (Settings.DataProviderType)
                 {
                     case DataProviderType.ODBC:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.OleDbProvider, _connectionString);
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, _connectionString);
                     case DataProviderType.SQLSERVERCE:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCeBdProvider, _connectionString);
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, _connectionString);
                     case DataProviderType.OLDDB:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerBdProvider, _connectionString);
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, _connectionString);
                     case DataProviderType.OLEDB:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.OldBdProvider, _connectionString);
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, _connectionString);
                     default:
                         throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));
                 }

@@ -67,9 +67,9 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                 {
                     case DatabaseProviderType.None:
                     case DatabaseProviderType.SQLSERVERCE:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCeBdProvider, _connectionString);
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, _connectionString);
                     case DatabaseProviderType.ODBC:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerBdProvider, _connectionString);
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, _connectionString);
                     default:
                         throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));
                 }

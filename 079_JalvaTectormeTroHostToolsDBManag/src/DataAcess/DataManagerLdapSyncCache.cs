@@ -53,10 +53,10 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
         private DataManagerLdapSyncCache()
         {
             var dataProviderType = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host"
-                , "LdapSyncCacheDataProviderType", DataProviderType.SQLSERVERCE.ToString("d")));
+                , "LdapSyncCacheDataProviderType", DataProviderType.MicrosoftSQLCompactEdition.ToString("d")));
             _dataProviderType = (DataProviderType)Enum.Parse(typeof(DataProviderType), dataProviderType);
             
-            if (_dataProviderType == DataProviderType.SQLSERVERCE)
+            if (_dataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
             {
                 var cachePath = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", string.Empty) + @"\tormeTroHostLdapSyncCache.sdf";
                 if (!File.Exists(cachePath))
@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                 return;
             }
 
-            if (_dataProviderType == DataProviderType.OLDDB)
+            if (_dataProviderType == DataProviderType.MicrosoftSQLServer)
             {
                 var connectString = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host"
                     , "LdapSyncCacheConnectionString", string.Empty));
@@ -105,10 +105,10 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
             {
                 switch (_dataProviderType)
                 {
-                    case DataProviderType.SQLSERVERCE:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCeBdProvider, _connectionString);
-                    case DataProviderType.OLDDB:
-                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerBdProvider, _connectionString);
+                    case DataProviderType.MicrosoftSQLCompactEdition:
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, _connectionString);
+                    case DataProviderType.MicrosoftSQLServer:
+                        return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, _connectionString);
                     default:
                         throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));
                 }

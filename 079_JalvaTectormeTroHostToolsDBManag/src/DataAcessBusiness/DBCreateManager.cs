@@ -58,9 +58,9 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcessBusiness
         {
             switch (type)
             {
-                case ProviderType.SQLServer: return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerBdProvider, "Data Source=" + this._dbServer + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" + this._dbUser + "; Password=" + this._dbPass + ";");
-                case ProviderType.OLEDB: return DataBaseProvider.CreateProvider(DataBaseProviders.OleDbProvider, "Provider=SQLOLEDB.1; Data Source=" + this._dbServer + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" + this._dbUser + ";Password=" + this._dbPass + ";");
-                default: return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerBdProvider, "Data Source=" + this._dbServer + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" + this._dbUser + "; Password=" + this._dbPass + ";");
+                case ProviderType.SQLServer: return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, "Data Source=" + this._dbServer + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" + this._dbUser + "; Password=" + this._dbPass + ";");
+                case ProviderType.OLEDB: return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, "Provider=SQLOLEDB.1; Data Source=" + this._dbServer + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" + this._dbUser + ";Password=" + this._dbPass + ";");
+                default: return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, "Data Source=" + this._dbServer + "; Initial Catalog=Master; Application Name =tormeTroHost; User Id=" + this._dbUser + "; Password=" + this._dbPass + ";");
             }
         }
 

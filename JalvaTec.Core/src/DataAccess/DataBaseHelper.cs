@@ -105,7 +105,7 @@ namespace JalvaTec.Core.DataAccess
             DbCommand command = provider.CreateCommand(commandType, commandText);
             if (parameters != null)
             {
-                foreach (DbParameter parameter in parameters.Parameters)
+                foreach (DbParameter parameter in parameters)
                 {
                     if (parameter.Value == null)
                     {

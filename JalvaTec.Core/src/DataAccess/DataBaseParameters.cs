@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -8,7 +9,7 @@ namespace JalvaTec.Core.DataAccess
     /// Parameters of one statement, made for the provider that runs it. Names are given without
     /// "@"; values are set by position after the Add calls or given to Add directly.
     /// </summary>
-    public class DataBaseParameters
+    public class DataBaseParameters : IEnumerable<DbParameter>
     {
         private readonly DataBaseProvider _provider;
         private readonly List<DbParameter> _parameters = new List<DbParameter>();
@@ -48,9 +49,14 @@ namespace JalvaTec.Core.DataAccess
             get { return _parameters.Count; }
         }
 
-        internal IEnumerable<DbParameter> Parameters
+        public IEnumerator<DbParameter> GetEnumerator()
         {
-            get { return _parameters; }
+            return _parameters.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

@@ -506,8 +506,16 @@ namespace System.Data.SqlServerCe
 
         private static void SkipWords(List<SqlToken> sig, ref int i, params string[] words)
         {
-            while (i < sig.Count && words.Any(w => sig[i].Is(w)))
+            while (i < sig.Count && IsAny(sig[i], words))
                 i++;
+        }
+
+        private static bool IsAny(SqlToken token, string[] words)
+        {
+            foreach (var w in words)
+                if (token.Is(w))
+                    return true;
+            return false;
         }
 
         private static long ParseLong(List<SqlToken> tokens)

@@ -271,7 +271,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
                 case ServerType.Hybrid:
                     enterpriseKey = HybridTormetro.IsUseEnterpriseKeyFor360 ? HybridTormetro.EnterpriseKey360 : string.Empty;
                     break;
-                case ServerType.Standard:
+                case ServerType.Local:
                     enterpriseKey = string.Empty;
                     break;
             }

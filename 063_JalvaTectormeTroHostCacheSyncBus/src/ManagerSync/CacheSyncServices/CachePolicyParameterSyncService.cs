@@ -128,7 +128,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 try
                 {
                     //Caso é on-premisses faz a configuração das variáveis no Host.
-                    if (Settings.ServerType == Host.Business.ServerSettings.ServerType.OnPremisses || !_statusApi.IsWorking() || _statusApi.GetVersion() < 5)
+                    if (Settings.ServerType == Host.Business.ServerSettings.ServerType.Local || !_statusApi.IsWorking() || _statusApi.GetVersion() < 5)
                     {
                         SaveUsbMonitorParameters(policyParameter);
                     }
@@ -168,7 +168,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             // Server types other than cloud and hybrid fall through and return an empty string.
             switch (Settings.ServerType)
             {
-                case Host.Business.ServerSettings.ServerType.CloudTormeTro:
+                case Host.Business.ServerSettings.ServerType.Cloud:
                     address = Host.Business.ServerSettings.CloudTormetro.IsUseHTTPSCloud ? "https://" : "http://";
                     if (Host.Business.ServerSettings.CloudTormetro.IsDatacenterJalvaTecCloud)
                     {
@@ -179,7 +179,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                         address += Host.Business.ServerSettings.CloudTormetro.OtherAddressCloud;
                     }
                     break;
-                case Host.Business.ServerSettings.ServerType.HybridTormeTro:
+                case Host.Business.ServerSettings.ServerType.Hybrid:
                     address = Host.Business.ServerSettings.HybridTormetro.IsUseHTTPSMPS ? "https://" : "http://";
                     if (Host.Business.ServerSettings.HybridTormetro.IsDatacenterJalvaTecMPS)
                     {

@@ -25,7 +25,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
 
             // V1 and V2 share one path and both use the read community; any other version that is
             // not V3 falls through and returns null.
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V2 || printerDevice.SnmpEntry.Version == SnmpVersion.V1)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version2 || printerDevice.SnmpEntry.Version == SnmpVersion.Version1)
             {
 
                 // A resolved IP takes precedence; only when it is empty is AddressName passed to
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
                     }
                 }
             }
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V3)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version3)
             {
                 // The V3 path pauses for SnmpV3WaitInterval before every call; a large setting
                 // blocks the calling thread for that long on each read.
@@ -159,7 +159,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
 
             // On V1 and V2, a null response or any exception gives "", while an unknown version
             // gives an empty OctetString rather than a string.
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V2 || printerDevice.SnmpEntry.Version == SnmpVersion.V1)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version2 || printerDevice.SnmpEntry.Version == SnmpVersion.Version1)
             {
 
                 if (printerDevice.IpAddressResolved.Length > 0)
@@ -208,7 +208,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
                     return "";
                 }
             }
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V3)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version3)
             {
                 System.Threading.Thread.Sleep(printerDevice.SnmpEntry.SnmpV3WaitInterval);
                 string userReadName = printerDevice.SnmpEntry.UserReadV3;
@@ -254,7 +254,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
         /// <returns></returns>
         public static object GetNextResponse(ref string oid, PrinterDevice printerDevice)
         {
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V1 || printerDevice.SnmpEntry.Version == SnmpVersion.V2)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version1 || printerDevice.SnmpEntry.Version == SnmpVersion.Version2)
             {
                 if (printerDevice.IpAddressResolved.Length > 0)
                 {
@@ -294,7 +294,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
                     return "";
                 }
             }
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V3)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version3)
             {
                 System.Threading.Thread.Sleep(printerDevice.SnmpEntry.SnmpV3WaitInterval);
                 string userReadName = printerDevice.SnmpEntry.UserReadV3;
@@ -404,7 +404,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
         {
             // Sets always send the value as an OctetString with the write community; numeric OIDs
             // receive text.
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V1 || printerDevice.SnmpEntry.Version == SnmpVersion.V2)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version1 || printerDevice.SnmpEntry.Version == SnmpVersion.Version2)
             {
                 if (printerDevice.IpAddressResolved.Length > 0)
                 {
@@ -419,7 +419,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
                     printerDevice.SnmpEntry.CommunityWrite);
                 return;
             }
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V3)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version3)
             {
                 System.Threading.Thread.Sleep(printerDevice.SnmpEntry.SnmpV3WaitInterval);
                 string userReadName = printerDevice.SnmpEntry.UserReadV3;
@@ -456,7 +456,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             // OIDs become keys, so a duplicate OID in one response makes Add throw; on V1/V2 the
             // catch returns what was gathered so far, on V3 an empty dictionary.
             Dictionary<string, string> response = new Dictionary<string, string>();
-            if (printerDevice.SnmpEntry.Version == SnmpVersion.V2 || printerDevice.SnmpEntry.Version == SnmpVersion.V1)
+            if (printerDevice.SnmpEntry.Version == SnmpVersion.Version2 || printerDevice.SnmpEntry.Version == SnmpVersion.Version1)
             {
 
                 try
@@ -481,7 +481,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
                     return response;
                 }
             }
-            else if (printerDevice.SnmpEntry.Version == SnmpVersion.V3)
+            else if (printerDevice.SnmpEntry.Version == SnmpVersion.Version3)
             {
                 System.Threading.Thread.Sleep(printerDevice.SnmpEntry.SnmpV3WaitInterval);
                 List<Variable> variable = new List<Variable>();
@@ -563,23 +563,23 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
 
                 // All AES levels map to the same AESPrivacyProvider and TripleDes to
                 // DESPrivacyProvider, so the chosen key size is not passed on.
-                if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.Aes128)
+                if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.AES128)
                 {
                     priv = new AESPrivacyProvider(new OctetString(password), auth);
                 }
-                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.Aes192)
+                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.AES192)
                 {
                     priv = new AESPrivacyProvider(new OctetString(password), auth);
                 }
-                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.Aes256)
+                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.AES256)
                 {
                     priv = new AESPrivacyProvider(new OctetString(password), auth);
                 }
-                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.Des)
+                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.DES)
                 {
                     priv = new DESPrivacyProvider(new OctetString(password), auth);
                 }
-                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.TripleDes)
+                else if (printerDevice.SnmpEntry.AuthenticationLevelV3 == PrivacyProtocols.TripleDES)
                 {
                     priv = new DESPrivacyProvider(new OctetString(password), auth);
                 }
