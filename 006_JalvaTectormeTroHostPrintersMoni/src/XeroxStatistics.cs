@@ -1357,7 +1357,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// Tells GetColorLevelListCounters which color-level handler to build; any value without
         /// its own case, including phaserNormalType, falls through to the default handler.
         /// </summary>
-        private enum ColorLevelType
+        protected enum ColorLevelType
         {
             colorqube8900Type = 1,
             colorqube8570Type = 2,

@@ -31,7 +31,7 @@ namespace tormeTro.Host.Application.LogFiles
             // reaches the repository.
             EnsureInsideFolder(_printLogsFolder, fileName);
             var logFileContent = fileContent.FromBase64ToString();
-            var repository = _logFileRepositoryFactory.Create(LogFileType.SpaceManagement);
+            var repository = _logFileRepositoryFactory.Create(LogFileType.PrintLog);
             repository.WriteLogFile(_printLogsFolder, fileName, logFileContent);
         }
 
@@ -39,7 +39,7 @@ namespace tormeTro.Host.Application.LogFiles
         {
             EnsureInsideFolder(_statusLogsFolder, fileName);
             var logFileContent = fileContent.FromBase64ToString();
-            var repository = _logFileRepositoryFactory.Create(LogFileType.Logging);
+            var repository = _logFileRepositoryFactory.Create(LogFileType.StatusLog);
             repository.WriteLogFile(_statusLogsFolder, fileName, logFileContent);
         }
 

@@ -1,4 +1,3 @@
-using JalvaTec.tormeTro.Host.Business.Users;
 using System;
 using System.Xml;
 using System.Xml.Serialization;

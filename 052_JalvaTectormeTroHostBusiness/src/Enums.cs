@@ -101,6 +101,16 @@ namespace JalvaTec.tormeTro.Host.Business
         /// Triple Data Encryption Standard
         /// </summary>
         TripleDES = 5,
+
+        /// <summary>
+        /// Advanced Encryption Standard 192 with the extended key localization ("C" variant)
+        /// </summary>
+        AES192C = 6,
+
+        /// <summary>
+        /// Advanced Encryption Standard 256 with the extended key localization ("C" variant)
+        /// </summary>
+        AES256C = 7,
     }
 
     /// <summary>

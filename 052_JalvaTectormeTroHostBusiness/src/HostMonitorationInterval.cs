@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalvaTec.tormeTro.Host.Business.Users;
 
 namespace JalvaTec.tormeTro.Host.Business
 {

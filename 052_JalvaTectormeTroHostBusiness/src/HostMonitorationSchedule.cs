@@ -3,7 +3,6 @@ using JalvaTec.tormeTro.Host.Business.DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using JalvaTec.tormeTro.Host.Business.Users;
 
 namespace JalvaTec.tormeTro.Host.Business
 {

@@ -1,4 +1,3 @@
-using JalvaTec.tormeTro.Host.Business.Users;
 
 namespace JalvaTec.tormeTro.Host.Business
 {

@@ -1,4 +1,3 @@
-using JalvaTec.tormeTro.Host.Domain.Interfaces.Services.Infra;
 using JalvaTec.tormeTro.Host.Domain.Interfaces.Repositories;
 using JalvaTec.tormeTro.Host.Domain.LogFileModule;
 
@@ -7,16 +6,16 @@ namespace tormeTro.Host.Infra.Data.LogFiles
     public class LogFileRepositoryFactory : ILogFileRepositoryFactory
     {
         /// <summary>
-        /// Callers must check for null: only Print and Status map to a writer, and every other
+        /// Callers must check for null: only PrintLog and StatusLog map to a writer, and every other
         /// LogFileType gets no repository.
         /// </summary>
         public ILogFileRepository Create(LogFileType logFileType)
         {
             switch (logFileType)
             {
-                case LogFileType.Print:
+                case LogFileType.PrintLog:
                     return new PrintLogFileRepository();
-                case LogFileType.Status:
+                case LogFileType.StatusLog:
                     return new StatusLogFileRepository();
                 default:
                     return null;

@@ -1,5 +1,3 @@
-using JalvaTec.tormeTro.Host.Domain.Interfaces;
-using JalvaTec.tormeTro.Host.Domain.Interfaces.Services.Infra;
 using System.Text;
 using JalvaTec.tormeTro.Host.Domain.Interfaces.Repositories;
 

@@ -16,6 +16,13 @@ namespace tormeTro.Host.Infra.Framework.Ssl
         {
             var openSSLPath = Path.Combine(JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings.Settings.PathInstall, OPENSLL_PATH);
             var arguments = $"pkcs12 -inkey \"{keyFile}\" -in \"{crtFile}\" -export -out \"{Path.Combine(output, GOOGLE_CERTIFICATE_NAME)}\" -passout pass:{CERTIFICATE_PASS}";
+            // Outside Windows the system's openssl does the work; it is asked for the PKCS#12
+            // algorithms the bundled openssl.exe writes, as Mono cannot read OpenSSL 3's defaults.
+            if (System.Environment.OSVersion.Platform != System.PlatformID.Win32NT)
+            {
+                openSSLPath = "openssl";
+                arguments += " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1";
+            }
             ExecuteProcess(openSSLPath, arguments, windowStyle: ProcessWindowStyle.Hidden);
             File.Delete(keyFile);
             File.Delete(crtFile);

@@ -59,15 +59,6 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.Logger
             }
         }
 
-        /// <summary>
-        /// The folder is the registry WorkFolder (HKLM\SOFTWARE\JalvaTec), read when the LogType is
-        /// first used; without one the Traces folder sits beside the application.
-        /// </summary>
-        private static string GetLogFilePath(LogType logType)
-        {
-            return Path.Combine(GetWorkFolder(), TRACES_FOLDER, logType + ".log");
-        }
-
         #region Log methods
 
         public void Debug(object message)
@@ -123,7 +114,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.Logger
                 Name = name,
                 File = GetLogFilePath(logType),
                 AppendToFile = true,
-                Encoding = Encoding.UTF8,
+                Encoding = new UTF8Encoding(false),
                 RollingStyle = RollingFileAppender.RollingMode.Size,
                 MaximumFileSize = "10MB",
                 MaxSizeRollBackups = 10,
@@ -140,6 +131,15 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.Logger
             hierarchy.Configured = true;
 
             return LogManager.GetLogger(assembly, name);
+        }
+
+        /// <summary>
+        /// The folder is the registry WorkFolder (HKLM\SOFTWARE\JalvaTec), read when the LogType is
+        /// first used; without one the Traces folder sits beside the application.
+        /// </summary>
+        private static string GetLogFilePath(LogType logType)
+        {
+            return Path.Combine(GetWorkFolder(), TRACES_FOLDER, logType + ".log");
         }
 
         private static string GetWorkFolder()

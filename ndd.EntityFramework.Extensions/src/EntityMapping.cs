@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Data.Entity.Core.Mapping;
 using System.Data.Entity.Core.Metadata.Edm;
-using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Infrastructure;
 using System.Linq;
 using System.Reflection;
@@ -133,12 +132,16 @@ namespace ndd.EntityFramework.Extensions
 
         private static EntityType GetConceptualType(MetadataWorkspace workspace, Type clrType)
         {
-            var objectItemCollection = (ObjectItemCollection)workspace.GetItemCollection(DataSpace.OSpace);
-            var objectType = workspace.GetItems<EntityType>(DataSpace.OSpace)
-                .SingleOrDefault(t => objectItemCollection.GetClrType(t) == clrType);
+            ItemCollection itemCollection;
+            if (workspace.TryGetItemCollection(DataSpace.OSpace, out itemCollection))
+            {
+                var objectItemCollection = (ObjectItemCollection)itemCollection;
+                var objectType = objectItemCollection.GetItems<EntityType>()
+                    .SingleOrDefault(t => objectItemCollection.GetClrType(t) == clrType);
 
-            if (objectType != null)
-                return (EntityType)workspace.GetEdmSpaceType(objectType);
+                if (objectType != null)
+                    return (EntityType)workspace.GetEdmSpaceType(objectType);
+            }
 
             return workspace.GetItems<EntityType>(DataSpace.CSpace).Single(t => t.Name == clrType.Name);
         }

@@ -29,14 +29,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter counter = new Counter(CounterType.Total);
             // OIDGeneral is inherited from BrotherStatistics.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter); //omiur Counter
+            Statistic.AddCounter(_printerDevice, counter); //omiur Counter
 
             counter = new Counter(CounterType.ColorMono);
             //job.cnt
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", _printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);//adipr Counter
+            Statistic.AddCounter(_printerDevice, counter);//adipr Counter
 
             counter = new Counter(CounterType.Duplex);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", _printerDevice);
@@ -49,13 +49,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", _printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);//scan Counter 
+            Statistic.AddCounter(_printerDevice, counter);//scan Counter 
 
             counter = new Counter(CounterType.Copy);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);//copy Counter      
+            Statistic.AddCounter(_printerDevice, counter);//copy Counter      
 
             #endregion
 
@@ -448,50 +448,50 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             Counter counter = new Counter(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter); //omiur Counter
+            Statistic.AddCounter(_printerDevice, counter); //omiur Counter
 
             counter = new Counter(CounterType.Copy);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", this._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", this._printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);//adipr Counter
+            Statistic.AddCounter(_printerDevice, counter);//adipr Counter
 
             counter = new Counter(CounterType.ColorMono);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", this._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", this._printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);//scan Counter
+            Statistic.AddCounter(_printerDevice, counter);//scan Counter
 
             counter = new Counter(CounterType.ReversoOpcional);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3.1", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);//scan Counter
+            Statistic.AddCounter(_printerDevice, counter);//scan Counter
 
             // The three rows of the 54.2.2.1.3 table are stored as separate ink counters here.
             // MFCL8850CDW adds the same three rows into one Duplex total.
             Counter counter2327 = new Counter(CounterType.InkCount_Black) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", _printerDevice) };
-            this.Statistic.AddCounter(_printerDevice, counter2327);//preto Counter
+            Statistic.AddCounter(_printerDevice, counter2327);//preto Counter
 
             Counter counter2328 = new Counter(CounterType.InkCount_CyanAmarelho) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", _printerDevice) };
-            this.Statistic.AddCounter(_printerDevice, counter2328);//preto Counter
+            Statistic.AddCounter(_printerDevice, counter2328);//preto Counter
 
             Counter counter2329 = new Counter(CounterType.InkCount_Magenta) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", _printerDevice) };
-            this.Statistic.AddCounter(_printerDevice, counter2329);//preto Counter
+            Statistic.AddCounter(_printerDevice, counter2329);//preto Counter
 
             Counter counter4 = new Counter(CounterType.Duplex) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.4", this._printerDevice) };
-            this.Statistic.AddCounter(_printerDevice, counter4);//duplex Counter
+            Statistic.AddCounter(_printerDevice, counter4);//duplex Counter
 
             // The scan counters for this model sit at cells 13 to 15, not at cells 7 to 9 as on
             // MFCL8850CDW.
             Counter counter3 = new Counter(CounterType.ScanAnalog) { Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.13", this._printerDevice), Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.14", this._printerDevice), Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.15", this._printerDevice) };
-            this.Statistic.AddCounter(_printerDevice, counter3);//scan Counter
+            Statistic.AddCounter(_printerDevice, counter3);//scan Counter
 
             // Each part is the sum of two table cells: 52.21.1.3.10 to .12 plus .4 to .6, giving
             // Total, Color and Mono in that order. Example: 1000 + 250 gives Total 1250.
             Counter counter12 = new Counter(CounterType.InternalPrinterCounter) { Mono = (SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.12", this._printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", this._printerDevice)), Color = (SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.11", this._printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", this._printerDevice)), Total = (SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.10", this._printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", this._printerDevice)) };
-            this.Statistic.AddCounter(_printerDevice, counter12);//internalprintercounter Counter
+            Statistic.AddCounter(_printerDevice, counter12);//internalprintercounter Counter
 
             Counter counter2299 = new Counter(CounterType.Electrophotographic_Roller_Unit_Page_Count) { Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.18", this._printerDevice), Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.19", this._printerDevice), Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.17", this._printerDevice) };
-            this.Statistic.AddCounter(_printerDevice, counter2299);//Electrophotographic_Roller_Unit_Page_Count Counter
+            Statistic.AddCounter(_printerDevice, counter2299);//Electrophotographic_Roller_Unit_Page_Count Counter
 
             #endregion
         }

@@ -49,15 +49,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadCountersList()
         {
             JalvaTec.tormeTro.Host.Business.Counters.Counter counter = new JalvaTec.tormeTro.Host.Business.Counters.Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPages);
-            counter.Total = Host.Business.SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             counter = new JalvaTec.tormeTro.Host.Business.Counters.Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPageAsPrinter);
-            counter.Total = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", _printerDevice);
             // Colour is read from entry 5 here. When it is zero or negative, all printed pages
             // count as mono. For example, a total of 100 with a colour value of 30 gives a mono
             // count of 70.
-            counter.Color = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", _printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", _printerDevice);
             if (counter.Color > 0)
             {
                 counter.Mono = counter.Total - counter.Color;
@@ -71,18 +71,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             counter = new JalvaTec.tormeTro.Host.Business.Counters.Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPageAsScanner);
             // Entry 2 is used both as the scanner total and as the copier colour value below.
-            counter.Total = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             counter = new JalvaTec.tormeTro.Host.Business.Counters.Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPageAsCopier);
-            counter.Mono = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", _printerDevice);
-            counter.Color = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", _printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", _printerDevice);
             // The copier total is derived from its parts: 40 mono plus 10 colour gives 50.
             counter.Total = counter.Mono + counter.Color;
             Statistic.AddCounter(_printerDevice, counter);
 
             counter = new JalvaTec.tormeTro.Host.Business.Counters.Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPageAsFax);
-            counter.Total = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
         }
 

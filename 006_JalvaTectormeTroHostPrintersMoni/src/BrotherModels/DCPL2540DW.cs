@@ -85,11 +85,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadCountersList();
 
             Counter counter = new Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPageAsJobFax);
-            counter.Total = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             Counter counterTxNoPrint = new Counter(JalvaTec.tormeTro.Host.Business.Counters.CounterType.TotalPageAsFaxReceived);
-            counterTxNoPrint.Total = Host.Business.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", _printerDevice);
+            counterTxNoPrint.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, counterTxNoPrint);
 
             foreach (Counter cnt in _printerDevice.CountersList)

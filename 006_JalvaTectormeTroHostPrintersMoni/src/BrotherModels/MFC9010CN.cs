@@ -24,29 +24,29 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadCountersList() {
             Counter counter = new Counter(CounterType.Pages);
             counter.Total = SnmpHelper.GetResponseInt32(base.OIDGeneral, base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.ColorMono);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", base._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", base._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.ScansSent);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", base._printerDevice);
             // ScansSent is the sum of three separate scan OIDs, e.g. 10 + 4 + 1 gives a Total of
             // 15.
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", base._printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.CopiesColorMono);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", base._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", base._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.Prints);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", base._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.3", base._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             // Probes indexes 1, 2, 3… until the type column returns an empty string; num ends one
             // past the last filled index, e.g. rows 1 to 5 leave num at 6.
             int num = 0;
@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // On a mono device the whole Total is copied to Mono; on a color device
                         // Mono stays as constructed.
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 26:
                     case 893:
@@ -77,32 +77,32 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.PrintsTotal);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) {  counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 898:
                         counter = new Counter(CounterType.BlankPage);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 27:
                         counter = new Counter(CounterType.CopiesTotal);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(),base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 25:
                     case 910:
                         counter = new Counter(CounterType.CopiesMono);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 46:
                         counter = new Counter(CounterType.CopiesN1);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 45:
                     case 100:
@@ -110,7 +110,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.CopiesN2);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) {  counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 890:
                         counter = new Counter(CounterType.CopiesN4);
@@ -118,20 +118,20 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // value as long as a new Counter starts Total at zero.
                         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 891:
                         counter = new Counter(CounterType.ScansSentTotal);
                         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3."+i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 2:
                     case 892:
                         counter = new Counter(CounterType.Scans);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
 
                     case 3:
@@ -139,7 +139,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.FaxSend);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
 
                     case 1:
@@ -147,13 +147,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.Faxes);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 903:
                     counter = new Counter(CounterType.CopiesN2A);
                     counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                     if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                    base.Statistic.AddCounter(base._printerDevice, counter);
+                    Statistic.AddCounter(base._printerDevice, counter);
                     continue;
                 }
             }

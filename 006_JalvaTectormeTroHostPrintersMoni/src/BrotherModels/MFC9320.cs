@@ -23,23 +23,23 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadCountersList() {
             Counter counter = new Counter(CounterType.Pages);
             counter.Total = SnmpHelper.GetResponseInt32(base.OIDGeneral, base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.ColorMono);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.4", base._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.5", base._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.6", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.ScansSent);
             // ScansSent is the sum of three scan OIDs, e.g. 7 + 2 + 0 gives 7+2+0 = 9.
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.1", base._printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.2", base._printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.54.2.2.1.3.3", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.Copies);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.7", base._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.8", base._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.9", base._printerDevice);
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             counter = new Counter(CounterType.Prints);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.1", base._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.2", base._printerDevice);
@@ -54,7 +54,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (!base._printerDevice.IsColor) {
                 counter.Mono = counter.Total;
             }
-            base.Statistic.AddCounter(base._printerDevice, counter);
+            Statistic.AddCounter(base._printerDevice, counter);
             // Counts rows until the first empty type entry; a gap in the indexes ends the scan
             // early, so later rows are never read.
             int num = 0;
@@ -72,7 +72,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.FaxReceived);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 26:
                     case 893:
@@ -80,32 +80,32 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.PrintsTotal);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) {  counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 898:
                         counter = new Counter(CounterType.BlankPage);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 27:
                         counter = new Counter(CounterType.CopiesTotal);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(),base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 25:
                     case 910:
                         counter = new Counter(CounterType.CopiesMono);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 46:
                         counter = new Counter(CounterType.CopiesN1);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 45:
                     case 100:
@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.CopiesN2);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) {  counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 890:
                         counter = new Counter(CounterType.CopiesN4);
@@ -121,20 +121,20 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // Total starts at zero.
                         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 891:
                         counter = new Counter(CounterType.ScansSentTotal);
                         counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3."+i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 2:
                     case 892:
                         counter = new Counter(CounterType.Scans);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
 
                     case 3:
@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.FaxSend);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
 
                     case 1:
@@ -150,13 +150,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter = new Counter(CounterType.Faxes);
                         counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                         if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                        base.Statistic.AddCounter(base._printerDevice, counter);
+                        Statistic.AddCounter(base._printerDevice, counter);
                         continue;
                     case 903:
                     counter = new Counter(CounterType.CopiesN2A);
                     counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.3." + i.ToString(), base._printerDevice);
                     if (!base._printerDevice.IsColor) { counter.Mono = counter.Total; }
-                    base.Statistic.AddCounter(base._printerDevice, counter);
+                    Statistic.AddCounter(base._printerDevice, counter);
                     continue;
                 }
             }

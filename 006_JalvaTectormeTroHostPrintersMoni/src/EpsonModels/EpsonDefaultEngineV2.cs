@@ -107,7 +107,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Supplies are added through Statistic, yet the later passes index
                 // _printerDevice.SuppliesList by position, so AddSupply must append to that list
                 // in order.
-                this.Statistic.AddSupply(_printerDevice, s);
+                Statistic.AddSupply(_printerDevice, s);
                
                 
                 i++;

@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyBlack.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", _printerDevice);
             __supplyBlack.ColorantValue = "Black";
 
-            _printerDevice.AddSupply(__supplyBlack);
+            AddSupply(_printerDevice, __supplyBlack);
 
             Supply __supplyCiano = new Supply();
 
@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyCiano.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", _printerDevice);
             __supplyCiano.ColorantValue = "Cyan";
 
-            _printerDevice.AddSupply(__supplyCiano);
+            AddSupply(_printerDevice, __supplyCiano);
 
             Supply __supplyMagenta = new Supply();
 
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyMagenta.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", _printerDevice);
             __supplyMagenta.ColorantValue = "Magenta";
 
-            _printerDevice.AddSupply(__supplyMagenta);
+            AddSupply(_printerDevice, __supplyMagenta);
 
             Supply __supplyYellow = new Supply();
 
@@ -89,7 +89,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyYellow.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", _printerDevice);
             __supplyYellow.ColorantValue = "Yellow";
 
-            _printerDevice.AddSupply(__supplyYellow);
+            AddSupply(_printerDevice, __supplyYellow);
 
             // MaintenceKit
             Supply __supplyMaintenceKit = new Supply();
@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyMaintenceKit.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.28.1.1.2.1.5", _printerDevice);
             __supplyMaintenceKit.ColorantValue = "NoApply";
 
-            _printerDevice.AddSupply(__supplyMaintenceKit);
+            AddSupply(_printerDevice, __supplyMaintenceKit);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyMaintenceKit.Level = __supplyMaintenceKit.StatusRemain;
             __supplyMaintenceKit.PartNumber = GetPartnumberFromDescription(__supplyMaintenceKit.Description);
 
-            _printerDevice.AddSupply(__supplyMaintenceKit);
+            AddSupply(_printerDevice, __supplyMaintenceKit);
 
 
             // Ink Cartridge - Black
@@ -46,7 +46,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supplyBlack.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", _printerDevice);
             __supplyBlack.Level = __supplyBlack.StatusRemain;
 
-            _printerDevice.AddSupply(__supplyBlack);
+            AddSupply(_printerDevice, __supplyBlack);
         }
 
         /// <summary>

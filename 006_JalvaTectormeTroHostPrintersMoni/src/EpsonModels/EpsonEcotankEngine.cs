@@ -164,7 +164,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         // Total is always the sum of mono and color; the device reports no separate total.
         __countTotal.Total = __countTotal.Mono + __countTotal.Color;
 
-        _printerDevice.AddCounter(__countTotal);
+        AddCounter(_printerDevice, __countTotal);
       }
       catch { _trace.Write("Falha ao criar contador total. { " + __hexTotalColor + "|" + __hexTotalMono + "}"); }
 
@@ -172,7 +172,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
       {
         if (!__hexBlankPages.Equals("")) { __countBlank.Total = int.Parse(__hexBlankPages, NumberStyles.HexNumber); }
 
-        _printerDevice.AddCounter(__countBlank);
+        AddCounter(_printerDevice, __countBlank);
       }
       catch { _trace.Write("Falha ao criar contador blank pages. {" + __hexBlankPages + "}"); }
 
@@ -180,7 +180,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
       {
         if (!__hexAdf.Equals("")) { __countAdf.Total = int.Parse(__hexAdf, NumberStyles.HexNumber); }
 
-        _printerDevice.AddCounter(__countAdf);
+        AddCounter(_printerDevice, __countAdf);
       }
       catch { _trace.Write("Falha ao criar contador adf. {" + __hexAdf + "}"); }
 
@@ -190,7 +190,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         if (!__hexScanColor.Equals("")) { __countScan.Color = int.Parse(__hexScanColor, NumberStyles.HexNumber); }
         __countScan.Total = __countScan.Mono + __countScan.Color;
 
-        _printerDevice.AddCounter(__countScan);
+        AddCounter(_printerDevice, __countScan);
       }
       catch { _trace.Write("Falha ao criar contador scan. {" + __hexScanMono + "|" + __hexScanColor + "}"); }
 
@@ -226,7 +226,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
           Mono = 0,
           Color = 0
         };
-        _printerDevice.AddCounter(__countJob);
+        AddCounter(_printerDevice, __countJob);
         return;
       }
     }

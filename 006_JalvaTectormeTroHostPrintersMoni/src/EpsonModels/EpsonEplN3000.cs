@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __countTotal.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.3.1.1", _printerDevice);
             __countTotal.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.5.1.1", _printerDevice);
 
-            _printerDevice.AddCounter(__countTotal);
+            AddCounter(_printerDevice, __countTotal);
 
             foreach (var __counter in _printerDevice.CountersList)
             {
@@ -86,7 +86,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supply.StatusRemain = __supply.Level;
             __supply.ColorantValue = "Black";
 
-            _printerDevice.AddSupply(__supply);
+            AddSupply(_printerDevice, __supply);
 
             // Fuser
 
@@ -102,7 +102,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             __supply.StatusRemain = __supply.Level;
             __supply.ColorantValue = "NoApply";
 
-            _printerDevice.AddSupply(__supply);
+            AddSupply(_printerDevice, __supply);
         }
 
     }

@@ -55,7 +55,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Total Printed Impressions
             var countergeral = new Counter(CounterType.TotalPrinted) { Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice) };
-            this.Statistic.AddCounter(this._printerDevice, countergeral);
+            Statistic.AddCounter(this._printerDevice, countergeral);
 
             foreach (XmlNode printerSubunit in this.xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsMgr))
             {
@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // node. A missing node causes a NullReferenceException that is not caught here.
                 counterScannerGeral.Total = Convert.ToInt32(printerSubunit.SelectSingleNode("dd:TotalImpressions", nsMgrDD).InnerText);
                 
-                this.Statistic.AddCounter(this._printerDevice, counterScannerGeral);
+                Statistic.AddCounter(this._printerDevice, counterScannerGeral);
 
                 // Total Printers
                 var counterImpressions = new Counter(CounterType.Printer);
@@ -73,7 +73,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counterImpressions.Mono = Convert.ToInt32(printerSubunit.SelectSingleNode("dd:MonochromeImpressions", nsMgrDD).InnerText);
                 counterImpressions.Color = Convert.ToInt32(printerSubunit.SelectSingleNode("dd:ColorImpressions", nsMgrDD).InnerText);
 
-                this.Statistic.AddCounter(this._printerDevice, counterImpressions);
+                Statistic.AddCounter(this._printerDevice, counterImpressions);
             }
         }
 
@@ -135,7 +135,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     break;
                 }
 
-                this.Statistic.AddSupply(_printerDevice, supply);
+                Statistic.AddSupply(_printerDevice, supply);
 
                 index++;
             }

@@ -56,7 +56,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Total Printed Impressions
             var countergeral = new Counter(CounterType.TotalPrinted) { Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice) };
-            this.Statistic.AddCounter(this._printerDevice, countergeral);
+            Statistic.AddCounter(this._printerDevice, countergeral);
 
             foreach (XmlNode printerSubunit in this.xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsMgr))
             {
@@ -68,7 +68,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // 1500, rather than a value read from the device.
                 counterScannerGeral.Total = counterScannerGeral.Mono + counterScannerGeral.Color;
 
-                this.Statistic.AddCounter(this._printerDevice, counterScannerGeral);
+                Statistic.AddCounter(this._printerDevice, counterScannerGeral);
 
                 // Total Printers
                 var counterImpressions = new Counter(CounterType.Printer);
@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counterImpressions.Mono = (int)double.Parse(printerSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsMgrDD).InnerText, CultureInfo.InvariantCulture);
                 counterImpressions.Color = (int)double.Parse(printerSubunit.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsMgrDD).InnerText, CultureInfo.InvariantCulture);
 
-                this.Statistic.AddCounter(this._printerDevice, counterImpressions);
+                Statistic.AddCounter(this._printerDevice, counterImpressions);
             }
         }
 
@@ -139,7 +139,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     break;
                 }
 
-                this.Statistic.AddSupply(_printerDevice, supply);
+                Statistic.AddSupply(_printerDevice, supply);
 
                 index++;
             }

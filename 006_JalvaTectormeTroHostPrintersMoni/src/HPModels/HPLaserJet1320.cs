@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             for (int index = 0; index < _printerDevice.SuppliesList.Count; index++)
             {
                 supply = _printerDevice.SuppliesList[index];
-                supply.MaxCapacity = this.SnmpHelper.GetResponseInt32(sizeOID + Convert.ToString(index + 1), _printerDevice);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(sizeOID + Convert.ToString(index + 1), _printerDevice);
 
                 // Only positive values are scaled. For example, a capacity of 40 becomes 100, and
                 // a level of 0 or below is kept as read.
@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supply.MaxCapacity = Convert.ToInt32(maxCapacity);
                 }
 
-                supply.Level = this.SnmpHelper.GetResponseInt32(levelOID + Convert.ToString(index + 1), _printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(levelOID + Convert.ToString(index + 1), _printerDevice);
 
                 if (supply.Unit == 13 && supply.Level > 0)
                 {

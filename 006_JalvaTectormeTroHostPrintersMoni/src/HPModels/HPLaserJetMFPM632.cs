@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 // AddSupply places the supply in _printerDevice.SuppliesList, which every later
                 // loop reads by index.
-                this.Statistic.AddSupply(this._printerDevice, itemSuppply);
+                Statistic.AddSupply(this._printerDevice, itemSuppply);
                 intKey++;
             }
             #endregion
@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     try
                     {
                         // On a failed read, ColorantValue keeps whatever it held before.
-                        supply.ColorantValue = this.SnmpHelper.GetResponse(stOutPut + supply.ColorantIndex.ToString(), _printerDevice).ToString();
+                        supply.ColorantValue = SnmpHelper.GetResponse(stOutPut + supply.ColorantIndex.ToString(), _printerDevice).ToString();
                     }
                     catch
                     {
@@ -163,10 +163,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             for (int index = 0; index < _printerDevice.SuppliesList.Count; index++)
             {
                 var supply = _printerDevice.SuppliesList[index];
-                supply.MaxCapacity = this.SnmpHelper.GetResponseInt32(sizeOID + Convert.ToString(index + 1), _printerDevice);
-                supply.Type = (SupplyType)this.SnmpHelper.GetResponseInt32(typeOID + Convert.ToString(index + 1), _printerDevice);
-                supply.Level = this.SnmpHelper.GetResponseInt32(levelOID + Convert.ToString(index + 1), _printerDevice);
-                supply.Unit = this.SnmpHelper.GetResponseInt32(unitOID + Convert.ToString(index + 1), _printerDevice);
+                supply.MaxCapacity = SnmpHelper.GetResponseInt32(sizeOID + Convert.ToString(index + 1), _printerDevice);
+                supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(typeOID + Convert.ToString(index + 1), _printerDevice);
+                supply.Level = SnmpHelper.GetResponseInt32(levelOID + Convert.ToString(index + 1), _printerDevice);
+                supply.Unit = SnmpHelper.GetResponseInt32(unitOID + Convert.ToString(index + 1), _printerDevice);
             }
 
 
@@ -377,7 +377,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             try
             {
-                return this.SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", _printerDevice).ToString().Substring(2);
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.10.1.1.3." + supplyID.ToString() + ".0", _printerDevice).ToString().Substring(2);
             }
             catch
             {

@@ -74,7 +74,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             if (outPut.Replace(" ", string.Empty).Length == 0)
             {
-                var local = this.SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", _printerDevice);
+                var local = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.3.0", _printerDevice);
                 if (local is string)
                     outPut = local.ToString();
                 else

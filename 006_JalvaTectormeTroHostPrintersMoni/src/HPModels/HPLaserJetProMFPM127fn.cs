@@ -49,13 +49,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 //Totals
                 counter = new Counter(CounterType.Total);
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
                 //Mono
                 counter = new Counter(CounterType.Mono);
                 // The Mono counter reuses TotalImpressions because this model is reported as not
                 // color, so every impression counts as mono.
                 counter.Mono = counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             //ScanApplicationSubunit
@@ -66,11 +66,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Scan counts are split into flatbed and ADF counters; a missing element throws
                 // here and stops the whole counter load.
                 counter.Mono = counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
                 //Scan ADF
                 counter = new Counter(CounterType.ADFImages);
                 counter.Mono = counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             //CopyApplicationSubunit
@@ -81,11 +81,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Copy uses the same element names as scan but under CopyApplicationSubunit, so it
                 // feeds the copy counter types.
                 counter.Mono = counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
                 //Copy ADF
                 counter = new Counter(CounterType.ADFCopy);
                 counter.Mono = counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:AdfImages", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             #endregion
@@ -157,7 +157,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supply.Level = supply.StatusRemain;
 
                     //Add supply
-                    this.Statistic.AddSupply(this._printerDevice, supply);
+                    Statistic.AddSupply(this._printerDevice, supply);
                 }
                 catch { /*DO NOT ADD*/}
             }

@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // record a Total of 0.
             if (counter.Total > 0)
             {
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             //PrinterSubunit
@@ -61,7 +61,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
                 if (counter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this._printerDevice, counter);
+                    Statistic.AddCounter(this._printerDevice, counter);
                 }
                 //Comulative
                 counter = new Counter(CounterType.A4_PlusTotals);
@@ -71,13 +71,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgrDD).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 if (counter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this._printerDevice, counter);
+                    Statistic.AddCounter(this._printerDevice, counter);
                 }
                 //DuplexSheets
                 counter = new Counter(CounterType.DuplexSheets);
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgrDD).InnerText);
                 // Unlike the other counters, duplex sheets are added even when the value is zero.
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             //ScannerEngineSubunit
@@ -92,7 +92,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total += Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nsmgrDD).InnerText);
                 counter.Total += Convert.ToInt32(node.SelectSingleNode("dd:ScanToCardCount", nsmgrDD).InnerText);
 
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             #endregion
@@ -152,7 +152,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 supply.Level = supply.StatusRemain;
 
                 //Add supply
-                this.Statistic.AddSupply(this._printerDevice, supply);
+                Statistic.AddSupply(this._printerDevice, supply);
             }
             #endregion
         }

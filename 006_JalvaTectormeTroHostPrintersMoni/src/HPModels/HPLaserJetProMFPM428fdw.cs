@@ -87,32 +87,32 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     letter.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
                     letter.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
-                    this.Statistic.AddCounter(this._printerDevice, letter);
+                    Statistic.AddCounter(this._printerDevice, letter);
                 }
                 if (node.LastChild.InnerText.Equals("na_legal_8.5x14in"))
                 {
                     legal.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
                     legal.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
-                    this.Statistic.AddCounter(this._printerDevice, legal);
+                    Statistic.AddCounter(this._printerDevice, legal);
                 }
                 if (node.LastChild.InnerText.Equals("iso_a4_210x297mm"))
                 {
                     A4.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
                     A4.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
-                    this.Statistic.AddCounter(this._printerDevice, A4);
+                    Statistic.AddCounter(this._printerDevice, A4);
                 }
                 if (node.LastChild.InnerText.Equals("iso_a5_148x210mm"))
                 {
                     A5.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
                     A5.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
-                    this.Statistic.AddCounter(this._printerDevice, A5);
+                    Statistic.AddCounter(this._printerDevice, A5);
                 }
                 // The "custom" media entry is recorded under the Ledger counter type.
                 if (node.LastChild.InnerText.Equals("custom"))
                 {
                     ledger.Total = Convert.ToInt32(node.SelectSingleNode("dd:TotalImpressions", nsmgrDD).InnerText);
                     ledger.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
-                    this.Statistic.AddCounter(this._printerDevice, ledger);
+                    Statistic.AddCounter(this._printerDevice, ledger);
                 }
             }
         }

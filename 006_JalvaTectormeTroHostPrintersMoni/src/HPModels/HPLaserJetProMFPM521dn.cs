@@ -38,7 +38,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Total of 0.
             if (counter.Total > 0)
             {
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             //PrinterSubunit
@@ -50,7 +50,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgrDD).InnerText);
                 if (counter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this._printerDevice, counter);
+                    Statistic.AddCounter(this._printerDevice, counter);
                 }
                 //Comulative
                 counter = new Counter(CounterType.A4_PlusTotals);
@@ -60,14 +60,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmgrDD).InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 if (counter.Total > 0)
                 {
-                    this.Statistic.AddCounter(this._printerDevice, counter);
+                    Statistic.AddCounter(this._printerDevice, counter);
                 }
                 //DuplexSheets
                 counter = new Counter(CounterType.DuplexSheets);
                 // Duplex sheets are added without a positive check, so zero values are recorded
                 // too.
                 counter.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgrDD).InnerText);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             //ScannerEngineSubunit
@@ -82,7 +82,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total += Convert.ToInt32(node.SelectSingleNode("dd:FlatbedImages", nsmgrDD).InnerText);
                 counter.Total += Convert.ToInt32(node.SelectSingleNode("dd:ScanToCardCount", nsmgrDD).InnerText);
 
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             #endregion

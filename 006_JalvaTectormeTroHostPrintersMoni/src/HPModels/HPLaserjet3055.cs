@@ -51,23 +51,23 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //Total
             counter = new Counter(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             //Mono
             counter = new Counter(CounterType.Mono);
             // Mono repeats the general page count, so Total and Mono always match on this model.
             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             //Scan
             counter = new Counter(CounterType.Scan);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.2.2.1.44.0", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             //Copy
             counter = new Counter(CounterType.Copy);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.3.7.1.32.0", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
 
         }

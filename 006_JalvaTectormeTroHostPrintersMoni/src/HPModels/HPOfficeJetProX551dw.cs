@@ -36,7 +36,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             countTemp.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             // Unlike the other model, the general counter is added even when the SNMP reply is
             // zero.
-            this.Statistic.AddCounter(_printerDevice, countTemp);
+            Statistic.AddCounter(_printerDevice, countTemp);
             #endregion Total
 
             #region Printer
@@ -50,7 +50,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // The A4-equivalent colour count is read directly here rather than derived, so
                 // total need not equal mono plus colour.
                 countTemp.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmgr2).InnerText, System.Globalization.CultureInfo.InvariantCulture);
-                this.Statistic.AddCounter(_printerDevice, countTemp);
+                Statistic.AddCounter(_printerDevice, countTemp);
 
                 countTemp = new Counter(CounterType.TotalImpressions);
                 countTemp.Mono = Convert.ToInt32(node.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
@@ -58,12 +58,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // The plain impression total is built from its parts: 900 mono plus 300 colour
                 // gives 1200.
                 countTemp.Total = countTemp.Color + countTemp.Mono;
-                this.Statistic.AddCounter(_printerDevice, countTemp);
+                Statistic.AddCounter(_printerDevice, countTemp);
                 #endregion
 
                 countTemp = new Counter(CounterType.DuplexImpressions);
                 countTemp.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgr2).InnerText);
-                this.Statistic.AddCounter(_printerDevice, countTemp);
+                Statistic.AddCounter(_printerDevice, countTemp);
             }
             #endregion Printer
         }
@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 else
                 {
-                    this.Statistic.AddSupply(_printerDevice, supply);
+                    Statistic.AddSupply(_printerDevice, supply);
                 }
                 pos++;
             }

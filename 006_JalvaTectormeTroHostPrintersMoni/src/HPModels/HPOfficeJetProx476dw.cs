@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             if (countTemp.Total > 0)
             {
-                this.Statistic.AddCounter(_printerDevice, countTemp);
+                Statistic.AddCounter(_printerDevice, countTemp);
             }
             #endregion Total
 
@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 countTemp.Color = countTemp.Total - countTemp.Mono;
                 if (countTemp.Total > 0)
                 {
-                    this.Statistic.AddCounter(_printerDevice, countTemp);
+                    Statistic.AddCounter(_printerDevice, countTemp);
                 }
 
                 countTemp = new Counter(CounterType.TotalEquivalentImpressions);
@@ -77,13 +77,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 countTemp.Color = countTemp.Total - countTemp.Mono;
                 if (countTemp.Total > 0)
                 {
-                    this.Statistic.AddCounter(_printerDevice, countTemp);
+                    Statistic.AddCounter(_printerDevice, countTemp);
                 }
 
                 // Duplex is recorded even when zero, unlike the other counters here.
                 countTemp = new Counter(CounterType.DuplexImpressions);
                 countTemp.Total = Convert.ToInt32(node.SelectSingleNode("dd:DuplexSheets", nsmgr2).InnerText);
-                this.Statistic.AddCounter(_printerDevice, countTemp);
+                Statistic.AddCounter(_printerDevice, countTemp);
 
                 // This path is absolute, so it matches the UsageByMedia nodes of every
                 // PrinterSubunit, not just the current one; with more than one subunit the
@@ -102,7 +102,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             countTemp.Color = countTemp.Total - countTemp.Mono;
                             if (countTemp.Total > 0)
                             {
-                                this.Statistic.AddCounter(_printerDevice, countTemp);
+                                Statistic.AddCounter(_printerDevice, countTemp);
                             }
                             break;
                         case "na_legal_8.5x14in":
@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             countTemp.Color = countTemp.Total - countTemp.Mono;
                             if (countTemp.Total > 0)
                             {
-                                this.Statistic.AddCounter(_printerDevice, countTemp);
+                                Statistic.AddCounter(_printerDevice, countTemp);
                             }
                             break;
                         case "iso_a4_210x297mm":
@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             countTemp.Color = countTemp.Total - countTemp.Mono;
                             if (countTemp.Total > 0)
                             {
-                                this.Statistic.AddCounter(_printerDevice, countTemp);
+                                Statistic.AddCounter(_printerDevice, countTemp);
                             }
                             break;
                         case "iso_a3_297x420mm":
@@ -132,7 +132,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             countTemp.Color = countTemp.Total - countTemp.Mono;
                             if (countTemp.Total > 0)
                             {
-                                this.Statistic.AddCounter(_printerDevice, countTemp);
+                                Statistic.AddCounter(_printerDevice, countTemp);
                             }
                             break;
                         case "iso_a5_148x210mm":
@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             countTemp.Color = countTemp.Total - countTemp.Mono;
                             if (countTemp.Total > 0)
                             {
-                                this.Statistic.AddCounter(_printerDevice, countTemp);
+                                Statistic.AddCounter(_printerDevice, countTemp);
                             }
                             break;
                         case "na_executive_7.25x10.5in":
@@ -152,7 +152,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             countTemp.Color = countTemp.Total - countTemp.Mono;
                             if (countTemp.Total > 0)
                             {
-                                this.Statistic.AddCounter(_printerDevice, countTemp);
+                                Statistic.AddCounter(_printerDevice, countTemp);
                             }
                             break;
                     }
@@ -171,7 +171,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 if (coutTempScan.Total > 0)
                 {
-                    this.Statistic.AddCounter(_printerDevice, coutTempScan);
+                    Statistic.AddCounter(_printerDevice, coutTempScan);
                 }
             }
             #endregion
@@ -224,7 +224,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // Capacity is overwritten with -2 once the level has been worked out, so the
                     // reported supply always carries -2 as its capacity.
                     supply.MaxCapacity = -2;
-                    this.Statistic.AddSupply(_printerDevice, supply);
+                    Statistic.AddSupply(_printerDevice, supply);
                 }
             }
 

@@ -93,7 +93,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // The total comes from the network management protocol, while copy and A4-equivalent
             // figures come from the status page, so the two sources can disagree.
             counter.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral,_printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             //Total de copias realizadas
             foreach (XmlNode node in xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:PrinterSubunit", nsmanager))
@@ -104,7 +104,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Total is rebuilt from mono plus colour instead of being read, e.g. 1200 mono +
                 // 300 colour gives 1500.
                 counter.Total = counter.Mono + counter.Color;
-                this.Statistic.AddCounter(_printerDevice, counter);
+                Statistic.AddCounter(_printerDevice, counter);
 
                 counter = new Counter(CounterType.A4Equivalent);
                 // A4-equivalent values can be fractional and are parsed with the invariant culture
@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:TotalImpressions", nsmanagerDictionaries).InnerText, CultureInfo.InvariantCulture);
                 counter.Mono = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:MonochromeImpressions", nsmanagerDictionaries).InnerText, CultureInfo.InvariantCulture);
                 counter.Color = (int)Convert.ToDouble(node.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", nsmanagerDictionaries).InnerText, CultureInfo.InvariantCulture);
-                this.Statistic.AddCounter(_printerDevice, counter);
+                Statistic.AddCounter(_printerDevice, counter);
             }
         }
 
@@ -162,7 +162,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     break;
                 }
 
-                this.Statistic.AddSupply(_printerDevice, supply);
+                Statistic.AddSupply(_printerDevice, supply);
                 i++;
             }
 

@@ -92,20 +92,20 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             //TOTAL
             var counter = new Counter(CounterType.Total);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             // The device is monochrome, so every page counted here is mono and Mono mirrors Total.
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Scan
             counter = new Counter(CounterType.ScanMonoFlatbed);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Copy
             counter = new Counter(CounterType.CopyMono);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 

@@ -92,25 +92,25 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             //Copy
             var counter = new Counter(CounterType.CopyMono);
-                counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+                counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
                 counter.Mono = counter.Total;                
                 Statistic.AddCounter(_printerDevice, counter);
 
             //Scan
             counter = new Counter(CounterType.ScanMonoFlatbed);
-                counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+                counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
                 counter.Mono = counter.Total;
                 Statistic.AddCounter(_printerDevice, counter);
 
             //Total
             counter = new Counter(CounterType.Total);
-                counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1",_printerDevice);
+                counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1",_printerDevice);
                 counter.Mono = counter.Total;
                 Statistic.AddCounter(_printerDevice, counter);
 
             //scan coler 
             counter = new Counter(CounterType.PrintColor);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4",_printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4",_printerDevice);
             Statistic.AddCounter(_printerDevice, counter);            
 
             //email

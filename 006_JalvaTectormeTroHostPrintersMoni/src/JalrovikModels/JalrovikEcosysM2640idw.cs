@@ -36,13 +36,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             //Scan
             var counter = new Counter(CounterType.ScanMonoFlatbed);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Copy
             counter = new Counter(CounterType.CopyMono);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
         }

@@ -90,14 +90,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //copy/impressão colorida        
             var counter = new Counter(CounterType.ScanMonoSpecificProtocol)
             {
-                Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice)
             };
             Statistic.AddCounter(_printerDevice, counter);
 
             //Copy/impressão monocronmatica
             counter = new Counter(CounterType.CopyMono)
             {
-                Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice)
             };
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
@@ -105,7 +105,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //scan
             counter = new Counter(CounterType.ScanMonoFlatbed)
             {
-                Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice)
             };
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //Total
             counter = new Counter(CounterType.Total)
             {
-                Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice)
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice)
             };
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);

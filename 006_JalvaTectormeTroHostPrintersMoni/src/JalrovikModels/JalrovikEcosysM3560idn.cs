@@ -87,19 +87,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             //Copy Mono
             var counter = new Counter(CounterType.CopyMono);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Scan Mono
             counter = new Counter(CounterType.ScanMonoFlatbed);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //copy/impressão colorida
             counter = new Counter(CounterType.CopyColor);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.4", _printerDevice);
             // Mono mirrors Total even for this colour-type counter. Changing that alters how the
             // mono sums come out.
             counter.Mono = counter.Total;
@@ -107,52 +107,52 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             //Total
             counter = new Counter(CounterType.Total);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Copy fullscan
             counter = new Counter(CounterType.FlatbedCopyColor);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
             
             // Re-added after the removal above, with Total only and no Mono.
             counter = new Counter(CounterType.PrintColor);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             // Total impressões coloridas
             counter = new Counter(CounterType.ScanMonoSpecificProtocol);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             //scan não colorida e-mail
             counter = new Counter(CounterType.EmailMono);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             //scan colorida e-mail
             counter = new Counter(CounterType.EmailColor);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
 
             //scan não colorida HDD
             counter = new Counter(CounterType.ScanMonoHD);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.5", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             //scan  colorida HDD
             counter = new Counter(CounterType.ScanColorHD);
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             //Envio de FAX
             counter = new Counter(CounterType.Fax);
             // Fax is the sum of two OIDs. For example, 120 + 35 gives 155. Int32 addition is
             // unchecked by default, so very large values wrap around.
-            counter.Total = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", _printerDevice);
-            counter.Total += this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", _printerDevice);
+            counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
         }

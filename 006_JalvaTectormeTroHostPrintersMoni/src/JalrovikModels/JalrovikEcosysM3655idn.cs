@@ -90,19 +90,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Counter counter = new Counter(CounterType.Total);
             // Here Mono is read first and Total copied from it. That is the same outcome as in the
             // other models, just in the reverse order.
-            counter.Mono = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             counter.Total = counter.Mono;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Copy
             counter = new Counter(CounterType.CopyMono);
-            counter.Mono = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
             counter.Total = counter.Mono;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Scan
             counter = new Counter(CounterType.ScanMonoFlatbed);
-            counter.Mono = this.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+            counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             counter.Total = counter.Mono;
             Statistic.AddCounter(_printerDevice, counter);
 

@@ -6,6 +6,7 @@ using JalvaTec.Core.Net.Protocols.SNMP;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.JalrovikModels
 {
+    using Business = JalvaTec.tormeTro.Host.Business;
     /// <summary>
     /// Counter and supply reader for the Olivetti-branded 284mf, a Jalrovik model read through the
     /// Jalrovik private SNMP tree.

@@ -4,6 +4,7 @@ using JalvaTec.Core.Net.Protocols.SNMP;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.JalrovikModels
 {
+    using Business = JalvaTec.tormeTro.Host.Business;
     /// <summary>
     /// Counter reader for the Olivetti-branded 4200mf. It reads the same Jalrovik OIDs as the 284mf,
     /// but keeps no mono/colour split: every Mono equals its Total.

@@ -3,7 +3,6 @@ using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
 using JalvaTec.tormeTro.Host.Business.WebQuery;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.PrintBoard;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Ping;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Retry;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Retry.Retry;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Retry.Strategies;

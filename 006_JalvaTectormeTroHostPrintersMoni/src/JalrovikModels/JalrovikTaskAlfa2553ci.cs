@@ -4,7 +4,6 @@ using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.PrintBoard;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Ping;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Retry;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Retry.Retry;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Retry.Strategies;

@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // Ten parts, 42.5.4.1.5.1 to .10, are joined with "¬". Any failure gives an empty
                 // string.
-                return Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.7", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.8", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.9", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.10", _printerDevice).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.6", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.7", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.8", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.9", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.10", _printerDevice).ToString();
             }
             catch
             {
@@ -83,7 +83,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // the base value.
                 if (supply.Type == JalvaTec.tormeTro.Host.Business.Supplies.SupplyType.TONER_TYPE)
                 {
-                    supply.PartNumber = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
+                    supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
                     break;
                 }
             }
@@ -99,15 +99,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // These counters are added before the loop below, so they also get Mono = Total from
             // it.
             var printcount = new Counter(CounterType.COPY_BLACK_PAGE_COUNT);
-            printcount.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
+            printcount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, printcount);
 
             var Printcount1 = new Counter(CounterType.PRINT_BLACK_PAGE_COUNT);
-            Printcount1.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
+            Printcount1.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, Printcount1);
 
             var Scancount = new Counter(CounterType.SCAN_TOTAL_PAGE_COUNT);
-            Scancount.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            Scancount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, Scancount);
 
             // The snapshot iteration allows removal. The counters added after the loop do not pass
@@ -134,19 +134,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
 
             var colorCounter = new Counter(CounterType.PRINT_COLOR_PAGE_COUNT);
-            colorCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
+            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             colorCounter.Mono = 0;
             Statistic.AddCounter(_printerDevice, colorCounter);
 
             var printBlankPageCountCounter = new Counter(CounterType.PRINT_BLANK_PAGE_COUNT);
-            printBlankPageCountCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
+            printBlankPageCountCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
             printBlankPageCountCounter.Mono = 0;
             Statistic.AddCounter(_printerDevice, printBlankPageCountCounter);
 
             var totalCounter = new Counter(CounterType.TOTAL_PAGE_COUNT);
             // Total page count = 42.3.1.3.1.1.2 + 42.3.1.3.1.1.3 + 42.3.1.4.1.1.1. For example,
             // 500 + 20 + 0 gives 520. The blank-page and color reads are counted again here.
-            totalCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice) + Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice) + Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             totalCounter.Mono = 0;
             Statistic.AddCounter(_printerDevice, totalCounter);
         }

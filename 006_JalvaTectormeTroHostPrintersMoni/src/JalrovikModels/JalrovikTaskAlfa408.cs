@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 // Sixteen parts from the 42.5.11.1.3 table are joined with "¬". Any single read
                 // failure returns an empty string.
-                return Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.1", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.2", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.3", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.4", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.5", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.6", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.7", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.8", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.9", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.10", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.11", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.12", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.13", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.14", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.15", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.16", _printerDevice).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.1", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.2", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.3", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.4", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.5", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.6", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.7", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.8", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.9", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.10", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.11", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.12", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.13", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.14", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.15", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.11.1.3.16", _printerDevice).ToString();
             }
             catch
             {
@@ -118,37 +118,37 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Fax and test pages come from columns 6 and 9 of row 6 in the 42.2.1.1.1 table, and
             // the copy total from column 1 of the same row.
             var faxCounter = new Counter(CounterType.FAX_TOTAL_PAGE_COUNT);
-            faxCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", _printerDevice);
+            faxCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", _printerDevice);
             Statistic.AddCounter(_printerDevice, faxCounter);
 
             var testpage = new Counter(CounterType.TEST_PAGE_COUNT);
-            testpage.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", _printerDevice);
+            testpage.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.9", _printerDevice);
             Statistic.AddCounter(_printerDevice, testpage);
 
 
             var printBlankPageCountCounter = new Counter(CounterType.PRINT_BLANK_PAGE_COUNT);
-            printBlankPageCountCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
+            printBlankPageCountCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
             // Removals above go through _printerDevice while these adds go through PrinterDevice.
             // Both must refer to the same object for the replacement to hold.
             Statistic.AddCounter(PrinterDevice, printBlankPageCountCounter);
 
 
             var colorCounter = new Counter(CounterType.PRINT_COLOR_PAGE_COUNT);
-            colorCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
+            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             Statistic.AddCounter(PrinterDevice, colorCounter);
 
             var totalCounter = new Counter(CounterType.TOTAL_PAGE_COUNT);
             // The sum is blank + color + 42.3.1.3.1.1.2. For example, 30 + 200 + 600 gives 830.
             // The first two are re-read from the device, not taken from the counters just added.
-            totalCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice) + Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice) + Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice) + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
             Statistic.AddCounter(PrinterDevice, totalCounter);
 
             var Scancount = new Counter(CounterType.SCAN_TOTAL_PAGE_COUNT);
-            Scancount.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            Scancount.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             Statistic.AddCounter(PrinterDevice, Scancount);
 
             var copyTotalCounter = new Counter(CounterType.COPY_TOTAL_PAGE_COUNT);
-            copyTotalCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
+            copyTotalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.1", _printerDevice);
             Statistic.AddCounter(PrinterDevice, copyTotalCounter);
         }
     }

@@ -61,7 +61,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // The five firmware parts are joined with "¬" in a fixed order, so consumers can
                 // split on that character. If any single SNMP read throws, the whole version
                 // becomes empty rather than a partial string.
-                return Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", _printerDevice).ToString() + "¬" + Core.Net.Protocols.SNMP.SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", _printerDevice).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.1", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.2", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.3", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.4", _printerDevice).ToString() + "¬" + SnmpHelper.GetResponse(".1.3.6.1.4.1.1347.42.5.4.1.5.5", _printerDevice).ToString();
             }
             catch
             {
@@ -119,14 +119,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // This OID also feeds the total below, so the blank-page figure is counted once on its
             // own and once inside TOTAL_PAGE_COUNT.
-            printBlankPageCountCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
+            printBlankPageCountCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, printBlankPageCountCounter);
 
             
             // No existing PRINT_COLOR_PAGE_COUNT is removed first. The outcome depends on how
             // Statistic.AddCounter handles an existing entry of the same type.
             var colorCounter = new Counter(CounterType.PRINT_COLOR_PAGE_COUNT);
-            colorCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
+            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, colorCounter);
 
             var totalCounter = new Counter(CounterType.TOTAL_PAGE_COUNT);
@@ -134,65 +134,65 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // 42.3.1.3.1.1.2. For example, 100 + 250 + 400 gives 650. Each value is fetched again
             // rather than reused from the counters above, so a page printed between reads can
             // shift the sum.
-            totalCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice) + 
-                Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice)+
-                Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice) + 
+                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice)+
+                SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, totalCounter);
 
             var scanPages = new Counter(CounterType.SCAN_TOTAL_PAGE_COUNT);
-            scanPages.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            scanPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanPages);
 
             // The send counters come in pairs. Branch .1 holds local sends, .2 internet sends and
             // .3 sends to a computer. The last index is 1 for file counts and 2 for page counts.
             var fileCounter = new Counter(CounterType.SEND_FILE_COUNT_LOCAL);
-            fileCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.1", _printerDevice);
+            fileCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, fileCounter);
 
             var fileCounterTO = new Counter(CounterType.SEND_FILE_COUNT_TO_INTERNET);
-            fileCounterTO.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.1", _printerDevice);
+            fileCounterTO.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, fileCounterTO);
 
             var fileCounterTOCC = new Counter(CounterType.SEND_FILE_COUNT_TO_COMPUTER);
-            fileCounterTOCC.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.1", _printerDevice);
+            fileCounterTOCC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, fileCounterTOCC);
 
             var pageCounter = new Counter(CounterType.SEND_TOTAL_PAGE_COUNT_LOCAL);
-            pageCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.2", _printerDevice);
+            pageCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, pageCounter);
 
             var pageCounterPG = new Counter(CounterType.SEND_TOTAL_PAGE_COUNT_TO_INTERNET);
-            pageCounterPG.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.2", _printerDevice);
+            pageCounterPG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, pageCounterPG);
 
             var pageCounterPGCC = new Counter(CounterType.SEND_TOTAL_PAGE_COUNT_TO_COMPUTER);
-            pageCounterPGCC.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.2", _printerDevice);
+            pageCounterPGCC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, pageCounterPGCC);
 
             // For scan counters, column 10 is copy, 11 is fax and 12 is other. The final index is
             // 1 for black and 3 for color.
             var scanCopyBlack = new Counter(CounterType.SCAN_COPY_BLACK_PAGE_COUNT);
-            scanCopyBlack.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", _printerDevice);
+            scanCopyBlack.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanCopyBlack);
 
             var scanFaxBlack = new Counter(CounterType.SCAN_FAX_BLACK_PAGE_COUNT);
-            scanFaxBlack.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", _printerDevice);
+            scanFaxBlack.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanFaxBlack);
 
             var scanOtherBlack = new Counter(CounterType.SCAN_OTHER_BLACK_PAGE_COUNT);
-            scanOtherBlack.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", _printerDevice);
+            scanOtherBlack.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanOtherBlack);
 
             var scanCopyColor = new Counter(CounterType.SCAN_COPY_COLOR_PAGE_COUNT);
-            scanCopyColor.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", _printerDevice);
+            scanCopyColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.10.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanCopyColor);
 
             var scanFaxColor = new Counter(CounterType.SCAN_FAX_COLOR_PAGE_COUNT);
-            scanFaxColor.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", _printerDevice);
+            scanFaxColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.11.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanFaxColor);
 
             var scanOtherColor = new Counter(CounterType.SCAN_OTHER_COLOR_PAGE_COUNT);
-            scanOtherColor.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", _printerDevice);
+            scanOtherColor.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.12.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanOtherColor);
         }
     }

@@ -106,39 +106,39 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             var printBlankPageCountCounter = new Counter(CounterType.PRINT_BLANK_PAGE_COUNT);
 
-            printBlankPageCountCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
+            printBlankPageCountCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, printBlankPageCountCounter);
 
             var colorCounter = new Counter(CounterType.PRINT_COLOR_PAGE_COUNT);
-            colorCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
+            colorCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, colorCounter);
 
             var fileCounter = new Counter(CounterType.SEND_FILE_COUNT_LOCAL);
-            fileCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.1", _printerDevice);
+            fileCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, fileCounter);
 
             var fileCounterTO = new Counter(CounterType.SEND_FILE_COUNT_TO_INTERNET);
-            fileCounterTO.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.1", _printerDevice);
+            fileCounterTO.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, fileCounterTO);
 
             var fileCounterTOCC = new Counter(CounterType.SEND_FILE_COUNT_TO_COMPUTER);
-            fileCounterTOCC.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.1", _printerDevice);
+            fileCounterTOCC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, fileCounterTOCC);
 
             var pageCounter = new Counter(CounterType.SEND_TOTAL_PAGE_COUNT_LOCAL);
-            pageCounter.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.2", _printerDevice);
+            pageCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.1.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, pageCounter);
 
             var pageCounterPG = new Counter(CounterType.SEND_TOTAL_PAGE_COUNT_TO_INTERNET);
-            pageCounterPG.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.2", _printerDevice);
+            pageCounterPG.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.2.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, pageCounterPG);
 
             var pageCounterPGCC = new Counter(CounterType.SEND_TOTAL_PAGE_COUNT_TO_COMPUTER);
-            pageCounterPGCC.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.2", _printerDevice);
+            pageCounterPGCC.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.4.1.1.3.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, pageCounterPGCC);
 
             var scanPages = new Counter(CounterType.SCAN_TOTAL_PAGE_COUNT);
-            scanPages.Total = Core.Net.Protocols.SNMP.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
+            scanPages.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.5.1.1.2.1", _printerDevice);
             Statistic.AddCounter(_printerDevice, scanPages);
         }
 
@@ -150,31 +150,31 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             // These OIDs omit the leading dot that the other models use. Both forms name the same
             // object only if SnmpHelper accepts either.
-            var response = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.1", _printerDevice).ToString();
-            var response2 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.2", _printerDevice).ToString();
-            var response3 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.3", _printerDevice).ToString();
+            var response = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.1", _printerDevice).ToString();
+            var response2 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.2", _printerDevice).ToString();
+            var response3 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.3", _printerDevice).ToString();
             // Indices 4 to 8 of the 42.5.4.1.5 table are skipped. The fourth read is .9, then .10
             // to .12, followed by the whole 42.5.11.1.3 table from .1 to .16.
-            var response4 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.9", _printerDevice).ToString();
-            var response5 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.10", _printerDevice).ToString();
-            var response9 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.11", _printerDevice).ToString();
-            var response10 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.12", _printerDevice).ToString();
-            var response11 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.1", _printerDevice).ToString();
-            var response12 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.2", _printerDevice).ToString();
-            var response13 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.3", _printerDevice).ToString();
-            var response14 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.4", _printerDevice).ToString();
-            var response15 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.5", _printerDevice).ToString();
-            var response16 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.6", _printerDevice).ToString();
-            var response17 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.7", _printerDevice).ToString();
-            var response18 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.8", _printerDevice).ToString();
-            var response19 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.9", _printerDevice).ToString();
-            var response20 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.10", _printerDevice).ToString();
-            var response21 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.11", _printerDevice).ToString();
-            var response22 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.12", _printerDevice).ToString();
-            var response23 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.13", _printerDevice).ToString();
-            var response24 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.14", _printerDevice).ToString();
-            var response25 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.15", _printerDevice).ToString();
-            var response26 = Core.Net.Protocols.SNMP.SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.16", _printerDevice).ToString();
+            var response4 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.9", _printerDevice).ToString();
+            var response5 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.10", _printerDevice).ToString();
+            var response9 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.11", _printerDevice).ToString();
+            var response10 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.4.1.5.12", _printerDevice).ToString();
+            var response11 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.1", _printerDevice).ToString();
+            var response12 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.2", _printerDevice).ToString();
+            var response13 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.3", _printerDevice).ToString();
+            var response14 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.4", _printerDevice).ToString();
+            var response15 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.5", _printerDevice).ToString();
+            var response16 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.6", _printerDevice).ToString();
+            var response17 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.7", _printerDevice).ToString();
+            var response18 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.8", _printerDevice).ToString();
+            var response19 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.9", _printerDevice).ToString();
+            var response20 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.10", _printerDevice).ToString();
+            var response21 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.11", _printerDevice).ToString();
+            var response22 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.12", _printerDevice).ToString();
+            var response23 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.13", _printerDevice).ToString();
+            var response24 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.14", _printerDevice).ToString();
+            var response25 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.15", _printerDevice).ToString();
+            var response26 = SnmpHelper.GetResponse("1.3.6.1.4.1.1347.42.5.11.1.3.16", _printerDevice).ToString();
 
 
             // The separator is "¬ " with a trailing space, and "¬: " sits before the fifth value.

@@ -4,6 +4,7 @@ using System;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.JalrovikModels
 {
+    using Supplies = JalvaTec.tormeTro.Host.Business.Supplies;
     /// <summary>
     /// Counters and supplies for printers of model Taskalfa 3510i.
     /// </summary>

@@ -31,7 +31,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // TOTAL_PRINTED_PAGES carries the same general reading in both Total and Mono, so a
             // mono device reports all printed pages as mono.
             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.DEVICE_MONO_COUNTER);
             // DEVICE_MONO_COUNTER is the sum of two table entries, for example 1200 plus 300 gives
@@ -39,28 +39,28 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", _printerDevice);
             counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", _printerDevice);
             counter.Total = counter.Mono;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.COPIER_COUNTER);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", _printerDevice);
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             // hasEcoPrint becomes true as soon as AddCounter returns true for any one of the three
             // toner-consumption counters that follow.
             bool hasEcoPrint = false;
             counter = new Counter(CounterType.TONER_CONSUMPTION_BLACK);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", _printerDevice);
-            if (base.Statistic.AddCounter(_printerDevice, counter))
+            if (Statistic.AddCounter(_printerDevice, counter))
                 hasEcoPrint = true;
 
             counter = new Counter(CounterType.TONER_CONSUMPTION_CYAN);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", _printerDevice);
-            if (base.Statistic.AddCounter(_printerDevice, counter))
+            if (Statistic.AddCounter(_printerDevice, counter))
                 hasEcoPrint = true;
 
             counter = new Counter(CounterType.TONER_CONSUMPTION_MAGENTA);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", _printerDevice);
-            if (base.Statistic.AddCounter(_printerDevice, counter))
+            if (Statistic.AddCounter(_printerDevice, counter))
                 hasEcoPrint = true;
 
             // ECOPRINT is read only when none of the three toner counters was accepted, so a
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     if (TempValue > 0)
                     {
                         counter.Total = TempValue;
-                        base.Statistic.AddCounter(_printerDevice, counter);
+                        Statistic.AddCounter(_printerDevice, counter);
                     }
                 }
             }
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", _printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
 
             counter = new Counter(CounterType.COLOR_COUNTER);
@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", _printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             int parseResult = 0;
             // Slots 1 to 10 of the function table are probed; the type code read from column 4
@@ -122,49 +122,49 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // The value read here goes into a local and not into counter.Total, so
                             // TOTAL_COPIED_PAGES is added with the Counter's initial totals.
                             int _copyCounter = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax
                         case 260:
                             counter = new Counter(CounterType.TOTAL_SCANNED_PAGES);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Scan to Email
                         case 259:
                             counter = new Counter(CounterType.TOTAL_EMAIL_PAGES);
                             int email = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Scan to Mail Box
                         case 261:
                             counter = new Counter(CounterType.TOTAL_SCAN_TO_FILE_PAGES);
                             int scanFile = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax Receive
                         case 516:
                             counter = new Counter(CounterType.TOTAL_RECEIVED_NOT_PRINTED_FAXS);
                             int received = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax Output
                         case 517:
                             counter = new Counter(CounterType.TOTAL_TRANSMITED_FAXS);
                             int faxOutPut = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //PC Recept Full Color
                         case 1541:
                             counter = new Counter(CounterType.PC_RECEIVED_COLOR_PAGES);
                             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //PC Recept Mono
@@ -173,35 +173,35 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // Total set, after the summed one added earlier in this method.
                             counter = new Counter(CounterType.DEVICE_MONO_COUNTER);
                             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Public Box FN-02 (Full Color)
                         case 1551:
                             counter = new Counter(CounterType.TOTAL_PRINTED_FROM_PBOX);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Mono BP
                         case 1547:
                             counter = new Counter(CounterType.BLACK_PAGES);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Full Color
                         case 1559:
                             counter = new Counter(CounterType.COLOR_PAGES);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //PC Receip Single color
                         case 1553:
                             counter = new Counter(CounterType.MONO_COLOR_PAGES);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         // Unknown type codes, including a zero returned for an empty slot, move on

@@ -30,7 +30,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Only Total is set here, unlike the mono model, which also copies the general reading
             // into Mono.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.BLACK_COUNTER);
             // BLACK_COUNTER sums the entries ending in .2 over rows 1 to 4, for example 100 + 50 +
@@ -40,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", _printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
 
             counter = new Counter(CounterType.COLOR_COUNTER);
@@ -50,7 +50,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", _printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             //Full Color
             counter = new Counter(CounterType.FULL_COLOR_COUNTER);
@@ -58,52 +58,52 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // so the reading is not replaced by a plain assignment.
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.BLACK_ONE_COLOR_COUNTER);
             // This entry and the one in the BLACK_PRINT_COUNTER step are the two addends that the
             // mono model sums into DEVICE_MONO_COUNTER; here they are kept apart.
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.BLACK_PRINT_COUNTER);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             //Developer
             counter = new Counter(CounterType.TON_COUNTER_BLACK_1);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.8.1", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             //Drum
             counter = new Counter(CounterType.TON_COUNTER_BLACK_2);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", _printerDevice);
             counter.Mono = counter.Total;
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.COPIER_COUNTER);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", _printerDevice);
-            base.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             // hasEcoPrint is set to true when AddCounter accepts any of the three
             // toner-consumption counters below.
             bool hasEcoPrint = false;
             counter = new Counter(CounterType.TONER_CONSUMPTION_BLACK);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", _printerDevice);
-            if (base.Statistic.AddCounter(_printerDevice, counter))
+            if (Statistic.AddCounter(_printerDevice, counter))
                 hasEcoPrint = true;
 
             counter = new Counter(CounterType.TONER_CONSUMPTION_CYAN);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", _printerDevice);
-            if (base.Statistic.AddCounter(_printerDevice, counter))
+            if (Statistic.AddCounter(_printerDevice, counter))
                 hasEcoPrint = true;
 
             counter = new Counter(CounterType.TONER_CONSUMPTION_MAGENTA);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", _printerDevice);
-            if (base.Statistic.AddCounter(_printerDevice, counter))
+            if (Statistic.AddCounter(_printerDevice, counter))
                 hasEcoPrint = true;
 
             // ECOPRINT is a fallback read only if no toner-consumption counter was accepted.
@@ -118,7 +118,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     if (TempValue > 0)
                     {
                         counter.Total = TempValue;
-                        base.Statistic.AddCounter(_printerDevice, counter);
+                        Statistic.AddCounter(_printerDevice, counter);
                     }
                 }
             }
@@ -141,7 +141,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // The count stays in a local, so the TOTAL_COPIED_PAGES counter is
                             // added without that value.
                             int _copyCounter = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax
@@ -150,35 +150,35 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // Most cases in this model set Total and Mono together, while the mono
                             // model sets only Total for these codes.
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Scan to Email
                         case 259:
                             counter = new Counter(CounterType.TOTAL_EMAIL_PAGES);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Scan to Mail Box
                         case 261:
                             counter = new Counter(CounterType.TOTAL_SCAN_TO_FILE_PAGES);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax Receive
                         case 516:
                             counter = new Counter(CounterType.TOTAL_RECEIVED_NOT_PRINTED_FAXS);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax Output
                         case 517:
                             counter = new Counter(CounterType.TOTAL_TRANSMITED_FAXS);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //PC Recept Full Color
@@ -187,7 +187,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // The compound assignment adds the reading to the Counter's initial
                             // Total, and Mono is left unset for this code.
                             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //PC Recept Mono
@@ -196,35 +196,35 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // Code 1540 reports under DEVICE_MONO_COUNTER, which this method adds
                             // nowhere else.
                             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         ///Public Box FN-02 (Full Color)
                         case 1551:
                             counter = new Counter(CounterType.TOTAL_PRINTED_FROM_PBOX);
                             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Black
                         case 1547:
                             counter = new Counter(CounterType.BLACK_PAGES);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Full Color
                         case 1559:
                             counter = new Counter(CounterType.COLOR_PAGES);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //PC Receip Single color
                         case 1553:
                             counter = new Counter(CounterType.MONO_COLOR_PAGES);
                             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
-                            base.Statistic.AddCounter(_printerDevice, counter);
+                            Statistic.AddCounter(_printerDevice, counter);
                             break;
                         // Codes not listed, such as the zero from an unused slot, are skipped and
                         // the loop goes on to the next index.

@@ -27,30 +27,30 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             cnoCounter = new Counter(CounterType.ANY);
             cnoCounter.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //Total Printed and Copied
             cnoCounter = new Counter(CounterType.Other);
             cnoCounter.Total = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //Ttoal Print Mono, Total Copy Mono
             cnoCounter = new Counter(CounterType.BLACK_COPY);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             cnoCounter = new Counter(CounterType.BLACK_PRINT);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             cnoCounter = new Counter(CounterType.COLOR_COPY);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             cnoCounter = new Counter(CounterType.COLOR_PRINT);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32("1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.1", this._printerDevice);
 
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             // Set to true only when AddCounter accepts one of the three A3 counters below. If none
             // is accepted, the fallback PAGECOUNT read runs.
@@ -58,17 +58,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             cnoCounter = new Counter(CounterType.PRINT_A3);
             cnoCounter.Total = nCounter = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", this._printerDevice);
-            if (this.Statistic.AddCounter(this._printerDevice, cnoCounter))
+            if (Statistic.AddCounter(this._printerDevice, cnoCounter))
                 bHasPageCount = true;
 
             cnoCounter = new Counter(CounterType.PRINT_A3_COLOR);
             cnoCounter.Total = nCounter = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", this._printerDevice);
-            if (this.Statistic.AddCounter(this._printerDevice, cnoCounter))
+            if (Statistic.AddCounter(this._printerDevice, cnoCounter))
                 bHasPageCount = true;
 
             cnoCounter = new Counter(CounterType.PRINT_DUPLEX_A3_COLOR);
             cnoCounter.Total = nCounter = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", this._printerDevice);
-            if (this.Statistic.AddCounter(this._printerDevice, cnoCounter))
+            if (Statistic.AddCounter(this._printerDevice, cnoCounter))
                 bHasPageCount = true;
 
             // The general page count is read only when no A3 counter was added. A non-numeric or
@@ -80,7 +80,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", this._printerDevice).ToString(), out tmpPageCount) && tmpPageCount > 0)
                 {
                     cnoCounter.Total = tmpPageCount;
-                    this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                    Statistic.AddCounter(this._printerDevice, cnoCounter);
                 }
             }
 
@@ -93,7 +93,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", this._printerDevice);
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", this._printerDevice);
             cnoCounter.Mono = cnoCounter.Total;
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //All Copies
             cnoCounter = new Counter(CounterType.COPY_ALL);
@@ -103,7 +103,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", this._printerDevice);
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", this._printerDevice);
             cnoCounter.Mono = cnoCounter.Total;
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             // Rows 1 to 10 of the job table are scanned. Column 4 of row y gives a type code, and
             // column 5 of the same row y holds that type's count, so both reads must use the same
@@ -120,62 +120,62 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         case 1: //Copy Scan
                             cnoCounter = new Counter(CounterType.SCAN_COPY);
                             SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 260: //Network Scan - Fax
                             cnoCounter = new Counter(CounterType.Fax);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 259: //Network Scan
                             cnoCounter = new Counter(CounterType.SCAN_NETWORK);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 261: //Network Scan (USB)
                             cnoCounter = new Counter(CounterType.SCAN_USB);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 516: //Report Printing
                             cnoCounter = new Counter(CounterType.PRINT_REPORT);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 517: //Print Report
                             cnoCounter = new Counter(CounterType.PRINTOTHER);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 1541: //Print (USB)
                             cnoCounter = new Counter(CounterType.PRINT_USB);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 1540: //Print (Spool)
                             cnoCounter = new Counter(CounterType.PRINT_SPOOL);
                             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 1551: //Print (Spool) - Document Box Print
                             cnoCounter = new Counter(CounterType.PRINT_SPOOL_DOCUMENT_PRINT);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 1547: //Print (Spool) - Net Print
                             cnoCounter = new Counter(CounterType.PRINT_SPOOL_NETWORK);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 1559: //Print (Spool) - Document Box Print Later
                             cnoCounter = new Counter(CounterType.PRINT_SPOOL_DOCUMENT_PRINT_LATER);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 1553: //Print (Spool) - Print Confidential
                             cnoCounter = new Counter(CounterType.PRINT_SPOOL_PRINT_CONFIDENTIAL);
                             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
-                            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                            Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                     }
                 }

@@ -28,37 +28,37 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             cnoCounter = new Counter(CounterType.ANY);
             cnoCounter.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //Ttoal Print Mono, Total Copy Mono
             cnoCounter = new Counter(CounterType.BLACK_PRINT);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             cnoCounter = new Counter(CounterType.BLACK_COPY);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             cnoCounter = new Counter(CounterType.COLOR_COPY);
             cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.6.1", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             // Mono mirrors Total for this counter, as it does for all the single-value counters
             // here.
             cnoCounter = new Counter(CounterType.SCAN_ALL);
             cnoCounter.Total = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", this._printerDevice);
             cnoCounter.Mono = cnoCounter.Total;
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             cnoCounter = new Counter(CounterType.PRINT_COLOR);
             cnoCounter.Total = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", this._printerDevice);
             cnoCounter.Mono = cnoCounter.Total;
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //Total Printed and Copied
             cnoCounter = new Counter(CounterType.Other);
             cnoCounter.Total = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             // Set to true only when AddCounter accepts one of the three A3 counters below. If none
             // is accepted, the fallback PAGECOUNT read runs.
@@ -66,17 +66,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             cnoCounter = new Counter(CounterType.PRINT_A3);
             cnoCounter.Total = nCounter = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", this._printerDevice);
-            if (this.Statistic.AddCounter(this._printerDevice, cnoCounter))
+            if (Statistic.AddCounter(this._printerDevice, cnoCounter))
                 bHasPageCount = true;
 
             cnoCounter = new Counter(CounterType.PRINT_A3_COLOR);
             cnoCounter.Total = nCounter = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", this._printerDevice);
-            if (this.Statistic.AddCounter(this._printerDevice, cnoCounter))
+            if (Statistic.AddCounter(this._printerDevice, cnoCounter))
                 bHasPageCount = true;
 
             cnoCounter = new Counter(CounterType.PRINT_DUPLEX_A3_COLOR);
             cnoCounter.Total = nCounter = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", this._printerDevice);
-            if (this.Statistic.AddCounter(this._printerDevice, cnoCounter))
+            if (Statistic.AddCounter(this._printerDevice, cnoCounter))
                 bHasPageCount = true;
 
             // The general page count is read only when no A3 counter was added. A non-numeric or
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (int.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", this._printerDevice).ToString(), out tmpPageCount) && tmpPageCount > 0)
                 {
                     cnoCounter.Total = tmpPageCount;
-                    this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+                    Statistic.AddCounter(this._printerDevice, cnoCounter);
                 }
             }
 
@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", this._printerDevice);
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", this._printerDevice);
             cnoCounter.Mono = cnoCounter.Total;
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
 
             //All Copies
             cnoCounter = new Counter(CounterType.COPY_ALL);
@@ -111,7 +111,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", this._printerDevice);
             cnoCounter.Total += (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", this._printerDevice);
             cnoCounter.Mono = cnoCounter.Total;
-            this.Statistic.AddCounter(this._printerDevice, cnoCounter);
+            Statistic.AddCounter(this._printerDevice, cnoCounter);
         }
 
         /// <summary>

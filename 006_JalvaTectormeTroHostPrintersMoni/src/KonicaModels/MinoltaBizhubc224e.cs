@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 
 using JalvaTec.tormeTro.Host.Business;
+using Tracer = JalvaTec.tormeTro.Host.Business.Tracer;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.KonicaModels

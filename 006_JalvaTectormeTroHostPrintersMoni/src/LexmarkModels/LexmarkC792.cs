@@ -26,7 +26,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Host.Business.Counters.Counter counter = new Host.Business.Counters.Counter(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counter);
+            Statistic.AddCounter(_printerDevice, counter);
 
             PrintersMonitor.Business.HtmlHelper html = new HtmlHelper();
             if (html.Download("http://" + this._printerDevice.IpAddressResolved + "/cgi-bin/dynamic/printer/config/reports/devicestatistics.html", true))
@@ -80,7 +80,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (html.GetValueAtRigthOf("total"))
                     outerPaperCounter.Color = html.ValueBuffer;
                 outerPaperCounter.Total = outerPaperCounter.Mono + outerPaperCounter.Color;
-                this.Statistic.AddCounter(_printerDevice, outerPaperCounter);
+                Statistic.AddCounter(_printerDevice, outerPaperCounter);
 
                 Host.Business.Counters.Counter counterA4 = new Host.Business.Counters.Counter(CounterType.A4);
                 html.Content = monoTemp;
@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (html.GetValueAtRigthOf("a4-tipopersonalizado6"))
                     counterA4.Color += html.ValueBuffer;
                 counterA4.Total = counterA4.Mono + counterA4.Color;
-                this.Statistic.AddCounter(_printerDevice, counterA4);
+                Statistic.AddCounter(_printerDevice, counterA4);
 
                 Host.Business.Counters.Counter counterLetter = new Host.Business.Counters.Counter(CounterType.Letter);
                 html.Content = monoTemp;
@@ -117,7 +117,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counterLetter.Color += html.ValueBuffer;
                 counterLetter.Total = counterLetter.Mono + counterLetter.Color;
 
-                this.Statistic.AddCounter(_printerDevice, counterLetter);
+                Statistic.AddCounter(_printerDevice, counterLetter);
 
                 Host.Business.Counters.Counter counterFolio = new Host.Business.Counters.Counter(CounterType.Folio);
                 html.Content = monoTemp;
@@ -129,7 +129,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counterFolio.Color = html.ValueBuffer;
                 counterFolio.Total = counterFolio.Mono + counterFolio.Color;
 
-                this.Statistic.AddCounter(_printerDevice, counterFolio);
+                Statistic.AddCounter(_printerDevice, counterFolio);
             }
         }
         public override void LoadSuppliesList()

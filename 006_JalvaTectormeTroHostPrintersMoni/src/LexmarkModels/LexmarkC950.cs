@@ -28,7 +28,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Color stay at their defaults.
             counterTemp = new Counter(CounterType.TotalOfCopyAndPrintsB);
             counterTemp.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, counterTemp);
+            Statistic.AddCounter(_printerDevice, counterTemp);
 
             counterTemp = new Counter(CounterType.Prints);
             counterTemp.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1.10", _printerDevice);
@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Total is derived from the parts here instead of being read, so it always equals Mono
             // plus Color for this entry.
             counterTemp.Total = counterTemp.Mono + counterTemp.Color;
-            this.Statistic.AddCounter(_printerDevice, counterTemp);
+            Statistic.AddCounter(_printerDevice, counterTemp);
 
             int x, TypeCounter;
             // Probes paper-size table indexes 1 to 199 one by one; each index costs at least one
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // Per-size Total is also derived, matching the rule used for the Prints entry.
                     counterTemp.Total = counterTemp.Mono + counterTemp.Color;
 
-                    this.Statistic.AddCounter(_printerDevice, counterTemp);
+                    Statistic.AddCounter(_printerDevice, counterTemp);
                 }
             }
 

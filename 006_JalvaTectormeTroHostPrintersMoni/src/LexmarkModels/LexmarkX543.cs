@@ -3,6 +3,7 @@ using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Devices.Supplies;
 using System;
 using System.Collections.Generic;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
 {

@@ -1,6 +1,7 @@
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Devices.Supplies;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.LexmarkModels
 {

@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 s.Level = -100;
 
 			s.CalcStatusSupply(s.MaxCapacity, s.Level, false);
-			base.Statistic.AddSupply(this._printerDevice, s);
+			Statistic.AddSupply(this._printerDevice, s);
 
 			s = new Supply(SupplyType.ImageUnit);
 			s.Description = "Image Drum Unit OKI DATA CORP";
@@ -66,7 +66,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 s.Level = -100;
 
 			s.CalcStatusSupply(s.MaxCapacity, s.Level, false);
-			base.Statistic.AddSupply(this._printerDevice, s);
+			Statistic.AddSupply(this._printerDevice, s);
 
 			s = new Supply(SupplyType.ImageUnit);
 			s.Description = "Image Drum Unit OKI DATA CORP";
@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (s.Level == -3)
                 s.Level = -100;
 			s.CalcStatusSupply(s.MaxCapacity, s.Level, false);
-			this.Statistic.AddSupply(this._printerDevice, s);
+			Statistic.AddSupply(this._printerDevice, s);
 
 			s = new Supply(SupplyType.ImageUnit);
 			s.Description = "Image Drum Unit OKI DATA CORP";
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (s.Level == -3)
                 s.Level = -100;
 			s.CalcStatusSupply(s.MaxCapacity, s.Level, false);
-			this.Statistic.AddSupply(this._printerDevice, s);
+			Statistic.AddSupply(this._printerDevice, s);
 
 			s = new Supply(SupplyType.TransferUnit);
 			s.Description = "Belt Unit OKI DATA CORP";
@@ -103,7 +103,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 s.Level = -100;
 
 			s.CalcStatusSupply(s.MaxCapacity, s.Level, false);
-			this.Statistic.AddSupply(this._printerDevice, s);
+			Statistic.AddSupply(this._printerDevice, s);
 
 
             s = new Supply(SupplyType.FuserUnit);
@@ -118,7 +118,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 s.Level = -100;
 
             s.CalcStatusSupply(s.MaxCapacity, s.Level, false);
-            this.Statistic.AddSupply(this._printerDevice, s);
+            Statistic.AddSupply(this._printerDevice, s);
 
             // The waste toner box is added with -2 for capacity, level and status, and no SNMP
             // read is made for it.
@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             s.Unit = 7;
             s.Level = -2;
             s.StatusRemain = -2;
-            this.Statistic.AddSupply(this._printerDevice, s);
+            Statistic.AddSupply(this._printerDevice, s);
         }
 
 
@@ -141,7 +141,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //Contador de Junto da Impressora................    
             c = new Counter(CounterType.IndividualAll);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             //CONTADORES MONOCROMATICO
             c = new Counter(CounterType.MonoLegal);
@@ -151,14 +151,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.3.1.1", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.3.1.2", _printerDevice);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.3.1.4", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.MonoLetter);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.4.1.3", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.4.1.1", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.4.1.2", _printerDevice);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.4.1.4", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.MonoA3);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.7.1.3 ", _printerDevice);
@@ -166,7 +166,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.7.1.2", _printerDevice);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.7.1.4", _printerDevice);
 
-			this.Statistic.AddCounter(this._printerDevice, c);
+			Statistic.AddCounter(this._printerDevice, c);
 
 			c = new Counter(CounterType.MonoTabloid);
 			c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.11.1.3", _printerDevice);
@@ -174,7 +174,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.11.1.2", _printerDevice);
 			c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.11.1.4", _printerDevice);
 
-			this.Statistic.AddCounter(this._printerDevice, c);
+			Statistic.AddCounter(this._printerDevice, c);
 
 
 			
@@ -183,21 +183,21 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.9.1.3", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.9.1.2", _printerDevice);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.9.1.4", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.ColorA3);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.8.1.1", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.8.1.2", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.8.1.3", _printerDevice);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.8.1.4", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.ColorTabloid);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.10.1.1", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.10.1.2", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.10.1.3", _printerDevice);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.10.1.4", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
         }
 
         #endregion
@@ -220,16 +220,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //Contador de Junto da Impressora................    
             c = new Counter(CounterType.IndividualAll);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.ManualBlackWhite);
             // Total and Mono get the same single reading.
             c.Total = c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.8.3", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.ScannerBlackWhite);
             c.Total = c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.137.0", _printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
 
             //CONTADORES MONOCROMATICO
@@ -239,37 +239,37 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Here the total is worked out as Mono + Color rather than read from the device.
             // Example: 120 color + 880 mono give 1000.
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.TotalLetter);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.3", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.3", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.MonoA4);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.2", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.2", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.TotalA3);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.5", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.5", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.MonoExecutive);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.9", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.9", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             c = new Counter(CounterType.TotalTabloid);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.3.14", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.4.14", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
 
             // The color and mono sums cover the same size indexes read one by one above (2, 3, 4,
@@ -290,7 +290,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.150.1.10.14", _printerDevice);
 
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
         }
 
         #endregion
@@ -420,7 +420,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // stored.
                 s.MaxCapacity = -2;
 
-				base.Statistic.AddSupply(this._printerDevice, s);
+				Statistic.AddSupply(this._printerDevice, s);
 			}
 
 			Supply s2;
@@ -443,7 +443,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			// 15000 * 100 / 20000 = 75. A MaxCapacity of 0 throws DivideByZeroException here.
 			s2.StatusRemain = s2.Level * 100 / s2.MaxCapacity;
 			s2.Unit = 7;
-			this.Statistic.AddSupply(this._printerDevice, s2);
+			Statistic.AddSupply(this._printerDevice, s2);
 			#endregion
 			#region "MaintenanceKit"
 			s2 = new Supply(SupplyType.MaintenanceKit);
@@ -459,7 +459,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			// The status is worked out from the raw reading in value, not from the Level just set
 			// from it.
 			s2.CalcStatusSupply(s2.MaxCapacity, value, false);
-			this.Statistic.AddSupply(this._printerDevice, s2);
+			Statistic.AddSupply(this._printerDevice, s2);
 			#endregion
 		}
 
@@ -520,7 +520,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 				}
 				if (s.Description.Length == 0)
 					break;
-				this.Statistic.AddSupply(this._printerDevice, s);
+				Statistic.AddSupply(this._printerDevice, s);
 				i++;
 			}
             #endregion

@@ -3,6 +3,7 @@ using System.Linq;
 using JalvaTec.tormeTro.Host.Business.Supplies;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
+using Snmp = JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels

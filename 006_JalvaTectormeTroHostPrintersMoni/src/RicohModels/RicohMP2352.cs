@@ -1,5 +1,6 @@
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
+using Snmp = JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
 {

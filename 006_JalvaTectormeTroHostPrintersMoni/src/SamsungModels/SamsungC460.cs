@@ -67,27 +67,27 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             c = new Counter(CounterType.TotalPrinterImpressions);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.TotalImpressons);
             // Only simplex keys are read for prints and copies. Total is Mono plus Color.
             c.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_PRINT_CNT", textResponse);
             c.Color = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_COLOR_PRINT_CNT", textResponse);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.TotalCopies);
             c.Color = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_COLOR_COPY_CNT", textResponse);
             c.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_COPY_CNT", textResponse);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             // é o report de config
             c = new Counter(CounterType.ReportsPrinted);
             // Total and Mono come from different keys, so Mono does not have to equal Total here.
             c.Total = GetValueFromJsonResponse("GXI_BILLING_REPORT_TOTAL_IMP_CNT", textResponse);
             c.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_REPORT_CNT", textResponse);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             //  Send Pages
             c = new Counter(CounterType.TotalPagesScanned);
@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (val > 0)
                 c.Total += val;
 
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
         }
 
         /// <summary>

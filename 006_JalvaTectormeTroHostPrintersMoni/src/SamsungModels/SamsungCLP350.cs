@@ -5,6 +5,7 @@ using System;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
 {
+    using Business = JalvaTec.tormeTro.Host.Business;
     /// <summary>
     /// Supplies model for one printer family. Names, colours, levels and units come from SNMP
     /// Printer MIB supply rows, and toner part and serial numbers come from the built-in supplies

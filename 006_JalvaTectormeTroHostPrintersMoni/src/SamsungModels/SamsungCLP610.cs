@@ -5,6 +5,7 @@ using System;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
 {
+    using Business = JalvaTec.tormeTro.Host.Business;
     /// <summary>
     /// Supplies model for a second printer family. It uses the same SNMP passes and page scrape,
     /// with different fixed capacities and a transfer belt entry.

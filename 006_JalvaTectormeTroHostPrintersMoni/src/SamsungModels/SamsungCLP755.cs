@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 Counter counterData = new Counter(CounterType.FaxImagesSent);
                 counterData.Total = this.Get(result, "GXI_BILLING_SEND_TO_TOTAL_CNT");
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 // Prints and copies are simplex plus duplex for each of mono and colour. Total is
                 // Mono plus Color. For example, mono 100+10 and colour 50+5 give 165.
@@ -68,7 +68,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counterData.Color = Get(result, "GXI_BILLING_SIMPLEX_COLOR_PRINT_CNT");
                 counterData.Color += Get(result, "GXI_BILLING_DUPLEX_COLOR_PRINT_CNT");
                 counterData.Total = counterData.Mono + counterData.Color;
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
 
                 counterData = new Counter(CounterType.TotalCopies);
@@ -77,25 +77,25 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counterData.Color = Get(result, "GXI_BILLING_SIMPLEX_COLOR_COPY_CNT");
                 counterData.Color += Get(result, "GXI_BILLING_DUPLEX_COLOR_COPY_CNT");
                 counterData.Total = counterData.Mono + counterData.Color;
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
 
                 counterData = new Counter(CounterType.FaxImpresses);
                 counterData.Mono = Get(result, "GXI_BILLING_FAX_TOTAL_IMP_CNT");
                 counterData.Total = counterData.Mono;
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
 
                 counterData = new Counter(CounterType.TwoSides);
                 counterData.Mono = Get(result, "GXI_BILLING_DUPLEX_BW_TOTAL_CNT");
                 counterData.Color = Get(result, "GXI_BILLING_DUPLEX_COLOR_TOTAL_CNT");
                 counterData.Total = counterData.Mono + counterData.Color;
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
 
                 counterData = new Counter(CounterType.EmbeddedFaxImagesSent);
                 counterData.Total = Get(result, "GXI_BILLING_EMBEDDED_FAX_SENT_CNT");
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 // Total comes from its own key and is not recomputed from Mono and Color.
                 counterData = new Counter(CounterType.TotalReportsPrinted);
@@ -104,12 +104,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counterData.Mono += Get(result, "GXI_BILLING_DUPLEX_BW_REPORT_CNT");
                 counterData.Color = Get(result, "GXI_BILLING_SIMPLEX_COLOR_REPORT_CNT");
                 counterData.Color += Get(result, "GXI_BILLING_DUPLEX_COLOR_REPORT_CNT");
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
 
                 counterData = new Counter(CounterType.TotalPrinterImpressions);
                 counterData.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
 
 

@@ -5,6 +5,7 @@ using System;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
 {
+    using Business = JalvaTec.tormeTro.Host.Business;
     /// <summary>
     /// Supplies model for a third printer family. The flow is the same as the other models, with
     /// this family's fixed toner capacities.

@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c = new Counter(CounterType.TotalPrinterImpressions);
             // The SNMP total is stored as both Mono and Total.
             c.Total = c.Mono = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
 
 
@@ -73,14 +73,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_PRINT_CNT", textResponse);
             c.Color = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_COLOR_PRINT_CNT", textResponse);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
 
             c = new Counter(CounterType.TotalCopies);
             c.Color = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_COLOR_COPY_CNT", textResponse);
             c.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_COPY_CNT", textResponse);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
 
             // Fax uses simplex keys only. Total is Mono plus Color.
@@ -88,12 +88,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_COLOR_FAX_CNT", textResponse);
             c.Mono = GetValueFromJsonResponse("GXI_BILLING_SIMPLEX_BW_FAX_CNT", textResponse);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
 
             c = new Counter(CounterType.EmbeddedFaxImagesSent);
             c.Total = GetValueFromJsonResponse("GXI_BILLING_EMBEDDED_FAX_IMAGES_SENT", textResponse);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.TotalPagesScanned);
             // Only positive values are summed over the five send-to destinations. For example, 2
@@ -113,12 +113,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             val = GetValueFromJsonResponse("GXI_BILLING_SEND_TO_PC_CNT", textResponse);
             if (val > 0)
                 c.Total += val;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.TwoSides);
             // Duplex here is mono only, so Total equals Mono.
             c.Total = c.Mono = GetValueFromJsonResponse("GXI_BILLING_DUPLEX_BW_TOTAL_CNT", textResponse);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
 
 

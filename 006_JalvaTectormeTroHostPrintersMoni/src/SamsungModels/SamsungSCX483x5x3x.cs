@@ -66,7 +66,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 Counter counterData = new Counter(CounterType.FaxImagesSent);
                 counterData.Total = Get(result, "GXI_BILLING_SEND_TO_TOTAL_CNT");
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 // Print total is simplex plus duplex. Colour is only read when IsColor is set;
                 // otherwise Total equals Mono. For example, 100 simplex plus 20 duplex gives Mono
@@ -86,7 +86,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counterData.Total = counterData.Mono;
                 }
 
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 // Copies follow the same simplex plus duplex, colour-only-if-IsColor rule as
                 // prints.
@@ -105,12 +105,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counterData.Total = counterData.Mono;
                 }
 
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 counterData = new Counter(CounterType.FaxImpresses);
                 counterData.Mono = Get(result, "GXI_BILLING_FAX_TOTAL_IMP_CNT");
                 counterData.Total = counterData.Mono;
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 // Duplex uses the combined *_TOTAL_CNT keys rather than summing simplex and duplex
                 // values.
@@ -126,21 +126,21 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counterData.Total = counterData.Mono;
                 }
 
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 counterData = new Counter(CounterType.EmbeddedFaxImagesSent);
                 counterData.Total = Get(result, "GXI_BILLING_EMBEDDED_FAX_SENT_CNT");
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 counterData = new Counter(CounterType.TotalReportsPrinted);
                 counterData.Total = Get(result, "GXI_BILLING_REPORT_TOTAL_IMP_CNT");
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
 
                 counterData = new Counter(CounterType.TotalPrinterImpressions);
                 // This counter comes from SNMP, not JSON, so it is only added when the JSON was
                 // read.
                 counterData.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, counterData);
+                Statistic.AddCounter(this._printerDevice, counterData);
             }
         }
 

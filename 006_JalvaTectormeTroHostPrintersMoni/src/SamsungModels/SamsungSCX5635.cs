@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             Counter c = new Counter(CounterType.TotalPrinterImpressions);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
 
             // Duplex is the sum of two vendor OID values and is stored as Mono only, so Total
             // equals Mono.
@@ -28,7 +28,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.7", this._printerDevice);
             c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.11.53.11.2.1.7.1.15", this._printerDevice);
             c.Total = c.Mono;
-            this.Statistic.AddCounter(this._printerDevice, c);
+            Statistic.AddCounter(this._printerDevice, c);
         }
 
     }

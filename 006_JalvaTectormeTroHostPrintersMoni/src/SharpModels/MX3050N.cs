@@ -3,6 +3,7 @@ using JalvaTec.tormeTro.Host.Business;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
 {
+    using Supplies = JalvaTec.tormeTro.Host.Business.Supplies;
     /// <summary>
     /// Classe de tratamento dos dados do Sharp MX 3050N
     /// </summary>

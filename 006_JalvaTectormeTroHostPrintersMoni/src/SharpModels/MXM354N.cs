@@ -1,4 +1,5 @@
 using JalvaTec.tormeTro.Host.Business;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SharpModels
 {

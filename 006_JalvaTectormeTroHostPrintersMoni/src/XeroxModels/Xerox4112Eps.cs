@@ -1,5 +1,6 @@
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Supplies;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
 {

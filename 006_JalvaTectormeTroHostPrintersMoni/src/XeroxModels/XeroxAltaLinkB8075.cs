@@ -3,6 +3,7 @@ using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Statistic.SNMPHelpers;
 using JalvaTec.tormeTro.Host.Business.Supplies;
 using System.Linq;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
 {

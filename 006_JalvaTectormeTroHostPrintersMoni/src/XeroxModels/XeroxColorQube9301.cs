@@ -50,7 +50,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     // lexSupplieDesc is passed by ref and comes back as the full OID of the next
                     // row. This is why the prefix check below can detect the end of the column.
-                    p.Description = base.SnmpHelper.GetNextResponse(ref lexSupplieDesc, base._printerDevice).ToString();
+                    p.Description = SnmpHelper.GetNextResponse(ref lexSupplieDesc, base._printerDevice).ToString();
 
                     // GET-NEXT past the last row returns an OID from a following column. This
                     // check stops the walk there, so values from another column are never read as
@@ -71,22 +71,22 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // below appends that 4.
                         int lexIndex = Convert.ToInt32(lexSupplieDesc.Substring(lexSupplieDesc.LastIndexOf(".") + 1));
                         p.ClientControlID = lexIndex.ToString();
-                        p.Type = (SupplyType)base.SnmpHelper.GetResponseInt32((lexOIDSupplyType + lexIndex), base._printerDevice);
-                        p.ColorantIndex = base.SnmpHelper.GetResponseInt32((lexOIDColorIndex + lexIndex), base._printerDevice);
+                        p.Type = (SupplyType)SnmpHelper.GetResponseInt32((lexOIDSupplyType + lexIndex), base._printerDevice);
+                        p.ColorantIndex = SnmpHelper.GetResponseInt32((lexOIDColorIndex + lexIndex), base._printerDevice);
                         // The colorant table is keyed by ColorantIndex, not by the supply row
                         // index. The colorant name is then reduced to one of the fixed colour
                         // names by GetColorantValue.
-                        p.ColorantValue = this.GetColorantValue(base.SnmpHelper.GetResponse((lexOIDColorValue + p.ColorantIndex), base._printerDevice).ToString());
-                        p.Level = base.SnmpHelper.GetResponseInt32((lexOIDLevel + lexIndex), base._printerDevice);
-                        p.Unit = base.SnmpHelper.GetResponseInt32((lexOIDUnit + lexIndex), base._printerDevice);
-                        p.MaxCapacity = base.SnmpHelper.GetResponseInt32((lexOIDFilzPath + lexIndex), base._printerDevice);
+                        p.ColorantValue = this.GetColorantValue(SnmpHelper.GetResponse((lexOIDColorValue + p.ColorantIndex), base._printerDevice).ToString());
+                        p.Level = SnmpHelper.GetResponseInt32((lexOIDLevel + lexIndex), base._printerDevice);
+                        p.Unit = SnmpHelper.GetResponseInt32((lexOIDUnit + lexIndex), base._printerDevice);
+                        p.MaxCapacity = SnmpHelper.GetResponseInt32((lexOIDFilzPath + lexIndex), base._printerDevice);
                         try
                         {
                             // A negative level other than -3 makes the code read one device-wide
                             // fallback OID. StatusRemain then takes that same value.
                             if (p.Level < 0 && p.Level != -3)
                             {
-                                p.Level = base.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", base._printerDevice);
+                                p.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.236.11.5.1.1.9.14.0", base._printerDevice);
                                 p.StatusRemain = p.Level;
                             }
                             // A level above 100 with no capacity cannot be read as a percentage,

@@ -148,7 +148,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Prints holds only a total; mono and colour are not split here.
             counter.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice);
 
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             counter = new Counter(CounterType.PrintImages);
 
@@ -160,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.72", this._printerDevice);
 
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             if (totalOfCopy.Length > 0)
             {
@@ -170,7 +170,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOfCopy + ".20.3", this._printerDevice);
                 counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOfCopy + ".20.25", this._printerDevice);
                 counter.Total = counter.Mono + counter.Color;
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             counter = new Counter(CounterType.ScanImages);
@@ -186,13 +186,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.9", this._printerDevice);
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.31", this._printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             counter = new Counter(CounterType.ScanImagesA3);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.44", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.43", this._printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             if (totalOfCopy.Length > 0)
             {
@@ -200,14 +200,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOfCopy + ".20.6", this._printerDevice);
                 counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOfCopy + ".20.28", this._printerDevice);
                 counter.Total = counter.Mono + counter.Color;
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             counter = new Counter(CounterType.ScanImagesA5);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.10", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.32", this._printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             ////////////////////////
             //Fax
@@ -228,14 +228,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", this._printerDevice);
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.15", this._printerDevice);          
 
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             if (totalInternetFax.Length > 0)
             {
                 counter = new Counter(CounterType.FaxImagesA4);
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalInternetFax + ".20.17", this._printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             if (totalOfFaxes.Length > 0 || totalInternetFax.Length > 0)
@@ -247,7 +247,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.138.20.13", this._printerDevice);
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.139.20.13", this._printerDevice);
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.13", this._printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
 
             }
 
@@ -258,11 +258,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOFScanLoc + ".20.11", this._printerDevice);
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOFScanLoc + ".20.12", this._printerDevice);
                 counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOFScanLoc + ".20.21", this._printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
 
                 counter = new Counter(CounterType.ScanImagesInternet);
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalOFScanLoc + ".20.66", this._printerDevice);
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
             }
 
             List<Counter> listNet = new List<Counter>();

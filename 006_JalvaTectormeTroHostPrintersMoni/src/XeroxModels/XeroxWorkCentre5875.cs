@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = counter.Mono = SnmpHelper.GetResponseInt32(this.OIDGeneral, this._printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.34", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.33", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             counter = new Counter(CounterType.PrintImages);
 
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.72", this._printerDevice);
 
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             if (totalAmigudCopy.Length > 0)
             {
@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.3", this._printerDevice);
                 counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + totalAmigudCopy + ".20.25", this._printerDevice);
                 counter.Total = counter.Mono + counter.Color;
-                this.Statistic.AddCounter(this._printerDevice, counter);
+                Statistic.AddCounter(this._printerDevice, counter);
 
             }
           
@@ -84,39 +84,39 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.9", this._printerDevice);
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.31", this._printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             // Fax sizes are read from the fixed row 12 and scan to e-mail from row 10, with no
             // discovery.
             counter = new Counter(CounterType.FaxImagesLetter);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.13", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
 
             counter = new Counter(CounterType.FaxImagesA4L) ;
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
 
             counter = new Counter(CounterType.FaxImagesA3);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.16", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             counter = new Counter(CounterType.FaxImagesLegal);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.17", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
 
             counter = new Counter(CounterType.ScanEmail);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.11", this._printerDevice);
             counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.10.20.12", this._printerDevice);
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
 
             counter = new Counter(CounterType.ScanImagesA3);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.44", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.43", this._printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            this.Statistic.AddCounter(this._printerDevice, counter);
+            Statistic.AddCounter(this._printerDevice, counter);
             
         }
         #endregion

@@ -5,6 +5,7 @@ using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
 {

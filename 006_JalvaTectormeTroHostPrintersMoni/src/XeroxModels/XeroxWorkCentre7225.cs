@@ -4,6 +4,7 @@ using JalvaTec.tormeTro.Host.Business.Supplies;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using System;
 using System.Linq;
+using Counters = JalvaTec.tormeTro.Host.Business.Counters;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.XeroxModels
 {

@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter c = new Counter(CounterType.PageCountingTotal);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.CopyCounting);
             // Mono and colour copy counts are read separately and Total is their sum, so Total
@@ -28,30 +28,30 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.7", _printerDevice);//0000011  
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.29", _printerDevice);//0000037
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             
             c = new Counter(CounterType.CopyCountingTotal);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.3", _printerDevice);//0000141
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.25", _printerDevice);//0000165
             c.Total = c.Mono + c.Color ;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             // Printing is reported as mono only; Mono is set from the same single reading as
             // Total.
             c = new Counter(CounterType.PrintingCountingTotal);//0000107
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", _printerDevice);
             c.Mono = c.Total;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
                                    
             c = new Counter(CounterType.FaxCounter);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.66", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             //Typed - numbr -36h
             c = new Counter(CounterType.CopyCounterSimpleSrtNumbr);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.39", _printerDevice); //0000026
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.CopyCounting_S_2sided);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.44", _printerDevice); 
@@ -60,19 +60,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Unlike the other paired counters, Total here is a third reading of its own and is
             // not Mono plus Color, so the three values need not agree.
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.47", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.FaxCounterSimpleSrt);//0000105
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.12", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.ScanValueSimpleSrt);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.21", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.ScanCntrSrt);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.102.20.23", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
         }
         public override void LoadSuppliesList()

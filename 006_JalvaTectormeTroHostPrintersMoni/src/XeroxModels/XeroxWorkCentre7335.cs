@@ -41,7 +41,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #region Pages Counting
             c = new Counter(CounterType.PageCountingTotal);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
             #endregion
 
             #region Copy Counting
@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubCopyUnit + ".20.7", _printerDevice);//0000011  
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubCopyUnit + ".20.29", _printerDevice);//0000037
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
             #endregion
 
             #region Fax Counting
@@ -57,7 +57,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubFaxLineUnit + ".20.3", _printerDevice);//0000141
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubFaxLineUnit + ".20.25", _printerDevice);//0000165
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
             #endregion
 
             #region Copy or Print
@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.31", _printerDevice) ;
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.103.20.27", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
             #endregion
 
             #region Copy Counting 2 Sided
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubCopyUnit + ".20.44", _printerDevice); //0000012
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubCopyUnit + ".20.43", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
             #endregion
 
             #region Fax Counting 2 Sided
@@ -85,44 +85,44 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubFaxLineUnit + ".20.6", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubFaxLineUnit + ".20.28", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.PrintingCounting_2sided);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.10", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.32", _printerDevice);
             c.Total = c.Mono + c.Color;
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.FaxTransmittedCounting);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubFaxInternetUnit + ".20.14", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.FaxTransmittedCounting_2Sided);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubScanArrayUnit + ".20.17", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.FaxCounter);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubFaxInternetUnit + ".20.13", _printerDevice);
             c.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubScanArrayUnit + ".20.13", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
              
              c = new Counter(CounterType.ScanValueSimpleSrt);
              c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubPagesPrinted + ".20.11", _printerDevice);
              c.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubPagesPrinted + ".20.12", _printerDevice);
              c.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubPagesPrinted + ".20.21", _printerDevice);
              c.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubPagesPrinted + ".20.23", _printerDevice);
-             this.Statistic.AddCounter(_printerDevice, c);
+             Statistic.AddCounter(_printerDevice, c);
 
              
              c = new Counter(CounterType.FaxRcvCounting);
              c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + IdSubPagesPrinted + ".20.66", _printerDevice);
-             this.Statistic.AddCounter(_printerDevice, c);
+             Statistic.AddCounter(_printerDevice, c);
             #endregion
 
             #region Sheets - Total
             c = new Counter(CounterType.SheetsCountingTotal);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.1.20.71", _printerDevice);
-            this.Statistic.AddCounter(_printerDevice, c);
+            Statistic.AddCounter(_printerDevice, c);
             #endregion
 
         }
@@ -317,7 +317,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // throws, and that exception is not caught inside this method.
                 if (supply.Description.Length == 0)
                     break;
-                this.Statistic.AddSupply(_printerDevice, supply);
+                Statistic.AddSupply(_printerDevice, supply);
             }
 
 

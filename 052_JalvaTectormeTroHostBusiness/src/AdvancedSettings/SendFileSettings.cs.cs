@@ -1,7 +1,6 @@
 using System;
 using System.Management;
 using JalvaTec.tormeTro.Host.Business.DataAccess;
-using JalvaTec.tormeTro.Host.Core;
 using System.Globalization;
 using JalvaTec.Core.Security;
 using Newtonsoft.Json;

@@ -23,6 +23,17 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             Weekly = 3,
             Monthly = 4
         }
+
+        /// <summary>
+        /// How the directory is read, as stored in AdAccessProvider: through System.DirectoryServices
+        /// (the default, 1) or over the LDAP protocol (3, the OpenLDAP number of
+        /// DomainControllerAccessProvider that the groups importer also checks).
+        /// </summary>
+        public enum ActiveDirectoryAccessProvider
+        {
+            ActiveDirectoryFrameworkAccess = 1,
+            OpenLDAPProtocolAccess = 3
+        }
         public static Type IntervalType
         {
             get

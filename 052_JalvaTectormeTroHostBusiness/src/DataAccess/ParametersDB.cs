@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using JalvaTec.Core;
 using JalvaTec.Core.DataAccess;
-using JalvaTec.tormeTro.Host.Business.Domain;
 using JalvaTec.Core.Data;
 using JalvaTec.Core.Globalization;
 

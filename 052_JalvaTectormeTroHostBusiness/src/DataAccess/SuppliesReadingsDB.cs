@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using JalvaTec.Core.DataAccess;
-using JalvaTec.tormeTro.Host.Business.BusinessLogics;
 using JalvaTec.Core.Globalization;
 
 namespace JalvaTec.tormeTro.Host.Business.DataAccess

@@ -68,9 +68,9 @@ namespace dalvaLin.Agent.SDK.Services
             var remoteSettings = _fileService.ReadFromFile<SDKRemoteSettings>();
             if (remoteSettings.IsSuccess)
             {
-                _sendHeartbeatTask.TryReset(TimeSpan.FromMinutes(remoteSettings.Success.HeartBeatFrequencyInMinutes));
-                _sendMonitoringDataTask.TryReset(TimeSpan.FromMinutes(remoteSettings.Success.HostMonitoringFrequencyInMinutes));
-                _sendBufferEventsTask.TryReset(TimeSpan.FromMinutes(remoteSettings.Success.BufferEventsFrequencyInMinutes));
+                _sendHeartbeatTask = (SendHeartbeatTask)_sendHeartbeatTask.TryReset(TimeSpan.FromMinutes(remoteSettings.Success.HeartBeatFrequencyInMinutes)).Success;
+                _sendMonitoringDataTask = (SendMonitoringDataTask)_sendMonitoringDataTask.TryReset(TimeSpan.FromMinutes(remoteSettings.Success.HostMonitoringFrequencyInMinutes)).Success;
+                _sendBufferEventsTask = (SendEventBufferTask)_sendBufferEventsTask.TryReset(TimeSpan.FromMinutes(remoteSettings.Success.BufferEventsFrequencyInMinutes)).Success;
                 return;
             }
 

@@ -21,6 +21,8 @@ namespace System.Data.SqlServerCe
         private ConnectionState _state = ConnectionState.Closed;
         private SqliteConnection _inner;
         private SqlCeSchema _schema;
+        private long _schemaVersion;
+        private readonly List<SqlCeDataReader> _readers = new List<SqlCeDataReader>();
 
         static SqlCeConnection()
         {
@@ -108,6 +110,9 @@ namespace System.Data.SqlServerCe
                 return;
             try
             {
+                // Readers still open end with their connection, as in ADO.NET.
+                foreach (var reader in _readers.ToArray())
+                    reader.CloseFromConnection();
                 if (CurrentTransaction != null)
                     CurrentTransaction.RollbackOnClose();
             }
@@ -164,7 +169,9 @@ namespace System.Data.SqlServerCe
             if (!File.Exists(options.Path))
                 throw new SqlCeException("The database file cannot be found. Check the path to the database. [ Data Source = " + options.DataSource + " ]", 25046);
 
-            var inner = new SqliteConnection("Data Source=" + options.Path + ";Version=3;FailIfMissing=True;BinaryGUID=False;Pooling=False");
+            // Mono's provider sets the journal mode on every open: WAL lets readers and one writer
+            // work side by side, nearest to SQL CE's row locks.
+            var inner = new SqliteConnection("Data Source=" + options.Path + ";Version=3;FailIfMissing=True;BinaryGUID=False;Pooling=False;Journal Mode=WAL");
             try
             {
                 inner.Open();
@@ -178,8 +185,6 @@ namespace System.Data.SqlServerCe
                     throw new SqlCeException("The database file may be corrupted or is not a database file. [ Data Source = " + options.DataSource + " ]", 25017, ex);
                 }
                 Execute(inner, "PRAGMA foreign_keys = ON");
-                if (!string.Equals(Convert.ToString(Scalar(inner, "PRAGMA journal_mode"), CultureInfo.InvariantCulture), "wal", StringComparison.OrdinalIgnoreCase))
-                    Scalar(inner, "PRAGMA journal_mode = WAL");
                 if (checkPassword && !PasswordMatches(inner, options.Password))
                     throw new SqlCeException("The specified password does not match the database password. [ Data Source = " + options.DataSource + " ]", 25028);
                 return inner;
@@ -219,6 +224,10 @@ namespace System.Data.SqlServerCe
         private static bool HasSettingsTable(SqliteConnection inner) =>
             Scalar(inner, "SELECT 1 FROM sqlite_master WHERE type = 'table' AND name = '" + SettingsTable + "'") != null;
 
+        /// <summary>Record and password pairs already checked in this process, so a reopen costs no hashing.</summary>
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> CheckedPasswords =
+            new System.Collections.Concurrent.ConcurrentDictionary<string, bool>(StringComparer.Ordinal);
+
         internal static bool PasswordMatches(SqliteConnection inner, string password)
         {
             if (!HasSettingsTable(inner))
@@ -226,11 +235,15 @@ namespace System.Data.SqlServerCe
             var stored = Scalar(inner, "SELECT Value FROM [" + SettingsTable + "] WHERE Name = 'PasswordHash'") as string;
             if (string.IsNullOrEmpty(stored))
                 return true;
-            var parts = stored.Split(':');
-            byte[] salt = Convert.FromBase64String(parts[0]);
-            byte[] expected = Convert.FromBase64String(parts[1]);
-            byte[] actual = Hash(password ?? string.Empty, salt);
-            return actual.Length == expected.Length && actual.Zip(expected, (a, b) => a == b).All(x => x);
+            password = password ?? string.Empty;
+            return CheckedPasswords.GetOrAdd(stored + "\0" + password, _ =>
+            {
+                var parts = stored.Split(':');
+                byte[] salt = Convert.FromBase64String(parts[0]);
+                byte[] expected = Convert.FromBase64String(parts[1]);
+                byte[] actual = Hash(password, salt);
+                return actual.Length == expected.Length && actual.Zip(expected, (a, b) => a == b).All(x => x);
+            });
         }
 
         /// <summary>Records the password the file opens with from now on; an empty one removes it.</summary>
@@ -267,13 +280,20 @@ namespace System.Data.SqlServerCe
             get
             {
                 long version = Convert.ToInt64(ScalarInner("PRAGMA schema_version", false), CultureInfo.InvariantCulture);
-                if (_schema == null || _schema.Version != version)
-                    _schema = SqlCeSchema.Load(Inner, version);
+                if (_schema == null || _schemaVersion != version)
+                {
+                    _schema = SqlCeSchema.Load(Inner, Options.Path);
+                    _schemaVersion = version;
+                }
                 return _schema;
             }
         }
 
         internal void InvalidateSchema() => _schema = null;
+
+        internal void ReaderOpened(SqlCeDataReader reader) => _readers.Add(reader);
+
+        internal void ReaderClosed(SqlCeDataReader reader) => _readers.Remove(reader);
 
         internal int ExecuteInner(string sql)
         {

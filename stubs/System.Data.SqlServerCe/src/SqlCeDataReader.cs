@@ -30,6 +30,8 @@ namespace System.Data.SqlServerCe
             _behavior = behavior;
             _expected = expected;
             _recordsAffected = recordsAffected;
+            if (reader != null)
+                connection?.ReaderOpened(this);
         }
 
         public override int Depth => 0;
@@ -64,7 +66,11 @@ namespace System.Data.SqlServerCe
 
         public override bool NextResult() => false;
 
-        public override void Close()
+        public override void Close() => Close(true);
+
+        internal void CloseFromConnection() => Close(false);
+
+        private void Close(bool closeConnection)
         {
             if (_closed)
                 return;
@@ -77,7 +83,8 @@ namespace System.Data.SqlServerCe
             finally
             {
                 _reader = null;
-                if ((_behavior & CommandBehavior.CloseConnection) != 0)
+                _connection?.ReaderClosed(this);
+                if (closeConnection && (_behavior & CommandBehavior.CloseConnection) != 0)
                     _connection?.Close();
             }
         }

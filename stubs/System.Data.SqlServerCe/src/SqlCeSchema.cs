@@ -539,39 +539,51 @@ namespace System.Data.SqlServerCe
 
         private readonly Dictionary<string, TableDef> _tables = new Dictionary<string, TableDef>(StringComparer.OrdinalIgnoreCase);
 
-        public long Version { get; private set; } = -1;
-
         public IEnumerable<TableDef> Tables => _tables.Values;
 
         public TableDef Table(string name) => name != null && _tables.TryGetValue(name, out var t) ? t : null;
 
-        public static SqlCeSchema Load(SqliteConnection connection, long version)
+        /// <summary>Parsed schemas by file, reused while the stored definitions are the same text.</summary>
+        private static readonly Dictionary<string, KeyValuePair<string, SqlCeSchema>> Cache = new Dictionary<string, KeyValuePair<string, SqlCeSchema>>(StringComparer.Ordinal);
+
+        public static SqlCeSchema Load(SqliteConnection connection, string path)
         {
-            var schema = new SqlCeSchema { Version = version };
+            var definitions = new List<KeyValuePair<string, string>>();
             using (var cmd = connection.CreateCommand())
             {
-                cmd.CommandText = "SELECT name, sql FROM sqlite_master WHERE type = 'table' AND sql IS NOT NULL";
+                cmd.CommandText = "SELECT name, sql FROM sqlite_master WHERE type = 'table' AND sql IS NOT NULL ORDER BY name";
                 using (var r = cmd.ExecuteReader())
-                {
                     while (r.Read())
-                    {
-                        string name = r.GetString(0);
-                        if (name.StartsWith("sqlite_", StringComparison.OrdinalIgnoreCase) || name.StartsWith(InternalPrefix, StringComparison.OrdinalIgnoreCase))
-                            continue;
-                        try
-                        {
-                            var def = TableDefParser.ParseCreateTable(SqlLexer.Tokenize(r.GetString(1)), e => e);
-                            def.Name = name;
-                            schema._tables[name] = def;
-                        }
-                        catch (Exception)
-                        {
-                            // A table this stand-in cannot read stays usable through SQL, only
-                            // without type information.
-                        }
-                    }
+                        definitions.Add(new KeyValuePair<string, string>(r.GetString(0), r.GetString(1)));
+            }
+            string text = string.Join("\n;", definitions.Select(d => d.Value));
+            lock (Cache)
+            {
+                if (path != null && Cache.TryGetValue(path, out var cached) && cached.Key == text)
+                    return cached.Value;
+            }
+
+            var schema = new SqlCeSchema();
+            foreach (var d in definitions)
+            {
+                string name = d.Key;
+                if (name.StartsWith("sqlite_", StringComparison.OrdinalIgnoreCase) || name.StartsWith(InternalPrefix, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                try
+                {
+                    var def = TableDefParser.ParseCreateTable(SqlLexer.Tokenize(d.Value), e => e);
+                    def.Name = name;
+                    schema._tables[name] = def;
+                }
+                catch (Exception)
+                {
+                    // A table this stand-in cannot read stays usable through SQL, only without
+                    // type information.
                 }
             }
+            if (path != null)
+                lock (Cache)
+                    Cache[path] = new KeyValuePair<string, SqlCeSchema>(text, schema);
             return schema;
         }
 

@@ -16,6 +16,14 @@ namespace JalvaTec.tormeTro.Host.Business.Events.Enums
 
         Other = 1,
         Unknown = 2,
+
+        /// <summary>
+        /// Vendor alerts that say what they are only in their text ("other" and "unknown" codes);
+        /// the monitor maps them to a code by the description (GenericsPrinterAlerts).
+        /// </summary>
+        GenericAlert = Other,
+        MaintanceAlert = Unknown,
+
         CoverOpen = 3,
         CoverClosed = 4,
         InterlockOpen = 5,

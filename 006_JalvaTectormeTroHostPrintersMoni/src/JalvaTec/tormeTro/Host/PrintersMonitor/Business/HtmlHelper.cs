@@ -366,6 +366,36 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             return GetValueAtRigthOf(content, point);
         }
 
+        /// <summary>
+        /// Reads the first integer after every occurrence of point and keeps their sum in
+        /// ValueBuffer. For example, "a0 12 ... a0 3" gives 15. False when no occurrence is
+        /// followed by a number.
+        /// </summary>
+        public bool GetAllValuesAtRigthOf(string point)
+        {
+            string content = Content;
+            string search = point.ToLower().Replace(" ", String.Empty);
+            int sum = 0;
+            bool found = false;
+
+            if (String.IsNullOrEmpty(content))
+                throw new NullReferenceException("Content is not set");
+
+            int index = content.IndexOf(search);
+            while (index >= 0)
+            {
+                if (GetValueAtRigthOf(content.Substring(index), search))
+                {
+                    sum += ValueBuffer;
+                    found = true;
+                }
+                index = content.IndexOf(search, index + search.Length);
+            }
+
+            ValueBuffer = sum;
+            return found;
+        }
+
         public bool GetValueAtRigthOf(string point, Func<string, string> preProcessMessage)
         {
             string content = Content;

@@ -28,8 +28,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
         /// </summary>
         private const string OIDManufacturer = ".1.3.6.1.2.1.1.1.0";
         protected const string OIDModel = ".1.3.6.1.2.1.25.3.2.1.3.1";
-        protected const string OIDGeneral = ".1.3.6.1.2.1.43.10.2.1.4.1.1";
-        protected const string oIDDescriptionInitial = ".1.3.6.1.2.1.43.11.1.1.6.1.";
+        protected readonly string OIDGeneral = ".1.3.6.1.2.1.43.10.2.1.4.1.1";
+        protected readonly string oIDDescriptionInitial = ".1.3.6.1.2.1.43.11.1.1.6.1.";
         protected const string PrinterStatus = ".1.3.6.1.2.1.25.3.5.1.2.1"; //printer state                                                                     
         #endregion
         #endregion
