@@ -44,11 +44,20 @@ namespace JalvaTec.tormeTro.Host.Business
         }
 
         /// <summary>
-        /// True when a printer that is not removed still uses the credential.
+        /// Save for credentials brought from elsewhere (a recovery file): one whose Id is stored
+        /// here is updated; otherwise a credential of the same name takes it in, or it is inserted.
         /// </summary>
-        public bool InUse()
+        public void SafeSave()
         {
-            return new HttpCredentialsDB().InUse(Id);
+            HttpCredentialsDB httpCredentialsDB = new HttpCredentialsDB();
+
+            if (Id == 0 || httpCredentialsDB.Retrive(Id) == null)
+            {
+                HttpCredential sameName = httpCredentialsDB.Retrive(Name);
+                Id = sameName == null ? 0 : sameName.Id;
+            }
+
+            Save();
         }
 
         public override bool Equals(object obj)
@@ -111,11 +120,6 @@ namespace JalvaTec.tormeTro.Host.Business
         public static HttpCredential GetDefault()
         {
             return Settings.DefaultHttpCredential;
-        }
-
-        public static void Delete(HttpCredential httpCredential)
-        {
-            new HttpCredentialsDB().Delete(httpCredential.Id);
         }
 
         public static void RemoveAll()

@@ -112,6 +112,14 @@ namespace JalvaTec.tormeTro.Host.Business
         public bool IsPrint { get; set; }
 
         /// <summary>
+        /// True once a day after LastSync: the open events are then sent to the server again.
+        /// </summary>
+        public bool NeedSyncServer
+        {
+            get { return LastSync.AddDays(1) < DateTime.Now; }
+        }
+
+        /// <summary>
         /// AddressName resolved to an IP address for the SNMP and HTTP reads.
         /// </summary>
         public string IpAddressResolved { get; set; }
@@ -246,6 +254,14 @@ namespace JalvaTec.tormeTro.Host.Business
         }
 
         /// <summary>
+        /// Writes PrinterDeviceNamed alone (an empty name for null).
+        /// </summary>
+        public void UpdatePrinterDeviceNamed()
+        {
+            new PrintersDevicesDB().UpdatePrinterDeviceNamed(this);
+        }
+
+        /// <summary>
         /// Writes LastSupplyRead alone.
         /// </summary>
         public void UpdateLastSupplyRead()
@@ -349,9 +365,12 @@ namespace JalvaTec.tormeTro.Host.Business
             new PrintersDevicesDB().SetAllPrintersHttpCredentialsToNull();
         }
 
-        public static void SetAllPrintersToDefaultSnmpEntry(SnmpEntry defaultSnmpEntry)
+        /// <summary>
+        /// Points every printer at Settings.DefaultSnmpEntry.
+        /// </summary>
+        public static void SetAllPrintersToDefaultSnmpEntry()
         {
-            new PrintersDevicesDB().SetAllPrintersToDefaultSnmpEntry(defaultSnmpEntry);
+            new PrintersDevicesDB().SetAllPrintersToDefaultSnmpEntry(Settings.DefaultSnmpEntry);
         }
 
         /// <summary>

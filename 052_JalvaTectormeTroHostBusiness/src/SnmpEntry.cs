@@ -104,6 +104,23 @@ namespace JalvaTec.tormeTro.Host.Business
             return new SnmpEntriesDB().InUse(Id);
         }
 
+        /// <summary>
+        /// Save for entries brought from elsewhere (a recovery file): one whose Id is stored here is
+        /// updated; otherwise an entry of the same name takes it in, or it is inserted.
+        /// </summary>
+        public void SafeSave()
+        {
+            SnmpEntriesDB snmpEntriesDB = new SnmpEntriesDB();
+
+            if (Id == 0 || snmpEntriesDB.Retrieve(Id) == null)
+            {
+                SnmpEntry sameName = snmpEntriesDB.Retrieve(Name);
+                Id = sameName == null ? 0 : sameName.Id;
+            }
+
+            Save();
+        }
+
         public override bool Equals(object obj)
         {
             SnmpEntry other = obj as SnmpEntry;
@@ -160,22 +177,18 @@ namespace JalvaTec.tormeTro.Host.Business
             return id == null ? null : GetSnmpEntry(Convert.ToInt32(id));
         }
 
-        public static void Delete(SnmpEntry snmpEntry)
+        public static void Delete(int id)
         {
-            new SnmpEntriesDB().Delete(snmpEntry.Id);
+            new SnmpEntriesDB().Delete(id);
         }
 
         /// <summary>
-        /// Deletes every entry but the default one, after pointing every printer at the default.
+        /// Deletes every entry but Settings.DefaultSnmpEntry; the printers must point at the
+        /// default first (PrinterDevice.SetAllPrintersToDefaultSnmpEntry).
         /// </summary>
         public static void RemoveAllExceptDefault()
         {
-            SnmpEntry defaultEntry = Settings.DefaultSnmpEntry ?? GetDefault();
-            if (defaultEntry == null)
-                return;
-
-            new PrintersDevicesDB().SetAllPrintersToDefaultSnmpEntry(defaultEntry);
-            new SnmpEntriesDB().DeleteAllExceptDeafult(defaultEntry);
+            new SnmpEntriesDB().DeleteAllExceptDeafult(Settings.DefaultSnmpEntry);
         }
     }
 }

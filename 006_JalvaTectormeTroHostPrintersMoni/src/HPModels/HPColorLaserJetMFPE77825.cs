@@ -42,7 +42,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            new Manufacturers.HPFutureSmartDefault(_printerDevice).LoadCountersList();
+            new HPFutureSmartDefault(_printerDevice).LoadCountersList();
         }
 
         public override void LoadSuppliesList()

@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Formatting
                     JsonTextReader jsonTextReader = new JsonTextReader(stringReader);
                     JsonTextWriter jsonTextWriter = new JsonTextWriter(stringWriter)
                     {
-                        Formatting = Formatting.Indented
+                        Formatting = Newtonsoft.Json.Formatting.Indented
                     };
                     jsonTextWriter.WriteToken(jsonTextReader);
 

@@ -22,8 +22,8 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security
 
             // Cria o vetor de criptografia, com os Bytes da chave de criptografia
             ICryptoTransform encryptor = symAlg.CreateEncryptor(
-                                                                encoding.GetBytes(CRYPTOGRAPHY_KEY),
-                                                                encoding.GetBytes(strChaveVI));
+                                                                DeriveKey(encoding.GetBytes(CRYPTOGRAPHY_KEY)),
+                                                                DeriveIV(encoding.GetBytes(strChaveVI)));
 
             // converte a string a ser criptografada em um vetor de Bytes
             byte[] inputBytes = encoding.GetBytes(stringToEncrypt);
@@ -44,8 +44,8 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security
 
             // Cria o vetor de descriptografia, com os Bytes da chave de criptografia
             ICryptoTransform decryptor = symAlg.CreateDecryptor(
-                                                                encoding.GetBytes(CRYPTOGRAPHY_KEY),
-                                                                encoding.GetBytes(strChaveVI));
+                                                                DeriveKey(encoding.GetBytes(CRYPTOGRAPHY_KEY)),
+                                                                DeriveIV(encoding.GetBytes(strChaveVI)));
 
             // converte a string em Base64 a ser descriptografada em um vetor de Bytes
             byte[] inputBytes = Convert.FromBase64String(stringToDecrypt);
@@ -54,6 +54,28 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security
             byte[] decryptedByte = Operation(decryptor, inputBytes);
 
             return encoding.GetString(decryptedByte);
+        }
+
+        /// <summary>
+        /// Deriva da chave uma chave de tamanho aceito pelo Rijndael (256 bits), sempre a mesma para a mesma chave.
+        /// </summary>
+        /// <param name="key">Bytes da chave de criptografia</param>
+        /// <returns>vetor de 32 bytes</returns>
+        private static byte[] DeriveKey(byte[] key)
+        {
+            using (var sha = SHA256.Create())
+                return sha.ComputeHash(key);
+        }
+
+        /// <summary>
+        /// Deriva do vetor de inicialização um vetor do tamanho do bloco do Rijndael (128 bits), sempre o mesmo para o mesmo vetor.
+        /// </summary>
+        /// <param name="iv">Bytes do vetor de inicialização</param>
+        /// <returns>vetor de 16 bytes</returns>
+        private static byte[] DeriveIV(byte[] iv)
+        {
+            using (var md5 = MD5.Create())
+                return md5.ComputeHash(iv);
         }
 
         /// <summary>

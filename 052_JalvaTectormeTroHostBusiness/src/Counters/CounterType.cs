@@ -2190,6 +2190,7 @@ namespace JalvaTec.tormeTro.Host.Business.Counters
         Oficio = 2192,
         Oficio216Pages = 2193,
         OficioPages = 2194,
+        Ofício = 3745,
         OHPFilm = 2195,
         OnlyColor = 2196,
         OnlyDuplex = 2197,

@@ -94,6 +94,11 @@ namespace Infragistics.Win.UltraWinGrid
             get { return _appearance != null; }
         }
 
+        internal bool HasOverride
+        {
+            get { return _hasOverride; }
+        }
+
         public ColumnStyle Style
         {
             get { return _style; }

@@ -2,7 +2,6 @@
 // SQL CE dialect is read into tokens here so that SqlCeDialect can carry it over to SQLite.
 
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text;
 
 namespace System.Data.SqlServerCe
@@ -294,7 +293,5 @@ namespace System.Data.SqlServerCe
             }
             return -1;
         }
-
-        public static string FormatNumber(long value) => value.ToString(CultureInfo.InvariantCulture);
     }
 }
