@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 case "scx-6555":
                 case "scx-6x45":
                 case "scx-6x45x":
-                    statistic = new SamsungModels.Samsung6545(printerDevice);
+                    statistic = new SamsungModels.SamsungSCX6545x(printerDevice);
                     break;
 
                 case "clx-8385x":

@@ -5,7 +5,6 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using JalvaTec.tormeTro.Common.DirectoryHelper.Contracts;
 using JalvaTec.tormeTro.Common.DirectoryHelper.Exceptions;
-using Attribute = System.DirectoryServices.Protocols.Attribute;
 
 namespace JalvaTec.tormeTro.Common.DirectoryHelper {
     public class LdapConnection : IConnection, IDisposable {
@@ -241,7 +240,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper {
                 SearchRequest dnRequest = new SearchRequest(
                     "",
                     "(objectclass=*)",
-                    SearchScope.Base,
+                    System.DirectoryServices.Protocols.SearchScope.Base,
                     new string[] { NAMING_CONTEXTS_DOMAIN_ATTRIBUTE_NAME }
                 );
 

@@ -9,6 +9,7 @@ using System.DirectoryServices.Protocols;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Group = JalvaTec.tormeTro.Host._360.LdapSync.Domain.Entities.Group;
 using RegExPatterns = JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Formatting.RegExPatterns;
 
 namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher

@@ -17,7 +17,7 @@ namespace JalvaTec.tormeTro.Host.Application
         //Endereço utilizado para comunicação MPS com a NPL
         private const string URI_DATACENTER_NPL_SERVER_EU = "npl-eu.example";
         /// <summary>
-        /// Host names matched exactly against the NplServerAddress parameter to pick a datacenter
+        /// Host names matched exactly against the UriDatacenterJalvaTecNplServer parameter to pick a datacenter
         /// region.
         /// </summary>
         private const string URI_DATACENTER_NPL_SERVER_US = "npl-us.example";
@@ -41,7 +41,7 @@ namespace JalvaTec.tormeTro.Host.Application
         {
             using (IHostUnitOfWork hostUnitOfWork = _hostUnitOfWorkFactory.Create())
             {
-                Parameter parameter = hostUnitOfWork.Parameters.Retrieve(ParameterType.HostServerType);
+                Parameter parameter = hostUnitOfWork.Parameters.Retrieve(ParameterType.ServerType);
                 // Enum.Parse is case-sensitive here and throws if the stored value is null, empty
                 // or not a ServerType name. A numeric string parses even when it matches no named
                 // member, which then reaches the default branch.
@@ -52,39 +52,39 @@ namespace JalvaTec.tormeTro.Host.Application
                     case ServerType.Local:
                         // Convert.ToBoolean throws on any text other than "True" or "False",
                         // ignoring case. A null value gives false.
-                        var useClustering = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalUseClustering).ParameterValue);
-                        var localAddress = hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalAddress).ParameterValue;
+                        var useClustering = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalUseHTTPS).ParameterValue);
+                        var localAddress = hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalServerAddress).ParameterValue;
                         return ServerSettings.GetLocalInstance(useClustering, localAddress);
 
                     case ServerType.Cloud:
                         string address140Cloud = hostUnitOfWork.Parameters
-                            .Retrieve(ParameterType.CloudAddress).ParameterValue;
+                            .Retrieve(ParameterType.CloudOtherAddress).ParameterValue;
                         bool useSSLCloud = Convert.ToBoolean(hostUnitOfWork
-                            .Parameters.Retrieve(ParameterType.CloudUseSSL).ParameterValue);
+                            .Parameters.Retrieve(ParameterType.CloudUseHTTPS).ParameterValue);
                         bool isClouPremiseEnabled = Convert.ToBoolean(hostUnitOfWork
-                            .Parameters.Retrieve(ParameterType.IsCloudPremisePrintingEnabled).ParameterValue);
+                            .Parameters.Retrieve(ParameterType.CloudIsDatacenterJalvaTec).ParameterValue);
                         string tokenAuthCloud = hostUnitOfWork.Parameters
-                            .Retrieve(ParameterType.TokenAuthCloud).ParameterValue;
+                            .Retrieve(ParameterType.CloudEnterpriseKey).ParameterValue;
                         string nplServeAddresRegionCloud = hostUnitOfWork.Parameters
-                           .Retrieve(ParameterType.NplServerAddress).ParameterValue;
+                           .Retrieve(ParameterType.UriDatacenterJalvaTecNplServer).ParameterValue;
                         
                         DatacenterRegion regionCloud = GetJalvaTecDatacenterRegion(nplServeAddresRegionCloud);
 
-                        return ServerSettings.GetCloudInstance(address140Cloud, useSSLCloud, isClouPremiseEnabled, regionCloud, tokenAuthCloud);
+                        return ServerSettings.GetCloudInstance(tokenAuthCloud, useSSLCloud, isClouPremiseEnabled, regionCloud, address140Cloud);
 
                     case ServerType.Hybrid:
-                        string address140Hybrid = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridAddress).ParameterValue;
-                        bool useNPLHybrid = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseNPL).ParameterValue);
-                        // The on-premise address is read only when NPL is enabled. Otherwise it is
+                        string address140Hybrid = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridEnterpriseKeyMPS).ParameterValue;
+                        bool useNPLHybrid = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseEnterpriseKeyFor360).ParameterValue);
+                        // The 360 enterprise key is read only when it is used for 360. Otherwise it is
                         // passed as an empty string, never null.
-                        string address90 = useNPLHybrid ? hostUnitOfWork.Parameters.Retrieve(ParameterType.OnPremiseNPLAddress).ParameterValue : string.Empty;
-                        bool connectedToInternet = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridConnectedToInternet).ParameterValue);
-                        bool useSSLNPL = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridNPLUseSSL).ParameterValue);
-                        bool isHybridCluodPremiseEnable = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.IsHybridCloudPremisePrintingEnabled).ParameterValue);
-                        string wsAuthTokenNPL = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridWSAuthToken).ParameterValue;
-                        string identityAuthTokenNPL = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridIdentityAuthToken).ParameterValue;
+                        string address90 = useNPLHybrid ? hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridEnterpriseKey360).ParameterValue : string.Empty;
+                        bool connectedToInternet = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseHTTPSMPS).ParameterValue);
+                        bool useSSLNPL = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseHTTPS360).ParameterValue);
+                        bool isHybridCluodPremiseEnable = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridIsDatacenterJalvaTecMPS).ParameterValue);
+                        string wsAuthTokenNPL = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridOtherAddressMPS).ParameterValue;
+                        string identityAuthTokenNPL = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridOtherAddress360).ParameterValue;
                         string nplServeAddresHybrid = hostUnitOfWork.Parameters
-                           .Retrieve(ParameterType.NplServerAddress).ParameterValue;
+                           .Retrieve(ParameterType.UriDatacenterJalvaTecNplServer).ParameterValue;
                         DatacenterRegion regionHybrid = GetJalvaTecDatacenterRegion(nplServeAddresHybrid);
 
                         return ServerSettings.GetHybridInstance(address140Hybrid, address90, useSSLNPL, connectedToInternet,
@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.Application
         {
             using (IHostUnitOfWork hostUnitOfWork = _hostUnitOfWorkFactory.Create())
             {
-                Parameter parameter = hostUnitOfWork.Parameters.Retrieve(ParameterType.HostServerType);
+                Parameter parameter = hostUnitOfWork.Parameters.Retrieve(ParameterType.ServerType);
                 var serverType = (ServerType)Enum.Parse(typeof(ServerType), parameter.ParameterValue);
                 return serverType;
             }
@@ -127,16 +127,16 @@ namespace JalvaTec.tormeTro.Host.Application
                     break;
 
                 case URI_DATACENTER_NPL_SERVER_EU:
-                    return DatacenterRegion.Europe;
+                    return DatacenterRegion.EU;
 
                 case URI_DATACENTER_NPL_SERVER_US:
-                    return DatacenterRegion.NorthAmerica;
+                    return DatacenterRegion.US;
 
                 case URI_DATACENTER_NPL_SERVER_BR2:
-                    return DatacenterRegion.SouthAmerica;
+                    return DatacenterRegion.BR2;
             }            
 
-            return DatacenterRegion.Global;
+            return DatacenterRegion.GLOBAL;
         }
     }
 }

@@ -63,7 +63,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     // The response text read above is not included in this message, unlike in the
@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     throw new HostApiException("Error in HostApi QueueSync: " + webException.Message, webException);

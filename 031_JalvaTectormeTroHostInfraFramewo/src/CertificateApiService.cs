@@ -40,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                 // here is the same machine.
                 var httpContent = new StringContent(certificatePath, Encoding.UTF8, "text/plain");
 
-                string finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/Certificates/Install/ ", SERVER_ADDRESS);
+                string finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/Certificates/Install/", SERVER_ADDRESS);
 
                 var response = await _httpClient.PostAsync(finalUrl, httpContent);
 
@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 
                 var content = await response.Content.ReadAsStringAsync();
 
-                return JsonHelper.Deserialize<Result<Exception, String>>(content, null);
+                return JsonHelper.Deserialize<Result<Exception, String>>(content);
             }
             catch (WebException webException)
             {
@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                 }
 

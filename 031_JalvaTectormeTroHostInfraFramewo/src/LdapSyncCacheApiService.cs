@@ -13,13 +13,12 @@ using tormeTro.Host.Domain.ResultModule;
 namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 {
 	/// <summary>
-	/// Synchronous client for the LDAP cache endpoints. Its URLs keep the double slash after the
-	/// port, so any change must keep both sides in agreement.
+	/// Synchronous client for the LDAP cache endpoints.
 	/// </summary>
 	public class LdapSyncCacheApiService: ILdapSyncCacheApiService
 	{
 		private const String SERVER_ADDRESS = "127.0.0.1:56566";
-		private const String BASE_URL = "http://{0}//JalvaTec/tormeTro/Host/Sync/LdapCache/";
+		private const String BASE_URL = "http://{0}/JalvaTec/tormeTro/Host/Sync/LdapCache/";
 		
 		/// <summary>
 		/// Sends a DELETE naming the domain in the last path segment.
@@ -30,11 +29,11 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 			{
 				// The domain name is concatenated unescaped, so characters like '/' or '?' alter
 				// the path or the query.
-				var httpWebRequest = (HttpWebRequest)WebRequest.Create(String.Format("http://{0}//JalvaTec/tormeTro/Host/Sync/LdapCache/RemoveDomain/" + domainName, SERVER_ADDRESS));
+				var httpWebRequest = (HttpWebRequest)WebRequest.Create(String.Format("http://{0}/JalvaTec/tormeTro/Host/Sync/LdapCache/RemoveDomain/" + domainName, SERVER_ADDRESS));
 				httpWebRequest.Method = "DELETE";
 				httpWebRequest.Accept = "application/json";
 
-				// A 404 from the host arrives as a WebException and is mapped to ResourceNotFound
+				// A 404 from the host arrives as a WebException and is mapped to HostApiNotFound
 				// below.
 				var httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 				String json;
@@ -56,7 +55,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 					var response = webException.Response as HttpWebResponse;
 					if (response != null && response.StatusCode == HttpStatusCode.NotFound)
 					{
-						throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+						throw new HostApiException(HostApiExceptionType.HostApiNotFound);
 					}
 					var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
 					throw new HostApiException("Error in HostApi RemoveDomain: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -79,10 +78,10 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 			{
 				// PascalCase, unindented JSON, so property names must match the host's model
 				// exactly.
-				var jsonData = JsonHelper.Serialize(domainConnectionSettings, null, indentJson: false, camelCase: false);
+				var jsonData = JsonHelper.Serialize(domainConnectionSettings, null, camelCase: false);
 				var data = Encoding.UTF8.GetBytes(jsonData);
 
-				var httpWebRequest = (HttpWebRequest) WebRequest.Create(String.Format("http://{0}//JalvaTec/tormeTro/Host/Sync/LdapCache/TestConnection/", SERVER_ADDRESS));
+				var httpWebRequest = (HttpWebRequest) WebRequest.Create(String.Format("http://{0}/JalvaTec/tormeTro/Host/Sync/LdapCache/TestConnection/", SERVER_ADDRESS));
 				httpWebRequest.Method = WebRequestMethods.Http.Post;
 				httpWebRequest.Accept = "application/json";
 				httpWebRequest.ContentType = "application/json";
@@ -108,7 +107,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 
 				// Connection failures reported by the host as data arrive inside the Result; only
 				// transport errors throw.
-				return JsonHelper.Deserialize<Result<Exception, Boolean>>(json, null);
+				return JsonHelper.Deserialize<Result<Exception, Boolean>>(json);
 			}
 			catch (WebException webException)
 			{
@@ -117,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 					var response = webException.Response as HttpWebResponse;
 					if (response != null && response.StatusCode == HttpStatusCode.NotFound)
 					{
-						throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+						throw new HostApiException(HostApiExceptionType.HostApiNotFound);
 					}
 					var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
 					throw new HostApiException("Error in HostApi TestConnection: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -138,10 +137,10 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 		{
 			try
 			{
-				var jsonData = JsonHelper.Serialize(domainConnectionSettings, null, indentJson: false, camelCase: false);
+				var jsonData = JsonHelper.Serialize(domainConnectionSettings, null, camelCase: false);
 				var data = Encoding.UTF8.GetBytes(jsonData);
 
-				var httpWebRequest = (HttpWebRequest)WebRequest.Create(String.Format("http://{0}//JalvaTec/tormeTro/Host/Sync/LdapCache/FetchDomainDNs/", SERVER_ADDRESS));
+				var httpWebRequest = (HttpWebRequest)WebRequest.Create(String.Format("http://{0}/JalvaTec/tormeTro/Host/Sync/LdapCache/FetchDomainDNs/", SERVER_ADDRESS));
 				httpWebRequest.Method = WebRequestMethods.Http.Post;
 				httpWebRequest.Accept = "application/json";
 				httpWebRequest.ContentType = "application/json";
@@ -161,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 					json = sr.ReadToEnd();
 				}
 
-				return JsonHelper.Deserialize<Result<Exception, List<String>>>(json, null);
+				return JsonHelper.Deserialize<Result<Exception, List<String>>>(json);
 			}
 			catch (WebException webException)
 			{
@@ -170,7 +169,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 					var response = webException.Response as HttpWebResponse;
 					if (response != null && response.StatusCode == HttpStatusCode.NotFound)
 					{
-						throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+						throw new HostApiException(HostApiExceptionType.HostApiNotFound);
 					}
 					var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
 					throw new HostApiException("Error in HostApi FetchDomainDNs: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -190,10 +189,10 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 		{
 			try
 			{
-				var jsonData = JsonHelper.Serialize(domainConnectionSettings, null, indentJson: false, camelCase: false);
+				var jsonData = JsonHelper.Serialize(domainConnectionSettings, null, camelCase: false);
 				var data = Encoding.UTF8.GetBytes(jsonData);
 
-				var httpWebRequest = (HttpWebRequest)WebRequest.Create(String.Format("http://{0}//JalvaTec/tormeTro/Host/Sync/LdapCache/SearchAccountsByOuWithLdapDistinguishedNames/", SERVER_ADDRESS));
+				var httpWebRequest = (HttpWebRequest)WebRequest.Create(String.Format("http://{0}/JalvaTec/tormeTro/Host/Sync/LdapCache/SearchAccountsByOuWithLdapDistinguishedNames/", SERVER_ADDRESS));
 				httpWebRequest.Method = WebRequestMethods.Http.Post;
 				httpWebRequest.Accept = "application/json";
 				httpWebRequest.ContentType = "application/json";
@@ -215,7 +214,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 
 				// Keys that are duplicates or differ only in case follow the deserializer's
 				// dictionary rules.
-				return JsonHelper.Deserialize<Result<Exception, Dictionary<String, Account>>>(json, null);
+				return JsonHelper.Deserialize<Result<Exception, Dictionary<String, Account>>>(json);
 			}
 			catch (WebException webException)
 			{
@@ -224,7 +223,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 					var response = webException.Response as HttpWebResponse;
 					if (response != null && response.StatusCode == HttpStatusCode.NotFound)
 					{
-						throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+						throw new HostApiException(HostApiExceptionType.HostApiNotFound);
 					}
 					var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
 					throw new HostApiException("Error in HostApi SearchAccountsByOuWithLdapDistinguishedNames: " + webException.Message + " \r\n Response: " + responseString, webException);

@@ -20,9 +20,8 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
         {
             try
             {
-                // URLs are built from literals with a trailing space, as in the sync service;
-                // BASE_URL is not read.
-                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/ClearObsoleteFiles/ ", SERVER_ADDRESS);
+                // URLs are built from literals, as in the sync service; BASE_URL is not read.
+                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/ClearObsoleteFiles/", SERVER_ADDRESS);
 
                 var client = GetHttpClient();
 
@@ -47,7 +46,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     throw new HostApiException("Error in ScanFlowApi ScanFlow ClearObsoleteFiles: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -68,7 +67,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
         {
             try
             {
-                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/SendCommittedFiles/ ", SERVER_ADDRESS);
+                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/SendCommittedFiles/", SERVER_ADDRESS);
 
                 var client = GetHttpClient();
 
@@ -91,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     throw new HostApiException("Error in ScanFlowApi SendCommittedFiles: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -111,7 +110,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
         {
             try
             {
-                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/IsExecuting/ ", SERVER_ADDRESS);
+                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/IsExecuting/", SERVER_ADDRESS);
 
                 var client = GetHttpClient();
 
@@ -139,7 +138,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     throw new HostApiException("ErroError in ScanFlowApi IsExecuting: " + webException.Message + " \r\n Response: " + responseString, webException);

@@ -37,10 +37,9 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
         {
             try
             {
-                // The POST has no body. The URL is built inline and ends in a space after the
-                // slash, so it does not use BASE_URL.
+                // The POST has no body. The URL is built inline, so it does not use BASE_URL.
                 HttpResponseMessage result = await _httpClient.PostAsync(
-                    string.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/Ocr/Execute/ ", SERVER_ADDRESS), null);
+                    string.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/Ocr/Execute/", SERVER_ADDRESS), null);
 
                 // The body is read before the status check, so a failure message can carry the
                 // host's own error text.
@@ -69,7 +68,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     {
                         // A 404 is taken to mean the host service is not reachable, not that the
                         // request was wrong.
-                        throw new HostApiException(HostApiExceptionType.ServiceUnavailable);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
@@ -93,7 +92,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
             try
             {
                 HttpResponseMessage result = await _httpClient.GetAsync(
-                    string.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/Ocr/IsExecuting/ ", SERVER_ADDRESS));
+                    string.Format("http://{0}/JalvaTec/tormeTro/Host/ScanFlow/Ocr/IsExecuting/", SERVER_ADDRESS));
 
                 string content = await result.Content.ReadAsStringAsync();
                 if (result.StatusCode != HttpStatusCode.OK)
@@ -116,7 +115,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = hex.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ServiceUnavailable);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {

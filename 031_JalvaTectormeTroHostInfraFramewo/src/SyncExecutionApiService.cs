@@ -62,10 +62,10 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                 if (hex.Response != null)
                 {
                     var response = hex.Response as HttpWebResponse;
-                    // A 404 is reported as ServiceUnavailable, with no response text attached.
+                    // A 404 is reported as HostApiNotFound, with no response text attached.
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ServiceUnavailable);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
@@ -118,7 +118,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = hex.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ServiceUnavailable);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
@@ -176,7 +176,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = hex.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ServiceUnavailable);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {

@@ -55,7 +55,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = hex.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ServiceUnavailable);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {

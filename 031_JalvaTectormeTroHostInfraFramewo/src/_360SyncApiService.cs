@@ -27,8 +27,8 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
             try
             {
                 // The URL is built from a literal rather than BASE_URL, so editing BASE_URL alone
-                // changes no request. The trailing space is part of the literal.
-                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/360/Sync/IsProcessing/ ", SERVER_ADDRESS);
+                // changes no request.
+                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/360/Sync/IsProcessing/", SERVER_ADDRESS);
 
                 var client = GetHttpClient();
 
@@ -57,7 +57,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     throw new HostApiException("Error in HostApi 360/Sync/IsProcessing: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
         {
             try
             {
-                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/360/Sync/Start/ ", SERVER_ADDRESS);
+                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/360/Sync/Start/", SERVER_ADDRESS);
 
                 var client = GetHttpClient();
 
@@ -92,7 +92,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 
                 // An empty or malformed body fails in deserialization and surfaces through the
                 // generic catch as a HostApiException.
-                return JsonHelper.Deserialize<StartSyncResultModel>(json, null);
+                return JsonHelper.Deserialize<StartSyncResultModel>(json);
             }
             catch (WebException webException)
             {
@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     var responseString = new StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                     throw new HostApiException("Error in HostApi 360/Sync/Start: " + webException.Message + " \r\n Response: " + responseString, webException);
@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
         {
             try
             {
-                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/360/Sync/StartFullSync/ ", SERVER_ADDRESS);
+                var finalUrl = String.Format("http://{0}/JalvaTec/tormeTro/Host/360/Sync/StartFullSync/", SERVER_ADDRESS);
 
                 var client = GetHttpClient();
 
@@ -134,7 +134,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     throw new HostApiException("Error in HostApi 360/Sync/StartFullSync: " + json);
                 }
 
-                return JsonHelper.Deserialize<StartSyncResultModel>(json, null);
+                return JsonHelper.Deserialize<StartSyncResultModel>(json);
             }
             catch (WebException webException)
             {
@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
-                        throw new HostApiException(HostApiExceptionType.ResourceNotFound);
+                        throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                 }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.Business.DataAccess;
 
 namespace JalvaTec.tormeTro.Host.Business
@@ -76,12 +75,9 @@ namespace JalvaTec.tormeTro.Host.Business
         public bool UsePrivacy { get; set; }
 
         /// <summary>
-        /// Pause before each v3 request, from the monitoring settings.
+        /// Pause before each v3 request; the monitor sets it from its settings on every device.
         /// </summary>
-        public int SnmpV3WaitInterval
-        {
-            get { return MonitorationSettings.SnmpV3WaitInterval; }
-        }
+        public int SnmpV3WaitInterval { get; set; }
 
         /// <summary>
         /// Inserts a new entry (and takes its generated Id) or updates a stored one.

@@ -1,3 +1,4 @@
+using JalvaTec.tormeTro.Host._360.Domain.PrintersModule;
 using JalvaTec.tormeTro.Host._360.Domain.QuotasModule.DebitsModule;
 using JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule;
 using System;

@@ -43,17 +43,17 @@ namespace JalvaTec.tormeTro.Host.Application.Mail
             var mailSettings = new MailServerSettings();
             using (IHostUnitOfWork unitOfWork = _hostUnitOfWorkFactory.Create())
             {
-                mailSettings.ServerAddress = unitOfWork.Parameters.Retrieve(ParameterType.MailServerAddress).ParameterValue;
+                mailSettings.ServerAddress = unitOfWork.Parameters.Retrieve(ParameterType.EmailServerAddress).ParameterValue;
                 // The port stays as stored text and is not validated.
-                mailSettings.ServerPort = unitOfWork.Parameters.Retrieve(ParameterType.MailServerPort).ParameterValue;
-                mailSettings.AuthenticationUser = unitOfWork.Parameters.Retrieve(ParameterType.MailAuthenticationUser).ParameterValue;
-                mailSettings.AuthenticationPass = unitOfWork.Parameters.Retrieve(ParameterType.MailAuthenticationPass).ParameterValue;
-                var ssl = unitOfWork.Parameters.Retrieve(ParameterType.MailUseSSL).ParameterValue;
+                mailSettings.ServerPort = unitOfWork.Parameters.Retrieve(ParameterType.EmailServerPort).ParameterValue;
+                mailSettings.AuthenticationUser = unitOfWork.Parameters.Retrieve(ParameterType.EmailAuthenticationUser).ParameterValue;
+                mailSettings.AuthenticationPass = unitOfWork.Parameters.Retrieve(ParameterType.EmailAuthenticationPass).ParameterValue;
+                var ssl = unitOfWork.Parameters.Retrieve(ParameterType.EmailAuthenticationWithSSL).ParameterValue;
                 // An empty or blank value means no SSL instead of making Convert.ToBoolean throw.
                 // Other non-boolean text still throws.
                 mailSettings.UseSSL = !string.IsNullOrWhiteSpace(ssl) && Convert.ToBoolean(ssl);
-                mailSettings.OriginMail = unitOfWork.Parameters.Retrieve(ParameterType.MailOriginAddress).ParameterValue;
-                mailSettings.CopyToMails = unitOfWork.Parameters.Retrieve(ParameterType.MailReportDestinationAddress).ParameterValue;
+                mailSettings.OriginMail = unitOfWork.Parameters.Retrieve(ParameterType.EmailOrigin).ParameterValue;
+                mailSettings.CopyToMails = unitOfWork.Parameters.Retrieve(ParameterType.EmailCopyTo).ParameterValue;
             }
 
             // The password is the one field deliberately left out of these debug lines.

@@ -15,9 +15,9 @@ namespace JalvaTec.tormeTro.Host.Infra.Data.EF.HostContextModule.Common
         {
             switch (dbProviderType)
             {
-                case DatabaseProviderType.SQLServerCE:
+                case DatabaseProviderType.MicrosoftSQLCompactEdition:
                     return new SqlCeConnection(connectionString);
-                case DatabaseProviderType.SQLServer:
+                case DatabaseProviderType.MicrosoftSQLServer:
                     return new SqlConnection(connectionString);
                 default:
                     // Any other provider value counts as not configured, so a context is never

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using JalvaTec.tormeTro.Host.MPS.Domain.ParsedModels;
 using JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.Commands.MigrateToCloudCommands;
 using JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.Models;
+using UsbMonitoringModel = JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.Models.UsbMonitoringModel;
 
 namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.Commands
 {

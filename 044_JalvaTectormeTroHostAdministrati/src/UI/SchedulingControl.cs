@@ -84,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // Only the users import has a second, domain-controller schedule; it gets its own row
             // unless AdIntervalType is Nenhum.
             if (typeof(T) != typeof(UserImporterSettings) ||
-                UserImporterSettings.AdIntervalType == UserImporterSettings.Type.Nenhum) return;
+                UserImporterSettings.AdIntervalType == UserImporterSettings.Type.None) return;
 
             lastExecution = (DateTime)typeof(T).GetProperty("AdLastExecution").GetValue(this, null);
             scheduleType = (AliasesImporterSettings.Type)typeof(T).GetProperty("AdIntervalType").GetValue(this, null);
@@ -110,15 +110,15 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             switch (scheduleType)
             {
-                case AliasesImporterSettings.Type.Diario:
+                case AliasesImporterSettings.Type.Daily:
                     nextExecution = GetNextDailyExecution(lastExecution, scheduledTime);
                     scheduleString = GetDailyScheduleString(scheduledTime);
                     break;
-                case AliasesImporterSettings.Type.Semanal:
+                case AliasesImporterSettings.Type.Weekly:
                     nextExecution = GetNextWeeklyExecution(lastExecution, scheduledDay, scheduledTime);
                     scheduleString = GetWeeklyScheduleString(scheduledTime, scheduledDay);
                     break;
-                case AliasesImporterSettings.Type.Mensal:
+                case AliasesImporterSettings.Type.Monthly:
                     nextExecution = GetNextMonthlyExecution(lastExecution, scheduledDay, scheduledTime);
                     scheduleString = GetMonthlyScheduleString(scheduledTime, scheduledDay);
                     break;
@@ -315,32 +315,32 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             if (type.Equals(ResourceHelper.GetString("UsersAliasesButton"), StringComparison.InvariantCultureIgnoreCase))
             {
-                AliasesImporterSettings.IntervalType = AliasesImporterSettings.Type.Nenhum;
+                AliasesImporterSettings.IntervalType = AliasesImporterSettings.Type.None;
             }
 
             if (type.Equals(ResourceHelper.GetString("PINCodes"), StringComparison.InvariantCultureIgnoreCase))
             {
-                CodePINImporterSettings.IntervalType = CodePINImporterSettings.Type.Nenhum;
+                CodePINImporterSettings.IntervalType = CodePINImporterSettings.Type.None;
             }
 
             if (type.Equals(ResourceHelper.GetString("GroupSyncTabName"), StringComparison.InvariantCultureIgnoreCase))
             {
-                GroupsImporterSettings.IntervalType = GroupsImporterSettings.Type.Nenhum;
+                GroupsImporterSettings.IntervalType = GroupsImporterSettings.Type.None;
             }
 
             if (type.Equals(ResourceHelper.GetString("PhysicalIdentifiers"), StringComparison.InvariantCultureIgnoreCase))
             {
-                PhysicalAccessSettings.IntervalType = PhysicalAccessSettings.Type.Nenhum;
+                PhysicalAccessSettings.IntervalType = PhysicalAccessSettings.Type.None;
             }
 
             if (type.Equals(ResourceHelper.GetString("Credits"), StringComparison.InvariantCultureIgnoreCase))
             {
-                QuotasImporterSettings.IntervalType = QuotasImporterSettings.Type.Nenhum;
+                QuotasImporterSettings.IntervalType = QuotasImporterSettings.Type.None;
             }
 
             if (type.Equals(ResourceHelper.GetString("SelectableAccounts"), StringComparison.InvariantCultureIgnoreCase))
             {
-                SelectableAccountsSettings.IntervalType = SelectableAccountsSettings.Type.Nenhum;
+                SelectableAccountsSettings.IntervalType = SelectableAccountsSettings.Type.None;
             }
 
             if (type.Equals(ResourceHelper.GetString("Users"), StringComparison.InvariantCultureIgnoreCase))
@@ -350,11 +350,11 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // DomainController.
                 if (dgvScheduling.SelectedRows[0].Cells["Source"].Value.ToString().Equals(ResourceHelper.GetString("CSVFile"), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    UserImporterSettings.IntervalType = UserImporterSettings.Type.Nenhum;
+                    UserImporterSettings.IntervalType = UserImporterSettings.Type.None;
                 }
                 else
                 {
-                    UserImporterSettings.AdIntervalType = UserImporterSettings.Type.Nenhum;
+                    UserImporterSettings.AdIntervalType = UserImporterSettings.Type.None;
                 }
             }
 

@@ -196,14 +196,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
                 // its schedule from the execute period.
                 if (_executeType == 1)
                 {
-                    JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.Instant;
+                    JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.None;
                 }
                 else
                 {
                     switch (_executePeriod)
                     {
                         case 1:
-                            JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.Diary;
+                            JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.Daily;
                             break;
                         case 2:
                             JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.Weekly;
@@ -214,7 +214,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
                         // An unknown period value falls back to an instant import rather than
                         // failing.
                         default:
-                            JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.Instant;
+                            JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.IntervalType = JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Type.None;
                             break;
                     }
                     JalvaTec.tormeTro.Host.Business.AdvancedSettings.UserImporterSettings.Hour = _dtHour;

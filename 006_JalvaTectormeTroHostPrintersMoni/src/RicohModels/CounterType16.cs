@@ -1,0 +1,16 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
+{
+    /// <summary>
+    /// Ricoh family with counter layout 16: no reading of its own, so it is read as any Ricoh
+    /// model.
+    /// </summary>
+    class CounterType16 : RicohDefaultModel
+    {
+        public CounterType16(PrinterDevice printerDevice)
+            : base(printerDevice)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
+{
+    /// <summary>
+    /// Ricoh family with counter layout 7: no reading of its own, so it is read as any Ricoh model.
+    /// </summary>
+    class CounterType7 : RicohDefaultModel
+    {
+        public CounterType7(PrinterDevice printerDevice)
+            : base(printerDevice)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.RicohModels
+{
+    /// <summary>
+    /// Ricoh MP 5001: same series as the MP 4000, read the same way.
+    /// </summary>
+    class RicohMP5001 : RicohMP4000
+    {
+        public RicohMP5001(PrinterDevice printerDevice)
+            : base(printerDevice)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.SamsungModels
+{
+    /// <summary>
+    /// Samsung M4080FX: no reading of its own, so it is read as any Samsung model
+    /// (SamsungDefaultModel).
+    /// </summary>
+    class SamsungM4080FX : SamsungDefaultModel
+    {
+        public SamsungM4080FX(PrinterDevice printerDevice)
+            : base(printerDevice)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.ToshibaModels
+{
+    /// <summary>
+    /// Toshiba e-STUDIO2540c: no reading of its own, so it is read as any Toshiba model
+    /// (ToshibaDefaultEngine2).
+    /// </summary>
+    class ToshibaeStudio2540c : ToshibaDefaultEngine2
+    {
+        public ToshibaeStudio2540c(PrinterDevice printerDevice)
+            : base(printerDevice)
+        {
+        }
+    }
+}

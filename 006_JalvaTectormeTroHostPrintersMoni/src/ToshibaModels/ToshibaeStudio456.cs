@@ -1,0 +1,16 @@
+using JalvaTec.tormeTro.Host.Business;
+
+namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.ToshibaModels
+{
+    /// <summary>
+    /// Toshiba e-STUDIO456: no reading of its own, so it is read as any Toshiba model
+    /// (ToshibaDefaultEngine2).
+    /// </summary>
+    class ToshibaeStudio456 : ToshibaDefaultEngine2
+    {
+        public ToshibaeStudio456(PrinterDevice printerDevice)
+            : base(printerDevice)
+        {
+        }
+    }
+}
