@@ -1,4 +1,5 @@
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.EpsonModels;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers
@@ -75,6 +76,24 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 case "wp4092": return new EpsonWP4092(printerDevice);
                 default: return new EpsonDefaultModel(printerDevice);
             }
+        }
+
+        /// <summary>
+        /// Epson counters the models build on: the impressions (Printer MIB total, split with the
+        /// Epson mono and colour page counts) and the scanned pages. The models rename, split or
+        /// drop them as they need.
+        /// </summary>
+        public override void LoadCountersList()
+        {
+            Counter impressions = new Counter(CounterType.ImpCounter);
+            impressions.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
+            impressions.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.3.1.1", _printerDevice);
+            impressions.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.27.1.1.4.1.1", _printerDevice);
+            AddCounter(_printerDevice, impressions);
+
+            Counter scans = new Counter(CounterType.ScanQtde);
+            scans.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8", _printerDevice);
+            AddCounter(_printerDevice, scans);
         }
 
         protected EpsonStatistics()

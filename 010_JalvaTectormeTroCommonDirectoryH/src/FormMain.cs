@@ -156,7 +156,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
 
             try
             {
-                if (_authType == AuthType.ClientCertificate)
+                if (_authType == AuthType.External)
                 {
                     // If no certificate matches, an empty collection is passed on as it is.
                     var clientCerts = GetRepositoryCertificates(txtThumbPrint.Text);
@@ -480,7 +480,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
 
         private void ValidateConnectionFields()
         {
-            // Index 2 must stay the position of AuthType.ClientCertificate in the list filled from
+            // Index 2 must stay the position of AuthType.External in the list filled from
             // Enum.GetNames in Form1_Load. The connect step tests the parsed enum value, so
             // reordering AuthType would make this check and the connect branch disagree.
             if (cbxAdvancedAuthType.SelectedIndex == 2)

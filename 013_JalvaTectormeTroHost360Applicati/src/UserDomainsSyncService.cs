@@ -38,13 +38,13 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         /// <summary>
         /// Defaults to API version V1 when no version is given.
         /// </summary>
-        public void SynchronizeUserDomains(_360SyncExecutionInfo syncInfo, ApiVersion apiVersion = ApiVersion.V1)
+        public void SynchronizeUserDomains(_360SyncExecutionInfo syncInfo, ApiVersion apiVersion = ApiVersion.v1)
         {
             syncInfo.ChangeCurrentStep(_360SyncStep.UserDomains);
             SynchronizeUserDomains(apiVersion);
         }
 
-        public void SynchronizeUserDomains(ApiVersion apiVersion = ApiVersion.V1)
+        public void SynchronizeUserDomains(ApiVersion apiVersion = ApiVersion.v1)
         {
             _agentSdkManager.LogInformation("Starting sync of portal 360 domains.");
             _logger.Info("Iniciando sincronia de domínios do portal 360.");

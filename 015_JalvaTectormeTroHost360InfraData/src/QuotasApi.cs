@@ -102,10 +102,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api
                         // The object-type marker is checked first, so a body holding both markers
                         // reports that one.
                         if (responseContent.Contains("@@360InvalidQuotasObjectType"))
-                            throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidQuotasObjectTypeDebitException);
+                            throw new Portal360ServerApiException(Portal360ServerApiExceptionType.QuotaObjectTypeHasChanged);
 
                         if (responseContent.Contains("@@360InvalidQuotasBehaviorType"))
-                            throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidQuotasBehaviorTypeDebitException);
+                            throw new Portal360ServerApiException(Portal360ServerApiExceptionType.QuotasDisabled);
 
                         throw new Portal360ServerApiException("Error in QuotasAPI SendDebits: " + webEx.Message + "\r\n Server response: " + responseContent, webEx);
                     }

@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api
                     // ToLower makes the match case-insensitive against these lowercase phrases,
                     // including the trailing period.
                     if (!string.IsNullOrWhiteSpace(responseContent) && responseContent.ToLower().Contains("invalid batch id."))
-                        throw new Portal360ServerApiException(Portal360ServerApiExceptionType.SyncFilesBatchInvalidIDCancelBatch);
+                        throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncFileBatchID);
 
                     // An already-completed batch leaves nothing to cancel, so this returns as a
                     // success.
@@ -153,7 +153,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api
                     string responseContent = new StreamReader(webEx.Response.GetResponseStream()).ReadToEnd();
 
                     if (!string.IsNullOrWhiteSpace(responseContent) && responseContent.Contains("@@360DatabaseUnderMaintenance"))
-                        throw new Portal360ServerApiException(Portal360ServerApiExceptionType.DatabaseUnderMaintenanceSendFileException);
+                        throw new Portal360ServerApiException(Portal360ServerApiExceptionType.DatabaseUnderMaintenance);
 
                     throw new Portal360ServerApiException("Error in SyncFilesDcAPI SendFile: " + webEx.Message + "\r\n Server response: " + responseContent, webEx);
                 }

@@ -198,14 +198,14 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         public IEnumerable<Account> RetrieveSelectableAccounts()
         {
             return DBContext.Accounts
-                            .Where(a => a.SelectionType != AccountSelectionTypeValue.NotSelectable);
+                            .Where(a => a.SelectionType != AccountSelectionType.NonSelectable);
         }
 
         public Account RetrieveSelectableByPrimaryKeyDC(int primaryKeyDCToRetrieve)
         {
             return DBContext.Accounts
                             .FirstOrDefault(a => a.PrimaryKeyDC == primaryKeyDCToRetrieve && 
-                                                 a.SelectionType != AccountSelectionTypeValue.NotSelectable);
+                                                 a.SelectionType != AccountSelectionType.NonSelectable);
         }
     }
 }

@@ -169,9 +169,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
 
         public void DeleteAll()
         {
-            // The PolicyEnabled parameter row goes as well, so no enabled flag is left after all
-            // policies are gone.
-            DBContext.Database.ExecuteSqlCommand("DELETE FROM Parameters WHERE ParameterName = @p0", ParameterFactory.GetParameter(ParameterType.PolicyEnabled).ParameterName);
+            // The policy members' last sync date goes as well, so the members are fetched from
+            // scratch once policies come back.
+            DBContext.Database.ExecuteSqlCommand("DELETE FROM Parameters WHERE ParameterName = @p0", ParameterFactory.GetParameter(ParameterType.PolicyMembersLastSyncDate).ParameterName);
             // Policies are removed before PolicyFilters, and filters before their rules, following
             // the references from policy to filter to rule. These raw SQL commands bypass change
             // tracking, so entities already loaded in the context remain tracked.

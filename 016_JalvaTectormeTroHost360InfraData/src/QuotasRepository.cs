@@ -52,7 +52,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                     QuotasType quotaType = quotasToAdd.First().GetQuotasType();
                     switch (quotaType)
                     {
-                        case QuotasType.PrinterQuota:
+                        case QuotasType.Printer:
                             EFBatchOperation.For(DBContext, DBContext.Quotas).InsertAll(quotasToAdd.Cast<PrinterQuota>());
                             break;
                         default:
@@ -70,7 +70,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                         case QuotaBalanceUnitType.TotalPages:
                             EFBatchOperation.For(DBContext, DBContext.QuotaBalances).InsertAll(quotaBalances.Cast<TotalPagesQuotaBalance>());
                             break;
-                        case QuotaBalanceUnitType.ColorMonoPages:
+                        case QuotaBalanceUnitType.Color:
                             EFBatchOperation.For(DBContext, DBContext.QuotaBalances).InsertAll(quotaBalances.Cast<ColorQuotaBalance>());
                             break;
                         case QuotaBalanceUnitType.Currency:
@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                 QuotasType quotaType = DBContext.Quotas.First().GetQuotasType();
                 switch (quotaType)
                 {
-                    case QuotasType.PrinterQuota:
+                    case QuotasType.Printer:
                         return DBContext.Quotas.OfType<PrinterQuota>().Include(q => q.Balance).Include(q => q.Printer);
                     default:
                         throw new InvalidEnumArgumentException("quotaType", (int)quotaType, typeof(QuotasType));
@@ -150,7 +150,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                 QuotasType quotaType = DBContext.Quotas.First().GetQuotasType();
                 switch (quotaType)
                 {
-                    case QuotasType.PrinterQuota:
+                    case QuotasType.Printer:
                         return DBContext.Quotas.OfType<PrinterQuota>().Include(q => q.Balance).Include(q => q.Printer).Where(quota => quota.QuotaID == quotaID).FirstOrDefault();
                     default:
                         throw new InvalidEnumArgumentException("quotaType", (int)quotaType, typeof(QuotasType));
@@ -172,7 +172,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                 QuotasType quotaType = DBContext.Quotas.First().GetQuotasType();
                 switch (quotaType)
                 {
-                    case QuotasType.PrinterQuota:
+                    case QuotasType.Printer:
                         return DBContext.Quotas.OfType<PrinterQuota>().Include(q => q.Balance).Include(q => q.Printer).Where(quota => quota.PrinterID == printerID).FirstOrDefault();
                     default:
                         throw new InvalidEnumArgumentException("quotaType", (int)quotaType, typeof(QuotasType));
@@ -213,7 +213,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                         EFBatchOperation.For(DBContext, DBContext.QuotaBalances).UpdateAll(quotaBalances.Cast<TotalPagesQuotaBalance>(),
                             spec => spec.ColumnsToUpdate(balance => balance.TotalPages));
                         break;
-                    case QuotaBalanceUnitType.ColorMonoPages:
+                    case QuotaBalanceUnitType.Color:
                         EFBatchOperation.For(DBContext, DBContext.QuotaBalances).UpdateAll(quotaBalances.Cast<ColorQuotaBalance>(),
                             spec => spec.ColumnsToUpdate(balance => balance.ColorPages, balance => balance.MonoPages));
                         break;
@@ -229,7 +229,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                 QuotasType quotaType = quotasToUpdate.First().GetQuotasType();
                 switch (quotaType)
                 {
-                    case QuotasType.PrinterQuota:
+                    case QuotasType.Printer:
                         // Only Unlimited and PrinterID are written to the quota rows; the balances
                         // are updated first, above.
                         EFBatchOperation.For(DBContext, DBContext.Quotas).UpdateAll(quotasToUpdate.Cast<PrinterQuota>(),
@@ -279,12 +279,12 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                         pTotalPagesBalance.Value = ((TotalPagesQuotaBalance)quotaBalance).TotalPages;
                         pQuotaBalanceUnitType.Value = QuotaBalanceUnitType.TotalPages.ToString();
                         break;
-                    case QuotaBalanceUnitType.ColorMonoPages:
+                    case QuotaBalanceUnitType.Color:
                         pColorPages.Value = ((ColorQuotaBalance)quotaBalance).ColorPages;
                         pMonoPages.Value = ((ColorQuotaBalance)quotaBalance).MonoPages;
                         pCurrencyBalance.Value = System.DBNull.Value;
                         pTotalPagesBalance.Value = System.DBNull.Value;
-                        pQuotaBalanceUnitType.Value = QuotaBalanceUnitType.ColorMonoPages.ToString();
+                        pQuotaBalanceUnitType.Value = QuotaBalanceUnitType.Color.ToString();
                         break;
                     case QuotaBalanceUnitType.Currency:
                         pColorPages.Value = System.DBNull.Value;
@@ -317,7 +317,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                 pUnlimited.Value = quota.Unlimited;
                 switch (quota.GetQuotasType())
                 {
-                    case QuotasType.PrinterQuota:
+                    case QuotasType.Printer:
                         pPrinterID.Value = ((PrinterQuota)quota).PrinterID;
                         break;
                     default:
@@ -336,7 +336,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         {
             // The last issued quota number is kept in the parameters store under LastQuotaId, not
             // worked out from the Quotas table.
-            return IDController.GetLastID<int>(_parametersRepository, ParameterType.LastQuotaId);
+            return IDController.GetLastID<int>(_parametersRepository, ParameterType.LastQuotaID);
         }
 
         #endregion
@@ -354,7 +354,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
 
         public void SetLastQuotaID(int lastQuotaIdValue)
         {
-            IDController.SetLastID<int>(_parametersRepository, ParameterType.LastQuotaId, lastQuotaIdValue);
+            IDController.SetLastID<int>(_parametersRepository, ParameterType.LastQuotaID, lastQuotaIdValue);
         }
 
         #endregion
@@ -400,7 +400,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                         rowBalance["MonoPages"] = System.DBNull.Value;
                         rowBalance["CurrencyBalance"] = System.DBNull.Value;
                         break;
-                    case QuotaBalanceUnitType.ColorMonoPages:
+                    case QuotaBalanceUnitType.Color:
                         rowBalance["ColorPages"] = ((ColorQuotaBalance)quota.Balance).ColorPages;
                         rowBalance["MonoPages"] = ((ColorQuotaBalance)quota.Balance).MonoPages;
                         rowBalance["CurrencyBalance"] = System.DBNull.Value;
@@ -427,7 +427,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
 
                 switch (quota.GetQuotasType())
                 {
-                    case QuotasType.PrinterQuota:
+                    case QuotasType.Printer:
                         rowQuota["PrinterID"] = ((PrinterQuota)quota).PrinterID;
                         break;
                     default:

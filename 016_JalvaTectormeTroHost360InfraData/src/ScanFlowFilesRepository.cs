@@ -58,22 +58,22 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         {
             // AsEnumerable pulls the filtered rows into memory before grouping, so the grouping is
             // done in .NET rather than by SQL Server Compact.
-            return DBContext.ScanFlowFiles.Include(sff => sff.ScanFlowBatch).Include(sff => sff.ScanFlowBatch.ScanFlow).Where(sff => sff.ScanFlowBatch.Status == BatchStatus.Committed && 
-                                                                                                                                (sff.ScanFlowBatch.DestinationType == BatchDestinationType.Path || 
-                                                                                                                                sff.ScanFlowBatch.DestinationType == BatchDestinationType.Ftp)).AsEnumerable().GroupBy(sff => sff.ScanFlowBatch.ScanFlowBatchID);
+            return DBContext.ScanFlowFiles.Include(sff => sff.ScanFlowBatch).Include(sff => sff.ScanFlowBatch.ScanFlow).Where(sff => sff.ScanFlowBatch.Status == ScanFlowBatchStatus.FilesCommitted && 
+                                                                                                                                (sff.ScanFlowBatch.DestinationType == BatchDestinationType.DefaultFolder || 
+                                                                                                                                sff.ScanFlowBatch.DestinationType == BatchDestinationType.UserFolder)).AsEnumerable().GroupBy(sff => sff.ScanFlowBatch.ScanFlowBatchID);
         }
 
         public IEnumerable<IGrouping<Guid, ScanFlowFile>> RetrieveCommittedFilesByBatchDestinationType(BatchDestinationType batchDestinationType)
         {
             // Same shape as the folder query, but for any single destination type, so one call
             // covers one delivery channel.
-            return DBContext.ScanFlowFiles.Include(sff => sff.ScanFlowBatch).Include(sff => sff.ScanFlowBatch.ScanFlow).Where(sff => sff.ScanFlowBatch.Status == BatchStatus.Committed &&
+            return DBContext.ScanFlowFiles.Include(sff => sff.ScanFlowBatch).Include(sff => sff.ScanFlowBatch.ScanFlow).Where(sff => sff.ScanFlowBatch.Status == ScanFlowBatchStatus.FilesCommitted &&
                                                                                                                                 sff.ScanFlowBatch.DestinationType == batchDestinationType).AsEnumerable().GroupBy(sff => sff.ScanFlowBatch.ScanFlowBatchID);
         }
 
         public IEnumerable<IGrouping<Guid, ScanFlowFile>> RetrieveWaitingOcrByBatchDestinationType()
         {
-            return DBContext.ScanFlowFiles.Include(sff => sff.ScanFlowBatch).Include(sff => sff.ScanFlowBatch.ScanFlow).Where(sff => sff.ScanFlowBatch.Status == BatchStatus.WaitingOcr).AsEnumerable().GroupBy(sff => sff.ScanFlowBatch.ScanFlowBatchID);
+            return DBContext.ScanFlowFiles.Include(sff => sff.ScanFlowBatch).Include(sff => sff.ScanFlowBatch.ScanFlow).Where(sff => sff.ScanFlowBatch.Status == ScanFlowBatchStatus.FilesWaitingOCR).AsEnumerable().GroupBy(sff => sff.ScanFlowBatch.ScanFlowBatchID);
         }
 
         public ScanFlowFile Retrieve(int scanFlowFileID)

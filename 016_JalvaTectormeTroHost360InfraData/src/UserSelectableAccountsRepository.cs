@@ -46,7 +46,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         {
             // This returns an unexecuted query against the ambient context, so it has to be
             // enumerated while that context is still alive.
-            var accountsByEveryone = DBContext.Accounts.Where(ac => ac.SelectionType == AccountSelectionType.SelectableByAnyone);
+            var accountsByEveryone = DBContext.Accounts.Where(ac => ac.SelectionType == AccountSelectionType.Everyone);
 
             return accountsByEveryone;
         }
@@ -165,12 +165,12 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
 
         #region TEST AUXILIAR METHOD
         /// <summary>
-        /// This is for tests. It clears every user-account link and the stored parameter for
-        /// selectable accounts by workflow status.
+        /// This is for tests. It clears every user-account link and the last sync date of
+        /// selectable accounts.
         /// </summary>
         public void DeleteAll()
         {
-            DBContext.Database.ExecuteSqlCommand("DELETE FROM Parameters WHERE ParameterName = {0}", ParameterFactory.GetParameter(ParameterType.SelectableAccountsFromWkfStatuses).ParameterName);
+            DBContext.Database.ExecuteSqlCommand("DELETE FROM Parameters WHERE ParameterName = {0}", ParameterFactory.GetParameter(ParameterType.UserSelectableAccountsLastSyncDate).ParameterName);
             DBContext.Database.ExecuteSqlCommand("DELETE FROM UserSelectableAccounts");
         }
         #endregion

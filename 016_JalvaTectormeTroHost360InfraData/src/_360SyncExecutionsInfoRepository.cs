@@ -37,7 +37,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         /// </summary>
         public _360SyncExecutionInfo GetLastSuccessfulSyncExecutionInfo()
         {
-            return DBContext._360SyncExecutionsInfo.Where(s => s.Status == SyncExecutionStatus.Completed).OrderByDescending(s => s.SyncExecutionInfoID).FirstOrDefault();
+            return DBContext._360SyncExecutionsInfo.Where(s => s.Status == _360SyncStatus.Success).OrderByDescending(s => s.SyncExecutionInfoID).FirstOrDefault();
         }
 
         public void SaveSyncExecutionInfo(_360SyncExecutionInfo syncExecutionInfo)

@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
                     var resultGetVersion = Result.Run(() => _identityApi.GetVersions());
                     if (resultGetVersion.IsSuccess)
                     {
-                        return resultGetVersion.Success.Versions;
+                        return new List<string>(resultGetVersion.Success.Versions);
                     }
                     // If the fallback also fails, its own error is thrown and the first 404 is
                     // dropped.
@@ -89,7 +89,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
                 }
             }
 
-            return result.Success.Versions;
+            return new List<string>(result.Success.Versions);
         }
     }
 }

@@ -260,7 +260,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 						policy.Action = GetConversionPolicyAction((PolicyConversionBehaviorActionType) convertActionInt);
 						// When several convert behaviors are present, the last one wins for both
 						// Action and Type.
-						policy.Type = behaviorModel.Type == PolicyBehaviorType.ConvertToGrayscale ? ConversionPolicyType.Color : ConversionPolicyType.Transparency;
+						policy.Type = behaviorModel.Type == PolicyBehaviorType.ConvertToGrayscale ? ConversionPolicyType.Mono : ConversionPolicyType.Duplex;
 						break;
 
 					case PolicyBehaviorType.NotifyConvertToTransparency:
@@ -286,7 +286,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 			// loop.
 			if (policy.Notify)
 			{
-				if (policy.Action == ConversionAction.NotPrint || policy.Action == ConversionAction.Print)
+				if (policy.Action == ConversionAction.DoNotConvert || policy.Action == ConversionAction.Force)
 				{
 					_logger.Debug("Modo da política de conversão não permite notificação, alterando comportamento para não notificar.");
 					policy.Notify = false;
@@ -301,11 +301,11 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 			switch (conversionBehaviorModelAction)
 			{
 				case PolicyConversionBehaviorActionType.Job:
-					return ConversionAction.Job;
+					return ConversionAction.Suggest;
 				case PolicyConversionBehaviorActionType.Print:
-					return ConversionAction.Print;
+					return ConversionAction.Force;
 				case PolicyConversionBehaviorActionType.NotPrint:
-					return ConversionAction.NotPrint;
+					return ConversionAction.DoNotConvert;
 				default:
 					throw new InvalidEnumArgumentException("conversionBehaviorModelAction", conversionBehaviorModelAction.GetHashCode(), typeof (PolicyConversionBehaviorActionType));
 			}
@@ -362,16 +362,16 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 			switch (behaviorModel.Type)
 			{
 				case PolicyBehaviorType.Query:
-					policy.Type = PermissionPolicyType.Query;
+					policy.Type = PermissionPolicyType.Alert;
 					break;
 				case PolicyBehaviorType.Deny:
 					policy.Type = PermissionPolicyType.Deny;
 					break;
 				case PolicyBehaviorType.Retain:
-					policy.Type = PermissionPolicyType.Retain;
+					policy.Type = PermissionPolicyType.Notify;
 					break;
 				case PolicyBehaviorType.Release:
-					policy.Type = PermissionPolicyType.Release;
+					policy.Type = PermissionPolicyType.Allow;
 					break;
 			}
 			
@@ -487,8 +487,8 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 					return PolicyFilterRuleCombinationOperator.And;
 				case PolicyFilterCombinationOperatorType.Or:
 					return PolicyFilterRuleCombinationOperator.Or;
-				case PolicyFilterCombinationOperatorType.ExclusivelyOr:
-					return PolicyFilterRuleCombinationOperator.ExclusivelyOr;
+				case PolicyFilterCombinationOperatorType.None:
+					return PolicyFilterRuleCombinationOperator.None;
 				default:
 					throw new InvalidEnumArgumentException("combinationOperatorModel", combinationOperatorModel.GetHashCode(), typeof (PolicyFilterRuleCombinationOperator));
 			}
@@ -500,10 +500,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 			
 			switch (comparisonOperatorModel)
 			{
-				case PolicyFilterComparisonOperatorType.EqualTo:
-					return PolicyFilterRuleOperator.EqualTo;
-				case PolicyFilterComparisonOperatorType.NotEqualTo:
-					return PolicyFilterRuleOperator.NotEqualTo;
+				case PolicyFilterComparisonOperatorType.Equals:
+					return PolicyFilterRuleOperator.Equals;
+				case PolicyFilterComparisonOperatorType.Different:
+					return PolicyFilterRuleOperator.Different;
 				case PolicyFilterComparisonOperatorType.GreaterThan:
 					return PolicyFilterRuleOperator.GreaterThan;
 				case PolicyFilterComparisonOperatorType.GreaterThanOrEqual:
@@ -512,10 +512,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 					return PolicyFilterRuleOperator.LessThan;
 				case PolicyFilterComparisonOperatorType.LessThanOrEqual:
 					return PolicyFilterRuleOperator.LessThanOrEqual;
-				case PolicyFilterComparisonOperatorType.Like:
-					return PolicyFilterRuleOperator.Like;
-				case PolicyFilterComparisonOperatorType.NotLike:
-					return PolicyFilterRuleOperator.NotLike;
+				case PolicyFilterComparisonOperatorType.Contains:
+					return PolicyFilterRuleOperator.Contains;
+				case PolicyFilterComparisonOperatorType.Interval:
+					return PolicyFilterRuleOperator.Interval;
 				default:
 					throw new InvalidEnumArgumentException("comparisonOperatorModel", comparisonOperatorModel.GetHashCode(), typeof (PolicyFilterComparisonOperatorType));
 			}
@@ -525,22 +525,22 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 		{
 			_logger.DebugFormat("Efetuando parse da finalidade: {0}.", purposeTypeModel);
 
-			var purpose = PolicyBillingTargets.None;
+			var purpose = default(PolicyBillingTargets);
 
 			// Plain assignment is enough here because purpose is still None. User and PrintAccount
 			// combine, so a model value with both flags yields User | PrintAccount.
 			if (purposeTypeModel.HasFlag(PolicyPurposeTypes.User))
 			{
-				purpose = PolicyBillingTargets.User;
+				purpose = PolicyBillingTargets.Private;
 			}
 
 			if (purposeTypeModel.HasFlag(PolicyPurposeTypes.PrintAccount))
 			{
-				purpose |= PolicyBillingTargets.PrintAccount;
+				purpose |= PolicyBillingTargets.Corporative;
 			}
 
 			// A purpose with neither flag has no billing target and is rejected.
-			if (purpose == PolicyBillingTargets.None)
+			if (purpose == default(PolicyBillingTargets))
 			{
 				throw new InvalidEnumArgumentException("purposeTypeModel", purposeTypeModel.GetHashCode(), typeof (PolicyPurposeTypes));
 			}
@@ -559,9 +559,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 				case PolicyJobTypeModel.Copy:
 					return PolicyJobType.Copy;
 				case PolicyJobTypeModel.Fax:
-					return PolicyJobType.Fax;
+					return PolicyJobType.SentFax;
 				case PolicyJobTypeModel.SendTo:
-					return PolicyJobType.SendTo;
+					return PolicyJobType.Scan;
 				default:
 					throw new InvalidEnumArgumentException("jobTypeModel", jobTypeModel.GetHashCode(), typeof (PolicyJobTypeModel));
 			}

@@ -157,13 +157,13 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
             switch (forceColorConfigurationModel)
             {
                 case ForceColorType.Automatic:
-                    return Domain.PrintersModule.ForceColorConfiguration.Automatic;
+                    return Domain.PrintersModule.ForceColorConfiguration.DoNotForce;
 
                 case ForceColorType.AlwaysColor:
-                    return Domain.PrintersModule.ForceColorConfiguration.AlwaysColor;
+                    return Domain.PrintersModule.ForceColorConfiguration.ForceColor;
 
                 case ForceColorType.AlwaysBlackAndWhite:
-                    return Domain.PrintersModule.ForceColorConfiguration.AlwaysBlackAndWhite;
+                    return Domain.PrintersModule.ForceColorConfiguration.ForceMono;
 
                 default:
                     throw new InvalidEnumArgumentException("forceColorConfigurationModel",

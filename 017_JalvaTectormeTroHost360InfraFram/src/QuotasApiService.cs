@@ -52,21 +52,21 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         {
             this._logger.Debug("Iniciando busca de cotas por página no Portal360.");
 
-            return this.GetQuotas(QuotaBalanceUnitType.PageCount, hostID, pageSize);
+            return this.GetQuotas(QuotaBalanceUnitType.TotalPages, hostID, pageSize);
         }
 
         public List<Quota> GetColorQuotas(int hostID, int pageSize = 500)
         {
             this._logger.Debug("Iniciando busca de cotas por cor no Portal360.");
 
-            return this.GetQuotas(QuotaBalanceUnitType.ColorAndMonoNumbers, hostID, pageSize);
+            return this.GetQuotas(QuotaBalanceUnitType.Color, hostID, pageSize);
         }
 
         public List<Quota> GetCurrencyQuotas(int hostID, int pageSize = 500)
         {
             this._logger.Debug("Iniciando busca de cotas por moeda no Portal360.");
 
-            return this.GetQuotas(QuotaBalanceUnitType.CurrencyValue, hostID, pageSize);
+            return this.GetQuotas(QuotaBalanceUnitType.Currency, hostID, pageSize);
         }
 
         public Quota CancelDebit(long quotaTransactionID, DebitJob debitJob, QuotaBalanceUnitType quotaBalanceUnitType)
@@ -103,13 +103,13 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
             // money; other fields stay unset in the command.
             switch (quotaBalanceUnitType)
             {
-                case QuotaBalanceUnitType.PageCount:
+                case QuotaBalanceUnitType.TotalPages:
                     this._quotasApi.SendDebits(this.GetTotalPagesDebitCommands(hostID, debits));
                     break;
-                case QuotaBalanceUnitType.ColorAndMonoNumbers:
+                case QuotaBalanceUnitType.Color:
                     this._quotasApi.SendDebits(this.GetColorDebitCommands(hostID, debits));
                     break;
-                case QuotaBalanceUnitType.CurrencyValue:
+                case QuotaBalanceUnitType.Currency:
                     this._quotasApi.SendDebits(this.GetCurrencyDebitCommands(hostID, debits));
                     break;
                 default:
@@ -366,7 +366,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
             switch (quotaBalanceUnitType)
             {
-                case QuotaBalanceUnitType.PageCount:
+                case QuotaBalanceUnitType.TotalPages:
 
                     this._logger.DebugFormat("Quantidade total de páginas: {0}", balanceModel.TotalPages);
 
@@ -377,7 +377,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
                         TotalPages = balanceModel.TotalPages.Value,
                     };
 
-                case QuotaBalanceUnitType.ColorAndMonoNumbers:
+                case QuotaBalanceUnitType.Color:
 
                     this._logger.DebugFormat("Quantidade de páginas coloridas: {0}", balanceModel.PagesColor);
                     this._logger.DebugFormat("Quantidade de páginas monocromáticas: {0}", balanceModel.PagesMono);
@@ -388,7 +388,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
                         MonoPages = balanceModel.PagesMono.Value,
                     };
 
-                case QuotaBalanceUnitType.CurrencyValue:
+                case QuotaBalanceUnitType.Currency:
 
                     this._logger.DebugFormat("Valor monetário: {0}", balanceModel.MoneyValue);
 

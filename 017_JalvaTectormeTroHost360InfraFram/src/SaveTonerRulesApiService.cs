@@ -159,10 +159,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
             switch (memberType)
             {
                 case SaveTonerRuleMemberTypes.Printers:
-                    return SaveTonerRuleMemberType.Printers;
+                    return SaveTonerRuleMemberType.Printer;
 
                 case SaveTonerRuleMemberTypes.ManufacturerFilters:
-                    return SaveTonerRuleMemberType.ManufacturerFilters;
+                    return SaveTonerRuleMemberType.ManufacturerFilter;
             }
 
             throw new InvalidEnumArgumentException("Invalid value on SaveTonerRule MemberType");

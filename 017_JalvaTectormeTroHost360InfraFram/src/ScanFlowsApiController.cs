@@ -42,17 +42,17 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
         #region Methods.
 
-        public IEnumerable<ScanFlowFtpSettings> GetScanFlowFtpSettings(string identityToken, ApiVersion apiVersion = ApiVersion.API_V3)
+        public IEnumerable<ScanFlowFtpSettings> GetScanFlowFtpSettings(string identityToken, ApiVersion apiVersion = ApiVersion.v3)
         {
             // HasFlag tests bits, so a value with several version flags set is served by the
             // newest one among them; the order of these checks decides that precedence.
-            if (apiVersion.HasFlag(ApiVersion.API_V5))
+            if (apiVersion.HasFlag(ApiVersion.v5))
                 return _scanFlowsApiServiceV5.GetScanFlowFtpSettings(identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V4))
+            if (apiVersion.HasFlag(ApiVersion.v4))
                 return _scanFlowsApiServiceV4.GetScanFlowFtpSettings(identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V3))
+            if (apiVersion.HasFlag(ApiVersion.v3))
                 return _scanFlowsApiServiceV3.GetScanFlowFtpSettings(identityToken);
 
             // With no V3, V4 or V5 flag, the caller gets an empty list rather than an exception,
@@ -64,13 +64,13 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         public ServerChangesReport<ScanFlowMember, int> GetScanFlowMembers(DateTime lastSyncDate, int syncPageSize, 
             string identityToken, ApiVersion apiVersion)
         {
-            if (apiVersion.HasFlag(ApiVersion.API_V5))
+            if (apiVersion.HasFlag(ApiVersion.v5))
                 return _scanFlowsApiServiceV5.GetScanFlowMembers(lastSyncDate, syncPageSize, identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V4))
+            if (apiVersion.HasFlag(ApiVersion.v4))
                 return _scanFlowsApiServiceV4.GetScanFlowMembers(lastSyncDate, syncPageSize, identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V3))
+            if (apiVersion.HasFlag(ApiVersion.v3))
                 return _scanFlowsApiServiceV3.GetScanFlowMembers(lastSyncDate, syncPageSize, identityToken);
 
             // Any apiVersion without V3, V4 or V5 ends up here, including values with no flag at
@@ -80,13 +80,13 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
         public List<ScanFlow> GetScanFlows(string identityToken, ApiVersion apiVersion)
         {
-            if (apiVersion.HasFlag(ApiVersion.API_V5))
+            if (apiVersion.HasFlag(ApiVersion.v5))
                 return _scanFlowsApiServiceV5.GetScanFlows(identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V4))
+            if (apiVersion.HasFlag(ApiVersion.v4))
                 return _scanFlowsApiServiceV4.GetScanFlows(identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V3))
+            if (apiVersion.HasFlag(ApiVersion.v3))
                 return _scanFlowsApiServiceV3.GetScanFlows(identityToken);
 
             return _scanFlowsApiServiceV1.GetScanFlows(identityToken);
@@ -95,12 +95,12 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         /// <summary>
         /// SharePoint settings exist only from V4; a V3-only caller gets an empty list.
         /// </summary>
-        public IEnumerable<ScanFlowSharePointSettings> GetScanFlowSharePointSettings(string identityToken, ApiVersion apiVersion = ApiVersion.API_V4)
+        public IEnumerable<ScanFlowSharePointSettings> GetScanFlowSharePointSettings(string identityToken, ApiVersion apiVersion = ApiVersion.v4)
         {
-            if (apiVersion.HasFlag(ApiVersion.API_V5))
+            if (apiVersion.HasFlag(ApiVersion.v5))
                 return _scanFlowsApiServiceV5.GetScanFlowSharePointSettings(identityToken);
 
-            if (apiVersion.HasFlag(ApiVersion.API_V4))
+            if (apiVersion.HasFlag(ApiVersion.v4))
                 return _scanFlowsApiServiceV4.GetScanFlowSharePointSettings(identityToken);
 
             _logger.Info("Chamada disponivel apenas na versão 4 e 5 da api do sync-host.");
@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         /// </summary>
         public void SendLicenseDevices(string identityToken, ApiVersion apiVersion, List<ScanFlowDevice> devicesToSend)
         {
-            if (apiVersion.HasFlag(ApiVersion.API_V3))
+            if (apiVersion.HasFlag(ApiVersion.v3))
             {
                 _scanFlowsApiServiceV3.SendLicenseDevices(identityToken, devicesToSend);
             }

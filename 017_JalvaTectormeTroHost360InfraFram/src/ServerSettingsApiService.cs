@@ -183,10 +183,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
             switch (purposeType)
             {
-                case tormeTro360.Common.Sync.Domain.JobsModule.Models.PurposeType.Copy:
-                    return PurposeType.Copy;
-                case tormeTro360.Common.Sync.Domain.JobsModule.Models.PurposeType.Print:
-                    return PurposeType.Print;
+                case tormeTro360.Common.Sync.Domain.JobsModule.Models.PurposeType.Corporative:
+                    return PurposeType.Corporative;
+                case tormeTro360.Common.Sync.Domain.JobsModule.Models.PurposeType.Private:
+                    return PurposeType.Private;
                 default:
                     throw new InvalidEnumArgumentException(
                                                            "Purpose",
@@ -237,20 +237,20 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
             switch (quotaBalanceUnitType)
             {
-                case QuotaBalanceUnitType.Pages:
+                case QuotaBalanceUnitType.TotalPages:
                     return new TotalPagesQuotaBalance
                            {
                                TotalPages = balanceUnitModel.TotalPages
                            };
 
-                case QuotaBalanceUnitType.ColorAndMonochrome:
+                case QuotaBalanceUnitType.Color:
                     return new ColorQuotaBalance
                            {
                                ColorPages = balanceUnitModel.PagesColor,
                                MonoPages = balanceUnitModel.PagesMono
                            };
 
-                case QuotaBalanceUnitType.CurrencyBlanceUnitType:
+                case QuotaBalanceUnitType.Currency:
                     return new CurrencyQuotaBalance
                            {
                                CurrencyBalance = balanceUnitModel.MoneyValue
@@ -268,11 +268,11 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
             switch (quotaUnitType)
             {
                 case QuotaUnitType.Pages:
-                    return QuotaBalanceUnitType.Pages;
+                    return QuotaBalanceUnitType.TotalPages;
                 case QuotaUnitType.ColorAndMonochrome:
-                    return QuotaBalanceUnitType.ColorAndMonochrome;
+                    return QuotaBalanceUnitType.Color;
                 case QuotaUnitType.Currency:
-                    return QuotaBalanceUnitType.CurrencyBlanceUnitType;
+                    return QuotaBalanceUnitType.Currency;
                 default:
                     throw new InvalidEnumArgumentException(nameof(quotaUnitType), (int) quotaUnitType, typeof(QuotaUnitType));
             }
@@ -284,17 +284,17 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
                 "Realizando parser de QuotaBehaviorType do tipo: {0}.",
                 quotaBehaviorType);
 
-            // ReleaseMessageOnly has no local counterpart and is treated as WarningAndBlock, so it
+            // ReleaseMessageOnly has no local counterpart and is treated as Blocking, so it
             // blocks the same way.
             switch (quotaBehaviorType)
             {
                 case QuotaBehaviorType.ReleaseMessageOnly:
-                case QuotaBehaviorType.WarningAndBlock:
-                    return QuotasBehavior.WarningAndBlock;
-                case QuotaBehaviorType.Warning:
-                    return QuotasBehavior.Warning;
-                case QuotaBehaviorType.Blocked:
-                    return QuotasBehavior.Block;
+                case QuotaBehaviorType.Blocking:
+                    return QuotasBehavior.Blocking;
+                case QuotaBehaviorType.NonBlocking:
+                    return QuotasBehavior.NonBlocking;
+                case QuotaBehaviorType.Disabled:
+                    return QuotasBehavior.Disabled;
                 default:
                     throw new InvalidEnumArgumentException(nameof(quotaBehaviorType), (int) quotaBehaviorType, typeof(QuotaBehaviorType));
             }
@@ -308,12 +308,12 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
             switch(quotaType)
             {
-                case QuotaTypes.Private:
-                    return QuotasType.Private;
-                case QuotaTypes.Corporative:
-                    return QuotasType.Corporative;
-                case QuotaTypes.Unlimited:
-                    return QuotasType.Unlimited;
+                case QuotaTypes.Printer:
+                    return QuotasType.Printer;
+                case QuotaTypes.User:
+                    return QuotasType.User;
+                case QuotaTypes.Account:
+                    return QuotasType.Account;
                 default:
                     throw new InvalidEnumArgumentException(nameof(quotaType), (int)quotaType, typeof(QuotaTypes));
             }

@@ -41,23 +41,23 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         }
 
         /// <summary>
-        /// Opened and Cancelled are reported as NotStarted, so a caller cannot tell a cancelled
-        /// batch from one that has not begun. An unknown status throws.
+        /// Created, FilesReceived and Canceled are reported as Pending, so a caller cannot tell a
+        /// cancelled batch from one that has not begun. An unknown status throws.
         /// </summary>
         private static SyncFileBatchServerStatus ParseSyncBatchStatus(SyncFileBatchStatus status)
         {
             switch (status)
             {
-                case SyncFileBatchStatus.Opened:
-                case SyncFileBatchStatus.NotStarted:
-                case SyncFileBatchStatus.Cancelled:
-                    return SyncFileBatchServerStatus.NotStarted;
+                case SyncFileBatchStatus.Created:
+                case SyncFileBatchStatus.FilesReceived:
+                case SyncFileBatchStatus.Canceled:
+                    return SyncFileBatchServerStatus.Pending;
                 case SyncFileBatchStatus.Processing:
-                    return SyncFileBatchServerStatus.Processing;
-                case SyncFileBatchStatus.Completed:
-                    return SyncFileBatchServerStatus.Completed;
-                case SyncFileBatchStatus.Error:
-                    return SyncFileBatchServerStatus.Error;
+                    return SyncFileBatchServerStatus.Pending;
+                case SyncFileBatchStatus.FilesProcessed:
+                    return SyncFileBatchServerStatus.FilesProcessed;
+                case SyncFileBatchStatus.Failed:
+                    return SyncFileBatchServerStatus.Failed;
                 default:
                     throw new ArgumentException("Invalid enum value for SyncFileBatchStatusModel: " + status.ToString());
             }

@@ -23,10 +23,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
             _logger = Logger.GetLogger(LogType.Host360);
         }
 
-        public IEnumerable<UserDomainRule> GetUserDomainRules(string identityToken, ApiVersion apiVersion = ApiVersion.API_V2)
+        public IEnumerable<UserDomainRule> GetUserDomainRules(string identityToken, ApiVersion apiVersion = ApiVersion.v2)
         {
             // Any apiVersion without the V2 bit gets an empty list and never reaches the portal.
-            if (!apiVersion.HasFlag(ApiVersion.API_V2))
+            if (!apiVersion.HasFlag(ApiVersion.v2))
             {
                 _logger.Info("Chamada disponivel apenas na versão 2 da api do sync-host.");
                 return new List<UserDomainRule>();

@@ -33,9 +33,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         /// Any flag set that includes V2 takes the V2 path. Otherwise V1 is used, which is also the
         /// default.
         /// </summary>
-        public IEnumerable<UserDomain> GetUserDomains(string identityToken, ApiVersion apiVersion = ApiVersion.V1)
+        public IEnumerable<UserDomain> GetUserDomains(string identityToken, ApiVersion apiVersion = ApiVersion.v1)
         {
-            if (apiVersion.HasFlag(ApiVersion.V2))
+            if (apiVersion.HasFlag(ApiVersion.v2))
             {
                 return GetDomainsV2(identityToken);
             }

@@ -19,7 +19,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
     {
         private readonly IAccountsLdapSearcher _accountsLdapSearcher;
         private readonly ILdapSyncCacheUnitOfWorkFactory _ldapSyncCacheUnitOfWorkFactory;
-        private readonly Infra.Framework.Logger.Logger _logger;
+        private readonly Host.Infra.Framework.Logger.Logger _logger;
         private readonly IAgentsSdkManager _agentSdkManager;
         /// <summary>
         /// Set on each GetSynchronizedAccounts call, so GetBasesDNWithError returns null until the
@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
             _accountsLdapSearcher = accountsLdapSearcher;
             _ldapSyncCacheUnitOfWorkFactory = ldapSyncCacheUnitOfWorkFactory;
             _agentSdkManager = agentSdkManager;
-            _logger = Infra.Framework.Logger.Logger.GetLogger(LogType.File);
+            _logger = Host.Infra.Framework.Logger.Logger.GetLogger(LogType.File);
         }
 
         public AccountsSyncResult GetSynchronizedAccounts(DomainObject domain, DomainConnectionSettings domainConnectionSettings, CancellationToken cancellationToken)
@@ -191,7 +191,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
             {
                 using (var unitOfWork = _ldapSyncCacheUnitOfWorkFactory.Create())
                 {
-                    var batchSizeParam = unitOfWork.Parameters.Retrieve(ParameterType.BatchSize);
+                    var batchSizeParam = unitOfWork.Parameters.Retrieve(ParameterType.IN_SqlOperationBatchSize);
                     _logger.Debug("BatchSize: " + batchSizeParam.ParameterValue);
                     _logger.Debug("Removendo contas no banco de dados.");
                     unitOfWork.Accounts.RemoveBulk(accountsSyncResult.RemovedAccounts, Convert.ToInt32(batchSizeParam.ParameterValue));

@@ -16,7 +16,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 {
     public class DataCenterSynchronizationSender : IDataCenterSynchronizationSender
     {
-        private readonly Infra.Framework.Logger.Logger _logger;
+        private readonly Host.Infra.Framework.Logger.Logger _logger;
         private readonly string _enterpriseKey;
         private readonly string _workfolder;
         private readonly string _strongName;
@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
             ILdapSyncResultWriter ldapSyncResultWriter,
             IAgentsSdkManager agentSdkManager)
         {
-            _logger = Infra.Framework.Logger.Logger.GetLogger(LogType.File);
+            _logger = Host.Infra.Framework.Logger.Logger.GetLogger(LogType.File);
             _enterpriseKey = enterpriseKey;
             _strongName = strongName;
             _workfolder = syncWorkFolder;
@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
         }
 
         /// <summary>
-        /// Each call sends only the first batch still in Creating status; any further pending
+        /// Each call sends only the first batch still in FilesWritten status; any further pending
         /// batches wait for later calls.
         /// </summary>
         public void SendPendingSyncFileBatches(DomainConnectionSettings domainConnectionSettings, SyncExecutionInfo syncExecutionInfo)
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
             using (var unitOfWork = _ldapSyncCacheUnitOfWorkFactory.Create())
             {
                 batches = unitOfWork.SyncFileBatches.RetrieveBatchesFromDomainByStatus(domainConnectionSettings.DomainName,
-                    SyncFileBatchStatus.Creating);
+                    SyncFileBatchStatus.FilesWritten);
                 
                 _logger.InfoFormat("Quantidade de lotes a serem enviados: {0}.", batches.Count);
                 _agentSdkManager.LogInformation($"Number of batches to be sent: {batches.Count}.");
@@ -87,13 +87,13 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     if (filesInfo.Length < 1)
                     {
                         _logger.Info("Não há arquivos na pasta do domínio.");
-                        // Flags are combined; Error_Processing is the flag CancelSyncFileBatch
+                        // Flags are combined; CancelPending is the flag CancelSyncFileBatch
                         // looks for before it will cancel.
-                        batch.Status = SyncFileBatchStatus.Error | SyncFileBatchStatus.Error_Processing;
+                        batch.Status = SyncFileBatchStatus.LocalFailure | SyncFileBatchStatus.CancelPending;
                         batch.FailureDescription = "Nsu files not found on domain directory.";
 
                         if (syncExecutionInfo != null)
-                            syncExecutionInfo.UpdateStatus(SyncStatus.Error, new Exception(batch.FailureDescription));
+                            syncExecutionInfo.UpdateStatus(SyncStatus.Failed, new Exception(batch.FailureDescription));
                     }
                     else
                     {
@@ -144,9 +144,9 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                         _agentSdkManager.LogInformation($"Batch of domain {batch.DomainName} sent successfully.");
 
                         if (syncExecutionInfo != null)
-                            syncExecutionInfo.UpdateStatus(SyncStatus.Success, null);
+                            syncExecutionInfo.UpdateStatus(SyncStatus.FilesSentToDataCenter, null);
 
-                        batch.Status = SyncFileBatchStatus.Finished;
+                        batch.Status = SyncFileBatchStatus.FilesSent;
                         _logger.Info("Processo de envio de lotes de arquivos de sincronia finalizado com sucesso.");
                         _agentSdkManager.LogInformation("Process of sending batches of sync files successfully completed.");
                         _agentSdkManager.EventInformation("Process of sending batches of sync files successfully completed.", "");
@@ -155,8 +155,8 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                 catch (Portal360ServerApiException e)
                 {
                     // A storage outage is rethrown without setting a status or saving, so the
-                    // batch stays in Creating and is picked up again on the next call.
-                    if (e.Type == Portal360ServerApiExceptionType.Storage_Unavailable)
+                    // batch stays in FilesWritten and is picked up again on the next call.
+                    if (e.Type == Portal360ServerApiExceptionType.DatabaseUnderMaintenance)
                     {
                         _logger.Debug("Banco de dados do servidor está sob manutenção.");
                         _logger.Info("Tentativa de envio não foi bem sucedida. Nova tentativa será feita dentro de alguns minutos.");
@@ -168,16 +168,16 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     _logger.ErrorFormat("Erro ao enviar arquivos para o servidor: {0}", e.ToString());
                     _agentSdkManager.LogError($"Error sending files to the server: {e.ToString()}.");
                     _agentSdkManager.EventError($"LDAP sync", $"Error sending files to the server: {e.ToString()}.");
-                    batch.Status = SyncFileBatchStatus.Error_Sending;
+                    batch.Status = SyncFileBatchStatus.ServerFailure;
                     batch.FailureDescription = e.Message;
 
                     if (syncExecutionInfo != null)
-                        syncExecutionInfo.UpdateStatus(SyncStatus.Error, e);
+                        syncExecutionInfo.UpdateStatus(SyncStatus.Failed, e);
 
                     // If a server batch exists, it is marked for cancellation. If none was ever
                     // created, nothing is on the server, so the local files are simply cleared.
                     if (batch.BatchServerID != Guid.Empty)
-                        batch.Status |= SyncFileBatchStatus.Error_Processing;
+                        batch.Status |= SyncFileBatchStatus.CancelPending;
                     else
                     {
                         _logger.Debug("Removendo arquivos do diretório.");
@@ -189,14 +189,14 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     _logger.ErrorFormat("Erro no processo de envio de lote: {0}.", e.ToString());
                     _agentSdkManager.LogError($"Failed to send batches: {e.ToString()}.");
                     _agentSdkManager.EventError($"LDAP sync", $"Failed to send batches: {e.ToString()}.");
-                    batch.Status = SyncFileBatchStatus.Error;
+                    batch.Status = SyncFileBatchStatus.LocalFailure;
                     batch.FailureDescription = e.Message;
 
                     if (syncExecutionInfo != null)
-                        syncExecutionInfo.UpdateStatus(SyncStatus.Error, e);
+                        syncExecutionInfo.UpdateStatus(SyncStatus.Failed, e);
 
                     if (batch.BatchServerID != Guid.Empty)
-                        batch.Status |= SyncFileBatchStatus.Error_Processing;
+                        batch.Status |= SyncFileBatchStatus.CancelPending;
                     else
                     {
                         _logger.Debug("Removendo arquivos do diretório.");
@@ -223,8 +223,8 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
         public void CancelSyncFileBatch(SyncFileBatch batch)
         {
-            // True only when the Error_Processing flag is already set on the status.
-            if ((batch.Status | SyncFileBatchStatus.Error_Processing) == batch.Status)
+            // True only when the CancelPending flag is already set on the status.
+            if ((batch.Status | SyncFileBatchStatus.CancelPending) == batch.Status)
             {
                 _logger.Info("Cancelando lote de arquivos de sincronia.");
                 _agentSdkManager.LogInformation("Canceling batch of sync files.");
@@ -241,14 +241,14 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                 {
                     // A batch the server no longer knows about is treated as already cancelled;
                     // any other API error stops the method before the status is saved.
-                    if (e.Type != Portal360ServerApiExceptionType.Batch_not_found)
+                    if (e.Type != Portal360ServerApiExceptionType.InvalidSyncFileBatchID)
                         throw e;
                 }
 
                 _logger.Info("Cancelando lote de arquivos de sincronia.");
                 // Subtracting the value clears the flag only because the check above guarantees it
                 // is set; otherwise the subtraction would produce a different status.
-                batch.Status -= SyncFileBatchStatus.Error_Processing;
+                batch.Status -= SyncFileBatchStatus.CancelPending;
 
                 using (var unitOfWork = _ldapSyncCacheUnitOfWorkFactory.Create())
                 {

@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application {
         /// leaves the settings row without its certificate.
         /// </summary>
         public void Delete(DomainConnectionSettings domainConnectionSetting) {
-            if (domainConnectionSetting.LdapConnectionType == LdapConnectionType.LDAPS &&
+            if (domainConnectionSetting.AuthenticationType == AuthType.External &&
                 !string.IsNullOrWhiteSpace(domainConnectionSetting.CertificateThumbPrint)) 
             {
                 _certificateService.RemoveCertificate(domainConnectionSetting.CertificateThumbPrint);

@@ -36,15 +36,15 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application {
                     ldapUnit.Accounts.RemoveAll(domain.DomainObjectID);
                     ldapUnit.Domains.Remove(domain);
 
-                    // Only the latest batch is checked; one still pending, packaging or processing
-                    // is marked aborted and its directory files cleared, while finished batches
-                    // are left as they are.
+                    // Only the latest batch is checked; one still written, sent or processed is
+                    // marked canceled and its directory files cleared, while finished batches are
+                    // left as they are.
                     var fileBatch = ldapUnit.SyncFileBatches.RetrieveLastFromDomain(domainName);
                     if (fileBatch != null)
                     {
-                        if (fileBatch.Status == SyncFileBatchStatus.Processing || fileBatch.Status == SyncFileBatchStatus.Packaging || fileBatch.Status == SyncFileBatchStatus.Pending)
+                        if (fileBatch.Status == SyncFileBatchStatus.FilesSent || fileBatch.Status == SyncFileBatchStatus.FilesWritten || fileBatch.Status == SyncFileBatchStatus.FilesProcessed)
                         {
-                            fileBatch.Status = SyncFileBatchStatus.Aborted;
+                            fileBatch.Status = SyncFileBatchStatus.Canceled;
                             fileBatch.FailureDescription = "The domain was removed.";
                             ldapUnit.SyncFileBatches.Update(fileBatch);
                             _ldapSyncResultWriter.ClearAllDomainDirectoryFiles(domainName);

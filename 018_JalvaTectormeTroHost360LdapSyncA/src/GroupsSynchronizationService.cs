@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application {
             {
                 using (var ldapUnit = _ldapSyncCacheUnitOfWorkFactory.Create()) 
                 {
-                    var parameter = ldapUnit.Parameters.Retrieve(ParameterType.DatabaseBatchSize);
+                    var parameter = ldapUnit.Parameters.Retrieve(ParameterType.IN_SqlOperationBatchSize);
                     _logger.Debug("BatchSize: " + parameter.ParameterValue);
 
                     _logger.Debug("Removendo grupos no banco de dados.");

@@ -1,17 +1,14 @@
 using JalvaTec.Core.Globalization;
-using JalvaTec.tormeTro.Common.DirectoryHelper.Helpers;
 using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.UsersSync;
 using JalvaTec.tormeTro.Host._360.Domain.UsersModule.UserDomainRulesModule;
 using JalvaTec.tormeTro.Host._360.LdapSync.Application.Interfaces;
-using JalvaTec.tormeTro.Host._360.LdapSync.Application.LdapSynchronization;
 using JalvaTec.tormeTro.Host._360.LdapSync.Domain.Entities;
 using JalvaTec.tormeTro.Host._360.LdapSync.Domain.Interfaces.Repositories;
 using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
 using JalvaTec.tormeTro.Host.Domain.SyncModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
-using tormeTro.Common.Metadata.General;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -145,15 +142,15 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
             {
                 SaveSyncFileBatch(domainConnectionSettings.DomainName, syncResultFileName, totalNsuCount);
 
-                UpdateSyncExecutionInfo(syncExecutionInfo, SyncStatus.GeneratedNsuFiles);
+                UpdateSyncExecutionInfo(syncExecutionInfo, SyncStatus.FilesWritten);
             }
             else if (hasBasesDNWithError)
             {
-                UpdateSyncExecutionInfo(syncExecutionInfo, SyncStatus.BasesDnWithError);
+                UpdateSyncExecutionInfo(syncExecutionInfo, SyncStatus.FinishedWithWarnings);
             }
             else
             {
-                UpdateSyncExecutionInfo(syncExecutionInfo, SyncStatus.WithoutChanges);
+                UpdateSyncExecutionInfo(syncExecutionInfo, SyncStatus.FinishedSuccessfully);
             }
 
             _logger.Debug("Finalizado processo de escrita dos NSU.");
@@ -248,7 +245,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     TotalNsuCount = nsuCount,
                     SyncResultFileName = syncResultFileName,
                     LastChangeDate = DateTime.Now,
-                    Status = SyncFileBatchStatus.SyncAgentFileProcessNotStarted
+                    Status = SyncFileBatchStatus.FilesWritten
                 };
 
                 _logger.DebugFormat("Adicionando lote de sincronia no banco de dados.");
@@ -410,7 +407,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
         /// </summary>
         private SynchronizationType GetUsersSyncronizationType(DomainSyncSettings domainSyncSettings)
         {
-            SynchronizationType usersCurrentSyncTypes = SynchronizationType.User;
+            SynchronizationType usersCurrentSyncTypes = SynchronizationType.Users;
 
             if (domainSyncSettings == null)
             {
@@ -419,27 +416,27 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
             if (domainSyncSettings.UsersSettings.IncludeEmail)
             {
-                usersCurrentSyncTypes |= SynchronizationType.Email;
+                usersCurrentSyncTypes |= SynchronizationType.UsersIncludeEmail;
             }
             if (domainSyncSettings.UsersSettings.IncludePhysicalIdentifier)
             {
-                usersCurrentSyncTypes |= SynchronizationType.PhysicalIdentifier;
+                usersCurrentSyncTypes |= SynchronizationType.UsersIncludePhysicalIdentifier;
             }
             if (domainSyncSettings.UsersSettings.IncludePIN)
             {
-                usersCurrentSyncTypes |= SynchronizationType.UserCodePin;
+                usersCurrentSyncTypes |= SynchronizationType.UsersIncludePIN;
             }
             if (domainSyncSettings.UsersSettings.IncludeSecurePIN)
             {
-                usersCurrentSyncTypes |= SynchronizationType.UserSecurePin;
+                usersCurrentSyncTypes |= SynchronizationType.UsersIncludeSecurePIN;
             }
             if (domainSyncSettings.AccountsSettings.Enabled)
             {
-                usersCurrentSyncTypes |= SynchronizationType.UserToAccount;
+                usersCurrentSyncTypes |= SynchronizationType.UsersIncludeAccount;
             }
             if (domainSyncSettings.GroupsSettings.Enabled)
             {
-                usersCurrentSyncTypes |= SynchronizationType.UserToGroup;
+                usersCurrentSyncTypes |= SynchronizationType.UsersIncludeGroups;
             }
 
             return usersCurrentSyncTypes;
@@ -468,7 +465,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
                 Nsu nsu = new Nsu();
                 nsu.EnterpriseKey = _enterpriseKey;
-                nsu.SyncType = SynchronizationType.Group;
+                nsu.SyncType = SynchronizationType.Groups;
                 
                 // Gera os NSU de adição
                 if (groupsSyncResult.AddedGroups.Count - addOffset > AMOUNT_OF_OBJECTS_BY_NSU_FILE)
@@ -548,7 +545,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
                 Nsu nsu = new Nsu();
                 nsu.EnterpriseKey = _enterpriseKey;
-                nsu.SyncType = SynchronizationType.Account;
+                nsu.SyncType = SynchronizationType.Accounts;
                 
                 // Gera os NSU de adição
                 if (accountsSyncResult.AddedAccounts.Count - addOffset > AMOUNT_OF_OBJECTS_BY_NSU_FILE)

@@ -128,7 +128,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                     if (syncExecutionInfo != null)
                     {
                         _logger.Info("Atualizando status de sincronia no banco de dados.");
-                        syncExecutionInfo.UpdateStatus(SyncStatus.Running, null);
+                        syncExecutionInfo.UpdateStatus(SyncStatus.Processing, null);
                         _syncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                     }
 
@@ -208,8 +208,6 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                                                 currentGroupList,
                                                 cancellationToken);
 
-                        _usersSynchronizationService.GetBasesDNWithError();
-                        
                         AddBasesWithError(_usersSynchronizationService.GetBasesDNWithError());
                     }
 
@@ -249,9 +247,9 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
         }
 
         /// <summary>
-        /// Returns false while the last batch for the domain is still active or failed. A batch
-        /// that is Sleeping or OpenOrWaiting is cancelled and replaced. With no batch at all, a
-        /// sync may start.
+        /// Returns false while the last batch for the domain is still written, sent or processed but
+        /// not committed. A failed batch marked CancelPending is cancelled and replaced. With no
+        /// batch at all, a sync may start.
         /// </summary>
         public bool ShouldStartNewSync(DomainConnectionSettings domainConnectionSettings)
         {
@@ -265,19 +263,19 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
                 switch (syncFileBatch.Status)
                 {
-                    // Failed batches block new syncs, unlike Exception and Canceled batches, which
-                    // allow them.
-                    case Domain.Entities.SyncFileBatchStatus.Failed:
-                    case Domain.Entities.SyncFileBatchStatus.Executing:
-                    case Domain.Entities.SyncFileBatchStatus.Paused:
+                    // Batches still on their way block new syncs, unlike committed, failed and
+                    // canceled batches, which allow them.
+                    case Domain.Entities.SyncFileBatchStatus.FilesWritten:
+                    case Domain.Entities.SyncFileBatchStatus.FilesSent:
+                    case Domain.Entities.SyncFileBatchStatus.FilesProcessed:
                         return false;
-                    case Domain.Entities.SyncFileBatchStatus.Done:
-                    case Domain.Entities.SyncFileBatchStatus.DoneWithErrors:
+                    case Domain.Entities.SyncFileBatchStatus.Committed:
+                    case Domain.Entities.SyncFileBatchStatus.ServerFailure:
                     case Domain.Entities.SyncFileBatchStatus.Canceled:
-                    case Domain.Entities.SyncFileBatchStatus.Exception:
+                    case Domain.Entities.SyncFileBatchStatus.LocalFailure:
                         return true;
-                    case Domain.Entities.SyncFileBatchStatus.Sleeping:
-                    case Domain.Entities.SyncFileBatchStatus.OpenOrWaiting:
+                    case Domain.Entities.SyncFileBatchStatus.LocalFailure | Domain.Entities.SyncFileBatchStatus.CancelPending:
+                    case Domain.Entities.SyncFileBatchStatus.ServerFailure | Domain.Entities.SyncFileBatchStatus.CancelPending:
                         // Side effect: checking whether a sync may start can cancel an idle
                         // pending batch.
                         _dataCenterSynchronizationSender.CancelSyncFileBatch(syncFileBatch);

@@ -9,21 +9,22 @@ using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 using tormeTro.Host.Antares.Application.Interfaces;
 using System;
 using System.Linq;
+using EnvironmentSettings = JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 
 namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 {
-  using Infra.Framework.Logger;
+  using Host.Infra.Framework.Logger;
 
   /// <summary>
   /// Moves a domain's sync file batches through their local states: a batch is checked against the
-  /// server while COMPLETE_PENDING, and once PROCESSED its sync results are written into the cache
-  /// and the batch is marked COMMITTED.
+  /// server while FilesSent, and once FilesProcessed its sync results are written into the cache
+  /// and the batch is marked Committed.
   /// </summary>
   public class SynchronizationCommitter : ISynchronizationCommitter
   {
     /// <summary>
     /// Stored as the batch's failure description and the sync error message when the server reports
-    /// BATCH_FAILURE.
+    /// Failed.
     /// </summary>
     private const string BATCH_FAILURE_ON_SERVER_DESCRIPTION = "Sync file batch processing has failed on server.";
     private readonly string _workFolder;
@@ -69,7 +70,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
     }
 
     /// <summary>
-    /// Commits only the first PROCESSED batch for the domain on each call, so any others wait for
+    /// Commits only the first FilesProcessed batch for the domain on each call, so any others wait for
     /// later calls. syncExecutionInfo may be null, and then only the batch row is updated. Every
     /// exception is logged and reported through the agent SDK and never reaches the caller.
     /// </summary>
@@ -82,7 +83,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
           _logger.InfoFormat("Iniciando processo de persistência do lote de arquivos de sincronia processado para o domínio {0}.", domainConnectionSettings.DomainName);
           _logger.Debug("Buscando lote processado no banco de dados.");
           // An empty result is not an error: the method skips straight to the closing info log.
-          var processedBatches = ldapSyncUnitOfWork.SyncFileBatches.RetrieveBatchesFromDomainByStatus(domainConnectionSettings.DomainName, SyncFileBatchStatus.PROCESSED);
+          var processedBatches = ldapSyncUnitOfWork.SyncFileBatches.RetrieveBatchesFromDomainByStatus(domainConnectionSettings.DomainName, SyncFileBatchStatus.FilesProcessed);
           if (processedBatches.Count > 0)
           {
             var processedBatch = processedBatches.FirstOrDefault();
@@ -90,7 +91,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
             try
             {
               // Each of the three results may come back null. The Save methods below then do
-              // nothing for that kind, so the batch can still reach COMMITTED with part of its
+              // nothing for that kind, so the batch can still reach Committed with part of its
               // data absent.
               var accountsSyncResult = _accountsSyncResultRepository.Retrieve(processedBatch.DomainName, processedBatch.SyncResultFileName);
               _logger.DebugFormat("Resultado de sincronia de contas encontrado: {0}", (accountsSyncResult != null));
@@ -107,15 +108,15 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
               _groupsSynchronizationService.SaveRemovedGroups(groupsSyncResult);
               _accountsSynchronizationService.SaveRemovedAccounts(accountsSyncResult);
               _logger.Debug("Removendo arquivo de sincronia de contas.");
-              // The result files are deleted before the batch is marked COMMITTED. If a later step
-              // throws, the catch block still moves the batch to COMMIT_FAILED.
+              // The result files are deleted before the batch is marked Committed. If a later step
+              // throws, the catch block still moves the batch to LocalFailure.
               _accountsSyncResultRepository.Remove(processedBatch.DomainName, processedBatch.SyncResultFileName);
               _logger.Debug("Removendo arquivo de sincronia de grupos.");
               _groupsSyncResultRepository.Remove(processedBatch.DomainName, processedBatch.SyncResultFileName);
               _logger.Debug("Removendo arquivo de sincronia de usuários.");
               _usersSyncResultRepository.Remove(processedBatch.DomainName, processedBatch.SyncResultFileName);
               _logger.Debug("Atualizando status do lote e da sincronia no banco de dados.");
-              processedBatch.Status = SyncFileBatchStatus.COMMITTED;
+              processedBatch.Status = SyncFileBatchStatus.Committed;
               ldapSyncUnitOfWork.SyncFileBatches.Update(processedBatch);
               if (syncExecutionInfo != null)
               {
@@ -123,11 +124,11 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                 // commit into FINISHED_WITH_ERROR.
                 if (string.IsNullOrEmpty(syncExecutionInfo.ErrorMessage))
                 {
-                  syncExecutionInfo.UpdateStatus(SyncStatus.FINISHED);
+                  syncExecutionInfo.UpdateStatus(SyncStatus.FinishedSuccessfully);
                 }
                 else
                 {
-                  syncExecutionInfo.UpdateStatus(SyncStatus.FINISHED_WITH_ERROR);
+                  syncExecutionInfo.UpdateStatus(SyncStatus.FinishedWithWarnings);
                 }
                 _syncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
               }
@@ -143,16 +144,16 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
               _logger.Debug("Removendo arquivos de resultado de sincronia da pasta do domínio.");
               // On failure the domain's result files are cleared, so this batch cannot be retried
-              // from local files. It is recorded as COMMIT_FAILED along with the full exception
+              // from local files. It is recorded as LocalFailure along with the full exception
               // text.
               _ldapSyncResultWriter.ClearDomainDirectorySyncResultFiles(processedBatch.DomainName, processedBatch.SyncResultFileName);
 
-              processedBatch.Status = SyncFileBatchStatus.COMMIT_FAILED;
+              processedBatch.Status = SyncFileBatchStatus.LocalFailure;
               processedBatch.FailureDescription = commitException.ToString();
               ldapSyncUnitOfWork.SyncFileBatches.Update(processedBatch);
               if (syncExecutionInfo != null)
               {
-                syncExecutionInfo.UpdateStatus(SyncStatus.WAITING_FOR_BATCH_FAILED, commitException);
+                syncExecutionInfo.UpdateStatus(SyncStatus.Failed, commitException);
                 _syncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
               }
               ldapSyncUnitOfWork.Commit();
@@ -170,8 +171,8 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
     }
 
     /// <summary>
-    /// Polls the server for the first COMPLETE_PENDING batch of the domain. The batch is persisted
-    /// only when the server reports COMPLETE_PROCESSED or BATCH_FAILURE. For any other server
+    /// Polls the server for the first FilesSent batch of the domain. The batch is persisted
+    /// only when the server reports FilesProcessed or Failed. For any other server
     /// status the batch stays pending and is checked again on a later call.
     /// </summary>
     public void TryCompletePendingSyncFileBatches(DomainConnectionSettings domainConnectionSettings, SyncExecutionInfo syncExecutionInfo)
@@ -182,7 +183,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
         {
           _logger.InfoFormat("Iniciando processo de verificação do status do processamento do lote de arquivos de sincronia no servidor para o domínio {0}.", domainConnectionSettings.DomainName);
           _logger.Debug("Buscando lote de arquivos pendente no banco de dados.");
-          var pendingBatches = ldapSyncUnitOfWork.SyncFileBatches.RetrieveBatchesFromDomainByStatus(domainConnectionSettings.DomainName, SyncFileBatchStatus.COMPLETE_PENDING);
+          var pendingBatches = ldapSyncUnitOfWork.SyncFileBatches.RetrieveBatchesFromDomainByStatus(domainConnectionSettings.DomainName, SyncFileBatchStatus.FilesSent);
           if (pendingBatches.Count > 0)
           {
             var pendingBatch = pendingBatches.FirstOrDefault();
@@ -195,21 +196,21 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
               _logger.DebugFormat("Status atual: {0}", serverStatus);
               switch (serverStatus)
               {
-                case SyncFileBatchServerStatus.COMPLETE_PROCESSED:
-                  // This only moves the batch to PROCESSED. The actual commit happens on a later
+                case SyncFileBatchServerStatus.FilesProcessed:
+                  // This only moves the batch to FilesProcessed. The actual commit happens on a later
                   // call to CommitProcessedSyncFileBatches.
-                  pendingBatch.Status = SyncFileBatchStatus.PROCESSED;
+                  pendingBatch.Status = SyncFileBatchStatus.FilesProcessed;
                   commitBatch = true;
                   break;
-                case SyncFileBatchServerStatus.BATCH_FAILURE:
+                case SyncFileBatchServerStatus.Failed:
                   _logger.Debug("Removendo arquivos de resultado de sincronia da pasta do domínio.");
                   _ldapSyncResultWriter.ClearDomainDirectorySyncResultFiles(pendingBatch.DomainName, pendingBatch.SyncResultFileName);
 
-                  pendingBatch.Status = SyncFileBatchStatus.FAILED;
+                  pendingBatch.Status = SyncFileBatchStatus.ServerFailure;
                   pendingBatch.FailureDescription = BATCH_FAILURE_ON_SERVER_DESCRIPTION;
                   if (syncExecutionInfo != null)
                   {
-                    syncExecutionInfo.UpdateStatus(SyncStatus.WAITING_FOR_BATCH_FAILED);
+                    syncExecutionInfo.UpdateStatus(SyncStatus.Failed);
                     syncExecutionInfo.ErrorMessage = BATCH_FAILURE_ON_SERVER_DESCRIPTION;
                     // The stack trace is blanked because this failure comes from the server, not
                     // from a local exception.

@@ -12,7 +12,7 @@ using tormeTro.Host.Antares.Application.Interfaces;
 
 namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 {
-  using Infra.Framework.Logger;
+  using Host.Infra.Framework.Logger;
 
   /// <summary>
   /// Builds the difference between the users read from the directory and those cached for a domain,
@@ -243,7 +243,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
       {
         using (var ldapSyncUnitOfWork = _ldapSyncCacheUnitOfWorkFactory.Create())
         {
-          var batchSize = ldapSyncUnitOfWork.Parameters.Retrieve(ParameterType.BATCHSIZE);
+          var batchSize = ldapSyncUnitOfWork.Parameters.Retrieve(ParameterType.IN_SqlOperationBatchSize);
           _logger.Debug("BatchSize: " + batchSize.ParameterValue);
 
           if (usersSyncResult.RemovedGroupUserMemberships.Count > 0)

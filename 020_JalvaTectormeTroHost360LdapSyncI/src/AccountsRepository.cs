@@ -175,12 +175,12 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
 
         public int GetLastID()
         {
-            return IDController.GetLastID<int>(_parametersRepository, ParameterType.AccountID);
+            return IDController.GetLastID<int>(_parametersRepository, ParameterType.AccountsLastID);
         }
 
         public void SetLastID(int lastIDValue)
         {
-            IDController.SetLastID<int>(_parametersRepository, ParameterType.AccountID, lastIDValue);
+            IDController.SetLastID<int>(_parametersRepository, ParameterType.AccountsLastID, lastIDValue);
         }
 
         /// <summary>

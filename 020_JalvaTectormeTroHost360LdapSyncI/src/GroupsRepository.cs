@@ -102,12 +102,12 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
 
         public int GetLastID()
         {
-            return IDController.GetLastID<int>(_parametersRepository, ParameterType.GroupID);
+            return IDController.GetLastID<int>(_parametersRepository, ParameterType.GroupsLastID);
         }
 
         public void SetLastID(int lastIDValue)
         {
-            IDController.SetLastID<int>(_parametersRepository, ParameterType.GroupID, lastIDValue);
+            IDController.SetLastID<int>(_parametersRepository, ParameterType.GroupsLastID, lastIDValue);
         }
 
         /// <summary>

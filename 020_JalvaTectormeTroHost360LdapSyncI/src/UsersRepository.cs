@@ -164,12 +164,12 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
         /// </summary>
         public int GetLastID()
         {
-            return IDController.GetLastID<int>(_parametersRepository, Domain.Entities.ParameterType.UserLastID);
+            return IDController.GetLastID<int>(_parametersRepository, Domain.Entities.ParameterType.UsersLastID);
         }
 
         public void SetLastID(int lastIDValue)
         {
-            IDController.SetLastID<int>(_parametersRepository, Domain.Entities.ParameterType.UserLastID, lastIDValue);
+            IDController.SetLastID<int>(_parametersRepository, Domain.Entities.ParameterType.UsersLastID, lastIDValue);
         }
 
         #endregion

@@ -139,8 +139,8 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher
         {
             #region Carregando e instanciando o searcher
             var searcher = LdapSearcherUtils.CreateSearcher(domainConnectionSettings);
-            searcher.CustomParameters[Parameters.DSC_ADVANCED_PARAMS_DISTINGUISHED_NAME] =
-                domainConnectionSettings.AdvancedParameters[Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.DISTINGUISHED_NAME_ATTRIBUTE];
+            searcher.CustomParameters[Parameters.AccountName] =
+                domainConnectionSettings.AdvancedParameters[Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OrganizationalUnitName];
 
             string ldapSearchFilter = LdapSearcherUtils.GetAccountsSearchByOuLdapFilter(domainConnectionSettings);
 

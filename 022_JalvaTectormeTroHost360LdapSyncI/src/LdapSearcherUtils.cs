@@ -4,6 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using JalvaTec.tormeTro.Common.DirectoryHelper;
 using JalvaTec.tormeTro.Common.DirectoryHelper.Contracts;
+using AuthType = JalvaTec.tormeTro.Common.DirectoryHelper.AuthType;
 using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
 using JalvaTec.tormeTro.Host.Domain.Interfaces.Infra;
 using tormeTro.Host.Infra.Framework.Ssl;
@@ -19,37 +20,37 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher
         /// <returns>Filtro de busca completo.</returns>
         public static string GetAccountsSearchLdapFilter(DomainConnectionSettings domainConnectionSettings)
         {
-            if (domainConnectionSettings.AdvancedParameters[AdvancedParameters.ACCOUNTS_SEARCH_FILTER].Trim() != string.Empty)
+            if (domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountsSearchFilter].Trim() != string.Empty)
             {
-                return domainConnectionSettings.AdvancedParameters[AdvancedParameters.ACCOUNTS_SEARCH_FILTER];
+                return domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountsSearchFilter];
             }
 
-            return domainConnectionSettings.SyncSettings.AccountsSettings.IsFromUserAttribute ? GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OBJECT_CLASS_USER].Split(';')) : GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OBJECT_CLASS_CONTAINER].Split(';'));
+            return domainConnectionSettings.SyncSettings.AccountsSettings.IsFromUserAttribute ? GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass].Split(';')) : GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OrganizationalUnitObjectClass].Split(';'));
         }
 
         public static string GetAccountsSearchByOuLdapFilter(DomainConnectionSettings domainConnectionSettings)
         {
-            return GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OBJECT_CLASS_CONTAINER].Split(';'));
+            return GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OrganizationalUnitObjectClass].Split(';'));
         }
 
         public static string GetUsersSearchLdapFilter(DomainConnectionSettings domainConnectionSettings)
         {
-            if (domainConnectionSettings.AdvancedParameters[AdvancedParameters.USERS_SEARCH_FILTER].Trim() != string.Empty)
+            if (domainConnectionSettings.AdvancedParameters[AdvancedParameters.UsersSearchFilter].Trim() != string.Empty)
             {
-                return domainConnectionSettings.AdvancedParameters[AdvancedParameters.USERS_SEARCH_FILTER];
+                return domainConnectionSettings.AdvancedParameters[AdvancedParameters.UsersSearchFilter];
             }
 
-            return GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OBJECT_CLASS_USER].Split(';'));
+            return GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass].Split(';'));
         }
 
         public static string GetGroupsSearchLdapFilter(DomainConnectionSettings domainConnectionSettings)
         {
-            if (domainConnectionSettings.AdvancedParameters[AdvancedParameters.GROUPS_SEARCH_FILTER].Trim() != string.Empty)
+            if (domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupsSearchFilter].Trim() != string.Empty)
             {
-                return domainConnectionSettings.AdvancedParameters[AdvancedParameters.GROUPS_SEARCH_FILTER];
+                return domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupsSearchFilter];
             }
 
-            return GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.OBJECT_CLASS_GROUP].Split(';'));
+            return GetLdapSearchFilter(domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupObjectClass].Split(';'));
         }
 
         /// <summary>
@@ -131,17 +132,17 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher
             try
             {
                 IConnection connection = null;
-                switch (domainConnectionSettings.LdapConnectionType)
+                switch (domainConnectionSettings.AuthenticationType)
                 {
-                    case LdapConnectionType.STANDARD_CONNECTION:
-                    case LdapConnectionType.SWITCH_SSL_WITHOUT_CERT:
+                    case Host.Domain.DomainConnectionSettingsModule.AuthType.Basic:
+                    case Host.Domain.DomainConnectionSettingsModule.AuthType.Negotiate:
                         {
                             connection = new JalvaTec.tormeTro.Common.DirectoryHelper.LdapConnection(domainConnectionSettings.ServerAddress, domainConnectionSettings.DomainName,
                                 domainConnectionSettings.Logon, domainConnectionSettings.GetDecryptedPassword(), domainConnectionSettings.IgnoreDomain);
                             connection.AuthType = (AuthType)Enum.Parse(typeof(AuthType), domainConnectionSettings.AuthenticationType.ToString());
                             break;
                         }
-                    case LdapConnectionType.SSL_WITH_SERTIFICATE:
+                    case Host.Domain.DomainConnectionSettingsModule.AuthType.External:
                         {
                             var certificateCollection = ((ICertificateManager)new CertificateManager()).GetRepositoryCertificates(domainConnectionSettings.CertificateThumbPrint);
                             connection = new JalvaTec.tormeTro.Common.DirectoryHelper.LdapConnection(domainConnectionSettings.ServerAddress, domainConnectionSettings.DomainName,
@@ -160,7 +161,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher
                     UseSSL = domainConnectionSettings.EnableSSL,
                     // Todos os métodos de 'callback' devem ser implementados dentro da 'Infrastructure'.
                     VerifyCertificate = (connect, certificate) =>
-                        domainConnectionSettings.LdapConnectionType == LdapConnectionType.SWITCH_SSL_WITHOUT_CERT
+                        !domainConnectionSettings.ValidateCertificate
                         || new X509Certificate2(certificate).Verify()
                 };
 
@@ -189,44 +190,47 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Framework.LdapSearcher
 
                 switch (parameter.Key)
                 {
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_CONTAINER:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_CONTAINER] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.Logon:
+                        newParameters[Parameters.Logon] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_ORGANIZATIONAL_UNIT:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_ORGANIZATIONAL_UNIT] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.FullName:
+                        newParameters[Parameters.FullName] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_DOMAIN_DNS:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_DOMAIN_DNS] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.Email:
+                        newParameters[Parameters.Email] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_USER:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_USER] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.GroupName:
+                        newParameters[Parameters.GroupName] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_GROUP:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_GROUP] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.UserObjectClass:
+                        newParameters[Parameters.UserObjectClass] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_GROUP_MEMBERSHIP_ATTRIBUTE:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_GROUP_MEMBERSHIP_ATTRIBUTE] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.GroupObjectClass:
+                        newParameters[Parameters.GroupObjectClass] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_GROUP_MEMBERS_ATTRIBUTE:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_GROUP_MEMBERS_ATTRIBUTE] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OrganizationalUnitObjectClass:
+                        newParameters[Parameters.OrganizationalUnitObjectClass] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.OBJECT_CLASS_GROUP_MEMBER:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_OBJECT_CLASS_GROUP_MEMBER] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.AccountName:
+                        newParameters[Parameters.AccountName] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.FILTERS_FIXED_IPS:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_FILTERS_FIXED_IPS] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.AccountCode:
+                        newParameters[Parameters.AccountCode] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.FILTERS_SERVICE_ACCOUNT:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_FILTERS_SERVICE_ACCOUNT] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.PIN:
+                        newParameters[Parameters.PIN] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.DISTINGUISHED_NAME_ATTRIBUTE:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_DISTINGUISHED_NAME] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.SecurePIN:
+                        newParameters[Parameters.SecurePIN] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.DOMAIN_SUFFIXES:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_DOMAIN_SUFFIXES] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.PhysicalIdentifier:
+                        newParameters[Parameters.PhysicalIdentifier] = parameter.Value;
                         break;
-                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.ACCOUNTS_SEARCH_FILTER:
-                        newParameters[Parameters.DSC_ADVANCED_PARAMS_ACCOUNTS_SEARCH_FILTER] = parameter.Value;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.UserGroupMemberships:
+                        newParameters[Parameters.UserGroupMemberships] = parameter.Value;
+                        break;
+                    case Host.Domain.DomainConnectionSettingsModule.AdvancedParameters.ScanDirectory:
+                        newParameters[Parameters.ScanDirectory] = parameter.Value;
                         break;
                 }
             }

@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
 
             using (var hostUnitOfWork = IoC.GetInstance().Get<IHostUnitOfWorkFactory>().Create())
             {
-                var hasChanged = ParameterFactory.GetParameter(ParameterType.PrintJobAndSyncKey);
+                var hasChanged = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
                 hasChanged.ParameterValue = Convert.ToString(false);
                 hostUnitOfWork.Parameters.Save(hasChanged);
                 hostUnitOfWork.Commit();

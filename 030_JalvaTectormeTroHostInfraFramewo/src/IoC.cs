@@ -87,6 +87,7 @@ using tormeTro.Host.Antares.Infra.Data.Api.AgentsModule;
 using tormeTro.Host.Antares.Application.Agents;
 using tormeTro.Host.Antares.Application.Interfaces;
 using tormeTro.Host.Antares.Infra.Framework.ApiHelper;
+using ServerSettings = JalvaTec.tormeTro.Host.Domain.ServerConfigurationModule.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Infra.Framework.IoC
 {
@@ -494,7 +495,7 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.IoC
                    .WithConstructorArgument("providerType",
                        DatabaseSettings.LdapSyncCacheDatabaseProviderType);
             // The name differs from the factory name ("LdapSyn" against "LdapSync"); the Get call
-            // on line 444 must use this exact string.
+            // below must use this exact string.
             _kernel.Bind<IDbContextScopeFactory>().To<DbContextScopeFactory>()
                    .Named("LdapSynCacheDbContextScopeFactory")
                    .WithConstructorArgument("dbContextFactory", _kernel.Get<IDbContextFactory>("LdapSyncCacheDbContextFactory"));

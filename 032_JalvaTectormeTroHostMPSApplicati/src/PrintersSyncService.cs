@@ -4,6 +4,7 @@ using System.Linq;
 using System.Diagnostics;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Tracer;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.MPS.Domain.ParsedModels;
 using JalvaTec.tormeTro.Host.MPS.Domain.Interfaces.SyncDataCenter;
 using JalvaTec.tormeTro.Host.MPS.Domain.Exceptions;

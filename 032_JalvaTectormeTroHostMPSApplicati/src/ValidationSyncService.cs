@@ -8,6 +8,7 @@ using JalvaTec.tormeTro.Host.MPS.Domain.Exceptions;
 using JalvaTec.tormeTro.Host.MPS.Domain.ParsedModels;
 using JalvaTec.tormeTro.Host.MPS.Domain.Interfaces.SyncDataCenter;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 
 namespace JalvaTec.tormeTro.Host.MPS.Application.Sync
 {

@@ -131,14 +131,14 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
         /// Printers marked as removed and printers without enough data are left out of the batch
         /// that is sent.
         /// </summary>
-        public void SendMonitoredPrinters(List<Host.Business.PrinterDevice> monitoredPrinterDevices, bool sevelbeNorersWithoutMacAddress)
+        public void SendMonitoredPrinters(List<Host.Business.PrinterDevice> monitoredPrinterDevices, bool sendPrintersWithoutMacAddress)
         {           
             var updatePrintersCommand = new UpdatePrintersCommand();
             foreach (var printerDevice in monitoredPrinterDevices)
             {
                 if (!printerDevice.IsRemoved)
                 {
-                    var printer = ParseToPrinterCommand(printerDevice, sevelbeNorersWithoutMacAddress);
+                    var printer = ParseToPrinterCommand(printerDevice, sendPrintersWithoutMacAddress);
                     if (printer != null)
                         updatePrintersCommand.Printers.Add(printer);
                 }
@@ -148,7 +148,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
             // command holds no printers.
             _printersApi.StartPrintersSynchronization();
             _printersApi.SynchronizePrinters(updatePrintersCommand);
-            _printersApi.EvelbeNorersSynchronization();
+            _printersApi.EndPrintersSynchronization();
         }
 
         /// <summary>

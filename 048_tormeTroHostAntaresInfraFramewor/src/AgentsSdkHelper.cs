@@ -2,6 +2,8 @@ using tormeTro.Host.Antares.Domain.Agents;
 using tormeTro.Host.Domain.ResultModule;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
+using Settings = JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings.Settings;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using tormeTro.Host.Infra.Services.Manager;
 using dalvaLin.Agent.SDK.Setup;
 using System;

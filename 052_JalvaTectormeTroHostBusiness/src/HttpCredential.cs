@@ -109,11 +109,6 @@ namespace JalvaTec.tormeTro.Host.Business
             return new HttpCredentialsDB().Retrive(name);
         }
 
-        public static HttpCredential GetHttpCredential(string userName, string password)
-        {
-            return new HttpCredentialsDB().Retrive(userName, password);
-        }
-
         /// <summary>
         /// The credential new printers get (Settings.DefaultHttpCredential); null when none is set.
         /// </summary>

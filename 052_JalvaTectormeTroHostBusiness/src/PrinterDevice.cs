@@ -152,22 +152,6 @@ namespace JalvaTec.tormeTro.Host.Business
             return copy;
         }
 
-        public void AddSupply(Supplies.Supply supply)
-        {
-            if (SuppliesList == null)
-                SuppliesList = new List<Supplies.Supply>();
-
-            SuppliesList.Add(supply);
-        }
-
-        public void AddCounter(Counter counter)
-        {
-            if (CountersList == null)
-                CountersList = new List<Counter>();
-
-            CountersList.Add(counter);
-        }
-
         /// <summary>
         /// Reads this printer's row again by Id; an Id with no row leaves the object as it is.
         /// </summary>
@@ -205,9 +189,9 @@ namespace JalvaTec.tormeTro.Host.Business
         }
 
         /// <summary>
-        /// Stores the printer. A printer is one device per serial number (or per MAC address when
-        /// it has no serial): when another row already holds that device, this printer takes that
-        /// row's Id and removed flag and is saved over it, and its own former row, if any, is
+        /// Stores the printer. A printer is one device per serial number, or per MAC address when
+        /// no row has its serial: when another row already holds that device, this printer takes
+        /// that row's Id and removed flag and is saved over it, and its own former row, if any, is
         /// deleted. A printer without a row is then inserted, one with a row updated.
         /// </summary>
         public void Save()
@@ -217,7 +201,7 @@ namespace JalvaTec.tormeTro.Host.Business
 
             if (!string.IsNullOrWhiteSpace(SerialNumber))
                 stored = printersDevicesDB.RetrieveBySerialNumber(SerialNumber);
-            else if (!string.IsNullOrWhiteSpace(MacAddress))
+            if (stored == null && !string.IsNullOrWhiteSpace(MacAddress))
                 stored = printersDevicesDB.RetrieveByMacAddress(MacAddress);
 
             if (stored != null && stored.Id != Id)

@@ -10,9 +10,10 @@ namespace JalvaTec.tormeTro.Host.Business
 {
     /// <summary>
     /// Host-wide settings. The installation values (PathInstall, Version, DataProviderType, the
-    /// connection strings, MPSHostKey, WorkFolder) live in the registry, as the installer and the
-    /// DB manager write them; every other value is a row of the Parameters table, read and written
-    /// on each access like the AdvancedSettings classes that derive from this one.
+    /// connection string, MPSHostKey, WorkFolder) and the flags the recovery tool copies from the
+    /// host key (NewAuthentication, FixedSyncTime) live in the registry, where the installer and
+    /// the DB manager write them; every other value is a row of the Parameters table, read and
+    /// written on each access like the AdvancedSettings classes that derive from this one.
     /// </summary>
     public class Settings
     {
@@ -87,10 +88,33 @@ namespace JalvaTec.tormeTro.Host.Business
             }
         }
 
+        public static bool NewAuthentication
+        {
+            get { return GetRegistryBool("NewAuthentication"); }
+            set { Registry.Write(RegistryRoot.LocalMachine, HostKey, "NewAuthentication", value.ToString()); }
+        }
+
+        /// <summary>
+        /// When set, the cache sync runs its server synchronization only around midnight.
+        /// </summary>
+        public static bool FixedSyncTime
+        {
+            get { return GetRegistryBool("FixedSyncTime"); }
+        }
+
         public static string MPSHostKey
         {
             get { return Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, HostKey, "MPSHostKey", "")); }
             set { Registry.Write(RegistryRoot.LocalMachine, HostKey, "MPSHostKey", value ?? string.Empty); }
+        }
+
+        /// <summary>
+        /// A registry flag of the host key; missing or not "True"/"False" reads as false.
+        /// </summary>
+        private static bool GetRegistryBool(string name)
+        {
+            bool value;
+            return bool.TryParse(Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, HostKey, name, "")), out value) && value;
         }
 
         #endregion
@@ -193,12 +217,6 @@ namespace JalvaTec.tormeTro.Host.Business
             set { Set("EnablePrintersByContract", value.ToString()); }
         }
 
-        public static bool NewAuthentication
-        {
-            get { return GetBool("NewAuthentication", false); }
-            set { Set("NewAuthentication", value.ToString()); }
-        }
-
         public static bool GetDeviceNamedFromDeviceMIB
         {
             get { return GetBool("GetDeviceNamedFromDeviceMIB", false); }
@@ -272,15 +290,6 @@ namespace JalvaTec.tormeTro.Host.Business
         }
 
         /// <summary>
-        /// Milliseconds given to the data-center web service calls.
-        /// </summary>
-        public static int Timeout
-        {
-            get { return GetInt("Timeout", 100000); }
-            set { Set("Timeout", value.ToString()); }
-        }
-
-        /// <summary>
         /// -1 until the first printers synchronization with MPS.
         /// </summary>
         public static int MPSPrintersToMonitorSynchronizationID
@@ -326,16 +335,31 @@ namespace JalvaTec.tormeTro.Host.Business
             set { Set("UseAuthenticationContingency", value.ToString()); }
         }
 
-        public static bool NotifyUserByEmail
+        /// <summary>
+        /// Minutes between two synchronizations of the cache sync service with the server.
+        /// </summary>
+        public static int SyncTormeTroServerInterval
         {
-            get { return GetBool("NotifyUserByEmail", false); }
-            set { Set("NotifyUserByEmail", value.ToString()); }
+            get { return GetInt("SyncTormeTroServerInterval", 5); }
+            set { Set("SyncTormeTroServerInterval", value.ToString()); }
         }
 
-        public static bool ReleaserValidationTraceActive
+        /// <summary>
+        /// Hours between two sends of the releaser printers to the server.
+        /// </summary>
+        public static int TimeToSendReleaserLicensePrinters
         {
-            get { return GetBool("ReleaserValidationTraceActive", false); }
-            set { Set("ReleaserValidationTraceActive", value.ToString()); }
+            get { return GetInt("TimeToSendReleaserLicensePrinters", 24); }
+            set { Set("TimeToSendReleaserLicensePrinters", value.ToString()); }
+        }
+
+        /// <summary>
+        /// Hours between two checks of the local releaser printers.
+        /// </summary>
+        public static int TimeToVerifyLocalReleaserLicensePrinters
+        {
+            get { return GetInt("TimeToVerifyLocalReleaserLicensePrinters", 24); }
+            set { Set("TimeToVerifyLocalReleaserLicensePrinters", value.ToString()); }
         }
 
         public static bool DisableDomainSync

@@ -159,11 +159,6 @@ namespace JalvaTec.tormeTro.Host.Business
             return new SnmpEntriesDB().Retrieve(name);
         }
 
-        public static SnmpEntry GetSnmpEntry(string communityRead, string communityWrite)
-        {
-            return new SnmpEntriesDB().Retrieve(communityRead, communityWrite);
-        }
-
         /// <summary>
         /// The first stored entry, or null when there is none.
         /// </summary>

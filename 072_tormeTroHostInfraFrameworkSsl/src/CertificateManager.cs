@@ -62,7 +62,9 @@ namespace tormeTro.Host.Infra.Framework.Ssl
                 storeRoot.Open(OpenFlags.ReadWrite);
                 var cert = new X509Certificate2(certificate, CERTIFICATE_PASS, X509KeyStorageFlags.PersistKeySet);
 
-                cert.FriendlyName = certificateFriendlyName;
+                // Mono's certificate stores keep no friendly name: its setter throws outside Windows.
+                if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
+                    cert.FriendlyName = certificateFriendlyName;
 
                 store.Add(cert);
                 storeRoot.Add(cert);

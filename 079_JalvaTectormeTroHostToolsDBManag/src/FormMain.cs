@@ -293,7 +293,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             _currentHost360SqlCePassword = string.Empty;
             switch (host360DatabaseProviderType)
             {
-                case DatabaseProviderType.SqlCe:
+                case DatabaseProviderType.MicrosoftSQLCompactEdition:
                 // An unrecognised Host 360 provider type is treated as SQL Compact.
                 default:
                     // Only this branch loads the stored password, so switching to SQL Compact
@@ -307,17 +307,17 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     btnHost360SqlCePass.Enabled = true;
                     break;
 
-                case DatabaseProviderType.SqlCeOLEDB:
+                case DatabaseProviderType.OLEDBSQLCompactEdition:
                     rbHost360SqlCeOLEDB.Checked = true;
                     btnHost360SqlCePass.Enabled = true;
                     break;
 
-                case DatabaseProviderType.SqlServer:
+                case DatabaseProviderType.MicrosoftSQLServer:
                     rbHost360SqlServer.Checked = true;
                     gbHost360Configurations.Enabled = true;
                     break;
 
-                case DatabaseProviderType.SqlServerOLEDB:
+                case DatabaseProviderType.OLEDBSQLServer:
                     rbHost360SqlServerOLEDB.Checked = true;
                     gbHost360Configurations.Enabled = true;
                     break;
@@ -1330,7 +1330,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     // The boxes are filled only when the stored string belongs to a server
                     // provider. A SQL Compact value there is just a password.
                     var databaseType = DatabaseSettings.Host360DatabaseProviderType;
-                    if (databaseType == DatabaseProviderType.SqlServer || databaseType == DatabaseProviderType.SqlServerOLEDB)
+                    if (databaseType == DatabaseProviderType.MicrosoftSQLServer || databaseType == DatabaseProviderType.OLEDBSQLServer)
                     {
                         var connStringBuilder = new SqlConnectionStringBuilder(connectionString);
                         // Setting these texts raises the TextChanged handler, which enables Apply
@@ -1501,7 +1501,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 if (!string.IsNullOrEmpty(connectionString))
                 {
                     var databaseType = DatabaseSettings.LdapSyncCacheDatabaseProviderType;
-                    if (databaseType == DatabaseProviderType.SqlServer || databaseType == DatabaseProviderType.SqlServerOLEDB)
+                    if (databaseType == DatabaseProviderType.MicrosoftSQLServer || databaseType == DatabaseProviderType.OLEDBSQLServer)
                     {
                         var connStringBuilder = new SqlConnectionStringBuilder(connectionString);
                         txtLdapUserPass.Text = connStringBuilder.Password;

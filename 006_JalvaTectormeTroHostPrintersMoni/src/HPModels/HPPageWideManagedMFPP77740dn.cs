@@ -479,7 +479,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // overwritten, e.g. level 450 of 1800 gives 25; a zero MaxCapacity
                             // throws and ends the XML pass.
                             supply.StatusRemain = Convert.ToInt32((supply.Level * 100) / supply.MaxCapacity);
-                            supply.MaxCapacity = (int)Enums.MaxCounter.MaxCapacityNotAvailable;
+                            supply.MaxCapacity = (int)Utils.Counter.Undefined;
                         }
                     }
                 }

@@ -64,7 +64,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (Supply supply in this._printerDevice.SuppliesList)
             {
                 // Capacity is marked as not available for every supply after the base load.
-                supply.MaxCapacity = (int)Enums.MaxCounter.MaxCapacityNotAvailable;
+                supply.MaxCapacity = (int)Utils.Counter.Undefined;
             }
         }
 

@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supply = new Supply(SupplyType.DryWasteBin);
             supply.ColorantValue = "NoApply";
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.13", _printerDevice).ToString();
-            supply.MaxCapacity = (int)RemainingStatus.NoApply;
+            supply.MaxCapacity = (int)Utils.Counter.NoApply;
             // StatusRemain and Level are read from the same value, so both hold the raw reading
             // for index 13.
             supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.13", _printerDevice);

@@ -19,9 +19,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             base.LoadSuppliesList();
             var s = new Supply(SupplyType.Other);
             s.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", _printerDevice).ToString();
-            s.MaxCapacity = (int)RemainingStatus.NoApply;
+            s.MaxCapacity = (int)Utils.Counter.NoApply;
             // StatusRemain and Level are both set to the Unknow status.
-            s.StatusRemain = s.Level = (int)RemainingStatus.Unknow;
+            s.StatusRemain = s.Level = (int)Utils.Counter.Undefined;
             s.ColorantValue = "NoApply";
             Statistic.AddSupply(_printerDevice, s);
         }

@@ -82,7 +82,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.AccountsModule
                 {
                     // Without a usable Date header the result is rejected, because no next sync
                     // point can be set.
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.MissingRequiredParameterException);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
 
                 return reportModel;
@@ -154,7 +154,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.AccountsModule
                 }
                 else
                 {
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.MissingRequiredParameterException);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
 
                 return reportModel;

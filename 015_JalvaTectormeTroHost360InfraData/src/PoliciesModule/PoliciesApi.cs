@@ -131,7 +131,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.PoliciesModule
                 {
                     // A missing or unparsable Date header fails the whole call rather than
                     // returning a result with no sync point.
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.DeserializeException);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
 
                 return policyMembersModel;

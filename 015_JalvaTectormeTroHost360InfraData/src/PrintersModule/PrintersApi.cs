@@ -76,7 +76,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.PrintersModule
 					// caso o servidor não nos indique explicitamente o instante do servidor em que a nossa resposta foi processada, iremos lançar uma excepção. 
 					// É importante que os dados do servidor estejam sincronizados *dentro do intervalo* de recolha e resposta, sendo que por este motivo não podemos inferir a hora do servidor.
 					// por exemplo ter em atenção os problemas de servidor ter uma hora X e o da entidade ter uma hora diferente. 
-					throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidServerResponse);
+					throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
 				}
 
 				return changedPrintersReport;

@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.UsersModule
                 {
                     // Without a parseable server time there is no safe next sync point, so the
                     // whole result is discarded.
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.UnableToParse);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
                 return report;
             }

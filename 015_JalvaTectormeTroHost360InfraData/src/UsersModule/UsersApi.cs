@@ -70,7 +70,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.UsersModule
                 }
                 else
                 {
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.UnableToParse);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
                 return report;
             }

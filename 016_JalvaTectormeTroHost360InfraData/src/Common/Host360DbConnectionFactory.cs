@@ -16,9 +16,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.Common
         {
             switch (dbProviderType)
             {
-                case DatabaseProviderType.SqlCe4:
+                case DatabaseProviderType.MicrosoftSQLCompactEdition:
                     return new SqlCeConnection(connectionString);
-                case DatabaseProviderType.SqlServer:
+                case DatabaseProviderType.MicrosoftSQLServer:
                     return new SqlConnection(connectionString);
                 default:
                     // Any provider other than SQL CE 4 or SQL Server is treated as an unconfigured

@@ -9,7 +9,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.RepositoryServices
         public static int GetIn_SqlOperationBatchSize(Domain.ParametersModule.IParametersRepository parametersRepository)
         {
             var inSqlOperationBatchSizeAsString =
-                parametersRepository.Retrieve(Domain.ParametersModule.ParameterType.DatabaseQuerySettings_InClause_SqlOperationBatchSize).ParameterValue;
+                parametersRepository.Retrieve(Domain.ParametersModule.ParameterType.IN_SqlOperationBatchSize).ParameterValue;
 
             var inSqlOperationBatchSize = int.Parse(inSqlOperationBatchSizeAsString);
 

@@ -104,10 +104,10 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF.Common
         {
             switch (dbProviderType)
             {
-                case DatabaseProviderType.SqlCe:
+                case DatabaseProviderType.MicrosoftSQLCompactEdition:
                     return new System.Data.SqlServerCe.SqlCeConnection(connectionString);
 
-                case DatabaseProviderType.SqlServer:
+                case DatabaseProviderType.MicrosoftSQLServer:
                     return new System.Data.SqlClient.SqlConnection(connectionString);
 
                 default:

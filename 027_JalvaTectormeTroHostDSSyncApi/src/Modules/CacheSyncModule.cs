@@ -30,7 +30,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi.Modules
 
                 var syncType = (CacheSyncType)Enum.Parse(typeof(CacheSyncType), bodyString, true);
 
-                syncManager.SyncNow(syncType, parameters.forceSync);
+                syncManager.SyncNow(parameters.forceSync, syncType);
 
                 return HttpStatusCode.OK;
             });

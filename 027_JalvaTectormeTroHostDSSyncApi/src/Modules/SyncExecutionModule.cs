@@ -1,4 +1,5 @@
 using Nancy;
+using Nancy.Extensions;
 using JalvaTec.tormeTro.Host.Application.SyncManager;
 using JalvaTec.tormeTro.Host.Domain;
 using JalvaTec.tormeTro.Host._360.LdapSync.Application;

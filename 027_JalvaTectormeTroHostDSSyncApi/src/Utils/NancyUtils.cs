@@ -7,7 +7,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi.Utils
 {
     public static class NancyUtils
     {
-        public static string GetRawPostContent(Request request)
+        public static string GetRawPostContent(this Request request)
         {
             var file = request.Files.FirstOrDefault();
             string content;

@@ -83,7 +83,7 @@ namespace tormeTro.Host.Antares.Application.Agents
 
         private bool ShouldUpdateKeys(AgentsConfiguration agentsConfigurationKeysFromDc, AgentsConfiguration agentsConfigurationKeysFromDb)
         {
-            return agentsConfigurationKeysFromDb == null || (!agentsConfigurationKeysFromDb.OrganizationId.Equals(agentsConfigurationKeysFromDc.OrganizationId) &&
+            return agentsConfigurationKeysFromDb == null || (!agentsConfigurationKeysFromDb.OrganizationId.Equals(agentsConfigurationKeysFromDc.OrganizationId) ||
                                                                !agentsConfigurationKeysFromDb.TenantName.Equals(agentsConfigurationKeysFromDc.TenantName));
         }
 

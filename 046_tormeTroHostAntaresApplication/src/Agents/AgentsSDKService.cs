@@ -37,7 +37,7 @@ namespace tormeTro.Host.Antares.Application.Agents
         {
             // An unparsable value makes the kit start; only a value that parses to false disables
             // it.
-            var parameterValue = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.AntaresSmartAgentEnabled).ParameterValue;
+            var parameterValue = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.SmartAgentEnabled).ParameterValue;
 
             if (bool.TryParse(parameterValue, out var result))
             {
@@ -95,7 +95,7 @@ namespace tormeTro.Host.Antares.Application.Agents
 
         private bool ShouldUpdateKeys(AgentsConfiguration agentsConfigurationKeysFromDc, AgentsConfiguration agentsConfigurationKeysFromDb)
         {
-            return agentsConfigurationKeysFromDb == null || (!agentsConfigurationKeysFromDb.OrganizationId.Equals(agentsConfigurationKeysFromDc.OrganizationId) &&
+            return agentsConfigurationKeysFromDb == null || (!agentsConfigurationKeysFromDb.OrganizationId.Equals(agentsConfigurationKeysFromDc.OrganizationId) ||
                                                                !agentsConfigurationKeysFromDb.TenantName.Equals(agentsConfigurationKeysFromDc.TenantName));
         }
 

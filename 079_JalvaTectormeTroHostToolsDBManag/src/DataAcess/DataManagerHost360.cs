@@ -65,10 +65,10 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
             {
                 switch (_dataProviderType)
                 {
-                    case DatabaseProviderType.None:
-                    case DatabaseProviderType.SQLSERVERCE:
+                    case DatabaseProviderType.NotConfig:
+                    case DatabaseProviderType.MicrosoftSQLCompactEdition:
                         return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, _connectionString);
-                    case DatabaseProviderType.ODBC:
+                    case DatabaseProviderType.MicrosoftSQLServer:
                         return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, _connectionString);
                     default:
                         throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));

@@ -448,7 +448,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 
         private Control BuildGroup(UltraExplorerBarGroup group)
         {
-            Panel box = new Panel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Margin = new Padding(4), BackColor = SystemColors.Window };
+            Panel box = new Panel { Margin = new Padding(4), BackColor = SystemColors.Window, Width = Math.Max(50, _panel.ClientSize.Width - 8) };
             Panel header = new Panel { Dock = DockStyle.Top, Height = 24, BackColor = SystemColors.ActiveCaption };
             Label title = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = SystemColors.ActiveCaptionText, Font = new Font(Font, FontStyle.Bold) };
             Button expand = new Button { Dock = DockStyle.Right, Width = 22, FlatStyle = FlatStyle.Flat };
@@ -496,6 +496,10 @@ namespace Infragistics.Win.UltraWinExplorerBar
                 expand.Text = group.Expanded ? "-" : "+";
                 items.Visible = group.Expanded;
                 box.Enabled = group.Enabled;
+                int itemsHeight = 0;
+                foreach (Control control in items.Controls)
+                    itemsHeight += control.Height + control.Margin.Vertical;
+                box.Height = header.Height + (group.Expanded ? itemsHeight + items.Padding.Vertical + 2 : 0);
             };
             group.Changed += (s, e) => { if (!box.IsDisposed) updateGroup(); };
             updateGroup();

@@ -12,7 +12,14 @@ namespace Infragistics.Win.UltraWinGrid
     public enum CellClickAction
     {
         Default,
+        EditAndSelectText,
         RowSelect
+    }
+
+    public enum ScrollStyle
+    {
+        Default,
+        Immediate
     }
 
     public enum AllowAddNew

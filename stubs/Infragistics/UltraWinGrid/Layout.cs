@@ -200,7 +200,7 @@ namespace Infragistics.Win.UltraWinGrid
             List<UltraGridColumn> typed = new List<UltraGridColumn>();
             foreach (object column in columns)
                 typed.Add((UltraGridColumn)column);
-            AddRange(typed.ToArray());
+            base.AddRange(typed.ToArray());
         }
     }
 
@@ -299,6 +299,10 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance Appearance { get; set; }
 
         public DefaultableBoolean CaptionVisible { get; set; }
+
+        public UIElementBorderStyle BorderStyle { get; set; }
+
+        public ScrollStyle ScrollStyle { get; set; }
 
         public int MaxColScrollRegions { get; set; }
 

@@ -207,6 +207,15 @@ namespace Infragistics.Win.UltraWinToolbars
             : base(key)
         {
         }
+
+        /// <param name="optionSetKey">Key of the option set the button belongs to; empty for none.</param>
+        public StateButtonTool(string key, string optionSetKey)
+            : base(key)
+        {
+            OptionSetKey = optionSetKey;
+        }
+
+        public string OptionSetKey { get; set; }
     }
 
     public class LabelTool : ToolBase
@@ -251,7 +260,11 @@ namespace Infragistics.Win.UltraWinToolbars
         public PopupGalleryTool(string key)
             : base(key)
         {
+            Tools = new ToolsCollection(null);
         }
+
+        /// <summary>The tools shown with the gallery.</summary>
+        public ToolsCollection Tools { get; private set; }
     }
 
     public class FontListTool : ToolBase

@@ -371,7 +371,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             TabPage page = new TabPage(tab.Caption) { Tag = tab };
             _updates.Add(() => page.Text = tab.Caption);
-            FlowLayoutPanel groups = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
+            FlowLayoutPanel groups = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true, Padding = Padding.Empty };
             foreach (RibbonGroup group in tab.Groups)
                 groups.Controls.Add(BuildGroup(group));
             page.Controls.Add(groups);
@@ -380,12 +380,34 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private Control BuildGroup(RibbonGroup group)
         {
-            GroupBox box = new GroupBox { Text = group.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Tag = group };
-            _updates.Add(() => box.Text = group.Caption);
-            FlowLayoutPanel tools = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+            GroupBox box = new GroupBox { Text = group.Caption, Tag = group, Margin = new Padding(2) };
+            FlowLayoutPanel tools = new FlowLayoutPanel
+            {
+                Location = new Point(4, 16),
+                WrapContents = false,
+                AutoSize = true,
+                AutoSizeMode = AutoSizeMode.GrowAndShrink,
+                Margin = Padding.Empty,
+                Padding = Padding.Empty
+            };
             foreach (ToolBase tool in group.Tools)
                 tools.Controls.Add(BuildButton(tool, group.PreferredToolSize));
             box.Controls.Add(tools);
+
+            // Sized by hand: the group fits its buttons and its caption.
+            Action resize = () =>
+            {
+                Size preferred = tools.GetPreferredSize(Size.Empty);
+                tools.Size = preferred;
+                int captionWidth = TextRenderer.MeasureText(group.Caption, box.Font).Width + 16;
+                box.Size = new Size(Math.Max(preferred.Width + 8, captionWidth), preferred.Height + 22);
+            };
+            _updates.Add(() =>
+            {
+                box.Text = group.Caption;
+                resize();
+            });
+            resize();
             return box;
         }
 
@@ -400,7 +422,7 @@ namespace Infragistics.Win.UltraWinToolbars
                 FlatStyle = FlatStyle.Flat,
                 TextImageRelation = size == RibbonToolSize.Large ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText,
                 AutoSize = true,
-                MinimumSize = size == RibbonToolSize.Large ? new Size(64, 72) : new Size(0, 24),
+                MinimumSize = size == RibbonToolSize.Large ? new Size(56, 64) : new Size(0, 24),
                 Margin = new Padding(1)
             };
             button.FlatAppearance.BorderSize = 0;
@@ -420,7 +442,12 @@ namespace Infragistics.Win.UltraWinToolbars
                 button.Enabled = shared.Enabled;
                 button.Visible = shared.Visible;
             };
-            tool.SharedProps.Changed += (s, e) => RunOnUi(button, update);
+            tool.SharedProps.Changed += (s, e) => RunOnUi(button, () =>
+            {
+                update();
+                foreach (Action groupUpdate in _updates)
+                    groupUpdate();
+            });
             update();
             return button;
         }

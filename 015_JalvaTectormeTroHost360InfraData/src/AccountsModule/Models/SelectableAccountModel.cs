@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using tormeTro360.Common.Sync.Domain.AccountsModule.Models;
 using tormeTro360.Common.Sync.Domain.UsersModule.Models;
-using JalvaTec.tormeTro.Host._360.Infra.Data._360Api.DevicesModule.Models;
+using JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V3.Models;
 
 namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.AccountsModule.Models
 {

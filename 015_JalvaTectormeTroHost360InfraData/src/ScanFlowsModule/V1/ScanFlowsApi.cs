@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V1
 					new ConcreteTypeConverter<DigitalizationFileSettingsModel>()
 				};
 
-				var response = jsonResult.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowModel>>(typeInfoResolvers);
+				var response = JsonHelper.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowModel>>(jsonResult, typeInfoResolvers);
 
 				return new ServerChangesReportModel<ScanFlowModel>
 				{
@@ -103,7 +103,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V1
 					requestUrl.Append($"&$top={pageSize}");
 
 					var jsonResult = _webClient.ExecuteGETOperation(requestUrl.ToString());
-					var response = jsonResult.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowMemberModel>>();
+					var response = JsonHelper.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowMemberModel>>(jsonResult);
 					result.ChangedItems.AddRange(response.Items);
 
 					// For example, with pageSize 50 and 100 changed members, requests use skip 0,
@@ -125,7 +125,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V1
 				{
 					// This is not a WebException, so the catch below passes it to the generic
 					// handler rather than treating it as an identity error.
-					throw new Portal360ServerApiException(Portal360ServerApiExceptionType.SyncDateNotPassed);
+					throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
 				}
 
 				return result;

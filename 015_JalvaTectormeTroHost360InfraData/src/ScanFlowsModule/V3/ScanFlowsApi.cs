@@ -152,7 +152,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V3
                 {
                     // Thrown inside the try, so it also passes through the handler in the catch
                     // below.
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.ReceivedInvalidData);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
 
                 return serverChangesReport;

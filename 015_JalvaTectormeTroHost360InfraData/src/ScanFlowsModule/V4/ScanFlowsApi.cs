@@ -56,7 +56,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V4
                     new ConcreteTypeConverter<SharePointDestinationModel>()
                 };
 
-                var response = jsonResult.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowModel>>(typeInfoResolvers);
+                var response = JsonHelper.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowModel>>(jsonResult, typeInfoResolvers);
 
                 return new ServerChangesReportModel<ScanFlowModel>
                 {
@@ -92,7 +92,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V4
                 var requestUrl = new StringBuilder($"{_serverDC}sync-host-api/odata/v4/scan-flow-sharepoint-settings");
                 var jsonResult = _webClient.ExecuteGETOperation(requestUrl.ToString());
 
-                var response = jsonResult.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowSharePointSettingsModel>>();
+                var response = JsonHelper.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowSharePointSettingsModel>>(jsonResult);
 
                 return new ServerChangesReportModel<ScanFlowSharePointSettingsModel>
                 {
@@ -135,7 +135,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V4
                     requestUrl.Append($"&$top={pageSize}");
 
                     var jsonResult = _webClient.ExecuteGETOperation(requestUrl.ToString());
-                    var response = jsonResult.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowMemberModel>>();
+                    var response = JsonHelper.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowMemberModel>>(jsonResult);
                     result.ChangedItems.AddRange(response.Items);
 
                     // The loop ends only on a page shorter than pageSize. For example, 100 changes
@@ -155,7 +155,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V4
                 }
                 else
                 {
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.SyncDateNotPassed);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
 
                 return result;
@@ -185,7 +185,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V4
                 var requestUrl = new StringBuilder($"{_serverDC}sync-host-api/odata/v4/scan-flow-ftp-settings");
                 var jsonResult = _webClient.ExecuteGETOperation(requestUrl.ToString());
 
-                var response = jsonResult.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowFtpSettingsModel>>();
+                var response = JsonHelper.Deserialize<SyncHostODataCollectionResponseModel<ScanFlowFtpSettingsModel>>(jsonResult);
 
                 return new ServerChangesReportModel<ScanFlowFtpSettingsModel>
                 {

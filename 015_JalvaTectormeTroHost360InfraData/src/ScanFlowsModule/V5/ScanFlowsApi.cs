@@ -129,7 +129,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.ScanFlowsModule.V5
                 }
                 else
                 {
-                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.UnableToParse);
+                    throw new Portal360ServerApiException(Portal360ServerApiExceptionType.InvalidSyncDateTime);
                 }
                 return report;
             }

@@ -187,7 +187,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V1
                         Enabled = scanFlowModelToParse.Destination.IntegrationBehavior.Enabled,
                         IntegrationFolderPath = scanFlowModelToParse.Destination.IntegrationBehavior.BatchDestinationPath,
                         IntegrationFtpFolderPath = String.Empty,
-                        IntegrationDestinationType = IntegrationDestinationType.Local,
+                        IntegrationDestinationType = IntegrationDestinationType.Folder,
                     }
                 }
             };
@@ -326,9 +326,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V1
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.DestinationTypes.Ftp:
                     return DestinationType.Ftp;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.DestinationTypes.Local:
-                    return DestinationType.Local;
+                    return DestinationType.DefaultFolder;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.DestinationTypes.SemDestino:
-                    return DestinationType.SemDestino;
+                    return DestinationType.None;
                 default:
                     throw new InvalidEnumArgumentException("Invalid value on ScanFlow DestinationType");
             }
@@ -339,11 +339,11 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V1
             switch (colorMode)
             {
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.ColorMode.Black_White:
-                    return ColorMode.Black_White;
+                    return ColorMode.BlackAndWhite;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.ColorMode.GreyScale:
-                    return ColorMode.GreyScale;
+                    return ColorMode.GrayScale;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.ColorMode.Colored:
-                    return ColorMode.Colored;
+                    return ColorMode.Color;
                 default:
                     throw new InvalidEnumArgumentException("Invalid value on ScanFlow ColorMode");
             }

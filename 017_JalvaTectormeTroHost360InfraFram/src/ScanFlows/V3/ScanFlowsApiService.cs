@@ -187,12 +187,12 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         {
             switch (deviceType)
             {
-                case ScanFlowBatchModule.DevicesModule.DeviceType.Copier:
-                    return tormeTro360.Common.Sync.Domain.DevicesModule.Models.V3.DeviceType.Copier;
-                case ScanFlowBatchModule.DevicesModule.DeviceType.Personal:
-                    return tormeTro360.Common.Sync.Domain.DevicesModule.Models.V3.DeviceType.Personal;
-                case ScanFlowBatchModule.DevicesModule.DeviceType.Shared:
-                    return tormeTro360.Common.Sync.Domain.DevicesModule.Models.V3.DeviceType.Shared;
+                case ScanFlowBatchModule.DevicesModule.DeviceType.Printer:
+                    return tormeTro360.Common.Sync.Domain.DevicesModule.Models.V3.DeviceType.Printer;
+                case ScanFlowBatchModule.DevicesModule.DeviceType.Android:
+                    return tormeTro360.Common.Sync.Domain.DevicesModule.Models.V3.DeviceType.Android;
+                case ScanFlowBatchModule.DevicesModule.DeviceType.iOS:
+                    return tormeTro360.Common.Sync.Domain.DevicesModule.Models.V3.DeviceType.iOS;
                 default:
                     throw new ArgumentException("Unknown DeviceType");
             }
@@ -313,17 +313,17 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         {
             if (!integrationEnabled)
             {
-                return IntegrationDestinationType.None;
+                return IntegrationDestinationType.NotApply;
             }
 
             switch (integrationType)
             {
-                case IntegrationType.Batch:
-                    return IntegrationDestinationType.Batch;
-                case IntegrationType.JSON:
-                    return IntegrationDestinationType.JSON;
-                case IntegrationType.XML:
-                    return IntegrationDestinationType.XML;
+                case IntegrationType.Folder:
+                    return IntegrationDestinationType.Folder;
+                case IntegrationType.Ftp:
+                    return IntegrationDestinationType.Ftp;
+                case IntegrationType.Api:
+                    return IntegrationDestinationType.Api;
                 default:
                     throw new System.ComponentModel.InvalidEnumArgumentException(
                         "Invalid value on ScanFlow IntegrationType");
@@ -443,16 +443,16 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         {
             switch (destination)
             {
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.Toolbox:
-                    return DestinationType.Toolbox;
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.FTP:
-                    return DestinationType.FTP;
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.ScanFlow:
-                    return DestinationType.ScanFlow;
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.Device:
-                    return DestinationType.Device;
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.Report:
-                    return DestinationType.Report;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.DefaultFolder:
+                    return DestinationType.DefaultFolder;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.Ftp:
+                    return DestinationType.Ftp;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.UserFolder:
+                    return DestinationType.UserFolder;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.Email:
+                    return DestinationType.Email;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.DestinationType.None:
+                    return DestinationType.None;
             }
 
             throw new System.ComponentModel.InvalidEnumArgumentException("Invalid value on ScanFlow DestinationType");
@@ -469,7 +469,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ColorMode.BlackAndWhite:
                     return ColorMode.BlackAndWhite;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ColorMode.Grayscale:
-                    return ColorMode.Grayscale;
+                    return ColorMode.GrayScale;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ColorMode.Color:
                     return ColorMode.Color;
             }
@@ -498,8 +498,8 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         {
             switch (orientation)
             {
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.Orientation.Automatic:
-                    return Orientation.Automatic;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.Orientation.Portrait:
+                    return Orientation.Portrait;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.Orientation.Landscape:
                     return Orientation.Landscape;
             }
@@ -519,9 +519,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ScanFlowFtpEncryptionMode.Auto:
                     return ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Auto;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ScanFlowFtpEncryptionMode.Ssl:
-                    return ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Ssl;
+                    return ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Implicit;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ScanFlowFtpEncryptionMode.Tls:
-                    return ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Tls;
+                    return ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Explicit;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.ScanFlowFtpEncryptionMode.None:
                     return ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.None;
             }

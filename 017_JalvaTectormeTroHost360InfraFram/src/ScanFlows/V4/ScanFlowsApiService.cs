@@ -179,7 +179,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V4
             switch (scanFlowFtpEncryptionMode)
             {
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ScanFlowFtpEncryptionMode.ExplicitAutomatic:
-                    return ScanFlowFtpEncryptionMode.ExplicitAutomatic;
+                    return ScanFlowFtpEncryptionMode.Auto;
 
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ScanFlowFtpEncryptionMode.Explicit:
                     return ScanFlowFtpEncryptionMode.Explicit;
@@ -318,12 +318,12 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V4
         {
             switch (colorMode)
             {
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ColorMode.Automatic:
-                    return ColorMode.Automatic;
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ColorMode.Black:
-                    return ColorMode.Black;
-                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ColorMode.Grayscale:
-                    return ColorMode.Grayscale;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ColorMode.Color:
+                    return ColorMode.Color;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ColorMode.BlackAndWhite:
+                    return ColorMode.BlackAndWhite;
+                case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ColorMode.GrayScale:
+                    return ColorMode.GrayScale;
                 default:
                     throw new System.ComponentModel.InvalidEnumArgumentException("Invalid value on ScanFlow ColorMode");
             }
@@ -388,9 +388,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V4
             switch (scanMode)
             {
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ScanMode.Bilateral:
-                    return ScanMode.Bilateral;
+                    return ScanMode.Duplex;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.ScanMode.Unilateral:
-                    return ScanMode.Unilateral;
+                    return ScanMode.Simplex;
                 default:
                     throw new System.ComponentModel.InvalidEnumArgumentException("Invalid value on ScanFlow ScanMode");
             }
@@ -403,13 +403,13 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V4
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.DestinationType.Email:
                     return DestinationType.Email;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.DestinationType.FTP:
-                    return DestinationType.FTP;
+                    return DestinationType.Ftp;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.DestinationType.Other:
-                    return DestinationType.Other;
+                    return DestinationType.None;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.DestinationType.Printer:
-                    return DestinationType.Printer;
+                    return DestinationType.UserFolder;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.DestinationType.ToPasta:
-                    return DestinationType.ToPasta;
+                    return DestinationType.DefaultFolder;
                 case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V4.DestinationType.SharePoint:
                     return DestinationType.SharePoint;
                 default:
@@ -425,17 +425,17 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V4
         {
             if (!integrationEnabled)
             {
-                return IntegrationDestinationType.None;
+                return IntegrationDestinationType.NotApply;
             }
 
             switch (integrationType)
             {
-                case IntegrationType.MV:
-                    return IntegrationDestinationType.MV;
-                case IntegrationType.RE:
-                    return IntegrationDestinationType.RE;
-                case IntegrationType.XML:
-                    return IntegrationDestinationType.XML;
+                case IntegrationType.Folder:
+                    return IntegrationDestinationType.Folder;
+                case IntegrationType.Ftp:
+                    return IntegrationDestinationType.Ftp;
+                case IntegrationType.Api:
+                    return IntegrationDestinationType.Api;
                 default:
                     throw new System.ComponentModel.InvalidEnumArgumentException("Invalid value on ScanFlow IntegrationType");
             }

@@ -170,9 +170,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 		{
 			switch (scanFlowFtpEncryptionMode)
 			{
-				case ScanFlowFtpEncryptionMode.ExplicitSSL: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.ExplicitSSL;
-				case ScanFlowFtpEncryptionMode.ImplicitSSL: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.ImplicitSSL;
-				case ScanFlowFtpEncryptionMode.StartTLS: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.StartTLS;
+				case ScanFlowFtpEncryptionMode.ExplicitSSL: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Explicit;
+				case ScanFlowFtpEncryptionMode.ImplicitSSL: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Implicit;
+				case ScanFlowFtpEncryptionMode.StartTLS: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.Auto;
 				case ScanFlowFtpEncryptionMode.None: return Domain.ScanFlowModule.ScanFlowFtpSettingsModule.ScanFlowFtpEncryptionMode.None;
 				// Every enum mapper throws on values it does not know, so a new server-side value
 				// fails the sync instead of being stored as a wrong local value.
@@ -318,7 +318,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 			switch (colorMode)
 			{
 				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.ColorMode.GrayScale: return ColorMode.GrayScale;
-				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.ColorMode.Monochrome: return ColorMode.Monochrome;
+				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.ColorMode.Monochrome: return ColorMode.BlackAndWhite;
 				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.ColorMode.Color: return ColorMode.Color;
 
 				default:
@@ -384,8 +384,8 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 		{
 			switch (scanMode)
 			{
-				case ScanMode.Single: return Domain.ScanFlowModule.ScanMode.Single;
-				case ScanMode.Batch: return Domain.ScanFlowModule.ScanMode.Batch;
+				case ScanMode.Simplex: return Domain.ScanFlowModule.ScanMode.Simplex;
+				case ScanMode.Duplex: return Domain.ScanFlowModule.ScanMode.Duplex;
 				default:
 					throw new InvalidEnumArgumentException("Invalid value on ScanFlow ScanMode");
 			}
@@ -397,9 +397,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 			{
 				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.Email: return DestinationType.Email;
 				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.Ftp: return DestinationType.Ftp;
-				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.Workflow: return DestinationType.Workflow;
-				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.Archive: return DestinationType.Archive;
-				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.LocalFolder: return DestinationType.LocalFolder;
+				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.Workflow: return DestinationType.None;
+				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.Archive: return DestinationType.UserFolder;
+				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.LocalFolder: return DestinationType.DefaultFolder;
 				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.DestinationType.SharePoint: return DestinationType.SharePoint;
 
 				default:
@@ -414,13 +414,13 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 			// A disabled integration always maps to None, whatever IntegrationType the server
 			// sent, so an unknown type only throws when integration is enabled.
 			if (!integrationEnabled)
-				return IntegrationDestinationType.None;
+				return IntegrationDestinationType.NotApply;
 		
 			switch (integrationType)
 			{
-				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.IntegrationType.Filesystem: return IntegrationDestinationType.Filesystem;
+				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.IntegrationType.Filesystem: return IntegrationDestinationType.Folder;
 				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.IntegrationType.Ftp: return IntegrationDestinationType.Ftp;
-				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.IntegrationType.SharePoint: return IntegrationDestinationType.SharePoint;
+				case tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.IntegrationType.SharePoint: return IntegrationDestinationType.Api;
 
 				default:
 					throw new InvalidEnumArgumentException("Invalid value on ScanFlow IntegrationType");
@@ -512,7 +512,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 								Identification = scanFlowStepSentFromServet.Identification,
 								AutomaticFileName = scanFlowStepSentFromServet.DigitalizationFileSettings.AutomaticFileName,
 								CustomFileName = scanFlowStepSentFromServet.DigitalizationFileSettings.CustomFileName,
-								DigitalizationStepOcrType = scanFlowStepSentFromServet.DigitalizationFileSettings.DigitalizationStepOcrType,
+								DigitalizationStepOcrType = (ScanFlowDigitalizationStepOcrType)scanFlowStepSentFromServet.DigitalizationFileSettings.DigitalizationStepOcrType,
 								Order = scanFlowStepSentFromServet.Order,
 								ScanFlow = scanFlow
 							});

@@ -1,5 +1,6 @@
 using tormeTro360.Common.Sync.Domain.DomainsModule.Models;
 using tormeTro360.Common.Sync.Domain.DomainsModule.Models.V2;
+using IDomain = tormeTro360.Common.Sync.Domain.DomainsModule.Models.V2.IDomain;
 
 namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api.DomainsModule.V2.Models
 {

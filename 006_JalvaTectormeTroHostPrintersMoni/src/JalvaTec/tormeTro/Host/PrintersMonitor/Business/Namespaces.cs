@@ -18,3 +18,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.SNMP { }
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.Supplies.Sharp { }
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.SupplyListFactory { }
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.Utils { }
+
+// Namespaces of other assemblies that model files import without using any type from them. An
+// empty declaration emits nothing; it only lets those using directives resolve in this assembly.
+namespace JalvaTec.OID.Core.Model { }
+namespace JalvaTec.OID.Helpers { }
+namespace JalvaTec.tormeTro.Host.Common { }
+namespace JalvaTec.tormeTro.Host.Business.Console { }
+namespace JalvaTec.tormeTro.Host.Business.Supply { }

@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
 
         /// <summary>
         /// Holds a static lock, so only one cache sync runs at a time across all instances; the
-        /// SyncDoing parameter is set to true before running.
+        /// IsCacheSyncRunning parameter is set to true before running.
         /// </summary>
         private void StartNextSync()
         {
@@ -138,7 +138,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
 
                         using (var unitOfWork = _hostUnitOfWorkFactory.Create())
                         {
-                            var syncDoingParameter = ParameterFactory.GetParameter(Domain.ParametersModule.ParameterType.SyncDoing);
+                            var syncDoingParameter = ParameterFactory.GetParameter(Domain.ParametersModule.ParameterType.IsCacheSyncRunning);
                             syncDoingParameter.ParameterValue = Convert.ToString(true);
                             unitOfWork.Parameters.Save(syncDoingParameter);
                             unitOfWork.Commit();
@@ -161,7 +161,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                         // decides between Cancelled and Failed.
                         if (ex.InnerException != null && ex.InnerException.GetType().Equals(typeof(System.OperationCanceledException)))
                         {
-                            _onGoingSync.ExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelled);
+                            _onGoingSync.ExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled);
                             _logger.InfoFormat("A sincronia foi cancelada.");
                         }
                         else
@@ -181,13 +181,13 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                 finally
                 {
                     _isSyncRunning = false;
-                    // SyncDoing is reset to false only when nothing else is queued, so it stays
+                    // IsCacheSyncRunning is reset to false only when nothing else is queued, so it stays
                     // true between back-to-back syncs.
                     if (_syncQueue.Count == 0)
                     {
                         using (var unitOfWork = _hostUnitOfWorkFactory.Create())
                         {
-                            var syncDoingParameter = ParameterFactory.GetParameter(Domain.ParametersModule.ParameterType.SyncDoing);
+                            var syncDoingParameter = ParameterFactory.GetParameter(Domain.ParametersModule.ParameterType.IsCacheSyncRunning);
                             syncDoingParameter.ParameterValue = Convert.ToString(false);
                             unitOfWork.Parameters.Save(syncDoingParameter);
                             unitOfWork.Commit();
@@ -212,13 +212,13 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                 else
                     _logger.DebugFormat("syncexecutioninfo {0} - {1}", syncExecutionInfo.CacheType.ToString(), syncExecutionInfo.Status.ToString());
 
-                // Executing counts as completed here, as does having no stored status at all being
+                // Processing counts as completed here, as does having no stored status at all being
                 // false.
                 return (syncExecutionInfo != null &&
                 (syncExecutionInfo.Status == CacheSyncStatus.Failed ||
-                 syncExecutionInfo.Status == CacheSyncStatus.Cancelled ||
-                 syncExecutionInfo.Status == CacheSyncStatus.Finished ||
-                 syncExecutionInfo.Status == CacheSyncStatus.Executing
+                 syncExecutionInfo.Status == CacheSyncStatus.Canceled ||
+                 syncExecutionInfo.Status == CacheSyncStatus.FinishedSuccessfully ||
+                 syncExecutionInfo.Status == CacheSyncStatus.Processing
                  )
                  );
             }

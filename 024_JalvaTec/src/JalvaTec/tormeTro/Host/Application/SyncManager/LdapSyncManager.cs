@@ -181,7 +181,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                     // When the server is unavailable, the status stays Executing and only the send
                     // step is queued again at priority -1, so results already gathered are resent
                     // without a new LDAP read.
-                    if (ex.Type == Portal360ServerApiExceptionType.ServerNotAvailable)
+                    if (ex.Type == Portal360ServerApiExceptionType.DatabaseUnderMaintenance)
                     {
                         _logger.InfoFormat("Falha ao executar sincronia. Servidor indisponível - Exception: {0}", ex);
                         _onGoingSync.ExecutionInfo.UpdateStatus(SyncStatus.Executing);

@@ -137,10 +137,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
                     newInstance = DevelopStatistics.GetDevelopInstance(printerDevice); break;
                 case "linux":
                     // A "linux" system description is checked against a private OID that
-                    // identifies Riso. Manufacturer is set to Riso even when that check fails.
+                    // identifies Riso; any other "linux" device is handled as an unknown maker.
                     if (SnmpHelper.GetResponse(".1.3.6.1.4.1.24807.1.2.1.1.1.0", printerDevice).ToString().ToLower().Contains("riso"))
                         newInstance = RisoStatistics.GetRisoInstance(printerDevice);
-                    else newInstance = null;
+                    else goto default;
                     printerDevice.Manufacturer = "Riso"; break;
                 case "riso":
                     newInstance = RisoStatistics.GetRisoInstance(printerDevice); break;
@@ -157,7 +157,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
                         newInstance = HPStatistics.GetHPInstance(printerDevice);
                         break;
                     }
-                    newInstance = null; break;
+                    goto default;
                 case "infotec":
                     newInstance = InfotecStatistics.GetInfotectInstance(printerDevice); break;
                 case "sato":

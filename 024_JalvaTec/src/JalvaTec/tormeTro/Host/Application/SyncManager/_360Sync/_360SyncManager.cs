@@ -4,6 +4,7 @@ using JalvaTec.tormeTro.Host._360.Domain.ServerSyncModule;
 using JalvaTec.tormeTro.Host._360.Domain.SettingsModule;
 using JalvaTec.tormeTro.Host._360.Domain.Exceptions;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
+using JalvaTec.tormeTro.Host.Domain.Interfaces.ApiHelpers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServices;
 using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 using tormeTro.Host.Antares.Application.Interfaces;
@@ -284,14 +285,5 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager._360Sync
             _logger.Debug($"Salvando SyncExecutionInfo {syncInfo.SyncExecutionInfoID}");
             _syncService.SaveSyncExecutionInfo(syncInfo);
         }
-    }
-
-    /// <summary>
-    /// Tells the caller whether a run started and which execution record to follow.
-    /// </summary>
-    public class StartSyncResultModel
-    {
-        public bool Success { get; set; }
-        public int SyncInfoID { get; set; }
     }
 }

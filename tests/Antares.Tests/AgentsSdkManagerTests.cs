@@ -1,0 +1,87 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CloudServices;
+using JalvaTec.tormeTro.Host.Business;
+using tormeTro.Host.Antares.Application.Agents;
+using tormeTro.Host.Antares.Infra.Framework.AgentsSDK;
+using tormeTro.Host.Infra.Services.Manager;
+using Xunit;
+
+namespace Antares.Tests
+{
+    public class AgentsSdkManagerTests : IDisposable
+    {
+        private readonly string _data = Path.Combine(HostEnvironment.Init(), "cloud-" + Guid.NewGuid().ToString("N"));
+        private readonly CloudServer _cloud;
+
+        public AgentsSdkManagerTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_data, "antares", "organizations"));
+            Directory.CreateDirectory(Path.Combine(_data, "agent-sdk"));
+            File.WriteAllText(Path.Combine(_data, "agent-sdk", "endpoints.json"),
+                "{\"SDKApiEndPoint\":\"{self}agent-sdk/\",\"LogsApiEndPoint\":\"{self}agent-sdk/logs/\",\"SignalRApiEndpoint\":\"\"}");
+            File.WriteAllText(Path.Combine(_data, "agent-sdk", "settings.json"),
+                "{\"HeartBeatFrequencyInMinutes\":1,\"HostMonitoringFrequencyInMinutes\":5,\"BufferEventsFrequencyInMinutes\":5,\"Level\":4,\"IsEnabled\":true}");
+            _cloud = new CloudServer(_data);
+            _cloud.Start(0);
+        }
+
+        public void Dispose()
+        {
+            _cloud.Dispose();
+        }
+
+        private void RegisterOrganization(string enterpriseKey, Guid organizationId, string tenantName)
+        {
+            File.WriteAllText(Path.Combine(_data, "antares", "organizations", enterpriseKey + ".json"),
+                "{\"id\":\"" + organizationId + "\",\"tenantName\":\"" + tenantName + "\"}");
+        }
+
+        [Fact]
+        public void SetupStartsTheSdkAndSendsAHeartbeatOnlyOnceAnEnterpriseKeyIsSet()
+        {
+            // The helper is one per process and keeps the address of its first caller: the
+            // platform address is set here to the stand-in, as the manager's own would be.
+            var helper = AgentsSdkHelper.GetInstance(
+                ServicesHelper.GetServiceNameByProcess(Process.GetCurrentProcess().ProcessName), _cloud.BaseAddress);
+            var manager = new AgentsSdkManager(new AgentsSdkLegacyService(_cloud.BaseAddress));
+            var organizationId = Guid.NewGuid();
+            RegisterOrganization("test-enterprise-key", organizationId, "tenant-one");
+
+            Settings.MPSEnterpriseKey = string.Empty;
+            manager.Setup();
+
+            Assert.False(helper.AgentStarted);
+            Assert.Empty(_cloud.Received);
+
+            Settings.MPSEnterpriseKey = "test-enterprise-key";
+            manager.Setup();
+
+            Assert.True(helper.AgentStarted);
+            var registration = _cloud.Received.Single(r => r.Path == "agent-sdk/v1/auth").BodyAsObject();
+            Assert.Equal(organizationId.ToString(), (string)registration["OrganizationId"]);
+            Assert.Equal("tenant-one", (string)registration["TenantName"]);
+            Assert.True(SpinWait.SpinUntil(() => _cloud.Received.Any(r => r.Method == "PUT" && r.Path == "agent-sdk/v1/agentservices/heartbeat"),
+                TimeSpan.FromSeconds(30)));
+        }
+
+        [Fact]
+        public void KeysAreUpdatedWhenOnlyTheTenantChanges()
+        {
+            var organizationId = Guid.NewGuid();
+            RegisterOrganization("second-test-key", organizationId, "tenant-renamed");
+            Settings.MPSEnterpriseKey = "second-test-key";
+            Parameters.Set("AntaresAgentKeys", "{\"OrganizationId\":\"" + organizationId + "\",\"TenantName\":\"tenant-old\"}");
+            var service = new AgentsSdkLegacyService(_cloud.BaseAddress);
+
+            var keys = service.GetUpdatedKeys();
+
+            Assert.True(service.AgentKeysHasBeenUpdated);
+            Assert.Equal("tenant-renamed", keys.TenantName);
+            Assert.Contains("tenant-renamed", Parameters.Get("AntaresAgentKeys"));
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace tormeTro360.Common.Sync.Domain.ConfigurationsModule.Models
+{
+    /// <summary>
+    /// Contract of the 360 sync API object read into the host's model of the same shape.
+    /// </summary>
+    public interface ISaveTonerConfiguration
+    {
+        bool HasDefaultSavingPercentage { get; set; }
+        int DefaultSavingPercentage { get; set; }
+        SaveTonerConfigurationType ConfigurationType { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models
+{
+    /// <summary>
+    /// Contract of the 360 sync API object read into the host's model of the same shape.
+    /// </summary>
+    public interface IDigitalizationFileSettings
+    {
+        bool AutomaticFileName { get; set; }
+        string CustomFileName { get; set; }
+    }
+}

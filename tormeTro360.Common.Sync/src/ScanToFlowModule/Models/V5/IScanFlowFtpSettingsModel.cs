@@ -1,0 +1,17 @@
+namespace tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5
+{
+    /// <summary>
+    /// Contract of the 360 sync API object read into the host's model of the same shape.
+    /// </summary>
+    public interface IScanFlowFtpSettingsModel
+    {
+        int ID { get; set; }
+        string Address { get; set; }
+        int Port { get; set; }
+        ScanFlowFtpEncryptionMode EncryptionMode { get; set; }
+        bool UseAnonymousUser { get; set; }
+        string Domain { get; set; }
+        string User { get; set; }
+        string Password { get; set; }
+    }
+}

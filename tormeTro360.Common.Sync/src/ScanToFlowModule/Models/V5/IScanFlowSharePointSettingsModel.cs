@@ -1,0 +1,13 @@
+namespace tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5
+{
+    /// <summary>
+    /// Contract of the 360 sync API object read into the host's model of the same shape.
+    /// </summary>
+    public interface IScanFlowSharePointSettingsModel
+    {
+        int ID { get; set; }
+        string ServerUrl { get; set; }
+        string User { get; set; }
+        string Password { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace tormeTro360.Common.Sync.Domain.UsersModule.Models
+{
+    /// <summary>
+    /// Contract of the 360 sync API object read into the host's model of the same shape.
+    /// </summary>
+    public interface IMergedUser
+    {
+        int MainUserID { get; set; }
+        IEnumerable<int> UserIDs { get; set; }
+    }
+}
