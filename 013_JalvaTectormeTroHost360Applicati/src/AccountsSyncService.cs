@@ -196,7 +196,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var uow = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Buscando ID da sincronia de contas.");
-                var parameter = uow.Parameters.Retrieve(ParameterType.AccountsSyncControlId);
+                var parameter = uow.Parameters.Retrieve(ParameterType.CacheAccountsControlID);
                 var accountsSyncControlId = int.Parse(parameter.ParameterValue);
                 parameter.ParameterValue = (++accountsSyncControlId).ToString();
                 uow.Parameters.Save(parameter);

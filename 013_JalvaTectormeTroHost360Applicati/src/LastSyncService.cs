@@ -79,15 +79,15 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         {
             switch (parameterType)
             {
-                case ParameterType.PrintersRulesLastSyncDate:
-                case ParameterType.PullPrintersLastSyncDate:
-                case ParameterType.PrintLoggerLastSyncDate:
-                case ParameterType.NotReleasesSyncedPrintLoggerLastSyncDate:
-                case ParameterType.RemainingPrintLoggerLastSyncDate:
-                case ParameterType.PrintersProfilesRulesLastSyncDate:
-                case ParameterType.PrintersConfigModulesConfigurationsLastSyncDate:
-                case ParameterType.MergedUsersLastSyncDate:
-                case ParameterType.DisablePrinterAccountingRulesLastSyncDate:
+                case ParameterType.AccountsLastSyncDate:
+                case ParameterType.UsersLastSyncDate:
+                case ParameterType.UserGroupsLastSyncDate:
+                case ParameterType.UserSelectableAccountsLastSyncDate:
+                case ParameterType.PrintersLastSyncDate:
+                case ParameterType.PolicyMembersLastSyncDate:
+                case ParameterType.ScanFlowMembersLastSyncDate:
+                case ParameterType.SaveTonerRulePrinterMembersLastSyncDate:
+                case ParameterType.SaveTonerRuleManufacturerFilterMembersLastSyncDate:
                     return true;
             }
             return false;

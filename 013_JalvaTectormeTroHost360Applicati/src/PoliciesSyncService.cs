@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
             // Only changes since this date are requested, so a member whose key is already stored
             // is skipped by SavePolicyMembers rather than updated.
-            DateTime lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.ChangedPolicyMemberDCSync);
+            DateTime lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.PolicyMembersLastSyncDate);
 
             _logger.Info("Buscando membros de política no servidor.");
 
@@ -185,7 +185,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             // The cursor advances to the server's ReportDate, not to local time, and only after
             // the adds and deletes have returned. If either throws, the same window is fetched
             // again on the next run.
-            _lastSyncService.SaveLastSyncDate(ParameterType.ChangedPolicyMemberDCSync, serverChangesReport.ReportDate);
+            _lastSyncService.SaveLastSyncDate(ParameterType.PolicyMembersLastSyncDate, serverChangesReport.ReportDate);
 
             _agentSdkManager.LogInformation("Sync of portal 360 policy members completed successfully.");
             _logger.Info("Sincronia de membros de política do portal 360 concluída com sucesso.");
@@ -432,7 +432,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (IHost360UnitOfWork unitOfWork = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
-                pageSize = int.Parse(unitOfWork.Parameters.Retrieve(ParameterType.PolicyMemberSyncPageSize).ParameterValue);
+                pageSize = int.Parse(unitOfWork.Parameters.Retrieve(ParameterType.PolicyMembersSyncPageSize).ParameterValue);
                 _logger.DebugFormat("Tamanho da página: {0}.", pageSize);
             }
 

@@ -37,7 +37,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         /// </summary>
         public void SynchronizePrintApplications(_360SyncExecutionInfo syncInfo)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizePrintApplications);
+            syncInfo.ChangeCurrentStep(_360SyncStep.PrintApplications);
             SynchronizePrintApplications();
         }
 

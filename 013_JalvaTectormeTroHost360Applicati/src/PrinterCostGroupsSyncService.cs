@@ -36,7 +36,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         /// </summary>
         public void SynchronizePrinterCostGroups(_360SyncExecutionInfo syncInfo)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizePrinterGroups);
+            syncInfo.ChangeCurrentStep(_360SyncStep.PrinterCostGroups);
             SynchronizePrinterCostGroups();
         }
 
@@ -133,7 +133,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var unitOfWork = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Buscando ID da sincronia de grupos de impressroas.");
-                var control = unitOfWork.Parameters.Retrieve(ParameterType.PrinterCostGroupsSyncId);
+                var control = unitOfWork.Parameters.Retrieve(ParameterType.CachePrinterCostGroupsControlID);
 
                 // The parameter must hold an integer string; a missing or non-numeric value throws
                 // here after the groups are already saved.

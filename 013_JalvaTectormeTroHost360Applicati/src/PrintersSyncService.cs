@@ -36,7 +36,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
 		}
 
 		public void DownloadPrinters(_360SyncExecutionInfo syncInfo) {
-			syncInfo.ChangeCurrentStep(_360SyncStep.PrintersSynchronization);
+			syncInfo.ChangeCurrentStep(_360SyncStep.Printers);
 
 			DownloadPrinters();
 		}
@@ -46,7 +46,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
 
 			_logger.Info("Iniciando download de impressoras do portal 360.");
 
-			var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.LastPrintersDownloadSync);
+			var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.PrintersLastSyncDate);
 			var syncPageSize = GetPrintersSyncPageSize();
 			var token = _identityService.GetToken();
 
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
 
 			// Saved only after every change is applied; if any earlier step throws, the next run
 			// asks again from the previous date.
-			_lastSyncService.SaveLastSyncDate(ParameterType.LastPrintersDownloadSync, serverChangesReport.ReportDate);
+			_lastSyncService.SaveLastSyncDate(ParameterType.PrintersLastSyncDate, serverChangesReport.ReportDate);
 
 			_logger.Info("Atualizando ID de controle de impressoras no banco de dados.");
 
@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
 			using(var uow = _host360UnitOfWorkFactory.Create()) {
 				_logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
 
-				var parameter = uow.Parameters.Retrieve(ParameterType.HostPrintersSyncPageSize);
+				var parameter = uow.Parameters.Retrieve(ParameterType.PrintersSyncPageSize);
 
 				// Throws if the parameter value is not an integer.
 				pageSize = int.Parse(parameter.ParameterValue);
@@ -276,7 +276,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
 
 				// Holds an integer counter stored as text. Example: "41" is saved as "42". It
 				// throws if the value is not numeric.
-				var parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.PrintersConsolidationOperationNumber);
+				var parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.CachePrintersControlID);
 				var consolidationSyncId = int.Parse(parameter.ParameterValue);
 
 				parameter.ParameterValue = (++consolidationSyncId).ToString();

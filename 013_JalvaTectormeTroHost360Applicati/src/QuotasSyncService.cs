@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
             switch (quotaBalanceUnitType)
             {
-                case QuotaBalanceUnitType.Page:
+                case QuotaBalanceUnitType.TotalPages:
                     _logger.Info("Buscando cotas por página no servidor 360.");
                     quotasResult = _quotasApiService.GetTotalPageQuotas(hostID, quotasChunkSize);
                     break;
@@ -142,11 +142,11 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
                 {
                     // The two stale-debit errors end the upload quietly, without deleting the
                     // debits that were not sent. Any other portal error is rethrown.
-                    if (e.Type == Portal360ServerApiExceptionType.StaledBalanceSettingsDebit)
+                    if (e.Type == Portal360ServerApiExceptionType.QuotaObjectTypeHasChanged)
                     {
                         _logger.Info("Tipo de objeto da cota alterado no Portal360. Débitos obsoletos não serão enviados.");
                     }
-                    else if (e.Type == Portal360ServerApiExceptionType.StaledPrinterQuotaDebit)
+                    else if (e.Type == Portal360ServerApiExceptionType.QuotasDisabled)
                     {
                         _logger.Info("Cotas foram desativadas no Portal360. Débitos obsoletos não serão enviados.");
                     }
@@ -364,7 +364,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var unitOfWork = _hostUnitOfWorkFactory.Create())
             {
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
-                quotasChunkSize = int.Parse(unitOfWork.Parameters.Retrieve(JalvaTec.tormeTro.Host.Domain.ParametersModule.ParameterType.Portal360SyncQuotasChunkSize).ParameterValue);
+                quotasChunkSize = int.Parse(unitOfWork.Parameters.Retrieve(JalvaTec.tormeTro.Host.Domain.ParametersModule.ParameterType._360QuotasSyncPageSize).ParameterValue);
                 _logger.DebugFormat("Tamanho da página: {0}.", quotasChunkSize);
             }
 
@@ -382,7 +382,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var unitOfWork = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
-                sendDebitsChunkSize = int.Parse(unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.ChunckSize).ParameterValue);
+                sendDebitsChunkSize = int.Parse(unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.SendDebitsChunkSize).ParameterValue);
                 _logger.DebugFormat("Quantidade de débitos por chamada: {0}.", sendDebitsChunkSize);
             }
 

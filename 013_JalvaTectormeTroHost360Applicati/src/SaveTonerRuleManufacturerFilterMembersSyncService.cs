@@ -44,7 +44,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         public void SyncMembers(_360SyncExecutionInfo syncInfo)
         {
             // The current step is recorded on the shared execution info before any work starts.
-            syncInfo.ChangeCurrentStep(_360SyncStep.SaveTonerRuleManufacturerFilterMembersSync);
+            syncInfo.ChangeCurrentStep(_360SyncStep.SaveTonerRuleMembers);
             SyncMembers();
         }
 
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             // The stored date is the server's report date, not the local clock, and it is written
             // only after both saving and deleting have finished. If either step throws, the date
             // stays where it was, so the next run fetches the same changes again.
-            _lastSyncService.SaveLastSyncDate(ParameterType.SaveToner360Member_LastSync, manufacturerFilterServerChangesReport.ReportDate);
+            _lastSyncService.SaveLastSyncDate(ParameterType.SaveTonerRuleManufacturerFilterMembersLastSyncDate, manufacturerFilterServerChangesReport.ReportDate);
 
             _agentSdkManager.LogInformation("Sync of filters by manufacturer member of the toner saving rules with portal 360 completed.");
 
@@ -172,7 +172,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
             // The last sync date sets the window of server changes to fetch, which makes each run
             // incremental.
-            var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.SaveToner360Member_LastSync);
+            var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.SaveTonerRuleManufacturerFilterMembersLastSyncDate);
 
             _logger.Info("Buscando membros no servidor.");
             return _saveTonerRulesApiService.GetManufacturerFilterRuleMembers(lastSyncDate, pageSize, identityToken);
@@ -216,7 +216,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var db = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
-                var parameter = db.Parameters.Retrieve(ParameterType.SaveToner360Member_PageSize);
+                var parameter = db.Parameters.Retrieve(ParameterType.SaveTonerRuleManufacturerFilterMembersSyncPageSize);
                 // The parameter must hold an integer. A non-numeric value throws here, before the
                 // server is called and before anything is written.
                 pageSize = int.Parse(parameter.ParameterValue);

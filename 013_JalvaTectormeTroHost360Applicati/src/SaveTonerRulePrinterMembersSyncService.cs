@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
 		public void SyncMembers(_360SyncExecutionInfo syncInfo) 
 		{
-			syncInfo.ChangeCurrentStep(_360SyncStep.SyncSaveTonerRulePrinterMembers);
+			syncInfo.ChangeCurrentStep(_360SyncStep.SaveTonerRuleMembers);
 
 			SyncMembers();
 		}
@@ -72,7 +72,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
 			// The report's own date is stored rather than the local clock, so the next request
 			// starts from the portal's view of time.
-			_lastSyncService.SaveLastSyncDate(ParameterType.LastSaveTonerRuleMembersDate, printerServerChangesReport.ReportDate);
+			_lastSyncService.SaveLastSyncDate(ParameterType.SaveTonerRulePrinterMembersLastSyncDate, printerServerChangesReport.ReportDate);
 
 			_agentSdkManager.LogInformation("Sync of printers member of the toner saving rules with portal 360 completed.");
 			_logger.Info("Sincronia de impressoras membro das regras de economia de toner com o portal 360 concluída.");
@@ -159,7 +159,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 			// The page size and last sync date are read from stored parameters. The API call uses
 			// them to fetch only changes since that date.
 			var pageSize = GetRuleMembersSyncPageSize();
-			var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.LastSaveTonerRuleMembersDate);
+			var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.SaveTonerRulePrinterMembersLastSyncDate);
 			_logger.Info("Buscando membros no servidor.");
 
 			return _saveTonerRulesApiService.GetPrinterRuleMembers(lastSyncDate, pageSize, identityToken);
@@ -211,7 +211,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 				_logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
 				// Throws if the stored parameter is not a valid integer, which aborts the whole
 				// member sync.
-				pageSize = int.Parse(host360UnitOfWork.Parameters.Retrieve(ParameterType.PrinterMembersSaveTonerRuleSyncPageSize).ParameterValue);
+				pageSize = int.Parse(host360UnitOfWork.Parameters.Retrieve(ParameterType.SaveTonerRulePrinterMembersSyncPageSize).ParameterValue);
 				_logger.DebugFormat("Tamanho da página: {0}.", pageSize);
 			}
 			return pageSize;

@@ -33,7 +33,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
 		public void SyncRules(_360SyncExecutionInfo syncInfo) 
 		{
-			syncInfo.ChangeCurrentStep(_360SyncStep.SyncSaveTonerRules);
+			syncInfo.ChangeCurrentStep(_360SyncStep.SaveTonerRules);
 			SyncRules();
 		}
 

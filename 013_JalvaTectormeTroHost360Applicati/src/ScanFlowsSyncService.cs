@@ -43,7 +43,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         {
             // The current step is recorded before the work starts, so a failure inside is reported
             // under this step. The same pattern is used by every overload that takes syncInfo.
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizeScanFlowsLicenseDevices);
+            syncInfo.ChangeCurrentStep(_360SyncStep.ScanFlowLicenseDevices);
             SynchronizeLicenseDevices(apiVersion);
         }
 
@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
         public void SynchronizeFlows(_360SyncExecutionInfo syncInfo, ApiVersion apiVersion)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizeScanFlows);
+            syncInfo.ChangeCurrentStep(_360SyncStep.ScanFlows);
             SynchronizeFlows(apiVersion);
         }
 
@@ -173,7 +173,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
         public void SynchronizeFlowMembers(_360SyncExecutionInfo syncInfo, ApiVersion apiVersion)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizeScanFlowMembers);
+            syncInfo.ChangeCurrentStep(_360SyncStep.ScanFlowMembers);
             SynchronizeFlowMembers(apiVersion);
         }
 
@@ -185,7 +185,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             _logger.Info(@"Buscando parâmetros de configurações de sincronia no banco de dados.");
             var scanFlowMembersSyncPageSize = GetScanFlowMembersSyncPageSize();
             var token = _identityService.GetToken();
-            var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.LastScanFlowMembersSync);
+            var lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.ScanFlowMembersLastSyncDate);
 
             _logger.Info(@"Buscando membros de ScanFlows no servidor.");
             // The server returns only the member changes since lastSyncDate, paged by the
@@ -214,7 +214,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             // The saved sync point is the server's ReportDate, not the local clock. It is written
             // only after the saves and deletes have finished. If anything earlier throws, the date
             // is not advanced and the next run asks for the same changes again.
-            _lastSyncService.SaveLastSyncDate(ParameterType.LastScanFlowMembersSync, serverChangesReport.ReportDate);
+            _lastSyncService.SaveLastSyncDate(ParameterType.ScanFlowMembersLastSyncDate, serverChangesReport.ReportDate);
 
             _agentSdkManager.LogInformation(@"Sync of ScanFlows members with portal 360 completed successfully.");
             _logger.Info(@"Sincronia de membros de ScanFlows do portal 360 concluída com sucesso.");
@@ -222,7 +222,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
         public void SynchronizeScanFlowFtpSettings(_360SyncExecutionInfo syncInfo, ApiVersion apiVersion)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizeScanFlowFtpSettings);
+            syncInfo.ChangeCurrentStep(_360SyncStep.ScanFlowFtpSettings);
             SynchronizeScanFlowFtpSettings(apiVersion);
         }
 
@@ -292,7 +292,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
         public void SynchronizeScanFlowSharePointSettings(_360SyncExecutionInfo syncInfo, ApiVersion apiVersion)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SynchronizeScanFlowSharePointSettings);
+            syncInfo.ChangeCurrentStep(_360SyncStep.ScanFlowSharePointSettings);
             SynchronizeScanFlowSharePointSettings(apiVersion);
         }
 
@@ -424,7 +424,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             {
                 // Permissions and images are not loaded, because the users are needed here only as
                 // references for new members.
-                return unitOfWork.Users.RetrieveManyByPrimaryKeyDC(userPrimarykeys.Distinct().ToList(), bringPermissions: false, bringImage: false).ToList();
+                return unitOfWork.Users.RetrieveManyByPrimaryKeyDC(userPrimarykeys.Distinct().ToList(), includePhysicalIdentifiers: false, includeSelectableAccounts: false).ToList();
             }
         }
 

@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var uow = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Buscando ID da sincronia de parâmetros do servidor.");
-                var parameterInstanceId = uow.Parameters.Retrieve(ParameterType.ServerParametersSyncId);
+                var parameterInstanceId = uow.Parameters.Retrieve(ParameterType.CacheServerParametersControlID);
                 var newParameterInstanceId = int.Parse(parameterInstanceId.ParameterValue) + 1;
                 parameterInstanceId.ParameterValue = $"{newParameterInstanceId}";
                 uow.Parameters.Save(parameterInstanceId);

@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         /// </summary>
         public void SynchronizeUserGroups(_360SyncExecutionInfo syncInfo)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SyncUserGroups);
+            syncInfo.ChangeCurrentStep(_360SyncStep.UserGroups);
             SynchronizeUserGroups();
         }
 

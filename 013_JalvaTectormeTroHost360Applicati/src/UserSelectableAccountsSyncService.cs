@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         /// </summary>
         public void SynchronizeUserSelectableAccounts(_360SyncExecutionInfo syncInfo)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SyncUserSelectableAccounts);
+            syncInfo.ChangeCurrentStep(_360SyncStep.UserSelectableAccounts);
             SynchronizeUserSelectableAccounts();
         }
 
@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
                 // Users are added only when the resulting type is Allowed. For any other type, the
                 // list is not touched here.
-                if (accountOnDb.SelectionType == AccountSelectionType.Allowed)
+                if (accountOnDb.SelectionType == AccountSelectionType.AllowedUsers)
                 {
                     foreach (var userOnServer in accountOnServer.SelectionAllowedUsers)
                     {
@@ -204,7 +204,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var hostUnitOfWork = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
-                pageSize = int.Parse(hostUnitOfWork.Parameters.Retrieve(ParameterType.UserSelectableAccountSyncPageSize).ParameterValue);
+                pageSize = int.Parse(hostUnitOfWork.Parameters.Retrieve(ParameterType.UserSelectableAccountsSyncPageSize).ParameterValue);
                 _logger.DebugFormat("Tamanho da página: {0}.", pageSize);
             }
             return pageSize;

@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
         /// </summary>
         public void SynchronizeUsers(_360SyncExecutionInfo syncInfo)
         {
-            syncInfo.ChangeCurrentStep(_360SyncStep.SyncUsers);
+            syncInfo.ChangeCurrentStep(_360SyncStep.Users);
             SynchronizeUsers();
         }
 
@@ -64,7 +64,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             _logger.Info("Iniciando sincronia de usuários com o portal 360.");
 
             _logger.Info("Buscando parâmetros de configurações de sincronia no banco de dados.");
-            DateTime lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.USERS_SYNC_DATE);
+            DateTime lastSyncDate = _lastSyncService.GetLastSyncDate(ParameterType.UsersLastSyncDate);
             int serverCallPageSize = GetUsersSyncPageSize();
             string token = _identityService.GetToken();
 
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
 
             // Stores the server's report date rather than local time, so the next request starts
             // from the server's own point in time.
-            _lastSyncService.SaveLastSyncDate(ParameterType.USERS_SYNC_DATE, usersServerChangesReport.ReportDate);
+            _lastSyncService.SaveLastSyncDate(ParameterType.UsersLastSyncDate, usersServerChangesReport.ReportDate);
             
             _agentSdkManager.LogInformation("Sync of users with portal 360 successfully completed.");
             _logger.Info("Sincronia de usuários com o portal 360 concluída com sucesso.");
@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             using (var uow = _host360UnitOfWorkFactory.Create())
             {
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
-                serverCallPageSize = int.Parse(uow.Parameters.Retrieve(ParameterType.SERVER_CALL_USERS_PAGE_SIZE).ParameterValue);
+                serverCallPageSize = int.Parse(uow.Parameters.Retrieve(ParameterType.UsersSyncPageSize).ParameterValue);
                 _logger.DebugFormat("Tamanho da página: {0}.", serverCallPageSize);
             }
 

@@ -223,7 +223,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
             {
                 // The interval is stored as text. A missing or non-numeric value throws here
                 // instead of falling back to a default.
-                syncInterval = int.Parse(uow.Parameters.Retrieve(ParameterType.Jalrovik360SyncInterval).ParameterValue);
+                syncInterval = int.Parse(uow.Parameters.Retrieve(ParameterType.SyncIntervalMinutes).ParameterValue);
             }
 
             var lastSyncInfo = GetLastSyncExecutionInfo();
@@ -242,7 +242,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
             _logger.Debug("Buscando intervalo de sincronia com 360 no banco de dados.");
             using (var uow = _host360UnitOfWorkFactory.Create())
             {
-                return int.Parse(uow.Parameters.Retrieve(ParameterType.Jalrovik360SyncInterval).ParameterValue);
+                return int.Parse(uow.Parameters.Retrieve(ParameterType.SyncIntervalMinutes).ParameterValue);
             }
         }
 
@@ -255,7 +255,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
             _logger.Debug("Salvando configuração de novo intervalo de sincronia com 360 no banco de dados.");
             using (var uow = _host360UnitOfWorkFactory.Create())
             {
-                var intervalParameter = uow.Parameters.Retrieve(ParameterType.Jalrovik360SyncInterval);
+                var intervalParameter = uow.Parameters.Retrieve(ParameterType.SyncIntervalMinutes);
                 intervalParameter.ParameterValue = intervalMinutes.ToString();
                 uow.Parameters.Save(intervalParameter);
                 uow.Commit();

@@ -91,6 +91,13 @@ namespace Mps.Tests
         public void Dispose()
         {
             Cloud.Dispose();
+            try
+            {
+                Directory.Delete(Folder, true);
+            }
+            catch (IOException)
+            {
+            }
         }
     }
 

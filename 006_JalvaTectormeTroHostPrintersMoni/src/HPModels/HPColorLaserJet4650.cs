@@ -3,7 +3,7 @@ using JalvaTec.tormeTro.Host.Business;
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
 {
     /// <summary>
-    /// HP Color LaserJet 4650: successor of the 4600 with the same MIB, read the same way.
+    /// HP Color LaserJet 4650: same family as the 4600, read the same way.
     /// </summary>
     class HPColorLaserJet4650 : HPColorLaserJet4600
     {

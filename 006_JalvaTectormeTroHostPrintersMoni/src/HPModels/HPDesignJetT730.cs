@@ -3,7 +3,7 @@ using JalvaTec.tormeTro.Host.Business;
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
 {
     /// <summary>
-    /// HP DesignJet T730: same product pages as the DesignJet T530, read the same way.
+    /// HP DesignJet T730: same family as the DesignJet T530, read the same way.
     /// </summary>
     class HPDesignJetT730 : DesignJetT530
     {

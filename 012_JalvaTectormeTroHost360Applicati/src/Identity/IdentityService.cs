@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
             
             _logger.Debug("Verificando existência do secret");
             var secretParam = _hostUnitOfWorkFactory.Create()
-                                            .Parameters.Retrieve(ParameterType.Portal360Secret);
+                                            .Parameters.Retrieve(ParameterType.HostSecret);
 
             // Registration runs only while no secret is stored; once one is present the method
             // does nothing, so clearing the secret is what triggers a fresh registration.
@@ -72,7 +72,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
                     // The secret parameter is read again inside this unit of work so it is saved
                     // through the same context that commits it, rather than through the one used
                     // for the first check.
-                    secretParam = uow.Parameters.Retrieve(ParameterType.Portal360Secret);
+                    secretParam = uow.Parameters.Retrieve(ParameterType.HostSecret);
                     secretParam.ParameterValue = secret;
                     uow.Parameters.Save(secretParam);
                     uow.Commit();
@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
 
             _logger.Debug("Buscando Token no banco de dados");
             var tokenParam = _hostUnitOfWorkFactory.Create()
-                                            .Parameters.Retrieve(ParameterType.Portal360Token);
+                                            .Parameters.Retrieve(ParameterType.HostIdentityToken);
 
             // A token is generated only when none is stored; UpdateToken is the path that always
             // replaces it.
@@ -119,7 +119,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
         {
             using (var uow = _hostUnitOfWorkFactory.Create())
             {
-                var secretParam = uow.Parameters.Retrieve(ParameterType.Portal360Secret);
+                var secretParam = uow.Parameters.Retrieve(ParameterType.HostSecret);
                 // The registry is consulted only when the database secret is blank, so a stored
                 // database value always takes precedence over the registry copy.
                 if (string.IsNullOrWhiteSpace(secretParam.ParameterValue))
@@ -135,7 +135,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
         public string GetToken()
         {
             _logger.Info("Buscando token no banco de dados");
-            var token = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.Portal360Token).ParameterValue;
+            var token = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.HostIdentityToken).ParameterValue;
             if (!string.IsNullOrWhiteSpace(token))
             {
                 // The stored token is the whole serialized Identity object, and only its
@@ -157,10 +157,10 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
 
             using (var uow = _hostUnitOfWorkFactory.Create())
             {
-                var tokenParameter = uow.Parameters.Retrieve(ParameterType.Portal360Token);
+                var tokenParameter = uow.Parameters.Retrieve(ParameterType.HostIdentityToken);
                 tokenParameter.ParameterValue = string.Empty;
 
-                secretParameter = uow.Parameters.Retrieve(ParameterType.Portal360Secret);
+                secretParameter = uow.Parameters.Retrieve(ParameterType.HostSecret);
                 secretParameter.ParameterValue = string.Empty;
 
                 var uniqueKey = uow.Parameters.Retrieve(ParameterType.HostUniqueKey);
@@ -214,7 +214,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
         private void GenerateToken()
         {
             _logger.Debug("Buscando secret no banco de dados.");
-            var secret = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.Portal360Secret).ParameterValue;
+            var secret = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.HostSecret).ParameterValue;
 
             // Without a secret the host is not registered, so this throws instead of calling the
             // identity service.
@@ -231,7 +231,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Identity
             _logger.Debug("Gravando token no banco de dados.");
             using (var uow = _hostUnitOfWorkFactory.Create())
             {
-                var tokenParam = uow.Parameters.Retrieve(ParameterType.Portal360Token);
+                var tokenParam = uow.Parameters.Retrieve(ParameterType.HostIdentityToken);
                 tokenParam.ParameterValue = token;
                 uow.Parameters.Save(tokenParam);
                 uow.Commit();

@@ -113,7 +113,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Quotas
                 _logger.Debug("Conexão com o banco de dados instanciada com sucesso.");
 
                 _logger.Info("Buscando parametro HostID no banco de dados.");
-                Parameter hostIDParameterValue = host360UnitOfWork.Parameters.Retrieve(ParameterType.HOSTID);
+                Parameter hostIDParameterValue = host360UnitOfWork.Parameters.Retrieve(ParameterType.HostID);
                 // A stored value of "0" means the id has not been fetched yet. The first online
                 // call asks the central server using the strong name and caches the result.
                 if (hostIDParameterValue.ParameterValue.Equals("0", System.StringComparison.InvariantCultureIgnoreCase))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowBatchModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.DevicesModule;
 using JalvaTec.tormeTro.Host._360.Domain.UnitOfWork;
@@ -12,6 +13,7 @@ using JalvaTec.tormeTro.Host.Domain.HttpModule;
 using JalvaTec.tormeTro.Host.Domain.MailModule;
 using JalvaTec.tormeTro.Host.Domain.ScanFlowModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
+using EnvironmentSettings = JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 using SimpleImpersonation;
 
@@ -46,17 +48,17 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
             // The mail server check runs before an ID is generated or anything is stored, so a
             // batch that could never be mailed is never created.
-            if (scanFlowBatch.DestinationType == BatchDestinationType.SpecifiedEmailAddress &&
+            if (scanFlowBatch.DestinationType == BatchDestinationType.Email &&
                 string.IsNullOrWhiteSpace(_mailService.GetMailServerSettings().ServerAddress))
             {
                 _logger.Error("Servidor de e-mail não configurado no tormeTro Host.");
                 throw new InvalidDataException("@@MailServerNotConfigured");
             }
 
-            // The ID and Started status are set before the unit of work opens, so the returned
+            // The ID and New status are set before the unit of work opens, so the returned
             // Guid is the one the stored row carries.
             scanFlowBatch.GenerateBatchID();
-            scanFlowBatch.Status = ScanFlowBatchStatus.Started;
+            scanFlowBatch.Status = ScanFlowBatchStatus.New;
             _logger.Debug($"ScanFlowBatchID gerado: {scanFlowBatch.ScanFlowBatchID}");
 
             using (IHost360UnitOfWork _unitOfWork = _host360UnitOfWorkFactory.Create())
@@ -68,7 +70,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 if (scanflow == null)
                 {
                     _logger.Debug("ScanFlow Não encontrado no banco de dados");
-                    throw new ObjectNotFoundException("ScanFlow not found on database");
+                    throw new ObjNotFoundException("ScanFlow not found on database", ErrorCode.InternalServerError);
                 }
 
                 _logger.Debug("Adicionando novo lote de digitalização no banco de dados");
@@ -104,8 +106,8 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             // DestinationFolder is recorded on the entity so a later read knows which base folder,
             // and whether impersonation, applies.
             scanFlowFileToSave.DestinationFolder = isScanToFlowApi
-                ? ScanFlowFileDestinationFolder.ApplicationBin
-                : ScanFlowFileDestinationFolder.ConfiguredSharedFolder;
+                ? ScanFlowFileDestinationFolder.WorkFolder
+                : ScanFlowFileDestinationFolder.SharedFolder;
 
             _logger.Debug("Arquivo a ser salvo: " + fullFilePath);
             _logger.Debug($"Usar autenticação: {scanFlowSettings.UseAuthentication}");
@@ -139,7 +141,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 // throw.
                 if (scanFlowBatch == null) return;
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Cancelled;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Canceled;
                 _unitOfWork.ScanFlowBatches.Update(scanFlowBatch);
 
                 _unitOfWork.Commit();
@@ -203,9 +205,9 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             {
                 var scanFlowBatch = _unitOfWork.ScanFlowBatches.RetrieveByGuid(guid);
 
-                if (scanFlowBatch == null) throw new ObjectNotFoundException("ScanFlowBatch not found on database");
+                if (scanFlowBatch == null) throw new ObjNotFoundException("ScanFlowBatch not found on database", ErrorCode.InternalServerError);
 
-                // Only destination types outside Http, ApplicationFolder and Sharepoint require a
+                // Only destination types outside Api, DefaultFolder and SharePoint require a
                 // non-blank destination value.
                 if (VerifyDestinationType(scanFlowBatch) && string.IsNullOrWhiteSpace(destinationValue))
                     throw new ArgumentNullException(nameof(destinationValue),
@@ -213,19 +215,19 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
                 _logger.Debug($"{nameof(destinationValue)}: " + (destinationValue != null ? destinationValue : "API"));
 
-                // For SpecifiedEmailAddress the destination value is the address to mail and
-                // DestinationPath is left unchanged; Http matches no case and keeps both fields as
+                // For Email the destination value is the address to mail and
+                // DestinationPath is left unchanged; Api matches no case and keeps both fields as
                 // stored.
                 switch (scanFlowBatch.DestinationType)
                 {
-                    case BatchDestinationType.Email:
-                    case BatchDestinationType.ApplicationFolder:
-                    case BatchDestinationType.SharedFolder:
-                    case BatchDestinationType.Sharepoint:
+                    case BatchDestinationType.Ftp:
+                    case BatchDestinationType.DefaultFolder:
+                    case BatchDestinationType.UserFolder:
+                    case BatchDestinationType.SharePoint:
                         scanFlowBatch.EmailToSend = userEmail;
                         scanFlowBatch.DestinationPath = destinationValue;
                         break;
-                    case BatchDestinationType.SpecifiedEmailAddress:
+                    case BatchDestinationType.Email:
                         scanFlowBatch.EmailToSend = destinationValue;
                         break;
                 }
@@ -239,8 +241,8 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 // One file with OCRIsRequired true holds the whole batch in WaitingOCR; a null
                 // flag counts as false, and a batch with no files becomes Committed.
                 scanFlowBatch.Status = scanFlowFiles.Any(file => file.OCRIsRequired.HasValue && file.OCRIsRequired.Value)
-                    ? ScanFlowBatchStatus.WaitingOCR
-                    : ScanFlowBatchStatus.Committed;
+                    ? ScanFlowBatchStatus.FilesWaitingOCR
+                    : ScanFlowBatchStatus.FilesCommitted;
 
                 _unitOfWork.ScanFlowBatches.Update(scanFlowBatch);
                 _unitOfWork.Commit();
@@ -268,8 +270,8 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
         public IQueryable<ScanFlowBatch> GetApiScanFlowBatches()
         {
-            return _host360UnitOfWorkFactory.Create().ScanFlowBatches.RetrieveByDestinationTypeAndStatus(BatchDestinationType.Http,
-                ScanFlowBatchStatus.Committed).AsQueryable();
+            return _host360UnitOfWorkFactory.Create().ScanFlowBatches.RetrieveByDestinationTypeAndStatus(BatchDestinationType.Api,
+                ScanFlowBatchStatus.FilesCommitted).AsQueryable();
         }
 
         public List<ScanFlowFile> GetScanFlowFilesByBatch(Guid batchId)
@@ -283,7 +285,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 var scanFlowBatch = _unitOfWork.ScanFlowBatches.RetrieveByGuid(batchId);
 
                 if (scanFlowBatch == null)
-                    throw new ObjNotFoundException("ScanFlowBatch not found on database", ErrorCode.Default);
+                    throw new ObjNotFoundException("ScanFlowBatch not found on database", ErrorCode.InternalServerError);
 
                 scanFlowBatch.Status = ScanFlowBatchStatus.Finished;
                 _unitOfWork.ScanFlowBatches.Update(scanFlowBatch);
@@ -298,7 +300,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             file = _host360UnitOfWorkFactory.Create().ScanFlowFiles.Retrieve(scanFlowFileID);
 
             if (file == null)
-                throw new ObjNotFoundException("ScanFlowFile not found on database", ErrorCode.Default);
+                throw new ObjNotFoundException("ScanFlowFile not found on database", ErrorCode.InternalServerError);
 
             return file;
         }
@@ -313,7 +315,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
             switch (scanFlowFile.DestinationFolder)
             {
-                case ScanFlowFileDestinationFolder.ConfiguredSharedFolder:
+                case ScanFlowFileDestinationFolder.SharedFolder:
                     fullFilePath = GetFullFilePath(scanFlowSettings.SharedFolder, scanFlowFile.FileName);
 
                     if (scanFlowSettings.UseAuthentication)
@@ -322,7 +324,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                         file = ReadFileInDirectory(fullFilePath);
 
                     break;
-                case ScanFlowFileDestinationFolder.ApplicationBin:
+                case ScanFlowFileDestinationFolder.WorkFolder:
                     fullFilePath = GetFullFilePath(EnvironmentSettings.Settings.ScanToFlowWorkFolder,
                         scanFlowFile.FileName);
 
@@ -363,7 +365,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 var scanFlowBatch = _unitOfWork.ScanFlowBatches.RetrieveByGuid(scanFlowFileToSave.ScanFlowBatchID);
 
                 scanFlowFileToSave.ScanFlowBatch =
-                    scanFlowBatch ?? throw new ObjectNotFoundException("ScanFlowBatchID not found");
+                    scanFlowBatch ?? throw new ObjNotFoundException("ScanFlowBatchID not found", ErrorCode.InternalServerError);
 
                 _unitOfWork.ScanFlowFiles.Add(scanFlowFileToSave);
 
@@ -413,8 +415,8 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
         /// True when the batch's destination type requires a caller-supplied destination value.
         /// </summary>
         private bool VerifyDestinationType(ScanFlowBatch scanFlowBatch)
-            => scanFlowBatch.DestinationType != BatchDestinationType.Http &&
-               scanFlowBatch.DestinationType != BatchDestinationType.ApplicationFolder &&
-               scanFlowBatch.DestinationType != BatchDestinationType.Sharepoint;
+            => scanFlowBatch.DestinationType != BatchDestinationType.Api &&
+               scanFlowBatch.DestinationType != BatchDestinationType.DefaultFolder &&
+               scanFlowBatch.DestinationType != BatchDestinationType.SharePoint;
     }
 }

@@ -55,7 +55,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             _logger.Debug("Buscando arquivos pendentes para envio.");
             // Each element is one batch: its files grouped by a Guid key, and the batch is read
             // from the group's first file.
-            var scanFlowFilesToSend = _host360UnitOfWorkFactory.Create().ScanFlowFiles.RetrieveCommittedFilesByBatchDestinationType(BatchDestinationType.EmailBatchDestination).ToList();
+            var scanFlowFilesToSend = _host360UnitOfWorkFactory.Create().ScanFlowFiles.RetrieveCommittedFilesByBatchDestinationType(BatchDestinationType.Email).ToList();
             var scanFlowSettings = _scanFlowsService.GetScanFlowSettings();
             var workFolder = Settings.ScanToFlowWorkFolder;
 
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
             // Submitting is saved before any file work, so the status stays there if this process
             // stops before the final update.
-            scanFlowBatch.Status = ScanFlowBatchStatus.Submitting;
+            scanFlowBatch.Status = ScanFlowBatchStatus.Sending;
             _scanFlowBatchService.UpdateScanFlowBatch(scanFlowBatch);
 
             _logger.Debug("E-mail de destino: " + scanFlowBatch.EmailToSend);
@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 // file for the error folder.
                 fileInfoList.ForEach(f => _scanFlowFilesService.DeleteSuccessfulFile(f, scanFlowSettings));
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Processed;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Finished;
             }
             catch (Exception ex)
             {
@@ -126,7 +126,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, emailBody, mailServerSettings, scanFlowBatch.EmailToSend);
                 }
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Error;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 scanFlowBatch.FailureDescription = ex.ToString();
 
                 // Only files that were added to the list before the failure are moved, and a file

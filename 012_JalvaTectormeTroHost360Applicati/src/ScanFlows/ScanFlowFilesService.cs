@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 _logger.Info("Buscando configuração de limite de dias para guardar os arquivos do ScanFlow no banco de dados");
                 // The value is read as text and converted below, so a value that is not a number
                 // throws and is logged in the catch, and nothing is deleted.
-                var days = _host360UnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.LimitDaysToKeepScanFlowFiles).ParameterValue;
+                var days = _host360UnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.KeepScanFlowFilesLimitDays).ParameterValue;
 
                 var scanFlowSettings = _scanFlowsService.GetScanFlowSettings();
 
@@ -167,11 +167,11 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
         {
             var scanFlowFiles = _host360UnitOfWorkFactory.Create().ScanFlowFiles.RetrieveAllByBatchId(scanFlowBatchID);
 
-            var scanFlowFile = scanFlowFiles.FirstOrDefault(f => f.Type == ScanFlowFileType.XmlContent);
+            var scanFlowFile = scanFlowFiles.FirstOrDefault(f => f.Type == ScanFlowFileType.Xml);
             if (scanFlowFile == null)
             {
                 // A batch must have an XmlContent file record, or this throws.
-                throw new ObjNotFoundException("ScanFlowFile not found on database", ErrorCode.ScanFlowFileNotFound);
+                throw new ObjNotFoundException("ScanFlowFile not found on database", ErrorCode.BadRequest);
             }
 
 
@@ -245,13 +245,13 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 case ScanFlowFileOCRLanguage.English:
                     numLanguage = "eng";
                     break;
-                case ScanFlowFileOCRLanguage.Spain:
+                case ScanFlowFileOCRLanguage.Spanish:
                     numLanguage = "spa";
                     break;
-                case ScanFlowFileOCRLanguage.Italiano:
+                case ScanFlowFileOCRLanguage.Italian:
                     numLanguage = "ita";
                     break;
-                case ScanFlowFileOCRLanguage.France:
+                case ScanFlowFileOCRLanguage.French:
                     numLanguage = "fra";
                     break;
                 case ScanFlowFileOCRLanguage.Catalan:

@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _scanFlowFilesService.DeleteSuccessfulFile(fileInfo, scanFlowSettings);
                 }
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Sent;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Finished;
             }
             catch (Exception e)
             {
@@ -141,7 +141,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
                 // The full exception text, stack trace included, is kept so the cause can be read
                 // from the batch later.
-                scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 scanFlowBatch.FailureDescription = e.ToString();
 
                 // File infos are rebuilt from the whole group, so files already delivered and

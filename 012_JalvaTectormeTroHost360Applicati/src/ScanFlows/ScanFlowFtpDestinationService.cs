@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             _agentSdkManager.LogInformation("Routine start for sending scan flows by FTP.");
             var scanFlowFilesGroupedByBatch = _host360UnitOfWorkFactory.Create()
                                                                        .ScanFlowFiles
-                                                                       .RetrieveCommittedFilesByBatchDestinationType(BatchDestinationType.FTP)
+                                                                       .RetrieveCommittedFilesByBatchDestinationType(BatchDestinationType.Ftp)
                                                                        .ToList();
 
             // Settings are loaded once per run and shared by every batch, so changes made during a
@@ -95,8 +95,8 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             if (!scanFlowBatch.ScanFlow.ScanFlowFtpSettingsID.HasValue)
             {
                 if ((scanFlowBatch.ScanFlow.Destination.IntegrationBehavior.Enabled &&
-                     scanFlowBatch.ScanFlow.Destination.IntegrationBehavior.IntegrationDestinationType != IntegrationDestinationType.FtpCustom) ||
-                     scanFlowBatch.ScanFlow.Destination.DestinationType != Domain.ScanFlowModule.DestinationType.FTP)
+                     scanFlowBatch.ScanFlow.Destination.IntegrationBehavior.IntegrationDestinationType != IntegrationDestinationType.Ftp) ||
+                     scanFlowBatch.ScanFlow.Destination.DestinationType != Domain.ScanFlowModule.DestinationType.Ftp)
                 {
                     var errorText = new StringBuilder();
                     errorText.AppendLine(FTP_TYPE_CHANGED_ON_SERVER_MESSAGE);
@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _logger.Error(FTP_CREDENTIALS_NOT_FOUND_MESSAGE);
                     _agentSdkManager.LogError(FTP_CREDENTIALS_NOT_FOUND_MESSAGE);
                     scanFlowBatch.FailureDescription = FTP_CREDENTIALS_NOT_FOUND_MESSAGE;
-                    scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                    scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 }
                 _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
                 return;
@@ -125,7 +125,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
             // The Processing status is stored before the upload starts, so a batch stopped midway
             // is not left looking committed.
-            scanFlowBatch.Status = ScanFlowBatchStatus.Processing;
+            scanFlowBatch.Status = ScanFlowBatchStatus.Sending;
 
             _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
             try
@@ -140,7 +140,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _scanFlowFilesService.DeleteSuccessfulFile(file, scanFlowSettings);
                 }
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Success;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Finished;
             }
             catch (Exception ex)
             {
@@ -157,7 +157,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailbody, mailSettings, scanFlowBatch.EmailToSend);
                 }
                 // Atualiza lote de erro para que não possa ser mais utilizado para nenhum destino.
-                scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 scanFlowBatch.FailureDescription = ex.ToString();
 
                 //Envia para pasta de erro

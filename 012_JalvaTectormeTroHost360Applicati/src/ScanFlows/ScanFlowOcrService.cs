@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
             try
             {
-                scanFlowBatch.Status = ScanFlowBatchStatus.RunningOCR;
+                scanFlowBatch.Status = ScanFlowBatchStatus.FilesExecutingOCR;
                 // The RunningOCR status is saved before any file work, so the batch shows as in
                 // progress while OCR runs.
                 _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
@@ -118,12 +118,12 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 }
                 // Set only if every required file converted and got OCR. The first exception stops
                 // the loop and fails the whole batch.
-                scanFlowBatch.Status = ScanFlowBatchStatus.WaitingDelivery;
+                scanFlowBatch.Status = ScanFlowBatchStatus.FilesCommitted;
             }
             catch (Exception ex)
             {
                 _logger.Error($"Falha no processo de OCR: {ex}");
-                scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 scanFlowBatch.FailureDescription = ex.ToString();
             }
 

@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _logger.Error(SHAREPOINT_CREDENTIALS_NOT_FOUND_MESSAGE);
                     _agentSdkManager.LogError(SHAREPOINT_CREDENTIALS_NOT_FOUND_MESSAGE);
                     scanFlowBatch.FailureDescription = SHAREPOINT_CREDENTIALS_NOT_FOUND_MESSAGE;
-                    scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                    scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 }
                 _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
                 return;
@@ -127,7 +127,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _scanFlowFilesService.DeleteSuccessfulFile(fileToBeUploaded, scanFlowSettings);
                 }
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Delivered;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Finished;
             }
             catch (Exception ex)
             {
@@ -146,7 +146,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                     _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailBody, mailServerSettings, scanFlowBatch.EmailToSend);
                 }
 
-                scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                 scanFlowBatch.FailureDescription = ex.ToString();
                 // Uses destination file names for the move, so files renamed for upload are found
                 // under their new names.

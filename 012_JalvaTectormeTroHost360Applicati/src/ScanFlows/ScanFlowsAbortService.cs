@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
                     foreach (var scanFlowBatch in scanFlowBatches)
                     {
-                        scanFlowBatch.Status = ScanFlowBatchStatus.Failed;
+                        scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
                         scanFlowBatch.FailureDescription = "Service has stopped unexpectedly during sending process.";
                     }
 

@@ -140,7 +140,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
         public ScanFlowSettings GetScanFlowSettings()
         {
             _logger.Info("Buscando configurações do ScanFlow no banco de dados");
-            var scanFlowSettingsParameter = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.ScanFlowConfig);
+            var scanFlowSettingsParameter = _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.ScanFlowSettings);
             ScanFlowSettings scanFlowSettings = null;
             if (!string.IsNullOrWhiteSpace(scanFlowSettingsParameter.ParameterValue))
             {
@@ -159,7 +159,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
         public List<string> GetApiScanFlowGroups()
         {
             // Group names of API-integration flows, each listed once.
-            return _host360UnitOfWorkFactory.Create().ScanFlows.RetrieveAllByIntegrationDestinationType(IntegrationDestinationType.APIIntegration).Select(x=>x.ScanFlowGroupName).Distinct().ToList();
+            return _host360UnitOfWorkFactory.Create().ScanFlows.RetrieveAllByIntegrationDestinationType(IntegrationDestinationType.Api).Select(x=>x.ScanFlowGroupName).Distinct().ToList();
         }
 
         public List<ScanFlow> GetScanFlows()

@@ -29,7 +29,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ServerSettings
             {
 
                 _logger.Debug("Buscando configurações no banco de dados.");
-                Parameter parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.SERVERSETTINGS);
+                Parameter parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.ServerSettings);
 
                 _logger.DebugFormat("Deserializando ServerSettings: {0}", parameter.ParameterValue);
                 // The parameter row must already exist, because a null result from Retrieve would
@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ServerSettings
                 _logger.Debug("Buscando configurações no banco de dados.");
                 // This overwrites the existing parameter row rather than inserting one, so the
                 // SERVERSETTINGS row must already be seeded.
-                Parameter parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.SERVERSETTINGS);
+                Parameter parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.ServerSettings);
 
                 parameter.ParameterValue = JsonHelper.Serialize(serverSettings);
                 _logger.DebugFormat("ServerSettings atualizado: {0}", parameter.ParameterValue);

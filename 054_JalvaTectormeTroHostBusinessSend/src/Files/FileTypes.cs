@@ -12,6 +12,18 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
         NPA = 10,
         NPH = 11,
         NUI = 12,
-        NCI = 13
+        NCI = 13,
+
+        // The names the importers, the cache synchronization and the administration use for the
+        // same kinds (same numbers, so the service sees the kind above).
+        Users = NUI,
+        AccountsAD = NUI,
+        SelectableAccounts = NUI,
+        NUIFiles = NUI,
+        CreditImport = QTD,
+        Mapper = ALD,
+        CredentialsReset = NCI,
+        Credential = NCI,
+        LOGS = NPA
     }
 }

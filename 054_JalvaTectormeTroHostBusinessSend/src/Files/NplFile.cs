@@ -653,7 +653,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
         {
           // Only TCP/IP printers not yet known to the host are added, and only from allowed
           // manufacturers when that restriction is on.
-          if (printerLog.PrinterType == log.PrinterTypes.TCP_IP)
+          if (printerLog.PrinterType == log.PrinterTypes.Network)
           {
             PrinterDevice printerDevice = this._hostPrinters.Find(p => p.AddressName.Equals(printerLog.AddressName, StringComparison.InvariantCulture));
             if (printerDevice == null) //se essa impressora ainda não foi discoverada pelo host
@@ -1043,7 +1043,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
     {
       foreach (log.Printer printer in logMaster.Printers)
       {
-        if (printer.PrinterType == log.PrinterTypes.TCP_IP)
+        if (printer.PrinterType == log.PrinterTypes.Network)
         {
           // A MAC made of only zeros, F, dashes and spaces, or a blank serial number, counts as
           // missing.

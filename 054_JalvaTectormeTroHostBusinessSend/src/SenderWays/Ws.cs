@@ -96,10 +96,10 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.SenderWays
 
             // The key check applies only to non-NPA uploads to a Cloud or Hybrid server, and in
             // Hybrid mode only when the key is enabled for 360.
-            if (ObjectToSendInstance.FileType != FileTypes.NPA && Settings.ServerType != ServerType.Local) //verifica se enviará para o 360
+            if (ObjectToSendInstance.FileType != FileTypes.NPA && Settings.ServerType != ServerSettings.ServerType.Local) //verifica se enviará para o 360
             {
                 var isUse360 = true;
-                if (Settings.ServerType == ServerType.Hybrid)
+                if (Settings.ServerType == ServerSettings.ServerType.Hybrid)
                     isUse360 = HybridTormetro.IsUseEnterpriseKeyFor360;
 
                 if (isUse360)

@@ -7,6 +7,35 @@ using Microsoft.Web.Services2;
 using Microsoft.Web.Services2.Security.X509;
 
 namespace JalvaTec.tormeTro.Host.Business.SendFile.WsNpa {
+    /// <summary>
+    /// SOAP proxy of the data center's FilesTransfer service (http://wsnpa.example/nAWS_5/).
+    /// The queued files travel as DIME attachments of RequestSoapContext, in the order of the
+    /// names passed to UploadFilesToInput; ConfirmUploadedFiles answers the names the server
+    /// could not keep.
+    /// </summary>
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="FilesTransferSoap", Namespace="http://wsnpa.example/nAWS_5/")]
+    public class FilesTransfer : Microsoft.Web.Services2.WebServicesClientProtocol {
+        
+        /// <remarks/>
+        public FilesTransfer() {
+        }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wsnpa.example/nAWS_5/UploadFilesToInput", RequestNamespace="http://wsnpa.example/nAWS_5/", ResponseNamespace="http://wsnpa.example/nAWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool UploadFilesToInput(string[] files, string enterpriseKey, int fileType) {
+            object[] results = this.Invoke("UploadFilesToInput", new object[] { files, enterpriseKey, fileType});
+            return ((bool)(results[0]));
+        }
+
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wsnpa.example/nAWS_5/ConfirmUploadedFiles", RequestNamespace="http://wsnpa.example/nAWS_5/", ResponseNamespace="http://wsnpa.example/nAWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string[] ConfirmUploadedFiles(string[] files, string enterpriseKey) {
+            object[] results = this.Invoke("ConfirmUploadedFiles", new object[] { files, enterpriseKey});
+            return ((string[])(results[0]));
+        }
+    }
+
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3752.0")]
     public delegate void ConfirmUploadedFilesCompletedEventHandler(object sender, ConfirmUploadedFilesCompletedEventArgs e);
@@ -31,10 +60,10 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.WsNpa {
         }
         
         /// <remarks/>
-        public bool Result {
+        public string[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
+                return ((string[])(this.results[0]));
             }
         }
     }

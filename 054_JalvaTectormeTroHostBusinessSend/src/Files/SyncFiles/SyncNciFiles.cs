@@ -19,7 +19,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files.SyncFiles
             if (!Directory.Exists(this.UsersImporterPhysicalFolderPath))
                 Directory.CreateDirectory(this.UsersImporterPhysicalFolderPath);
 
-            return GetFilesFromFolder(this.UsersImporterPhysicalFolderPath, this.FileExtesion);
+            return GetFilesFromFolder(this.UsersImporterPhysicalFolderPath, FileExtesion);
         }
     }
 }

@@ -269,7 +269,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 userCypress = new User();
                 userCypress.LogonName = user;
                 userCypress.DomainName = this._domain;
-                userCypress.DomainType = DomainTypes.WINNT;
+                userCypress.DomainType = DomainTypes.Network;
 
                 this._logMgr.Users.Add(userCypress);
             }
@@ -404,14 +404,14 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 // Otherwise QueuePort is HOST:UNIT, so H and U give H:U.
                 if (ip.Trim() != "")
                 {
-                    info.PrinterType = PrinterTypes.IP;
+                    info.PrinterType = PrinterTypes.Network;
                     info.AddressPort = portNumber;
                     info.AddressName = ip;
                     info.QueuePort = info.AddressName + ":" + info.AddressPort;
                 }
                 else
                 {
-                    info.PrinterType = PrinterTypes.LOCAL;
+                    info.PrinterType = PrinterTypes.Local;
                     info.AddressPort = QueueName;
                     info.QueuePort = QueueName;
                     info.AddressName = _logMgr.Computer.ComputerName;

@@ -416,7 +416,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 // UNC paths (\\server\queue) are not classified as network printers.
                 if (printer.QueuePort.StartsWith(@"\\"))
                 {
-                    printer.PrinterType = PrinterTypes.Unknown;
+                    printer.PrinterType = PrinterTypes.Shared;
                 }
                 else if (printer.QueuePort.IndexOf(":") > 0)
                 {
@@ -426,7 +426,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                     // "LPT1:" or "C:x" have a one-character host or empty port and count as Local.
                     if (arrQueue[0].Length > 1 && arrQueue[1].Trim() != "")
                     {
-                        printer.PrinterType = PrinterTypes.Ethernet;
+                        printer.PrinterType = PrinterTypes.Network;
                         printer.AddressName = arrQueue[0];
                         printer.AddressPort = arrQueue[1];
                     }
@@ -480,7 +480,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             PrintJob pj = new PrintJob();
             if (string.IsNullOrEmpty(data[7]))
             {
-                pj.Data.OriginID = JobOriginsTypes.Print;
+                pj.Data.OriginID = JobOriginsTypes.DirectPrinting;
             }
             else
             {
@@ -511,7 +511,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 us = new User();
                 us.DomainName = data[15].ToString();
                 us.LogonName = data[16].ToString();
-                us.DomainType = DomainTypes.Computer;
+                us.DomainType = DomainTypes.Local;
 
                 _lstLog9Mgr[cacheID].Users.Add(us);
             }
@@ -552,7 +552,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             {
                 if (string.IsNullOrEmpty(data[20]))
                 {
-                    pj.Data.TypeID = JobTypes.Text;
+                    pj.Data.TypeID = JobTypes.Print;
                 }
                 else
                 {
@@ -561,7 +561,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             }
             else
             {
-                pj.Data.TypeID = JobTypes.Text;
+                pj.Data.TypeID = JobTypes.Print;
             }
 
 

@@ -39,7 +39,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             _forcedTitle = Settings.ForcedTitle;
 
             // A server type not listed leaves the enterprise key null.
-            switch (JalvaTec.tormeTro.Host.Business.ServerSettings.Settings.ServerType)
+            switch (JalvaTec.tormeTro.Host.Business.Settings.ServerType)
             {
                 case ServerSettings.ServerType.Cloud:
                     _enterpriseKey = CloudTormetro.EnterpriseKeyCloud;

@@ -196,11 +196,11 @@ namespace JalvaTec.tormeTro.Host.ContractManager.Business
             message = string.Empty;
             try
             {
-                // Printers go first, then the enterprise, then the contract, all matched on
-                // server.ID. The contract match compares contract positions, not enterprise IDs.
+                // Printers go first, then the enterprise, then its contract, all matched on
+                // server.ID.
                 _printersList.RemoveAll((p) => { return p.ServerID == server.ID; });
                 _enterpriseList.RemoveAll((e) => { return e.ID == server.ID; });
-                _contractList.RemoveAll((e) => { return e.ID == server.ID; });
+                _contractList.RemoveAll((e) => { return e.Enterprise.ID == server.ID; });
                 SaveChanges();
             }
             catch (Exception exception)

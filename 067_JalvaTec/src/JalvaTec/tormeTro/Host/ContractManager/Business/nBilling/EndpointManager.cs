@@ -83,7 +83,7 @@ namespace JalvaTec.tormeTro.Host.ContractManager.Business.nBilling
                         printer.ID = printerDevice.Id;
                         printer.MACAddress = string.IsNullOrEmpty(printer.MACAddress)?printerDevice.MacAddress:printer.MACAddress ;
                         printer.SerialNumber = string.IsNullOrEmpty(printer.SerialNumber) ? printerDevice.SerialNumber : printer.SerialNumber; ;
-                        printer.PrinterName = string.IsNullOrEmpty(printer.PrinterName) ? printerDevice.PrinterName : printer.PrinterName; ;
+                        printer.PrinterName = string.IsNullOrEmpty(printer.PrinterName) ? printerDevice.PrinterDeviceNamed : printer.PrinterName; ;
                         printer.NetworkAddress = string.IsNullOrEmpty(printer.NetworkAddress) ? printerDevice.AddressName : printer.NetworkAddress;
                         if (InsertPrinter(printer, validServers, ref errorMsg))
                             continue;

@@ -1,0 +1,85 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using JalvaTec.Core.Security;
+using JalvaTec.Core.Win32;
+
+namespace LdapSync.Tests
+{
+    /// <summary>
+    /// One installed host for the test process, as the setup and the DB manager leave it: the
+    /// registry in a temporary folder (Mono's file-backed registry), a work folder, and the host
+    /// and LDAP sync cache databases as SQL Server Compact files made from the DB manager's create
+    /// scripts.
+    /// </summary>
+    internal static class HostEnvironment
+    {
+        private const string HostKey = @"SOFTWARE\JalvaTec\tormeTro\Host";
+        private const string DatabasePassword = "test-password";
+        private static readonly object Sync = new object();
+        private static string _root;
+
+        public static string WorkFolder => Path.Combine(Init(), "work");
+
+        public static string HostConnectionString => ConnectionString("tormeTroHost.sdf");
+
+        public static string LdapSyncCacheConnectionString => ConnectionString("tormeTroHostLdapSyncCache.sdf");
+
+        public static string Init()
+        {
+            lock (Sync)
+            {
+                if (_root != null)
+                    return _root;
+
+                string root = Path.Combine(Path.GetTempPath(), "ldapsync-tests-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(Path.Combine(root, "registry"));
+                Directory.CreateDirectory(Path.Combine(root, "work"));
+                Directory.CreateDirectory(Path.Combine(root, "install"));
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+
+                Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", Path.Combine(root, "work"));
+                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", Path.Combine(root, "install"));
+                // 1: MicrosoftSQLCompactEdition; the connection value holds the encrypted password.
+                Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
+                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", DatabasePassword));
+
+                _root = root;
+                CreateDatabase("tormeTroHost.sdf", "tormeTroHostDBCreate.sql");
+                CreateDatabase("tormeTroHostLdapSyncCache.sdf", "tormeTroHostLdapSyncCache.sql");
+                return root;
+            }
+        }
+
+        private static string ConnectionString(string file)
+        {
+            return "Data Source=" + Path.Combine(Init(), "install", file) + ";Password=" + DatabasePassword;
+        }
+
+        /// <summary>
+        /// The batches of the create script that follow USE, run on the new file.
+        /// </summary>
+        private static void CreateDatabase(string file, string scriptFile)
+        {
+            string connectionString = ConnectionString(file);
+            using (SqlCeEngine engine = new SqlCeEngine(connectionString))
+                engine.CreateDatabase();
+
+            string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, scriptFile));
+            string[] batches = Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+            using (SqlCeConnection connection = new SqlCeConnection(connectionString))
+            {
+                connection.Open();
+                foreach (string batch in batches.SkipWhile(b => !b.TrimStart().StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1))
+                {
+                    if (batch.Trim().Length == 0)
+                        continue;
+                    using (SqlCeCommand command = new SqlCeCommand(batch, connection))
+                        command.ExecuteNonQuery();
+                }
+            }
+        }
+    }
+}
