@@ -732,6 +732,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
             this.dgvGroupsUsers.Location = new System.Drawing.Point(476, 53);
             this.dgvGroupsUsers.Name = "dgvGroupsUsers";
             this.dgvGroupsUsers.ReadOnly = true;
+            this.dgvGroupsUsers.AllowUserToAddRows = false;
             dgvGroupsUsersRowHeadersDefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dgvGroupsUsersRowHeadersDefaultCellStyle.BackColor = System.Drawing.SystemColors.Control;
             dgvGroupsUsersRowHeadersDefaultCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -765,6 +766,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
             this.dgvGroups.Location = new System.Drawing.Point(10, 53);
             this.dgvGroups.Name = "dgvGroups";
             this.dgvGroups.ReadOnly = true;
+            this.dgvGroups.AllowUserToAddRows = false;
             dgvGroupsRowHeadersDefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dgvGroupsRowHeadersDefaultCellStyle.BackColor = System.Drawing.SystemColors.Control;
             dgvGroupsRowHeadersDefaultCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -839,6 +841,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
             this.dgvAccountsUsers.Location = new System.Drawing.Point(477, 53);
             this.dgvAccountsUsers.Name = "dgvAccountsUsers";
             this.dgvAccountsUsers.ReadOnly = true;
+            this.dgvAccountsUsers.AllowUserToAddRows = false;
             dgvAccountsUsersRowHeadersDefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dgvAccountsUsersRowHeadersDefaultCellStyle.BackColor = System.Drawing.SystemColors.Control;
             dgvAccountsUsersRowHeadersDefaultCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -872,6 +875,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
             this.dgvAccounts.Location = new System.Drawing.Point(10, 53);
             this.dgvAccounts.Name = "dgvAccounts";
             this.dgvAccounts.ReadOnly = true;
+            this.dgvAccounts.AllowUserToAddRows = false;
             dgvAccountsRowHeadersDefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dgvAccountsRowHeadersDefaultCellStyle.BackColor = System.Drawing.SystemColors.Control;
             dgvAccountsRowHeadersDefaultCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -949,6 +953,7 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
             this.dgvUsers.Location = new System.Drawing.Point(10, 53);
             this.dgvUsers.Name = "dgvUsers";
             this.dgvUsers.ReadOnly = true;
+            this.dgvUsers.AllowUserToAddRows = false;
             dgvUsersRowHeadersDefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dgvUsersRowHeadersDefaultCellStyle.BackColor = System.Drawing.SystemColors.Control;
             dgvUsersRowHeadersDefaultCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

@@ -266,9 +266,9 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync {
         {
             _logger.Info("Restaurando banco de dados ao seu estado inicial.");
             _agentSdkManager.LogInformation("Restoring database to its initial state.");
-            // The unit of work created here is never disposed, unlike the ones in the other
-            // methods. The restoration flag is passed through to CleanDb as given.
-            _host360UnitOfWorkFactory.Create().CleanDb(restoration);
+            // The restoration flag is passed through to CleanDb as given.
+            using (var uow = _host360UnitOfWorkFactory.Create())
+                uow.CleanDb(restoration);
         }
 
         /// <summary>

@@ -334,7 +334,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
 
         public int GetLastQuotaID()
         {
-            // The last issued quota number is kept in the parameters store under LastQuotaId, not
+            // The last issued quota number is kept in the parameters store under LastQuotaID, not
             // worked out from the Quotas table.
             return IDController.GetLastID<int>(_parametersRepository, ParameterType.LastQuotaID);
         }

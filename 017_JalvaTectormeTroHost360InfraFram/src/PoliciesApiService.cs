@@ -281,8 +281,8 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 				}
 			}
 
-			// Notification only survives with the Job action. Print and NotPrint force Notify to
-			// false, whichever order the behaviors came in, because this check runs after the
+			// Notification only survives with the Suggest action. Force and DoNotConvert force Notify
+			// to false, whichever order the behaviors came in, because this check runs after the
 			// loop.
 			if (policy.Notify)
 			{
@@ -527,8 +527,8 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
 			var purpose = default(PolicyBillingTargets);
 
-			// Plain assignment is enough here because purpose is still None. User and PrintAccount
-			// combine, so a model value with both flags yields User | PrintAccount.
+			// Plain assignment is enough here because purpose is still unset. User and PrintAccount
+			// combine, so a model value with both flags yields Private | Corporative.
 			if (purposeTypeModel.HasFlag(PolicyPurposeTypes.User))
 			{
 				purpose = PolicyBillingTargets.Private;

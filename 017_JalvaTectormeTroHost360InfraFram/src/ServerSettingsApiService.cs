@@ -172,7 +172,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
         }
 
         /// <summary>
-        /// Only Copy and Print are mapped. Any other purpose from the server aborts the whole
+        /// Only Corporative and Private are mapped. Any other purpose from the server aborts the whole
         /// settings parse.
         /// </summary>
         private PurposeType ParsePurposeType(tormeTro360.Common.Sync.Domain.JobsModule.Models.PurposeType purposeType)

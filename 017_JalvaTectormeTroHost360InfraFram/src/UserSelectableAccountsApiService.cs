@@ -98,8 +98,6 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
             // Only reached when Type is not PerUsers: a non-empty user list then means the account
             // is restricted by directory, while a null or empty list leaves it open to anyone.
-            // Keep the PerUsers check first, or per-user accounts with users would be taken as
-            // ByLdap.
             if (selectableAccountModel.Users != null && selectableAccountModel.Users.Any())
                 return AccountSelectionType.AllowedUsers;
 

@@ -88,6 +88,7 @@ using tormeTro.Host.Antares.Application.Agents;
 using tormeTro.Host.Antares.Application.Interfaces;
 using tormeTro.Host.Antares.Infra.Framework.ApiHelper;
 using ServerSettings = JalvaTec.tormeTro.Host.Domain.ServerConfigurationModule.ServerSettings;
+using PrintersApi = JalvaTec.tormeTro.Host._360.Infra.Data._360Api.PrintersModule.PrintersApi;
 
 namespace JalvaTec.tormeTro.Host.Infra.Framework.IoC
 {

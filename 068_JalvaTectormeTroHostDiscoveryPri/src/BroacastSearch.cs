@@ -57,6 +57,8 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             IPEndPoint serverIEP = new IPEndPoint(IPAddress.Parse(_ipBroadcast.IPAddress), 161);
 
             _socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            // Without it the send to a broadcast address is refused.
+            _socket.EnableBroadcast = true;
             // Send and receive timeouts are given in milliseconds, so a receive with no reply
             // after 10 ms throws and ends ReceivePackage.
             _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10);

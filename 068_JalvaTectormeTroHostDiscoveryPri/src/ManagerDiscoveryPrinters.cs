@@ -6,6 +6,7 @@ using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics;
 using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
 {

@@ -133,7 +133,8 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             // Waits for every queued ping and SNMP check to finish before reporting that the scan
             // is over.
             SmartThreadPool.WaitAll(_resultsList.ToArray());
-            _smartThreadPool.Shutdown();
+            // Cancel may already have shut the pool down and cleared it.
+            if (_smartThreadPool != null) _smartThreadPool.Shutdown();
             _smartThreadPool = null;
             _isRunning = false;
         }

@@ -12,6 +12,7 @@ using JalvaTec.Core.Win32;
 using PrinterDevice = JalvaTec.tormeTro.Host.Business.PrinterDevice;
 using SupplyReading = JalvaTec.tormeTro.Common.Metadata.StatusLogs6.SupplyReading;
 using SupplyHistoric = JalvaTec.tormeTro.Common.Metadata.StatusLogs6.SupplyHistoric;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
 {

@@ -14,10 +14,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         /// </summary>
         public bool CheckMonitorationsIntervals()
         {
-            List<MonitorationInterval> intervals = HostMonitorationInterval.GetMonitorarationsIntervals();
+            List<JalvaTec.tormeTro.Host.Business.MonitorationInterval> intervals = HostMonitorationInterval.GetMonitorarationsIntervals();
             bool executeMonitoration = true;
 
-            foreach (MonitorationInterval monitorationInterval in intervals)         
+            foreach (JalvaTec.tormeTro.Host.Business.MonitorationInterval monitorationInterval in intervals)         
             {
                 // Reset per interval so only the last evaluated entry decides when none matches;
                 // an unknown day code leaves it false.

@@ -9,8 +9,8 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Host.ContractManager.Business;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events;
-using tormeTro.Common.Metadata.StatusLogs6;
 using BA = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
@@ -61,7 +61,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
 
         }
 
-        public void OnStart()
+        /// <summary>
+        /// Starts the service in this process as the service manager would. Not an overload of
+        /// OnStart: mono-service looks OnStart up by its name alone.
+        /// </summary>
+        public void Start()
         {
             OnStart(null);
         }

@@ -27,6 +27,8 @@ namespace JalvaTec.tormeTro.Host.Tools.ExportPrintersData
                 // Passing false overwrites any existing file. Encoding.UTF8 writes a byte-order
                 // mark at the start.
                 writer = new StreamWriter(_filePath, false, Encoding.UTF8);
+                // Lines end in CR LF on every system: the import splits the file on the CRs.
+                writer.NewLine = "\r\n";
 
                 // An empty list still creates the file, leaving it with no lines.
                 for (int i = 0; i < printers.Count; i++)
@@ -78,8 +80,8 @@ namespace JalvaTec.tormeTro.Host.Tools.ExportPrintersData
                 line.Append(pd.SnmpEntry.Name).Append(",");
                 line.Append((int)pd.SnmpEntry.Version).Append(",");
 
-                // A V3 line has 17 fields: address, four web-login fields, SNMP name, version,
-                // then ten V3 fields. Any other version gives 9 fields, ending with the two
+                // A V3 line has 16 fields: address, three web-login fields, SNMP name, version,
+                // then ten V3 fields. Any other version gives 8 fields, ending with the two
                 // community strings.
                 if (pd.SnmpEntry.Version == SnmpVersion.Version3)
                 {

@@ -115,7 +115,7 @@ namespace JalvaTec.tormeTro.Host.Tools.ExportPrintersData
                             credential = new JalvaTec.tormeTro.Host.Business.HttpCredential();                            
                             credential.Name = fields[1];
                             credential.UserName = fields[2];
-                            credential.Password = JalvaTec.Core.Security.Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", fields[3]);
+                            credential.Password = JalvaTec.Core.Security.Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", fields[3]);
                             credential.Save();
                             _httpCredentials.Add(credential);
                         }
@@ -145,8 +145,8 @@ namespace JalvaTec.tormeTro.Host.Tools.ExportPrintersData
                         {
                             s.UserReadV3 = fields[6];
                             s.UserWriteV3 = fields[7];
-                            s.PassUserReadV3 = JalvaTec.Core.Security.Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", fields[8]);
-                            s.PassUserWriteV3 = JalvaTec.Core.Security.Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", fields[9]);
+                            s.PassUserReadV3 = JalvaTec.Core.Security.Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", fields[8]);
+                            s.PassUserWriteV3 = JalvaTec.Core.Security.Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", fields[9]);
 
                             s.AuthenticationHashV3 = (JalvaTec.tormeTro.Host.Business.AuthenticationDigests)Enum.Parse(typeof(JalvaTec.tormeTro.Host.Business.AuthenticationDigests), fields[10]);
                             s.AuthenticationLevelV3 = (JalvaTec.tormeTro.Host.Business.PrivacyProtocols)Enum.Parse(typeof(JalvaTec.tormeTro.Host.Business.PrivacyProtocols), fields[11]);

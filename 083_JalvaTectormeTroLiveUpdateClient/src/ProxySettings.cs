@@ -1,4 +1,4 @@
-using JalvaTec.tormeTro.Host.Business;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.LiveUpdate.Client.Business
 {

@@ -3,7 +3,6 @@ using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using JalvaTec.Core.Security;
 using JalvaTec.Core.Win32;
 
 namespace Antares.Tests
@@ -16,7 +15,6 @@ namespace Antares.Tests
     internal static class HostEnvironment
     {
         private const string HostKey = @"SOFTWARE\JalvaTec\tormeTro\Host";
-        private const string DatabasePassword = "test-password";
         private static readonly object Sync = new object();
         private static string _root;
 
@@ -38,9 +36,10 @@ namespace Antares.Tests
                 Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", Path.Combine(root, "work"));
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", Path.Combine(root, "install"));
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "Version", "5.4.3");
-                // 1: MicrosoftSQLCompactEdition; the connection value holds the encrypted password.
+                // 1: MicrosoftSQLCompactEdition at PathInstall\tormeTroHost.sdf; an empty connection
+                // value stands for a file without password.
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
-                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", DatabasePassword));
+                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", string.Empty);
                 CreateDatabase(Path.Combine(root, "install", "tormeTroHost.sdf"));
 
                 _root = root;
@@ -53,7 +52,7 @@ namespace Antares.Tests
         /// </summary>
         private static void CreateDatabase(string file)
         {
-            string connectionString = "Data Source=" + file + ";Password=" + DatabasePassword;
+            string connectionString = "Data Source=" + file;
             using (SqlCeEngine engine = new SqlCeEngine(connectionString))
                 engine.CreateDatabase();
 

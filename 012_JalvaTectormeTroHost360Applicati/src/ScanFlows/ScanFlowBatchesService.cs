@@ -97,7 +97,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             bool isScanToFlowApi = httpFile != null;
 
             // Files written here go under WorkFolder\ScanToFlow, while GetScanFlowFileStream reads
-            // ApplicationBin files from ScanToFlowWorkFolder; both settings must name the same
+            // WorkFolder files from ScanToFlowWorkFolder; both settings must name the same
             // place or later reads will not find the file.
             string sharePath = isScanToFlowApi ? Path.Combine(EnvironmentSettings.Settings.WorkFolder, "ScanToFlow") : scanFlowSettings.SharedFolder;
 
@@ -238,7 +238,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
                 var scanFlowFiles = _unitOfWork.ScanFlowFiles.RetrieveAllByBatchId(scanFlowBatch.ScanFlowBatchID);
 
-                // One file with OCRIsRequired true holds the whole batch in WaitingOCR; a null
+                // One file with OCRIsRequired true holds the whole batch in FilesWaitingOCR; a null
                 // flag counts as false, and a batch with no files becomes Committed.
                 scanFlowBatch.Status = scanFlowFiles.Any(file => file.OCRIsRequired.HasValue && file.OCRIsRequired.Value)
                     ? ScanFlowBatchStatus.FilesWaitingOCR

@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             _logger.Debug(string.Format("Quantidade de arquivos para envio: {0}", scanFlowFiles.Count()));
             _logger.Info("Enviando arquivos por e-mail");
 
-            // Submitting is saved before any file work, so the status stays there if this process
+            // Sending is saved before any file work, so the status stays there if this process
             // stops before the final update.
             scanFlowBatch.Status = ScanFlowBatchStatus.Sending;
             _scanFlowBatchService.UpdateScanFlowBatch(scanFlowBatch);
@@ -134,7 +134,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 _scanFlowFilesService.SendFilesToErrorFolder(fileInfoList, scanFlowSettings);
             }
 
-            // One update covers both outcomes: Processed on success, or Error with the full
+            // One update covers both outcomes: Finished on success, or Failure with the full
             // exception text.
             _scanFlowBatchService.UpdateScanFlowBatch(scanFlowBatch);
         }

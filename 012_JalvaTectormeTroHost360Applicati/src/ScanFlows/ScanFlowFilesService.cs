@@ -170,7 +170,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             var scanFlowFile = scanFlowFiles.FirstOrDefault(f => f.Type == ScanFlowFileType.Xml);
             if (scanFlowFile == null)
             {
-                // A batch must have an XmlContent file record, or this throws.
+                // A batch must have an Xml file record, or this throws.
                 throw new ObjNotFoundException("ScanFlowFile not found on database", ErrorCode.BadRequest);
             }
 

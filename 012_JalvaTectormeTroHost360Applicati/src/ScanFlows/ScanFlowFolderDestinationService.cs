@@ -19,7 +19,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 {
     /// <summary>
     /// Sends committed scan files to each batch's network folder, one batch at a time, recording
-    /// each batch as Sending, then Sent or Failed.
+    /// each batch as Sending, then Finished or Failure.
     /// </summary>
     public class ScanFlowFolderDestinationService : IScanFlowFolderDestinationService
     {
@@ -152,7 +152,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 );
             }
 
-            // Saves the final status, Sent or Failed, in both paths; if this save throws, the
+            // Saves the final status, Finished or Failure, in both paths; if this save throws, the
             // exception leaves the method and stops the loop in SendCommitted.
             _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
 

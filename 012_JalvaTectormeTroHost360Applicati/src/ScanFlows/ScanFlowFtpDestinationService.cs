@@ -123,7 +123,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             }
             var currentScanflowFtpSettings = scanFlowFtpSettings.FirstOrDefault(sffs => sffs.ScanFlowFtpSettingsID == scanFlowBatch.ScanFlow.ScanFlowFtpSettingsID.Value);
 
-            // The Processing status is stored before the upload starts, so a batch stopped midway
+            // The Sending status is stored before the upload starts, so a batch stopped midway
             // is not left looking committed.
             scanFlowBatch.Status = ScanFlowBatchStatus.Sending;
 
@@ -164,7 +164,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 _scanFlowFilesService.SendFilesToErrorFolder(_scanFlowFilesService.GetFileInfosWithDestinationFileName(scanFlowFiles.ToList(), scanFlowSettings, workFolder), scanFlowSettings);
             }
 
-            // This final update stores either Success or Failed together with the failure
+            // This final update stores either Finished or Failure together with the failure
             // description set in the catch block.
             _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
         }

@@ -12,8 +12,8 @@ using System.Linq;
 namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 {
     /// <summary>
-    /// Runs OCR on waiting files one batch at a time and records each batch's status: RunningOCR,
-    /// then WaitingDelivery, or Failed.
+    /// Runs OCR on waiting files one batch at a time and records each batch's status: FilesExecutingOCR,
+    /// then FilesCommitted, or Failure.
     /// </summary>
     public class ScanFlowOcrService : IScanFlowOcrService
     {
@@ -91,7 +91,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             try
             {
                 scanFlowBatch.Status = ScanFlowBatchStatus.FilesExecutingOCR;
-                // The RunningOCR status is saved before any file work, so the batch shows as in
+                // The FilesExecutingOCR status is saved before any file work, so the batch shows as in
                 // progress while OCR runs.
                 _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
 
@@ -99,7 +99,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 foreach (ScanFlowFile scanFlowFile in scanFlowFiles)
                 {
                     // Files with OCRIsRequired null or false are skipped, but they still count
-                    // toward the batch moving to WaitingDelivery.
+                    // toward the batch moving to FilesCommitted.
                     if (scanFlowFile.OCRIsRequired.HasValue && scanFlowFile.OCRIsRequired.Value)
                     {
                         var fileInfoToDoOcr = new FileInfo(Path.Combine(EnvironmentSettings.Settings.ScanToFlowWorkFolder, scanFlowFile.FileName));

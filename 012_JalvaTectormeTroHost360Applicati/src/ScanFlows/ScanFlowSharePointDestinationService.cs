@@ -17,8 +17,8 @@ using tormeTro.Host.Antares.Application.Interfaces;
 namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 {
     /// <summary>
-    /// Uploads committed SharePoint batches one group at a time, setting each batch to Delivered,
-    /// Failed or Canceled.
+    /// Uploads committed SharePoint batches one group at a time, setting each batch to Finished,
+    /// Failure or Canceled.
     /// </summary>
     public class ScanFlowSharePointDestinationService : IScanFlowSharePointDestinationService, IScanFlowDestinationService
     {
@@ -108,7 +108,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
 
             // ssfsp is null if no settings row matches the ID. That would throw here, outside the
-            // try, so the batch would not get the Failed handling below.
+            // try, so the batch would not get the Failure handling below.
             var ssfsp = scanFlowSharePointSettings.FirstOrDefault(sfsps => sfsps.ScanFlowSharePointSettingsID == scanFlowBatch.ScanFlow.ScanFlowSharePointSettingsID.Value);
             var urlSite = UrlCombine(ssfsp.ServerUrl, scanFlowBatch.ScanFlow.Destination.SharePointProperties.Site);
 

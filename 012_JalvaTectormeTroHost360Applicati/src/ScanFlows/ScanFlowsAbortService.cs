@@ -25,7 +25,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
         /// <summary>
         /// Any batch still marked Sending at startup cannot still be in progress, so it is marked
-        /// Failed. Errors are logged and swallowed so startup continues.
+        /// Failure. Errors are logged and swallowed so startup continues.
         /// </summary>
         private void AbortUnsentBatches()
         {

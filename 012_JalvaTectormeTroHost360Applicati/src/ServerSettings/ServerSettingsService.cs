@@ -8,7 +8,7 @@ using JalvaTec.tormeTro.Host._360.Domain.ParametersModule;
 namespace JalvaTec.tormeTro.Host._360.Application.ServerSettings
 {
     /// <summary>
-    /// Reads and writes server settings as one JSON document kept in the SERVERSETTINGS parameter
+    /// Reads and writes server settings as one JSON document kept in the ServerSettings parameter
     /// row. Each call opens and disposes its own unit of work.
     /// </summary>
     public class ServerSettingsService : IServerSettingsService
@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.ServerSettings
 
                 _logger.Debug("Buscando configurações no banco de dados.");
                 // This overwrites the existing parameter row rather than inserting one, so the
-                // SERVERSETTINGS row must already be seeded.
+                // ServerSettings row must already be seeded.
                 Parameter parameter = host360UnitOfWork.Parameters.Retrieve(ParameterType.ServerSettings);
 
                 parameter.ParameterValue = JsonHelper.Serialize(serverSettings);

@@ -12,8 +12,12 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Domain.Entities
         private DomainObject _domain;
         private Account _account;
         
-        public List<GroupUserMembership> GroupUserMemberships { get; set; }
         public int UserID { get; set; }
+        /// <summary>
+        /// Declared after UserID: the sync result files are read back in declaration order, and
+        /// each membership copies its user's UserID when its User is set.
+        /// </summary>
+        public List<GroupUserMembership> GroupUserMemberships { get; set; }
         public string Logon { get; set; }
         public string FullName { get; set; }
         public string Email { get; set; }

@@ -22,6 +22,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
         public Thread[] ThreadsSearch { get; set; }
         public List<PrinterDevice> PrintersDiscovered;
         public Queue<PrinterDevice> QueuePrinters;
+        private ManagerDiscoveryPrinters _discoveryManager;
         /// <summary>
         /// The search starts as soon as the dialog is constructed, before it is shown.
         /// </summary>
@@ -129,12 +130,35 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
             if(!(list is Queue<PrinterDevice>))
                 throw new Exception("List must be Queue<NetworkPrinter>");
 
+            // The manager runs the broadcast and the IP range searches the saved settings turn on;
+            // each printer it accepts goes through the queue to the viewer, which lists it.
+            Queue<PrinterDevice> queue = (Queue<PrinterDevice>)list;
+            _discoveryManager = new ManagerDiscoveryPrinters(GetReadCommunities());
+            _discoveryManager.FoundPrinterDeviceEvent += delegate(PrinterDevice printerDevice)
+            {
+                lock(queue)
+                    queue.Enqueue(printerDevice);
+            };
+            Viewer.Start(_discoveryManager);
+            _discoveryManager.Execute();
+        }
+
+        /// <summary>
+        /// Each non-empty read community of the stored v1/v2c SNMP entries, once.
+        /// </summary>
+        private static string[] GetReadCommunities()
+        {
+            return SnmpEntry.GetAllSnmpCommunities().Select(entry => entry.CommunityRead)
+                .Where(community => !string.IsNullOrEmpty(community)).Distinct().ToArray();
         }
 
         private void InitSearchSnmp(object list)
         {
             if(!(list is Queue<PrinterDevice>))
                 throw new Exception("List must be Queue<NetworkPrinter>");
+
+            // The SNMP broadcast search runs inside the manager InitSearchIp starts, when the
+            // settings turn it on: ManagerDiscoveryPrinters offers no way to run it alone.
         }
         #endregion
 
@@ -158,9 +182,49 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
         #endregion
 
         #region "Viewer"
+        /// <summary>
+        /// Moves the printers the search threads queue into the list, on the UI thread, until the
+        /// search threads and the manager are done and the queue is empty; then restores the idle
+        /// state.
+        /// </summary>
         private void ViewerAction(object manager)
         {
+            ManagerDiscoveryPrinters discoveryManager = (ManagerDiscoveryPrinters)manager;
+            Queue<PrinterDevice> queue = QueuePrinters;
+            if(PrintersDiscovered == null)
+                PrintersDiscovered = new List<PrinterDevice>();
 
+            while(true)
+            {
+                // The search starts in the constructor, before the window has a handle to invoke on.
+                if(!IsHandleCreated)
+                {
+                    Thread.Sleep(100);
+                    continue;
+                }
+
+                PrinterDevice printerDevice = null;
+                lock(queue)
+                {
+                    if(queue.Count > 0)
+                        printerDevice = queue.Dequeue();
+                }
+
+                if(printerDevice != null)
+                {
+                    PrintersDiscovered.Add(printerDevice);
+                    Invoke(new ListViewPrinterHandler(AddPrinterToList), lvwPrinters, printerDevice);
+                    continue;
+                }
+
+                Thread[] threadsSearch = ThreadsSearch;
+                if(!discoveryManager.IsRunning && (threadsSearch == null || !threadsSearch.Any(th => th.IsAlive)))
+                    break;
+
+                Thread.Sleep(100);
+            }
+
+            Invoke(new MethodInvoker(ViewerEnd));
         }
         #endregion
 
@@ -260,6 +324,10 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
 
                 DisposeObjects();
 
+                // The viewer must not invoke on the closed window.
+                if(Viewer != null && Viewer.IsAlive)
+                    Viewer.Abort();
+
                 GC.Collect();
             }
 
@@ -277,6 +345,9 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
 
             lock(ThreadsSearch)
             {
+                if(_discoveryManager != null)
+                    _discoveryManager.Cancel();
+
                 foreach(var th in ThreadsSearch.Where(item => item != null))
                 {
                     th.Abort();

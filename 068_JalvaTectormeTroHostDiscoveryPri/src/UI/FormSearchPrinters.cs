@@ -25,6 +25,12 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
         bool _loadedFormComplete = false;
 
         /// <summary>
+        /// Address of the first printer added in the search results dialog, for a caller that
+        /// loads one printer; null when none was added.
+        /// </summary>
+        public string ipForload;
+
+        /// <summary>
         /// Loads the saved discovery settings into the controls. The CheckedChanged handlers are
         /// already wired by InitializeComponent, so setting Checked here also runs them.
         /// </summary>
@@ -212,6 +218,17 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
                 return;
             }
 
+            // The search reads the saved modes, so the ones shown here are saved first.
+            DiscoverySettings.BroadcastSearchEnabled = checkboxBroadCastOption.Checked;
+            DiscoverySettings.UnicastSearchEnabled = checkboxIPOption.Checked;
+
+            using (FormSearchNow formSearchNow = new FormSearchNow(TargetSearch))
+            {
+                formSearchNow.ShowDialog(this);
+                List<PrinterDevice> printersAdded = formSearchNow.GetAllDiscoveryPrinters();
+                if (printersAdded != null && printersAdded.Count > 0)
+                    ipForload = printersAdded[0].AddressName;
+            }
         }
 
         private void radioBroadCastOption_CheckedChanged(object sender, EventArgs e)

@@ -6,7 +6,6 @@ using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Host.Business.Events;
 using JalvaTec.tormeTro.Host.ContractManager.Business;
-using JalvaTec.tormeTro.Host.ContractManager.Business.DataAccess;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
 {

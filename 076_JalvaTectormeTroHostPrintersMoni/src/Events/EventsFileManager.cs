@@ -11,7 +11,7 @@ using System.Threading;
 using JalvaTec.tormeTro.Host.Business.Events;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Common.Metadata.General;
-using JalvaTec.tormeTro.Host.ContractManager.Business.DataAccess;
+using Manager = JalvaTec.tormeTro.Host.ContractManager.Business.Manager;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
 {
@@ -209,7 +209,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             // The historic flag takes precedence over the solved state when choosing the status.
             if (isHistoric)
             {
-                e.EventStatus = EventsStatus.HistoricEvent;
+                e.EventStatus = EventsStatus.Historic;
             }
             else if (ev.IsSolved)
             {

@@ -6,6 +6,7 @@ using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.Business.Events;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
 {

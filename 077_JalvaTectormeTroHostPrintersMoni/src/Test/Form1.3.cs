@@ -380,7 +380,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
 
             try
             {
-                ToshibaDefaultEngine r = new ToshibaDefaultEngine(_printer);
+                ToshibaDefaultEngine2 r = new ToshibaDefaultEngine2(_printer);
 
                 r.GetIsColor();
                 r.LoadCountersList();

@@ -14,7 +14,7 @@ using JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Forms;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Utils;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Test.Properties;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Test.SearchPrinter;
+using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -273,7 +273,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         private void btnsearch_Click(object sender, EventArgs e)
         {
 
-            var fsp = new FormSearchPrinters();
+            var fsp = new FormSearchPrinters(this);
             // The search dialog must return OK before its chosen IP replaces the text box;
             // cancelling leaves the current IP and printer info unchanged.
             if (fsp.ShowDialog() == DialogResult.OK)

@@ -14,6 +14,7 @@ using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Engine.Ricoh;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.Engine.Samsung;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Utils;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Test.ResponsiveUtil;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Metadata.StatusLogs;
 using System;
 using System.Collections.Generic;

@@ -122,7 +122,12 @@ namespace CloudServices
                     Headers = context.Request.Headers.AllKeys.ToDictionary(k => k.ToLowerInvariant(), k => context.Request.Headers[k]),
                     ReceivedUtc = DateTime.UtcNow
                 };
-                using (StreamReader reader = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding ?? Utf8))
+                using (MemoryStream raw = new MemoryStream())
+                {
+                    context.Request.InputStream.CopyTo(raw);
+                    request.RawBody = raw.ToArray();
+                }
+                using (StreamReader reader = new StreamReader(new MemoryStream(request.RawBody), context.Request.ContentEncoding ?? Utf8))
                     request.Body = reader.ReadToEnd();
 
                 Dictionary<string, string> values;

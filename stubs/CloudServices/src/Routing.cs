@@ -35,6 +35,11 @@ namespace CloudServices
         public NameValueCollection Query { get; set; }
         public Dictionary<string, string> Headers { get; set; }
         public string Body { get; set; }
+        /// <summary>
+        /// The body as received (binary bodies such as DIME messages are read from here).
+        /// </summary>
+        [JsonIgnore]
+        public byte[] RawBody { get; set; }
         public DateTime ReceivedUtc { get; set; }
         [JsonIgnore]
         public Dictionary<string, string> RouteValues { get; set; }

@@ -306,7 +306,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         }
 
         /// <summary>
-        /// Disabled integration always maps to None, whatever IntegrationType says. This way a
+        /// Disabled integration always maps to NotApply, whatever IntegrationType says. This way a
         /// leftover type on a disabled flow cannot throw.
         /// </summary>
         private IntegrationDestinationType ParseIntegrationDestinationType(bool integrationEnabled, IntegrationType integrationType)
@@ -491,7 +491,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V3
         }
 
         /// <summary>
-        /// Only Automatic and Landscape are mapped. Any other portal orientation reaching here
+        /// Only Portrait and Landscape are mapped. Any other portal orientation reaching here
         /// throws.
         /// </summary>
         private Orientation ParseOrientation(tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V3.Orientation orientation)

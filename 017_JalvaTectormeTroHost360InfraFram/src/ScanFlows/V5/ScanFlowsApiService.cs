@@ -411,7 +411,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper.ScanFlows.V5
 			Boolean integrationEnabled, 
 			tormeTro360.Common.Sync.Domain.ScanToFlowModule.Models.V5.IntegrationType integrationType
 		) {
-			// A disabled integration always maps to None, whatever IntegrationType the server
+			// A disabled integration always maps to NotApply, whatever IntegrationType the server
 			// sent, so an unknown type only throws when integration is enabled.
 			if (!integrationEnabled)
 				return IntegrationDestinationType.NotApply;

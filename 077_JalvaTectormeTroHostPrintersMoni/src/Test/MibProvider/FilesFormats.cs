@@ -19,7 +19,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider
     /// </summary>
     public interface ISnmpHelper
     {
-        object GetBulkResponse(string[] oids, int nonRepeaters);
+        object GetBulkResponse(string[] oids, int maxRepetitions);
 
         object GetResponse(string oid);
         object GetNextResponse(ref string oid);

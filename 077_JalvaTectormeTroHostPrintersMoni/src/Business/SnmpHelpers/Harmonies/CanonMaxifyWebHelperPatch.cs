@@ -13,7 +13,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.SnmpHelpers.Harmonies
     {
         public static byte[] PhysicalFile;
 
-        static bool Prefix(ref object __result)
+        static bool Prefix(ref string __result)
         {
             __result = Encoding.GetEncoding(28591).GetString(PhysicalFile);
             // Returning false skips the original method, so no device is contacted.

@@ -125,19 +125,19 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Forms
         private int GetFileType()
         {
             if (rbPobre.Checked)
-                return Convert.ToInt32(TestFileType.Probe);
+                return Convert.ToInt32(TestFileType.SNMP_Walk_Probe);
             if (rbUtil.Checked)
-                return Convert.ToInt32(TestFileType.Util);
+                return Convert.ToInt32(TestFileType.SNMP_Walk_Utilg);
             if (rbRasoning.Checked)
-                return Convert.ToInt32(TestFileType.Irasoning);
+                return Convert.ToInt32(TestFileType.SNMP_Walk_Reasoning);
             if (rbWeb.Checked)
-                return Convert.ToInt32(TestFileType.Web);
+                return Convert.ToInt32(TestFileType.HTTP_JSON);
             if (rbXml.Checked)
-                return Convert.ToInt32(TestFileType.XML);
+                return Convert.ToInt32(TestFileType.HTTP_XML);
             if (rbNpap.Checked)
                 return Convert.ToInt32(TestFileType.NPAP);
             if (rbExcelTable.Checked)
-                return Convert.ToInt32(TestFileType.ExcelFile);
+                return Convert.ToInt32(TestFileType.ExcellSemFormataçao);
 
             // Returned only when no kind is checked; rbPobre starts checked.
             return -1;

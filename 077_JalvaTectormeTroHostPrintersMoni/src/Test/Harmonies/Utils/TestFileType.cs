@@ -5,12 +5,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Utils
     /// </summary>
     public enum TestFileType
     {
-        Probe,
-        Util,
-        Irasoning,
-        Web,
+        SNMP_Walk_Probe,
+        SNMP_Walk_Utilg,
+        SNMP_Walk_Reasoning,
+        HTTP_JSON,
         NPAP,
-        XML,
-        ExcelFile
+        HTTP_XML,
+        ExcellSemFormataçao
     }
 }

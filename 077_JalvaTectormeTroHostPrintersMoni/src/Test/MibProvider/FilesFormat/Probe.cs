@@ -171,17 +171,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
             throw new NotSupportedException();
         }
 
-        public object GetBulkResponse(string[] oids, int nonRepeaters)
+        public object GetBulkResponse(string[] oids, int maxRepetitions)
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
 
             string oid = oids[0];
 
             string realOid = "";
-            // Walks nonRepeaters successive next-OIDs from oids[0]. Keys drop the leading dot, and
+            // Walks maxRepetitions successive next-OIDs from oids[0]. Keys drop the leading dot, and
             // realOid only updates when the returned OID has one. Empty values and repeated keys
             // are skipped.
-            for (int i = 0; i < nonRepeaters; i++)
+            for (int i = 0; i < maxRepetitions; i++)
             {
                 object valor = GetNextResponse(ref oid);
                 if (oid.StartsWith("."))

@@ -173,7 +173,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
             throw new NotSupportedException();
         }
 
-        public object GetBulkResponse(string[] oids, int nonRepeaters)
+        public object GetBulkResponse(string[] oids, int maxRepetitions)
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
 
@@ -182,7 +182,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
             string realOid = "";
             // Same walk as in Probe. realOid changes only when the returned OID starts with a dot,
             // and empty values or repeated keys are skipped.
-            for (int i = 0; i < nonRepeaters; i++)
+            for (int i = 0; i < maxRepetitions; i++)
             {
                 object valor = GetNextResponse(ref oid);
                 if (oid.StartsWith("."))

@@ -164,15 +164,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
         {
             throw new NotSupportedException();
         }
-        public object GetBulkResponse(string[] oids, int nonRepeaters)
+        public object GetBulkResponse(string[] oids, int maxRepetitions)
         {
             System.Collections.Generic.Dictionary<string, string> bulkResponse = new System.Collections.Generic.Dictionary<string, string>();
             string oid = oids[0];
 
             string tempOID = "";
-            // Walks nonRepeaters successive next-OIDs from the first OID; the key drops the
+            // Walks maxRepetitions successive next-OIDs from the first OID; the key drops the
             // leading dot and duplicates or empty answers are skipped.
-            for (int j = 0; j < nonRepeaters; j++)
+            for (int j = 0; j < maxRepetitions; j++)
             {
 
                 object response = GetNextResponse(ref oid);

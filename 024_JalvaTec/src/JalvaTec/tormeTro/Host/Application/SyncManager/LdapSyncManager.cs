@@ -178,13 +178,13 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                 }
                 catch (Portal360ServerApiException ex)
                 {
-                    // When the server is unavailable, the status stays Executing and only the send
+                    // When the server is unavailable, the status stays Processing and only the send
                     // step is queued again at priority -1, so results already gathered are resent
                     // without a new LDAP read.
                     if (ex.Type == Portal360ServerApiExceptionType.DatabaseUnderMaintenance)
                     {
                         _logger.InfoFormat("Falha ao executar sincronia. Servidor indisponível - Exception: {0}", ex);
-                        _onGoingSync.ExecutionInfo.UpdateStatus(SyncStatus.Executing);
+                        _onGoingSync.ExecutionInfo.UpdateStatus(SyncStatus.Processing);
                         _syncExecutionInfoService.UpdateSyncExecutionInfo(_onGoingSync.ExecutionInfo);
 
                         _onGoingSync.Priority = -1; //So we can send the sync ASAP
@@ -204,7 +204,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                     // Cancelled from Failed.
                     if (ex.InnerException != null && ex.InnerException.GetType().Equals(typeof(System.OperationCanceledException)))
                     {
-                        _onGoingSync.ExecutionInfo.UpdateStatus(SyncStatus.Cancelled);
+                        _onGoingSync.ExecutionInfo.UpdateStatus(SyncStatus.Canceled);
                         _logger.InfoFormat("A sincronia foi cancelada.");
                     }
                     else

@@ -829,7 +829,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             {
 
                 // The append is followed by a reload so the new entry and _lastIP are picked up.
-                StreamWriter cacheIPsFile = new StreamWriter(_filesFolder + @"\cache\cacheIPs.txt", true);
+                StreamWriter cacheIPsFile = new StreamWriter(_filesFolder + @"\Cache\cacheIPs.txt", true);
                 if (_cacheIPs.Count == 0) // nao existe ips reservados, é o primeiro
                 {
                     newIP = "027.027.027.001";
@@ -923,9 +923,9 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             string fileLine = string.Empty;
             string[] arrFileLine;
 
-            if (File.Exists(_filesFolder + @"\cache\cacheIPs.txt"))
+            if (File.Exists(_filesFolder + @"\Cache\cacheIPs.txt"))
             {
-                StreamReader _srCacheIPs = new StreamReader(_filesFolder + @"\cache\cacheIPs.txt");
+                StreamReader _srCacheIPs = new StreamReader(_filesFolder + @"\Cache\cacheIPs.txt");
 
                 fileLine = _srCacheIPs.ReadLine();
 
@@ -944,7 +944,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             }
             else
             {
-                StreamWriter swCacheIPs = new StreamWriter(_filesFolder + @"\cache\cacheIPs.txt", true);
+                StreamWriter swCacheIPs = new StreamWriter(_filesFolder + @"\Cache\cacheIPs.txt", true);
                 swCacheIPs.Close();
             }
 

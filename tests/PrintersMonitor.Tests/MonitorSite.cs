@@ -1,0 +1,103 @@
+using System;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Text.RegularExpressions;
+using JalvaTec.Core.DataAccess;
+using JalvaTec.Core.Win32;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Business.ServerSettings;
+
+namespace PrintersMonitor.Tests
+{
+    /// <summary>
+    /// A host installation for the printers monitor, all under one folder: the registry kept in
+    /// files (MONO_REGISTRY_PATH), the work folder, the host database made from the DB manager's
+    /// create script on the SQL CE stand-in, the settings of a cloud host that monitors events,
+    /// and one SNMP entry (v2c, community "public"). The tests and run-monitor.sh both use it.
+    /// The host's DataManager reads the registry once per process, so a process prepares one site.
+    /// </summary>
+    public static class MonitorSite
+    {
+        public static void Prepare(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
+
+            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", folder);
+            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", folder);
+            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Version", "1.0.0");
+            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
+            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
+
+            // The same path DataManager opens.
+            string connectionString = "Data Source=" + folder + @"\tormeTroHost.sdf";
+            new SqlCeEngine(connectionString).CreateDatabase();
+            RunCreateScript(DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, connectionString));
+
+            // A local host writes no NSL or NPA files; events are only read when switched on. An
+            // event goes to the server once it has lasted a minute.
+            Settings.ServerType = ServerType.Cloud;
+            MonitorationSettings.EventsMonitorEnabled = true;
+            MonitorationSettings.TimeToEfetivationEvent = 1;
+
+            new SnmpEntry
+            {
+                Name = "public",
+                Version = SnmpVersion.Version2,
+                CommunityRead = "public",
+                CommunityWrite = "private",
+                Timeout = 1000,
+                Retries = 1
+            }.Save();
+        }
+
+        /// <summary>
+        /// Stores a printer at <paramref name="address"/> with the default SNMP entry, as added by
+        /// hand or by a search; <paramref name="lastComunication"/> is DateTime.MinValue for one
+        /// that never answered.
+        /// </summary>
+        public static PrinterDevice AddPrinter(string address, DateTime lastComunication)
+        {
+            PrinterDevice printer = new PrinterDevice
+            {
+                AddressName = address,
+                RegisteredDate = DateTime.Now,
+                LastComunication = lastComunication,
+                SnmpEntry = SnmpEntry.GetDefault()
+            };
+            printer.Save();
+            return printer;
+        }
+
+        /// <summary>
+        /// The folder of this assembly's build (not the test host's shadow copy), where the create
+        /// script and the walks are.
+        /// </summary>
+        public static string BinFolder
+        {
+            get { return Path.GetDirectoryName(new Uri(typeof(MonitorSite).Assembly.CodeBase).LocalPath); }
+        }
+
+        /// <summary>
+        /// Splits the script on GO as DBCreateManager.ExecuteScript does; the CREATE DATABASE and
+        /// USE batches are SQL Server's, a SQL CE file is the database itself.
+        /// </summary>
+        private static void RunCreateScript(DataBaseProvider provider)
+        {
+            string script = File.ReadAllText(Path.Combine(BinFolder, "tormeTroHostDBCreate.sql"));
+
+            provider.Connection.Open();
+            foreach (string batch in new Regex("^GO", RegexOptions.Multiline | RegexOptions.IgnoreCase).Split(script))
+            {
+                string sql = Regex.Replace(batch, @"^\s*--.*$", "", RegexOptions.Multiline).Trim();
+                if (sql.Length == 0 || sql.StartsWith("CREATE DATABASE") || sql.StartsWith("USE "))
+                    continue;
+
+                DataBaseHelper.ExecuteNonQuery(provider, CommandType.Text, sql);
+            }
+            provider.Connection.Close();
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.ErpSettings;
+using JalvaTec.tormeTro.Host.Business.Integrations;
+using Xunit;
+
+namespace SendFile.Tests
+{
+    [Collection("Host")]
+    public class IntegrationsTests
+    {
+        private readonly HostFixture _host;
+
+        public IntegrationsTests(HostFixture host)
+        {
+            _host = host;
+        }
+
+        [Fact]
+        public void ACypressCsvAndAGenericJobsFileBecomePrintLogsToSend()
+        {
+            string filesToSend = Path.Combine(_host.Folder, "Logs", "FilesToSend");
+            if (Directory.Exists(filesToSend))
+                Directory.Delete(filesToSend, true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Install", "09-11-200701010000000000-011011011011-CYP.npl"),
+                Path.Combine(_host.Folder, "09-11-200701010000000000-011011011011-CYP.npl"), true);
+
+            string cypressFolder = _host.NewFolder("cypress");
+            ErpCypressSettings.ErpCypressEnabled = true;
+            ErpCypressSettings.CypressFolder = cypressFolder;
+            ErpCypressSettings.CypressFileName = "jobs.csv";
+            ErpCypressSettings.CypressQueuesFileName = "queues.xml";
+            ErpCypressSettings.CypressDomain = "ERPDOM";
+            File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
+                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
+            string[] columns = Enumerable.Repeat("0", 35).ToArray();
+            columns[10] = "\"Hall\"";
+            columns[19] = "2024-05-06 07:08:09";
+            columns[23] = "5";
+            columns[24] = "11";
+            columns[33] = "\"Invoice\"";
+            columns[34] = "\"ann\"";
+            File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), string.Join(",", columns) + "\r\n");
+
+            string genericFolder = _host.NewFolder("generic");
+            GenericJobsSettings.GenericJobsEnabled = true;
+            GenericJobsSettings.GenericJobsFolder = genericFolder;
+            File.WriteAllText(Path.Combine(genericFolder, "day.gld"),
+                "PC1;10.1.2.3;5;Lobby;Model X;drv;10.1.2.60:9100;;0;9;;1;3;2024/05/06;07:08:09;DOM;bob;Budget\r\n");
+
+            new IntegrationsRunner().Process();
+
+            LogsManager[] logs = Directory.GetFiles(filesToSend, "*.npl").Select(f => new LogsManager(f)).ToArray();
+            Assert.Equal(2, logs.Length);
+            PrintJob cypressJob = logs.Single(l => l.ProductName == "CypressPlugin").PrintJobs.Single();
+            Assert.Equal("Invoice", cypressJob.Data.Title);
+            Assert.Equal(11u, cypressJob.Data.PagesMono);
+            Assert.True(cypressJob.Data.Duplex);
+            PrintJob genericJob = logs.Single(l => l.ProductName == "GenericsJobPlugin").PrintJobs.Single();
+            Assert.Equal("Budget", genericJob.Data.Title);
+            Assert.Equal(3u, genericJob.Data.PagesMono);
+            Assert.False(File.Exists(Path.Combine(cypressFolder, "jobs.csv")));
+            Assert.False(File.Exists(Path.Combine(genericFolder, "day.gld")));
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using JalvaTec.Core.Win32;
+using JalvaTec.tormeTro.Host.DS.SyncApi;
+
+namespace SyncApi.Tests
+{
+    /// <summary>
+    /// One Sync API per test run, as the service runs it: a registry (kept in files by Mono) naming
+    /// the work folder and a SQL CE host database made from the DB manager's create script, with
+    /// the server set to Local on a loopback address, then the service's own OnStart, which serves
+    /// on port 56566 where the 031 clients call it.
+    /// </summary>
+    public sealed class SyncApiHost
+    {
+        private const string HostKey = @"SOFTWARE\JalvaTec\tormeTro\Host";
+
+        public const string BaseAddress = "http://127.0.0.1:56566/JalvaTec/tormeTro/Host/";
+
+        public SyncApiHost()
+        {
+            Root = Path.Combine(Path.GetTempPath(), "sync-api-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Root);
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+            Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", Path.Combine(Root, "work"));
+            Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", Root);
+
+            // The 360 portal the Local server names is a closed loopback port: nothing leaves this machine.
+            LocalServerAddress = "127.0.0.1:" + FreePort();
+            CreateHostDatabase("Data Source=" + Path.Combine(Root, "tormeTroHost.sdf") + ";Password=",
+                Tuple.Create("ServerType", "Local"), Tuple.Create("LocalTormeTroServerAddress", LocalServerAddress));
+
+            new ApiService().Begin();
+        }
+
+        public string Root { get; private set; }
+
+        public string LocalServerAddress { get; private set; }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The DB manager's create script, run as it runs it on a SQL CE file (the batches after
+        /// USE), then the given parameters.
+        /// </summary>
+        private static void CreateHostDatabase(string connectionString, params Tuple<string, string>[] parameters)
+        {
+            using (var engine = new SqlCeEngine(connectionString))
+                engine.CreateDatabase();
+
+            var script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tormeTroHostDBCreate.sql"));
+            var batches = Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline).Select(b => b.Trim())
+                .SkipWhile(b => !b.StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1).Where(b => b.Length > 0);
+
+            using (var connection = new SqlCeConnection(connectionString))
+            {
+                connection.Open();
+                foreach (var batch in batches)
+                {
+                    using (var command = new SqlCeCommand(batch, connection))
+                        command.ExecuteNonQuery();
+                }
+                foreach (var parameter in parameters)
+                {
+                    using (var command = new SqlCeCommand("INSERT INTO Parameters (ParameterName, ParameterValue) VALUES (@name, @value)", connection))
+                    {
+                        command.Parameters.AddWithValue("@name", parameter.Item1);
+                        command.Parameters.AddWithValue("@value", parameter.Item2);
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Windows service, started the way the service control manager (or mono-service) starts it.
+        /// </summary>
+        private sealed class ApiService : Service
+        {
+            public void Begin()
+            {
+                OnStart(null);
+            }
+        }
+    }
+}
