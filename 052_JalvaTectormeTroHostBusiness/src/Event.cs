@@ -13,6 +13,7 @@ namespace JalvaTec.tormeTro.Host.Business
         public Event()
         {
             Description = string.Empty;
+            DateRaised = TimeFormat.GetDateTimeNowToString();
         }
 
         public int ID { get; set; }

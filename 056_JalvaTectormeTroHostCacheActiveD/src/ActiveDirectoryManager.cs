@@ -5,7 +5,7 @@ using System.DirectoryServices.Protocols;
 using JalvaTec.Core.Win32;
 namespace JalvaTec.tormeTro.Host.Cache.ActiveDirectoryManager.ActiveDirectory;
 
-public class ActiveDirectoryManager
+public class ActiveDirectoryManager : IActiveDirectory
 {
     public DomainProviders Provider { get; protected set; }
 
@@ -33,7 +33,116 @@ public class ActiveDirectoryManager
             return null;
         }
 
-        return GetConection(result.ToString(), domain, iPAddress, user, password, authenticationType);
+        return GetConection(result, domain, iPAddress, user, password, authenticationType);
+    }
+
+    /// <summary>
+    /// Conexão com o servidor de domínio; null quando a autenticação falha
+    /// </summary>
+    public static IActiveDirectory GetConection(DomainProviders provider, string domain, string iPAddress, string user, string password, AuthenticationTypes authenticationType)
+    {
+        var activeDirectory = new ActiveDirectoryManager
+        {
+            Provider = provider,
+            Domain = domain,
+            Address = iPAddress,
+            User = user,
+            Password = password
+        };
+        activeDirectory.DirectoryEntry = activeDirectory.GetDirectoryEntry(provider, domain, iPAddress, user, password, authenticationType);
+
+        return activeDirectory.DirectoryEntry == null ? null : activeDirectory;
+    }
+
+    public bool CanLogonInServer()
+    {
+        if (DirectoryEntry == null)
+        {
+            return false;
+        }
+
+        return Provider == DomainProviders.WinNT ? CanWinNTLogon(DirectoryEntry) : CanLogon(DirectoryEntry);
+    }
+
+    public List<UserProperties> GetAllUsersProperties()
+    {
+        Users = DirectoryEntry == null ? new List<UserProperties>() : GetUsers(Provider, Domain, User, Password, DirectoryEntry.AuthenticationType);
+        return Users;
+    }
+
+    public List<UserProperties> GetUsersPropertiesInUO(List<string> pathsList)
+    {
+        var results = new List<UserProperties>();
+        foreach (string path in pathsList)
+        {
+            using (var organizationUnit = new DirectoryEntry("LDAP://" + path, Domain + "\\" + User, Password, AuthenticationTypes.Secure))
+            using (var searcher = new DirectorySearcher(organizationUnit) { Filter = "(&(objectCategory=person)(objectClass=user))" })
+            using (SearchResultCollection entries = searcher.FindAll())
+            {
+                foreach (SearchResult entry in entries)
+                {
+                    results.Add(new UserProperties
+                    {
+                        name = (string)entry.Properties["name"][0],
+                        login = (string)entry.Properties["sAMAccountName"][0],
+                        mail = entry.Properties["mail"].Count > 0 ? (string)entry.Properties["mail"][0] : string.Empty,
+                        domainName = Domain,
+                        organizationUnit = path,
+                        fullDN = entry.Path
+                    });
+                }
+            }
+        }
+
+        return results;
+    }
+
+    public string GetStringValueByPropertie(string propertie, string name)
+    {
+        object value = GetValueByPropertie(propertie, name);
+        return value == null ? string.Empty : value.ToString();
+    }
+
+    public int GetIntValueByPropertie(string propertie, string name)
+    {
+        object value = GetValueByPropertie(propertie, name);
+        return value == null ? 0 : Convert.ToInt32(value);
+    }
+
+    public DirectoryEntry GetDirectoryEntry()
+    {
+        return DirectoryEntry;
+    }
+
+    /// <summary>
+    /// Primeiro valor da propriedade do usuário (sAMAccountName no LDAP, nome no WinNT); null quando não há
+    /// </summary>
+    private object GetValueByPropertie(string propertie, string name)
+    {
+        if (DirectoryEntry == null)
+        {
+            return null;
+        }
+
+        if (Provider == DomainProviders.WinNT)
+        {
+            foreach (DirectoryEntry child in DirectoryEntry.Children)
+            {
+                if (child.SchemaClassName.Equals("user") && string.Equals(Convert.ToString(child.Properties["Name"].Value), name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return child.Properties[propertie].Value;
+                }
+            }
+
+            return null;
+        }
+
+        using (var searcher = new DirectorySearcher(DirectoryEntry) { Filter = "(&(objectCategory=person)(objectClass=user)(sAMAccountName=" + EscapeLdapFilterValue(name) + "))" })
+        {
+            searcher.PropertiesToLoad.Add(propertie);
+            SearchResult entry = searcher.FindOne();
+            return entry != null && entry.Properties[propertie].Count > 0 ? entry.Properties[propertie][0] : null;
+        }
     }
 
     /// <summary>

@@ -41,8 +41,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Service
                 // starting.
                 _logger.Info($"{ServiceName}: {e}");
             }
-            // The host first opens on the first tick, 15 seconds after start; nothing listens
-            // before then.
+            // The host opens on the first tick, 15 seconds after start; nothing listens before
+            // then. The timer stops once the host is open.
             timer.Elapsed += new ElapsedEventHandler(OnElapsedTime);
             //Define o tempo em milessegundos que sera executado. Neste caso a cada 15 segundos
             timer.Interval = 15000;
@@ -51,6 +51,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Service
 
         protected override void OnStop()
         {
+            timer.Enabled = false;
             if (MyServiceHost != null)
             {
                 MyServiceHost.Close();
@@ -67,7 +68,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Service
 
         private void OnElapsedTime(object source, ElapsedEventArgs e)
         {
-            // Each tick replaces the host held in the shared static field.
+            // A host left by an earlier tick is closed before the new one is made.
             if (MyServiceHost != null)
             {
                 MyServiceHost.Close();
@@ -79,6 +80,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Service
             // that long.
             MyServiceHost.CloseTimeout = new TimeSpan(0, 10, 0);
             MyServiceHost.Open();
+            timer.Enabled = false;
         }
 
         private void AntaresAgentSdkSetup(object context)

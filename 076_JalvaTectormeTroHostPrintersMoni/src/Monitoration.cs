@@ -85,7 +85,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
 
         private bool ShouldDiscardPrinterWithoutSerial(PrinterDevice printerDevice)
         {
-            // This rule only applies to devices whose serial is empty or whitespace. The None type
+            // This rule only applies to devices whose serial is empty or whitespace. The Disabled type
             // never discards.
             if (_discardMonitorationRules.DiscardMonitorationRuleType == DiscardMonitorationRuleType.Disabled ||
                 (!string.IsNullOrWhiteSpace(printerDevice.SerialNumber)))

@@ -3,6 +3,7 @@ using System.DirectoryServices;
 using System.DirectoryServices.Protocols;
 using System.Net;
 using Novell.Directory.Ldap;
+using AuthenticationTypes = System.DirectoryServices.AuthenticationTypes;
 using JalvaTec.Core.Globalization;
 using ServiceClasses=JalvaTec.tormeTro.Host.Service.AuthenticatorHelper.AccessObjects;
 using JalvaTec.Core.Win32;

@@ -59,11 +59,12 @@ namespace JalvaTec.tormeTro.Host.Service.AuthenticatorHelper
       }
       catch (Exception ex)
       {
-        WriteLogInEventVwr("Erro ao iniciar serviço (construtor): " + ex.Message + "/n" + ex.StackTrace, EventLogEntryType.Error);
+        WriteLogInEventVwr("Erro ao iniciar serviço (construtor): " + ex.Message + "\r\n" + ex.StackTrace, EventLogEntryType.Error);
       }
     }
 
-    public void OnStart()
+    // Not an OnStart overload: mono-service looks OnStart up by name, and a second one makes that lookup ambiguous.
+    public void StartInConsole()
     {
       OnStart(null);
       System.Threading.Thread.Sleep(Timeout.Infinite);
@@ -91,7 +92,7 @@ namespace JalvaTec.tormeTro.Host.Service.AuthenticatorHelper
       }
       catch (Exception ex)
       {
-        WriteLogInEventVwr("Erro ao iniciar serviço (onstart): " + ex.Message + "/n" + ex.StackTrace, EventLogEntryType.Error);
+        WriteLogInEventVwr("Erro ao iniciar serviço (onstart): " + ex.Message + "\r\n" + ex.StackTrace, EventLogEntryType.Error);
       }
 
       TimerCallback tcb = TimerElapsed;

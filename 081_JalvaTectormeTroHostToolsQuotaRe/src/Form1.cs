@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
-using static JalvaTec.tormeTro.Host.Business.ServerSettings;
+using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using DomainParametersType = JalvaTec.tormeTro.Host.Domain.ParametersModule.ParameterType;
 
 namespace JalvaTec.tormeTro.Host.Tools.QuotaRefresh
@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.Tools.QuotaRefresh
             {
                 // A failure reading or converting this flag falls to the outer catch and aborts
                 // the click.
-                var syncRunning = Convert.ToBoolean(_hostUnitOfWorkFactory.Create().Parameters.Retrieve(DomainParametersType.QuotaSyncInProcess).ParameterValue);
+                var syncRunning = Convert.ToBoolean(_hostUnitOfWorkFactory.Create().Parameters.Retrieve(DomainParametersType.IsCacheSyncRunning).ParameterValue);
                 if (syncRunning)
                 {
                     MessageBox.Show("Não foi possível sincronizar as cotas do usuário. Há uma sincronia em execução.", "Falha na sincronia", MessageBoxButtons.OK, MessageBoxIcon.Warning);

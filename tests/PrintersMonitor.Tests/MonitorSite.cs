@@ -41,6 +41,11 @@ namespace PrintersMonitor.Tests
             Settings.ServerType = ServerType.Cloud;
             MonitorationSettings.EventsMonitorEnabled = true;
             MonitorationSettings.TimeToEfetivationEvent = 1;
+            // Stored now, as the administration stores them: their getters store the default on
+            // first read, which the printers' threads of a pass would do all at once.
+            MonitorationSettings.EnablePingTest = true;
+            MonitorationSettings.DaysLimitPrinterOffline = 7;
+            MonitorationSettings.MonitorHttpPort = 80;
 
             new SnmpEntry
             {

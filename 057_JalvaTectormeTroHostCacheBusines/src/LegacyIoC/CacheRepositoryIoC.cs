@@ -20,7 +20,6 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.Use
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.PrintersModule;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.PrintersModule.DisablePrinterAccountingRulesModule;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.PrintersModule.PrinterQueuesModule;
-using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.PrintersModule.ConsolidatedPrintersModule;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.PrintersModule.PrinterCostGroupsModule;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.JobsModule;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.QuotasModule;
@@ -68,7 +67,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.LegacyIoC
         {
             // Read once, on first GetInstance; changing the setting later does not rebind, so a
             // switch of backend needs a new process.
-            if (Settings.Is360SyncEnabled)
+            if (Infra.Framework.EnvironmentSettings.Settings.Is360SyncEnabled)
             {
                 _kernel.Bind<IRepositorioPolicy>().To<PoliciesRepositoryFacade>();
                 _kernel.Bind<IRepositorioPolicyFeatureParameter>().To<PolicyFeaturesRepositoryFacade>();

@@ -8,6 +8,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using Novell.Directory.Ldap;
+using AuthenticationTypes = System.DirectoryServices.AuthenticationTypes;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Domain;
 

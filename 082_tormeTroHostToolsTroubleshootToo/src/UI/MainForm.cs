@@ -164,7 +164,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
 
             switch ((Host.Tools.TroubleshootTool.HostModule.Models.AuthenticationType)this.cbxHostAuthenticationType.SelectedIndex)
             {
-                case HostModule.Models.AuthenticationType.UserAndPassword:
+                case HostModule.Models.AuthenticationType.UserPassword:
                     lblHostAuthenticationParam2.Visible = lblHostAuthenticationParam1.Visible = true;
                     txtHostAuthenticationParam2.Visible = txtHostAuthenticationParam1.Visible = true;
                     lblHostAuthenticationParam1.Text = ResourceHelper.GetString("User") + ":";
@@ -175,7 +175,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
                     // below the first field.
                     btnHostAuthenticate.Location = new Point(211, 379);
                     break;
-                case HostModule.Models.AuthenticationType.Pin:
+                case HostModule.Models.AuthenticationType.PIN:
                     lblHostAuthenticationParam1.Visible = true;
                     txtHostAuthenticationParam1.Visible = true;
                     lblHostAuthenticationParam2.Visible = false;
@@ -184,7 +184,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
 
                     btnHostAuthenticate.Location = new Point(211, 315);
                     break;
-                case HostModule.Models.AuthenticationType.PinAndSecurePin:
+                case HostModule.Models.AuthenticationType.SecurePIN:
                     lblHostAuthenticationParam2.Visible = lblHostAuthenticationParam1.Visible = true;
                     txtHostAuthenticationParam2.Visible = txtHostAuthenticationParam1.Visible = true;
                     lblHostAuthenticationParam1.Text = "PIN:";
@@ -193,7 +193,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
 
                     btnHostAuthenticate.Location = new Point(211, 379);
                     break;
-                case HostModule.Models.AuthenticationType.CardId:
+                case HostModule.Models.AuthenticationType.ProximityCard:
                     lblHostAuthenticationParam1.Visible = true;
                     txtHostAuthenticationParam1.Visible = true;
                     lblHostAuthenticationParam2.Visible = false;
@@ -202,7 +202,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
 
                     btnHostAuthenticate.Location = new Point(211, 315);
                     break;
-                case HostModule.Models.AuthenticationType.CardIdAndSecurePin:
+                case HostModule.Models.AuthenticationType.SecureProximityCard:
                 // Any index that matches no case, -1 included, gets the two-field card layout.
                 default:
                     lblHostAuthenticationParam2.Visible = lblHostAuthenticationParam1.Visible = true;

@@ -26,10 +26,14 @@ namespace tormeTro.Host._360.Infra.Data.SendFiles.ScanToFlow
         }
 
         /// <summary>
-        /// A file of the same name at the destination is replaced.
+        /// A file of the same name at the destination is replaced. A file no longer there (already
+        /// delivered and deleted) is passed over, as the destinations hand the whole batch to the
+        /// error folder.
         /// </summary>
         public void MoveFileToFolder(FileInfo fileInfo, string destinationPath, String fileNamePrefix = "")
         {
+            if (!File.Exists(fileInfo.FullName))
+                return;
             Directory.CreateDirectory(destinationPath);
             var destinationFile = Path.Combine(destinationPath, fileNamePrefix + fileInfo.Name);
             if (File.Exists(destinationFile))
@@ -52,8 +56,13 @@ namespace tormeTro.Host._360.Infra.Data.SendFiles.ScanToFlow
             RunAs(credentials, () => DeleteFile(fileInfo));
         }
 
+        /// <summary>
+        /// A folder that does not exist (yet), such as the error folder, holds no files.
+        /// </summary>
         public List<FileInfo> GetFiles(string path)
         {
+            if (string.IsNullOrWhiteSpace(path) || !Directory.Exists(path))
+                return new List<FileInfo>();
             return new DirectoryInfo(path).GetFiles().ToList();
         }
 

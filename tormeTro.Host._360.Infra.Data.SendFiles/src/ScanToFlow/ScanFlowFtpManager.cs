@@ -9,8 +9,9 @@ namespace tormeTro.Host._360.Infra.Data.SendFiles.ScanToFlow
 {
     /// <summary>
     /// Uploads to destinationPath on the FTP server, replacing a file of the same name, either
-    /// through FluentFTP or through the framework's FtpWebRequest. An anonymous target logs in as
-    /// "anonymous".
+    /// through FluentFTP (which also creates missing folders) or through the framework's
+    /// FtpWebRequest (the folder must exist). An anonymous target logs in as "anonymous"; a user
+    /// with a domain logs in as DOMAIN\user.
     /// </summary>
     public class ScanFlowFtpManager : IScanFlowFtpManager
     {
@@ -29,7 +30,8 @@ namespace tormeTro.Host._360.Infra.Data.SendFiles.ScanToFlow
         {
             if (settings.UseAnonymousUser)
                 return new NetworkCredential("anonymous", string.Empty);
-            return new NetworkCredential(settings.User, settings.DecryptedPassword, settings.Domain);
+            var userName = string.IsNullOrEmpty(settings.Domain) ? settings.User : settings.Domain + "\\" + settings.User;
+            return new NetworkCredential(userName, settings.DecryptedPassword);
         }
 
         private static void UploadWithFluentFtp(FileInfo fileInfo, ScanFlowFtpSettings settings, NetworkCredential credential, string remoteFile)

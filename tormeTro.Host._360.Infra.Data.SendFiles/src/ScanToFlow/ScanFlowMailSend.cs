@@ -34,7 +34,8 @@ namespace tormeTro.Host._360.Infra.Data.SendFiles.ScanToFlow
 
         private static MailMessage CreateMessage(string flowName, MailServerSettings mailServerSettings, string destinationMail)
         {
-            var message = new MailMessage(mailServerSettings.OriginMail, destinationMail) { Subject = flowName };
+            // An empty body, not none: Mono's SmtpClient cannot send attachments with a null body.
+            var message = new MailMessage(mailServerSettings.OriginMail, destinationMail) { Subject = flowName, Body = string.Empty };
             foreach (var copyTo in (mailServerSettings.CopyToMails ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
                 message.CC.Add(copyTo.Trim());
             return message;

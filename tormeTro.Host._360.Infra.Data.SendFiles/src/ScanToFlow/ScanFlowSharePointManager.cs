@@ -3,6 +3,7 @@ using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowSharePointModule
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -33,11 +34,16 @@ namespace tormeTro.Host._360.Infra.Data.SendFiles.ScanToFlow
                 var digest = (string)JObject.Parse(contextInfo.Content.ReadAsStringAsync().Result).SelectToken("d.GetContextWebInformation.FormDigestValue");
 
                 var address = string.Format("{0}/_api/web/GetFolderByServerRelativeUrl('{1}')/Files/add(url='{2}',overwrite={3})",
-                    site, Uri.EscapeDataString(folder.Replace("'", "''")), Uri.EscapeDataString(fileInfo.Name.Replace("'", "''")), overwrite ? "true" : "false");
+                    site, EscapePath(folder.Replace("'", "''")), Uri.EscapeDataString(fileInfo.Name.Replace("'", "''")), overwrite ? "true" : "false");
                 var content = new ByteArrayContent(File.ReadAllBytes(fileInfo.FullName));
                 content.Headers.Add("X-RequestDigest", digest);
                 client.PostAsync(address, content).Result.EnsureSuccessStatusCode();
             }
+        }
+
+        private static string EscapePath(string path)
+        {
+            return string.Join("/", path.Split('/').Select(Uri.EscapeDataString));
         }
     }
 }

@@ -38,7 +38,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
         /// Decrypts, trims and domain-maps the credential in place, so the caller's object is
         /// changed after this returns.
         /// </summary>
-        public ScanFlowDataModel GetScanFlows(Domain.HttpModule.AccessUserCredential userCredential)
+        public ScanFlowDataModel GetScanFlows(AccessUserCredential userCredential)
         {
             try
             {

@@ -104,5 +104,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         }
 
         #endregion
+
+        public Costs Retrieve(int id) { throw new NotSupportedException(); }
     }
 }

@@ -170,6 +170,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                        };
 
          }
+
+        public List<DomainGroup> RetrieveAll() { throw new NotSupportedException(); }
     }
 
 }

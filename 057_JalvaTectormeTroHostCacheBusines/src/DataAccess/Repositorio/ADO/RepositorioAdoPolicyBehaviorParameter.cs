@@ -104,5 +104,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 PolicyID = Convert.ToInt32(reader["PolicyID"])
             };
         }
+
+        public List<PolicyBehaviorParameter> RetrieveAll() { throw new NotSupportedException(); }
     }
 }

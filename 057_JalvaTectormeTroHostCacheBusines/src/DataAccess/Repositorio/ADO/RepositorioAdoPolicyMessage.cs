@@ -86,5 +86,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             return policyMessage;
         }
+
+        public List<PolicyMessage> RetrieveAll() { throw new NotSupportedException(); }
     }
 }

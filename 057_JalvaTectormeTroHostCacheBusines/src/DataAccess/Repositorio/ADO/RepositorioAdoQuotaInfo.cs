@@ -153,5 +153,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                     QuotaObjectType = (QuotaObjectTypes) Enum.Parse(typeof(QuotaObjectTypes), reader["QuotaObjectType"].ToString())
                 };
         }
+
+        public System.Collections.Generic.List<QuotaInfo> RetrieveAll() { throw new NotSupportedException(); }
     }
 }

@@ -128,5 +128,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                     Enable = Convert.ToBoolean(reader["Enable"])
                 };
         }
+
+        public System.Collections.Generic.List<ReleaseStorageQuota> RetrieveAll() { throw new NotSupportedException(); }
     }
 }

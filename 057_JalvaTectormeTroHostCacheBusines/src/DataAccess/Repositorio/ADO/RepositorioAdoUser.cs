@@ -5,7 +5,6 @@ using System.Data.SqlServerCe;
 using System.Text;
 using ErikEJ.SqlCe;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
-using JalvaTec.tormeTro.Host.Infra.Framework.NotModels;
 using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils;
 
 namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO

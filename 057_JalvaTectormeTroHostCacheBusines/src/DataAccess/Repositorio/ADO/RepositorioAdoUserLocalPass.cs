@@ -63,5 +63,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         }
 
         #endregion
+
+        public List<UserLocalPass> RetrieveAll() { throw new NotSupportedException(); }
     }
 }

@@ -65,5 +65,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         #endregion
 
+        public List<UserSecurePin> RetrieveAll() { throw new NotSupportedException(); }
     }
 }

@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         public ControlUpdate RetrieveByControlIdName(string controlIdName)
         {
             // Matching ignores case, so "cachecostaccounts" maps the same way as
-            // "CacheCostAccounts". An unknown or null name becomes ParameterType.None and is still
+            // "CacheCostAccounts". An unknown or null name becomes the type -1 and is still
             // looked up.
             var parameterType = ParseControlIdName(controlIdName);
             ControlUpdate legacyControlUpdate = null;
@@ -86,25 +86,26 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             if (string.Equals(controlIdName, CACHE_COST_ACCOUNTS_CONTROL_UPDATE_NAME, StringComparison.InvariantCultureIgnoreCase))
             {
-                return _360.Domain.ParametersModule.ParameterType.CACHE_COST_ACCOUNTS_SYNC;
+                return _360.Domain.ParametersModule.ParameterType.CacheAccountsControlID;
             }
 
             if (string.Equals(controlIdName, CACHE_PRINTER_DEVICES_CONTROL_UPDATE_NAME, StringComparison.InvariantCultureIgnoreCase))
             {
-                return _360.Domain.ParametersModule.ParameterType.CACHE_PRINTER_DEVICES_SYNC;
+                return _360.Domain.ParametersModule.ParameterType.CachePrintersControlID;
             }
 
             if (string.Equals(controlIdName, CACHE_PRINTER_DEVICE_GROUPS_CONTROL_UPDATE_NAME, StringComparison.InvariantCultureIgnoreCase))
             {
-                return _360.Domain.ParametersModule.ParameterType.CACHE_PRINTER_DEVICE_GROUPS_SYNC;
+                return _360.Domain.ParametersModule.ParameterType.CachePrinterCostGroupsControlID;
             }
             if (string.Equals(controlIdName, CACHE_POLICY_PARAMETERS_CONTROL_UPDATE_NAME, StringComparison.InvariantCultureIgnoreCase))
             {
-                return _360.Domain.ParametersModule.ParameterType.CACHE_POLICY_PARAMETER_SYNC;
+                return _360.Domain.ParametersModule.ParameterType.CacheServerParametersControlID;
             }
 
-            // Any name that is not recognised falls back to None instead of throwing.
-            return _360.Domain.ParametersModule.ParameterType.None;
+            // Any name that is not recognised falls back to a type no parameter has (-1) instead
+            // of throwing.
+            return (_360.Domain.ParametersModule.ParameterType)(-1);
         }
 
         #endregion

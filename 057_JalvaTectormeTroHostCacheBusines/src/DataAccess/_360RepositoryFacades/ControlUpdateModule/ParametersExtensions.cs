@@ -34,13 +34,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             switch (parameterType)
             {
-                case _360ParameterType.CACHE_COST_ACCOUNTS_SYNC:
+                case _360ParameterType.CacheAccountsControlID:
                     return CACHE_COST_ACCOUNTS_CONTROL_UPDATE_NAME;
-                case _360ParameterType.CACHE_PRINTER_DEVICES_SYNC:
+                case _360ParameterType.CachePrintersControlID:
                     return CACHE_PRINTER_DEVICES_CONTROL_UPDATE_NAME;
-                case _360ParameterType.CACHE_PRINTER_DEVICE_GROUPS_SYNC:
+                case _360ParameterType.CachePrinterCostGroupsControlID:
                     return CACHE_PRINTER_DEVICE_GROUPS_CONTROL_UPDATE_NAME;
-                case _360ParameterType.CACHE_POLICY_PARAMETER_SYNC:
+                case _360ParameterType.CacheServerParametersControlID:
                     return CACHE_POLICY_PARAMETERS_CONTROL_UPDATE_NAME;
                 default:
                     // A type with no legacy name produces an empty ControlIdName rather than an

@@ -68,13 +68,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             legacyPrintApplicationProperties.PrintApplicationPropertiesID = identificationCriteria.PrintApplicationIdentificationCriteriaID;
             legacyPrintApplicationProperties.FindString = identificationCriteria.Text;
 
-            if (identificationCriteria.Type.HasFlag(PrintApplicationIdentificationCriteriaTypes.NameBegin))
+            if (identificationCriteria.Type.HasFlag(PrintApplicationIdentificationCriteriaTypes.Prefix))
             {
                 legacyPrintApplicationProperties.BeginNameFind = true;
                 legacyPrintApplicationProperties.RuleType = TRADITIONAL_APPLICATION_RULE_TYPE;
             }
 
-            if (identificationCriteria.Type.HasFlag(PrintApplicationIdentificationCriteriaTypes.NameEnd))
+            if (identificationCriteria.Type.HasFlag(PrintApplicationIdentificationCriteriaTypes.Sufix))
             {
                 legacyPrintApplicationProperties.EndNameFind = true;
                 legacyPrintApplicationProperties.RuleType = TRADITIONAL_APPLICATION_RULE_TYPE;
@@ -83,7 +83,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             // Checked with equality rather than HasFlag, so AdvancedWildcard gives rule type 2
             // only when no other flag is combined with it. If no check matches, RuleType keeps its
             // default.
-            if (identificationCriteria.Type == PrintApplicationIdentificationCriteriaTypes.AdvancedWildcard)
+            if (identificationCriteria.Type == PrintApplicationIdentificationCriteriaTypes.WildcardPattern)
             {
                 legacyPrintApplicationProperties.RuleType = WILDCARD_APPLICATION_RULE_TYPE;
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using JalvaTec.tormeTro.Host._360.Domain.JobsModule;
 using JalvaTec.tormeTro.Host._360.Domain.UnitOfWork;
@@ -35,5 +36,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             this._host360UnitOfWorkFactory.Create().PrintApplications.DeleteAll();
         }
+
+        public void Update(PrintApplication obj) { throw new NotImplementedException(); }
+
+        public PrintApplication Retrieve(int id) { throw new NotImplementedException(); }
+
+        public int Insert(PrintApplication obj) { throw new NotImplementedException(); }
     }
 }

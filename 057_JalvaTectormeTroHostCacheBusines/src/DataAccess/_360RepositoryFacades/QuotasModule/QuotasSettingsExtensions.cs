@@ -31,7 +31,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             {
                 QuotasState = ParseQuotaBehavior(quotasSettingsToParse.QuotasBehavior),
                 QuotasType = ParseQuotaBalanceUnitType(quotasSettingsToParse.QuotaBalanceUnitType),
-                SharedQuotas = quotasSettingsToParse.QuotasType == QuotasType.Shared,
+                SharedQuotas = quotasSettingsToParse.QuotasType == QuotasType.Account,
                 WarningMessage = quotasSettingsToParse.QuotaWarningSettings.WarningMessage,
                 WarningValue = ParseQuotaWarningValue(quotasSettingsToParse.QuotaWarningSettings.WarningValue),
                 ColorWarningValue = ParseQuotaWarningColorValue(quotasSettingsToParse.QuotaWarningSettings.WarningValue),
@@ -81,14 +81,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             switch (quotasType) 
             {
-                case QuotasType.Users:
-                case QuotasType.UsersGroup:
-                // UsersGroup and any unrecognized type both map to Users.
+                case QuotasType.User:
+                // Any unrecognized type maps to Users.
                 default:
                     return QuotaObjectTypes.Users;
-                case QuotasType.Printers:
+                case QuotasType.Printer:
                     return QuotaObjectTypes.Printers;
-                case QuotasType.Shared:
+                case QuotasType.Account:
                     return QuotaObjectTypes.Shared;
             }
         }
@@ -119,7 +118,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             switch (quotaBalanceUnitType)
             {
-                case QuotaBalanceUnitType.Page:
+                case QuotaBalanceUnitType.TotalPages:
                     return QUOTA_UNIT_PAGE_VALUE;
                 case QuotaBalanceUnitType.Color:
                     return QUOTA_UNIT_COLOR_VALUE;
@@ -134,9 +133,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             switch (quotasBehavior) 
             {
-                case QuotasBehavior.Block:
+                case QuotasBehavior.Blocking:
                     return QUOTA_BEHAVIOR_BLOCK_VALUE;
-                case QuotasBehavior.Warning:
+                case QuotasBehavior.NonBlocking:
                     return QUOTA_BEHAVIOR_WARN_VALUE;
                 case QuotasBehavior.Disabled:
                 // Any unrecognized behaviour maps to disabled (0).

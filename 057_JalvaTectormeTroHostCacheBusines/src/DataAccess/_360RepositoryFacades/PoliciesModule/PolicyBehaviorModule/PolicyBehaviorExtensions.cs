@@ -130,9 +130,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             switch (action)
             {
-                case ConversionAction.SuggestConversion:
+                case ConversionAction.Suggest:
                     return CONVERSION_SUGEST_ACTION_VALUE;
-                case ConversionAction.ForceConversion:
+                case ConversionAction.Force:
                     return CONVERSION_FORCE_ACTION_VALUE;
                 default:
                     return CONVERSION_NOT_CONVERT_ACTION_VALUE;

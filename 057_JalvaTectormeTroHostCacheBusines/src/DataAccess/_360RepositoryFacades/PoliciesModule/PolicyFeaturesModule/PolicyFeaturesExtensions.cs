@@ -133,11 +133,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
                     return POLICY_FILTER_RULE_OPERATOR_DIFFERENT;
                 case PolicyFilterRuleOperator.GreaterThan:
                     return POLICY_FILTER_RULE_OPERATOR_GREATERTHAN;
-                case PolicyFilterRuleOperator.GreaterThanOrEquals:
+                case PolicyFilterRuleOperator.GreaterThanOrEqual:
                     return POLICY_FILTER_RULE_OPERATOR_GREATERTHAOREQUALS;
                 case PolicyFilterRuleOperator.LessThan:
                     return POLICY_FILTER_RULE_OPERATOR_LESSTHAN;
-                case PolicyFilterRuleOperator.LessThanOrEquals:
+                case PolicyFilterRuleOperator.LessThanOrEqual:
                     return POLICY_FILTER_RULE_OPERATOR_LESSTHANOREQUALS;
                 case PolicyFilterRuleOperator.Interval:
                     return POLICY_FILTER_RULE_OPERATOR_INTERVAL;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using JalvaTec.tormeTro.Host._360.Domain.PoliciesModule;
 using JalvaTec.tormeTro.Host._360.Domain.UnitOfWork;
@@ -40,5 +41,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             return null;
         }
+
+        public void RemoveByPolicyId(int policyId) { throw new NotImplementedException(); }
+
+        public void Remove() { throw new NotImplementedException(); }
+
+        public void Update(PolicyFeatureParameter obj) { throw new NotImplementedException(); }
+
+        public List<PolicyFeatureParameter> RetrieveAll() { throw new NotImplementedException(); }
+
+        public PolicyFeatureParameter Retrieve(int id) { throw new NotImplementedException(); }
+
+        public int Insert(PolicyFeatureParameter obj) { throw new NotImplementedException(); }
     }
 }

@@ -1,5 +1,6 @@
+using System;
 using System.Collections.Generic;
-using JalvaTec.tormeTro.Host._360.Domain.PoliciesModule._360PolicyMemberModule;
+using JalvaTec.tormeTro.Host._360.Domain.PoliciesModule.PolicyMembersModule;
 using JalvaTec.tormeTro.Host._360.Domain.UnitOfWork;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades.PoliciesModule.PolicyModule;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
@@ -84,5 +85,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             this._host360UnitOfWorkFactory.Create().PolicyMembers.DeleteAll();
         }
+
+        public void RemoveByPolicyId(int policyId) { throw new NotImplementedException(); }
+
+        public void Update(PolicyMember obj) { throw new NotImplementedException(); }
+
+        public List<PolicyMember> RetrieveAll() { throw new NotImplementedException(); }
+
+        public PolicyMember Retrieve(int id) { throw new NotImplementedException(); }
+
+        public int Insert(PolicyMember obj) { throw new NotImplementedException(); }
     }
 }

@@ -39,23 +39,24 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         #region Private Methods
 
         /// <summary>
-        /// User maps to 1 and printer device to 2; any other target falls back to 0.
+        /// Private (the user) maps to 1 and corporative (the printer device) to 2; any other
+        /// target falls back to 0.
         /// </summary>
         private static int GetPolicyTypeId(PolicyBillingTargets billingTarget)
         {
             switch (billingTarget)
             {
-                case PolicyBillingTargets.User:
+                case PolicyBillingTargets.Private:
                     return 1;
-                case PolicyBillingTargets.PrinterDevice:
+                case PolicyBillingTargets.Corporative:
                     return 2;
                 default:
                     return 0;
             }
         }
         /// <summary>
-        /// Print 1, scan received 2, sent fax 4, received fax 5. Any other job type is treated as
-        /// print (1).
+        /// Print 1, scan 2, sent fax 4 (received fax, 5, has no 360 job type). Any other job type
+        /// is treated as print (1).
         /// </summary>
         private static int GetPolicyJobTypeId( PolicyJobType targetJobType )
         {
@@ -63,12 +64,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             {
                 case PolicyJobType.Print:
                     return 1;
-                case PolicyJobType.ScanReceived:
+                case PolicyJobType.Scan:
                     return 2;
                 case PolicyJobType.SentFax:
                     return 4;
-                case PolicyJobType.ReceivedFax:
-                    return 5;
                 default:
                     return 1;
             }

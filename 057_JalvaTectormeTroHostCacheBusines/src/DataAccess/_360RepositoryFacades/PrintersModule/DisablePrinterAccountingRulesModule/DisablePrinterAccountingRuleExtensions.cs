@@ -59,9 +59,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         {
             switch (type)
             {
-                case DisablePrinterAccountingRuleTypes.DriverName:
+                case DisablePrinterAccountingRuleTypes.DriverOrPort:
                     return DRIVERPORT_RULE_VALUE;
-                case DisablePrinterAccountingRuleTypes.ModelName:
+                case DisablePrinterAccountingRuleTypes.ManufacturerOrModel:
                     return MODEL_RULE_VALUE;
                 default:
                     return BOTH_RULE_VALUE;

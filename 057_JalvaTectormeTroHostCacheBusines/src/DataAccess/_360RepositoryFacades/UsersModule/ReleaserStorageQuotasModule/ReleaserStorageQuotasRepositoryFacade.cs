@@ -28,11 +28,11 @@ public class ReleaserStorageQuotasRepositoryFacade : IRepositorioReleaseStorageQ
         // missing, the lookup falls through to an ordinary user search for id -1.
         if (userID == RELEASER_STORAGE_QUOTA_DEFAULT_USER_ID_VALUE)
         {
-            var parameter = _host360UnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.DataBaseConfiguration);
+            var parameter = _host360UnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.ServerSettings);
 
             if (parameter is not null)
             {
-                var serverSettings = parameter.ParameterValue.Deserialize<ServerSettings>();
+                var serverSettings = JsonHelper.Deserialize<ServerSettings>(parameter.ParameterValue);
 
                 return serverSettings.ReleaserStorageQuotaSettings.AsLegacyReleaserStorageQuota();
             }

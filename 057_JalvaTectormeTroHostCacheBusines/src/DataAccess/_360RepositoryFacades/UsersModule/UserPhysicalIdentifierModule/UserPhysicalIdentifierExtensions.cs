@@ -1,4 +1,3 @@
-using BaseModel;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
 using JalvaTec.tormeTro.Host._360.Domain.UnitOfWork;
@@ -29,7 +28,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             return UserPhysicalAccess;
         }
 
-        public static PhysicalIdentifier AsNewPhysicalIdentifier(this UserPhysicalAccess userPhysicalAccessToParse, User owner)
+        public static PhysicalIdentifier AsNewPhysicalIdentifier(this UserPhysicalAccess userPhysicalAccessToParse, JalvaTec.tormeTro.Host._360.Domain.UsersModule.User owner)
         {
             return new PhysicalIdentifier()
             {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
@@ -94,5 +95,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         }
 
         #endregion
+
+        public void RemoveSyncByUserId(int userId) { throw new NotImplementedException(); }
+
+        public void Remove() { throw new NotImplementedException(); }
+
+        public void Update(UserPhysicalAccess obj) { throw new NotImplementedException(); }
+
+        public UserPhysicalAccess Retrieve(int id) { throw new NotImplementedException(); }
     }
 }

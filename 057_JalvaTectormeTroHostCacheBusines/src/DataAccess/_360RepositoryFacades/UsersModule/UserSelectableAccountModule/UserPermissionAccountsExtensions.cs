@@ -7,7 +7,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
     {
         private const int SELECTABLE_TO_ALL_DEFAULT_VALUE = -2;
 
-        public static List<UserPermissionAccount> AsLegacyUserPermissionAccounts(this IEnumerable<Account> accountListToParse,
+        public static List<UserPermissionAccount> AsLegacyUserPermissionAccounts(this IEnumerable<_360.Domain.AccountsModule.Account> accountListToParse,
                                                                                  int userPrimaryKeyDC = 0,
                                                                                  int domainPrimaryKeyDC = 0)
         {
@@ -19,11 +19,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             return userPermissionAccounts;
         }
 
-        public static UserPermissionAccount AsLegacyUserPermissionAccount(this Account accountToParse,
+        public static UserPermissionAccount AsLegacyUserPermissionAccount(this _360.Domain.AccountsModule.Account accountToParse,
                                                                           int userPrimaryKeyDC,
                                                                           int domainPrimaryKeyDC)
         {
-            if (accountToParse.SelectionType == AccountSelectionType.Public)
+            if (accountToParse.SelectionType == AccountSelectionType.Everyone)
                 return new UserPermissionAccount
                 {
                     AccountID = accountToParse.PrimaryKeyDC,

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
@@ -53,5 +54,25 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
         }
 
         #endregion
+
+        public List<UserPermissionAccount> RetrieveByUserId(int userId) { throw new NotImplementedException(); }
+
+        public List<UserPermissionAccount> RetrieveByDomainId(int domainId) { throw new NotImplementedException(); }
+
+        public UserPermissionAccount Retrieve(int userId, int domainId, int accountId) { throw new NotImplementedException(); }
+
+        public void RemoveByUsersPermissionAccountsId(int usersPermissionAccountsId) { throw new NotImplementedException(); }
+
+        public void RemoveByUserId(int userId) { throw new NotImplementedException(); }
+
+        public void RemoveByAccountId(int accountId) { throw new NotImplementedException(); }
+
+        public void Update(UserPermissionAccount obj) { throw new NotImplementedException(); }
+
+        public List<UserPermissionAccount> RetrieveAll() { throw new NotImplementedException(); }
+
+        public UserPermissionAccount Retrieve(int id) { throw new NotImplementedException(); }
+
+        public int Insert(UserPermissionAccount obj) { throw new NotImplementedException(); }
     }
 }

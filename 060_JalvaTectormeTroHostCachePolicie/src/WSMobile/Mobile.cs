@@ -1,0 +1,166 @@
+namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.WSMobile
+{
+    /// <summary>
+    /// SOAP client of the data center's mobile web service (nMWS_5/Mobile.asmx); WsMobile sets the
+    /// Url from the server settings before each use.
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3752.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="MobileSoap", Namespace="http://wscontrol.example/nMWS_5/")]
+    public class Mobile : System.Web.Services.Protocols.SoapHttpClientProtocol {
+
+        private System.Threading.SendOrPostCallback GetInfoOperationCompleted;
+
+        private System.Threading.SendOrPostCallback GetQuotasHistoryOperationCompleted;
+
+        private System.Threading.SendOrPostCallback IsItWorkingOperationCompleted;
+
+        public Mobile() {
+        }
+
+        public event GetInfoCompletedEventHandler GetInfoCompleted;
+
+        public event GetQuotasHistoryCompletedEventHandler GetQuotasHistoryCompleted;
+
+        public event IsItWorkingCompletedEventHandler IsItWorkingCompleted;
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wscontrol.example/nMWS_5/GetInfo", RequestNamespace="http://wscontrol.example/nMWS_5/", ResponseNamespace="http://wscontrol.example/nMWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetInfo(string enterpriseKey, string pathdomainLogon, string serialMobileDevice) {
+            object[] results = this.Invoke("GetInfo", new object[] {
+                        enterpriseKey,
+                        pathdomainLogon,
+                        serialMobileDevice});
+            return ((string)(results[0]));
+        }
+
+        public void GetInfoAsync(string enterpriseKey, string pathdomainLogon, string serialMobileDevice, object userState) {
+            if ((this.GetInfoOperationCompleted == null)) {
+                this.GetInfoOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetInfoOperationCompleted);
+            }
+            this.InvokeAsync("GetInfo", new object[] {
+                        enterpriseKey,
+                        pathdomainLogon,
+                        serialMobileDevice}, this.GetInfoOperationCompleted, userState);
+        }
+
+        private void OnGetInfoOperationCompleted(object arg) {
+            if ((this.GetInfoCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.GetInfoCompleted(this, new GetInfoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wscontrol.example/nMWS_5/GetQuotasHistory", RequestNamespace="http://wscontrol.example/nMWS_5/", ResponseNamespace="http://wscontrol.example/nMWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetQuotasHistory(string enterpriseKey, string pathdomainLogon, System.DateTime initialTime, bool isCorporative) {
+            object[] results = this.Invoke("GetQuotasHistory", new object[] {
+                        enterpriseKey,
+                        pathdomainLogon,
+                        initialTime,
+                        isCorporative});
+            return ((string)(results[0]));
+        }
+
+        public void GetQuotasHistoryAsync(string enterpriseKey, string pathdomainLogon, System.DateTime initialTime, bool isCorporative, object userState) {
+            if ((this.GetQuotasHistoryOperationCompleted == null)) {
+                this.GetQuotasHistoryOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetQuotasHistoryOperationCompleted);
+            }
+            this.InvokeAsync("GetQuotasHistory", new object[] {
+                        enterpriseKey,
+                        pathdomainLogon,
+                        initialTime,
+                        isCorporative}, this.GetQuotasHistoryOperationCompleted, userState);
+        }
+
+        private void OnGetQuotasHistoryOperationCompleted(object arg) {
+            if ((this.GetQuotasHistoryCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.GetQuotasHistoryCompleted(this, new GetQuotasHistoryCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wscontrol.example/nMWS_5/IsItWorking", RequestNamespace="http://wscontrol.example/nMWS_5/", ResponseNamespace="http://wscontrol.example/nMWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool IsItWorking() {
+            object[] results = this.Invoke("IsItWorking", new object[0]);
+            return ((bool)(results[0]));
+        }
+
+        public void IsItWorkingAsync(object userState) {
+            if ((this.IsItWorkingOperationCompleted == null)) {
+                this.IsItWorkingOperationCompleted = new System.Threading.SendOrPostCallback(this.OnIsItWorkingOperationCompleted);
+            }
+            this.InvokeAsync("IsItWorking", new object[0], this.IsItWorkingOperationCompleted, userState);
+        }
+
+        private void OnIsItWorkingOperationCompleted(object arg) {
+            if ((this.IsItWorkingCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.IsItWorkingCompleted(this, new IsItWorkingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3752.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class GetInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private object[] results;
+
+        internal GetInfoCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        public string Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3752.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class GetQuotasHistoryCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private object[] results;
+
+        internal GetQuotasHistoryCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        public string Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3752.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class IsItWorkingCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private object[] results;
+
+        internal IsItWorkingCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        public bool Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((bool)(this.results[0]));
+            }
+        }
+    }
+}
