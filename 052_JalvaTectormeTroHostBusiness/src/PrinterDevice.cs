@@ -213,7 +213,7 @@ namespace JalvaTec.tormeTro.Host.Business
                 IsRemoved = stored.IsRemoved;
             }
 
-            if (Id == 0)
+            if (Id == 0 || (stored == null && printersDevicesDB.Retrieve(Id) == null))
                 Id = printersDevicesDB.Insert(this);
             else
                 printersDevicesDB.Update(this);

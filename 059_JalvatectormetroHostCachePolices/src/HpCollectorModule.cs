@@ -4,6 +4,7 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Cache.Policies.Business;
 using JalvaTec.tormeTro.Host.Cache.Policies.Business.HpCollectorApiProxyUtils;
 using Jalvatec.tormetro.Host.Cache.Polices.NancyService;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
 {

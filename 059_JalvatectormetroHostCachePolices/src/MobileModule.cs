@@ -1,5 +1,5 @@
 using Nancy;
-using Jalvatec.tormetro.Host.Infra.Framework.Logger;
+using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -40,7 +40,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 }
                 catch (Exception ex)
                 {
-                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.Internal, ex.InnerException?.Message ?? ex.Message, 0));
+                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.InternalServerError, ex.InnerException?.Message ?? ex.Message, 0));
                 }
             });
 
@@ -52,7 +52,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                     var httpScanFlowBody = Request.Files.FirstOrDefault(b => b.Key.Contains("body"));
                     if (httpScanFlowBody == null)
                     {
-                        return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.InvalidModel, "Missing body file"));
+                        return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.BadRequest, "Missing body file"));
                     }
                     var scanFlowCommand = JsonConvert.DeserializeObject<ScanFlowFileCommand>(ByteReaderHelper.ReadFully(httpScanFlowBody.Value));
                     if (httpScanFlowFile != null)
@@ -67,7 +67,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 }
                 catch (Exception ex)
                 {
-                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.Internal, ex.InnerException?.Message ?? ex.Message));
+                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.InternalServerError, ex.InnerException?.Message ?? ex.Message));
                 }
             });
 
@@ -84,7 +84,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 }
                 catch (Exception ex)
                 {
-                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.InvalidModel, ex.Message));
+                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.BadRequest, ex.Message));
                 }
             });
 
@@ -101,7 +101,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 }
                 catch (Exception ex)
                 {
-                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.InvalidModel, ex.Message));
+                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.BadRequest, ex.Message));
                 }
             });
 
@@ -119,7 +119,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 }
                 catch (Exception ex)
                 {
-                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.InvalidModel, ex.Message));
+                    return NancyUtils.GetNegotiator(Context, NancyUtils.BuildErrorModel(ErrorCodes.BadRequest, ex.Message));
                 }
             });
         }

@@ -24,6 +24,8 @@ using JalvaTec.tormeTro.Host._360.Domain.UsersModule.UserDomainRulesModule;
 using JalvaTec.tormeTro.Host._360.Domain.QuotasModule;
 using JalvaTec.tormeTro.Host._360.Domain.QuotasModule.DebitsModule;
 using JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule;
+using PrinterDevice = JalvaTec.tormeTro.Host.Cache.Business.PrinterDevice;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {
@@ -296,7 +298,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     quotaType = qInfo.QuotasType;
                 }
 
-                if (qInfo.QuotaObjectType == QuotaObjectTypes.Portal)
+                if (qInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     var srv = IoC.GetInstance().Get<IQuotaTransactionService>();
                     var debit = new DebitJob()
@@ -310,19 +312,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                     switch (quotaType)
                     {
-                        case (int)QuotaType.Page:
+                        case 1 /* total pages */:
                             {
-                                quotasType = QuotaBalanceUnitType.Mono;
+                                quotasType = QuotaBalanceUnitType.TotalPages;
                                 break;
                             }
-                        case (int)QuotaType.Pages:
+                        case 2 /* mono and color pages */:
                             {
-                                quotasType = QuotaBalanceUnitType.MonoColor;
+                                quotasType = QuotaBalanceUnitType.Color;
                                 break;
                             }
-                        case (int)QuotaType.Money:
+                        case 3 /* currency */:
                             {
-                                quotasType = QuotaBalanceUnitType.Value;
+                                quotasType = QuotaBalanceUnitType.Currency;
                                 break;
                             }
                         default:
@@ -366,13 +368,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                         switch (quotaType)
                         {
-                            case (int)QuotaType.Page:
+                            case 1 /* total pages */:
                                 debitValues = "0";
                                 break;
-                            case (int)QuotaType.Pages:
+                            case 2 /* mono and color pages */:
                                 debitValues = "0¬0";
                                 break;
-                            case (int)QuotaType.Money:
+                            case 3 /* currency */:
                                 debitValues = "0";
                                 break;
                         }
@@ -381,7 +383,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                         ChangeDebitValueJsonHelper cdvjh = new ChangeDebitValueJsonHelper();
 
-                        BalancesValues bVal = (BalancesValues)cdvjh.Parse(data, quotaType);
+                        BalancesValues bVal = (BalancesValues)cdvjh.Parse((string)data, quotaType);
 
                         foreach (BalancesList bl in bVal.BalancesList)
                         {
@@ -392,14 +394,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                             {
                                 switch (quotaType)
                                 {
-                                    case (int)QuotaType.Page:
+                                    case 1 /* total pages */:
                                         sbv.PagesMono = bl.PagesMono;
                                         break;
-                                    case (int)QuotaType.Pages:
+                                    case 2 /* mono and color pages */:
                                         sbv.PagesMono = bl.PagesMono;
                                         sbv.PagesColor = bl.PagesColor;
                                         break;
-                                    case (int)QuotaType.Money:
+                                    case 3 /* currency */:
                                         sbv.Value = Convert.ToDecimal(bl.BalanceValue, System.Globalization.CultureInfo.InvariantCulture);
                                         break;
                                 }
@@ -423,9 +425,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 j.monoPages = rollbackPagesMono;
                 j.colorPages = rollbackPagesColor;
 
-                if (quotaType == (int)QuotaType.Money && (j.monoPages + j.colorPages) > 0)
+                if (quotaType == 3 /* currency */ && (j.monoPages + j.colorPages) > 0)
                 {
-                    PrinterDevice printerOrigin = CacheRepositoryIoC.GetInstance().Get<IRepositorioPrinterDevice>().Retrieve((long)qd.PrintDeviceId);
+                    PrinterDevice printerOrigin = CacheRepositoryIoC.GetInstance().Get<IRepositorioPrinterDevice>().Retrieve(qd.PrintDeviceId);
                     JobCostCalculator calc = new JobCostCalculator();
                     tempValue = calc.Calculate(j, printerOrigin);
                 }
@@ -439,13 +441,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     {
                         switch (quotaType)
                         {
-                            case (int)QuotaType.Page: sbv.PagesMono += tempMonoPages + tempColorPages;
+                            case 1 /* total pages */: sbv.PagesMono += tempMonoPages + tempColorPages;
                                 break;
-                            case (int)QuotaType.Pages:
+                            case 2 /* mono and color pages */:
                                 sbv.PagesMono += tempMonoPages;
                                 sbv.PagesColor += tempColorPages;
                                 break;
-                            case (int)QuotaType.Money: sbv.Value += tempValue;
+                            case 3 /* currency */: sbv.Value += tempValue;
                                 break;
                         }
 
@@ -461,13 +463,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     {
                         switch (quotaType)
                         {
-                            case (int)QuotaType.Page: ubv.PagesMono += tempMonoPages + tempColorPages;
+                            case 1 /* total pages */: ubv.PagesMono += tempMonoPages + tempColorPages;
                                 break;
-                            case (int)QuotaType.Pages:
+                            case 2 /* mono and color pages */:
                                 ubv.PagesMono += tempMonoPages;
                                 ubv.PagesColor += tempColorPages;
                                 break;
-                            case (int)QuotaType.Money: ubv.Value += tempValue;
+                            case 3 /* currency */: ubv.Value += tempValue;
                                 break;
                         }
 

@@ -20,6 +20,8 @@ using System.Globalization;
 using JalvaTec.Core.Globalization;
 using JalvaTec.tormeTro.Host._360.Domain.SaveTonerModule;
 using JalvaTec.tormeTro.Host._360.Domain.SettingsModule;
+using PrinterDevice = JalvaTec.tormeTro.Host.Cache.Business.PrinterDevice;
+using Settings = JalvaTec.tormeTro.Host.Cache.Business.Settings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {
@@ -76,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                 var objQuotaManager = new QuotasManager(objAccessUserCredential, false);
 
-                if (objQuotaManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printer)
+                if (objQuotaManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     try
                     {
@@ -379,7 +381,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 //Alteracao para poder aplicar a cota por impressora
                 Printer pclPrinter = IoC.GetInstance().Get<IPrintersService>().GetPrinterBySharedName($@"{objAccessRemotePrinterInfo.server}\{objAccessRemotePrinterInfo.shared}");
                 objQuotaManager.Printer = pclPrinter;
-                if (objQuotaManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printer && pclPrinter == null)
+                if (objQuotaManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printers && pclPrinter == null)
                 {
                     throw new PrinterNotRegisteredException("Printer is not registered on database.");
                 }
@@ -677,7 +679,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                     objQuotaManager.Printer = objPrinter;
                 }
-                else if (objQuotaManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printer)
+                else if (objQuotaManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     throw new Exception("Client incompatible with printer quotas!");
                 }

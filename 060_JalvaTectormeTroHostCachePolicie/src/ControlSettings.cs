@@ -9,6 +9,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using PrinterDevice = JalvaTec.tormeTro.Host.Cache.Business.PrinterDevice;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {
@@ -241,18 +242,18 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             {
                 switch (quotaInfo.QuotaObjectType)
                 {
-                    case QuotaObjectTypes.QT_SHARED:
+                    case QuotaObjectTypes.Shared:
                         {
                             objAccessControlSettings.quotaType = QuotaType.Shared;
                             break;
                         }
-                    case QuotaObjectTypes.QT_PRINTER:
+                    case QuotaObjectTypes.Printers:
                         {
                             objAccessControlSettings.quotaType = QuotaType.Printer;
                             break;
                         }
                     // Unknown object types fall back to per-user quotas.
-                    case QuotaObjectTypes.QT_USER:
+                    case QuotaObjectTypes.Users:
                     default:
                         {
                             objAccessControlSettings.quotaType = QuotaType.User;

@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 // With device-based quotas, the panel that asks for settings is registered as a
                 // printer so quotas can apply to it. An ArgumentException from AddPrinter is
                 // ignored, so this step still lets the response be built.
-                if((objModel != null) && (objQuotaInfo != null) && (objQuotaInfo.QuotaObjectType == JalvaTec.tormeTro.Host.Cache.Business.QuotaObjectTypes.Device))
+                if((objModel != null) && (objQuotaInfo != null) && (objQuotaInfo.QuotaObjectType == JalvaTec.tormeTro.Host.Cache.Business.QuotaObjectTypes.Printers))
                 {
                     var printer = new Printer
                                         {

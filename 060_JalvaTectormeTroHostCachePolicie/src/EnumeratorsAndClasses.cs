@@ -6,6 +6,8 @@ using JalvaTec.tormeTro.Host.Cache.Business.LegacyIoC;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {

@@ -12,6 +12,7 @@ using JalvaTec.tormeTro.Host.Domain.ParametersModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using JalvaTec.tormeTro.Host.Service.AuthenticatorHelper.AccessObjects;
 using RegistryRoot = JalvaTec.Core.Win32.RegistryRoot;
+using Win32 = JalvaTec.Core.Win32;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {
@@ -190,24 +191,24 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             {
                 var convertCardDataPrefixZeroRemove = false;
                 var convertCardDataSize = 0;
-                var physicalIdentifierConverterType = PhysicalIdentifierConverterType.None;
+                var physicalIdentifierConverterType = PhysicalIdentifierConverterType.NotConvert;
 
                 using (IHostUnitOfWork unit = IoC.GetInstance().Get<IHostUnitOfWorkFactory>().Create())
                 {
-                    convertCardDataPrefixZeroRemove = Convert.ToBoolean(unit.Parameters.Retrieve(ParameterType.CONVERT_CARD_DATA_PREFIX_ZERO_REMOVE).ParameterValue);
-                    convertCardDataSize = Convert.ToInt32(unit.Parameters.Retrieve(ParameterType.CONVERT_CARD_DATA_SIZE).ParameterValue);
-                    physicalIdentifierConverterType = (PhysicalIdentifierConverterType)Enum.Parse(typeof(PhysicalIdentifierConverterType), unit.Parameters.Retrieve(ParameterType.CONVERT_CARD_DATA_TO).ParameterValue);
+                    convertCardDataPrefixZeroRemove = Convert.ToBoolean(unit.Parameters.Retrieve(ParameterType.PhysicalIdentifierSetSizeEnabled).ParameterValue);
+                    convertCardDataSize = Convert.ToInt32(unit.Parameters.Retrieve(ParameterType.PhysicalIdentifierSetSizeValue).ParameterValue);
+                    physicalIdentifierConverterType = (PhysicalIdentifierConverterType)Enum.Parse(typeof(PhysicalIdentifierConverterType), unit.Parameters.Retrieve(ParameterType.PhysicalIdentifierConverterType).ParameterValue);
                 }
 
                 switch (physicalIdentifierConverterType)
                 {
-                    case PhysicalIdentifierConverterType.Hexadecimal:
+                    case PhysicalIdentifierConverterType.ConvertToHexadecimal:
                         data = ConvertCardDataToHexadecimal(data);
                         break;
-                    case PhysicalIdentifierConverterType.Decimal:
+                    case PhysicalIdentifierConverterType.ConvertToDecimal:
                         data = ConvertCardDataToDecimal(data);
                         break;
-                    case PhysicalIdentifierConverterType.None:
+                    case PhysicalIdentifierConverterType.NotConvert:
                         break;
                 }
 

@@ -64,7 +64,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
             if (user != null)
             {
-                _user = new User {LogonName = user.logon, Domain = new Domain {Name = user.domainName}};
+                _user = new User {LogonName = user.logon, Domain = new Cache.Business.Domain {Name = user.domainName}};
             }
         }
 

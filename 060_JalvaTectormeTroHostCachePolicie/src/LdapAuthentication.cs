@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using AuthType = JalvaTec.tormeTro.Common.DirectoryHelper.AuthType;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {
@@ -87,11 +88,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         {
             // The user id attribute must exist in AdvancedParameters, or the indexer throws. Only
             // the entered value is escaped.
-            var filter = "(" + _domainConnectionSettings.AdvancedParameters[AdvancedParameters.LDAPAuthUserIdAttribute] + "=" + EscapeFilterValue(enteredLogonName) + ")";
+            var filter = "(" + _domainConnectionSettings.AdvancedParameters[AdvancedParameters.Logon] + "=" + EscapeFilterValue(enteredLogonName) + ")";
 
-            if (_domainConnectionSettings.AdvancedParameters.ContainsKey(AdvancedParameters.SearchUserObjectClass) && !string.IsNullOrWhiteSpace(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.SearchUserObjectClass]))
+            if (_domainConnectionSettings.AdvancedParameters.ContainsKey(AdvancedParameters.UserObjectClass) && !string.IsNullOrWhiteSpace(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]))
             {
-                var filterByUserObjectClass = "(objectClass=" + _domainConnectionSettings.AdvancedParameters[AdvancedParameters.SearchUserObjectClass] + ")";
+                var filterByUserObjectClass = "(objectClass=" + _domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass] + ")";
                 return "(&(" + filterByUserObjectClass +")(" + filter + "))";
             }
             else

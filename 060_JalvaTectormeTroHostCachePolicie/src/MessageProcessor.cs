@@ -9,7 +9,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         /// Replaces placeholder tokens in a policy message. A null message gives "" and a null job
         /// blanks [TOTALPAGES].
         /// </summary>
-        public string ProcessMessage(string message, AccessUserCredential objAccessUserCredential, Job objJob) 
+        public string ProcessMessage(string message, AccessUserCredential objAccessUserCredential, Job objJob = null) 
         {
             if (message == null)
                 return "";

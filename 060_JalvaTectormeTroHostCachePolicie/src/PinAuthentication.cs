@@ -27,18 +27,18 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                         _errorId = 1001001;
                         _errorDescription = "Login inválido!";
                         // The log shows only asterisks of the PIN's length, never the PIN itself.
-                        Activity.Publish(ActivitiesSources.CacheServices, string.Format(ResourceHelper.GetString("AutenticFaillPin") + " {0}", new string('*', pin.Length))
+                        Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("AutenticFaillPin") + " {0}", new string('*', pin.Length))
                                                                 , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonPinFailed);
                         return false;
                     }
                         
-                    Activity.Publish(ActivitiesSources.CacheServices, string.Format(ResourceHelper.GetString("UserSucess") + " {0} {2}/{1}", new string('*', pin.Length), _login, _domainName)
+                    Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("UserSucess") + " {0} {2}/{1}", new string('*', pin.Length), _login, _domainName)
                                                                    , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonPinSuccessful);
                     return true;
                 }
             }
             catch(Exception ex) {
-                Activity.Publish(ActivitiesSources.CacheServices, string.Format(ResourceHelper.GetString("AutenticFaillPinEx") + " {0}", ex.Message)
+                Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("AutenticFaillPinEx") + " {0}", ex.Message)
                                                         , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonPinFailed);
             }    
 

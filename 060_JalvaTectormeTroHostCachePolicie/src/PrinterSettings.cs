@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using JalvaTec.Core.Net;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {

@@ -28,7 +28,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorId = 1001001;
                     _errorDescription = "Cartão inválido!";
                     // The raw card data is written to the activity log.
-                    Activity.Publish(ActivitiesSources.CacheServices, string.Format(ResourceHelper.GetString("AutenticFaillCard") + " {0}", card)
+                    Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("AutenticFaillCard") + " {0}", card)
                                                            , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonCardFailed);
                     return false;
                 }
@@ -36,12 +36,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 // The result is ignored. The call is made only to fill _login, _domainName and the
                 // other fields, so success is reported even if the user is not found.
                 GetUser(obj.UserID);
-                Activity.Publish(ActivitiesSources.CacheServices, string.Format(ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}", card, _login, _domainName)
+                Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}", card, _login, _domainName)
                                                         , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonCardSuccessful);
                 return true;
             }
             catch(Exception ex) {
-                Activity.Publish(ActivitiesSources.CacheServices, string.Format(ResourceHelper.GetString("AutenticFaillCardEx") + " {0}", ex.Message)
+                Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("AutenticFaillCardEx") + " {0}", ex.Message)
                                                         , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonCardFailed);
             }    
 

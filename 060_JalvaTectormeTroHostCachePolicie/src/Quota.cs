@@ -64,7 +64,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 {
                     deviceSerialNumber = printer.SerialNumber;
 
-                    if (quotasManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.PrivatePrintingCost)
+                    if (quotasManager.QuotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                     {
                         var printerService = IoC.GetInstance().Get<IPrintersService>();
 
@@ -208,7 +208,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                 // Parse Host result.
                 var parser = new AddQuotaCardJsonHelper();
-                var resultParsed = parser.Parse(result);
+                var resultParsed = parser.Parse((string)result);
 
                 // Error description and code to send.
                 string errorResult = "";

@@ -196,7 +196,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 QuotasSettings quotasSettings = null;
                 PrinterQuota printerQuota = null;
 
-                if(quotaInfo != null && quotaInfo.QuotaObjectType == QuotaObjectTypes.PRINTERS)
+                if(quotaInfo != null && quotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     // Printer quotas need the Printer property set by the caller before this call.
                     if (_printer == null)
@@ -278,10 +278,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                     // Printer quotas get their transaction id only after the debit is stored,
                     // further down.
-                    if(quotaInfo == null || quotaInfo.QuotaObjectType != QuotaObjectTypes.PRINTERS)
+                    if(quotaInfo == null || quotaInfo.QuotaObjectType != QuotaObjectTypes.Printers)
                         _transactionId = GetDebitID();
 
-                    if (quotaInfo.QuotaObjectType == QuotaObjectTypes.PRINTERS)
+                    if (quotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                     {
                         // Copies are multiplied into the page counts here. The cost is passed as
                         // computed.
@@ -295,16 +295,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                         switch (debitResult.Status)
                         {
-                            case DebitStatus.DEBITED:
+                            case DebitStatus.Success:
                                 quotasResult = QuotasResult.SUCCESS;
                                 break;
-                            case DebitStatus.DEBITED_AND_LIMIT_WARNING:
+                            case DebitStatus.SuccessAndOutOfQuotaAlert:
                                 quotasResult = QuotasResult.SUCCESS_AND_WARNING;
                                 break;
-                            case DebitStatus.DEBITED_AND_WARNING:
+                            case DebitStatus.SuccessAndLowQuotaWarning:
                                 quotasResult = QuotasResult.SUCCESS_AND_NOTIFY;
                                 break;
-                            case DebitStatus.NOT_ENOUGH_QUOTA:
+                            case DebitStatus.QuotaExceeded:
                                 quotasResult = QuotasResult.DENY;
 
                                 break;
@@ -453,7 +453,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                 // Printer debits are written only after every job has passed. One denial therefore
                 // stores none of them.
-                if (quotaInfo.QuotaObjectType == QuotaObjectTypes.PRINTERS)
+                if (quotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     if (quotasResult == QuotasResult.DENY)
                     {
@@ -795,7 +795,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         /// </summary>
         public NewBalance GetCorporativeBalance()
         {
-            if(_defaultQuotaInfo.QuotaObjectType == QuotaObjectTypes.PRINTERS)
+            if(_defaultQuotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
             {
                 var quotasSettings = GetPrinterQuotasSettings(_defaultQuotaInfo);
                 PrinterQuota printerQuota = null;
@@ -835,24 +835,24 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
             switch(quotasSettings.QuotaBalanceUnitType)
             {
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TOTALPAGES:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TotalPages:
                     newBalance = new NewBalance("page");
                     newBalance.pagesBalance = ((JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.TotalPagesQuotaBalance)printerQuota.Balance).TotalPages;
                     break;
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.MONOCOLOR:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Color:
                     newBalance = new NewBalance("pagesMonoColor");
                     newBalance.pagesMonoBalance = ((JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.ColorQuotaBalance)printerQuota.Balance).MonoPages;
                     newBalance.pagesColorBalance = ((JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.ColorQuotaBalance)printerQuota.Balance).ColorPages;
                     break;
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.CURRENCY:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Currency:
                     newBalance = new NewBalance("cost");
                     newBalance.costBalance = Convert.ToDouble(((JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.CurrencyQuotaBalance)printerQuota.Balance).CurrencyBalance);
                     break;
             }
 
             // Block is reported only for behaviour BLOCK on a limited printer quota.
-            newBalance.enabled = quotasSettings.QuotasBehavior == QuotasBehavior.UNLIMITED ? false : true;
-            newBalance.block = quotasSettings.QuotasBehavior == QuotasBehavior.BLOCK ? (printerQuota.Unlimited ? false : true) :false;
+            newBalance.enabled = quotasSettings.QuotasBehavior == QuotasBehavior.Disabled ? false : true;
+            newBalance.block = quotasSettings.QuotasBehavior == QuotasBehavior.Blocking ? (printerQuota.Unlimited ? false : true) :false;
 
             return newBalance;
         }
@@ -1034,12 +1034,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         {
             switch (quotaBalanceUnitType)
             {
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TOTALPAGES:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TotalPages:
                     return new JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.TotalPagesQuotaBalance() { TotalPages = Convert.ToInt32(_defaultQuotaInfo.DefaultCorporativeQuota) };
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.MONOCOLOR:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Color:
                     string[] defaultCorporativeQuota = _defaultQuotaInfo.DefaultCorporativeQuota.Split('¬');
                     return new JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.ColorQuotaBalance() { MonoPages = Convert.ToInt32(defaultCorporativeQuota[0]), ColorPages = Convert.ToInt32(defaultCorporativeQuota[1]) };
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.CURRENCY:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Currency:
                     return new JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.CurrencyQuotaBalance() { CurrencyBalance = Convert.ToDecimal(_defaultQuotaInfo.DefaultCorporativeQuota, CultureInfo.InvariantCulture) };
                 default:
                     throw new ArgumentException("Invalid argument QuotaBalanceUnitType!");
@@ -1050,11 +1050,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         {
             switch (quotaBalanceUnitType)
             {
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TOTALPAGES:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TotalPages:
                     return new JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.TotalPagesQuotaBalance() { TotalPages = Convert.ToInt32(objQuotaInfo.WarningValue) };
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.MONOCOLOR:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Color:
                     return new JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.ColorQuotaBalance() { ColorPages = Convert.ToInt32(objQuotaInfo.ColorWarningValue), MonoPages = Convert.ToInt32(objQuotaInfo.WarningValue) };
-                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.CURRENCY:
+                case JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Currency:
                     return new JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.CurrencyQuotaBalance() { CurrencyBalance = objQuotaInfo.WarningValue };
                 default:
                     throw new ArgumentException("Invalid argument QuotaBalanceUnitType!");
@@ -1069,11 +1069,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             switch (quotasType)
             {
                 case 1:
-                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TOTALPAGES;
+                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.TotalPages;
                 case 2:
-                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.MONOCOLOR;
+                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Color;
                 case 3:
-                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.CURRENCY;
+                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule.QuotaBalanceUnitType.Currency;
                 default:
                     throw new ArgumentException("Invalid argument QuotasType!");
             }
@@ -1085,11 +1085,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             {
                 // States -2 and 0 both mean unlimited. Any state outside those listed is rejected.
                 case -2: case 0:
-                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotasBehavior.UNLIMITED;
+                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotasBehavior.Disabled;
                 case 1:
-                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotasBehavior.BLOCK;
+                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotasBehavior.Blocking;
                 case 4:
-                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotasBehavior.MONITOR;
+                    return JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotasBehavior.NonBlocking;
                 default:
                     throw new ArgumentException("Invalid argument QuotasState!");
             }

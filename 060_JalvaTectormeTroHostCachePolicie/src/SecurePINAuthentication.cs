@@ -28,9 +28,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorId = 1001001;
                     _errorDescription = "Login inválido!";
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         String.Format((ResourceHelper.GetString("AutenticFaillPin") + " {0}"), logon),
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
 
                     return false;
                 }
@@ -45,9 +45,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorId = 1001001;
                     _errorDescription = "PIN não cadastrado!";
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         String.Format((ResourceHelper.GetString("AutenticFaillPinSec") + " {0}"), logon),
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
 
                     return false;
                 }
@@ -58,16 +58,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorId = 1001001;
                     _errorDescription = "Login inválido!";
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         String.Format((ResourceHelper.GetString("AutenticFaillPinSecIncorrect") + " {0}"), logon),
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
                     return false;
                 }
 
                 JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                    ActivitiesSources.TormeTroHost,
+                    ActivitiesSources.tormeTroHostAccess,
                     String.Format((ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}"), logon, _login, _domainName),
-                    EventLogEntryType.Information, ActivitiesType.NoneType);
+                    EventLogEntryType.Information, ActivitiesType.General);
 
                 return true;
 
@@ -81,9 +81,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             _errorDescription = "Login inválido!";
 
             JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                ActivitiesSources.TormeTroHost,
+                ActivitiesSources.tormeTroHostAccess,
                 String.Format((ResourceHelper.GetString("AutenticFaillPinSecEx") + " {0}"), errorDescript),
-                EventLogEntryType.Information, ActivitiesType.NoneType);
+                EventLogEntryType.Information, ActivitiesType.General);
 
             return false;
         }

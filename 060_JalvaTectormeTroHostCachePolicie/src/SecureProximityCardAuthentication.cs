@@ -32,9 +32,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorDescription = "Cartão inválido!";
                     
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         String.Format((ResourceHelper.GetString("AutenticFaillCard") + " {0}"), card),
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
 
                     return false;
                 }
@@ -50,9 +50,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorDescription = "Não há pin seguro cadastrado!";
 
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         String.Format((ResourceHelper.GetString("AutenticFaillPinSecNotFound") + " {0}"), card),
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
 
                     return false;
                 }
@@ -64,18 +64,18 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorDescription = "Login inválido!";
 
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         String.Format((ResourceHelper.GetString("AutenticFaillPinSecIncorrect") + " {0}"), card),
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
 
                     return false;
                 }
 
                 this.GetUser(userPhysicalAccess.UserID);
                 
-                JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(ActivitiesSources.TormeTroHost,
+                JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(ActivitiesSources.tormeTroHostAccess,
                     String.Format((ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}"), card, _login, _domainName),
-                    EventLogEntryType.Information, ActivitiesType.NoneType);
+                    EventLogEntryType.Information, ActivitiesType.General);
 
                 return true;
 
@@ -89,9 +89,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             _errorDescription = "Cartão inválido!";
 
             JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                    ActivitiesSources.TormeTroHost,
+                    ActivitiesSources.tormeTroHostAccess,
                     String.Format((ResourceHelper.GetString("AutenticFaillCardPinSecEx") + " {0}"), errorDescript),
-                    EventLogEntryType.Information, ActivitiesType.NoneType);
+                    EventLogEntryType.Information, ActivitiesType.General);
 
             return false;
         }

@@ -219,7 +219,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 }
                 else
                 {
-                    IRepositorioParameter allowedMultiPhysicalAccessParamRepository = new RepositorioAdoParameters();
+                    IRepositorioParameters allowedMultiPhysicalAccessParamRepository = new RepositorioAdoParameters();
                     Parameters paramName = allowedMultiPhysicalAccessParamRepository.Retrieve("AllowedMultiPhysicalAccess");
 
                     if(paramName != null)
@@ -343,22 +343,22 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
             using (Domain.Interfaces.Repositories.IHostUnitOfWork unitOfWork = IoC.GetInstance().Get<IHostUnitOfWorkFactory>().Create())
             {
-                autoConvertPhysicalIdentifier = Convert.ToBoolean(unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.AutoConvertPhysicalIdentifier).ParameterValue);
-                size = Convert.ToInt32(unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.PhysicalAccessSize).ParameterValue);
-                identifierPhysicalConverterTypeSelected = (Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType)Enum.Parse(typeof(Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType), unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.IdentifierPhysicalConverterType).ParameterValue);
+                autoConvertPhysicalIdentifier = Convert.ToBoolean(unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.PhysicalIdentifierSetSizeEnabled).ParameterValue);
+                size = Convert.ToInt32(unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.PhysicalIdentifierSetSizeValue).ParameterValue);
+                identifierPhysicalConverterTypeSelected = (Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType)Enum.Parse(typeof(Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType), unitOfWork.Parameters.Retrieve(Domain.ParametersModule.ParameterType.PhysicalIdentifierConverterType).ParameterValue);
             }
 
             try
             {
                 switch (identifierPhysicalConverterTypeSelected)
                 {
-                    case Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType.Hexadecimal:
+                    case Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType.ConvertToHexadecimal:
                         {
                             cardData = ConvertCardDataToHexadecimal(cardData);
                             break;
                         }
 
-                    case Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType.Decimal:
+                    case Domain.AccessControlConfigurationModule.PhysicalIdentifierConverterType.ConvertToDecimal:
                         {
                             cardData = ConvertCardDataToDecimal(cardData);
                             break;

@@ -19,6 +19,8 @@ using Newtonsoft.Json;
 using System;
 using System.Diagnostics;
 using System.Linq;
+using AesCryptography = JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security.AesCryptography;
+using Cryptography = JalvaTec.Core.Security.Cryptography;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 {
@@ -78,9 +80,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                             la.AuthenticateEndUser(logon, password);
                             _traceHelper.Write("auth AD ok");
                             JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                                ActivitiesSources.TormeTroHost,
+                                ActivitiesSources.tormeTroHostAccess,
                                 $"{ResourceHelper.GetString("UserSucessAD")} {domainName}/{logon}",
-                                EventLogEntryType.Information, ActivitiesType.NoneType);
+                                EventLogEntryType.Information, ActivitiesType.General);
                             return true; 
                             
                         }
@@ -91,9 +93,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                             _traceHelper.Write("login invalido 11");
                             _traceHelper.Write($"Login Invalido : {ex}");
                             JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                                ActivitiesSources.TormeTroHost,
+                                ActivitiesSources.tormeTroHostAccess,
                                 $"{ResourceHelper.GetString("AutenticFaillAD")} {domainName}/{logon}",
-                                EventLogEntryType.Information, ActivitiesType.NoneType);
+                                EventLogEntryType.Information, ActivitiesType.General);
                             return false;
                         }
                         
@@ -117,23 +119,23 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 {
                     var remotelogon = logon.Trim();
 
-                    DirectoryProtocols directoryService = DirectoryProtocols.DirectoryServices;
+                    DirectoryProtocols directoryService = DirectoryProtocols.WinNT;
 
                     if (domain.UseLDAP)
                     {
                         if (domain.LdapUseSSL)
-                            directoryService = DirectoryProtocols.NovellLdapSSL;
+                            directoryService = DirectoryProtocols.LDAPS;
                         else
-                            directoryService = DirectoryProtocols.NovellLdap;
+                            directoryService = DirectoryProtocols.LDAP;
                     }
 
                     if (domain.UseWinNT)
-                        directoryService = DirectoryProtocols.DirectoryServices;
+                        directoryService = DirectoryProtocols.WinNT;
 
                     string searchBaseDN = "";
                     if (domain.UseOpenLDAP)
                     {
-                        directoryService = DirectoryProtocols.OpenLdap;
+                        directoryService = DirectoryProtocols.OpenLDAP;
                         searchBaseDN = new RepositorioAdoUserSearch().RetrieveByDomainId(domain.LocalDomainID).UserSearchBaseDN;
                         remotelogon = fullDn;
                         if (string.IsNullOrEmpty(fullDn))
@@ -150,9 +152,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     {
                         _traceHelper.Write($"auth AD ok");
                         JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                            ActivitiesSources.TormeTroHost,
+                            ActivitiesSources.tormeTroHostAccess,
                             $"{ResourceHelper.GetString("UserSucessAD")} {domainName}/{logon}",
-                            EventLogEntryType.Information, ActivitiesType.NoneType);
+                            EventLogEntryType.Information, ActivitiesType.General);
                         return true;
                     }
                     else
@@ -161,9 +163,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                         _errorDescription = "Login inválido!";
                         _traceHelper.Write("login invalido 11");
                         JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                            ActivitiesSources.TormeTroHost,
+                            ActivitiesSources.tormeTroHostAccess,
                             $"{ResourceHelper.GetString("AutenticFaillAD")} {domainName}/{logon}",
-                            EventLogEntryType.Information, ActivitiesType.NoneType);
+                            EventLogEntryType.Information, ActivitiesType.General);
                         return false;
                     }
                 }
@@ -174,9 +176,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorDescription = "Login inválido!";
                     _traceHelper.Write("login invalido 12");
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         $"{ResourceHelper.GetString("AutenticFaillDomainNotFound")} {domainName}/{logon}",
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
                     return false;
                 }
 
@@ -186,9 +188,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorDescription = "Login inválido!";
                     _traceHelper.Write("login invalido 13");
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         $"{ResourceHelper.GetString("AutenticFaillUserOrDomainNotFound")} {domainName}/{logon}",
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
                     return false;
                 }
 
@@ -206,9 +208,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _traceHelper.Write("senha nao cadastrada");
 
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         $"{ResourceHelper.GetString("AutenticFaillBadPassword")} {domainName}/{logon}",
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
 
                     return false;
                 }
@@ -229,17 +231,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     _errorDescription = "Login inválido!";
                     _traceHelper.Write("login invalido 20");
                     JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                        ActivitiesSources.TormeTroHost,
+                        ActivitiesSources.tormeTroHostAccess,
                         $"{ResourceHelper.GetString("AutenticFaillBadPassword")} {domainName}/{logon}",
-                        EventLogEntryType.Information, ActivitiesType.NoneType);
+                        EventLogEntryType.Information, ActivitiesType.General);
                     return false;
                 }
 
                 _traceHelper.Write("autenticacao no banco ok");
                 JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                    ActivitiesSources.TormeTroHost,
+                    ActivitiesSources.tormeTroHostAccess,
                     $"Usuário autenticação com sucesso no domínio do sistema: {domainName}/{logon}",
-                    EventLogEntryType.Information, ActivitiesType.NoneType);
+                    EventLogEntryType.Information, ActivitiesType.General);
                 return true;
             }
             catch (Exception e)
@@ -247,9 +249,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 _traceHelper.Write($"Exception:{e.Message}");
                 _traceHelper.Write($"StackTrace: {e.StackTrace}");
                 JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
-                    ActivitiesSources.TormeTroHost,
+                    ActivitiesSources.tormeTroHostAccess,
                     $"{ResourceHelper.GetString("AutenticFaillUserPassEx")} {e.Message + " " + e.StackTrace} , {domainName}/{logon}",
-                    EventLogEntryType.Information, ActivitiesType.NoneType);
+                    EventLogEntryType.Information, ActivitiesType.General);
             }
 
             _errorId = 1001001;

@@ -39,7 +39,7 @@ namespace HostServices.Tests
             }
         }
 
-        [Fact(Skip = "052 PrinterDevice.Save updates, not inserts, a printer whose Id the database does not hold, so imported printers are lost")]
+        [Fact]
         public void ExportedPrintersAndSnmpEntriesComeBackIntoAnEmptyHostDatabase()
         {
             CreateCacheDatabase();

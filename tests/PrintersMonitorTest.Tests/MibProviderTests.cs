@@ -20,7 +20,8 @@ namespace PrintersMonitorTest.Tests
         [Fact]
         public void ProbeAnswersFromItsTabSeparatedColumns()
         {
-            ISnmpHelper probe = Snmp.GetSnmpHelper(Walk("HPLaserJet600.probe"));
+            // The test bench takes Probe walks as .txt files and hands their bytes to the reader.
+            ISnmpHelper probe = new Probe(File.ReadAllBytes(Walk("HPLaserJet600.txt")));
 
             Assert.Equal("printer-01", probe.GetResponse(".1.3.6.1.2.1.1.5.0"));
             Assert.Equal(52000, probe.GetResponseInt32(".1.3.6.1.2.1.43.10.2.1.4.1.1"));

@@ -33,9 +33,9 @@ namespace PrintersMonitorTest.Tests
             {
                 Field<List<TestFile>>(form, "_testFiles").Add(new TestFile
                 {
-                    FileName = "HPLaserJet600.probe",
+                    FileName = "HPLaserJet600.txt",
                     FileTypeID = (int)TestFileType.SNMP_Walk_Probe,
-                    PhysicalFile = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Walks", "HPLaserJet600.probe"))
+                    PhysicalFile = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Walks", "HPLaserJet600.txt"))
                 });
                 CheckBox runAsTest = Field<CheckBox>(form, "ckbRunAsTest");
                 runAsTest.Checked = true;

@@ -9,7 +9,7 @@ using JalvaTec.tormeTro.Host.Domain.Exceptions;
 
 namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService.Utils
 {
-    public static class NancyUtils
+    public static partial class NancyUtils
     {
         public static List<string> GetPostParameters(Request request)
         {
@@ -27,7 +27,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService.Utils
             // parse failure never reaches the caller.
             try
             {
-                parameters = rawParameters.Deserialize<List<string>>();
+                parameters = JsonHelper.Deserialize<List<string>>(rawParameters);
             }
             catch (Exception)
             {
@@ -53,7 +53,7 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService.Utils
         {
             return new ErrorModel
             {               
-                ErrorCode = exception.Error.ErrorCode,
+                ErrorCode = (ErrorCodes)exception.Error.ErrorCode,
                 Message = exception.Error.Message
             };
         }

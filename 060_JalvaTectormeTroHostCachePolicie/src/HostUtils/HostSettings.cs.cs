@@ -1,4 +1,5 @@
 using JalvaTec.tormeTro.Host.Business;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.HostUtils
 {

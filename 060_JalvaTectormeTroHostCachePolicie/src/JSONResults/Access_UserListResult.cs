@@ -50,7 +50,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.JSONResults
         /// was before this call, so two new users with the same logon are both added; the
         /// comparison is case-sensitive.
         /// </summary>
-        internal void GetAdUsers(List<UserProperties> userslist)
+        internal void GetAdUsers(List<ActiveDirectoryManager.ActiveDirectory.UserProperties> userslist)
         {
             foreach (RootUser newUser in
                     from user in userslist

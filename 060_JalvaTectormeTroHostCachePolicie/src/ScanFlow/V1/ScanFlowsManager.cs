@@ -154,11 +154,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V1
             switch (destinationType)
             {
                 case Commands.Enums.DestinationType.DefaultFolder:
-                    return BatchDestinationType.Default;
+                    return BatchDestinationType.DefaultFolder;
                 case Commands.Enums.DestinationType.UserFolder:
-                    return BatchDestinationType.User;
+                    return BatchDestinationType.UserFolder;
                 case Commands.Enums.DestinationType.Email:
-                    return BatchDestinationType.EmailUser;
+                    return BatchDestinationType.Email;
                 default:
                     throw new InvalidEnumArgumentException("Invalid value on StartBatchCommand DestinationType");
             }
@@ -397,8 +397,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V1
 
         private bool IsIntegrationValid(ScanFlowIntegrationBehavior integrationBehavior)
         {
-            // Integration is accepted when disabled, or when enabled with a Samba folder target.
-            return !integrationBehavior.Enabled || (integrationBehavior.Enabled && integrationBehavior.IntegrationDestinationType == IntegrationDestinationType.SambaFolder);
+            // Integration is accepted when disabled, or when enabled with a (Samba) folder target.
+            return !integrationBehavior.Enabled || (integrationBehavior.Enabled && integrationBehavior.IntegrationDestinationType == IntegrationDestinationType.Folder);
         }
     }
 }

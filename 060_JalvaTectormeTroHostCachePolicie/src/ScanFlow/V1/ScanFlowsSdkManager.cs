@@ -76,9 +76,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V1
         public List<ScanFlowSdkModel> GetIntegrationScanFlows()
         {
             List<ScanFlowSdkModel> scanFlowSdkModels = new List<ScanFlowSdkModel>();
-            // Asks the service for flows with every integration destination type and maps each one
-            // as returned.
-            _scanFlowsService.GetScanFlows(IntegrationDestinationType.AllIntegrations)
+            // Asks the service for the flows that integrate through the API (the SDK's flows) and
+            // maps each one as returned.
+            _scanFlowsService.GetScanFlows(IntegrationDestinationType.Api)
                              .ForEach((DomainScanFlow scanFlowFromDb) =>
                              {
                                  ScanFlowSdkModel scanFlowSdkModel = ParseScanFlow(scanFlowFromDb);

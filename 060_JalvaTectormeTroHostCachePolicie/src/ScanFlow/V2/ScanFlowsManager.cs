@@ -108,7 +108,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
             }
             catch (Exception ex)
             {
-                throw new ErrorException(ex.Message, ex, ErrorCode.Internal_Server_Error_500);
+                throw new ErrorException(ex.Message, ex, ErrorCode.InternalServerError);
             }
         }
 
@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
 
             if (!validation.IsValid)
             {
-                throw new ErrorException(validation, ErrorCode.Precondition_Failed_400);
+                throw new ErrorException(validation.ToString(), ErrorCode.BadRequest);
             }
 
             try
@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
             }
             catch (Exception ex)
             {
-                throw new ErrorException(ex.Message, ex, ErrorCode.Internal_Server_Error_500);
+                throw new ErrorException(ex.Message, ex, ErrorCode.InternalServerError);
             }
         }
 
@@ -156,7 +156,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
 
             if (!validation.IsValid)
             {
-                throw new ErrorException(validation, ErrorCode.Precondition_Failed_400);
+                throw new ErrorException(validation.ToString(), ErrorCode.BadRequest);
             }
 
             // Done after validation because ParseDevice dereferences Device.
@@ -174,7 +174,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
 
             if (!validation.IsValid)
             {
-                throw new ErrorException(validation, ErrorCode.Precondition_Failed_400);
+                throw new ErrorException(validation.ToString(), ErrorCode.BadRequest);
             }
 
             var scanFlowFile = ParseNewScanFlowFile(scanFlowFileCommand);
@@ -188,7 +188,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
 
             if (!validation.IsValid)
             {
-                throw new ErrorException(validation, ErrorCode.Precondition_Failed_400);
+                throw new ErrorException(validation.ToString(), ErrorCode.BadRequest);
             }
 
             _scanFlowBatchesService.CancelScanFlowBatch(cancelScanFlowBatchCommand.ScanFlowBatchID);
@@ -259,7 +259,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
                 SerialNumber = filesCommitStatusBatchCommand.Device.SerialNumber,
                 Model = filesCommitStatusBatchCommand.Device.Model,
                 Manufacturer = filesCommitStatusBatchCommand.Device.Manufacturer,
-                DeviceType = filesCommitStatusBatchCommand.Device.DeviceType,
+                DeviceType = (Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.DevicesModule.DeviceType)filesCommitStatusBatchCommand.Device.DeviceType,
                 UserDomain = filesCommitStatusBatchCommand.UserDomain,
                 UserLogon = filesCommitStatusBatchCommand.UserLogon
             };
@@ -484,8 +484,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V2
             return destination.DestinationType == DestinationType.DefaultFolder ||
                 destination.DestinationType == DestinationType.Email ||
                 destination.DestinationType == DestinationType.UserFolder ||
-                destination.DestinationType == DestinationType.FTP ||
-                destination.DestinationType == DestinationType.API;
+                destination.DestinationType == DestinationType.Ftp;
         }
 
         #endregion private methods

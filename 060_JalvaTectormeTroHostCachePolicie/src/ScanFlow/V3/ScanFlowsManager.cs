@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             {
                 // Any failure, including a null credential field or an unmapped enum, is reported
                 // as an internal error with the original as inner exception.
-                throw new ErrorException(ex.Message, ex, ErrorCode.INTERNAL_ERROR);
+                throw new ErrorException(ex.Message, ex, ErrorCode.InternalServerError);
             }
 
         }
@@ -102,7 +102,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             var commandValidation = new StartBatchCommandValidator().Validate(startBatchCommand);
             if (!commandValidation.IsValid)
             {
-                throw new ErrorException(commandValidation, ErrorCode.BAD_REQUEST);
+                throw new ErrorException(commandValidation, ErrorCode.BadRequest);
             }
 
             try
@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             }
             catch (Exception ex)
             {
-                throw new ErrorException(ex.Message, ex, ErrorCode.INTERNAL_ERROR);
+                throw new ErrorException(ex.Message, ex, ErrorCode.InternalServerError);
             }
 
         }
@@ -129,7 +129,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             var commandValidation = new FilesCommitedStatusBatchCommandValidator().Validate(filesCommitStatusBatchCommand);
             if (!commandValidation.IsValid)
             {
-                throw new ErrorException(commandValidation, ErrorCode.BAD_REQUEST);
+                throw new ErrorException(commandValidation, ErrorCode.BadRequest);
             }
 
             // Device must be non-null after validation; ParseDevice also reads User, as does the
@@ -146,7 +146,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             var commandValidation = new ScanFlowFileCommandValidator().Validate(scanFlowFileCommand);
             if (!commandValidation.IsValid)
             {
-                throw new ErrorException(commandValidation, ErrorCode.BAD_REQUEST);
+                throw new ErrorException(commandValidation, ErrorCode.BadRequest);
             }
 
             var newScanFlowFile = ParseNewScanFlowFile(scanFlowFileCommand);
@@ -158,7 +158,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             var commandVlidation = new ScanFlowBatchCommandValidator().Validate(cancelScanFlowBatchCommand);
             if (!commandVlidation.IsValid)
             {
-                throw new ErrorException(commandVlidation, ErrorCode.BAD_REQUEST);
+                throw new ErrorException(commandVlidation, ErrorCode.BadRequest);
             }
 
             _scanFlowBatchesService.CancelScanFlowBatch(cancelScanFlowBatchCommand.ScanFlowBatchID);
@@ -217,7 +217,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
                 SerialNumber = filesCommitStatusBatchCommand.Device.SerialNumber,
                 Model = filesCommitStatusBatchCommand.Device.Model,
                 Manufacturer = filesCommitStatusBatchCommand.Device.Manufacturer,
-                DeviceType = filesCommitStatusBatchCommand.Device.DeviceType,
+                DeviceType = (Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.DevicesModule.DeviceType)filesCommitStatusBatchCommand.Device.DeviceType,
                 UserDomain = filesCommitStatusBatchCommand.User.Domain,
                 UserLogon = filesCommitStatusBatchCommand.User.Logon
             };
@@ -369,7 +369,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V3
             switch (colorMode)
             {
                 case Host._360.Domain.ScanFlowModule.ColorMode.BlackAndWhite: return Enums.ColorMode.BlackAndWhite;
-                case Host._360.Domain.ScanFlowModule.ColorMode.Grayscale: return Enums.ColorMode.GrayScale;
+                case Host._360.Domain.ScanFlowModule.ColorMode.GrayScale: return Enums.ColorMode.GrayScale;
                 case Host._360.Domain.ScanFlowModule.ColorMode.Color: return Enums.ColorMode.Color;
                 default: throw new System.ComponentModel.InvalidEnumArgumentException("Invalid value on scan flow ColorMode");
             }

@@ -254,7 +254,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V4 {
                 SerialNumber = filesCommitStatusBatchCommand.Device.SerialNumber,
                 Model = filesCommitStatusBatchCommand.Device.Model,
                 Manufacturer = filesCommitStatusBatchCommand.Device.Manufacturer,
-                DeviceType = filesCommitStatusBatchCommand.Device.DeviceType,
+                DeviceType = (Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.DevicesModule.DeviceType)filesCommitStatusBatchCommand.Device.DeviceType,
                 UserDomain = filesCommitStatusBatchCommand.User.Domain,
                 UserLogon = filesCommitStatusBatchCommand.User.Logon
             };

@@ -77,7 +77,8 @@ namespace CloudServices.Areas
         {
             return Envelope(new XElement(XName.Get("Fault", SoapNamespace),
                 new XElement("faultcode", code),
-                new XElement("faultstring", message)), 500);
+                new XElement("faultstring", message),
+                new XElement("detail")), 500);
         }
 
         private static CloudResponse Envelope(XElement body, int status)

@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         public Parameters Retrieve(int id)
         {
             var db = new DB();
-            return db.Retrieve("Select * From Parameters Where ParametersID = '" + id.ToString() + "'", Converter);
+            return db.Retrieve("Select * From Parameters Where ParameterId = '" + id.ToString() + "'", Converter);
         }
         public int Insert(Parameters parameters)
         {

@@ -23,7 +23,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V4.Commands
             RuleFor(sf => sf.ScanFlowFileType).NotNull().IsInEnum();
 
             // These rules apply only to PDF files.
-            When(sf => sf.ScanFlowFileType == Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.ScanFlowFileType.PDF, () =>
+            When(sf => sf.ScanFlowFileType == Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.ScanFlowFileType.Scan, () =>
             {
                 RuleFor(sf => sf.OCRIsRequired).NotNull();
                 // A PDF that asks for OCR must name a language defined in the enum; without OCR
@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V4.Commands
             // When OCR is requested, these rules apply to any file type.
             When(sf => sf.OCRIsRequired, () =>
             {
-                RuleFor(sf => sf.ScanFlowFileType == Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.ScanFlowFileType.PDF);
+                RuleFor(sf => sf.ScanFlowFileType == Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.ScanFlowFileType.Scan);
                 // The extension check ignores case, so "scan.PDF" passes and "scan.pdf.tmp" fails.
                 RuleFor(sf => sf.FileName).Must(fn => fn != null && fn.EndsWith(".pdf", StringComparison.InvariantCultureIgnoreCase));
             });
