@@ -11,6 +11,8 @@ using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.DC;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Parameters = JalvaTec.tormeTro.Host.Cache.Business.Parameters;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {

@@ -10,6 +10,7 @@ using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.DC;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {
@@ -275,14 +276,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                     return group;
                 }))
                 {
-                    // With SQLite the rows are collected and written in one InsertAll call; other
+                    // With SQL CE the rows are collected and written in one InsertAll call; other
                     // providers insert them row by row.
-                    if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == JalvaTec.tormeTro.Host.Cache.Business.DataAccess.DataProviderType.SQLite)
+                    if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == JalvaTec.tormeTro.Host.Cache.Business.DataAccess.DataProviderType.MicrosoftSQLCompactEdition)
                         userDomainGroups.Add(userDomainGroup);
                     else
                         repositorioAdoUsertDomainGroup.Insert(userDomainGroup);
                 }
-                if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == JalvaTec.tormeTro.Host.Cache.Business.DataAccess.DataProviderType.SQLite)
+                if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == JalvaTec.tormeTro.Host.Cache.Business.DataAccess.DataProviderType.MicrosoftSQLCompactEdition)
                     repositorioAdoUsertDomainGroup.InsertAll(userDomainGroups);
             }
         }

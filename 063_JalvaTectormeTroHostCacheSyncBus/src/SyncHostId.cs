@@ -6,6 +6,8 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Common.Log;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.DC;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Parameters = JalvaTec.tormeTro.Host.Cache.Business.Parameters;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {

@@ -9,6 +9,8 @@ using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.DC;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {
@@ -17,6 +19,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
     /// </summary>
     public class SyncQuotaInfo
     {
+        private const int QUOTA_STATE_DISABLED = 0;
+
         public void GetInformation()
         {
             Logger.Debug("GetInformation Inicio");
@@ -93,9 +97,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 || quotaInfo.QuotasState != quotainfoOnDb.QuotasState
                 || quotaInfo.QuotaObjectType != quotainfoOnDb.QuotaObjectType)
             {
-                // When the saved mode was ThreeSixty, clearing is left to the quota service, and
+                // When the saved mode was Printers (360 quotas), clearing is left to the quota service, and
                 // the local debits and balances are kept.
-                if (quotainfoOnDb.QuotaObjectType == QuotaObjectTypes.ThreeSixty)
+                if (quotainfoOnDb.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     IoC.GetInstance().Get<IQuotasService>().ClearQuotaData();
                     return;
@@ -106,7 +110,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 new RepositorioAdoSyncBalancesValues().Remove();
                 new RepositorioAdoUnsyncBalancesValues().Remove();
                 // When quotas are no longer enabled, users are set to unlimited quota.
-                if (quotaInfo.QuotasState != QuotasState.Enabled) new RepositorioAdoUser().UpdateUnlimitedQuota();
+                if (quotaInfo.QuotasState == QUOTA_STATE_DISABLED) new RepositorioAdoUser().UpdateUnlimitedQuota();
             }
         }
     }

@@ -2,12 +2,13 @@ using System.IO;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Cache.Business;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
-using JalvaTec.tormeTro.Host.Cache.Business.Settings;
 using JalvaTec.tormeTro.Host.Cache.Common.Log;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.DC;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {
@@ -22,9 +23,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             // This expects quota settings to be saved already; with no saved row, reading
             // QuotaObjectType fails.
             var quotaInfo = repositorioAdoQuotaInfo.Retrieve();
-            if (quotaInfo.QuotaObjectType == QuotaObjectTypes.ThreeSixty)
+            if (quotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
             {
-                // In ThreeSixty mode balances are requested with an empty key, and the result is
+                // In Printers mode (360 quotas) balances are requested with an empty key, and the result is
                 // not parsed or saved here.
                 new SyncQuotas().GetBalances("");
                 return;

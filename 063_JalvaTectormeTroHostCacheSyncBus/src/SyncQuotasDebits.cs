@@ -22,9 +22,12 @@ using RepositorioAdoQuotaInfo = JalvaTec.tormeTro.Host.Cache.Business.DataAccess
 using RepositorioAdoSyncBalancesValues = JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO.RepositorioAdoSyncBalancesValues;
 using RepositorioAdoUnsyncBalancesValues = JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO.RepositorioAdoUnsyncBalancesValues;
 using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Parameters = JalvaTec.tormeTro.Host.Cache.Business.Parameters;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {
+	using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
 	/// <summary>
 	/// Sends locally recorded quota debits to the quota server. Instance state (_lastDebit,
 	/// _lastDebitUnSync, _singleDebitsSync, _objectId) builds up across one run, so a fresh
@@ -74,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
 			// With no quota info row, quotasInfo is null and falls through here. It is then read
 			// at line 77, so that path needs the row to exist.
-			if (quotasInfo != null && quotasInfo.QuotaObjectType == QuotaObjectTypes.Group)
+			if (quotasInfo != null && quotasInfo.QuotaObjectType == QuotaObjectTypes.Printers)
 			{
 				new DC.SyncQuotas().SendDebits("", "");  // Debitos de Grupos são sincronizados por serviço diferente
 				return;

@@ -12,6 +12,7 @@ using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Business.LegacyIoC;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 #endregion
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {
@@ -34,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
         public SyncReleaserLicensePrinters()
         {
-            _activeTrace = Settings.ReleaserValidationTraceActive;
+            _activeTrace = Cache.Business.Settings.ReleaserValidationTraceActive;
             _dcReleaserService = new SyncReleaserLicenses();
             _repository = new RepositorioAdoReleaserPrinters();
             // The key is resolved once here, so a change to the server type or the hybrid key

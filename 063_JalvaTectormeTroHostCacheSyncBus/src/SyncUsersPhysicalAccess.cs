@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                             {
                                 UserLogin = userLogin,
                                 PhysicalAccess = userPhysicalAccess.RawDataCode,
-                                PhysicalAccessType = PhysicalAccessType.CodeBar,
+                                PhysicalAccessType = PhysicalAccessType.Permanent,
                                 UserEmail = user.Email,
                                 UserFullName = user.FullName
                             };

@@ -7,6 +7,7 @@ using JalvaTec.tormeTro.Host.Cache.Common.Log;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {

@@ -5,10 +5,6 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Cache.Business;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
-using JalvaTec.tormeTro.Host.Cache.Business.Messages;
-using JalvaTec.tormeTro.Host.Cache.Business.Messages.PrinterDeviceCache;
-using JalvaTec.tormeTro.Host.Cache.Business.Messages.PrintApplicationCache;
-using JalvaTec.tormeTro.Host.Cache.Business.Messages.PrintQualityCache;
 using JalvaTec.tormeTro.Host.Cache.Common.Log;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
@@ -18,9 +14,14 @@ using DomainGroup = JalvaTec.tormeTro.Host.Cache.Business.DomainGroup;
 using Machine = JalvaTec.tormeTro.Host.Cache.Business.Machine;
 using PrinterQueue = JalvaTec.tormeTro.Host.Cache.Business.PrinterQueue;
 using User = JalvaTec.tormeTro.Host.Cache.Business.User;
+using PrinterDevice = JalvaTec.tormeTro.Host.Cache.Business.PrinterDevice;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Parameters = JalvaTec.tormeTro.Host.Business.Parameters;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
   public class UpdateDB
   {
     /// <summary>
@@ -577,8 +578,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         var localDomainGroup = new RepositorioAdoDomainGroup().Retrieve(domainGroup.DomainGroupID);
         if (localDomainGroup == null)
         {
-          // With SQLite, new groups are collected in addition to the single insert below.
-          if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.SQLITE)
+          // With SQL CE, new groups are collected in addition to the single insert below.
+          if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
             loaclDomainGroupListInsert.Add(domainGroup);
           new RepositorioAdoDomainGroup().Insert(domainGroup);
         }
@@ -590,7 +591,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
       // The bulk insert is passed the whole server list, not only the collected new groups. The
       // collected list only decides whether the bulk insert runs at all.
-      if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.SQLITE && loaclDomainGroupListInsert.Count > 0)
+      if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition && loaclDomainGroupListInsert.Count > 0)
         new RepositorioAdoDomainGroup().InsertAll(objectList);
     }
 
@@ -736,12 +737,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             UserDomainGroupID = UserDomainGroupID
           };
 
-          if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.SQLITE)
+          if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
             localUserDomainGroupList.Add(UserDomainGroup);
           else
             repositorioAdoUserDomainGroup.Insert(UserDomainGroup);
         }
-        if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.SQLITE)
+        if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
           repositorioAdoUserDomainGroup.InsertAll(localUserDomainGroupList);
       }
     }

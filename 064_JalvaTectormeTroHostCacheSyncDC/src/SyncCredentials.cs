@@ -11,12 +11,12 @@ using Microsoft.Web.Services2;
 using Microsoft.Web.Services2.Messaging;
 using System.IO;
 using JalvaTec.Core.Globalization;
-using JalvaTec.tormeTro.Host.Cache.Business.Utils;
 using JalvaTec.tormeTro.Host.Business;
 using System.Net;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
 {

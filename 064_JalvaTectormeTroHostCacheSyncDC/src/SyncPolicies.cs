@@ -17,6 +17,7 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using System.IO;
 using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
 {

@@ -25,6 +25,8 @@ using Logger = JalvaTec.tormeTro.Host.Infra.Framework.Logger.Logger;
 using CacheLogger = JalvaTec.tormeTro.Host.Cache.Common.Log.Logger;
 using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 using CacheSettings = JalvaTec.tormeTro.Host.Cache.Business.Settings;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
 {
@@ -141,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 QuotaInfo quotasInfo = new RepositorioAdoQuotaInfo().Retrieve();
                 // In printer mode the SOAP proxy is not used at all; the sync service does the
                 // upload, jsonAttachment is ignored and the method returns null.
-                if (quotasInfo.QuotaObjectType == QuotaObjectTypes.Printer)
+                if (quotasInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     CacheLogger.Debug("Cotas por impressoras ativada.");
 
@@ -217,11 +219,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
             switch (quotasType)
             {
                 case 1:
-                    return QuotaBalanceUnitType.Page;
+                    return QuotaBalanceUnitType.TotalPages;
                 case 2:
-                    return QuotaBalanceUnitType.Sheet;
+                    return QuotaBalanceUnitType.Color;
                 case 3:
-                    return QuotaBalanceUnitType.Money;
+                    return QuotaBalanceUnitType.Currency;
                 default:
                     throw new ArgumentException("Invalid argument QuotasType!");
             }
@@ -238,7 +240,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
             try
             {
                 QuotaInfo quotasInfo = new RepositorioAdoQuotaInfo().Retrieve();
-                if (quotasInfo.QuotaObjectType == QuotaObjectTypes.Printer)
+                if (quotasInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {                    
                     CacheLogger.Debug("Printer cotas ativada");
 

@@ -6,14 +6,15 @@ using System.Threading;
 using System.Windows.Forms;
 using JalvaTec.Core.DataAccess;
 using JalvaTec.Core.Globalization;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Domain.DatabaseConfigurationModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings.DatabaseSettingsModule;
-using tormeTro.Host.Tools.DBManager;
+using JalvaTec.tormeTro.Host.Tools.DBManager;
 using SApplication = System.Windows.Forms.Application;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Tools.DBManager.DataAcessBusiness;
 using JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness;
@@ -186,7 +187,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 {
                     // Read from the DBVersion parameter inside a unit of work. Disposing the unit
                     // of work before the label is set releases its connection.
-                    versionHost360 = Convert.ToInt32(unitOfWork.Parameters.Retrieve(Host360ParameterType.DBVersion).ParameterValue);
+                    versionHost360 = Convert.ToInt32(unitOfWork.Parameters.Retrieve(Host360ParameterType.DataBaseVersion).ParameterValue);
                 }
             }
             catch (Exception)
@@ -203,7 +204,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             {
                 using (var unitOfWork = IoC.GetInstance().Get<ILdapSyncCacheUnitOfWorkFactory>().Create())
                 {
-                    ldapSyncCacheVersion = Convert.ToInt32(unitOfWork.Parameters.Retrieve(LdapSyncParameterType.DBVersion).ParameterValue);
+                    ldapSyncCacheVersion = Convert.ToInt32(unitOfWork.Parameters.Retrieve(LdapSyncParameterType.DataBaseVersion).ParameterValue);
                 }
             }
             catch
@@ -535,14 +536,14 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     // The SQL Compact options ignore the text boxes. The stored
                     // PrintersMonitorConnect value is decrypted and re-encrypted with the same key
                     // into PrintersMonitorConnectString.
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
                 }
                 else if (rbOLEDBCE.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "2");
                 }
                 else if (rbSQLServer.Checked)
@@ -586,15 +587,15 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 }
                 if (rbSQLCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
 
                 }
                 else if (rbOLEDBCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "2");
                 }
                 else if (rbSQLServer2.Checked)
@@ -654,14 +655,14 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
 
                 if (rbSQLCE.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
                 }
                 else if (rbOLEDBCE.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "2");
                 }
                 else if (rbSQLServer.Checked)
@@ -701,15 +702,15 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 }
                 if (rbSQLCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
 
                 }
                 else if (rbOLEDBCE2.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheDataProviderType", "2");
                 }
                 else if (rbSQLServer2.Checked)
@@ -1039,7 +1040,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     {
                         // Kept encrypted like the registry value; only the connection string
                         // carries it in plain text.
-                        cePassword = Cryptography.Encrypt("<encryption-key>", frmLogin.CurrentPassword);
+                        cePassword = Cryptography.Encrypt(frmLogin.CurrentPassword);
                         connectionString = $"Data Source={drivePath};Password={frmLogin.CurrentPassword}";
                     }
 
@@ -1052,7 +1053,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     var frmLogin = new FormLogin(cePassword, 1);
 
                     if (frmLogin.ShowDialog() == DialogResult.OK)
-                        connectionString = $"Data Source={drivePath};Password={Cryptography.Decrypt("<encryption-key>", cePassword)}";
+                        connectionString = $"Data Source={drivePath};Password={Cryptography.Decrypt(cePassword)}";
                     else
                         return;
                     #endregion
@@ -1202,7 +1203,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 var versionHos360Result = 1;
                 using (var unitOfWork = IoC.GetInstance().Get<IHost360UnitOfWorkFactory>().Create())
                 {
-                    versionHos360Result = Convert.ToInt32(unitOfWork.Parameters.Retrieve(Host360ParameterType.DBVersion).ParameterValue);
+                    versionHos360Result = Convert.ToInt32(unitOfWork.Parameters.Retrieve(Host360ParameterType.DataBaseVersion).ParameterValue);
                 }
 
                 btnHost360DbUpdate.Enabled = !(versionHos360Result == VersionHost360);
@@ -1245,7 +1246,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     {
                         var connectionString = Registry.Read(RegistryRoot.LocalMachine,
                             @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")?.ToString() + @"\tormeTroHost360.sdf";
-                        var engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", connectionString, Cryptography.Decrypt("<encryption-key>", _currentHost360SqlCePassword)));
+                        var engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", connectionString, Cryptography.Decrypt(_currentHost360SqlCePassword)));
                         // Compacting in place with the current password fails if that password no
                         // longer opens the file. In that case nothing is written.
                         engine.Compact(null);
@@ -1254,7 +1255,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         engine.Compact($"Data Source=; Password ={_newHost360SqlCePassword}");
                         // The password is now kept encrypted with the fixed key, matching what
                         // LoadConfiguration reads back from Host360ConnectionString.
-                        _currentHost360SqlCePassword = Cryptography.Encrypt("<encryption-key>", _newHost360SqlCePassword);
+                        _currentHost360SqlCePassword = Cryptography.Encrypt(_newHost360SqlCePassword);
                     }
 
                     host360DataProviderType = "1";
@@ -1285,7 +1286,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     // that reads it must decrypt Password before connecting. Example: instance
                     // SRV, database HostDb, user sa gives "Data Source=SRV; Initial
                     // Catalog=HostDb; ...User Id=sa; Password=<encrypted>;".
-                    host360ConnectionString = $"Data Source={txtHost360SqlInstance.Text}; Initial Catalog={txtHost360DbName.Text}; ;Application Name =tormeTroHost;User Id={txtHost360SqlUser.Text}; Password={Cryptography.Encrypt("<encryption-key>", txtHost360SqlPass.Text)};";
+                    host360ConnectionString = $"Data Source={txtHost360SqlInstance.Text}; Initial Catalog={txtHost360DbName.Text}; ;Application Name =tormeTroHost;User Id={txtHost360SqlUser.Text}; Password={Cryptography.Encrypt(txtHost360SqlPass.Text)};";
                 }
 
                 // Both values are written only after every check above has passed. A failed test
@@ -1472,7 +1473,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 var versionLdapSyncResult = 1;
                 using (var unitOfWork = IoC.GetInstance().Get<ILdapSyncCacheUnitOfWorkFactory>().Create())
                 {
-                    versionLdapSyncResult = Convert.ToInt32(unitOfWork.Parameters.Retrieve(LdapSyncParameterType.DBVersion).ParameterValue);
+                    versionLdapSyncResult = Convert.ToInt32(unitOfWork.Parameters.Retrieve(LdapSyncParameterType.DataBaseVersion).ParameterValue);
                 }
 
                 this.lblHostLdapSyncVersion.Text = ResourceHelper.GetString("DBVersion") + " " + versionLdapSyncResult.ToString();
@@ -1545,8 +1546,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
 
                 if (rbLdapSyncCe.Checked)
                 {
-                    string Config = Cryptography.Decrypt("<encryption-key>", Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnect", "").ToString());
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", Cryptography.Encrypt("<encryption-key>", Config.ToString()));
+                    string Config = Cryptography.Decrypt(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnect", "").ToString());
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", Cryptography.Encrypt(Config.ToString()));
                     Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheDataProviderType", "1");
                     return true;
                 }
@@ -1561,7 +1562,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                         // Built only after the test passes. The password is encrypted with the
                         // fixed key. Example: SRV, LdapDb, sa gives "Data Source=SRV; Initial
                         // Catalog=LdapDb; ...User Id=sa; Password=<encrypted>;".
-                        ConnectionString = string.Format("Data Source={0}; Initial Catalog={1}; Application Name =tormeTroHost;User Id={2}; Password={3};", txtLdapServer.Text, txtLdapDbName.Text, txtLdapSyncUser.Text, Cryptography.Encrypt("<encryption-key>", txtLdapUserPass.Text));
+                        ConnectionString = string.Format("Data Source={0}; Initial Catalog={1}; Application Name =tormeTroHost;User Id={2}; Password={3};", txtLdapServer.Text, txtLdapDbName.Text, txtLdapSyncUser.Text, Cryptography.Encrypt(txtLdapUserPass.Text));
                     }
                     catch (Exception ex)
                     {

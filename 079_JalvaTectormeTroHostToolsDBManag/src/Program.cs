@@ -38,9 +38,9 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             
             // These lines run only when no arguments are given. Visual styles and the
             // text-rendering default must be set before the first window is created.
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new FormMain());
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+            System.Windows.Forms.Application.Run(new FormMain());
         }
 
         private static void ProcessArgs(string[] args)

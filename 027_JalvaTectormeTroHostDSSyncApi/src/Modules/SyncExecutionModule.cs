@@ -23,7 +23,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi.Modules
             {
                 // The whole request body is read as a string and deserialized as
                 // DomainConnectionSettings before anything is queued.
-                var domainConnection = JsonHelper.Deserialize<DomainConnectionSettingsModule.DomainConnectionSettings>(Request.Body.AsString());
+                var domainConnection = JsonHelper.Deserialize<Domain.DomainConnectionSettingsModule.DomainConnectionSettings>(Request.Body.AsString());
 
                 syncManager.QueueSync(domainConnection);
 
@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi.Modules
             // this route, so the handler is never reached.
             Post("ForceSyncNow/{forceSync:bool}", parameters =>
             {
-                var domainConnection = JsonHelper.Deserialize<DomainConnectionSettingsModule.DomainConnectionSettings>(Request.Body.AsString());
+                var domainConnection = JsonHelper.Deserialize<Domain.DomainConnectionSettingsModule.DomainConnectionSettings>(Request.Body.AsString());
 
                 // parameters is dynamic, so forceSync is bound to SyncNow when the call runs.
                 syncManager.SyncNow(parameters.forceSync, domainConnection);

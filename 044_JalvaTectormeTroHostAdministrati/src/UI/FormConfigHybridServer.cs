@@ -2,7 +2,6 @@ using JalvaTec.Core.Globalization;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.Business.SendFile;
-using JalvaTec.tormeTro.Host.Tools.Installer;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -10,11 +10,13 @@ using JalvaTec.Core.Globalization;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
     /// <summary>
     /// Lists the non-local domains and keeps the default-domain combo and the system-domain
     /// checkbox consistent. Each change is written to storage at once, with no separate save step.
     /// </summary>
-    public class FormDomainIntegration : Form
+    public partial class FormDomainIntegration : Form
     {
         private const string LOCAL_DOMAIN_TORMETRO = "tormeTro";
 

@@ -9,6 +9,8 @@ using JalvaTec.Core.Globalization;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
     public partial class FormDomainIntegrationAdd : Form
     {
         private Domain _domain;

@@ -13,6 +13,8 @@ using JalvaTec.Core.Globalization;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
     public partial class FormDomainIntegrationProperties : Form
     {
         private string _formTitle = "tormeTro Host - Propriedades do Domínio";

@@ -5,7 +5,6 @@ using JalvaTec.tormeTro.Host._360.LdapSync.Application.Interfaces;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Host.Cache.Business;
-using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Implementacao;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
 using JalvaTec.tormeTro.Host.Cache.Business.LegacyIoC;
 using JalvaTec.tormeTro.Host.Cache.Business.Manager;

@@ -25,6 +25,8 @@ using Group = JalvaTec.tormeTro.Common.Metadata.UserImporter.Group;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
 {
+    using Domain = JalvaTec.tormeTro.Common.Metadata.UserImporter.Domain;
+
     public class GroupProcess : IProcess
     {
         #region

@@ -61,6 +61,22 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersByContractImpo
         }
 
         /// <summary>
+        /// Shows the import wizard.
+        /// </summary>
+        public void ShowDialog()
+        {
+            new ContractPrintersImportWizard().ShowDialog();
+        }
+
+        /// <summary>
+        /// Contract printers are imported only from the wizard, on no schedule, so there is no run
+        /// to record.
+        /// </summary>
+        public void SaveLastExecutedScheduling()
+        {
+        }
+
+        /// <summary>
         /// Read csv file and proccess it's lines
         /// </summary>
         private void ProcessCSVFile()

@@ -5,7 +5,6 @@ using System.Text;
 using System.IO;
 using System.Threading;
 using JalvaTec.Core.Components.UI.ActionControl;
-using JalvaTec.tormeTro.tormeTroHostConsole.AdvancedSettings;
 using System.Windows.Forms;
 using JalvaTec.tormeTro.Host.Business.SendFile;
 using JalvaTec.tormeTro.Host.Business.SendFile.Files;

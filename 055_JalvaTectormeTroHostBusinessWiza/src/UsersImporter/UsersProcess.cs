@@ -28,6 +28,8 @@ using SearchOption = System.DirectoryServices.Protocols.SearchOption;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
 {
+    using Domain = JalvaTec.tormeTro.Common.Metadata.UserImporter.Domain;
+
     public class UsersProcess : IProcess
     {
         private readonly bool _validFirstLine;

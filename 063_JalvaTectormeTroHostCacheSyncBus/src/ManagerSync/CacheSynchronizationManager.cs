@@ -22,109 +22,109 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync
             switch (syncType)
             {
 
-                case CacheSyncType.SyncUsers:
+                case CacheSyncType.CacheAccounts:
                     new CacheUsersV2SyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncDomains:
+                case CacheSyncType.CacheDomains:
                     new CacheDomainsSyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncAccCodes:
+                case CacheSyncType.CacheCostAccounts:
                     new CacheCostAccountSyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncDomainGroups:
+                case CacheSyncType.CacheAccountsGroups:
                     new CacheDomainGroupSyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncPrinters:
+                case CacheSyncType.CachePrintersDevices:
                     new CachePrinterDeviceSyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncQueues:
+                case CacheSyncType.CachePrintersQueues:
                     new CachePrinterQueueSyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncMachines:
+                case CacheSyncType.CacheMachines:
                     new CacheMachineSyncService()
                         .ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncPrinterGroups:
+                case CacheSyncType.CachePrintersDevicesGroups:
                     new CachePrinterDeviceGroupSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncBillingRules:
+                case CacheSyncType.CachePrintersDevicesBillingRules:
                     new CachePrinterDeviceBillingRuleSyncService()
                         .ExecuteSync(token);
                     break;
 
 
-                case CacheSyncType.SyncPrintApplication:
+                case CacheSyncType.CachePrintApplications:
                     new CachePrintApplicationSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPrintQualities:
+                case CacheSyncType.CachePrintQualities:
                     new CachePrintQualitiesSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPolicies:
+                case CacheSyncType.CachePolicies:
                     new CachePolicySyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPolicyFeatureParameter:
+                case CacheSyncType.CachePoliciesFeaturesParameters:
                     new CachePolicyFeatureParameterSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPolicyMember:
+                case CacheSyncType.CachePoliciesMembers:
                     new CachePolicyMemberSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPolicyMessage:
+                case CacheSyncType.CachePoliciesMessages:
                     new CachePolicyMessageSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPolicyBehaviorParameter:
+                case CacheSyncType.CachePoliciesBehaviorsParameters:
                     new CachePolicyBehaviorParameterSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncPolicyParameter:
+                case CacheSyncType.CachePoliciesParameters:
                     new CachePolicyParameterSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncUserAlias:
+                case CacheSyncType.CacheAccountsAliases:
                     new CacheUserAliasSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncConsolidationReasons:
+                case CacheSyncType.CachePrintersDevicesConsolidation:
                     new CachePrinterDeviceConsolidationSyncService()
                         .ExecuteSync(token);
                     break;
 
-                case CacheSyncType.SyncDriversQualities:
+                case CacheSyncType.CacheDriversQualities:
                     new CacheDriversQualitiesSyncService()
                         .ExecuteSync(token);
                     break;
 
                 // Credentials, quota info and balance services each record their own status
                 // through CacheSyncExecutionInfoService.
-                case CacheSyncType.SyncCredentialsV5_2_0:
+                case CacheSyncType.CacheCredentials:
                     new CredentialsV520SyncService().ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncQuotaInfo:
+                case CacheSyncType.CacheQuotaInfo:
                     new QuotaInfoSyncService().ExecuteSync(token);
                     break;
-                case CacheSyncType.SyncBalance:
+                case CacheSyncType.CacheQuotabalance:
                     new QuotasBalanceSyncService().ExecuteSync(token);
                     break;
                 // Any enum value without a case here throws, so every new CacheSyncType needs a

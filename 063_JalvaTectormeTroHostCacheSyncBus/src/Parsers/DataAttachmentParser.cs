@@ -10,7 +10,8 @@ using JalvaTec.tormeTro.Host.Cache.Sync.DC;
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers
 {
     /// <summary>
-    /// Reads the whole stream and passes its text to Manager.GetDataFile; a null stream gives an
+    /// Reads the whole stream and passes its text to Manager.GetDataFile to unzip (GZip, no
+    /// cryptography, as SyncQuotas.SendDebits packs its own attachment); a null stream gives an
     /// empty string.
     /// </summary>
     public class DataAttachmentParser
@@ -24,7 +25,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers
                 stream.Read(data, 0, Convert.ToInt32(stream.Length));
                 // Code page 28591 maps each byte to exactly one character, so every byte value
                 // survives the conversion.
-                result = Manager.GetDataFile(Encoding.GetEncoding(28591).GetString(data), false);
+                result = Manager.GetDataFile(Encoding.GetEncoding(28591).GetString(data), false, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone);
             }
 
             return result;

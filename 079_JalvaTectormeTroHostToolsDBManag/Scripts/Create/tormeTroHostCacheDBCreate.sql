@@ -140,7 +140,7 @@ CREATE TABLE [PrintersDevices] (
     [AddressPort] NVARCHAR(50) NULL,
     [IsLocal] BIT NOT NULL DEFAULT 0,
     [IsUSBPort] BIT NOT NULL DEFAULT 0,
-    [AccountID] INT NULL,
+    [AccountID] INT NOT NULL DEFAULT 0,
     [Disabled] BIT NOT NULL DEFAULT 0,
     [ForceColor] INT NOT NULL DEFAULT 0,
     [IsConsolidated] BIT NOT NULL DEFAULT 0,
@@ -220,7 +220,7 @@ GO
 CREATE TABLE [PoliciesBehaviorsParameters] (
     [PolicyBehaviorParameterID] INT PRIMARY KEY NOT NULL,
     [PolicyBehaviorID] INT NOT NULL,
-    [PolicyBehaviorValue] NVARCHAR(255) NULL,
+    [PolicyBehaviorValue] INT NOT NULL DEFAULT 0,
     [PolicyID] INT NOT NULL
 )
 GO

@@ -1,5 +1,5 @@
 using JalvaTec.Core.Globalization;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using System;
 using System.IO;
@@ -57,7 +57,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                     }
                     else
                     {
-                        _connectionString = string.Format("Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={0}; SSCE:Database Password={1}", _path, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", oleDbPassword));
+                        _connectionString = string.Format("Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={0}; SSCE:Database Password={1}", _path, Cryptography.Decrypt(oleDbPassword));
                     }
                     break;
                 case Business.DataAccess.DataProviderType.MicrosoftSQLCompactEdition:
@@ -68,7 +68,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                     string password = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", ""));
                     // The compact-edition path always decrypts the registry value, even when it is
                     // empty.
-                    _connectionString = string.Format("Data Source={0};Password={1}", _path, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", password));
+                    _connectionString = string.Format("Data Source={0};Password={1}", _path, Cryptography.Decrypt(password));
                     break;
                 case Business.DataAccess.DataProviderType.MicrosoftSQLServer:
                     _connectionString = Business.Settings.PrintersMonitorConnectString;

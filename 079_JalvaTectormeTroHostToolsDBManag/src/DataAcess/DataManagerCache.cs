@@ -6,7 +6,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
 
     using JalvaTec.Core.DataAccess;
     using JalvaTec.Core.Globalization;
-    using JalvaTec.Core.Security;
+    using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
     using JalvaTec.Core.Win32;
     using JalvaTec.tormeTro.Host.Cache.Business;
     using JalvaTec.tormeTro.Host.Cache.Business.DataAccess;
@@ -65,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
             {
                 switch (Settings.DataProviderType)
                 {
-                    case DataProviderType.OLEDB:
+                    case DataProviderType.OLEDBSQLCompactEdition:
                         cachePath = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", string.Empty) + @"\tormeTroHostCache.sdf";
                         if (!File.Exists(cachePath))
                         {
@@ -79,12 +79,12 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                         }
                         else
                         {
-                            _connectionString = $"Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={cachePath}; SSCE:Database Password={Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", connectCacheString)}";
+                            _connectionString = $"Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={cachePath}; SSCE:Database Password={Cryptography.Decrypt(connectCacheString)}";
                         }
 
                         break;
 
-                    case DataProviderType.SQLSERVERCE:
+                    case DataProviderType.MicrosoftSQLCompactEdition:
                         cachePath = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", string.Empty) + @"\tormeTroHostCache.sdf";
                         if (!File.Exists(cachePath))
                         {
@@ -92,14 +92,14 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                         }
 
                         var connectString = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", string.Empty));
-                        _connectionString = $"Data Source={cachePath};Password={Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", connectString)}";
+                        _connectionString = $"Data Source={cachePath};Password={Cryptography.Decrypt(connectString)}";
                         break;
 
-                    case DataProviderType.OLDDB:
+                    case DataProviderType.MicrosoftSQLServer:
                         _connectionString = Settings.AccountsCacheConnectString;
                         break;
 
-                    case DataProviderType.ODBC:
+                    case DataProviderType.OLEDBSQLServer:
                         _connectionString = $"Provider=SQLOLEDB.1; {Settings.AccountsCacheConnectString}";
                         break;
 
@@ -125,13 +125,13 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
             {
                 switch (Settings.DataProviderType)
                 {
-                    case DataProviderType.ODBC:
+                    case DataProviderType.OLEDBSQLServer:
                         return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, _connectionString);
-                    case DataProviderType.SQLSERVERCE:
+                    case DataProviderType.MicrosoftSQLCompactEdition:
                         return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, _connectionString);
-                    case DataProviderType.OLDDB:
+                    case DataProviderType.MicrosoftSQLServer:
                         return DataBaseProvider.CreateProvider(DataBaseProviders.SqlServer, _connectionString);
-                    case DataProviderType.OLEDB:
+                    case DataProviderType.OLEDBSQLCompactEdition:
                         return DataBaseProvider.CreateProvider(DataBaseProviders.OleDb, _connectionString);
                     default:
                         throw new Exception(ResourceHelper.GetString("ProviderAccessToData"));

@@ -6,7 +6,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
 
     using JalvaTec.Core.DataAccess;
     using JalvaTec.Core.Globalization;
-    using JalvaTec.Core.Security;
+    using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
     using JalvaTec.Core.Win32;
     using JalvaTec.tormeTro.Host.Business.DataAccess;
 
@@ -64,7 +64,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                     throw new Exception(ResourceHelper.GetString("DatabaseTormeTroHostNotFound"));
                 }
 
-                _connectionString = $"Data Source={cachePath};Password={Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", string.Empty)}";
+                _connectionString = $"Data Source={cachePath};Password={Cryptography.Decrypt(string.Empty)}";
                
                 return;
             }
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                 var cacheEndIndex = connectString.IndexOf(";", cacheStartIndex);
                 var password = connectString.Substring(cacheStartIndex, cacheEndIndex - cacheStartIndex);
 
-                _connectionString = connectString.Replace(password, Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", password));
+                _connectionString = connectString.Replace(password, Cryptography.Decrypt(password));
             }
         }
 

@@ -6,7 +6,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcessBusiness
 
     using JalvaTec.Core.DataAccess;
     using JalvaTec.Core.Globalization;
-    using JalvaTec.Core.Security;
+    using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
     using JalvaTec.Core.Win32;
     using JalvaTec.tormeTro.Host.Business;
 
@@ -125,7 +125,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcessBusiness
         public override void WriteConnectionString()
         {
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "3");
-            string stringConnection = "Data Source=" + this._dbServer + "; Initial Catalog=" + this._dbName + ";Application Name =tormeTroHost; User Id=" + this._dbUser + "; Password=" + Cryptography.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", this._dbPass) + ";";
+            string stringConnection = "Data Source=" + this._dbServer + "; Initial Catalog=" + this._dbName + ";Application Name =tormeTroHost; User Id=" + this._dbUser + "; Password=" + Cryptography.Encrypt(this._dbPass) + ";";
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", stringConnection);
         }
     }

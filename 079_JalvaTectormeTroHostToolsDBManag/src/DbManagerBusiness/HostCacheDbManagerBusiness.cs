@@ -1,5 +1,5 @@
 using JalvaTec.Core.Globalization;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using System;
 using System.Data.SqlClient;
@@ -21,8 +21,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
         /// </summary>
         public bool ConfigPassword()
         {
-            // A missing PathInstall value yields a relative file name, "\tormetrohostCache.sdf".
-            string currentPath = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")?.ToString() + "\\nddprinthostCache.sdf";
+            // A missing PathInstall value yields a relative file name, "\tormeTroHostCache.sdf".
+            string currentPath = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")?.ToString() + "\\tormeTroHostCache.sdf";
             if (!File.Exists(currentPath))
                 throw new Exception();
 
@@ -37,7 +37,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
                 // Decrypt call gets an encrypted input.
                 if (string.IsNullOrEmpty(cachePassword))
                 {
-                    cachePassword = Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", cachePassword);
+                    cachePassword = Cryptography.Encrypt(cachePassword);
                 }
             }
 
@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
             {
                 // Compacting with no new connection string works as a check that the current
                 // password opens the file.
-                SqlCeEngine engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", currentPath, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", cachePassword)));
+                SqlCeEngine engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", currentPath, Cryptography.Decrypt(cachePassword)));
                 try
                 {
                     engine.Compact(null);
@@ -70,8 +70,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
 
                     // Both registry values receive the same encrypted password so that either read
                     // path finds it.
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", formConfigPassword.Pass));
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", formConfigPassword.Pass));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnectString", Cryptography.Encrypt(formConfigPassword.Pass));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "AccountsCacheConnect", Cryptography.Encrypt(formConfigPassword.Pass));
 
                     MessageBox.Show(ResourceHelper.GetString("PasswordSuccessfullyChanged"),
                                     ResourceHelper.GetString("Sucess"),

@@ -1,5 +1,5 @@
 using JalvaTec.Core.Globalization;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using System;
 using System.Data.SqlClient;
@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
                 // encrypted input.
                 if (string.IsNullOrEmpty(currentPassword))
                 {
-                    currentPassword = Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", currentPassword);
+                    currentPassword = Cryptography.Encrypt(currentPassword);
                 }
             }
 
@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
             {
                 // Compact(null) opens the file with the current password; failure means the
                 // password is wrong or the file cannot be opened.
-                SqlCeEngine engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", currentPath, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", currentPassword)));
+                SqlCeEngine engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", currentPath, Cryptography.Decrypt(currentPassword)));
                 try
                 {
                     engine.Compact(null);
@@ -67,8 +67,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
 
                     // DataManager reads PrintersMonitorConnectString, so this value decides how
                     // the host database is opened later.
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", formConfigPassword.Pass));
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", formConfigPassword.Pass));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", Cryptography.Encrypt(formConfigPassword.Pass));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnect", Cryptography.Encrypt(formConfigPassword.Pass));
 
                     return true;
                 }

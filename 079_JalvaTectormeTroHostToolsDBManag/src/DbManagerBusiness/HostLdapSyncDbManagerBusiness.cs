@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Windows.Forms;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 
 namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
                 // input.
                 if (string.IsNullOrEmpty(currentPassword))
                 {
-                    currentPassword = Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", currentPassword);
+                    currentPassword = Cryptography.Encrypt(currentPassword);
                 }
             }
 
@@ -44,7 +44,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
             if (formLogin.ShowDialog() == DialogResult.OK)
             {
                 // Compacting with no target verifies that the current password opens the file.
-                SqlCeEngine engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", currentPath, Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", currentPassword)));
+                SqlCeEngine engine = new SqlCeEngine(string.Format("Data Source={0};Password={1}", currentPath, Cryptography.Decrypt(currentPassword)));
                 try
                 {
                     engine.Compact(null);
@@ -63,8 +63,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DbManagerBusiness
                     // The rewrite with the new password must succeed before the registry changes.
                     engine.Compact("Data Source=; Password =" + formConfigPassword.Pass);
 
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", formConfigPassword.Pass));
-                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnect", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", formConfigPassword.Pass));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", Cryptography.Encrypt(formConfigPassword.Pass));
+                    Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnect", Cryptography.Encrypt(formConfigPassword.Pass));
 
                     return true;
                 }

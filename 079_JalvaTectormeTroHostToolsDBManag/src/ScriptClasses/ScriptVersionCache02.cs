@@ -20,9 +20,9 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.ScriptClasses
 
         public void Execute()
         {
-            // Schema changes apply only to the MSSQL and ODBC providers; for other providers only
+            // Schema changes apply only to the two SQL Server providers; for other providers only
             // the version is recorded.
-            if (Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.MSSQL || Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.ODBC)
+            if (Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.MicrosoftSQLServer || Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.OLEDBSQLServer)
             {
                 // Each ALTER has its own try so a column that already exists does not stop the
                 // rest of the columns from being added.
@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.ScriptClasses
 
         public void Execute()
         { 
-            if (Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.MSSQL || Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.ODBC)
+            if (Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.MicrosoftSQLServer || Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.OLEDBSQLServer)
             {
                 try
                 {
@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.ScriptClasses
 
         public void Execute()
         { 
-            if (Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.MSSQL || Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.ODBC)
+            if (Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.MicrosoftSQLServer || Settings.DataProviderType == Cache.Business.DataAccess.DataProviderType.OLEDBSQLServer)
             {
                 // All three ALTERs share one try, so if one fails the ones after it are skipped,
                 // but the version is still set to 4.

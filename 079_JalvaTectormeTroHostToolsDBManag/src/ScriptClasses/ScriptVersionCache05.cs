@@ -18,7 +18,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.ScriptClasses
         public void Execute()
         {
             // Compact-edition providers skip the table creation and only get the version stamp.
-            if (Settings.DataProviderType == DataProviderType.ServerSql || Settings.DataProviderType == DataProviderType.ServerOleDb)
+            if (Settings.DataProviderType == DataProviderType.MicrosoftSQLServer || Settings.DataProviderType == DataProviderType.OLEDBSQLServer)
             {
                 string sqlCommand =
                 @"CREATE TABLE [ReleaserPrinters] (

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using JalvaTec.Core.Components.UI.ActionControl;
 using JalvaTec.Core.Globalization;
 using JalvaTec.tormeTro.Host.Business.SendFile;
-using tormeTro.Host.Metadata.Importer.UserImport;
 using Action = JalvaTec.Core.Components.UI.ActionControl.Action;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.Classes

@@ -11,6 +11,8 @@ using tormeTro.Host.CacheSyncManager.Contracts;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServices
 {
+	using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
 	/// <summary>
 	/// Full sync of cost accounts, which are parsed through CACHE_ID 3; domains, accounts, users
 	/// and permission links are upserted for each server entry, then stale accounts are pruned.
@@ -37,7 +39,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             logger.InfoFormat("Inicio do processo de sincronia: CacheCostAccounts");
 
 			logger.Info("Buscando ultimo status de sincronia no banco de dados.");
-			var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CostAccountsSyncInfo);
+			var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheCostAccounts);
 
 			try
 			{
@@ -45,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 				if (cacheSyncExecutionInfo != null)
 				{
 					logger.Info("Atualizando status de sincronia no banco de dados.");
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.ResolvingSync);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 
@@ -216,7 +218,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (cacheSyncExecutionInfo != null)
 				{
 					logger.Info("Atualizando status de sincronia no banco de dados.");
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.WaitingSend);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
 
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
@@ -225,7 +227,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 			{
 				if (cacheSyncExecutionInfo != null)
 				{
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SyncCanceled, ex);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 
@@ -238,7 +240,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SyncError, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 

@@ -40,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Iniciado);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
@@ -91,7 +91,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Concluido);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
@@ -100,7 +100,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelado, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Sincronia cancelada: {0}", e.ToString());
@@ -110,7 +110,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.ConcluidoComErro, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Erro na sincronia de contas: {0} {1}", e.Message, e.StackTrace);
@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
         private bool GetIsCompact()
         {
-            return Settings.DataProviderType == DataProviderType.Compact;
+            return Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition;
         }
     }
 }

@@ -9,6 +9,8 @@ using tormeTro.Host.CacheSyncManager.Contracts;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServices
 {
+	using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
 	/// <summary>
 	/// Full sync of domains: inserts the ones that are missing and updates by name those that
 	/// exist; it never deletes domains.
@@ -26,14 +28,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
 		public override void ExecuteSync(CancellationToken token)
 		{
-			var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.DomainsSyncInfo);
+			var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheDomains);
 
 			try
 			{
 				if (cacheSyncExecutionInfo != null)
 				{
 					logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.ResolvingSync);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 
@@ -73,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 				if (cacheSyncExecutionInfo != null)
 				{
 					logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.WaitingSend);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
 
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
@@ -82,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 			{
 				if (cacheSyncExecutionInfo != null)
 				{
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SyncCanceled, ex);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 
@@ -95,7 +97,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SyncError, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 

@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Iniciado);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Concluido);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
             }
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelado, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Sincronia cancelada: {0}", e.ToString());
@@ -87,7 +87,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.ConcluidoComErro, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Erro na sincronia DrivesQualites : {0}", e.ToString());

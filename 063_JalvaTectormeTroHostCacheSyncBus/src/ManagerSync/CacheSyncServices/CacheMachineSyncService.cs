@@ -33,7 +33,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Iniciado);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 List<Machine> machines = (List<Machine>)ParseFactory.CreateParse(CACHE_ID).Parse(syncData);
 
                 logger.Info("Atualizando informações de Machines!");
-                // An empty list still saves lastIdentity and marks the run Concluido.
+                // An empty list still saves lastIdentity and marks the run FinishedSuccessfully.
                 foreach (var machne in machines)
                 {
                     if (_repositorioMachine.Retrieve(machne.MachineID) == null)
@@ -67,7 +67,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Concluido);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
             }
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelado, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Sincronia cancelada: {0}", e.ToString());
@@ -85,7 +85,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.ConcluidoComErro, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Erro na sincronia de Machines : {0}", e.ToString());

@@ -38,7 +38,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Iniciado);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 string syncData = syncUpdateData.GetData(this.EnterpriseKey, CACHE_ID, out lastIdentity);
 
                 // The cast assumes the parser for this id returns a List<PolicyBehaviorParameter>;
-                // any other type throws and is recorded as ConcluidoComErro.
+                // any other type throws and is recorded as Failed.
                 List<PolicyBehaviorParameter> behaviorParameters = (List<PolicyBehaviorParameter>)ParseFactory.CreateParse(CACHE_ID).Parse(syncData);
 
                 logger.Info("Atualizando informações de BehaviorParameter ");
@@ -70,7 +70,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Concluido);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
             }
@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelado, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Sincronia cancelada: {0}", e.ToString());
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.ConcluidoComErro, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Erro na sincronia {0}", e.ToString());

@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Iniciado);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Concluido);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
             }
@@ -79,7 +79,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelado, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Sincronia cancelada: {0}", e.ToString());
@@ -89,7 +89,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.ConcluidoComErro, e);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, e);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
                 logger.DebugFormat("Erro na sincronia {0}", e.ToString());

@@ -29,7 +29,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
         public CachePolicyParameterSyncService()
         {
-            _repositorioPolicyParameter = new DataAccess.Repositorio.ADO.RepositorioAdoPolicyParameter();
+            _repositorioPolicyParameter = new Cache.Business.DataAccess.Repositorio.ADO.RepositorioAdoPolicyParameter();
             // The address is empty for any server type other than cloud or hybrid, so the
             // StatusApi is built even when it will not be used.
             _statusApi = new StatusApi(GetMPSServerAddress());
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (executionInfo != null)
                 {
                     base.logger.Info("Atualizando status de sincronia no banco de dados.");
-                    executionInfo.UpdateStatus(CacheSyncStatus.Synchd);
+                    executionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
             }
@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -107,7 +107,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -136,7 +136,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 catch (Exception ex)
                 {
                     // The exception is rethrown, so one failing parameter aborts the whole run and
-                    // it is marked Error.
+                    // it is marked Failed.
                     logger.DebugFormat("Erro na sincronia {0}", ex.ToString());
                     throw;
                 }

@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (executionInfo != null)
                 {
                     base.logger.Info("Atualizando status de sincronia no banco de dados.");
-                    executionInfo.UpdateStatus(CacheSyncStatus.Synchd);
+                    executionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
             }
@@ -106,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -117,7 +117,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 

@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (executionInfo != null)
                 {
                     base.logger.Info("Atualizando status de sincronia no banco de dados.");
-                    executionInfo.UpdateStatus(CacheSyncStatus.Synchd);
+                    executionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
             }
@@ -89,7 +89,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -100,7 +100,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -111,7 +111,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
         private static void UpdadePrintApplicationProperties(Cache.Business.PrintApplication printApplication)
         {
-            // A null Properties collection would throw here and mark the whole run as Error.
+            // A null Properties collection would throw here and mark the whole run as Failed.
             foreach (Cache.Business.PrintApplicationProperties printApplicationProperties in printApplication.Properties)
             {
                 RepositorioAdoPrintApplicationProperties repositorioAdoPrintApplicationProperties = new RepositorioAdoPrintApplicationProperties();

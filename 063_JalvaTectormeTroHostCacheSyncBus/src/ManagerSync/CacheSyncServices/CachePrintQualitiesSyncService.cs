@@ -41,7 +41,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Running);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
 
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Success);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
             }
@@ -94,7 +94,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (cacheSyncExecutionInfoAtual != null)
                 {
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
 

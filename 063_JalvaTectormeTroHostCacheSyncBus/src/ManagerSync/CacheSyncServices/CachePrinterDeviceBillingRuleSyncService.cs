@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (executionInfo != null)
                 {
                     base.logger.Info("Atualizando status de sincronia no banco de dados.");
-                    executionInfo.UpdateStatus(CacheSyncStatus.Synchd);
+                    executionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
             }
@@ -79,7 +79,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 

@@ -97,7 +97,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (executionInfo != null)
                 {
                     base.logger.Info("Atualizando status de sincronia no banco de dados.");
-                    executionInfo.UpdateStatus(CacheSyncStatus.Synchd);
+                    executionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
             }
@@ -105,7 +105,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 
@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (executionInfo != null)
                 {
-                    executionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    executionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(executionInfo);
                 }
 

@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     {
                         logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Running);
+                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Processing);
                         cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                     }
 
@@ -60,7 +60,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     var parse = ParseFactory.CreateParse(CACHE_ID);
 
                     // The cast assumes the parser for this id yields a List<WsPrinterDeviceGroup>;
-                    // any other type throws InvalidCastException, which is recorded as Error.
+                    // any other type throws InvalidCastException, which is recorded as Failed.
                     List<WsPrinterDeviceGroup> list = (List<WsPrinterDeviceGroup>) parse.Parse(data);
 
                     CheckForCancelationRequested(token);
@@ -94,7 +94,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     {
                         logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Success);
+                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                         cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                     }
                 }
@@ -115,7 +115,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 {
                     if(cacheSyncExecutionInfoAtual != null)
                     {
-                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Error, ex);
+                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Failed, ex);
                         cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                     }
 

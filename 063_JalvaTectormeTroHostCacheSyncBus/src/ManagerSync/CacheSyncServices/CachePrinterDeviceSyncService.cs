@@ -7,6 +7,7 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers;
+using JalvaTec.tormeTro.Host.Cache.Common.Interfaces;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServices
 {
@@ -43,7 +44,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     {
                         logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Running);
+                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Processing);
                         cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                     }
 
@@ -96,7 +97,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     {
                         logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Success);
+                        cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                         cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                     }
                 #endregion
@@ -116,7 +117,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (cacheSyncExecutionInfoAtual != null)
                 {
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
 

@@ -37,7 +37,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Running);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
 
@@ -79,7 +79,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
 
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Success);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
             }
@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if(cacheSyncExecutionInfoAtual != null)
                 {
-                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfoAtual.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfoAtual);
                 }
 

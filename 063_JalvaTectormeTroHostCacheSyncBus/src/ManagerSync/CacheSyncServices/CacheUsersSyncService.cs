@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
             // Status tracking is optional: when no previous status row exists, every status update
             // below is skipped and the sync still runs.
-            var cacheSyncExecutionInfo = _cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.User);
+            var cacheSyncExecutionInfo = _cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheAccounts);
 
             try
             {
@@ -44,7 +44,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.DataFetching);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Completed);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
             }
@@ -128,7 +128,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -139,7 +139,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -201,9 +201,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                         UserDomainGroupID = userDomainGroupId
                     };
 
-                    // On Sqlite3 the new links are gathered and written in one InsertAll; other
+                    // On SQL CE the new links are gathered and written in one InsertAll; other
                     // providers insert one row at a time.
-                    if (Settings.DataProviderType == DataProviderType.Sqlite3)
+                    if (Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
                     {
                         userDomainGroups.Add(userDomainGroup);
                     } 
@@ -213,7 +213,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     }
                 }
 
-                if (Settings.DataProviderType == DataProviderType.Sqlite3)
+                if (Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
                 {
                     repositorioUserDomainGroup.InsertAll(userDomainGroups);
                 }

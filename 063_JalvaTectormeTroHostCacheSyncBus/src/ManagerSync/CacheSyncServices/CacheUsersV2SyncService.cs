@@ -35,13 +35,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
         {
             logger.InfoFormat("GetCacheAccounts Inicio");
             string cacheLastUpdateDateTime;
-            var cacheSyncExecutionInfo = _cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.User);
+            var cacheSyncExecutionInfo = _cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheAccounts);
             try
             {
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.DataFetching);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -63,7 +63,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 
                     
                     // Throws FormatException on a non-numeric stored value, which the catch below
-                    // records as Error.
+                    // records as Failed.
                     controlAccountId = Convert.ToInt32(controlUpdate.Value);
 
                     CheckForCancelationRequested(token);
@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     logger.InfoFormat("GetCacheAccounts Inicio");
                     var result = new SyncPolicies().GetCacheAccounts(EnterpriseKey, controlAccountId, out cacheLastUpdateDateTime);
                     // Any result that is not a stream is skipped silently; the marker is not
-                    // advanced and the run still ends as Completed.
+                    // advanced and the run still ends as FinishedSuccessfully.
                     if (result is System.IO.Stream)
                     {
                         var dataAttachmentParser = new DataAttachmentParser();
@@ -115,7 +115,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Completed);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
             }
@@ -123,7 +123,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Cancelled, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -134,7 +134,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
                 logger.DebugFormat("Erro na sincronia de usuários: {0}", ex.ToString());
@@ -246,7 +246,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     // Group IDs not present in the local domain group table are skipped.
                     if (domainGroup != null)
                     {
-                        if (Settings.DataProviderType == DataProviderType.Sqlite3)
+                        if (Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
                         {
                             domainGroups.Add(userDomainGroup);
                         }
@@ -257,7 +257,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
                     }
                 }
 
-                if (Settings.DataProviderType == DataProviderType.Sqlite3)
+                if (Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
                 {
                     repositorioUserDomainGroup.InsertAll(domainGroups);
                 }

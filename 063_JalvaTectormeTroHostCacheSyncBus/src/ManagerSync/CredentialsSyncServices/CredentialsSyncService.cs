@@ -29,7 +29,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
             SyncCredentials syncCredentials = new SyncCredentials();
             // May be null when no status row exists for this sync type. Every status write below
             // is then skipped, but the sync still runs.
-            CacheSyncExecutionInfo syncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CredentialsSync);
+            CacheSyncExecutionInfo syncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheCredentials);
             try
             {
                 CheckForCancelationRequested(token);
@@ -37,12 +37,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Syncronizing, null);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing, null);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 
                 // The result is typed as object. Only a Stream is parsed, so any other result
-                // skips all cache changes and still ends with the status set to Syncronized.
+                // skips all cache changes and still ends with the status set to FinishedSuccessfully.
                 object memoryStream = syncCredentials.GetAccountsData(EnterpriseKey);
                 CheckForCancelationRequested(token);
 
@@ -70,7 +70,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
                 if (syncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Syncronized, null);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully, null);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
             }
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
             {
                 if (syncExecutionInfo != null)
                 {
-                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    syncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(syncExecutionInfo);
                 }
 

@@ -11,6 +11,8 @@ using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSyncServices
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
     /// <summary>
     /// Writes parsed feed data into the local cache: domains, the multi-card parameter and per-user
     /// credentials.
@@ -82,9 +84,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 
             // Entries that look like removed placeholders are dropped before any write.
             List<UsersCredentials> validatedCredentials = GetValidUserCredentials(usersCredentialses);
-            // On SQLiteCE all users are loaded once and matched in memory. Other providers query
+            // On SQL CE all users are loaded once and matched in memory. Other providers query
             // the user row per credential.
-            if (Settings.DataProviderType == DataProviderType.SQLiteCE)
+            if (Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
             {
                 _logger.InfoFormat("UpdateUsersCredentials SQLCE");
                 List<User> users = _repositorioAdoUser.RetrieveAll();

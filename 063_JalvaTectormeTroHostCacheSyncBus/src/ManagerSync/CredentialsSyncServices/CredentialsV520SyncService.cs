@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 			string strSyncId;
 			// Read before the try block so both catch handlers can record the outcome; when it is
 			// null, no status is written anywhere in this run.
-			var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CredentialsSyncInfo);
+			var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheCredentials);
 
 			try
 			{
@@ -54,7 +54,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 				if (cacheSyncExecutionInfo != null)
 				{
 					logger.Info("Atualizando status de sincronia no banco de dados.");
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.ResolvingSync);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 
@@ -74,12 +74,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 				else
 				{
 					// Throws if the stored value is not an integer; the outer catch then records
-					// SyncError and rethrows.
+					// Failed and rethrows.
 					var lastSyncId = Convert.ToInt32(control.Value);
 					logger.InfoFormat("GetAccountsDataV520  lastSyncId: {0}", lastSyncId.ToString());
 					var accountsData = new SyncCredentials().GetAccountsDatav520(EnterpriseKey, lastSyncId, out strSyncId);
 					// Any other result type skips the update and leaves the stored id unchanged,
-					// but the status still advances to WaitingSend.
+					// but the status still advances to FinishedSuccessfully.
 					if (accountsData is Stream)
 					{
 						var dataAttachmentParser = new DataAttachmentParser();
@@ -121,7 +121,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 				if (cacheSyncExecutionInfo != null)
 				{
 					logger.Info("Atualizando status de sincronia no banco de dados.");
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.WaitingSend);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 			}
@@ -129,7 +129,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 			{
 				if(cacheSyncExecutionInfo != null)
 					{
-						cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SyncCanceled, ex);
+						cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
 						cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 
@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
 			{
 				if (cacheSyncExecutionInfo != null)
 				{
-					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SyncError, ex);
+					cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
 					cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
 				}
 

@@ -38,14 +38,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
         {
             // When no status has been stored for this type, the sync still runs but no status is
             // recorded.
-            var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.SyncQuotaInfo);
+            var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheQuotaInfo);
             
             try
             {
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Running);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
                 var dataAttachment = new SyncQuotas().GetInformation(EnterpriseKey);
                 CheckForCancelationRequested(token);
                 // Only a Stream carries quota data; any other response leaves local data untouched
-                // and is still marked Success.
+                // and is still marked FinishedSuccessfully.
                 if (dataAttachment is System.IO.Stream)
                 {
                     var dataAttachmentParser = new DataAttachmentParser();
@@ -70,17 +70,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Success);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
             }
             catch (OperationCanceledException ex)
             {
-                // A cancellation is recorded as SucessWithWarnings, not Error, and then rethrown.
+                // A cancellation is recorded as Canceled, not Failed, and then rethrown.
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SucessWithWarnings, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
                 
@@ -91,7 +91,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
                 
@@ -141,9 +141,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
             if (quotainfoOnDb.QuotasType != quotaInfo.QuotasType || quotaInfo.QuotasState != quotainfoOnDb.QuotasState || quotaInfo.QuotaObjectType != quotainfoOnDb.QuotaObjectType)
             {
 
-                // Branches on the previous object type: for USER the quota service clears its own
+                // Branches on the previous object type: for Printers (360) the quota service clears its own
                 // data, otherwise the local tables are emptied here.
-                if (quotainfoOnDb.QuotaObjectType == QuotaObjectTypes.USER)
+                if (quotainfoOnDb.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     IoC.GetInstance().Get<IQuotasService>().ClearQuotaData();
                 }

@@ -20,7 +20,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
 
         public override void ExecuteSync(CancellationToken token)
         {
-            var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.SyncBalance);
+            var cacheSyncExecutionInfo = cacheSyncExecutionInfoService.RetrieveLastStatusByType(CacheSyncType.CacheQuotabalance);
 
             try
             {
@@ -29,19 +29,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Running);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Processing);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
                 var repositorioQuotaInfo = new RepositorioAdoQuotaInfo();
                 // Needs quota info to already be stored; if none exists this throws and the run is
-                // recorded as Error.
+                // recorded as Failed.
                 var quotaInfo = repositorioQuotaInfo.Retrieve();
 
-                if (quotaInfo.QuotaObjectType == Cache.Business.QuotaObjectTypes.USER)
+                if (quotaInfo.QuotaObjectType == Cache.Business.QuotaObjectTypes.Printers)
 
                 {
-                    // For USER quotas the call uses an empty key and its result is ignored.
+                    // For Printers (360) quotas the call uses an empty key and its result is ignored.
                     new SyncQuotas().GetBalances("");
                 }
                 else
@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
 
                         if (cacheSyncExecutionInfo != null)
                         {
-                            cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Success);
+                            cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                             cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                         }
                         return;
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
                 if (cacheSyncExecutionInfo != null)
                 {
                     logger.Info("Atualizando status de sincronia no banco de dados.");
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Success);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.FinishedSuccessfully);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -85,7 +85,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.SucessWithWarnings, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Canceled, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
             {
                 if (cacheSyncExecutionInfo != null)
                 {
-                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Error, ex);
+                    cacheSyncExecutionInfo.UpdateStatus(CacheSyncStatus.Failed, ex);
                     cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncExecutionInfo);
                 }
 
@@ -118,7 +118,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.QuotaSyncServic
         #endregion Quota Balance Sync
 
         /// <summary>
-        /// Clears debits and both balance tables, the same set QuotaChange clears for non-USER
+        /// Clears debits and both balance tables, the same set QuotaChange clears for non-Printers
         /// quotas.
         /// </summary>
         public void RemoveAll()

@@ -3,6 +3,8 @@ using JalvaTec.tormeTro.Host.Cache.Business;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
     /// <summary>
     /// Balance values plus the domains and users they refer to, held in separate lists.
     /// </summary>

@@ -3,6 +3,8 @@ using JalvaTec.tormeTro.Host.Cache.Business;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
    /// <summary>
    /// Sent payload: accounts with their cost account links, the cost accounts themselves and the
    /// domains.

@@ -8,6 +8,8 @@ using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
 {
+    using Domain = JalvaTec.tormeTro.Host.Cache.Business.Domain;
+
     /// <summary>
     /// Maps accounts into a UserList holding a global release storage quota plus per-user quotas
     /// when the server sends them.

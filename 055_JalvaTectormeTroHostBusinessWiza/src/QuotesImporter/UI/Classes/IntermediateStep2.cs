@@ -1,6 +1,4 @@
 using JalvaTec.Core.Globalization;
-using JalvaTec.tormeTro.Host.Business.WizardsImporter.UserImporter.UI.Classes;
-using JalvaTec.tormeTro.Host.Domain.Interface.Business.UserImporter;
 using System;
 using System.Collections.Generic;
 using System.Data;

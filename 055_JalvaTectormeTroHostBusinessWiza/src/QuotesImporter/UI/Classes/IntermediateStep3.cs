@@ -1,12 +1,8 @@
-using Infralib.Framework.DataUtils;
-using tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.Core.Components.UI.ActionControl;
 using JalvaTec.Core.Globalization;
 using JalvaTec.tormeTro.Common.Metadata.QuotasData2;
 using JalvaTec.tormeTro.Host.Business.SendFile;
-using JalvaTec.tormeTro.Host.Business.WizardsImporter.UserImporter.UI.Classes;
-using JalvaTec.tormeTro.Host.Domain.Interface.Business.UserImporter;
 using System;
 using System.Collections.Generic;
 using System.IO;

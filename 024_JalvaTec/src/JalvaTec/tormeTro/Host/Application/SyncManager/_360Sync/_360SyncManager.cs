@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager._360Sync
             _agentSdkManager = agentSdkManager;
 
             // Runs on every construction, so any instance created after a restart marks a leftover
-            // Syncing record as failed.
+            // Processing record as failed.
             AbortUnfulfilledSync();
         }
 
@@ -154,7 +154,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager._360Sync
                 // token clears it a second time.
                 if (resetCacheBeforeSync)
                 {
-                    syncInfo.ChangeCurrentStep(_360SyncStep.ResetCache);
+                    syncInfo.ChangeCurrentStep(_360SyncStep.ResettingDB);
                     _syncService.ResetCache(true);
                 }
 
@@ -179,18 +179,18 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager._360Sync
                 _releaserPrintersLegacySyncService.SendReleaserLicensePrinters();
 
                 _logger.Debug("Enviando novos identificadores físicos ao servidor.");
-                syncInfo.ChangeCurrentStep(_360SyncStep.PhysicalAccessLegacy);
+                syncInfo.ChangeCurrentStep(_360SyncStep.SendPhysicalIdentifiers);
                 _physicalAccessLegacySyncService.SyncUserPhysicalAccess();
 
                 _logger.Debug("Buscando informações de cotas.");
-                syncInfo.ChangeCurrentStep(_360SyncStep.QuotasLegacy);
+                syncInfo.ChangeCurrentStep(_360SyncStep.QuotaInfo);
                 // Runs whether or not quotas are enabled.
                 var infoProvider = new SyncQuotaInfo();
                 infoProvider.GetInformation();
 
                 if (serverConfiguration.HasQuotasEnabled())
                 {
-                    syncInfo.ChangeCurrentStep(_360SyncStep.QuotasLegacySend);
+                    syncInfo.ChangeCurrentStep(_360SyncStep.Quotas);
                     _logger.Debug("Cotas habilitadas.");
 
                     _logger.Debug("Enviando débitos ao servidor.");
@@ -253,7 +253,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager._360Sync
         }
 
         /// <summary>
-        /// A record still in Syncing status at startup cannot belong to a live run, because the
+        /// A record still in Processing status at startup cannot belong to a live run, because the
         /// task that owned it ended with the process.
         /// </summary>
         private void AbortUnfulfilledSync()
@@ -262,7 +262,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager._360Sync
             {
                 _360SyncExecutionInfo lastInfo = _syncService.GetLastSyncExecutionInfo();
 
-                if (lastInfo != null && lastInfo.Status == _360SyncStatus.Syncing)
+                if (lastInfo != null && lastInfo.Status == _360SyncStatus.Processing)
                 {
                     _logger.Info("Atribuindo status de falha para sincronia obsoleta ao reiniciar a API.");
                     lastInfo.Fail(new Exception("Service has stopped unexpectedly during sync process."));

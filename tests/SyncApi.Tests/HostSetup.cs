@@ -6,36 +6,34 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using JalvaTec.Core.Win32;
-using JalvaTec.tormeTro.Host.DS.SyncApi;
+using Xunit;
 
 namespace SyncApi.Tests
 {
     /// <summary>
-    /// One Sync API per test run, as the service runs it: a registry (kept in files by Mono) naming
-    /// the work folder and a SQL CE host database made from the DB manager's create script, with
-    /// the server set to Local on a loopback address, then the service's own OnStart, which serves
-    /// on port 56566 where the 031 clients call it.
+    /// The installation the host parts read, made once per test run: a registry (kept in files by
+    /// Mono) naming the work folder, the install path and the SQL CE provider, and there a SQL CE
+    /// host database made from the DB manager's create script, with the server set to Local on a
+    /// closed loopback port, so nothing the parts call leaves this machine.
     /// </summary>
-    public sealed class SyncApiHost
+    public sealed class HostSetup
     {
+        public const string Collection = "Host installation";
+
         private const string HostKey = @"SOFTWARE\JalvaTec\tormeTro\Host";
 
-        public const string BaseAddress = "http://127.0.0.1:56566/JalvaTec/tormeTro/Host/";
-
-        public SyncApiHost()
+        public HostSetup()
         {
             Root = Path.Combine(Path.GetTempPath(), "sync-api-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Root);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
             Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", Path.Combine(Root, "work"));
             Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", Root);
+            Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
 
-            // The 360 portal the Local server names is a closed loopback port: nothing leaves this machine.
             LocalServerAddress = "127.0.0.1:" + FreePort();
             CreateHostDatabase("Data Source=" + Path.Combine(Root, "tormeTroHost.sdf") + ";Password=",
                 Tuple.Create("ServerType", "Local"), Tuple.Create("LocalTormeTroServerAddress", LocalServerAddress));
-
-            new ApiService().Begin();
         }
 
         public string Root { get; private set; }
@@ -83,16 +81,10 @@ namespace SyncApi.Tests
                 }
             }
         }
+    }
 
-        /// <summary>
-        /// The Windows service, started the way the service control manager (or mono-service) starts it.
-        /// </summary>
-        private sealed class ApiService : Service
-        {
-            public void Begin()
-            {
-                OnStart(null);
-            }
-        }
+    [CollectionDefinition(HostSetup.Collection)]
+    public class HostInstallation : ICollectionFixture<HostSetup>
+    {
     }
 }

@@ -4,36 +4,18 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
-using JalvaTec.tormeTro.Host.Application.Interfaces;
 using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
-using JalvaTec.tormeTro.Host.Domain.ServerConfigurationModule;
 using JalvaTec.tormeTro.Host.Domain.SyncModule;
-using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using Xunit;
 
-namespace SyncApi.Tests
+namespace SyncApi.Tests.Http
 {
-    public class SyncApiTests : IClassFixture<SyncApiHost>
+    [Collection(HostSetup.Collection)]
+    public class SyncApiTests : IClassFixture<SyncApiService>
     {
-        private static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri(SyncApiHost.BaseAddress) };
-
-        private readonly SyncApiHost _host;
-
-        public SyncApiTests(SyncApiHost host)
-        {
-            _host = host;
-        }
-
-        [Fact]
-        public void IoC_ReadsTheServerSettingsFromTheHostDatabaseTheRegistryNames()
-        {
-            var configuration = IoC.GetInstance().Get<IServerConfigurationService>();
-
-            Assert.Equal(ServerType.Local, configuration.GetServerType());
-            Assert.Equal("http://" + _host.LocalServerAddress + "/", configuration.GetServerSettings().SyncHostAPI360ServerAddress);
-        }
+        private static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri(SyncApiService.BaseAddress) };
 
         [Fact]
         public void ConnectionTest_AnswersOne()
@@ -44,8 +26,9 @@ namespace SyncApi.Tests
         [Fact]
         public void LdapSyncClients_QueueASyncAndReadItsStatus()
         {
-            // The directory is a closed loopback port, so the sync ends failed, and its status is kept.
-            var domain = new DomainConnectionSettings("corp.test", "127.0.0.1", "reader", "secret") { Port = SyncApiHost.FreePort() };
+            // The sync itself fails here (no directory and no LDAP-sync cache database on this
+            // machine); its status is recorded and read back through the Status route.
+            var domain = new DomainConnectionSettings("corp.test", "127.0.0.1", "reader", "secret") { Port = HostSetup.FreePort() };
             new SyncExecutionApiService().ForceSyncNow(domain, false);
 
             SyncExecutionInfo status = null;

@@ -1,0 +1,88 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace CachePolicies.Tests
+{
+    /// <summary>
+    /// The printers' calls to the cache policies service, over HTTP, against the installed host of
+    /// <see cref="CacheServiceHost"/>. Each quota test reads the balance before it acts, so the
+    /// tests hold in any order.
+    /// </summary>
+    public class CachePoliciesTests : IClassFixture<CacheServiceHost>
+    {
+        private readonly CacheServiceHost _host;
+
+        public CachePoliciesTests(CacheServiceHost host)
+        {
+            _host = host;
+        }
+
+        private JObject Authenticate(string type, string data)
+        {
+            string authentication = JsonConvert.SerializeObject(new { authenticationType = type, encryptSerialization = false, authenticationData = new[] { data } });
+            return JObject.Parse(_host.Post("Authentication/AuthenticateUser", CacheServiceHost.PrinterSerial, authentication));
+        }
+
+        [Fact]
+        public void PinAndCardAuthenticateTheirUsers()
+        {
+            JObject pin = Authenticate("PIN", CacheServiceHost.Pin);
+            JObject card = Authenticate("ProximityCard", CacheServiceHost.Card);
+
+            Assert.Equal("success", (string)pin["result"]);
+            Assert.Equal(CacheServiceHost.PinUser, (string)pin["userInfo"]["logon"]);
+            Assert.Equal(CacheServiceHost.Domain, (string)pin["userInfo"]["domain"]);
+            Assert.Equal(CacheServiceHost.CardUser, (string)card["userInfo"]["logon"]);
+        }
+
+        [Fact]
+        public void WrongPinIsRefused()
+        {
+            JObject result = Authenticate("PIN", "0000");
+
+            Assert.Equal("Access_Error", (string)result["objectName"]);
+            Assert.Equal(1001001, (int)result["errorId"]);
+        }
+
+        [Fact]
+        public void JobIsAuthorizedAgainstTheQuotaAndDebited()
+        {
+            int before = _host.CorporativePages(100);
+
+            JObject result = JObject.Parse(_host.Post("Authorization/GetJobsAuthorizations", CacheServiceHost.PrinterSerial,
+                CacheServiceHost.Credential(CacheServiceHost.PinUser), CacheServiceHost.Jobs(1), "0"));
+
+            Assert.Equal("success", (string)result["jobAuthorizationStatus"]);
+            Assert.Equal("allowed", (string)result["jobAuthorizationList"][0]["policyAllowance"]);
+            Assert.Equal(before - 1, (int)result["corporateActualQuota"]["pagesBalance"]);
+            Assert.Equal(before - 1, _host.CorporativePages(100));
+        }
+
+        [Fact]
+        public void DebitLowersTheQuota()
+        {
+            int before = _host.CorporativePages(100);
+
+            JObject result = JObject.Parse(_host.Post("Quota/DebitJob", CacheServiceHost.PrinterSerial,
+                CacheServiceHost.Credential(CacheServiceHost.PinUser), CacheServiceHost.Jobs(2), "0"));
+
+            Assert.Equal("success", (string)result["status"]);
+            Assert.Equal(before - 2, (int)result["corporativeBalance"]["pagesBalance"]);
+            Assert.Equal(before - 2, _host.CorporativePages(100));
+        }
+
+        [Fact]
+        public void OverQuotaJobIsRefused()
+        {
+            int before = _host.CorporativePages(100);
+
+            JObject result = JObject.Parse(_host.Post("Authorization/GetJobsAuthorizations", CacheServiceHost.PrinterSerial,
+                CacheServiceHost.Credential(CacheServiceHost.PinUser), CacheServiceHost.Jobs(before + 1), "0"));
+
+            Assert.Equal("quotasExceeded", (string)result["jobAuthorizationStatus"]);
+            Assert.Equal("denied", (string)result["jobAuthorizationList"][0]["policyAllowance"]);
+            Assert.Equal(before, _host.CorporativePages(100));
+        }
+    }
+}

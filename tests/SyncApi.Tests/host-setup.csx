@@ -1,0 +1,39 @@
+// Makes the installation the Sync API (027) reads, for a run from the README: the registry values
+// the setup writes (kept in files under MONO_REGISTRY_PATH) and a SQL CE host database made from the
+// DB manager's create script, with the server set to Local at 127.0.0.1 so nothing is called
+// outside this machine. Run from the repository root:
+//   csharp -r:stubs/System.Data.SqlServerCe/bin/Debug/net48/System.Data.SqlServerCe.dll -r:/usr/lib/mono/4.5/Mono.Data.Sqlite.dll tests/SyncApi.Tests/host-setup.csx
+// The folder is TORMETRO_HOME (default /tmp/tormetro).
+using System.IO;
+using System.Data.SqlServerCe;
+using System.Text.RegularExpressions;
+using Microsoft.Win32;
+
+var home = Environment.GetEnvironmentVariable("TORMETRO_HOME") ?? "/tmp/tormetro";
+var homeFolder = Directory.CreateDirectory(home);
+Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JalvaTec").SetValue("WorkFolder", Path.Combine(home, "work"));
+var hostKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JalvaTec\tormeTro\Host");
+hostKey.SetValue("PathInstall", home);
+hostKey.SetValue("DataProviderType", "1");
+
+var connectionString = "Data Source=" + Path.Combine(home, "tormeTroHost.sdf") + ";Password=";
+if (!File.Exists(Path.Combine(home, "tormeTroHost.sdf")))
+{
+    new SqlCeEngine(connectionString).CreateDatabase();
+    using (var connection = new SqlCeConnection(connectionString))
+    {
+        connection.Open();
+        var script = File.ReadAllText("079_JalvaTectormeTroHostToolsDBManag/Scripts/Create/tormeTroHostDBCreate.sql");
+        foreach (var batch in Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline).Select(b => b.Trim())
+                     .SkipWhile(b => !b.StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1).Where(b => b.Length > 0))
+            new SqlCeCommand(batch, connection).ExecuteNonQuery();
+        foreach (var parameter in new[] { new[] { "ServerType", "Local" }, new[] { "LocalTormeTroServerAddress", "127.0.0.1" } })
+        {
+            var command = new SqlCeCommand("INSERT INTO Parameters (ParameterName, ParameterValue) VALUES (@name, @value)", connection);
+            command.Parameters.AddWithValue("@name", parameter[0]);
+            command.Parameters.AddWithValue("@value", parameter[1]);
+            command.ExecuteNonQuery();
+        }
+    }
+}
+Console.WriteLine("Host installation in " + home);
