@@ -11,6 +11,8 @@ using System.Windows.Forms;
 
 namespace JalvaTec.tormeTro.Host.Administration
 {
+    using Application = System.Windows.Forms.Application;
+
     public static class SafeInvokeExtensions
     {
         /// <summary>
@@ -21,7 +23,9 @@ namespace JalvaTec.tormeTro.Host.Administration
         /// <param name="forceSynchronous">True to force synchronous execution</param>
         public static void SafeInvoke(this Control uiElement, Action updater, bool forceSynchronous = false)
         {
-            if (uiElement.InvokeRequired)
+            // A control whose window is gone (a closed screen whose status timer still ticks) is
+            // updated in place, as on Windows, where InvokeRequired is false without a window.
+            if (uiElement.InvokeRequired && uiElement.IsHandleCreated)
             {
                 if (forceSynchronous)
                 {
@@ -39,7 +43,7 @@ namespace JalvaTec.tormeTro.Host.Administration
         }
     }
 
-    static class Program
+    static partial class Program
     {
         /// <summary>
         /// Ponto de entrada principal para o aplicativo.

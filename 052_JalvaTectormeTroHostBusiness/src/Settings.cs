@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using JalvaTec.tormeTro.Host.Business.DataAccess;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.Business
                     end = connectString.Length;
 
                 return connectString.Substring(0, start)
-                       + Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", connectString.Substring(start, end - start))
+                       + Cryptography.Decrypt(connectString.Substring(start, end - start))
                        + connectString.Substring(end);
             }
             set
@@ -83,7 +83,7 @@ namespace JalvaTec.tormeTro.Host.Business
                 string[] parts = value.Split(new[] { "|||" }, StringSplitOptions.None);
 
                 string connectString = "Data Source=" + parts[3] + "; Initial Catalog=" + parts[2] + ";Application Name =tormeTroHost; User Id=" + parts[0]
-                                       + "; Password=" + Cryptography.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", parts[1]) + ";";
+                                       + "; Password=" + Cryptography.Encrypt(parts[1]) + ";";
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", connectString);
             }
         }
@@ -369,11 +369,12 @@ namespace JalvaTec.tormeTro.Host.Business
         }
 
         /// <summary>
-        /// JSON list of the integrated domains, as received from the data center.
+        /// JSON list of the integrated domains, as received from the data center; empty until
+        /// first saved.
         /// </summary>
         public static string IntegratedDomains
         {
-            get { return Get("IntegratedDomains"); }
+            get { return Get("IntegratedDomains") ?? string.Empty; }
             set { Set("IntegratedDomains", value); }
         }
 

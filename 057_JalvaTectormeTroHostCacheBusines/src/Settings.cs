@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
@@ -63,7 +63,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business
                     end = connectString.Length;
 
                 return connectString.Substring(0, start)
-                       + Cryptography.Decrypt("ENCRYPTION_KEY_PLACEHOLDER", connectString.Substring(start, end - start))
+                       + Cryptography.Decrypt(connectString.Substring(start, end - start))
                        + connectString.Substring(end);
             }
             set
@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business
                 string[] parts = value.Split(new[] { "|||" }, StringSplitOptions.None);
 
                 string connectString = "Data Source=" + parts[3] + "; Initial Catalog=" + parts[2] + ";Application Name =tormeTroHost; User Id=" + parts[0]
-                                       + "; Password=" + Cryptography.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", parts[1]) + ";";
+                                       + "; Password=" + Cryptography.Encrypt(parts[1]) + ";";
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "AccountsCacheConnectString", connectString);
             }
         }

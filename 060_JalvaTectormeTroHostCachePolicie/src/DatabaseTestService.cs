@@ -43,8 +43,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             try
             {
                 // These reads only prove the connection works; their values are discarded.
-                _host360UnitOfWorkFactory.Create().Parameters.Retrieve(Host._360.Domain.ParametersModule.ParameterType.DataBaseVersion);
-                _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.DatabaseVersion);
+                using (var host360UnitOfWork = _host360UnitOfWorkFactory.Create())
+                    host360UnitOfWork.Parameters.Retrieve(Host._360.Domain.ParametersModule.ParameterType.DataBaseVersion);
+                using (var hostUnitOfWork = _hostUnitOfWorkFactory.Create())
+                    hostUnitOfWork.Parameters.Retrieve(ParameterType.DatabaseVersion);
                 var dataBaseVersion = _cacheParametersRepository.Retrieve("DataBaseVersion");
 
                 // A cache database that answers but has no version row counts as a failed test, so

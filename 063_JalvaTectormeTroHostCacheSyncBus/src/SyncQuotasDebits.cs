@@ -184,6 +184,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 						var list = adoQuotaDebits.RetrieveAllByControlId(objectId, Convert.ToInt64(lastSyncId.Value));
 						foreach (var quotaDebit in list)
 						{
+							// The control-id query returns both kinds of debit; only the unsynced ones belong here.
+							if (quotaDebit.IsSyncQuotaDebit) continue;
 							var debitsList = new DebitsList();
 							debitsList.QuotaDebitID =
 								quotaDebit.DebitID.ToString(CultureInfo.InvariantCulture);
@@ -259,6 +261,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 						var list = adoQuotaDebits.RetrieveAllByControlId(objectId, Convert.ToInt64(lastSyncId.Value));
 						foreach (var quotaDebit in list)
 						{
+							// The control-id query returns both kinds of debit; only the synced ones belong here.
+							if (!quotaDebit.IsSyncQuotaDebit) continue;
 							var debitsList = new DebitsList();
 							debitsList.QuotaDebitID =
 								quotaDebit.DebitID.ToString(CultureInfo.InvariantCulture);

@@ -12,6 +12,8 @@ using JalvaTec.tormeTro.Host.Cache.Business;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Business;
+using Parameters = JalvaTec.tormeTro.Host.Cache.Business.Parameters;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
 {
@@ -52,9 +54,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
 
             //Verifica se era para o Sync sincronizar allocations
             QuotaInfo QuotaIfoAllocation = repQuotaInfo.Retrieve();
-            // If quotas are off (state 0) or the object type is Disabled, the result is 0 and the
+            // If quotas are off (state 0) or no object type is set (0), the result is 0 and the
             // method returns before the marker is saved.
-            if (QuotaIfoAllocation.QuotasState == 0 || QuotaIfoAllocation.QuotaObjectType == QuotaObjectTypes.Disabled)   //se 0, nao tem que sincronizar as allocations
+            if (QuotaIfoAllocation.QuotasState == 0 || QuotaIfoAllocation.QuotaObjectType == 0)   //se 0, nao tem que sincronizar as allocations
             {
                 Registry.Write(RegistryRoot.CurrentUser, @"Software\JalvaTec\tormeTro\Host", "chacesync_result", "0");
                 return 0;
@@ -110,6 +112,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
 
                              foreach (QuotaDebits qd in quotaDebits)
                              {
+                                 // The control-id query returns both kinds of debit; only the synced ones belong here.
+                                 if (!qd.IsSyncQuotaDebit) continue;
                                  DebitsList debitos = new DebitsList();
                                  debitos.QuotaDebitID = qd.DebitID.ToString(CultureInfo.InvariantCulture);
 
@@ -179,6 +183,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
 
                             foreach (QuotaDebits qd in quotaDebits)
                             {
+                                // The control-id query returns both kinds of debit; only the unsynced ones belong here.
+                                if (qd.IsSyncQuotaDebit) continue;
                                 DebitsList debitos = new DebitsList();
                                 debitos.QuotaDebitID = qd.DebitID.ToString(CultureInfo.InvariantCulture);
 

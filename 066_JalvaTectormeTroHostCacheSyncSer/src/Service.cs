@@ -149,7 +149,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Service
                     _sync = false;
                     using (var uow = _hostUnitOfWorkFactory.Create())
                     {
-                        var status = ParameterFactory.GetParameter(ParameterType.AtualizandoCacheLocal);
+                        var status = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
                         status.ParameterValue = Convert.ToString(true);
                         uow.Parameters.Save(status);
 
@@ -204,7 +204,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Service
                     // marked as updating.
                     using (var uow = _hostUnitOfWorkFactory.Create())
                     {
-                        var status = ParameterFactory.GetParameter(ParameterType.AtualizandoCacheLocal);
+                        var status = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
                         status.ParameterValue = Convert.ToString(false);
                         uow.Parameters.Save(status);
 
@@ -244,14 +244,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Service
         }
 
         /// <summary>
-        /// Checks whether we should always synchronize the given type.
+        /// Checks whether we should always synchronize the given type: the credentials and the
+        /// quota settings and balances, for which the server's GetChanges answer has no flag.
         /// </summary>
         private bool ShouldAlwaysQueue(CacheSyncType typeSync)
         {
-            return typeSync == CacheSyncType.HostId
-                || typeSync == CacheSyncType.Domain
-                || typeSync == CacheSyncType.Quotas
-                || typeSync == CacheSyncType.DomainProductsControlIds;
+            return typeSync == CacheSyncType.CacheCredentials
+                || typeSync == CacheSyncType.CacheQuotaInfo
+                || typeSync == CacheSyncType.CacheQuotabalance;
         }
 
         private void SendReleaserLicensePrinters(Object state)

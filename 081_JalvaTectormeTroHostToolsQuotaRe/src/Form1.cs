@@ -13,6 +13,8 @@ using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using Settings = JalvaTec.tormeTro.Host.Business.Settings;
 using DomainParametersType = JalvaTec.tormeTro.Host.Domain.ParametersModule.ParameterType;
 
 namespace JalvaTec.tormeTro.Host.Tools.QuotaRefresh
@@ -63,7 +65,7 @@ namespace JalvaTec.tormeTro.Host.Tools.QuotaRefresh
                     return;
                 }
                 // Only per-user quota objects are handled, because balances are looked up by user.
-                if (hostQuotaInfo.QuotaObjectType != QuotaObjectTypes.user)
+                if (hostQuotaInfo.QuotaObjectType != QuotaObjectTypes.Users)
                 {
                     MessageBox.Show("Tipo de cota configurada não suportada.", "Falha na sincronia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;

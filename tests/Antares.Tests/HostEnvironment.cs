@@ -1,8 +1,5 @@
 using System;
-using System.Data.SqlServerCe;
 using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using JalvaTec.Core.Win32;
 
 namespace Antares.Tests
@@ -10,7 +7,7 @@ namespace Antares.Tests
     /// <summary>
     /// One installed host for the test process, as the setup and the DB manager leave it: the
     /// registry in a temporary folder (Mono's file-backed registry), a work folder, and an empty
-    /// SQL Server Compact host database made from the DB manager's create script.
+    /// SQL Server Compact host database made by the setup stand-in.
     /// </summary>
     internal static class HostEnvironment
     {
@@ -40,34 +37,10 @@ namespace Antares.Tests
                 // value stands for a file without password.
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", string.Empty);
-                CreateDatabase(Path.Combine(root, "install", "tormeTroHost.sdf"));
+                Setup.Installation.Install(Path.Combine(root, "install"), Path.Combine(root, "work"), "tormeTroHost.sdf");
 
                 _root = root;
                 return root;
-            }
-        }
-
-        /// <summary>
-        /// The batches of the create script that follow USE, run on the new file.
-        /// </summary>
-        private static void CreateDatabase(string file)
-        {
-            string connectionString = "Data Source=" + file;
-            using (SqlCeEngine engine = new SqlCeEngine(connectionString))
-                engine.CreateDatabase();
-
-            string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tormeTroHostDBCreate.sql"));
-            string[] batches = Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
-            using (SqlCeConnection connection = new SqlCeConnection(connectionString))
-            {
-                connection.Open();
-                foreach (string batch in batches.SkipWhile(b => !b.TrimStart().StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1))
-                {
-                    if (batch.Trim().Length == 0)
-                        continue;
-                    using (SqlCeCommand command = new SqlCeCommand(batch, connection))
-                        command.ExecuteNonQuery();
-                }
             }
         }
     }

@@ -14,13 +14,11 @@ namespace Dcs.Tests
     {
         private readonly DcsServer _server = new DcsServer();
 
-        public string Folder { get; }
+        public string Folder => TestRegistry.Folder;
 
         public DcsFixture()
         {
-            Folder = Path.Combine(Path.GetTempPath(), "dcs-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
             _server.Start(0);
         }
 

@@ -25,8 +25,8 @@ namespace Host360.Tests
 {
     /// <summary>
     /// One installed host for the test process, as the setup and the DB manager leave it: the
-    /// registry in a temporary folder (Mono's file-backed registry), the host database from its
-    /// create script and the Host 360 database from its create script raised to version 8 by the
+    /// registry in a temporary folder (Mono's file-backed registry), the host database made by the
+    /// setup stand-in and the Host 360 database from its create script raised to version 8 by the
     /// DB manager's upgrade steps; then, per test, a cloud stand-in serving one 360 enterprise and
     /// the 360 services built as the IoC part builds them, pointed at the stand-in.
     /// </summary>
@@ -166,7 +166,7 @@ namespace Host360.Tests
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "Host360DataProviderType", "1");
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "Host360ConnectionString", string.Empty);
 
-                RunCreateScript(DatabaseSettings.HostConnectionString, "tormeTroHostDBCreate.sql");
+                Setup.Installation.Install(Path.Combine(root, "install"), Path.Combine(root, "work"), "tormeTroHost.sdf");
                 RunCreateScript(DatabaseSettings.Host360ConnectionString, "tormeTroHost360.sql");
                 foreach (IScriptBehavior upgrade in new IScriptBehavior[]
                          {

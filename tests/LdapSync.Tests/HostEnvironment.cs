@@ -1,9 +1,7 @@
 using System;
 using System.Data.SqlServerCe;
 using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 
 namespace LdapSync.Tests
@@ -11,8 +9,8 @@ namespace LdapSync.Tests
     /// <summary>
     /// One installed host for the test process, as the setup and the DB manager leave it: the
     /// registry in a temporary folder (Mono's file-backed registry), a work folder, and the host
-    /// and LDAP sync cache databases as SQL Server Compact files made from the DB manager's create
-    /// scripts.
+    /// and LDAP sync cache databases as SQL Server Compact files made by the setup stand-in, with a
+    /// password.
     /// </summary>
     internal static class HostEnvironment
     {
@@ -42,13 +40,14 @@ namespace LdapSync.Tests
 
                 Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", Path.Combine(root, "work"));
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", Path.Combine(root, "install"));
+                _root = root;
+                Setup.Installation.Install(Path.Combine(root, "install"), Path.Combine(root, "work"), "tormeTroHost.sdf", "tormeTroHostLdapSyncCache.sdf");
+                SetPassword("tormeTroHost.sdf");
+                SetPassword("tormeTroHostLdapSyncCache.sdf");
+
                 // 1: MicrosoftSQLCompactEdition; the connection value holds the encrypted password.
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
-                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", Cryptography.Encrypt("CRYPTO_KEY_PLACEHOLDER", DatabasePassword));
-
-                _root = root;
-                CreateDatabase("tormeTroHost.sdf", "tormeTroHostDBCreate.sql");
-                CreateDatabase("tormeTroHostLdapSyncCache.sdf", "tormeTroHostLdapSyncCache.sql");
+                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", Cryptography.Encrypt(DatabasePassword));
                 return root;
             }
         }
@@ -59,27 +58,13 @@ namespace LdapSync.Tests
         }
 
         /// <summary>
-        /// The batches of the create script that follow USE, run on the new file.
+        /// Sets the password of a file the setup made without one, as the DB manager sets it: the
+        /// file compacted in place to a connection string with the new password.
         /// </summary>
-        private static void CreateDatabase(string file, string scriptFile)
+        private static void SetPassword(string file)
         {
-            string connectionString = ConnectionString(file);
-            using (SqlCeEngine engine = new SqlCeEngine(connectionString))
-                engine.CreateDatabase();
-
-            string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, scriptFile));
-            string[] batches = Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
-            using (SqlCeConnection connection = new SqlCeConnection(connectionString))
-            {
-                connection.Open();
-                foreach (string batch in batches.SkipWhile(b => !b.TrimStart().StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1))
-                {
-                    if (batch.Trim().Length == 0)
-                        continue;
-                    using (SqlCeCommand command = new SqlCeCommand(batch, connection))
-                        command.ExecuteNonQuery();
-                }
-            }
+            using (SqlCeEngine engine = new SqlCeEngine("Data Source=" + Path.Combine(_root, "install", file)))
+                engine.Compact("Data Source=; Password=" + DatabasePassword);
         }
     }
 }

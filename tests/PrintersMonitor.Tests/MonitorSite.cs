@@ -1,9 +1,5 @@
 using System;
-using System.Data;
-using System.Data.SqlServerCe;
 using System.IO;
-using System.Text.RegularExpressions;
-using JalvaTec.Core.DataAccess;
 using JalvaTec.Core.Win32;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
@@ -13,8 +9,8 @@ namespace PrintersMonitor.Tests
 {
     /// <summary>
     /// A host installation for the printers monitor, all under one folder: the registry kept in
-    /// files (MONO_REGISTRY_PATH), the work folder, the host database made from the DB manager's
-    /// create script on the SQL CE stand-in, the settings of a cloud host that monitors events,
+    /// files (MONO_REGISTRY_PATH), the work folder, the host database made by the setup stand-in
+    /// on the SQL CE stand-in, the settings of a cloud host that monitors events,
     /// and one SNMP entry (v2c, community "public"). The tests and run-monitor.sh both use it.
     /// The host's DataManager reads the registry once per process, so a process prepares one site.
     /// </summary>
@@ -31,10 +27,7 @@ namespace PrintersMonitor.Tests
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
 
-            // The same path DataManager opens.
-            string connectionString = "Data Source=" + folder + @"\tormeTroHost.sdf";
-            new SqlCeEngine(connectionString).CreateDatabase();
-            RunCreateScript(DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, connectionString));
+            Setup.Installation.Install(folder, folder, "tormeTroHost.sdf");
 
             // A local host writes no NSL or NPA files; events are only read when switched on. An
             // event goes to the server once it has lasted a minute.
@@ -77,32 +70,12 @@ namespace PrintersMonitor.Tests
         }
 
         /// <summary>
-        /// The folder of this assembly's build (not the test host's shadow copy), where the create
-        /// script and the walks are.
+        /// The folder of this assembly's build (not the test host's shadow copy), where the walks
+        /// are.
         /// </summary>
         public static string BinFolder
         {
             get { return Path.GetDirectoryName(new Uri(typeof(MonitorSite).Assembly.CodeBase).LocalPath); }
-        }
-
-        /// <summary>
-        /// Splits the script on GO as DBCreateManager.ExecuteScript does; the CREATE DATABASE and
-        /// USE batches are SQL Server's, a SQL CE file is the database itself.
-        /// </summary>
-        private static void RunCreateScript(DataBaseProvider provider)
-        {
-            string script = File.ReadAllText(Path.Combine(BinFolder, "tormeTroHostDBCreate.sql"));
-
-            provider.Connection.Open();
-            foreach (string batch in new Regex("^GO", RegexOptions.Multiline | RegexOptions.IgnoreCase).Split(script))
-            {
-                string sql = Regex.Replace(batch, @"^\s*--.*$", "", RegexOptions.Multiline).Trim();
-                if (sql.Length == 0 || sql.StartsWith("CREATE DATABASE") || sql.StartsWith("USE "))
-                    continue;
-
-                DataBaseHelper.ExecuteNonQuery(provider, CommandType.Text, sql);
-            }
-            provider.Connection.Close();
         }
     }
 }

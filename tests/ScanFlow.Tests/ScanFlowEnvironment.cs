@@ -150,7 +150,7 @@ namespace ScanFlow.Tests
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "Host360DataProviderType", "1");
                 Registry.Write(RegistryRoot.LocalMachine, HostKey, "Host360ConnectionString", string.Empty);
 
-                RunCreateScript(DatabaseSettings.HostConnectionString, "tormeTroHostDBCreate.sql");
+                Setup.Installation.Install(root, Path.Combine(root, "work"), "tormeTroHost.sdf");
                 RunCreateScript(DatabaseSettings.Host360ConnectionString, "tormeTroHost360.sql");
                 foreach (IScriptBehavior upgrade in new IScriptBehavior[]
                          {

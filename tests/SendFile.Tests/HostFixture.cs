@@ -1,9 +1,5 @@
 using System;
-using System.Data;
-using System.Data.SqlServerCe;
 using System.IO;
-using System.Text.RegularExpressions;
-using JalvaTec.Core.DataAccess;
 using JalvaTec.Core.Win32;
 using Xunit;
 
@@ -12,7 +8,7 @@ namespace SendFile.Tests
     /// <summary>
     /// One host installation for the run (the host's DataManager reads the registry once per
     /// process): a file registry, a temp folder as PathInstall and WorkFolder, and a SQL CE file
-    /// made from the DB manager's create script.
+    /// made by the setup stand-in.
     /// </summary>
     public class HostFixture
     {
@@ -29,18 +25,7 @@ namespace SendFile.Tests
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
 
-            string connectionString = "Data Source=" + Folder + @"\tormeTroHost.sdf";
-            new SqlCeEngine(connectionString).CreateDatabase();
-            DataBaseProvider provider = DataBaseProvider.CreateProvider(DataBaseProviders.SqlServerCe, connectionString);
-            string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tormeTroHostDBCreate.sql"));
-            provider.Connection.Open();
-            foreach (string batch in new Regex("^GO", RegexOptions.Multiline | RegexOptions.IgnoreCase).Split(script))
-            {
-                string sql = Regex.Replace(batch, @"^\s*--.*$", "", RegexOptions.Multiline).Trim();
-                if (sql.Length > 0 && !sql.StartsWith("CREATE DATABASE") && !sql.StartsWith("USE "))
-                    DataBaseHelper.ExecuteNonQuery(provider, CommandType.Text, sql);
-            }
-            provider.Connection.Close();
+            Setup.Installation.Install(Folder, Folder, "tormeTroHost.sdf");
         }
 
         /// <summary>

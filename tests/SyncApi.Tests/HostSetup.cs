@@ -1,10 +1,8 @@
 using System;
 using System.Data.SqlServerCe;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.RegularExpressions;
 using JalvaTec.Core.Win32;
 using Xunit;
 
@@ -13,8 +11,8 @@ namespace SyncApi.Tests
     /// <summary>
     /// The installation the host parts read, made once per test run: a registry (kept in files by
     /// Mono) naming the work folder, the install path and the SQL CE provider, and there a SQL CE
-    /// host database made from the DB manager's create script, with the server set to Local on a
-    /// closed loopback port, so nothing the parts call leaves this machine.
+    /// host database made by the setup stand-in, with the server set to Local on a closed loopback
+    /// port, so nothing the parts call leaves this machine.
     /// </summary>
     public sealed class HostSetup
     {
@@ -32,7 +30,8 @@ namespace SyncApi.Tests
             Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
 
             LocalServerAddress = "127.0.0.1:" + FreePort();
-            CreateHostDatabase("Data Source=" + Path.Combine(Root, "tormeTroHost.sdf") + ";Password=",
+            Setup.Installation.Install(Root, Path.Combine(Root, "work"), "tormeTroHost.sdf");
+            SetParameters("Data Source=" + Path.Combine(Root, "tormeTroHost.sdf") + ";Password=",
                 Tuple.Create("ServerType", "Local"), Tuple.Create("LocalTormeTroServerAddress", LocalServerAddress));
         }
 
@@ -50,26 +49,13 @@ namespace SyncApi.Tests
         }
 
         /// <summary>
-        /// The DB manager's create script, run as it runs it on a SQL CE file (the batches after
-        /// USE), then the given parameters.
+        /// The given parameters in the host database.
         /// </summary>
-        private static void CreateHostDatabase(string connectionString, params Tuple<string, string>[] parameters)
+        private static void SetParameters(string connectionString, params Tuple<string, string>[] parameters)
         {
-            using (var engine = new SqlCeEngine(connectionString))
-                engine.CreateDatabase();
-
-            var script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tormeTroHostDBCreate.sql"));
-            var batches = Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline).Select(b => b.Trim())
-                .SkipWhile(b => !b.StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1).Where(b => b.Length > 0);
-
             using (var connection = new SqlCeConnection(connectionString))
             {
                 connection.Open();
-                foreach (var batch in batches)
-                {
-                    using (var command = new SqlCeCommand(batch, connection))
-                        command.ExecuteNonQuery();
-                }
                 foreach (var parameter in parameters)
                 {
                     using (var command = new SqlCeCommand("INSERT INTO Parameters (ParameterName, ParameterValue) VALUES (@name, @value)", connection))

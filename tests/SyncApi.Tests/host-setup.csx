@@ -1,12 +1,11 @@
 // Makes the installation the Sync API (027) reads, for a run from the README: the registry values
-// the setup writes (kept in files under MONO_REGISTRY_PATH) and a SQL CE host database made from the
-// DB manager's create script, with the server set to Local at 127.0.0.1 so nothing is called
-// outside this machine. Run from the repository root:
-//   csharp -r:stubs/System.Data.SqlServerCe/bin/Debug/net48/System.Data.SqlServerCe.dll -r:/usr/lib/mono/4.5/Mono.Data.Sqlite.dll tests/SyncApi.Tests/host-setup.csx
+// the setup writes (kept in files under MONO_REGISTRY_PATH) and a SQL CE host database made by the
+// setup stand-in (stubs/Setup, built), with the server set to Local at 127.0.0.1 so nothing is
+// called outside this machine. Run from the repository root:
+//   csharp -r:stubs/Setup/bin/Debug/net48/Setup.exe -r:stubs/System.Data.SqlServerCe/bin/Debug/net48/System.Data.SqlServerCe.dll -r:/usr/lib/mono/4.5/Mono.Data.Sqlite.dll tests/SyncApi.Tests/host-setup.csx
 // The folder is TORMETRO_HOME (default /tmp/tormetro).
 using System.IO;
 using System.Data.SqlServerCe;
-using System.Text.RegularExpressions;
 using Microsoft.Win32;
 
 var home = Environment.GetEnvironmentVariable("TORMETRO_HOME") ?? "/tmp/tormetro";
@@ -19,14 +18,10 @@ hostKey.SetValue("DataProviderType", "1");
 var connectionString = "Data Source=" + Path.Combine(home, "tormeTroHost.sdf") + ";Password=";
 if (!File.Exists(Path.Combine(home, "tormeTroHost.sdf")))
 {
-    new SqlCeEngine(connectionString).CreateDatabase();
+    Setup.Installation.Install(home, Path.Combine(home, "work"), "tormeTroHost.sdf");
     using (var connection = new SqlCeConnection(connectionString))
     {
         connection.Open();
-        var script = File.ReadAllText("079_JalvaTectormeTroHostToolsDBManag/Scripts/Create/tormeTroHostDBCreate.sql");
-        foreach (var batch in Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline).Select(b => b.Trim())
-                     .SkipWhile(b => !b.StartsWith("USE", StringComparison.OrdinalIgnoreCase)).Skip(1).Where(b => b.Length > 0))
-            new SqlCeCommand(batch, connection).ExecuteNonQuery();
         foreach (var parameter in new[] { new[] { "ServerType", "Local" }, new[] { "LocalTormeTroServerAddress", "127.0.0.1" } })
         {
             var command = new SqlCeCommand("INSERT INTO Parameters (ParameterName, ParameterValue) VALUES (@name, @value)", connection);

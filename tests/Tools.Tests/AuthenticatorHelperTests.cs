@@ -1,8 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Remoting;
 using System.Threading;
 using JalvaTec.tormeTro.Host.Service.AuthenticatorHelper.AccessObjects;
 using LdapSync.Tests;
@@ -44,7 +44,7 @@ namespace Tools.Tests
             _service.ErrorDataReceived += (sender, e) => { };
             _service.BeginOutputReadLine();
             _service.BeginErrorReadLine();
-            WaitUntilListening(56661);
+            WaitUntilServing(56661);
         }
 
         public Slapd Slapd { get; }
@@ -72,7 +72,11 @@ namespace Tools.Tests
             }
         }
 
-        private void WaitUntilListening(int port)
+        /// <summary>
+        /// The service opens its channel before it registers Authentication on it: it serves once
+        /// a call answers.
+        /// </summary>
+        private void WaitUntilServing(int port)
         {
             DateTime limit = DateTime.UtcNow.AddSeconds(30);
             while (true)
@@ -81,13 +85,10 @@ namespace Tools.Tests
                     throw new InvalidOperationException("mono-service exited with code " + _service.ExitCode + ".");
                 try
                 {
-                    using (TcpClient client = new TcpClient())
-                    {
-                        client.Connect(IPAddress.Loopback, port);
-                        return;
-                    }
+                    ((Authentication)Activator.GetObject(typeof(Authentication), "tcp://localhost:" + port + "/UserAuthenticationRemoting")).IsAlive();
+                    return;
                 }
-                catch (SocketException)
+                catch (Exception ex) when (ex is SocketException || ex is RemotingException)
                 {
                     if (DateTime.UtcNow > limit)
                         throw new TimeoutException("The authenticator service did not start listening.");

@@ -3,7 +3,6 @@ using System.ServiceModel.Channels;
 using JalvaTec.tormeTro.Host.Cache.Business.Licenses;
 using JalvaTec.tormeTro.Host.Cache.Policies.Business;
 using JalvaTec.tormeTro.Host.Cache.Policies.Business.MobileUtils;
-using JalvaTec.tormeTro.Host.Cache.ProxyDCS.AccessService;
 using Newtonsoft.Json;
 
 namespace tormeTro.Host.Cache.Policies.WCFService

@@ -126,7 +126,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
         private void LoadCofiguration()
         {
-            _domainConnectionSettings.SyncSettings = _domainConnectionSettings.SyncSettings;
+            _domainConnectionSettings.SyncSettings = _domainConnectionSettings.SyncSettings ?? new DomainSyncSettings();
 
             _domainAttributeMapping = new DomainAttributeMapping(_domainConnectionSettings.AdvancedParameters);
             _failedDomainSearchBases = new FailedDomainSearchBases();
@@ -333,25 +333,25 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
             // The sender is always one of the sub-pages' LinkLabels. These names must match their
             // Name properties, or the focus jump is silently skipped.
             if (((System.Windows.Forms.LinkLabel)sender).Name.Equals("lblAccountCodeNotMapped"))
-                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AdvancedAccountCode);
+                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AccountCode);
 
             if (((System.Windows.Forms.LinkLabel)sender).Name.Equals("lblAccountNameNotMapped"))
-                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AdvancedAccountName);
+                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AccountName);
 
             // _syncUsers is set here, because this label is only wired from the UserCredential
             // page. When IsPinMapped is true, focus goes to the secure PIN mapping; otherwise it
             // goes to the plain PIN mapping.
             if (((System.Windows.Forms.LinkLabel)sender).Name.Equals("lblPinNotMapped"))
-                _domainAttributeMapping.FocusOnParameter(_syncUsers.IsPinMapped ? AdvancedParameters.AdvancedSecurePinUserName : AdvancedParameters.AdvancedPinUserName);
+                _domainAttributeMapping.FocusOnParameter(_syncUsers.IsPinMapped ? AdvancedParameters.SecurePIN : AdvancedParameters.PIN);
 
             if (((System.Windows.Forms.LinkLabel)sender).Name.Equals("lblPhysicalIdentifierNotMapped"))
-                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AdvancedPhysicalIdentifierUserName);
+                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.PhysicalIdentifier);
 
             if (((System.Windows.Forms.LinkLabel)sender).Name.Equals("lblFullNameNotMapped"))
-                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AdvancedFullName);
+                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.FullName);
 
             if (((System.Windows.Forms.LinkLabel)sender).Name.Equals("lblEmailNotMapped"))
-                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.AdvancedEmail);
+                _domainAttributeMapping.FocusOnParameter(AdvancedParameters.Email);
         }
 
         private void MoveToSyncGeneralSettings(object sender, EventArgs e)
@@ -426,7 +426,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
                 // the code is mapped to objectGUID, so every account still carries a code value.
                 if (_domainConnectionSettings.SyncSettings.AccountsSettings.IsFromOrganizationalUnit && !_domainConnectionSettings.SyncSettings.AccountsSettings.IncludeAccountCode)
                 {
-                    _domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedAccountCode] = "objectGUID";
+                    _domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountCode] = "objectGUID";
                 }
                 
                 // IsNewDomain is not cleared after a successful Add. New-domain dialogs never
@@ -478,10 +478,10 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
             // Logon and password are required only for non-anonymous connections. The password is
             // checked in its decrypted form.
-            if ((_domainConnectionSettings.LdapConnectionType != LdapConnectionType.Anonymous) && (string.IsNullOrEmpty(_domainConnectionSettings.Logon)))
+            if ((_domainConnectionSettings.LdapConnectionType != LdapConnectionType.GoogleCloudIdentity) && (string.IsNullOrEmpty(_domainConnectionSettings.Logon)))
                 missingField = ResourceHelper.GetString("UserToSearch");
 
-            if ((_domainConnectionSettings.LdapConnectionType != LdapConnectionType.Anonymous) && string.IsNullOrEmpty(_domainConnectionSettings.GetDecryptedPassword()))
+            if ((_domainConnectionSettings.LdapConnectionType != LdapConnectionType.GoogleCloudIdentity) && string.IsNullOrEmpty(_domainConnectionSettings.GetDecryptedPassword()))
                 missingField = ResourceHelper.GetString("Pass");
 
             if (string.IsNullOrEmpty(_domainConnectionSettings.BaseDN))
@@ -506,18 +506,18 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
             if (_domainConnectionSettings.SyncSettings.GroupsSettings.Enabled)
             {
-                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedClassGroup]) &&
-                    string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.ClassGroup]))
+                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupObjectClass]) &&
+                    string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupObjectClass]))
                 {
                     missingField = "GroupObjectClass";
                 }
 
-                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedGroupName]))
+                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupName]))
                 {
                     missingField = ResourceHelper.GetString("TablePropertyGroupName");
                 }
 
-                if (_domainConnectionSettings.SyncSettings.UsersSettings.Enabled && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedGroupMemberOf]))
+                if (_domainConnectionSettings.SyncSettings.UsersSettings.Enabled && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserGroupMemberships]))
                 {
                     missingField = "UserGroupMemberships";
                 }
@@ -525,11 +525,11 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
             if (_domainConnectionSettings.SyncSettings.AccountsSettings.Enabled)
             {
-                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedAccountName]))
+                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountName]))
                 {
                     missingField = ResourceHelper.GetString("TablePropertyUserAccountName");
                 }
-                if (_domainConnectionSettings.SyncSettings.AccountsSettings.IncludeAccountCode && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedAccountCode]))
+                if (_domainConnectionSettings.SyncSettings.AccountsSettings.IncludeAccountCode && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountCode]))
                 {
                     missingField = ResourceHelper.GetString("TablePropertyUserAccountCode");
                 }
@@ -537,50 +537,50 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
             if (_domainConnectionSettings.SyncSettings.UsersSettings.Enabled)
             {
-                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedClassUser]) &&
-                    string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.ClassUser]))
+                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]) &&
+                    string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]))
                 {
                     missingField = "UserObjectClass";
                 }
 
-                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludePIN && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedPinUserName]))
+                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludePIN && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.PIN]))
                 {
                     missingField = "PIN";
                 }
 
-                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludeSecurePIN && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedSecurePinUserName]))
+                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludeSecurePIN && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.SecurePIN]))
                 {
                     missingField = ResourceHelper.GetString("TablePropertySecurePin");
                 }
 
-                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludeEmail && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedEmail]))
+                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludeEmail && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.Email]))
                 {
                     missingField = "Email";
                 }
 
-                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludePhysicalIdentifier && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedPhysicalIdentifierUserName]))
+                if (_domainConnectionSettings.SyncSettings.UsersSettings.IncludePhysicalIdentifier && string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.PhysicalIdentifier]))
                 {
                     missingField = ResourceHelper.GetString("TablePropertyPhysicalIdentifier");
                 }
             }
 
             // These four mappings are required whatever sync options are enabled.
-            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedLogon]))
+            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.Logon]))
             {
                 missingField = "Logon";
             }
 
-            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedFullName]))
+            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.FullName]))
             {
                 missingField = ResourceHelper.GetString("TablePropertyFullName");
             }
 
-            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AdvancedOrganizationalUnitName]))
+            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.OrganizationalUnitName]))
             {
                 missingField = ResourceHelper.GetString("TablePropertyOrganizationalUnitName");
             }
 
-            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.ClassOrganizationalUnit]))
+            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.OrganizationalUnitObjectClass]))
             {
                 missingField = "OrganizationalUnitObjectClass";
             }

@@ -11,6 +11,7 @@ using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
 using JalvaTec.tormeTro.Host.Domain.Interfaces.Repositories;
 using JalvaTec.tormeTro.Host.Domain.ParametersModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
@@ -191,18 +192,18 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             {
                 // Convert.ToBoolean accepts only "True" or "False" text (any case), which is what
                 // bool.ToString() writes on Apply. Any other stored text throws FormatException.
-                ckbFixPhysicalIdentifierSize.Checked = Convert.ToBoolean(unitOfWork.Parameters.Retrieve(ParameterType.AccessControl_FixPhysicalIdentifierCharacterNumber).ParameterValue);
+                ckbFixPhysicalIdentifierSize.Checked = Convert.ToBoolean(unitOfWork.Parameters.Retrieve(ParameterType.PhysicalIdentifierSetSizeEnabled).ParameterValue);
                 // The box accepts only 1 to 255 (designer range), and a stored value outside that
                 // throws ArgumentOutOfRangeException. Apply stores the value as text, for example
                 // "8".
-                numPhysicalIdentifierCharacterValue.Value = Convert.ToInt32(unitOfWork.Parameters.Retrieve(ParameterType.AccessControl_ExpectedPhysicalIdentifierCharacterNumber).ParameterValue);
-                physicalIdentifierConverterType = (PhysicalIdentifierConverterType)Convert.ToInt32(unitOfWork.Parameters.Retrieve(ParameterType.AccessControl_PhysicalIdentifierConverterType).ParameterValue);
+                numPhysicalIdentifierCharacterValue.Value = Convert.ToInt32(unitOfWork.Parameters.Retrieve(ParameterType.PhysicalIdentifierSetSizeValue).ParameterValue);
+                physicalIdentifierConverterType = (PhysicalIdentifierConverterType)Convert.ToInt32(unitOfWork.Parameters.Retrieve(ParameterType.PhysicalIdentifierConverterType).ParameterValue);
             }
 
             // Locked when the size is not fixed, but Apply still saves the number.
             numPhysicalIdentifierCharacterValue.Enabled = ckbFixPhysicalIdentifierSize.Checked;
 
-            chkConvertPhysicalAccessEnable.Checked = !physicalIdentifierConverterType.Equals(PhysicalIdentifierConverterType.None);
+            chkConvertPhysicalAccessEnable.Checked = !physicalIdentifierConverterType.Equals(PhysicalIdentifierConverterType.NotConvert);
             rbConvertToDec.Enabled = chkConvertPhysicalAccessEnable.Checked;
             rbConvertToHex.Enabled = chkConvertPhysicalAccessEnable.Checked;
             // Must come after the convert box is set. Checking that box fires its handler, which
@@ -210,10 +211,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // switch. None leaves both radios unchecked.
             switch (physicalIdentifierConverterType)
             {
-                case PhysicalIdentifierConverterType.Hexadecimal:
+                case PhysicalIdentifierConverterType.ConvertToHexadecimal:
                     rbConvertToHex.Checked = true;
                     break;
-                case PhysicalIdentifierConverterType.Decimal:
+                case PhysicalIdentifierConverterType.ConvertToDecimal:
                     rbConvertToDec.Checked = true;
                     break;
             }
@@ -386,13 +387,13 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     Cache.Business.Settings.DefaultDomain = domainName;
                 }
 
-                var parameter1 = ParameterFactory.GetParameter(ParameterType.AccessControl_FixPhysicalIdentifierCharacterNumber);
+                var parameter1 = ParameterFactory.GetParameter(ParameterType.PhysicalIdentifierSetSizeEnabled);
                 parameter1.ParameterValue = ckbFixPhysicalIdentifierSize.Checked.ToString();
             
-                var parameter2 = ParameterFactory.GetParameter(ParameterType.AccessControl_ExpectedPhysicalIdentifierCharacterNumber);
+                var parameter2 = ParameterFactory.GetParameter(ParameterType.PhysicalIdentifierSetSizeValue);
                 parameter2.ParameterValue = numPhysicalIdentifierCharacterValue.Value.ToString();
 
-                var parameter3 = ParameterFactory.GetParameter(ParameterType.AccessControl_PhysicalIdentifierConverterType);
+                var parameter3 = ParameterFactory.GetParameter(ParameterType.PhysicalIdentifierConverterType);
                 // Stored as the enum's underlying integer in text and cast back on load.
                 parameter3.ParameterValue = Convert.ToInt32(GetPhysicalIdentifierConverterType()).ToString();
 
@@ -622,8 +623,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         /// </summary>
         private PhysicalIdentifierConverterType GetPhysicalIdentifierConverterType()
         {
-            if (!chkConvertPhysicalAccessEnable.Checked) return PhysicalIdentifierConverterType.None;
-            return rbConvertToDec.Checked ? PhysicalIdentifierConverterType.Decimal : PhysicalIdentifierConverterType.Hexadecimal;
+            if (!chkConvertPhysicalAccessEnable.Checked) return PhysicalIdentifierConverterType.NotConvert;
+            return rbConvertToDec.Checked ? PhysicalIdentifierConverterType.ConvertToDecimal : PhysicalIdentifierConverterType.ConvertToHexadecimal;
         }
 
         private void chkConvertPhysicalAccessEnable_CheckedChanged(object sender, EventArgs e)

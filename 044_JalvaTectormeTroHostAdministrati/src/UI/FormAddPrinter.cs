@@ -9,6 +9,8 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using JalvaTec.Core.Globalization;
 using JalvaTec.Core.Win32;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {

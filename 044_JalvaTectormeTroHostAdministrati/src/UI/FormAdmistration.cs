@@ -34,6 +34,7 @@ using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using tormeTro.Host.Infra.Services.Manager.Interfaces;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using EnvironmentSettings = JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {

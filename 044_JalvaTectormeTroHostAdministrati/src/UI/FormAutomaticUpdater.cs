@@ -6,9 +6,12 @@ using JalvaTec.tormeTro.LiveUpdate.Client.Business;
 
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.Core.Globalization;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
+    using Application = System.Windows.Forms.Application;
+
     public partial class FormAutomaticUpdater : Form
     {
         #region Fields

@@ -6,6 +6,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Net;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {

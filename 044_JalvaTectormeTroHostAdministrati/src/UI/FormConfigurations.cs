@@ -4,6 +4,7 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.Core;
 using JalvaTec.Core.Globalization;
 using JalvaTec.Core.Win32;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 
 namespace JalvaTec.tormeTro.Host.Administration.UI

@@ -235,12 +235,12 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         private Boolean TestConnection()
         {
             // Protocol precedence: SSL beats WinNT, and OpenLDAP beats both. Plain LDAP without
-            // SSL keeps ADModeKerberos. useDomainType is true only for OpenLDAP with SSL.
-            DirectoryProtocols protocol = DirectoryProtocols.ADModeKerberos;
+            // SSL keeps LDAP. useDomainType is true only for OpenLDAP with SSL.
+            DirectoryProtocols protocol = DirectoryProtocols.LDAP;
             bool useDomainType = false;
 
             if (ckbEnableSSL.Checked)
-                protocol = DirectoryProtocols.ADAMModeKerberosWithSSL;
+                protocol = DirectoryProtocols.LDAPS;
             else
                 if (ckUseWinNT.Checked)
                     protocol = DirectoryProtocols.WinNT;

@@ -10,6 +10,7 @@ using JalvaTec.Core.Globalization;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {

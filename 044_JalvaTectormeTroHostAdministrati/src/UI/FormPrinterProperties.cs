@@ -5,6 +5,8 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Administration.Properties;
 using JalvaTec.Core.Globalization;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {

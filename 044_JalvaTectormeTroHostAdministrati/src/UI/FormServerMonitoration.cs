@@ -6,6 +6,8 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.Interfaces;
 using JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi;
+using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {

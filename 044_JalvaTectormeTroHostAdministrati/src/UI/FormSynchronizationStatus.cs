@@ -10,6 +10,8 @@ using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
+using ControlIds = JalvaTec.tormeTro.Host.Cache.Business.ControlIds;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
@@ -101,9 +103,9 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                         status.CacheSyncType = GetCacheEnum(item.Key);
                         var cacheSyncExecutionInfo = _cacheSyncExecutionInfoService.RetrieveLastStatusByType(status.CacheSyncType);
 
-                        // A stored Update status is not shown for a type that has changes; it
+                        // A stored FinishedSuccessfully status is not shown for a type that has changes; it
                         // falls back to Pending, as does a type with no history.
-                        if (cacheSyncExecutionInfo != null && cacheSyncExecutionInfo.Status != CacheSyncStatus.Update)
+                        if (cacheSyncExecutionInfo != null && cacheSyncExecutionInfo.Status != CacheSyncStatus.FinishedSuccessfully)
                         {
                             status.Status = cacheSyncExecutionInfo.Status;
                         }
@@ -124,7 +126,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     {
                         SyncExecutionStatus status = new SyncExecutionStatus() { CacheType = GetCacheType(item.Key) };
                         status.CacheSyncType = GetCacheEnum(item.Key);
-                        status.Status = CacheSyncStatus.Update;
+                        status.Status = CacheSyncStatus.FinishedSuccessfully;
                         _executionInfoList.Add(status);
                     }
                 }
@@ -160,7 +162,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         }
 
         /// <summary>
-        /// A stored Update is shown as WaitingNext. No stored record shows Pending.
+        /// A stored FinishedSuccessfully is shown as WaitingNext. No stored record shows Pending.
         /// </summary>
         private void GetQuotaBalancesSyncStatus()
         {
@@ -170,7 +172,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             if (balanceCacheSyncExecutionInfo != null)
             {
-                if (balanceCacheSyncExecutionInfo.Status == CacheSyncStatus.Update)
+                if (balanceCacheSyncExecutionInfo.Status == CacheSyncStatus.FinishedSuccessfully)
                 {
                     status.Status = CacheSyncStatus.WaitingNext;
                 }
@@ -195,7 +197,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             if (quotaInfoCacheSyncExecutionInfo != null)
             {
-                if (quotaInfoCacheSyncExecutionInfo.Status == CacheSyncStatus.Update)
+                if (quotaInfoCacheSyncExecutionInfo.Status == CacheSyncStatus.FinishedSuccessfully)
                 {
                     status.Status = CacheSyncStatus.WaitingNext;
                 }
@@ -223,7 +225,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             if (cacheSyncExecutionInfo != null)
             {
-                if (cacheSyncExecutionInfo.Status == CacheSyncStatus.Update)
+                if (cacheSyncExecutionInfo.Status == CacheSyncStatus.FinishedSuccessfully)
                 {
                     status.Status = CacheSyncStatus.WaitingNext;
                 }
@@ -357,7 +359,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             // Matches the displayed text of the Status cell, which is the CacheSyncStatus member
             // name, so renaming an enum member silently drops its row out of this switch. A status
-            // not listed here, such as Update, gets no image, no description and no button text.
+            // not listed here gets no image, no description and no button text.
             switch (row.Cells["Status"].Text)
             {
                 case "FinishedSuccessfully":

@@ -28,6 +28,8 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using askResource = JalvaTec.Core.Globalization.ResourceHelper;
 using Business = JalvaTec.tormeTro.Host.Business;
+using PrinterDevice = JalvaTec.tormeTro.Host.Business.PrinterDevice;
+using ServerSettings = JalvaTec.tormeTro.Host.Business.ServerSettings;
 
 namespace JalvaTec.tormeTro.Host.Administration.UI
 {
@@ -969,25 +971,25 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
         private void AuthenticateUser(Cache.Business.Domain domain, UserSearch searchUser)
         {
-            Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.Ldap;
+            Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.LDAP;
             var verifyCertificate = false;
 
             // Protocol precedence: SSL wins over WinNT. OpenLDAP then overrides both, and only
             // OpenLDAP with SSL turns on certificate verification. Example: LdapUseSSL and
-            // UseWinNT gives LDAP_SSL; UseOpenLDAP and LdapUseSSL gives OpenLdap with
+            // UseWinNT gives LDAPS; UseOpenLDAP and LdapUseSSL gives OpenLDAP with
             // verifyCertificate = true.
             if (domain.LdapUseSSL)
             {
-                protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.LDAP_SSL;
+                protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.LDAPS;
             }
             else if (domain.UseWinNT)
             {
-                protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.Winnt;
+                protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.WinNT;
             }
 
             if (domain.UseOpenLDAP)
             {
-                protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.OpenLdap;
+                protocol = Service.AuthenticatorHelper.AccessObjects.DirectoryProtocols.OpenLDAP;
                 if (domain.LdapUseSSL)
                 {
                     verifyCertificate = true;
@@ -1189,7 +1191,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     {
                         this.lblQuotasTypeValue.SafeInvoke(() => this.lblQuotasTypeValue.Text = askResource.GetString("SharedQuotas"));
                     }
-                    else if (quotaInfo.QuotaObjectType == QuotaObjectTypes.PrinterDevice)
+                    else if (quotaInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                     {
                         this.lblQuotasTypeValue.SafeInvoke(() => this.lblQuotasTypeValue.Text = askResource.GetString("QuotasPerPrinter"));
                     }

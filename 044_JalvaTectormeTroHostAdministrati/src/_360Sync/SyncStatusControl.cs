@@ -77,61 +77,61 @@ namespace JalvaTec.tormeTro.Host.Administration._360Sync
 
             switch (currentStep)
             {
-                case _360SyncStep.AboutToStart:
+                case _360SyncStep.Starting:
                     return ResourceHelper.GetString("BegginingSync");
-                case _360SyncStep.Complete:
+                case _360SyncStep.Finished:
                     return ResourceHelper.GetString("FinishingSync");
-                case _360SyncStep.RestoringDB:
+                case _360SyncStep.ResettingDB:
                     return stepString + ResourceHelper.GetString("RestoringDB");
-                case _360SyncStep.SyncServerSettings:
+                case _360SyncStep.ServerSettings:
                     return stepString + ResourceHelper.GetString("SyncingServerSettings");
-                case _360SyncStep.SyncServerParameters:
+                case _360SyncStep.ServerParameters:
                     return stepString + ResourceHelper.GetString("SyncingServerParameters");
-                case _360SyncStep.SyncAccounts:
+                case _360SyncStep.Accounts:
                     return stepString + ResourceHelper.GetString("SyncingAccounts");
-                case _360SyncStep.SyncUserDomains:
+                case _360SyncStep.UserDomains:
                     return stepString + ResourceHelper.GetString("SyncingUserDomains");
-                case _360SyncStep.SyncUserDomainRules:
+                case _360SyncStep.UserDomainRules:
                     return stepString + ResourceHelper.GetString("SyncingUserDomainRules");
-                case _360SyncStep.SyncUser:
+                case _360SyncStep.Users:
                     return stepString + ResourceHelper.GetString("SyncingUsers");
-                case _360SyncStep.SyncMergedUser:
+                case _360SyncStep.MergedUsers:
                     return stepString + ResourceHelper.GetString("SyncingMergedUsers");
-                case _360SyncStep.SyncUserGroup:
+                case _360SyncStep.UserGroups:
                     return stepString + ResourceHelper.GetString("SyncingUserGroups");
-                case _360SyncStep.SyncUserSelectableAccounts:
+                case _360SyncStep.UserSelectableAccounts:
                     return stepString + ResourceHelper.GetString("SyncingUserSelectableAccounts");
-                case _360SyncStep.SyncPrinterModelCostGroups:
+                case _360SyncStep.Printers:
                     return stepString + ResourceHelper.GetString("SyncingPrinters");
-                case _360SyncStep.SyncPrinterCostGroups:
+                case _360SyncStep.PrinterCostGroups:
                     return stepString + ResourceHelper.GetString("SyncingPrinterCostGroups");
-                case _360SyncStep.SyncPrinterManualEstimateRules:
+                case _360SyncStep.DisablePrinterAccountingRules:
                     return stepString + ResourceHelper.GetString("SyncingDisablePrinterAccountingRules");
-                case _360SyncStep.SyncPrintApplications:
+                case _360SyncStep.PrintApplications:
                     return stepString + ResourceHelper.GetString("SyncingPrintApplications");
-                case _360SyncStep.SyncPolicies:
+                case _360SyncStep.Policies:
                     return stepString + ResourceHelper.GetString("SyncingPolicies");
-                case _360SyncStep.SyncPolicyMembers:
+                case _360SyncStep.PolicyMembers:
                     return stepString + ResourceHelper.GetString("SyncingPolicyMembers");
-                case _360SyncStep.SyncPhysicalIdentifiers:
+                case _360SyncStep.SendPhysicalIdentifiers:
                     return stepString + ResourceHelper.GetString("SyncingPhysicalIdentifiers");
-                case _360SyncStep.SyncQuotaInfo:
+                case _360SyncStep.QuotaInfo:
                     return stepString + ResourceHelper.GetString("SyncingQuotaInfo");
-                case _360SyncStep.SyncQuotas:
+                case _360SyncStep.Quotas:
                     return stepString + ResourceHelper.GetString("SyncingQuotas");
-                case _360SyncStep.SyncScanFlowLicenseDevices:
+                case _360SyncStep.ScanFlowLicenseDevices:
                     return stepString + ResourceHelper.GetString("SyncScanFlowLicenseDevices");
-                case _360SyncStep.SyncScanFlows:
+                case _360SyncStep.ScanFlows:
                     return stepString + ResourceHelper.GetString("SyncingScanFlows");
-                case _360SyncStep.SyncScanFlowMembers:
+                case _360SyncStep.ScanFlowMembers:
                     return stepString + ResourceHelper.GetString("SyncingScanFlowMembers");
-                case _360SyncStep.SyncScanFlowFtpSettings:
+                case _360SyncStep.ScanFlowFtpSettings:
                     return stepString + ResourceHelper.GetString("SyncingScanFlowFtpSettings");
-                case _360SyncStep.SyncScanFlowSharePointSettings:
+                case _360SyncStep.ScanFlowSharePointSettings:
                     return stepString + ResourceHelper.GetString("SyncingScanFlowSharePointSettings");
-                case _360SyncStep.SyncSaveTonerRules:
+                case _360SyncStep.SaveTonerRules:
                     return stepString + ResourceHelper.GetString("SyncingSaveTonerRules");
-                case _360SyncStep.SyncSaveTonerRuleMembers:
+                case _360SyncStep.SaveTonerRuleMembers:
                     return stepString + ResourceHelper.GetString("SyncingSaveTonerRuleMembers");
                 default:
                     return string.Empty;
@@ -188,7 +188,7 @@ namespace JalvaTec.tormeTro.Host.Administration._360Sync
             {
                 // Example: with an interval of 60 and a last run that finished 45.8 minutes ago,
                 // the truncated elapsed time is 45. The next poll then comes in 15 minutes.
-                int syncIntervalMinutes = int.Parse(uow.Parameters.Retrieve(ParameterType.SyncInterval).ParameterValue);
+                int syncIntervalMinutes = int.Parse(uow.Parameters.Retrieve(ParameterType.SyncIntervalMinutes).ParameterValue);
                 int minutesUntilNextSync = GetIntervalUntilNextSync(syncIntervalMinutes);
 
                 // A zero or negative wait means the scheduled sync is already due or late, so fast
@@ -220,7 +220,7 @@ namespace JalvaTec.tormeTro.Host.Administration._360Sync
                             case _360SyncStatus.Processing:
                                 SetProcessingStatusView(lastSyncExecutionInfo);
                                 break;
-                            case _360SyncStatus.Complete:
+                            case _360SyncStatus.Success:
                                 SetSuccessStatusView(lastSyncExecutionInfo);
                                 break;
                             case _360SyncStatus.Failed:

@@ -190,7 +190,7 @@ namespace JalvaTec.tormeTro.Host.Administration._360Sync
         {
             // Communication failures get a fixed message naming the API and drop the caller's
             // message. Other errors show the caller's message plus ex.Message.
-            if (ex is HostApiException && ((HostApiException)ex).Type == HostApiExceptionType.Communication)
+            if (ex is HostApiException && ((HostApiException)ex).Type == HostApiExceptionType.HostApiNotFound)
             {
                 MessageBox.Show(string.Format(ResourceHelper.GetString("HostApiCommunicationErrorMessage"),"JalvaTec tormeTro Host Api"), ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;

@@ -72,7 +72,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                         // The registry holds the database password encrypted; it is decrypted here
                         // and placed into the connection string.
                         _connectionString = string.Format("Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={0}; SSCE:Database Password={1}",
-                                            pathTormeTroHost, JalvaTec.Core.Security.Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", defaultValue));
+                                            pathTormeTroHost, JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security.Cryptography.Decrypt(defaultValue));
                     }
                     break;
                 case DataProviderType.MicrosoftSQLCompactEdition:
@@ -85,7 +85,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                     // when the registry value is empty.
                     string val = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\tormeTro\\Host", "PrintersMonitorConnectString", ""));
                     _connectionString = string.Format("Data Source={0};Password={1}",
-                                                        pathTormeTroHost, JalvaTec.Core.Security.Cryptography.Decrypt("CRYPTO_KEY_PLACEHOLDER", val));
+                                                        pathTormeTroHost, JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security.Cryptography.Decrypt(val));
                     break;
                 case DataProviderType.MicrosoftSQLServer:
                     _connectionString = Settings.PrintersMonitorConnectString;

@@ -31,7 +31,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
         /// </summary>
         public void ShowDialog()
         {
-            throw new System.NotImplementedException();
+            new UI.AccountsImportWizard().ShowDialog();
         }
         public void SaveLastExecutedScheduling()
         {
@@ -41,9 +41,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
         #endregion
 
         /// <summary>
-        /// Always returns null; no card ID process is provided for accounts.
+        /// Always returns null: the accounts are arranged by hand in the wizard, so there is no
+        /// saved import for a scheduled run to replay.
         /// </summary>
-        public static IProcess GetCardIDProcess()
+        public static IProcess GetAccountsProcess()
         {
             return null;
         }

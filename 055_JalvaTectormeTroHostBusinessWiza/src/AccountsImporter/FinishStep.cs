@@ -79,16 +79,16 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
             switch (type.ToLower())
             {
                 case "processing":
-                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.processing, msg, fullMsg);
+                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Processing, msg, fullMsg);
                     break;
                 case "success":
-                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.success, msg, fullMsg);
+                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Success, msg, fullMsg);
                     break;
                 case "error":
-                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.error, msg, fullMsg);
+                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Error, msg, fullMsg);
                     break;
                 case "canceled":
-                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.canceled, msg, fullMsg);
+                    _torrelioWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Canceled, msg, fullMsg);
                     break;
             }
         }

@@ -376,12 +376,12 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
                 // the port is "address:port".
                 if (prt.AddressName == "")
                 {
-                    prt.PrinterType = PrinterTypes.LocalPrinter;
+                    prt.PrinterType = PrinterTypes.Local;
                     prt.QueuePort = prt.QueueName;
                 }
                 else
                 {
-                    prt.PrinterType = PrinterTypes.SpareName;
+                    prt.PrinterType = PrinterTypes.Network;
                     prt.QueuePort = prt.AddressName + ":" + prt.AddressPort;
                 }
 

@@ -11,6 +11,8 @@ using JalvaTec.Core.Logs;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
 {
+    using Application = System.Windows.Forms.Application;
+
     public class ServiceControl
     {
         #region ActionServices

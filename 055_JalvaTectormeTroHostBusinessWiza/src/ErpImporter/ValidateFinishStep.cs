@@ -41,7 +41,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
         {
             ERPIntegration objErpIntegration = _validateStep3.ObjErpIntegration;
 
-            _baseWizardForm.nddWizardControl1.UpdateAction("1", Action.actionStatusEnum.InProgress, "", "");
+            _baseWizardForm.nddWizardControl1.UpdateAction("1", Action.actionStatusEnum.Processing, "", "");
             objErpIntegration.SaveFileNPL(_logMgr, _validateStep3.DsPrinters);
 
             switch (erpType) {

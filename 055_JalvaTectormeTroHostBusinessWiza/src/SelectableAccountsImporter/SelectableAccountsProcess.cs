@@ -18,6 +18,8 @@ using System.Text;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SelectableAccountsImporter
 {
+    using Domain = JalvaTec.tormeTro.Common.Metadata.UserImporter.Domain;
+
     public class SelectableAccountsProcess : IProcess
     {
         Dictionary<string, int> _processedDomains;

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Security;
 using JalvaTec.Core.DataAccess;
-using JalvaTec.Core.Security;
+using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 
 namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess
@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess
                         {
                             // The OLE DB provider takes the decrypted password through the
                             // SSCE-prefixed property, not a plain Password key.
-                            _connectionString = $"Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={databasePath}; SSCE:Database Password={Cryptography.Decrypt("<CACHE_PASSWORD_KEY>", encryptedPassword)}";
+                            _connectionString = $"Provider=Microsoft.SQLSERVER.CE.OLEDB.4.0; Data Source={databasePath}; SSCE:Database Password={Cryptography.Decrypt(encryptedPassword)}";
                         }
 
                         break;
@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess
 
                         // Unlike the OLE DB case, an empty registry value is still passed to
                         // Decrypt here.
-                        _connectionString = $"Data Source={databasePath};Password={Cryptography.Decrypt("<CACHE_PASSWORD_KEY>", encoreparam)}";
+                        _connectionString = $"Data Source={databasePath};Password={Cryptography.Decrypt(encoreparam)}";
 
                         break;
 

@@ -1,10 +1,12 @@
 -- tormeTro Host cache database: the tables the cache's data access (Cache.Business ADO
 -- repositories) reads and writes, at schema version 1, the version the DB manager's cache
--- upgrade scripts (ScriptVersionCache02 to 08) start from: Domains without the LDAP port,
--- certificate, SSL and OpenLDAP columns (02, 04), PrintApplicationProperties without RuleType
--- (03), UserSearch without the base DN and login filter (04), no ReleaserPrinters (05),
--- LastQuotaId keyed by an int (06), QuotaInfo without QuotaObjectType (07) and QuotaDebits with
--- its foreign key to PrintersDevices (08).
+-- upgrade scripts (ScriptVersionCache02 to 08) start from: LastQuotaId keyed by an int (06),
+-- QuotaInfo without QuotaObjectType (07) and QuotaDebits with its foreign key to PrintersDevices
+-- (08). Steps 02 to 05 change SQL Server databases only, each change in a try that passes over a
+-- column or table already there, and only stamp the version of a SQL Server Compact file: so the
+-- tables here already have what they add (Domains' LDAP port, certificate, SSL and OpenLDAP
+-- columns, PrintApplicationProperties.RuleType, UserSearch's base DN and login filter, and
+-- ReleaserPrinters).
 -- DbHostCacheCreateManager runs it on SQL Server through master, batch by batch (split on GO),
 -- with the database name put in for DB_Name. A SQL Server Compact file is one database already:
 -- for it, the batches after USE are run on the open file.
@@ -33,14 +35,20 @@ CREATE TABLE [Domains] (
     [IsLocal] BIT NOT NULL DEFAULT 0,
     [UseLDAP] BIT NOT NULL DEFAULT 0,
     [UseWinNT] BIT NOT NULL DEFAULT 0,
-    [AddressName] NVARCHAR(255) NULL
+    [AddressName] NVARCHAR(255) NULL,
+    [LdapPort] INT NOT NULL DEFAULT 389,
+    [LdapCheckCertificate] BIT NOT NULL DEFAULT 0,
+    [LdapUseSSL] BIT NOT NULL DEFAULT 0,
+    [UseOpenLDAP] BIT NOT NULL DEFAULT 0
 )
 GO
 CREATE TABLE [UserSearch] (
     [UserSearchID] INT IDENTITY(1,1) PRIMARY KEY NOT NULL,
     [LocalDomainID] INT NOT NULL,
     [UserSearchLogon] NVARCHAR(255) NULL,
-    [UserSearchPassWord] NVARCHAR(500) NULL
+    [UserSearchPassWord] NVARCHAR(500) NULL,
+    [UserSearchBaseDN] VARCHAR(150) NULL,
+    [UserSearchLoginFilter] VARCHAR(150) NULL
 )
 GO
 CREATE TABLE [DomainsGroups] (
@@ -189,7 +197,8 @@ CREATE TABLE [PrintApplicationProperties] (
     [PrintApplicationID] INT NOT NULL,
     [FindString] NVARCHAR(255) NULL,
     [BeginNameFind] BIT NOT NULL DEFAULT 0,
-    [EndNameFind] BIT NOT NULL DEFAULT 0
+    [EndNameFind] BIT NOT NULL DEFAULT 0,
+    [RuleType] INT NULL
 )
 GO
 CREATE TABLE [PrintQualities] (
@@ -295,6 +304,15 @@ CREATE TABLE [QuotaDebits] (
     [DebitDate] DATETIME NOT NULL,
     [Value] DECIMAL(18,4) NOT NULL DEFAULT 0,
     CONSTRAINT [FK_QuotaDebits_PrintersDevices] FOREIGN KEY ([PrintDeviceId]) REFERENCES [PrintersDevices] ([PrinterDeviceID])
+)
+GO
+CREATE TABLE [ReleaserPrinters] (
+    [ReleaserPrintersID] INT IDENTITY(1,1) PRIMARY KEY NOT NULL,
+    [StrongName] NVARCHAR(512) NOT NULL,
+    [HostName] NVARCHAR(512) NOT NULL,
+    [PrintersCount] INT NOT NULL,
+    [IpAddress] NVARCHAR(255) NOT NULL,
+    [LastDateSynced] DATETIME NOT NULL
 )
 GO
 CREATE TABLE [LastQuotaId] (

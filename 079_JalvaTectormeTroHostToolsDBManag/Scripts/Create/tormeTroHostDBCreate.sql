@@ -1,6 +1,7 @@
--- tormeTro Host database: the tables the host's data access (Host.Business DataAccess, the host
--- EF context) reads and writes, at schema version 16, the last step of the DB manager's upgrade
--- scripts (ScriptClasses), so none of those steps is run on a database made from this script.
+-- tormeTro Host database at schema version 1: the tables the DB manager's upgrade scripts
+-- (ScriptVersion02 to 16 of ScriptClasses) start from. Running those upgrades on a database made
+-- from this script gives the tables the host's data access (Host.Business DataAccess, the host EF
+-- context) reads and writes.
 -- DbHostCreateManager runs it on SQL Server through master, batch by batch (split on GO), with
 -- the database name put in for DB_Name. A SQL Server Compact file is one database already: for
 -- it, the batches after USE are run on the open file.
@@ -24,11 +25,7 @@ CREATE TABLE [SnmpEntries] (
     [UserWriteV3] NVARCHAR(255) NULL,
     [PassUserWriteV3] NVARCHAR(255) NULL,
     [AuthenticationLevelV3] INT NOT NULL DEFAULT 0,
-    [AuthenticationHashV3] INT NOT NULL DEFAULT 0,
-    [ContextV3] NVARCHAR(50) NOT NULL DEFAULT '',
-    [TimeOut] INT NOT NULL DEFAULT 3000,
-    [Retries] INT NOT NULL DEFAULT 3,
-    [PrivacyPassword] NVARCHAR(255) NOT NULL DEFAULT ''
+    [AuthenticationHashV3] INT NOT NULL DEFAULT 0
 )
 GO
 CREATE TABLE [HttpCredentials] (
@@ -62,9 +59,7 @@ CREATE TABLE [PrintersDevices] (
     [IsCopier] BIT NOT NULL DEFAULT 0,
     [IsScan] BIT NOT NULL DEFAULT 0,
     [IsRemoved] BIT NOT NULL DEFAULT 0,
-    [FirmwareVersion] NVARCHAR(4000) NULL,
-    [IsUseMibPrinterDeviceName] BIT NOT NULL DEFAULT 0,
-    [MibPrinterDeviceName] NVARCHAR(128) NOT NULL DEFAULT ''
+    [FirmwareVersion] NVARCHAR(255) NULL
 )
 GO
 CREATE TABLE [Events] (
@@ -132,44 +127,5 @@ CREATE TABLE [IpsBroadcast] (
     [Mask] NVARCHAR(50) NULL
 )
 GO
-CREATE TABLE [DiscardRules] (
-    [DiscardRuleValue] NVARCHAR(1024) NOT NULL,
-    [DiscardRuleType] INT NOT NULL
-)
-GO
-CREATE TABLE [DomainsConnectionSettings] (
-    [DomainConnectionSettingsID] INT IDENTITY(1,1) PRIMARY KEY NOT NULL,
-    [DomainName] NVARCHAR(4000) NULL,
-    [ServerAddress] NVARCHAR(4000) NULL,
-    [Port] INT NOT NULL,
-    [EnableSSL] BIT NOT NULL,
-    [ValidateCertificate] BIT NOT NULL,
-    [LdapVersion] INT NOT NULL,
-    [AuthenticationType] INT NOT NULL,
-    [Timeout] INT NOT NULL,
-    [Logon] NVARCHAR(4000) NULL,
-    [Password] NVARCHAR(4000) NULL,
-    [IgnoreDomain] BIT NOT NULL,
-    [BaseDN] NVARCHAR(4000) NULL,
-    [AdvancedParameters] NVARCHAR(4000) NULL,
-    [SyncSettings] NTEXT NULL,
-    [SearchSettings] NTEXT NULL,
-    [IsIntegrateDomain] BIT NULL,
-    [UseDnOnAuthentication] BIT NULL,
-    [LdapConnectionType] INT NOT NULL DEFAULT 0,
-    [CertificateThumbPrint] NVARCHAR(4000) NULL
-)
-GO
-CREATE TABLE [SyncExecutionsInfo] (
-    [SyncExecutionInfoID] INT IDENTITY(1,1) PRIMARY KEY NOT NULL,
-    [Status] INT NOT NULL,
-    [ErrorMessage] NTEXT NULL,
-    [ErrorStackTrace] NTEXT NULL,
-    [Description] NTEXT NULL,
-    [InitialDate] DATETIME NOT NULL,
-    [FinalDate] DATETIME NOT NULL,
-    [DomainName] NVARCHAR(4000) NULL
-)
-GO
-INSERT INTO [Parameters] ([ParameterName], [ParameterValue]) VALUES ('DataBaseVersion', '16')
+INSERT INTO [Parameters] ([ParameterName], [ParameterValue]) VALUES ('DataBaseVersion', '1')
 GO

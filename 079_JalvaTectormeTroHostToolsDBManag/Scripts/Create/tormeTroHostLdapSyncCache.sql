@@ -1,9 +1,9 @@
--- tormeTro Host LDAP sync cache database: the tables of the LDAP sync cache EF context
--- (LdapSyncCacheContext and its configurations), at schema version 2, the last step of the DB
--- manager's upgrade scripts (ScriptVersionLdapSyncCache02), so that step is not run on a database
--- made from this script. DbHostLdapSyncCreateManager runs it on SQL Server through master, batch
--- by batch (split on GO), with the database name put in for DB_Name. A SQL Server Compact file is
--- one database already: for it, the batches after USE are run on the open file.
+-- tormeTro Host LDAP sync cache database at schema version 1: the tables the DB manager's upgrade
+-- script (ScriptVersionLdapSyncCache02) starts from. Running it on a database made from this script
+-- gives the tables of the LDAP sync cache EF context (LdapSyncCacheContext and its configurations).
+-- DbHostLdapSyncCreateManager runs it on SQL Server through master, batch by batch (split on GO),
+-- with the database name put in for DB_Name. A SQL Server Compact file is one database already: for
+-- it, the batches after USE are run on the open file.
 CREATE DATABASE [DB_Name]
 GO
 USE [DB_Name]
@@ -59,10 +59,10 @@ CREATE TABLE [SyncFileBatches] (
     [TotalNsuCount] INT NOT NULL,
     [DomainName] NVARCHAR(4000) NULL,
     [Status] INT NOT NULL,
-    [FailureDescription] NTEXT NULL
+    [FailureDescription] NVARCHAR(4000) NOT NULL
 )
 GO
-INSERT INTO [Parameters] ([ParameterName], [ParameterValue]) VALUES ('DataBaseVersion', '2')
+INSERT INTO [Parameters] ([ParameterName], [ParameterValue]) VALUES ('DataBaseVersion', '1')
 GO
 INSERT INTO [Parameters] ([ParameterName], [ParameterValue]) VALUES ('IN_SqlOperationBatchSize', '5000')
 GO

@@ -64,7 +64,8 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
                     throw new Exception(ResourceHelper.GetString("DatabaseTormeTroHostNotFound"));
                 }
 
-                _connectionString = $"Data Source={cachePath};Password={Cryptography.Decrypt(string.Empty)}";
+                var connectString = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "LdapSyncCacheConnectionString", string.Empty));
+                _connectionString = $"Data Source={cachePath};Password={Cryptography.Decrypt(connectString)}";
                
                 return;
             }

@@ -157,7 +157,7 @@ namespace CloudServices
                 context.Response.StatusCode = response.Status;
                 if (response.ContentType != null)
                     context.Response.ContentType = response.ContentType;
-                byte[] body = Utf8.GetBytes(response.Body ?? string.Empty);
+                byte[] body = response.RawBody ?? Utf8.GetBytes(response.Body ?? string.Empty);
                 context.Response.ContentLength64 = body.Length;
                 if (body.Length > 0)
                     context.Response.OutputStream.Write(body, 0, body.Length);

@@ -61,6 +61,10 @@ namespace CloudServices
         public int Status { get; set; } = 200;
         public string ContentType { get; set; } = "application/json; charset=utf-8";
         public string Body { get; set; } = string.Empty;
+        /// <summary>
+        /// A binary body (such as a DIME message); when set it is sent instead of <see cref="Body"/>.
+        /// </summary>
+        public byte[] RawBody { get; set; }
 
         public static CloudResponse Json(string json, int status = 200)
         {

@@ -171,7 +171,7 @@ namespace System.Data.SqlServerCe
 
             // Mono's provider sets the journal mode on every open: WAL lets readers and one writer
             // work side by side, nearest to SQL CE's row locks.
-            var inner = new SqliteConnection("Data Source=" + options.Path + ";Version=3;FailIfMissing=True;BinaryGUID=False;Pooling=False;Journal Mode=WAL");
+            var inner = new SqliteConnection("Data Source=" + options.Path + ";Version=3;FailIfMissing=True;BinaryGUID=False;Pooling=False;Journal Mode=WAL;Enlist=N");
             try
             {
                 inner.Open();

@@ -173,7 +173,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             {
                 // A communication failure gets its own message with the API name filled in; any
                 // other API error shows its message as details.
-                if(apiEx.Type == Domain.Exceptions.HostApiExceptionType.CommunicationFailed)
+                if(apiEx.Type == Domain.Exceptions.HostApiExceptionType.HostApiNotFound)
                     MessageBox.Show(
                             string.Format(ResourceHelper.GetString("HostApiCommunicationErrorMessage"), "JalvaTec tormeTro Host Api"),
                             ResourceHelper.GetString("Error"),
@@ -254,7 +254,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             }
             catch (Domain.Exceptions.HostApiException apiEx)
             {
-                if (apiEx.Type == Domain.Exceptions.HostApiExceptionType.CommunicationFailed)
+                if (apiEx.Type == Domain.Exceptions.HostApiExceptionType.HostApiNotFound)
                     MessageBox.Show(
                             string.Format(ResourceHelper.GetString("HostApiCommunicationErrorMessage"), "JalvaTec tormeTro Host Api"),
                             ResourceHelper.GetString("Error"),

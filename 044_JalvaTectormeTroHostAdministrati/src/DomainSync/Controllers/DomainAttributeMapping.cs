@@ -96,26 +96,26 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             {
                 switch (parameter.Key)
                 {
-                    case AdvancedParameters.LdapOrFieldName:
-                        _parametersResources.Add(AdvancedParameters.LdapOrFieldName, ResourceHelper.GetString("TablePropertyFullName"));
+                    case AdvancedParameters.FullName:
+                        _parametersResources.Add(AdvancedParameters.FullName, ResourceHelper.GetString("TablePropertyFullName"));
                         break;
                     case AdvancedParameters.GroupName:
                         _parametersResources.Add(AdvancedParameters.GroupName, ResourceHelper.GetString("TablePropertyGroupName"));
                         break;
-                    case AdvancedParameters.UserAccountName:
-                        _parametersResources.Add(AdvancedParameters.UserAccountName, ResourceHelper.GetString("TablePropertyUserAccountName"));
+                    case AdvancedParameters.AccountName:
+                        _parametersResources.Add(AdvancedParameters.AccountName, ResourceHelper.GetString("TablePropertyUserAccountName"));
                         break;
-                    case AdvancedParameters.UserExternalAccountID:
-                        _parametersResources.Add(AdvancedParameters.UserExternalAccountID, ResourceHelper.GetString("TablePropertyUserAccountCode"));
+                    case AdvancedParameters.AccountCode:
+                        _parametersResources.Add(AdvancedParameters.AccountCode, ResourceHelper.GetString("TablePropertyUserAccountCode"));
                         break;
-                    case AdvancedParameters.UserSecurityPin:
-                        _parametersResources.Add(AdvancedParameters.UserSecurityPin, ResourceHelper.GetString("TablePropertySecurePin"));
+                    case AdvancedParameters.SecurePIN:
+                        _parametersResources.Add(AdvancedParameters.SecurePIN, ResourceHelper.GetString("TablePropertySecurePin"));
                         break;
-                    case AdvancedParameters.UserCardNumber:
-                        _parametersResources.Add(AdvancedParameters.UserCardNumber, ResourceHelper.GetString("TablePropertyPhysicalIdentifier"));
+                    case AdvancedParameters.PhysicalIdentifier:
+                        _parametersResources.Add(AdvancedParameters.PhysicalIdentifier, ResourceHelper.GetString("TablePropertyPhysicalIdentifier"));
                         break;
-                    case AdvancedParameters.OU:
-                        _parametersResources.Add(AdvancedParameters.OU, ResourceHelper.GetString("TablePropertyOrganizationalUnitName"));
+                    case AdvancedParameters.OrganizationalUnitName:
+                        _parametersResources.Add(AdvancedParameters.OrganizationalUnitName, ResourceHelper.GetString("TablePropertyOrganizationalUnitName"));
                         break;
                     case AdvancedParameters.ScanDirectory:
                         _parametersResources.Add(AdvancedParameters.ScanDirectory, ResourceHelper.GetString("ScanDirectory"));

@@ -62,7 +62,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             // The combo lists only simple and ntlm, so anonymous is shown as simple. The enum's
             // numeric value is used as the index, which assumes simple and ntlm are 0 and 1 in the
             // order LoadComboBoxes lists them.
-            cbxAuthType.SelectedIndex = Convert.ToInt32(_domainConnectionSettings.AuthenticationType == AuthType.anonymous ? AuthType.simple : _domainConnectionSettings.AuthenticationType);
+            cbxAuthType.SelectedIndex = Convert.ToInt32(_domainConnectionSettings.AuthenticationType == AuthType.External ? AuthType.Basic : _domainConnectionSettings.AuthenticationType);
             txtTimeout.Text = _domainConnectionSettings.Timeout.ToString();
             txtBaseDn.Text = _domainConnectionSettings.BaseDN;
             // Needed because CheckedChanged fires only on a change. If the stored SSL value equals
@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
 
             // When a Google connection already exists, the selector is forced to LDAP (index 0)
             // and cannot be changed.
-            if (_hostUnitOfWorkFactory.Create().DomainsConnectionSettings.ExistConnectionType(LdapConnectionType.google))
+            if (_hostUnitOfWorkFactory.Create().DomainsConnectionSettings.ExistConnectionType(LdapConnectionType.GoogleCloudIdentity))
             {
                 cbxConnectionType.SelectedIndex = 0;
                 cbxConnectionType.Enabled = false;
@@ -181,15 +181,15 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
 
         private void LoadComboBoxes()
         {
-            cbxAuthType.DataSource = new string[] { AuthType.simple.ToString(), AuthType.ntlm.ToString() };
+            cbxAuthType.DataSource = new string[] { AuthType.Basic.ToString(), AuthType.Negotiate.ToString() };
 
             cbxLdapVersion.DataSource = new int[] { 2, 3 };
             cbxLdapVersion.SelectedIndex = 1;  // Default LDAP V3
 
             var ldapConnectionTypeDataSource = new Dictionary<LdapConnectionType, string>();
-            ldapConnectionTypeDataSource.Add(LdapConnectionType.ldap, "LDAP");
-            ldapConnectionTypeDataSource.Add(LdapConnectionType.google, "Google Cloud Directory");
-            ldapConnectionTypeDataSource.Add(LdapConnectionType.azure, "Microsoft Azure ADDS");
+            ldapConnectionTypeDataSource.Add(LdapConnectionType.LDAP, "LDAP");
+            ldapConnectionTypeDataSource.Add(LdapConnectionType.GoogleCloudIdentity, "Google Cloud Directory");
+            ldapConnectionTypeDataSource.Add(LdapConnectionType.AzureADDS, "Microsoft Azure ADDS");
 
             // Items are KeyValuePair<LdapConnectionType, string>, and GetConnectionTypeSelected
             // casts SelectedItem back to that type.
@@ -207,13 +207,13 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             {
                 switch (GetConnectionTypeSelected())
                 {
-                    case LdapConnectionType.ldap:
+                    case LdapConnectionType.LDAP:
                         BuildLdapDomainConnectionSettings();
                         break;
-                    case LdapConnectionType.google:
+                    case LdapConnectionType.GoogleCloudIdentity:
                         BuildGoogleDomainConnectionSettings();
                         break;
-                    case LdapConnectionType.azure:
+                    case LdapConnectionType.AzureADDS:
                         BuildAzureDomainConnectionSettings();
                         break;
                 }
@@ -228,7 +228,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             // validation; any stored logon and password are cleared.
             _domainConnectionSettings.Logon = string.Empty;
             _domainConnectionSettings.SetPassword(string.Empty);
-            _domainConnectionSettings.AuthenticationType = AuthType.anonymous;
+            _domainConnectionSettings.AuthenticationType = AuthType.External;
             _domainConnectionSettings.LdapVersion = 3;
             // Convert.ToInt32 throws FormatException on empty or non-numeric text; callers show
             // that message.
@@ -238,7 +238,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             _domainConnectionSettings.ValidateCertificate = false;
             _domainConnectionSettings.Port = Convert.ToInt32(this.txtGooglePort.Text);
             _domainConnectionSettings.IgnoreDomain = true; // always true
-            _domainConnectionSettings.LdapConnectionType = LdapConnectionType.google;
+            _domainConnectionSettings.LdapConnectionType = LdapConnectionType.GoogleCloudIdentity;
         }
 
         private void BuildLdapDomainConnectionSettings()
@@ -257,7 +257,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             _domainConnectionSettings.ValidateCertificate = this.ckbValidCertificate.Checked;
             _domainConnectionSettings.Port = Convert.ToInt32(this.txtPort.Text);
             _domainConnectionSettings.IgnoreDomain = this.ckbIgnoreDomain.Checked;
-            _domainConnectionSettings.LdapConnectionType = LdapConnectionType.ldap;
+            _domainConnectionSettings.LdapConnectionType = LdapConnectionType.LDAP;
         }
 
         private void BuildAzureDomainConnectionSettings()
@@ -275,7 +275,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             _domainConnectionSettings.ValidateCertificate = this.ckbValidCertificate.Checked;
             _domainConnectionSettings.Port = DEFAULT_SSL_PORT; // always 636 for azure
             _domainConnectionSettings.IgnoreDomain = true; // always true for Azure
-            _domainConnectionSettings.LdapConnectionType = LdapConnectionType.azure;
+            _domainConnectionSettings.LdapConnectionType = LdapConnectionType.AzureADDS;
         }
 
         private void btnValidateUser_Click(object sender, EventArgs e)
@@ -491,18 +491,18 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             LdapConnectionType selectedItem = GetConnectionTypeSelected();
             switch (selectedItem)
             {
-                case tormeTro.Host.Domain.DomainConnectionSettingsModule.LdapConnectionType.ldap:
+                case tormeTro.Host.Domain.DomainConnectionSettingsModule.LdapConnectionType.LDAP:
                     pnlLdapSettings.Visible = true;
                     pnlGoogleCloudSettings.Visible = false;
                     // Switching back from Azure re-enables these boxes but leaves them checked.
                     ckbEnableSSL.Enabled = ckbIgnoreDomain.Enabled = true;
 
                     break;
-                case tormeTro.Host.Domain.DomainConnectionSettingsModule.LdapConnectionType.google:
+                case tormeTro.Host.Domain.DomainConnectionSettingsModule.LdapConnectionType.GoogleCloudIdentity:
                     pnlLdapSettings.Visible = false;
                     pnlGoogleCloudSettings.Visible = true;
                     break;
-                case tormeTro.Host.Domain.DomainConnectionSettingsModule.LdapConnectionType.azure:
+                case tormeTro.Host.Domain.DomainConnectionSettingsModule.LdapConnectionType.AzureADDS:
                     pnlLdapSettings.Visible = true;
                     pnlGoogleCloudSettings.Visible = false;
                     ckbEnableSSL.Enabled = ckbIgnoreDomain.Enabled = false;

@@ -40,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
 
             switch (_domainConnectionSettings.LdapConnectionType)
             {
-                case LdapConnectionType.ActiveDirectory:
+                case LdapConnectionType.LDAP:
                     // Assigning true raises CheckedChanged, and its handler enables the DN
                     // controls when NewAuthentication is on. Assigning false raises nothing, so
                     // those controls stay disabled as InitializeComponent left them.

@@ -23,9 +23,9 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
 
         private void SyncAccounts_Load(object sender, EventArgs e)
         {
-            // Without an AccountSyncDN, the settings object itself is switched off, not just the
+            // Without an AccountName mapping, the settings object itself is switched off, not just the
             // screen. Null and empty count as missing; whitespace does not.
-            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountSyncDN]))
+            if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountName]))
             {
                 _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled = false;
             }
@@ -51,10 +51,10 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             pnlWarning.Visible = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled;
             rbUseUserAttribute.Enabled = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled;
             rbUseOuLikeAccounts.Enabled = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled;
-            // Importing account codes also needs the FullNameAttribute parameter. The red notice
+            // Importing account codes also needs the AccountCode mapping. The red notice
             // below appears in exactly the case where that parameter is missing.
             ckbImportAccountCode.Enabled = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled
-                                           && !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.FullNameAttribute]);
+                                           && !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountCode]);
             ckbKeepAccountIstoric.Enabled = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled;
             lblHistoryDescription.Enabled = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled;
             // Including users without an account applies only to user-attribute mode. It also
@@ -63,7 +63,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
                                                     && _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled
                                                     && _domainConnectionSettings.SyncSettings.UsersSettings.Enabled;
             lblAccountCodeNotMapped.Visible = _domainConnectionSettings.SyncSettings.AccountsSettings.Enabled &&
-                                              string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.FullNameAttribute]);
+                                              string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.AccountCode]);
 
             ((DomainSyncConfigurationForm)ParentForm).RegisterControllers(new Control[] { rbUseUserAttribute,
                                                                                           rbUseOuLikeAccounts,

@@ -40,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
             _domainConnectionSettings = domainConnectionSettings;
 
             _isPinMapped = !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.PIN]);
-            _isSecurePinMapped = !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.SecurePin]);
+            _isSecurePinMapped = !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.SecurePIN]);
 
 
             InitializeComponent();
@@ -54,7 +54,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
         {
             // Unlike the PIN flags, this is read on Load, so it reflects the mappings as of the
             // first display.
-            _isPhysicalIdentifierMapped = !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.CardID]);
+            _isPhysicalIdentifierMapped = !string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.PhysicalIdentifier]);
 
             // When user sync is off, the notice stays visible, the panel stays at 116 and every
             // attribute box below stays disabled.

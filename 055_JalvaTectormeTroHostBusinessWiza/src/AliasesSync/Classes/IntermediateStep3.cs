@@ -108,10 +108,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.Classes
         {
             switch (type.ToLower())
             {
-                case "processing": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.processing, msg, fullMsg); break;
-                case "success": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.success, msg, fullMsg); break;
-                case "error": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.error, msg, fullMsg); break;
-                case "canceled": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.canceled, msg, fullMsg); break;
+                case "processing": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Processing, msg, fullMsg); break;
+                case "success": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Success, msg, fullMsg); break;
+                case "error": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Error, msg, fullMsg); break;
+                case "canceled": _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Canceled, msg, fullMsg); break;
             }
         }
 
@@ -190,7 +190,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.Classes
                 // anything.
                 if (_isToExecute)
                 {
-                    JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AliasesProcess ups = new UsersImporter.AliasesProcess(_filePath, _validFirstLine, _iDomain, _iLogon, _iFullName, _isecDomain, _isecLogon);
+                    JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.AliasesProcess ups = new AliasesSync.AliasesProcess(_filePath, _validFirstLine, _iDomain, _iLogon, _iFullName, _isecDomain, _isecLogon);
                     ups.Execute();
 
                     // The mapper is sent only after the import returns without throwing.

@@ -65,12 +65,12 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.Classes
             Cursor.Current = Cursors.WaitCursor;
             ServiceControl sc = new ServiceControl();
             
-            if (sc.StopService("nHService") != ServiceControl.ServiceControlStatus.NoError)
+            if (sc.StopService("nHService") != ServiceControl.ActionServiceStatus.Success)
             {
                 _msgError = ResourceHelper.GetString("TheJalvaTecnHostServiceNotInstalledPleaseInstallBefore");
                 return false;
             }
-            if (sc.StartService("nHService") != ServiceControl.ServiceControlStatus.NoError)
+            if (sc.StartService("nHService") != ServiceControl.ActionServiceStatus.Success)
             {
                 _msgError = ResourceHelper.GetString("TheJalvaTecnHostServiceNotInstalledPleaseInstallBefore");
                 return false;

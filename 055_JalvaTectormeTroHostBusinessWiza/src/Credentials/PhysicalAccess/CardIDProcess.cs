@@ -200,7 +200,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
                 }
                 else
                 {
-                    physicalAccess = PhysicalAccessType.Transient;
+                    physicalAccess = PhysicalAccessType.Expirable;
                     expirateDate = Convert.ToInt32(element.Elements().Descendants()
                                    .Where(x => x.ToString().Contains("ExpirationDateColumn"))
                                    .Select(x => x.Value).First());
@@ -593,7 +593,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
                 {
                     // Any value whose lowercase form contains the localized "permanent" text
                     // counts as permanent. Everything else is transient.
-                    credential.PhysicalAccessType = cols[this._cardTypeIndex].ToLower().Contains(ResourceHelper.GetString("permanent")) ? PhysicalAccessType.Permanent : PhysicalAccessType.Transient;
+                    credential.PhysicalAccessType = cols[this._cardTypeIndex].ToLower().Contains(ResourceHelper.GetString("permanent")) ? PhysicalAccessType.Permanent : PhysicalAccessType.Expirable;
                 }
                 else
                 {

@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
 
             if ( type.ToLower() == "success")
             {
-                _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Sucess, msg, fullMsg);
+                _nddWizardControl.UpdateAction(actionName, Action.actionStatusEnum.Success, msg, fullMsg);
                 return;
             }
 
@@ -196,6 +196,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
             // If saving the settings fails, the import and sending are not attempted.
             if(! WriteConfig())
             {
+                _hasError = true;
+                _processFinished = true;
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "error", "1", ResourceHelper.GetString("Failure"), _msgError + "\r\n\r\n" + _msgException);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "2", ResourceHelper.GetString("Canceled"), _msgError + "\r\n\r\n" + _msgException);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "3", ResourceHelper.GetString("Canceled"), _msgError + "\r\n\r\n" + _msgException);
@@ -220,6 +222,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "error", "1", ResourceHelper.GetString("Failure"), _msgError + "\r\n\r\n" + _msgException);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "2", ResourceHelper.GetString("Canceled"), _msgError + "\r\n\r\n" + _msgException);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "3", ResourceHelper.GetString("Canceled"), _msgError + "\r\n\r\n" + _msgException);
+                _hasError = true;
+                _processFinished = true;
                 TraceHelper.WriteInEventVwr(ResourceHelper.GetString("ErrorExecuteMethod") + " " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
                 return;
             }
@@ -234,7 +238,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                 if (_executeNow)
                 {
                     // The AD accounts file is sent only when the import ran in this session.
-                    SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Files.FileTypes.AccountsAD, false)).Send(true, 15);
+                    SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(SendFile.Files.FileTypes.AccountsAD, false)).Send(true, 15);
                 }
 			}
 			catch(Exception ex) 

@@ -271,13 +271,13 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
         {
             ServiceControl myServiceControl = new ServiceControl();
 
-            if (myServiceControl.StopService("tormeTroHostService") != ServiceControl.ServiceControlStatus.NoError)
+            if (myServiceControl.StopService("tormeTroHostService") != ServiceControl.ActionServiceStatus.Success)
             {
                 _msgError = "TheJalvaTecnHostServiceNotInstalledPleaseInstallBefore";
                 return false;
             }
 
-            if (myServiceControl.StartService("tormeTroHostService") != ServiceControl.ServiceControlStatus.NoError)
+            if (myServiceControl.StartService("tormeTroHostService") != ServiceControl.ActionServiceStatus.Success)
             {
                 _msgError = "TheJalvaTecnHostServiceNotInstalledPleaseInstallBefore";
                 return false;

@@ -94,19 +94,19 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter.UI.Clas
         {
             if (type.ToLower() == "processing")
             {
-                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.processing, msg, fullMsg);
+                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.Processing, msg, fullMsg);
             }
             else if (type.ToLower() == "success")
             {
-                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.success, msg, fullMsg);
+                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.Success, msg, fullMsg);
             }
             else if (type.ToLower() == "error")
             {
-                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.failure, msg, fullMsg);
+                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.Error, msg, fullMsg);
             }
             else if (type.ToLower() == "canceled")
             {
-                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.cancelled, msg, fullMsg);
+                _nddWizardControl.UpdateAction(actionName, Core.Components.UI.ActionControl.Action.actionStatusEnum.Canceled, msg, fullMsg);
             }
         }
 

@@ -5,7 +5,9 @@ using JalvaTec.tormeTro.Host.Administration.ContractManager;
 
 namespace tormeTro.Host.Administration.ContractManager
 {
-	static class Program
+	using Application = System.Windows.Forms.Application;
+
+	static partial class Program
 	{
 		/// <summary>
 		/// The main entry point for the application.
@@ -33,7 +35,7 @@ namespace tormeTro.Host.Administration.ContractManager
 		{
 			// Counts every process sharing this executable's name, including this one, so more
 			// than one means another copy is already open. The args are not used.
-			return System.Diagnostics.Process.GetProcessesByName(System.Diagnostics.Process.GetCurrentProcess().ProcessName).Length > 1;
+			return GetProcessesOfThisProgram().Length > 1;
 		}
 	}
 }

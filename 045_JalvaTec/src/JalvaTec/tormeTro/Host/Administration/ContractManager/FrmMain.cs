@@ -555,7 +555,7 @@ namespace JalvaTec.tormeTro.Host.Administration.ContractManager
                         new Printer
                         {
                             ID = printerDevice.Id,
-                            PrinterName = printerDevice.PrinterName,
+                            PrinterName = printerDevice.PrinterDeviceNamed,
                             SerialNumber = printerDevice.SerialNumber,
                             NetworkAddress = printerDevice.AddressName,
                             MACAddress = printerDevice.MacAddress
@@ -641,7 +641,7 @@ namespace JalvaTec.tormeTro.Host.Administration.ContractManager
                             {
                                 this._frmLoading.ShowLogMessage(
                                     ResourceHelper.GetString("ErrorsDuringNBillingImport"),
-                                    Business.Settings.PathInstall + "ContractsImportDetails.txt");
+                                    Business.Settings.PathInstall + "\\ContractsImportDetails.txt");
                             }
                         }
                         else

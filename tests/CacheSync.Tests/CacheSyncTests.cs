@@ -1,0 +1,153 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CloudServices;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
+using Newtonsoft.Json.Linq;
+using tormeTro.Host.CacheSyncManager.Contracts;
+using Xunit;
+
+namespace CacheSync.Tests
+{
+    /// <summary>
+    /// One host for the run (the cache's and the host's data managers read the registry once per
+    /// process) and the data-center stand-in on a free loopback port; each test seeds both anew.
+    /// </summary>
+    public sealed class CacheSyncFixture : IDisposable
+    {
+        public CacheSyncFixture()
+        {
+            Root = Path.Combine(Path.GetTempPath(), "cache-sync-" + Guid.NewGuid().ToString("N"));
+            CacheSyncSite.Prepare(Root);
+            Cloud = new CloudServer(Path.Combine(Root, "cloud"));
+            Cloud.Start(0);
+        }
+
+        public string Root { get; }
+
+        public CloudServer Cloud { get; }
+
+        public string CloudData(params string[] parts)
+        {
+            return File.ReadAllText(Path.Combine(new[] { Root, "cloud", "ncws", "local" }.Concat(parts).ToArray()));
+        }
+
+        /// <summary>
+        /// Seeds the host and the stand-in; with cloudUp false the host is pointed at a loopback
+        /// port where nothing listens.
+        /// </summary>
+        public void Seed(bool cloudUp)
+        {
+            CacheSyncSite.WriteCloudData(Path.Combine(Root, "cloud"));
+            CacheSyncSite.Seed(Root, "127.0.0.1:" + (cloudUp ? Cloud.Port : ClosedPort()));
+        }
+
+        private static int ClosedPort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            Cloud.Dispose();
+            try
+            {
+                Directory.Delete(Root, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+
+    public class CacheSyncTests : IClassFixture<CacheSyncFixture>
+    {
+        private static readonly string InstallerSync = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync.exe");
+        private readonly CacheSyncFixture _host;
+
+        public CacheSyncTests(CacheSyncFixture host)
+        {
+            _host = host;
+        }
+
+        [Fact]
+        public void InstallerSyncSendsTheUnsentDebitsAndReportsSuccess()
+        {
+            _host.Seed(cloudUp: true);
+
+            Assert.Equal(0, CacheSyncSite.Run(_host.Root, InstallerSync));
+
+            var debits = JArray.Parse(_host.CloudData("quotas", "debits.json"));
+            Assert.Equal(new[] { "1", "2" }, debits.Select(d => (string)d["QuotaDebitID"]).OrderBy(id => id));
+            Assert.Equal(CacheSyncSite.StrongName, ((JObject)JObject.Parse(_host.CloudData("quotas", "hosts.json"))).Properties().Single().Name);
+            var accounts = JObject.Parse(_host.CloudData("quotas", "balances.json"))["AccountsList"];
+            Assert.Equal("7", (string)accounts[0]["BalancesList"][0]["BalanceValue"]);
+            Assert.Equal("3", (string)accounts[1]["BalancesList"][0]["BalanceValue"]);
+            Assert.Equal(1, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM LastQuotaId")));
+        }
+
+        [Fact]
+        public void InstallerSyncWithTheDataCenterDownLeavesTheDebitsUnsent()
+        {
+            _host.Seed(cloudUp: false);
+
+            Assert.Equal(1, CacheSyncSite.Run(_host.Root, InstallerSync));
+
+            Assert.False(File.Exists(Path.Combine(_host.Root, "cloud", "ncws", "local", "quotas", "debits.json")));
+            Assert.Equal(2, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM QuotaDebits")));
+            Assert.Equal("0", CacheSyncSite.Scalar(_host.Root, "SELECT Value FROM Parameters WHERE Name = 'DebitID'"));
+        }
+
+        [Fact]
+        public void SyncServiceSendsTheDebitsAndMarksThemSent()
+        {
+            _host.Seed(cloudUp: true);
+
+            new SyncQuotasDebits().SendDebitsToServer();
+
+            Assert.Equal(2, JArray.Parse(_host.CloudData("quotas", "debits.json")).Count);
+            Assert.Equal("2", CacheSyncSite.Scalar(_host.Root, "SELECT Value FROM Parameters WHERE Name = 'DebitID'"));
+            Assert.Equal(0, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM QuotaDebits")));
+            // The balances the data center answered replace the cache's; bob is known there now.
+            Assert.Equal(7, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT PagesMono FROM SyncBalancesValues WHERE UserID = 100")));
+            Assert.Equal(3, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT PagesMono FROM SyncBalancesValues WHERE UserID = 101")));
+            Assert.Equal(0, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM UnsyncBalancesValues")));
+        }
+
+        [Fact]
+        public void CacheDomainsSyncFillsTheCacheFromTheServer()
+        {
+            _host.Seed(cloudUp: true);
+
+            new CacheSynchronizationManager().ExecuteSync(CacheSyncType.CacheDomains, CancellationToken.None);
+
+            Assert.Equal("LAB", CacheSyncSite.Scalar(_host.Root, "SELECT Name FROM Domains WHERE DomainID = 11"));
+            Assert.Equal(7, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT ControlIDValue FROM ControlUpdate WHERE ControlIdName = 'CacheDomains'")));
+        }
+
+        [Fact]
+        public void IntegratedDomainsSyncOnAHostThatNeverSavedThemCopiesNothing()
+        {
+            _host.Seed(cloudUp: true);
+            using (var connection = new SqlCeConnection(CacheSyncSite.HostConnectionString(_host.Root)))
+            using (var command = new SqlCeCommand("DELETE FROM Parameters WHERE ParameterName = 'IntegratedDomains'", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+
+            new SyncIntegratedDomains().GetSyncIntegratedDomains();
+
+            Assert.Equal(1, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM Domains")));
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using JalvaTec.tormeTro.Common.Metadata.General;
+using JalvaTec.tormeTro.Common.Metadata.UserImporter;
+using Group = JalvaTec.tormeTro.Common.Metadata.UserImporter.Group;
+using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Business.SendFile;
+using JalvaTec.tormeTro.Host.Business.SendFile.Files;
+using JalvaTec.tormeTro.Common.Metadata.CredentialsImporter;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAccess;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PinID;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter;
+using LdapSync.Tests;
+using Xunit;
+
+namespace Wizards.Tests
+{
+    [Collection(HostSetup.Collection)]
+    public class ImportTests
+    {
+        private const string UsersCsv = "logon;domain;name;email\n" +
+                                        "alice;EXAMPLE;Alice Able;alice@example.org\n" +
+                                        "bob;EXAMPLE;Bob Baker;bob@example.org\n";
+
+        private readonly HostSetup _host;
+
+        public ImportTests(HostSetup host)
+        {
+            _host = host;
+        }
+
+        /// <summary>
+        /// The content of a user import file (.nui), decoded as its name says.
+        /// </summary>
+        private static XElement ReadNui(string path)
+        {
+            FileASDInfo info = new FileASDInfo(Path.GetFileName(path));
+            return XElement.Parse(JalvaTec.tormeTro.Common.Metadata.General.Manager.GetDataFile(path, true, info.CompMethod, info.CryptoMethod));
+        }
+
+        private static List<string> Logons(XElement nui)
+        {
+            return nui.Descendants("User").Select(u => (string)u.Element("Logon")).OrderBy(l => l).ToList();
+        }
+
+        [Fact]
+        public void UsersCsvWritesTheUsersFileQueuesItAndReportsTheBadLine()
+        {
+            string folder = _host.ImporterFolder("Users");
+            string csv = Path.Combine(_host.Root, "users.csv");
+            File.WriteAllText(csv, UsersCsv + "carol;EXAMPLE;Carol Cole;carol at example\n");
+
+            UsersProcess process = new UsersProcess(csv, 0, 1, 2, -1, -1, 3, true, AccountsHistoryBehavior.NoHistory, -1);
+            Exception error = Assert.ThrowsAny<Exception>(() => process.Execute());
+
+            Assert.True(process.HasErrorsFile);
+            string errors = Directory.GetFiles(Path.Combine(folder, "Failed")).Single();
+            Assert.Contains(Path.GetFileName(errors), error.Message);
+            Assert.Equal("carol;EXAMPLE;Carol Cole;carol at example", File.ReadAllText(errors).Trim());
+            string nui = Directory.GetFiles(folder, "*.nui").Single();
+            Assert.Contains(ObjectToSend.CreateObjectToSend(FileTypes.Users, false).GetArrayFilesToSend(), queued => queued.EndsWith(Path.GetFileName(nui)));
+            XElement content = ReadNui(nui);
+            Assert.Equal(new[] { "alice", "bob" }, Logons(content));
+            Assert.Equal("example", (string)content.Descendants("Domain").Single().Element("DomainName"));
+            Assert.Equal("Bob Baker", (string)content.Descendants("User").Single(u => (string)u.Element("Logon") == "bob").Element("FullName"));
+        }
+
+        [Fact]
+        public void ScheduledUsersImportDueNowIsReturnedRunsAndIsNotDueAgain()
+        {
+            string folder = _host.ImporterFolder("Users");
+            File.WriteAllText(Path.Combine(folder, "users.csv"), UsersCsv);
+            // The mapper the file wizard saves: logon, domain as they are, the other columns one
+            // less than the process takes them (-1 for none).
+            new XElement("XMLSync", new XAttribute("Name", "AccountsSyncMapper"),
+                new XElement("RefreshHistoric", "NoHistory"),
+                new XElement("validFirstLine", true),
+                new XElement("Fields",
+                    Field("domainName", 1), Field("logonName", 0), Field("fullName", 1), Field("costCenterName", -1),
+                    Field("code", -1), Field("email", 2), Field("password", -1)))
+                .Save(Path.Combine(folder, "AccountsSyncMapper.asm"));
+            UserImporterSettings.IntervalType = UserImporterSettings.Type.Daily;
+            UserImporterSettings.Hour = DateTime.Today;
+            UserImporterSettings.LastExecution = DateTime.MinValue;
+            DateTime start = DateTime.Now.AddSeconds(-1);
+
+            IProcess job = Assert.Single(ScheduleProcess.GetWizardsToExecute().OfType<UsersProcess>());
+            job.Execute();
+
+            Assert.Equal(new[] { "alice", "bob" }, Logons(ReadNui(Directory.GetFiles(folder, "*.nui").Single())));
+            Assert.True(UserImporterSettings.LastExecution >= start);
+            Assert.Empty(ScheduleProcess.GetWizardsToExecute().OfType<UsersProcess>());
+        }
+
+        private static XElement Field(string name, int index)
+        {
+            return new XElement("Field", new XAttribute("Name", name), new XElement("Index", index));
+        }
+
+        [Fact]
+        public void GroupImportFromSlapdMakesTheChosenOUAGroupOfItsUsers()
+        {
+            using (Slapd slapd = new Slapd())
+            {
+                string folder = _host.ImporterFolder("Groups");
+                GroupsImporterSettings.IsFromFile = false;
+                GroupsImporterSettings.AdAccessProvider = 3;
+                GroupsImporterSettings.AdServerAddress = "127.0.0.1:" + slapd.Port;
+                GroupsImporterSettings.AdDomain = "example.org";
+                GroupsImporterSettings.AdBaseDN = Slapd.BaseDN;
+                GroupsImporterSettings.AdUser = Slapd.AdminDN;
+                GroupsImporterSettings.AdPass = Slapd.AdminPassword;
+                GroupsImporterSettings.IsToImportOUs = true;
+                GroupsImporterSettings.IsToImportADGroups = false;
+                GroupsImporterSettings.AdGroupImportUsers = true;
+                // The organizational units the wizard keeps: the group list and each one's path.
+                new List<Group> { new Group { GroupID = 1, GroupName = "Sales", DomainID = 1 } }.ToBinary(Path.Combine(folder, "GruopList.dat"));
+                new Dictionary<string, string> { { "Sales", "ou=Sales," + Slapd.BaseDN } }.ToBinary(Path.Combine(folder, "PathsDictionary.dat"));
+
+                GroupProcess process = new GroupProcess(true);
+                process.Execute();
+
+                XElement content = ReadNui(Directory.GetFiles(folder, "*.nui").Single());
+                Assert.Equal("Sales", (string)content.Descendants("Group").Single().Element("GroupName"));
+                Assert.Equal("example.org", (string)content.Descendants("Domain").Single().Element("DomainName"));
+                Assert.Equal(new[] { "alice", "bob" }, Logons(content));
+                Assert.All(content.Descendants("User"), user => Assert.Equal("1", (string)user.Element("GroupsList").Element("GroupID")));
+            }
+        }
+    
+
+        [Fact]
+        public void CardIDCsvWritesTheCardsAsQueuedCredentials()
+        {
+            string folder = _host.ImporterFolder("PhysicalAccess");
+            File.WriteAllText(Path.Combine(folder, "UsersCardsImported.csv"), "logon;domain;name;card;days\nalice;EXAMPLE;Alice Able;A1B2C3;30\n");
+
+            new CardIDProcess(folder, true, 0, 1, 2, -1, 3, -1, 4, PhysicalAccessType.Permanent, null, 0).Execute();
+
+            string nci = Directory.GetFiles(folder, "*.nci").Single();
+            Assert.Contains(ObjectToSend.CreateObjectToSend(FileTypes.Credential, false).GetArrayFilesToSend(), queued => queued.EndsWith(Path.GetFileName(nci)));
+            LogsManager file = new LogsManager(nci);
+            Assert.True(file.IsSyncPhysicalAccess);
+            Credential card = file.CredentialList.Single();
+            Assert.Equal("EXAMPLE\\alice", card.UserLogin);
+            Assert.Equal("A1B2C3", card.PhysicalAccess);
+            Assert.Equal(DateTime.Now.AddDays(30).Date, card.PhysicalAccessExpirationDate.Date);
+        }
+
+        [Fact]
+        public void PinCodeCsvWritesThePinsAndSecurePinsAndRejectsAFileWithAnEmptyPin()
+        {
+            string folder = _host.ImporterFolder("PINCodes");
+            string csv = Path.Combine(_host.Root, "pins.csv");
+            File.WriteAllText(csv, "alice;EXAMPLE;1234;987654\nbob;EXAMPLE;4321;\n");
+
+            new PinCodeProccess(csv, false, 1, 0, 2, 3).Execute();
+
+            LogsManager file = new LogsManager(Directory.GetFiles(folder, "*.nci").Single());
+            Assert.True(file.IsSyncPIN && file.IsSyncSecurePIN);
+            Assert.Equal(new[] { "1234/987654", "4321/" }, file.CredentialList.Select(c => c.CodePin + "/" + c.CodePinSecurity));
+
+            File.WriteAllText(csv, "alice;EXAMPLE;1234;1\ncarol;EXAMPLE; ;2\n");
+            Exception error = Assert.ThrowsAny<Exception>(() => new PinCodeProccess(csv, false, 1, 0, 2, 3).Execute());
+            Assert.Contains("linha: 2", error.Message);
+        }
+    }
+}
