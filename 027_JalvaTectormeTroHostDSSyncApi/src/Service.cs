@@ -7,6 +7,8 @@ using tormeTro.Host.Antares.Application.Interfaces;
 using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 using Ninject;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
+using JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces;
+using tormeTro.Host.MPS.Application.Interfaces;
 
 namespace JalvaTec.tormeTro.Host.DS.SyncApi
 {
@@ -14,6 +16,8 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
     {
         #region Attributes
         private Timer _timerAgentSdkSetup;
+
+        private Timer _timerMpsSync;
 
         private IAgentsSdkManager _agentsSdkManager;
         #endregion Attributes
@@ -60,6 +64,9 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
                 // Setup dos SDKS dos agentes uma vez a cada X horas.
                 _timerAgentSdkSetup = new Timer(AntaresAgentSdkSetup, new object(), TimeSpan.FromSeconds(10),
                     TimeSpan.FromHours(12));
+
+                // MPS sync 10 seconds after the start, then at the interval MPS sets (see MpsSync).
+                _timerMpsSync = new Timer(MpsSync, new object(), TimeSpan.FromSeconds(10), Timeout.InfiniteTimeSpan);
             }
             catch (Exception ex)
             {
@@ -88,6 +95,63 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
 
                 _timerAgentSdkSetup.Change(TimeSpan.FromHours(12), TimeSpan.FromHours(12));
             }
+        }
+
+        /// <summary>
+        /// Registers the host at MPS (a key when it has none, then its info), migrates its settings
+        /// when MPS asks for it, takes its monitoring mode and, in cloud mode, its settings, then
+        /// sends the monitored printers, then lets 075 stop or start the host's services. A local server has no MPS. The next run is
+        /// DownloadMonitorationConfigurationFromMPSInterval minutes later (60 until MPS sets it).
+        /// </summary>
+        private void MpsSync(object context)
+        {
+            try
+            {
+                if (Business.Settings.ServerType != Business.ServerSettings.ServerType.Local)
+                {
+                    var validationSync = IoC.GetInstance().Get<IValidationSyncService>();
+                    validationSync.GetHostKey();
+                    validationSync.UpdateHostInfo();
+
+                    // Resolved after GetHostKey: the clients take the key stored then.
+                    var parametersSync = IoC.GetInstance().Get<IParametersSyncService>();
+                    if (parametersSync.IsMigrationToCloudEnabled())
+                        IoC.GetInstance().Get<IMigrateToCloudService>().ExecuteMigration();
+                    parametersSync.SynchronizeHostMonitoringConfigurationMode();
+
+                    var printersSync = IoC.GetInstance().Get<IPrintersSyncService>();
+                    if (Business.Settings.HostMonitoringConfigurationMode == Business.HostMonitoringConfigurationMode.Cloud)
+                    {
+                        parametersSync.SynchronizeParameters();
+                        var credentialsSync = IoC.GetInstance().Get<ICredentialsSyncService>();
+                        credentialsSync.SynchronizeSnmpCredentials();
+                        credentialsSync.SynchronizeHttpCredentials();
+                        var automaticSearchSync = IoC.GetInstance().Get<IAutomaticSearchSyncService>();
+                        automaticSearchSync.SynchronizeBroadcastAddresses();
+                        automaticSearchSync.SynchronizetUnicastAddressRange();
+                        var eventSettingsSync = IoC.GetInstance().Get<IEventSettingsSyncService>();
+                        eventSettingsSync.SynchronizeGenericPrinterAlerts();
+                        eventSettingsSync.SynchronizeEventDiscartRules();
+                        // After the SNMP credentials: new printers get the default SNMP entry.
+                        printersSync.SynchronizePrinterMonitoringConfiguration();
+                        printersSync.SynchronizeManufacturerFilterConfiguration();
+                        printersSync.SynchronizeManufacturerMonitoringConfiguration();
+                        IoC.GetInstance().Get<IUsbMonitoringCountersSyncService>().SynchronizeUsbMonitoringModels();
+                    }
+                    printersSync.SynchronizeMonitoredPrintersWithMPS();
+                    // Last: it stops or starts the host's services by the host's status at MPS.
+                    IoC.GetInstance().Get<IHostServicesManager>().ValidateHostServices();
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex.Message);
+            }
+
+            int minutes;
+            if (!int.TryParse(Business.Parameters.Get("DownloadMonitorationConfigurationFromMPSInterval"), out minutes) || minutes <= 0)
+                minutes = 60;
+            _timerMpsSync.Change(TimeSpan.FromMinutes(minutes), Timeout.InfiniteTimeSpan);
         }
 
         protected override void Dispose(bool disposing)

@@ -464,6 +464,26 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.IoC
             _kernel.Bind<IPdfConverter>().To<global::tormeTro.Host.Infra.Framework.PDF.PdfConverter>();
 
             _kernel.Bind<IValidationDataCenterService>().To<ValidationDataCenterService>();
+            _kernel.Bind<IPrintersDataCenterService>().To<PrintersDataCenterService>();
+            _kernel.Bind<ICredentialsDataCenterService>().To<CredentialsDataCenterService>();
+            _kernel.Bind<IAutomaticSearchDataCenterService>().To<AutomaticSearchDataCenterService>();
+            _kernel.Bind<IEventSettingsDataCenterService>().To<EventSettingsDataCenterService>();
+            _kernel.Bind<IParametersDataCenterService>().To<ParametersDataCenterService>();
+            _kernel.Bind<IUsbMonitoringCountersDataCenterService>().To<UsbMonitoringCountersDataCenterService>();
+            // The host key is read when the service is resolved, like the per-host API clients'.
+            _kernel.Bind<IMigrateToCloudDataCenterService>().To<MigrateToCloudDataCenterService>()
+                .WithConstructorArgument("printHostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+
+            // The MPS sync services over them. Fully qualified because the 360 sync services use
+            // some of the same names.
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IValidationSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.ValidationSyncService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IParametersSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.ParametersSyncService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IMigrateToCloudService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.MigrateToCloudService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.ICredentialsSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.CredentialsSyncService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IAutomaticSearchSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.AutomaticSearchSyncService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IEventSettingsSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.EventSettingsSyncService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IPrintersSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.PrintersSyncService>();
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces.IUsbMonitoringCountersSyncService>().To<JalvaTec.tormeTro.Host.MPS.Application.Sync.UsbMonitoringCountersSyncService>();
             _kernel.Bind<IServicesManager>().To<ServicesManager>();
 
             _kernel.Bind<IHostServicesManager>().To<HostServicesManager>();
@@ -473,13 +493,50 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.IoC
 
         private static void ConfigureHostMpsServer(ServerSettings serverSettings)
         {
-            // Both clients for this server take only the address, with no enterprise key.
+            // The clients append "/PrintHosts/api/..." to the address, which BuildUri ends with "/".
+            var mpsServerAddress = serverSettings.AgentsAPIMPSServerAddress.TrimEnd('/');
+            // These two clients take only the address, with no enterprise key.
             _kernel.Bind<PrintHostsApi>().ToSelf()
-                .WithConstructorArgument("serverAddress",serverSettings.AgentsAPIMPSServerAddress);
+                .WithConstructorArgument("serverAddress",mpsServerAddress);
                 
             _kernel.Bind<StatusApi>().ToSelf()
                 .WithConstructorArgument("serverAddress",
-                    serverSettings.AgentsAPIMPSServerAddress);
+                    mpsServerAddress);
+            // The per-host clients also take the host key, read when each client is resolved: the
+            // validation sync stores a key when the host has none.
+            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.PrintersApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<MonitoringBrandsApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<BrandsSuppliesMonitoringApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<SnmpCommunitiesApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<HttpAuthenticationsApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<BroadcastAddressesApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<UnicastAddressesApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<GenericEventsApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<EventsDiscartRulesApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<ConfigurationsApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
+            _kernel.Bind<UsbMonitoringCountersApi>().ToSelf()
+                .WithConstructorArgument("serverAddress", mpsServerAddress)
+                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
         }
 
         private static void ConfigureLdapSync(ServerSettings serverSettings)

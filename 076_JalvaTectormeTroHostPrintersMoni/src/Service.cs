@@ -48,6 +48,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         private BA.CustonMonitorationRules _custonMonitorationRules;
         private bool _countersSuppliesMonitorEnabled;
         private global::tormeTro.Host.Antares.Application.Interfaces.IAgentsSdkManager _agentsSdkManager;
+        private readonly JalvaTec.tormeTro.Host.Business.Integrations.IntegrationsRunner _integrationsRunner = new JalvaTec.tormeTro.Host.Business.Integrations.IntegrationsRunner();
 
         #endregion
 
@@ -81,6 +82,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
                 _agentsSdkManager = new global::tormeTro.Host.Antares.Application.Agents.AgentsSdkManager(null);
                 // First run after 10 seconds, then every 12 hours.
                 this._timerAgentSdkSetup = new Timer(new TimerCallback(AntaresAgentSdkSetup), new object(), TimeSpan.FromSeconds(10), TimeSpan.FromHours(12));
+                _integrationsRunner.Start();
             }
             catch (Exception ex)
             {
@@ -111,6 +113,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         protected override void OnStop()
         {
             // Clean
+            _integrationsRunner.Stop();
             if (this._timerRefreshPrintersDevicesList != null)
             {
                 _timerRefreshPrintersDevicesList.Dispose();

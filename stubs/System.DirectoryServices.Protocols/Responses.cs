@@ -108,6 +108,16 @@ namespace System.DirectoryServices.Protocols
             }
         }
 
+        /// <summary>
+        /// Whether the entry has an attribute named <paramref name="attributeName"/> (ignoring case).
+        /// </summary>
+        public bool Contains(string attributeName)
+        {
+            if (attributeName == null)
+                throw new ArgumentNullException("attributeName");
+            return Dictionary.Contains(attributeName.ToLowerInvariant());
+        }
+
         internal void Add(DirectoryAttribute attribute)
         {
             Dictionary[attribute.Name.ToLowerInvariant()] = attribute;

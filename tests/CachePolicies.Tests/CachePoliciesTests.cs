@@ -1,5 +1,9 @@
+using System.IO;
+using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings.DatabaseSettingsModule;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using tormeTro.Host.Infra.Settings.Api;
+using tormeTro.Host.Infra.Settings.Api.Models;
 using Xunit;
 
 namespace CachePolicies.Tests
@@ -83,6 +87,16 @@ namespace CachePolicies.Tests
             Assert.Equal("quotasExceeded", (string)result["jobAuthorizationStatus"]);
             Assert.Equal("denied", (string)result["jobAuthorizationList"][0]["policyAllowance"]);
             Assert.Equal(before, _host.CorporativePages(100));
+        }
+
+        [Fact]
+        public void AJoiningHostReadsTheInstallSettingsThroughTheSettingsApi()
+        {
+            HostInstallSettingsModel settings = new HostSettingsApi("localhost").GetHostSettings();
+
+            Assert.Equal(Path.Combine(_host.Root, "work"), settings.Workfolder);
+            Assert.Equal(((int)DatabaseSettings.HostCacheDatabaseProviderType).ToString(), settings.CacheDatabaseProviderType);
+            Assert.Contains("tormeTroHostCache.sdf", settings.CacheConnectionString);
         }
     }
 }

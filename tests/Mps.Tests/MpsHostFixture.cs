@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using CloudServices;
 using JalvaTec.Core.Win32;
+using JalvaTec.tormeTro.Host.Business;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -40,6 +41,12 @@ namespace Mps.Tests
             Cloud = new CloudServer(Path.Combine(Folder, "cloud"));
             Cloud.Start(0);
             ServerAddress = Cloud.BaseAddress.TrimEnd('/');
+
+            // A cloud server at the stand-in, where the IoC container (030) points the MPS clients.
+            Parameters.Set("ServerType", "2");
+            Parameters.Set("OtherAddressCloud", new Uri(Cloud.BaseAddress).Authority);
+            Parameters.Set("IsDatacenterJalvaTecCloud", "False");
+            Parameters.Set("IsUseHTTPSCloud", "False");
         }
 
         /// <summary>

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
-using JalvaTec.tormeTro.Host.MPS.Application.Sync;
+using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
+using JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces;
 using JalvaTec.tormeTro.Host.MPS.Domain.Exceptions;
-using JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi;
-using JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -34,7 +33,6 @@ namespace Mps.Tests
         public void SyncFillsPrintersSnmpEntriesAndDiscardRulesFromMps()
         {
             const string key = "printers-host";
-            string server = _host.ServerAddress;
             _host.WriteMps(new { EnterpriseKey = "EK-PRINTERS" }, "print-hosts", key, "host.json");
             _host.WriteMps(new[] { new { SnmpName = "Office", TimeoutValue = 3, RetriesNumber = 2, IsSNMPVersion3 = false, ReadingCommunity = "office-ro", WritingCommunity = "office-rw" } },
                 "print-hosts", key, "snmp-communities.json");
@@ -46,10 +44,10 @@ namespace Mps.Tests
                 SerialNumbersToIgnore = new object[0]
             }, "print-hosts", key, "printers.json");
 
-            new CredentialsSyncService(new CredentialsDataCenterService(new SnmpCommunitiesApi(server, key), new HttpAuthenticationsApi(server, key)))
-                .SynchronizeSnmpCredentials();
-            new PrintersSyncService(new PrintersDataCenterService(new PrintersApi(server, key), new MonitoringBrandsApi(server, key), new BrandsSuppliesMonitoringApi(server, key)))
-                .SynchronizePrinterMonitoringConfiguration();
+            Settings.MPSHostKey = key;
+
+            IoC.GetInstance().Get<ICredentialsSyncService>().SynchronizeSnmpCredentials();
+            IoC.GetInstance().Get<IPrintersSyncService>().SynchronizePrinterMonitoringConfiguration();
 
             SnmpEntry office = SnmpEntry.GetAllEntries().Single();
             Assert.Equal(new object[] { "Office", "office-ro", "office-rw" }, new object[] { office.Name, office.CommunityRead, office.CommunityWrite });
@@ -69,7 +67,7 @@ namespace Mps.Tests
         public void UnknownHostKeyIsRefused()
         {
             _host.WriteMps(new { EnterpriseKey = "EK-VALID" }, "print-hosts", "known-host", "host.json");
-            var validation = new ValidationSyncService(new ValidationDataCenterService(new PrintHostsApi(_host.ServerAddress), new StatusApi(_host.ServerAddress)));
+            var validation = IoC.GetInstance().Get<IValidationSyncService>();
 
             Assert.True(validation.ValidateHostKey("known-host", "EK-VALID"));
             var refused = Assert.Throws<MPSValidationException>(() => validation.ValidateHostKey("unknown-host", "EK-VALID"));
@@ -95,9 +93,9 @@ namespace Mps.Tests
                 Configuration("DALVALIN_AGENT_TENANT_ID", "tenant"),
                 Configuration("NOT_A_HOST_PARAMETER", "x")
             }, "print-hosts", key, "configurations.json");
-            var parametersDataCenter = new ParametersDataCenterService(new ConfigurationsApi(_host.ServerAddress, key));
+            Settings.MPSHostKey = key;
 
-            new ParametersSyncService(parametersDataCenter).SynchronizeParameters();
+            IoC.GetInstance().Get<IParametersSyncService>().SynchronizeParameters();
 
             Assert.Equal("02:15", Parameters.Get("SendInterval"));
             Assert.Equal("90", Parameters.Get("SendHostMonitorationInfoToMPSInterval"));
@@ -105,7 +103,7 @@ namespace Mps.Tests
             Assert.Equal("true", Parameters.Get("EventsMonitorEnabled"));
             Assert.Null(Parameters.Get("NOT_A_HOST_PARAMETER"));
 
-            new MigrateToCloudService(parametersDataCenter, new MigrateToCloudDataCenterService(new PrintHostsApi(_host.ServerAddress), key)).ExecuteMigration();
+            IoC.GetInstance().Get<IMigrateToCloudService>().ExecuteMigration();
 
             Dictionary<string, string> sent = JObject.Parse(_host.ReadMps("print-hosts", key, "migrated.json"))["configurations"]
                 .ToDictionary(c => (string)c["printHostConfigurationKey"], c => (string)c["printHostConfigurationValue"]);

@@ -10,11 +10,11 @@ namespace SyncApi.Tests
 {
     /// <summary>
     /// The installation the host parts read, made once per test run: a registry (kept in files by
-    /// Mono) naming the work folder, the install path and the SQL CE provider, and there a SQL CE
-    /// host database made by the setup stand-in, with the server set to Local on a closed loopback
+    /// Mono) naming the work folder, the install path and the SQL CE provider, and there the SQL CE
+    /// databases made by the setup stand-in, with the server set to Local on a closed loopback
     /// port, so nothing the parts call leaves this machine.
     /// </summary>
-    public sealed class HostSetup
+    public sealed class HostSetup : IDisposable
     {
         public const string Collection = "Host installation";
 
@@ -31,13 +31,28 @@ namespace SyncApi.Tests
 
             LocalServerAddress = "127.0.0.1:" + FreePort();
             Setup.Installation.Install(Root, Path.Combine(Root, "work"), "tormeTroHost.sdf");
+            // ServerType 1 (Local) as its number: Host.Business reads the number, 023 parses either.
             SetParameters("Data Source=" + Path.Combine(Root, "tormeTroHost.sdf") + ";Password=",
-                Tuple.Create("ServerType", "Local"), Tuple.Create("LocalTormeTroServerAddress", LocalServerAddress));
+                Tuple.Create("ServerType", "1"), Tuple.Create("LocalTormeTroServerAddress", LocalServerAddress));
+            // Then the cache, 360 and LDAP-sync cache databases the service also opens (the 360
+            // update reads the server settings set above).
+            Setup.Installation.Install(Root, Path.Combine(Root, "work"));
         }
 
         public string Root { get; private set; }
 
         public string LocalServerAddress { get; private set; }
+
+        public void Dispose()
+        {
+            try
+            {
+                Directory.Delete(Root, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
 
         public static int FreePort()
         {

@@ -1,5 +1,5 @@
 // Makes the installation the Sync API (027) reads, for a run from the README: the registry values
-// the setup writes (kept in files under MONO_REGISTRY_PATH) and a SQL CE host database made by the
+// the setup writes (kept in files under MONO_REGISTRY_PATH) and the SQL CE databases made by the
 // setup stand-in (stubs/Setup, built), with the server set to Local at 127.0.0.1 so nothing is
 // called outside this machine. Run from the repository root:
 //   csharp -r:stubs/Setup/bin/Debug/net48/Setup.exe -r:stubs/System.Data.SqlServerCe/bin/Debug/net48/System.Data.SqlServerCe.dll -r:/usr/lib/mono/4.5/Mono.Data.Sqlite.dll tests/SyncApi.Tests/host-setup.csx
@@ -22,7 +22,7 @@ if (!File.Exists(Path.Combine(home, "tormeTroHost.sdf")))
     using (var connection = new SqlCeConnection(connectionString))
     {
         connection.Open();
-        foreach (var parameter in new[] { new[] { "ServerType", "Local" }, new[] { "LocalTormeTroServerAddress", "127.0.0.1" } })
+        foreach (var parameter in new[] { new[] { "ServerType", "1" }, new[] { "LocalTormeTroServerAddress", "127.0.0.1" } })
         {
             var command = new SqlCeCommand("INSERT INTO Parameters (ParameterName, ParameterValue) VALUES (@name, @value)", connection);
             command.Parameters.AddWithValue("@name", parameter[0]);
@@ -31,4 +31,7 @@ if (!File.Exists(Path.Combine(home, "tormeTroHost.sdf")))
         }
     }
 }
+// Then the cache, 360 and LDAP-sync cache databases the service also opens (the 360 update reads
+// the server settings set above).
+Setup.Installation.Install(home, Path.Combine(home, "work"));
 Console.WriteLine("Host installation in " + home);

@@ -50,25 +50,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter
         private Button btnOK;
 
         /// <summary>
-        /// Initializes the form to show and change an existing entry.
-        /// </summary>
-        public FormAddSnmpEntries(SnmpEntry snmp)
-        {
-            this.InitializeComponent();
-            this.LoadResourcesHelper();
-
-            this._isEdit = true;
-            this._snmp = snmp;
-
-            this.Text = "tormeTro Host - " + ResourceHelper.GetString("SnmpEntryProperties");
-            this.lblInfo.Text = ResourceHelper.GetString("VerifyEntrySnmpInformations");
-            this.btnAdd.Text = ResourceHelper.GetString("Ok");
-            // A click closes the dialog with OK once the entry is saved.
-            this.btnAdd.DialogResult = DialogResult.OK;
-            this.btnOK.Visible = false;
-        }
-
-        /// <summary>
         /// Initializes the form.
         /// </summary>
         public FormAddSnmpEntries()

@@ -9,6 +9,12 @@ namespace JalvaTec.Core.Win32
     public static class Registry
     {
         /// <summary>
+        /// One lock for every read and write: Mono keeps the registry in files (MONO_REGISTRY_PATH),
+        /// which give wrong values when several threads read and write at once.
+        /// </summary>
+        private static readonly object Sync = new object();
+
+        /// <summary>
         /// Reads a value in the registry view of the running process.
         /// </summary>
         /// <returns>The value as text, or <paramref name="defaultValue"/> when the key or value is missing.</returns>
@@ -43,6 +49,7 @@ namespace JalvaTec.Core.Win32
 
         private static string Read(RegistryRoot root, RegistryView view, string key, string name, string defaultValue)
         {
+            lock (Sync)
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(ToHive(root), view))
             using (RegistryKey subKey = baseKey.OpenSubKey(key))
             {
@@ -53,6 +60,7 @@ namespace JalvaTec.Core.Win32
 
         private static void Write(RegistryRoot root, RegistryView view, string key, string name, object value)
         {
+            lock (Sync)
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(ToHive(root), view))
             using (RegistryKey subKey = baseKey.CreateSubKey(key))
             {

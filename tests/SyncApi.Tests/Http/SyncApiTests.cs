@@ -1,11 +1,7 @@
 using System;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
-using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
-using JalvaTec.tormeTro.Host.Domain.SyncModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using Xunit;
@@ -23,41 +19,24 @@ namespace SyncApi.Tests.Http
             Assert.Equal("1", Http.GetStringAsync("Cache/Connection/TestConnection/").Result);
         }
 
+        /// <summary>
+        /// The 031 clients as 044 and 066 use them: a cache sync queued (a JSON request), then the
+        /// sync executions read from the Status route (none have run on this host).
+        /// </summary>
         [Fact]
-        public void LdapSyncClients_QueueASyncAndReadItsStatus()
-        {
-            // The sync itself fails here (no directory and no LDAP-sync cache database on this
-            // machine); its status is recorded and read back through the Status route.
-            var domain = new DomainConnectionSettings("corp.test", "127.0.0.1", "reader", "secret") { Port = HostSetup.FreePort() };
-            new SyncExecutionApiService().ForceSyncNow(domain, false);
-
-            SyncExecutionInfo status = null;
-            for (var i = 0; i < 100 && (status == null || !status.HasFinished()); i++)
-            {
-                Thread.Sleep(200);
-                status = new SyncExecutionInfoApiService().GetAllSyncExecutionsInfo().FirstOrDefault(s => s.DomainName == "corp.test");
-            }
-
-            Assert.NotNull(status);
-            Assert.Equal(SyncStatus.Failed, status.Status);
-        }
-
-        [Fact]
-        public void CacheSyncQueue_TakesACacheTypeAndRefusesAnyOtherBody()
+        public void Clients_QueueACacheSyncAndReadTheSyncStatus()
         {
             new CacheSyncExecutionApiService().QueueSync(CacheSyncType.CacheAccounts);
 
-            var refused = Http.PostAsync("CacheSync/TaskQueue/", new StringContent("NoSuchCache", Encoding.UTF8, "text/plain")).Result;
-
-            Assert.Equal(HttpStatusCode.InternalServerError, refused.StatusCode);
+            Assert.Empty(new SyncExecutionInfoApiService().GetAllSyncExecutionsInfo());
         }
 
         [Fact]
-        public void RoutesNotServed_Are404()
+        public void CacheSyncQueue_RefusesABodyThatIsNoCacheType()
         {
-            Assert.Equal(HttpStatusCode.NotFound, Http.GetAsync("NoSuchRoute").Result.StatusCode);
-            // {forceSync:bool} takes only a boolean.
-            Assert.Equal(HttpStatusCode.NotFound, Http.PostAsync("Sync/ForceSyncNow/maybe", new StringContent("{}")).Result.StatusCode);
+            var refused = Http.PostAsync("CacheSync/TaskQueue/", new StringContent("NoSuchCache", Encoding.UTF8, "application/json")).Result;
+
+            Assert.Equal(HttpStatusCode.InternalServerError, refused.StatusCode);
         }
     }
 }

@@ -28,8 +28,10 @@ namespace tormeTro.Host.Administration.ContractManager
 			try
 			{
 				string[] arguments = File.ReadAllText("/proc/" + processId + "/cmdline").Split('\0');
-				// The runtime's own options come first; the first argument naming an assembly is
-				// the program.
+				// Only the runtime's processes (not a shell or xvfb-run naming the program); its own
+				// options come first, and the first argument naming an assembly is the program.
+				if (!Path.GetFileName(arguments[0]).StartsWith("mono", StringComparison.Ordinal))
+					return false;
 				string program = arguments.Skip(1).FirstOrDefault(a => a.EndsWith(".exe", StringComparison.OrdinalIgnoreCase));
 				return program != null && string.Equals(Path.GetFileName(program), exe, StringComparison.OrdinalIgnoreCase);
 			}
