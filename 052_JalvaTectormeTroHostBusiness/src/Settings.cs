@@ -304,9 +304,13 @@ namespace JalvaTec.tormeTro.Host.Business
             set { Set("MPSEnterpriseKey", value); }
         }
 
+        /// <summary>
+        /// Last ID given to a printer added by hand to the contracts; they count on from 1,000,000,
+        /// so they stay apart from the host's printer IDs that the contracts keep beside them.
+        /// </summary>
         public static int ContractsPrintersLastID
         {
-            get { return GetInt("ContractsPrintersLastID", 0); }
+            get { return GetInt("ContractsPrintersLastID", 1000000); }
             set { Set("ContractsPrintersLastID", value.ToString()); }
         }
 

@@ -10,7 +10,6 @@ using JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule;
 using JalvaTec.tormeTro.Host._360.Domain.SettingsModule;
 using JalvaTec.tormeTro.Host._360.Domain.ServerSyncModule;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings.DatabaseSettingsModule;
-using Newtonsoft.Json.Linq;
 using Ninject;
 using Xunit;
 
@@ -18,7 +17,8 @@ namespace Host360.Tests
 {
     /// <summary>
     /// The 360 jobs through the product's services against the cloud stand-in: registration and
-    /// token, the full and the incremental sync into the Host 360 database, and a refused token.
+    /// token, a refused token, and the stored server settings. The full and the incremental sync
+    /// run through 027's route in tests/SyncApi.Tests.
     /// </summary>
     public class Host360SyncTests : IDisposable
     {
@@ -48,62 +48,6 @@ namespace Host360.Tests
                         values.Add(Convert.ToString(reader.GetValue(0), CultureInfo.InvariantCulture));
                 return values.ToArray();
             }
-        }
-
-        /// <summary>
-        /// The server removes bob: he comes back among the changes, marked removed.
-        /// </summary>
-        private void RemoveBobOnTheServer()
-        {
-            string file = Path.Combine(_env.EnterpriseFolder, "odata", "v1", "users.json");
-            JArray users = JArray.Parse(File.ReadAllText(file));
-            JObject bob = users.OfType<JObject>().Single(u => (string)u["LogonName"] == "bob");
-            bob["Removed"] = true;
-            bob["UpdatedDate"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
-            File.WriteAllText(file, users.ToString());
-        }
-
-        /// <summary>
-        /// What the sync manager (024) does for one run: register and get a token, record the run,
-        /// clear the cache for a full run, sync the objects, record the outcome.
-        /// </summary>
-        private _360SyncExecutionInfo RunSync(bool full)
-        {
-            var info = full ? _360SyncExecutionInfo.StartFullSync() : _360SyncExecutionInfo.StartIncrementalSync();
-            SyncService.SaveSyncExecutionInfo(info);
-            if (full)
-            {
-                info.ChangeCurrentStep(_360SyncStep.ResettingDB);
-                SyncService.ResetCache(true);
-            }
-            Identity.RegisterHost();
-            Identity.CreateToken();
-            SyncService.Sync360Objects(info);
-            info.Succeed();
-            SyncService.SaveSyncExecutionInfo(info);
-            return info;
-        }
-
-        [Fact]
-        public void FullSyncFillsTheCacheAndAnIncrementalSyncRemovesWhatTheServerRemoved()
-        {
-            RunSync(full: true);
-
-            Assert.Equal(new[] { "CORP" }, Column("SELECT Name FROM UserDomains"));
-            Assert.Equal(new[] { "FIN" }, Column("SELECT Code FROM Accounts"));
-            Assert.Equal(new[] { "alice", "bob" }, Column("SELECT LogonName FROM Users ORDER BY LogonName"));
-            Assert.Equal(new[] { "SN-0001" }, Column("SELECT SerialNumber FROM Printers"));
-            Assert.Equal(new[] { "No colour" }, Column("SELECT Name FROM Policies"));
-            Assert.Equal(new[] { "1" }, Column("SELECT COUNT(*) FROM PolicyMembers"));
-            Assert.Equal(new[] { ((int)_360SyncStatus.Success).ToString() }, Column("SELECT Status FROM SyncExecutionInfo"));
-
-            RemoveBobOnTheServer();
-            RunSync(full: false);
-
-            Assert.Equal(new[] { "alice" }, Column("SELECT LogonName FROM Users"));
-            Assert.Equal(new[] { "SN-0001" }, Column("SELECT SerialNumber FROM Printers"));
-            // The incremental run asked only for the users changed since the full run.
-            Assert.Contains(_env.Cloud.Received, r => r.Path.EndsWith("odata/v1/users") && !r.Query["$filter"].Contains("0001-01-01"));
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using Antares.Tests;
-using JalvaTec.Core.Win32;
 using JalvaTec.tormeTro.Host.Business;
 using tormeTro.Host.Application.Recovery;
 using Xunit;
@@ -14,18 +13,12 @@ namespace HostServices.Tests
         private static string HostDatabase => "Data Source=" + Path.Combine(HostEnvironment.Init(), "install", "tormeTroHost.sdf");
 
         /// <summary>
-        /// The cache database beside the host one, with the parameters table its recovery reads
-        /// (the DB manager's cache create script is not in the repository yet).
+        /// The cache database beside the host one, which the recovery reads its parameters from,
+        /// made by the setup stand-in from the DB manager's create script.
         /// </summary>
         private static void CreateCacheDatabase()
         {
-            string file = Path.Combine(HostEnvironment.Init(), "install", "tormeTroHostCache.sdf");
-            Registry.Write(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "CacheDataProviderType", "1");
-            if (File.Exists(file))
-                return;
-            using (var engine = new SqlCeEngine("Data Source=" + file))
-                engine.CreateDatabase();
-            Execute("Data Source=" + file, "CREATE TABLE [Parameters] ([ParameterId] INT IDENTITY(1,1) PRIMARY KEY NOT NULL, [Name] NVARCHAR(255) NOT NULL, [Value] NVARCHAR(4000) NULL)");
+            Setup.Installation.Install(Path.Combine(HostEnvironment.Init(), "install"), HostEnvironment.WorkFolder, "tormeTroHostCache.sdf");
         }
 
         private static void Execute(string connectionString, params string[] statements)

@@ -1,8 +1,7 @@
 using System;
 using System.Data.SqlServerCe;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using CloudServices;
 using JalvaTec.Core.Win32;
 using Xunit;
 
@@ -11,14 +10,16 @@ namespace SyncApi.Tests
     /// <summary>
     /// The installation the host parts read, made once per test run: a registry (kept in files by
     /// Mono) naming the work folder, the install path and the SQL CE provider, and there the SQL CE
-    /// databases made by the setup stand-in, with the server set to Local on a closed loopback
-    /// port, so nothing the parts call leaves this machine.
+    /// databases made by the setup stand-in, with the server set to Cloud at the cloud stand-in on
+    /// loopback, serving its sample 360 enterprise, so nothing the parts call leaves this machine.
     /// </summary>
     public sealed class HostSetup : IDisposable
     {
         public const string Collection = "Host installation";
 
         private const string HostKey = @"SOFTWARE\JalvaTec\tormeTro\Host";
+
+        public const string EnterpriseKey = "demo-enterprise-360";
 
         public HostSetup()
         {
@@ -29,11 +30,26 @@ namespace SyncApi.Tests
             Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", Root);
             Registry.Write(RegistryRoot.LocalMachine, HostKey, "DataProviderType", "1");
 
-            LocalServerAddress = "127.0.0.1:" + FreePort();
+            // The stand-in's sample enterprise: a domain, an account, two users, a printer, a policy.
+            string sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cloud", "360", EnterpriseKey);
+            foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(Root, "cloud", "360", EnterpriseKey, file.Substring(sample.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            // The same enterprise at the data center's cache services, for the sync's legacy steps.
+            Directory.CreateDirectory(Path.Combine(Root, "cloud", "ncws", EnterpriseKey));
+            Cloud = new CloudServer(Path.Combine(Root, "cloud"));
+            Cloud.Start(0);
+
             Setup.Installation.Install(Root, Path.Combine(Root, "work"), "tormeTroHost.sdf");
-            // ServerType 1 (Local) as its number: Host.Business reads the number, 023 parses either.
+            // ServerType 2 (Cloud) as its number: Host.Business reads the number, 023 parses either.
+            // Every cloud address is the stand-in, over http; the agents kit stays off.
             SetParameters("Data Source=" + Path.Combine(Root, "tormeTroHost.sdf") + ";Password=",
-                Tuple.Create("ServerType", "1"), Tuple.Create("LocalTormeTroServerAddress", LocalServerAddress));
+                Tuple.Create("ServerType", "2"), Tuple.Create("OtherAddressCloud", "127.0.0.1:" + Cloud.Port),
+                Tuple.Create("IsDatacenterJalvaTecCloud", "False"), Tuple.Create("IsUseHTTPSCloud", "False"),
+                Tuple.Create("EnterpriseKeyCloud", EnterpriseKey), Tuple.Create("SmartAgentEnabled", "False"));
             // Then the cache, 360 and LDAP-sync cache databases the service also opens (the 360
             // update reads the server settings set above).
             Setup.Installation.Install(Root, Path.Combine(Root, "work"));
@@ -41,10 +57,11 @@ namespace SyncApi.Tests
 
         public string Root { get; private set; }
 
-        public string LocalServerAddress { get; private set; }
+        public CloudServer Cloud { get; private set; }
 
         public void Dispose()
         {
+            Cloud.Dispose();
             try
             {
                 Directory.Delete(Root, true);
@@ -52,15 +69,6 @@ namespace SyncApi.Tests
             catch (IOException)
             {
             }
-        }
-
-        public static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>

@@ -26,8 +26,8 @@ namespace SyncApi.Tests
             var ioc = IoC.GetInstance();
             var configuration = ioc.Get<IServerConfigurationService>();
 
-            Assert.Equal(ServerType.Local, configuration.GetServerType());
-            Assert.Equal("http://" + _host.LocalServerAddress + "/", configuration.GetServerSettings().SyncHostAPI360ServerAddress);
+            Assert.Equal(ServerType.Cloud, configuration.GetServerType());
+            Assert.Equal(_host.Cloud.BaseAddress, configuration.GetServerSettings().SyncHostAPI360ServerAddress);
             // What the Sync API service and its modules take from the kernel.
             Assert.NotNull(ioc.Get<IAgentsSdkManager>());
             Assert.NotNull(ioc.Get<ILdapSynchronizationManager>());

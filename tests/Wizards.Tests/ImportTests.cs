@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.UserImporter;
@@ -150,6 +151,28 @@ namespace Wizards.Tests
             Assert.Equal("EXAMPLE\\alice", card.UserLogin);
             Assert.Equal("A1B2C3", card.PhysicalAccess);
             Assert.Equal(DateTime.Now.AddDays(30).Date, card.PhysicalAccessExpirationDate.Date);
+        }
+
+        [Fact]
+        public void CardIDWizardOpensFromItsProcessAsTheConsoleOpensIt()
+        {
+            FormWizardCardIDImporter shown = null;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    shown = Application.OpenForms.OfType<FormWizardCardIDImporter>().FirstOrDefault(f => f.Visible);
+                    if (shown != null)
+                    {
+                        timer.Stop();
+                        shown.Close();
+                    }
+                };
+                timer.Start();
+                new CardIDProcess().ShowDialog();
+            }
+
+            Assert.NotNull(shown);
         }
 
         [Fact]
