@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using JalvaTec.Core.Components.UI.WizardControl;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
-using JalvaTec.tormeTro.Host.Business.SendFile;
 using JalvaTec.tormeTro.Host.Business.SendFile.Files;
 using Group = JalvaTec.tormeTro.Common.Metadata.UserImporter.Group;
 
@@ -19,70 +18,40 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
     /// </summary>
     public class GroupImporterWizard : ImporterWizardForm
     {
-        private static readonly int[] Providers =
-        {
-            (int)UserImporterSettings.ActiveDirectoryAccessProvider.ActiveDirectoryFrameworkAccess,
-            (int)UserImporterSettings.ActiveDirectoryAccessProvider.OpenLDAPProtocolAccess
-        };
-
         private readonly string _groupsFolder = Settings.WorkFolder + "\\Importer\\Groups";
-        private readonly RadioButton[] rbSource;
-        private readonly TextBox txtFilePath;
-        private readonly CheckBox chkFirstLine, chkFileUsers;
-        private readonly DataGridView grdFile;
+        private readonly CheckBox chkFileUsers;
         private readonly ComboBox cboGroup, cboLogin, cboDomain, cboFullName, cboEmail;
-        private readonly ComboBox cboProvider;
+        private readonly DirectoryFields _directory;
         private readonly CheckBox chkADGroups, chkEmptyGroups, chkOUs, chkDirectoryUsers;
-        private readonly TextBox txtServer, txtDomain, txtBaseDN, txtUser, txtPassword, txtOUs;
+        private readonly TextBox txtOUs;
         private readonly ScheduleFields _schedule;
-        private UsersImporter.IntermediateStep1 _intermediateStep1;
-        private UsersImporter.IntermediateStep2 _fileStep;
 
         public GroupImporterWizard()
             : base("GroupImporterWizard", "WelcomeGroupImporterWizard", "WizardGroupImporter")
         {
-            IntermediateStep source = AddPage("ImportSource", "SelectImportSource");
-            rbSource = AddOptions(source, "FromFile", "FromDomainController");
+            AddSourcePage(GroupsImporterSettings.IsFromFile);
 
-            IntermediateStep file = AddPage("SelectionTheFile", "SelectFileGroups");
-            txtFilePath = AddFile(file, "File");
-
-            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
-            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
-            grdFile = AddPreview(columns);
-            cboGroup = AddCombo(columns, "TablePropertyGroupName");
-            cboLogin = AddCombo(columns, "LogonName");
-            cboDomain = AddCombo(columns, "DomainName");
-            cboFullName = AddCombo(columns, "FullName");
-            cboEmail = AddCombo(columns, "Email");
+            IntermediateStep columns = AddFilePages("SelectFileGroups", out _);
+            cboGroup = AddColumn(columns, "TablePropertyGroupName");
+            cboLogin = AddOptionalColumn(columns, "LogonName");
+            cboDomain = AddOptionalColumn(columns, "DomainName");
+            cboFullName = AddOptionalColumn(columns, "FullName");
+            cboEmail = AddOptionalColumn(columns, "Email");
             chkFileUsers = AddCheck(columns, "ImportUsers");
-            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
 
-            IntermediateStep directory = AddPage("DomainController", "InformDomainControllerData");
-            cboProvider = AddCombo(directory, "AccessProvider", "Active Directory", "OpenLDAP");
-            txtServer = AddText(directory, "ServerAddress");
-            txtDomain = AddText(directory, "Domain");
-            txtBaseDN = AddText(directory, "BaseDN");
-            txtUser = AddText(directory, "User");
-            txtPassword = AddPassword(directory, "Password");
-            chkADGroups = AddCheck(directory, "ImportDomainGroups");
-            chkEmptyGroups = AddCheck(directory, "IncludeEmptyGroups");
-            chkOUs = AddCheck(directory, "ImportOUsAsGroups");
-            txtOUs = AddField(directory, "OUs", new TextBox { Multiline = true, Height = 48, ScrollBars = ScrollBars.Vertical });
-            chkDirectoryUsers = AddCheck(directory, "ImportUsers");
+            _directory = AddDirectoryPage();
+            chkADGroups = AddCheck(_directory.Page, "ImportDomainGroups");
+            chkEmptyGroups = AddCheck(_directory.Page, "IncludeEmptyGroups");
+            chkOUs = AddCheck(_directory.Page, "ImportOUsAsGroups");
+            txtOUs = AddField(_directory.Page, "OUs", new TextBox { Multiline = true, Height = 48, ScrollBars = ScrollBars.Vertical });
+            chkDirectoryUsers = AddCheck(_directory.Page, "ImportUsers");
 
-            IntermediateStep schedule = AddPage("Schedule", "ConfigureImportSchedule");
-            _schedule = AddSchedule(schedule);
+            _schedule = AddSchedulePage();
 
-            rbSource[1].Checked = !GroupsImporterSettings.IsFromFile;
             chkFirstLine.Checked = GroupsImporterSettings.GroupFirstColumnIsName;
             chkFileUsers.Checked = GroupsImporterSettings.IsToImporterUsers;
-            cboProvider.SelectedIndex = Math.Max(Array.IndexOf(Providers, GroupsImporterSettings.AdAccessProvider), 0);
-            txtServer.Text = GroupsImporterSettings.AdServerAddress;
-            txtDomain.Text = GroupsImporterSettings.AdDomain;
-            txtBaseDN.Text = GroupsImporterSettings.AdBaseDN;
-            txtUser.Text = GroupsImporterSettings.AdUser;
-            txtPassword.Text = GroupsImporterSettings.AdPass;
+            _directory.Set(GroupsImporterSettings.AdAccessProvider, GroupsImporterSettings.AdServerAddress, GroupsImporterSettings.AdDomain,
+                GroupsImporterSettings.AdBaseDN, GroupsImporterSettings.AdUser, GroupsImporterSettings.AdPass);
             chkADGroups.Checked = GroupsImporterSettings.IsToImportADGroups;
             chkEmptyGroups.Checked = GroupsImporterSettings.IsToIncludeEmptyGroups;
             chkOUs.Checked = GroupsImporterSettings.IsToImportOUs;
@@ -94,74 +63,18 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
             LoadPages();
         }
 
-        private bool FromFile
-        {
-            get { return rbSource[0].Checked; }
-        }
-
-        protected override int NextPage(int pageIndex)
-        {
-            // The file pages (2, 3) and the directory page (4) exclude each other.
-            if (pageIndex == 1 && !FromFile)
-            {
-                return 4;
-            }
-            return pageIndex == 3 ? 5 : pageIndex + 1;
-        }
-
         protected override bool LeavePage(int pageIndex)
         {
             switch (pageIndex)
             {
-                case 2:
-                    _intermediateStep1 = new UsersImporter.IntermediateStep1(txtFilePath.Text);
-                    if (!_intermediateStep1.ValidateStep())
-                    {
-                        ShowWarning(_intermediateStep1.MsgError);
-                        return false;
-                    }
-                    return true;
                 case 3:
-                    if (cboGroup.SelectedIndex < 0 || (chkFileUsers.Checked && (ColumnOf(cboLogin, true) < 0 || ColumnOf(cboDomain, true) < 0)))
-                    {
-                        ShowWarning(Core.Globalization.ResourceHelper.GetString("YouSelectColunmsForMaperFields"));
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(cboGroup.SelectedIndex >= 0 && (!chkFileUsers.Checked || (ColumnOf(cboLogin, true) >= 0 && ColumnOf(cboDomain, true) >= 0)),
+                        Core.Globalization.ResourceHelper.GetString("YouSelectColunmsForMaperFields"));
                 case 4:
-                    if (txtServer.Text.Trim().Length == 0 || (!chkADGroups.Checked && !chkOUs.Checked) || (chkOUs.Checked && OUs().Count == 0))
-                    {
-                        ShowWarning(Core.Globalization.ResourceHelper.GetString("InvalitedValuesPleaseTypeFieldsCorrects"));
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(_directory.ServerValue.Length > 0 && (chkADGroups.Checked || chkOUs.Checked) && (!chkOUs.Checked || OUs().Count > 0),
+                        Core.Globalization.ResourceHelper.GetString("InvalitedValuesPleaseTypeFieldsCorrects"));
             }
             return true;
-        }
-
-        protected override void EnterPage(int pageIndex)
-        {
-            if (pageIndex == 3)
-            {
-                _fileStep = new UsersImporter.IntermediateStep2(null, _intermediateStep1);
-                LoadFile();
-            }
-        }
-
-        private void LoadFile()
-        {
-            if (_fileStep == null)
-            {
-                return;
-            }
-            if (!_fileStep.InitializeStep(chkFirstLine.Checked))
-            {
-                ShowWarning(_fileStep.MsgError);
-                return;
-            }
-            grdFile.DataSource = _fileStep.DataFile;
-            FillColumns(_fileStep.DataFile, false, cboGroup);
-            FillColumns(_fileStep.DataFile, true, cboLogin, cboDomain, cboFullName, cboEmail);
         }
 
         /// <summary>
@@ -170,14 +83,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
         /// </summary>
         private Dictionary<string, string> OUs()
         {
-            bool openLdap = cboProvider.SelectedIndex == 1;
+            bool openLdap = _directory.Provider.SelectedIndex == 1;
             Dictionary<string, string> paths = new Dictionary<string, string>();
             foreach (string line in txtOUs.Lines.Select(l => l.Trim()).Where(l => l.Length > 0))
             {
                 string dn = line.StartsWith("LDAP://", StringComparison.OrdinalIgnoreCase) ? line.Substring(line.IndexOf('/', 7) + 1) : line;
                 string firstRdn = dn.Split(',')[0];
                 string name = firstRdn.Substring(firstRdn.IndexOf('=') + 1);
-                paths[name] = openLdap ? dn : "LDAP://" + txtDomain.Text.Trim() + "/" + dn;
+                paths[name] = openLdap ? dn : "LDAP://" + _directory.DomainValue + "/" + dn;
             }
             return paths;
         }
@@ -188,15 +101,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
             string interval = _schedule.IntervalName;
             int day = _schedule.DayValue;
             DateTime hour = _schedule.HourValue;
-            bool execute = _schedule.IsToExecute;
-            string filePath = fromFile ? _intermediateStep1.FilePath : null;
+            string filePath = fromFile ? FileStep1.FilePath : null;
             bool firstLine = chkFirstLine.Checked, fileUsers = chkFileUsers.Checked;
             int group = ColumnOf(cboGroup, false), login = ColumnOf(cboLogin, true), domain = ColumnOf(cboDomain, true);
             int fullName = ColumnOf(cboFullName, true), email = ColumnOf(cboEmail, true);
-            int provider = Providers[cboProvider.SelectedIndex];
+            int provider = _directory.ProviderValue;
             Dictionary<string, string> ous = chkOUs.Checked ? OUs() : new Dictionary<string, string>();
 
-            RunActions(new[] { "SaveSettings", "ImportData", "SendFiles" },
+            RunImport(_schedule.IsToExecute,
                 () =>
                 {
                     GroupsImporterSettings.IsFromFile = fromFile;
@@ -221,11 +133,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                     }
 
                     GroupsImporterSettings.AdAccessProvider = provider;
-                    GroupsImporterSettings.AdServerAddress = txtServer.Text.Trim();
-                    GroupsImporterSettings.AdDomain = txtDomain.Text.Trim();
-                    GroupsImporterSettings.AdBaseDN = txtBaseDN.Text.Trim();
-                    GroupsImporterSettings.AdUser = txtUser.Text.Trim();
-                    GroupsImporterSettings.AdPass = txtPassword.Text;
+                    GroupsImporterSettings.AdServerAddress = _directory.ServerValue;
+                    GroupsImporterSettings.AdDomain = _directory.DomainValue;
+                    GroupsImporterSettings.AdBaseDN = _directory.BaseDNValue;
+                    GroupsImporterSettings.AdUser = _directory.UserValue;
+                    GroupsImporterSettings.AdPass = _directory.PasswordValue;
                     GroupsImporterSettings.IsToImportADGroups = chkADGroups.Checked;
                     GroupsImporterSettings.IsToIncludeEmptyGroups = chkEmptyGroups.Checked;
                     GroupsImporterSettings.IsToImportOUs = chkOUs.Checked;
@@ -237,24 +149,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                         .ToBinary(_groupsFolder + "\\GruopList.dat");
                     ous.ToBinary(_groupsFolder + "\\PathsDictionary.dat");
                 },
-                () =>
-                {
-                    if (execute)
-                    {
-                        GroupProcess process = fromFile
-                            ? new GroupProcess(filePath, group, login, domain, fullName, email, firstLine, fileUsers, provider == 3)
-                            : new GroupProcess(true);
-                        process.Execute();
-                        process.SaveLastExecutedScheduling();
-                    }
-                },
-                () =>
-                {
-                    if (execute)
-                    {
-                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(FileTypes.NUIFiles, false)).Send(true, 1);
-                    }
-                });
+                () => fromFile
+                    ? new GroupProcess(filePath, group, login, domain, fullName, email, firstLine, fileUsers, provider == 3)
+                    : new GroupProcess(true),
+                FileTypes.NUIFiles);
         }
     }
 }

@@ -19,27 +19,16 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter
     /// </summary>
     public class PrintersImporterWizard : ImporterWizardForm
     {
-        private readonly TextBox txtFilePath;
-        private readonly CheckBox chkFirstLine;
-        private readonly DataGridView grdFile;
         private readonly ComboBox cboAddress, cboName;
         private readonly ComboBox cboSnmp, cboHttp;
-        private UsersImporter.IntermediateStep1 _intermediateStep1;
-        private UsersImporter.IntermediateStep2 _fileStep;
         private string _notImported;
 
         public PrintersImporterWizard()
             : base("PrintersImporterWizard", "WelcomePrintersImporterWizard", "WizardPrintersImporter")
         {
-            IntermediateStep file = AddPage("SelectionTheFile", "SelectFilePrinters");
-            txtFilePath = AddFile(file, "File");
-
-            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
-            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
-            grdFile = AddPreview(columns);
-            cboAddress = AddCombo(columns, "NetworkAddress");
-            cboName = AddCombo(columns, "PrinterDeviceName");
-            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
+            IntermediateStep columns = AddFilePages("SelectFilePrinters", out _);
+            cboAddress = AddColumn(columns, "NetworkAddress");
+            cboName = AddOptionalColumn(columns, "PrinterDeviceName");
 
             IntermediateStep credentials = AddPage("Credentials", "SelectPrintersCredentials");
             cboSnmp = AddCombo(credentials, "SnmpEntry");
@@ -93,60 +82,17 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersImporter
         {
             switch (pageIndex)
             {
-                case 1:
-                    _intermediateStep1 = new UsersImporter.IntermediateStep1(txtFilePath.Text);
-                    if (!_intermediateStep1.ValidateStep())
-                    {
-                        ShowWarning(_intermediateStep1.MsgError);
-                        return false;
-                    }
-                    return true;
                 case 2:
-                    if (cboAddress.SelectedIndex < 0)
-                    {
-                        ShowWarning(ResourceHelper.GetString("YouSelectColunmsForMaperFields"));
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(cboAddress.SelectedIndex >= 0, ResourceHelper.GetString("YouSelectColunmsForMaperFields"));
                 case 3:
-                    if (cboSnmp.SelectedItem == null)
-                    {
-                        ShowWarning(ResourceHelper.GetString("ErrorAddingEquipment"));
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(cboSnmp.SelectedItem != null, ResourceHelper.GetString("ErrorAddingEquipment"));
             }
             return true;
         }
 
-        protected override void EnterPage(int pageIndex)
-        {
-            if (pageIndex == 2)
-            {
-                _fileStep = new UsersImporter.IntermediateStep2(null, _intermediateStep1);
-                LoadFile();
-            }
-        }
-
-        private void LoadFile()
-        {
-            if (_fileStep == null)
-            {
-                return;
-            }
-            if (!_fileStep.InitializeStep(chkFirstLine.Checked))
-            {
-                ShowWarning(_fileStep.MsgError);
-                return;
-            }
-            grdFile.DataSource = _fileStep.DataFile;
-            FillColumns(_fileStep.DataFile, false, cboAddress);
-            FillColumns(_fileStep.DataFile, true, cboName);
-        }
-
         protected override void StartImport()
         {
-            string filePath = _intermediateStep1.FilePath;
+            string filePath = FileStep1.FilePath;
             bool firstLine = chkFirstLine.Checked;
             int address = ColumnOf(cboAddress, false), name = ColumnOf(cboName, true);
             SnmpEntry snmpEntry = (SnmpEntry)cboSnmp.SelectedItem;

@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using JalvaTec.Core.Components.UI.ActionControl;
 using JalvaTec.Core.Components.UI.WizardControl;
 using JalvaTec.Core.Globalization;
+using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Business.SendFile;
+using JalvaTec.tormeTro.Host.Business.SendFile.Files;
 using Action = JalvaTec.Core.Components.UI.ActionControl.Action;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
@@ -17,7 +20,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
     /// whose action list follows the import while it runs on a worker thread. Next validates the
     /// page being left (<see cref="LeavePage"/>) and may skip pages (<see cref="NextPage"/>); Back
     /// returns to the page the user came from. Entering the last page starts the import
-    /// (<see cref="StartImport"/>); Finish is enabled once it has ended.
+    /// (<see cref="StartImport"/>); Finish is enabled once it has ended. The pages most wizards
+    /// share are built here: the file pages (<see cref="AddFilePages"/>), the source and directory
+    /// pages (<see cref="AddSourcePage"/>, <see cref="AddDirectoryPage"/>) and the schedule page
+    /// (<see cref="AddSchedulePage"/>).
     /// </summary>
     public class ImporterWizardForm : Form
     {
@@ -34,6 +40,12 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         private bool _pendingEnter;
         private volatile bool _actionsFinished;
         private volatile bool _actionsHaveError;
+        private int _filePageIndex = -1;
+        private readonly List<ComboBox> _requiredColumns = new List<ComboBox>();
+        private readonly List<ComboBox> _optionalColumns = new List<ComboBox>();
+        private RadioButton[] _source;
+        private int _sourcePageIndex = -1;
+        private int _directoryPageIndex = -1;
 
         private delegate void DelUpdateAction(string actionName, Action.actionStatusEnum status, string msg, string fullMsg);
 
@@ -162,10 +174,22 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         }
 
         /// <summary>
-        /// The page Next goes to from <paramref name="pageIndex"/>.
+        /// The page Next goes to from <paramref name="pageIndex"/>. With a source page the file
+        /// pages and the directory page exclude each other.
         /// </summary>
         protected virtual int NextPage(int pageIndex)
         {
+            if (_source != null)
+            {
+                if (pageIndex == _sourcePageIndex && !FromFile)
+                {
+                    return _directoryPageIndex;
+                }
+                if (pageIndex == _filePageIndex + 1)
+                {
+                    return _directoryPageIndex + 1;
+                }
+            }
             return pageIndex + 1;
         }
 
@@ -197,7 +221,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
             int next;
             try
             {
-                next = LeavePage(index) ? NextPage(index) : index;
+                next = (index != _filePageIndex || CheckFile(txtFilePath.Text)) && LeavePage(index) ? NextPage(index) : index;
             }
             catch (Exception ex)
             {
@@ -267,6 +291,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
 
             try
             {
+                if (_filePageIndex >= 0 && index == _filePageIndex + 1)
+                {
+                    OpenFile();
+                    LoadFile();
+                }
                 EnterPage(index);
             }
             catch (Exception ex)
@@ -363,6 +392,33 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
             WaitFor(() => _actionsFinished);
         }
 
+        /// <summary>
+        /// Runs the import of a wizard that reads a file or the directory: saves the settings,
+        /// then, when the import runs now (<paramref name="execute"/>), runs the process and sends
+        /// the files of <paramref name="sendType"/> it wrote.
+        /// </summary>
+        protected void RunImport(bool execute, System.Action saveSettings, Func<IProcess> process, FileTypes sendType)
+        {
+            RunActions(new[] { "SaveSettings", "ImportData", "SendFiles" },
+                saveSettings,
+                () =>
+                {
+                    if (execute)
+                    {
+                        IProcess import = process();
+                        import.Execute();
+                        import.SaveLastExecutedScheduling();
+                    }
+                },
+                () =>
+                {
+                    if (execute)
+                    {
+                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(sendType, false)).Send(true, 1);
+                    }
+                });
+        }
+
         private void UpdateAction(string actionName, Action.actionStatusEnum status, string msg, string fullMsg)
         {
             nddWizardControl1.Invoke(new DelUpdateAction((n, s, m, f) => nddWizardControl1.UpdateAction(n, s, m, f)), actionName, status, msg, fullMsg);
@@ -387,6 +443,159 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         }
 
         #endregion Import
+
+        #region File pages
+
+        /// <summary>
+        /// The path chosen on the file page (<see cref="AddFilePages"/>).
+        /// </summary>
+        protected TextBox txtFilePath;
+
+        /// <summary>
+        /// Whether the file's first line names its columns, on the columns page.
+        /// </summary>
+        protected CheckBox chkFirstLine;
+
+        /// <summary>
+        /// The rows of the file, on the columns page.
+        /// </summary>
+        protected DataGridView grdFile;
+
+        /// <summary>
+        /// The file checked by the users importer's first step when Next left the file page.
+        /// </summary>
+        protected UsersImporter.IntermediateStep1 FileStep1 { get; private set; }
+
+        /// <summary>
+        /// The users importer's second step, reading the file for the columns page.
+        /// </summary>
+        protected UsersImporter.IntermediateStep2 FileStep2 { get; private set; }
+
+        /// <summary>
+        /// Adds the page that chooses the .csv or .txt file (<paramref name="file"/>) and, after it,
+        /// the page that maps its columns (returned): whether the first line names the columns and
+        /// a preview of the rows, above the combos the wizard adds with <see cref="AddColumn"/> and
+        /// <see cref="AddOptionalColumn"/>. Next checks the file (<see cref="CheckFile"/>) and
+        /// opens it on the columns page (<see cref="OpenFile"/>); the page reads it again
+        /// (<see cref="ReadFile"/>) when the first line check changes.
+        /// </summary>
+        protected IntermediateStep AddFilePages(string selectFileKey, out IntermediateStep file)
+        {
+            file = AddPage("SelectionTheFile", selectFileKey);
+            _filePageIndex = _pages.Count;
+            txtFilePath = AddFile(file, "File");
+
+            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
+            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
+            grdFile = AddPreview(columns);
+            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
+            return columns;
+        }
+
+        /// <summary>
+        /// A combo on the columns page that must name one of the file's columns.
+        /// </summary>
+        protected ComboBox AddColumn(IntermediateStep page, string labelKey)
+        {
+            ComboBox combo = AddCombo(page, labelKey);
+            _requiredColumns.Add(combo);
+            return combo;
+        }
+
+        /// <summary>
+        /// A combo on the columns page that names one of the file's columns or none (its first
+        /// entry).
+        /// </summary>
+        protected ComboBox AddOptionalColumn(IntermediateStep page, string labelKey)
+        {
+            ComboBox combo = AddCombo(page, labelKey);
+            _optionalColumns.Add(combo);
+            return combo;
+        }
+
+        /// <summary>
+        /// Checks the file chosen on the file page when Next leaves it; by default with the users
+        /// importer's first step (<see cref="FileStep1"/>).
+        /// </summary>
+        protected virtual bool CheckFile(string filePath)
+        {
+            FileStep1 = new UsersImporter.IntermediateStep1(filePath);
+            return WarnUnless(FileStep1.ValidateStep(), FileStep1.MsgError);
+        }
+
+        /// <summary>
+        /// Opens the checked file when Next arrives on the columns page; by default with the users
+        /// importer's second step (<see cref="FileStep2"/>).
+        /// </summary>
+        protected virtual void OpenFile()
+        {
+            FileStep2 = new UsersImporter.IntermediateStep2(null, FileStep1);
+        }
+
+        /// <summary>
+        /// The rows of the opened file, its first line taken as the names of the columns or not;
+        /// null when no file is open yet or the file cannot be read (the reason is shown).
+        /// </summary>
+        protected virtual DataTable ReadFile(bool firstLineIsNames)
+        {
+            return FileStep2 != null && WarnUnless(FileStep2.InitializeStep(firstLineIsNames), FileStep2.MsgError) ? FileStep2.DataFile : null;
+        }
+
+        private void LoadFile()
+        {
+            DataTable file = ReadFile(chkFirstLine.Checked);
+            if (file == null)
+            {
+                return;
+            }
+            grdFile.DataSource = file;
+            FillColumns(file, false, _requiredColumns.ToArray());
+            FillColumns(file, true, _optionalColumns.ToArray());
+        }
+
+        #endregion File pages
+
+        #region Source and directory pages
+
+        /// <summary>
+        /// Whether the import reads a file rather than the directory (<see cref="AddSourcePage"/>).
+        /// </summary>
+        protected bool FromFile
+        {
+            get { return _source[0].Checked; }
+        }
+
+        /// <summary>
+        /// Adds the page that chooses what the import reads: a file (the file pages, which follow
+        /// it) or the directory (the page <see cref="AddDirectoryPage"/> adds after them).
+        /// </summary>
+        protected void AddSourcePage(bool fromFile)
+        {
+            IntermediateStep source = AddPage("ImportSource", "SelectImportSource");
+            _sourcePageIndex = _pages.Count;
+            _source = AddOptions(source, "FromFile", "FromDomainController");
+            _source[1].Checked = !fromFile;
+        }
+
+        /// <summary>
+        /// Adds the page with the connection to the directory: the access provider (Active
+        /// Directory or OpenLDAP), the server, the domain, the base DN, the user and the password.
+        /// </summary>
+        protected DirectoryFields AddDirectoryPage()
+        {
+            DirectoryFields directory = new DirectoryFields();
+            IntermediateStep page = directory.Page = AddPage("DomainController", "InformDomainControllerData");
+            _directoryPageIndex = _pages.Count;
+            directory.Provider = AddCombo(page, "AccessProvider", "Active Directory", "OpenLDAP");
+            directory.Server = AddText(page, "ServerAddress");
+            directory.Domain = AddText(page, "Domain");
+            directory.BaseDN = AddText(page, "BaseDN");
+            directory.User = AddText(page, "User");
+            directory.Password = AddPassword(page, "Password");
+            return directory;
+        }
+
+        #endregion Source and directory pages
 
         #region Fields
 
@@ -419,6 +628,19 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         protected static void ShowWarning(string message)
         {
             MessageBox.Show(message, ResourceHelper.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// Shows <paramref name="message"/> when the page is not <paramref name="valid"/>; returns
+        /// <paramref name="valid"/>, for <see cref="LeavePage"/>.
+        /// </summary>
+        protected static bool WarnUnless(bool valid, string message)
+        {
+            if (!valid)
+            {
+                ShowWarning(message);
+            }
+            return valid;
         }
 
         /// <summary>
@@ -560,12 +782,13 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         }
 
         /// <summary>
-        /// Rows for when and how the import runs: now only, now and on a schedule, or on the
-        /// schedule only; the period, the day (of the week or of the month) and the hour.
+        /// A page with rows for when and how the import runs: now only, now and on a schedule, or
+        /// on the schedule only; the period, the day (of the week or of the month) and the hour.
         /// </summary>
-        protected ScheduleFields AddSchedule(IntermediateStep page)
+        protected ScheduleFields AddSchedulePage()
         {
             ScheduleFields schedule = new ScheduleFields();
+            IntermediateStep page = schedule.Page = AddPage("Schedule", "ConfigureImportSchedule");
             schedule.Types = AddOptions(page, "ImportNow", "ImportNowAndSchedule", "ScheduleOnly");
             schedule.Period = AddCombo(page, "Period", ResourceHelper.GetString("Daily"), ResourceHelper.GetString("Weekly"), ResourceHelper.GetString("Monthly"));
             schedule.Day = AddCombo(page, "Day");
@@ -584,10 +807,77 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
     }
 
     /// <summary>
-    /// The schedule rows of an importer wizard (<see cref="ImporterWizardForm.AddSchedule"/>).
+    /// The directory page of an importer wizard (<see cref="ImporterWizardForm.AddDirectoryPage"/>).
+    /// </summary>
+    public class DirectoryFields
+    {
+        /// <summary>
+        /// The access providers of the provider combo's entries.
+        /// </summary>
+        internal static readonly int[] Providers =
+        {
+            (int)UserImporterSettings.ActiveDirectoryAccessProvider.ActiveDirectoryFrameworkAccess,
+            (int)UserImporterSettings.ActiveDirectoryAccessProvider.OpenLDAPProtocolAccess
+        };
+
+        internal IntermediateStep Page;
+        internal ComboBox Provider;
+        internal TextBox Server;
+        internal TextBox Domain;
+        internal TextBox BaseDN;
+        internal TextBox User;
+        internal TextBox Password;
+
+        public int ProviderValue
+        {
+            get { return Providers[Provider.SelectedIndex]; }
+        }
+
+        public string ServerValue
+        {
+            get { return Server.Text.Trim(); }
+        }
+
+        public string DomainValue
+        {
+            get { return Domain.Text.Trim(); }
+        }
+
+        public string BaseDNValue
+        {
+            get { return BaseDN.Text.Trim(); }
+        }
+
+        public string UserValue
+        {
+            get { return User.Text.Trim(); }
+        }
+
+        public string PasswordValue
+        {
+            get { return Password.Text; }
+        }
+
+        /// <summary>
+        /// Shows saved connection settings; an unknown provider shows the first.
+        /// </summary>
+        public void Set(int provider, string server, string domain, string baseDN, string user, string password)
+        {
+            Provider.SelectedIndex = Math.Max(Array.IndexOf(Providers, provider), 0);
+            Server.Text = server;
+            Domain.Text = domain;
+            BaseDN.Text = baseDN;
+            User.Text = user;
+            Password.Text = password;
+        }
+    }
+
+    /// <summary>
+    /// The schedule page of an importer wizard (<see cref="ImporterWizardForm.AddSchedulePage"/>).
     /// </summary>
     public class ScheduleFields
     {
+        internal IntermediateStep Page;
         internal RadioButton[] Types;
         internal ComboBox Period;
         internal ComboBox Day;

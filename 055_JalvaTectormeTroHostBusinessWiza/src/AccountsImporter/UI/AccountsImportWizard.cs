@@ -1,3 +1,4 @@
+using System.Data;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using JalvaTec.Core.Components.UI.WizardControl;
@@ -14,9 +15,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter.UI
     /// </summary>
     public class AccountsImportWizard : ImporterWizardForm
     {
-        private readonly TextBox txtFilePath;
-        private readonly CheckBox chkFirstLine;
-        private readonly DataGridView grdFile;
         private readonly ComboBox cboCostCenter, cboCode, cboManager, cboManagerDomain;
         private readonly CheckBox chkHierarchy;
         private readonly RadioButton[] rbCodeType;
@@ -32,17 +30,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter.UI
         public AccountsImportWizard()
             : base("AccountsImporterWizard", "WelcomeAccountsImporterWizard", "WizardAccountsImporter")
         {
-            IntermediateStep file = AddPage("SelectionTheFile", "SelectFileAccounts");
-            txtFilePath = AddFile(file, "File");
-
-            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
-            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
-            grdFile = AddPreview(columns);
-            cboCostCenter = AddCombo(columns, "AccountName");
-            cboCode = AddCombo(columns, "CostAccountCode");
-            cboManager = AddCombo(columns, "ManagerName");
-            cboManagerDomain = AddCombo(columns, "ManagerDomain");
-            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
+            IntermediateStep columns = AddFilePages("SelectFileAccounts", out _);
+            cboCostCenter = AddColumn(columns, "AccountName");
+            cboCode = AddOptionalColumn(columns, "CostAccountCode");
+            cboManager = AddOptionalColumn(columns, "ManagerName");
+            cboManagerDomain = AddOptionalColumn(columns, "ManagerDomain");
 
             IntermediateStep hierarchy = AddPage("Hierarchy", "DefineAccountsHierarchy");
             chkHierarchy = AddCheck(hierarchy, "DefineHierarchyByCode");
@@ -84,38 +76,15 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter.UI
         {
             switch (pageIndex)
             {
-                case 1:
-                    _intermediateStep1 = new IntermediateStep1(txtFilePath.Text);
-                    if (!_intermediateStep1.ValidateStep())
-                    {
-                        ShowWarning(_intermediateStep1.MsgError);
-                        return false;
-                    }
-                    return true;
                 case 2:
-                    if (!_intermediateStep2.ValidateStep(chkFirstLine.Checked, ColumnOf(cboCostCenter, false), ColumnOf(cboCode, true),
-                            ColumnOf(cboManager, true), ColumnOf(cboManagerDomain, true)))
-                    {
-                        ShowWarning(_intermediateStep2.MsgError);
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(_intermediateStep2.ValidateStep(chkFirstLine.Checked, ColumnOf(cboCostCenter, false), ColumnOf(cboCode, true),
+                        ColumnOf(cboManager, true), ColumnOf(cboManagerDomain, true)), _intermediateStep2.MsgError);
                 case 3:
                     _intermediateStep3 = new IntermediateStep3(_intermediateStep2);
                     _intermediateStep4 = new IntermediateStep4(_intermediateStep3);
-                    if (!_intermediateStep3.ValidateStep(chkHierarchy.Checked, rbCodeType[1].Checked ? "Caracter" : "Break"))
-                    {
-                        ShowWarning(_intermediateStep3.MsgError);
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(_intermediateStep3.ValidateStep(chkHierarchy.Checked, rbCodeType[1].Checked ? "Caracter" : "Break"), _intermediateStep3.MsgError);
                 case 4:
-                    if (!_intermediateStep4.ValidateStep(txtMask.Text, txtCharacter.Text))
-                    {
-                        ShowWarning(_intermediateStep4.MsgError);
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(_intermediateStep4.ValidateStep(txtMask.Text, txtCharacter.Text), _intermediateStep4.MsgError);
                 case 5:
                     return _intermediateStep5.ValidateStep();
             }
@@ -130,36 +99,27 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter.UI
 
         protected override void EnterPage(int pageIndex)
         {
-            switch (pageIndex)
+            if (pageIndex == 5)
             {
-                case 2:
-                    _intermediateStep2 = new IntermediateStep2(_intermediateStep1);
-                    LoadFile();
-                    break;
-                case 5:
-                    _intermediateStep5 = new IntermediateStep5(treCostCenters, _intermediateStep1, _intermediateStep2, _intermediateStep3, _intermediateStep4);
-                    if (!_intermediateStep5.InitializeStep())
-                    {
-                        ShowWarning(_intermediateStep5.MsgError);
-                    }
-                    break;
+                _intermediateStep5 = new IntermediateStep5(treCostCenters, _intermediateStep1, _intermediateStep2, _intermediateStep3, _intermediateStep4);
+                WarnUnless(_intermediateStep5.InitializeStep(), _intermediateStep5.MsgError);
             }
         }
 
-        private void LoadFile()
+        protected override bool CheckFile(string filePath)
         {
-            if (_intermediateStep2 == null)
-            {
-                return;
-            }
-            if (!_intermediateStep2.InitializeStep(chkFirstLine.Checked))
-            {
-                ShowWarning(_intermediateStep2.MsgError);
-                return;
-            }
-            grdFile.DataSource = _intermediateStep2.DataFile;
-            FillColumns(_intermediateStep2.DataFile, false, cboCostCenter);
-            FillColumns(_intermediateStep2.DataFile, true, cboCode, cboManager, cboManagerDomain);
+            _intermediateStep1 = new IntermediateStep1(filePath);
+            return WarnUnless(_intermediateStep1.ValidateStep(), _intermediateStep1.MsgError);
+        }
+
+        protected override void OpenFile()
+        {
+            _intermediateStep2 = new IntermediateStep2(_intermediateStep1);
+        }
+
+        protected override DataTable ReadFile(bool firstLineIsNames)
+        {
+            return _intermediateStep2 != null && WarnUnless(_intermediateStep2.InitializeStep(firstLineIsNames), _intermediateStep2.MsgError) ? _intermediateStep2.DataFile : null;
         }
 
         protected override void StartImport()

@@ -16,9 +16,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.UI
     public class BaseWizardForm : ImporterWizardForm
     {
         private readonly Classes.Manager _mgr = new Classes.Manager();
-        private readonly TextBox txtFilePath;
-        private readonly CheckBox chkFirstLine;
-        private readonly DataGridView grdFile;
         private readonly ComboBox cboDomain, cboLogon, cboFullName, cboSecDomain, cboSecLogon;
         private readonly ScheduleFields _schedule;
         private IntermediateStep1 _intermediateStep1;
@@ -28,21 +25,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.UI
         public BaseWizardForm()
             : base("AliasesImporterWizard", "WelcomeAliasesImporterWizard", "WizardAliasesImporter")
         {
-            IntermediateStep file = AddPage("SelectionTheFile", "SelectFileAliases");
-            txtFilePath = AddFile(file, "File");
+            IntermediateStep columns = AddFilePages("SelectFileAliases", out _);
+            cboDomain = AddColumn(columns, "MainDomainName");
+            cboLogon = AddColumn(columns, "MainLogonName");
+            cboFullName = AddOptionalColumn(columns, "MainFullName");
+            cboSecDomain = AddColumn(columns, "SecondaryDomainName");
+            cboSecLogon = AddColumn(columns, "SecondaryLogonName");
 
-            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
-            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
-            grdFile = AddPreview(columns);
-            cboDomain = AddCombo(columns, "MainDomainName");
-            cboLogon = AddCombo(columns, "MainLogonName");
-            cboFullName = AddCombo(columns, "MainFullName");
-            cboSecDomain = AddCombo(columns, "SecondaryDomainName");
-            cboSecLogon = AddCombo(columns, "SecondaryLogonName");
-            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
-
-            IntermediateStep schedule = AddPage("Schedule", "ConfigureImportSchedule");
-            _schedule = AddSchedule(schedule);
+            _schedule = AddSchedulePage();
             _schedule.Set(AliasesImporterSettings.IntervalType.ToString(), AliasesImporterSettings.Day, AliasesImporterSettings.Hour);
 
             LoadPages();
@@ -50,52 +40,28 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.UI
 
         protected override bool LeavePage(int pageIndex)
         {
-            switch (pageIndex)
+            if (pageIndex == 2)
             {
-                case 1:
-                    _intermediateStep1 = new IntermediateStep1(txtFilePath.Text);
-                    if (!_intermediateStep1.ValidateInterface())
-                    {
-                        ShowWarning(ResourceHelper.GetString(_intermediateStep1.MsgError));
-                        return false;
-                    }
-                    return true;
-                case 2:
-                    if (!_intermediateStep2.Validade(ColumnOf(cboDomain, false), ColumnOf(cboLogon, false), ColumnOf(cboFullName, true),
-                            ColumnOf(cboSecDomain, false), ColumnOf(cboSecLogon, false)))
-                    {
-                        ShowWarning(ResourceHelper.GetString(_intermediateStep2.MsgError));
-                        return false;
-                    }
-                    return true;
+                return WarnUnless(_intermediateStep2.Validade(ColumnOf(cboDomain, false), ColumnOf(cboLogon, false), ColumnOf(cboFullName, true),
+                    ColumnOf(cboSecDomain, false), ColumnOf(cboSecLogon, false)), ResourceHelper.GetString(_intermediateStep2.MsgError));
             }
             return true;
         }
 
-        protected override void EnterPage(int pageIndex)
+        protected override bool CheckFile(string filePath)
         {
-            if (pageIndex == 2)
-            {
-                _intermediateStep2 = new IntermediateStep2(_intermediateStep1.FilePath);
-                LoadFile();
-            }
+            _intermediateStep1 = new IntermediateStep1(filePath);
+            return WarnUnless(_intermediateStep1.ValidateInterface(), ResourceHelper.GetString(_intermediateStep1.MsgError));
         }
 
-        private void LoadFile()
+        protected override void OpenFile()
         {
-            if (_intermediateStep2 == null)
-            {
-                return;
-            }
-            if (!_intermediateStep2.InitializeStep2(chkFirstLine.Checked))
-            {
-                ShowWarning(_intermediateStep2.MsgError);
-                return;
-            }
-            DataTable file = _intermediateStep2.DataFile.Tables[0];
-            grdFile.DataSource = file;
-            FillColumns(file, false, cboDomain, cboLogon, cboSecDomain, cboSecLogon);
-            FillColumns(file, true, cboFullName);
+            _intermediateStep2 = new IntermediateStep2(_intermediateStep1.FilePath);
+        }
+
+        protected override DataTable ReadFile(bool firstLineIsNames)
+        {
+            return _intermediateStep2 != null && WarnUnless(_intermediateStep2.InitializeStep2(firstLineIsNames), _intermediateStep2.MsgError) ? _intermediateStep2.DataFile.Tables[0] : null;
         }
 
         protected override void StartImport()

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using JalvaTec.Core.Components.UI.WizardControl;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
-using JalvaTec.tormeTro.Host.Business.SendFile;
 using JalvaTec.tormeTro.Host.Business.SendFile.Files;
 
 namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAccess
@@ -17,138 +16,51 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
     /// </summary>
     public class FormWizardCardIDImporter : ImporterWizardForm
     {
-        private static readonly int[] Providers =
-        {
-            (int)UserImporterSettings.ActiveDirectoryAccessProvider.ActiveDirectoryFrameworkAccess,
-            (int)UserImporterSettings.ActiveDirectoryAccessProvider.OpenLDAPProtocolAccess
-        };
-
         private readonly string _physicalAccessFolder = Settings.WorkFolder + @"\Importer\physicalAccess";
-        private readonly RadioButton[] rbSource;
-        private readonly TextBox txtFilePath;
-        private readonly CheckBox chkFirstLine;
-        private readonly DataGridView grdFile;
         private readonly ComboBox cboLogon, cboDomain, cboCardID, cboFullName, cboEmail, cboCardType, cboExpiration;
-        private readonly ComboBox cboProvider;
-        private readonly TextBox txtServer, txtDomain, txtBaseDN, txtUser, txtPassword, txtCardAttribute;
+        private readonly DirectoryFields _directory;
+        private readonly TextBox txtCardAttribute;
         private readonly ScheduleFields _schedule;
-        private UsersImporter.IntermediateStep1 _intermediateStep1;
-        private UsersImporter.IntermediateStep2 _fileStep;
 
         public FormWizardCardIDImporter()
             : base("CardIDImporterWizard", "WelcomeCardIDImporterWizard", "WizardCardIDImporter")
         {
-            IntermediateStep source = AddPage("ImportSource", "SelectImportSource");
-            rbSource = AddOptions(source, "FromFile", "FromDomainController");
+            AddSourcePage(PhysicalAccessSettings.IsFromFile);
 
-            IntermediateStep file = AddPage("SelectionTheFile", "SelectFileCardsID");
-            txtFilePath = AddFile(file, "File");
+            IntermediateStep columns = AddFilePages("SelectFileCardsID", out _);
+            cboLogon = AddColumn(columns, "LogonName");
+            cboDomain = AddColumn(columns, "DomainName");
+            cboCardID = AddColumn(columns, "CardID");
+            cboFullName = AddOptionalColumn(columns, "FullName");
+            cboEmail = AddOptionalColumn(columns, "Email");
+            cboCardType = AddOptionalColumn(columns, "CardType");
+            cboExpiration = AddOptionalColumn(columns, "ExpirationDays");
 
-            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
-            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
-            grdFile = AddPreview(columns);
-            cboLogon = AddCombo(columns, "LogonName");
-            cboDomain = AddCombo(columns, "DomainName");
-            cboCardID = AddCombo(columns, "CardID");
-            cboFullName = AddCombo(columns, "FullName");
-            cboEmail = AddCombo(columns, "Email");
-            cboCardType = AddCombo(columns, "CardType");
-            cboExpiration = AddCombo(columns, "ExpirationDays");
-            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
+            _directory = AddDirectoryPage();
+            txtCardAttribute = AddText(_directory.Page, "CardIDProperty");
 
-            IntermediateStep directory = AddPage("DomainController", "InformDomainControllerData");
-            cboProvider = AddCombo(directory, "AccessProvider", "Active Directory", "OpenLDAP");
-            txtServer = AddText(directory, "ServerAddress");
-            txtDomain = AddText(directory, "Domain");
-            txtBaseDN = AddText(directory, "BaseDN");
-            txtUser = AddText(directory, "User");
-            txtPassword = AddPassword(directory, "Password");
-            txtCardAttribute = AddText(directory, "CardIDProperty");
+            _schedule = AddSchedulePage();
 
-            IntermediateStep schedule = AddPage("Schedule", "ConfigureImportSchedule");
-            _schedule = AddSchedule(schedule);
-
-            rbSource[1].Checked = !PhysicalAccessSettings.IsFromFile;
-            cboProvider.SelectedIndex = Math.Max(Array.IndexOf(Providers, PhysicalAccessSettings.AdAccessProvider), 0);
-            txtServer.Text = PhysicalAccessSettings.AdServerAddress;
-            txtDomain.Text = PhysicalAccessSettings.AdDomain;
-            txtBaseDN.Text = PhysicalAccessSettings.BaseDN;
-            txtUser.Text = PhysicalAccessSettings.AdLoggon;
-            txtPassword.Text = PhysicalAccessSettings.AdPassword;
+            _directory.Set(PhysicalAccessSettings.AdAccessProvider, PhysicalAccessSettings.AdServerAddress, PhysicalAccessSettings.AdDomain,
+                PhysicalAccessSettings.BaseDN, PhysicalAccessSettings.AdLoggon, PhysicalAccessSettings.AdPassword);
             txtCardAttribute.Text = PhysicalAccessSettings.AdCardID;
             _schedule.Set(PhysicalAccessSettings.IntervalType.ToString(), PhysicalAccessSettings.Day, PhysicalAccessSettings.Hour);
 
             LoadPages();
         }
 
-        private bool FromFile
-        {
-            get { return rbSource[0].Checked; }
-        }
-
-        protected override int NextPage(int pageIndex)
-        {
-            // The file pages (2, 3) and the directory page (4) exclude each other.
-            if (pageIndex == 1 && !FromFile)
-            {
-                return 4;
-            }
-            return pageIndex == 3 ? 5 : pageIndex + 1;
-        }
-
         protected override bool LeavePage(int pageIndex)
         {
             switch (pageIndex)
             {
-                case 2:
-                    _intermediateStep1 = new UsersImporter.IntermediateStep1(txtFilePath.Text);
-                    if (!_intermediateStep1.ValidateStep())
-                    {
-                        ShowWarning(_intermediateStep1.MsgError);
-                        return false;
-                    }
-                    return true;
                 case 3:
-                    if (cboLogon.SelectedIndex < 0 || cboDomain.SelectedIndex < 0 || cboCardID.SelectedIndex < 0)
-                    {
-                        ShowWarning(Core.Globalization.ResourceHelper.GetString("YouSelectColunmsForMaperFields"));
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(cboLogon.SelectedIndex >= 0 && cboDomain.SelectedIndex >= 0 && cboCardID.SelectedIndex >= 0,
+                        Core.Globalization.ResourceHelper.GetString("YouSelectColunmsForMaperFields"));
                 case 4:
-                    if (txtServer.Text.Trim().Length == 0 || txtUser.Text.Trim().Length == 0 || txtCardAttribute.Text.Trim().Length == 0)
-                    {
-                        ShowWarning(Core.Globalization.ResourceHelper.GetString("InvalitedValuesPleaseTypeFieldsCorrects"));
-                        return false;
-                    }
-                    return true;
+                    return WarnUnless(_directory.ServerValue.Length > 0 && _directory.UserValue.Length > 0 && txtCardAttribute.Text.Trim().Length > 0,
+                        Core.Globalization.ResourceHelper.GetString("InvalitedValuesPleaseTypeFieldsCorrects"));
             }
             return true;
-        }
-
-        protected override void EnterPage(int pageIndex)
-        {
-            if (pageIndex == 3)
-            {
-                _fileStep = new UsersImporter.IntermediateStep2(null, _intermediateStep1);
-                LoadFile();
-            }
-        }
-
-        private void LoadFile()
-        {
-            if (_fileStep == null)
-            {
-                return;
-            }
-            if (!_fileStep.InitializeStep(chkFirstLine.Checked))
-            {
-                ShowWarning(_fileStep.MsgError);
-                return;
-            }
-            grdFile.DataSource = _fileStep.DataFile;
-            FillColumns(_fileStep.DataFile, false, cboLogon, cboDomain, cboCardID);
-            FillColumns(_fileStep.DataFile, true, cboFullName, cboEmail, cboCardType, cboExpiration);
         }
 
         protected override void StartImport()
@@ -157,15 +69,14 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             string interval = _schedule.IntervalName;
             int day = _schedule.DayValue;
             DateTime hour = _schedule.HourValue;
-            bool execute = _schedule.IsToExecute;
-            string filePath = fromFile ? _intermediateStep1.FilePath : null;
+            string filePath = fromFile ? FileStep1.FilePath : null;
             bool validFirstLine = chkFirstLine.Checked;
             int logon = ColumnOf(cboLogon, false), domain = ColumnOf(cboDomain, false), cardID = ColumnOf(cboCardID, false);
             int fullName = ColumnOf(cboFullName, true), email = ColumnOf(cboEmail, true);
             int cardType = ColumnOf(cboCardType, true), expiration = ColumnOf(cboExpiration, true);
-            int provider = Providers[cboProvider.SelectedIndex];
+            int provider = _directory.ProviderValue;
 
-            RunActions(new[] { "SaveSettings", "ImportData", "SendFiles" },
+            RunImport(_schedule.IsToExecute,
                 () =>
                 {
                     PhysicalAccessSettings.IsFromFile = fromFile;
@@ -193,33 +104,19 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
                     else
                     {
                         PhysicalAccessSettings.AdAccessProvider = provider;
-                        PhysicalAccessSettings.AdServerAddress = txtServer.Text.Trim();
-                        PhysicalAccessSettings.AdDomain = txtDomain.Text.Trim();
-                        PhysicalAccessSettings.BaseDN = txtBaseDN.Text.Trim();
-                        PhysicalAccessSettings.AdLoggon = txtUser.Text.Trim();
-                        PhysicalAccessSettings.AdPassword = txtPassword.Text;
+                        PhysicalAccessSettings.AdServerAddress = _directory.ServerValue;
+                        PhysicalAccessSettings.AdDomain = _directory.DomainValue;
+                        PhysicalAccessSettings.BaseDN = _directory.BaseDNValue;
+                        PhysicalAccessSettings.AdLoggon = _directory.UserValue;
+                        PhysicalAccessSettings.AdPassword = _directory.PasswordValue;
                         PhysicalAccessSettings.AdCardID = txtCardAttribute.Text.Trim();
                     }
                 },
-                () =>
-                {
-                    if (execute)
-                    {
-                        CardIDProcess process = fromFile
-                            ? new CardIDProcess(_physicalAccessFolder, validFirstLine, logon, domain, fullName, email, cardID, cardType, expiration,
-                                Common.Metadata.CredentialsImporter.PhysicalAccessType.Permanent, null, 0)
-                            : new CardIDProcess();
-                        process.Execute();
-                        process.SaveLastExecutedScheduling();
-                    }
-                },
-                () =>
-                {
-                    if (execute)
-                    {
-                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(FileTypes.Credential, false)).Send(true, 1);
-                    }
-                });
+                () => fromFile
+                    ? new CardIDProcess(_physicalAccessFolder, validFirstLine, logon, domain, fullName, email, cardID, cardType, expiration,
+                        Common.Metadata.CredentialsImporter.PhysicalAccessType.Permanent, null, 0)
+                    : new CardIDProcess(),
+                FileTypes.Credential);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 using JalvaTec.Core.Components.UI.WizardControl;
 using JalvaTec.Core.Globalization;
@@ -19,10 +20,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter.UI
         private static readonly ObjectsQuotaTypes[] ImportTypes = { ObjectsQuotaTypes.User, ObjectsQuotaTypes.UserGroup };
         private static readonly QuotaUnits[] Units = { QuotaUnits.TotalPages, QuotaUnits.SplitedColorPages, QuotaUnits.ValuePages };
 
-        private readonly TextBox txtFilePath;
         private readonly ComboBox cboImportType, cboQuotaUnit;
-        private readonly CheckBox chkFirstLine, chkExpirable;
-        private readonly DataGridView grdFile;
+        private readonly CheckBox chkExpirable;
         private readonly ComboBox cboDomain, cboName, cboPagesMono, cboPagesColor, cboIsLimited, cboCorporate, cboExpiration, cboExpireDate;
         private readonly ScheduleFields _schedule;
         private IntermediateStep1 _intermediateStep1;
@@ -32,27 +31,22 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter.UI
         public QuotasWizardForm()
             : base("QuotasImporterWizard", "WelcomeQuotasImporterWizard", "WizardQuotasImporter")
         {
-            IntermediateStep file = AddPage("SelectionTheFile", "SelectFileQuotas");
-            txtFilePath = AddFile(file, "File");
+            IntermediateStep file;
+            IntermediateStep columns = AddFilePages("SelectFileQuotas", out file);
             cboImportType = AddCombo(file, "ImportType", ResourceHelper.GetString("Users"), ResourceHelper.GetString("UserGroups"));
             cboQuotaUnit = AddCombo(file, "QuotaType", ResourceHelper.GetString("TotalPages"), ResourceHelper.GetString("MonoAndColorPages"), ResourceHelper.GetString("Value"));
 
-            IntermediateStep columns = AddPage("MapFields", "SelectColumnsForMapperFields");
-            chkFirstLine = AddCheck(columns, "FirstLineContainsColumnNames");
-            grdFile = AddPreview(columns);
-            cboDomain = AddCombo(columns, "DomainName");
-            cboName = AddCombo(columns, "LogonOrGroupName");
-            cboPagesMono = AddCombo(columns, "QuotaOrMonoPages");
-            cboPagesColor = AddCombo(columns, "ColorPages");
-            cboIsLimited = AddCombo(columns, "Unlimited");
-            cboCorporate = AddCombo(columns, "Corporate");
+            cboDomain = AddOptionalColumn(columns, "DomainName");
+            cboName = AddOptionalColumn(columns, "LogonOrGroupName");
+            cboPagesMono = AddOptionalColumn(columns, "QuotaOrMonoPages");
+            cboPagesColor = AddOptionalColumn(columns, "ColorPages");
+            cboIsLimited = AddOptionalColumn(columns, "Unlimited");
+            cboCorporate = AddOptionalColumn(columns, "Corporate");
             chkExpirable = AddCheck(columns, "QuotaExpires");
-            cboExpiration = AddCombo(columns, "Expires");
-            cboExpireDate = AddCombo(columns, "ExpirationDate");
-            chkFirstLine.CheckedChanged += (sender, e) => LoadFile();
+            cboExpiration = AddOptionalColumn(columns, "Expires");
+            cboExpireDate = AddOptionalColumn(columns, "ExpirationDate");
 
-            IntermediateStep schedule = AddPage("Schedule", "ConfigureImportSchedule");
-            _schedule = AddSchedule(schedule);
+            _schedule = AddSchedulePage();
             _schedule.Set(QuotasImporterSettings.IntervalType.ToString(), QuotasImporterSettings.Day, QuotasImporterSettings.Hour);
 
             cboImportType.SelectedIndex = Math.Max(Array.IndexOf(ImportTypes, (ObjectsQuotaTypes)QuotasImporterSettings.ImportType), 0);
@@ -63,53 +57,32 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter.UI
 
         protected override bool LeavePage(int pageIndex)
         {
-            switch (pageIndex)
+            if (pageIndex == 2)
             {
-                case 1:
-                    _intermediateStep1 = new IntermediateStep1(txtFilePath.Text);
-                    if (!_intermediateStep1.ValidateStep())
-                    {
-                        ShowWarning(_intermediateStep1.MsgError);
-                        return false;
-                    }
-                    return true;
-                case 2:
-                    // The step takes the combo positions: 0 is a column not chosen, n the column n.
-                    if (!_intermediateStep2.ValidateStep((int)ImportTypes[cboImportType.SelectedIndex], (int)Units[cboQuotaUnit.SelectedIndex],
-                            chkFirstLine.Checked, cboDomain.SelectedIndex, cboName.SelectedIndex, cboExpiration.SelectedIndex, cboExpiration.SelectedIndex,
-                            cboExpireDate.SelectedIndex, chkExpirable.Checked, cboPagesMono.SelectedIndex, cboPagesColor.SelectedIndex,
-                            cboIsLimited.SelectedIndex, cboCorporate.SelectedIndex))
-                    {
-                        ShowWarning(_intermediateStep2.MsgError);
-                        return false;
-                    }
-                    return true;
+                // The step takes the combo positions: 0 is a column not chosen, n the column n.
+                return WarnUnless(_intermediateStep2.ValidateStep((int)ImportTypes[cboImportType.SelectedIndex], (int)Units[cboQuotaUnit.SelectedIndex],
+                        chkFirstLine.Checked, cboDomain.SelectedIndex, cboName.SelectedIndex, cboExpiration.SelectedIndex, cboExpiration.SelectedIndex,
+                        cboExpireDate.SelectedIndex, chkExpirable.Checked, cboPagesMono.SelectedIndex, cboPagesColor.SelectedIndex,
+                        cboIsLimited.SelectedIndex, cboCorporate.SelectedIndex),
+                    _intermediateStep2.MsgError);
             }
             return true;
         }
 
-        protected override void EnterPage(int pageIndex)
+        protected override bool CheckFile(string filePath)
         {
-            if (pageIndex == 2)
-            {
-                _intermediateStep2 = new Classes.IntermediateStep2(_intermediateStep1.FilePath);
-                LoadFile();
-            }
+            _intermediateStep1 = new IntermediateStep1(filePath);
+            return WarnUnless(_intermediateStep1.ValidateStep(), _intermediateStep1.MsgError);
         }
 
-        private void LoadFile()
+        protected override void OpenFile()
         {
-            if (_intermediateStep2 == null)
-            {
-                return;
-            }
-            if (!_intermediateStep2.InitializeStep(chkFirstLine.Checked))
-            {
-                ShowWarning(_intermediateStep2.MsgError);
-                return;
-            }
-            grdFile.DataSource = _intermediateStep2.DataFile;
-            FillColumns(_intermediateStep2.DataFile, true, cboDomain, cboName, cboPagesMono, cboPagesColor, cboIsLimited, cboCorporate, cboExpiration, cboExpireDate);
+            _intermediateStep2 = new Classes.IntermediateStep2(_intermediateStep1.FilePath);
+        }
+
+        protected override DataTable ReadFile(bool firstLineIsNames)
+        {
+            return _intermediateStep2 != null && WarnUnless(_intermediateStep2.InitializeStep(firstLineIsNames), _intermediateStep2.MsgError) ? _intermediateStep2.DataFile : null;
         }
 
         protected override void StartImport()

@@ -16,12 +16,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.UI
     /// </summary>
     public class AdImporterWizard : ImporterWizardForm
     {
-        private static readonly int[] Providers =
-        {
-            (int)UserImporterSettings.ActiveDirectoryAccessProvider.ActiveDirectoryFrameworkAccess,
-            (int)UserImporterSettings.ActiveDirectoryAccessProvider.OpenLDAPProtocolAccess
-        };
-
         private readonly AccessAD.Manager _objMgr = new AccessAD.Manager();
         private readonly ComboBox cboProvider;
         private readonly TextBox txtServer, txtPort, txtDomain, txtUser, txtPassword, txtBaseDN;
@@ -56,11 +50,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.UI
             chkUsersWithoutProperty = AddCheck(import, "ImportUsersWithoutProperty");
             txtOUFilter = AddField(import, "OUFilter", new TextBox { Multiline = true, Height = 60, ScrollBars = ScrollBars.Vertical });
 
-            IntermediateStep schedule = AddPage("Schedule", "ConfigureImportSchedule");
-            _schedule = AddSchedule(schedule);
-            chkKeepHistory = AddCheck(schedule, "KeepAccountHistoryCheckbox");
+            _schedule = AddSchedulePage();
+            chkKeepHistory = AddCheck(_schedule.Page, "KeepAccountHistoryCheckbox");
 
-            cboProvider.SelectedIndex = Math.Max(Array.IndexOf(Providers, _objMgr.ADAccessProvider), 0);
+            cboProvider.SelectedIndex = Math.Max(Array.IndexOf(DirectoryFields.Providers, _objMgr.ADAccessProvider), 0);
             txtServer.Text = _objMgr.ADServerAddress;
             txtPort.Text = _objMgr.ADPort.ToString();
             txtDomain.Text = _objMgr.ADDomain;
@@ -96,7 +89,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.UI
                         ShowWarning(Core.Globalization.ResourceHelper.GetString("InvalitedValuesPleaseTypeFieldsCorrects"));
                         return false;
                     }
-                    _objMgr.ADAccessProvider = Providers[cboProvider.SelectedIndex];
+                    _objMgr.ADAccessProvider = DirectoryFields.Providers[cboProvider.SelectedIndex];
                     _objMgr.ADServerAddress = txtServer.Text.Trim();
                     _objMgr.ADPort = port;
                     _objMgr.ADDomain = txtDomain.Text.Trim();

@@ -59,7 +59,6 @@ namespace CloudServices.Areas
     /// </summary>
     public class DataCenterCacheArea : ICloudArea
     {
-        private const string SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
         private const string ServiceNamespace = "http://wscontrol.example/nCWS_5/";
         private const string InvalidEnterprise = "Invalid enterprise key.";
         private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
@@ -90,20 +89,10 @@ namespace CloudServices.Areas
 
         private static CloudResponse Serve(CloudServer server, string service, CloudRequest request)
         {
-            byte[] envelope = request.RawBody;
-            List<byte[]> attachments = new List<byte[]>();
-            if ((request.Header("content-type") ?? string.Empty).StartsWith("application/dime", StringComparison.OrdinalIgnoreCase))
-            {
-                List<byte[]> records = ReadDime(request.RawBody);
-                envelope = records[0];
-                attachments.AddRange(records.Skip(1));
-            }
-
-            XElement operation;
-            using (MemoryStream stream = new MemoryStream(envelope))
-                operation = XDocument.Load(stream).Root.Element(XName.Get("Body", SoapNamespace)).Elements().First();
+            List<byte[]> attachments;
+            XElement operation = Soap.ReadOperation(request, out attachments);
             if (operation.Name.Namespace != ServiceNamespace)
-                return Fault("Unknown operation " + operation.Name);
+                return Soap.Fault("soap:Client", "Unknown operation " + operation.Name);
             Func<string, string> value = name => (string)operation.Element(XName.Get(name, ServiceNamespace)) ?? string.Empty;
 
             string key = value("enterpriseKey");
@@ -201,7 +190,7 @@ namespace CloudServices.Areas
                         return Result(operation, "false");
 
                     default:
-                        return Fault("Unknown operation " + operation.Name.LocalName);
+                        return Soap.Fault("soap:Client", "Unknown operation " + operation.Name.LocalName);
                 }
             }
         }
@@ -440,98 +429,17 @@ namespace CloudServices.Areas
         private static CloudResponse Result(XElement operation, string result, JObject document = null)
         {
             string name = operation.Name.LocalName;
-            CloudResponse response = Envelope(new XElement(XName.Get(name + "Response", ServiceNamespace),
+            CloudResponse response = Soap.Envelope(new XElement(XName.Get(name + "Response", ServiceNamespace),
                 new XElement(XName.Get(name + "Result", ServiceNamespace), result)), 200);
             if (document == null)
                 return response;
 
             using (MemoryStream dime = new MemoryStream())
             {
-                WriteDimeRecord(dime, true, false, 2, "http://schemas.xmlsoap.org/soap/envelope/", new UTF8Encoding(false).GetBytes(response.Body));
-                WriteDimeRecord(dime, false, true, 1, "application/octet-stream", Pack(document.ToString(Formatting.None)));
+                Soap.WriteDimeRecord(dime, true, false, 2, "http://schemas.xmlsoap.org/soap/envelope/", new UTF8Encoding(false).GetBytes(response.Body));
+                Soap.WriteDimeRecord(dime, false, true, 1, "application/octet-stream", Pack(document.ToString(Formatting.None)));
                 return new CloudResponse { ContentType = "application/dime", RawBody = dime.ToArray() };
             }
-        }
-
-        private static CloudResponse Fault(string message)
-        {
-            return Envelope(new XElement(XName.Get("Fault", SoapNamespace),
-                new XElement("faultcode", "soap:Client"),
-                new XElement("faultstring", message)), 500);
-        }
-
-        private static CloudResponse Envelope(XElement body, int status)
-        {
-            XDocument document = new XDocument(new XDeclaration("1.0", "utf-8", null),
-                new XElement(XName.Get("Envelope", SoapNamespace),
-                    new XAttribute(XNamespace.Xmlns + "soap", SoapNamespace),
-                    new XElement(XName.Get("Body", SoapNamespace), body)));
-            using (StringWriter writer = new Utf8StringWriter())
-            {
-                document.Save(writer, SaveOptions.DisableFormatting);
-                return CloudResponse.Text(writer.ToString(), "text/xml; charset=utf-8", status);
-            }
-        }
-
-        /// <summary>
-        /// One unchunked DIME record: VERSION 1 with the MB/ME flags, TYPE_T, big-endian lengths of
-        /// options (none), id, type and data, then id, type and data padded to 4 bytes.
-        /// </summary>
-        private static void WriteDimeRecord(Stream output, bool first, bool last, int typeFormat, string type, byte[] data)
-        {
-            byte[] id = Encoding.ASCII.GetBytes("uuid:" + Guid.NewGuid().ToString("D"));
-            byte[] typeBytes = Encoding.ASCII.GetBytes(type);
-            output.WriteByte((byte)(0x08 | (first ? 0x04 : 0) | (last ? 0x02 : 0)));
-            output.WriteByte((byte)(typeFormat << 4));
-            output.Write(new byte[] { 0, 0, (byte)(id.Length >> 8), (byte)id.Length, (byte)(typeBytes.Length >> 8), (byte)typeBytes.Length }, 0, 6);
-            output.Write(new[] { (byte)(data.Length >> 24), (byte)(data.Length >> 16), (byte)(data.Length >> 8), (byte)data.Length }, 0, 4);
-            foreach (byte[] part in new[] { id, typeBytes, data })
-            {
-                output.Write(part, 0, part.Length);
-                output.Write(new byte[Padded(part.Length) - part.Length], 0, Padded(part.Length) - part.Length);
-            }
-        }
-
-        /// <summary>
-        /// The data of each record of a DIME message (chunked records joined).
-        /// </summary>
-        private static List<byte[]> ReadDime(byte[] message)
-        {
-            List<byte[]> records = new List<byte[]>();
-            MemoryStream chunks = null;
-            int position = 0;
-            bool end = false;
-            while (!end)
-            {
-                bool chunked = (message[position] & 0x01) != 0;
-                end = (message[position] & 0x02) != 0;
-                int optionsLength = (message[position + 2] << 8) | message[position + 3];
-                int idLength = (message[position + 4] << 8) | message[position + 5];
-                int typeLength = (message[position + 6] << 8) | message[position + 7];
-                int dataLength = (message[position + 8] << 24) | (message[position + 9] << 16) | (message[position + 10] << 8) | message[position + 11];
-                position += 12 + Padded(optionsLength) + Padded(idLength) + Padded(typeLength);
-
-                if (chunks == null)
-                    chunks = new MemoryStream();
-                chunks.Write(message, position, dataLength);
-                position += Padded(dataLength);
-                if (!chunked)
-                {
-                    records.Add(chunks.ToArray());
-                    chunks = null;
-                }
-            }
-            return records;
-        }
-
-        private static int Padded(int length)
-        {
-            return (length + 3) / 4 * 4;
-        }
-
-        private sealed class Utf8StringWriter : StringWriter
-        {
-            public override Encoding Encoding => new UTF8Encoding(false);
         }
     }
 }

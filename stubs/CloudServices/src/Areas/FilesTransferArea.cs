@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Xml.Linq;
 
 namespace CloudServices.Areas
@@ -25,7 +24,6 @@ namespace CloudServices.Areas
     /// </summary>
     public class FilesTransferArea : ICloudArea
     {
-        private const string SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
         private const string XsiNamespace = "http://www.w3.org/2001/XMLSchema-instance";
 
         public string Name => "filestransfer";
@@ -38,18 +36,8 @@ namespace CloudServices.Areas
 
         private static CloudResponse Serve(CloudServer server, string service, CloudRequest request)
         {
-            byte[] envelope = request.RawBody;
-            List<byte[]> attachments = new List<byte[]>();
-            if ((request.Header("content-type") ?? string.Empty).StartsWith("application/dime", StringComparison.OrdinalIgnoreCase))
-            {
-                List<byte[]> records = ReadDime(request.RawBody);
-                envelope = records[0];
-                attachments.AddRange(records.Skip(1));
-            }
-
-            XElement operation;
-            using (MemoryStream stream = new MemoryStream(envelope))
-                operation = XDocument.Load(stream).Root.Element(XName.Get("Body", SoapNamespace)).Elements().First();
+            List<byte[]> attachments;
+            XElement operation = Soap.ReadOperation(request, out attachments);
             XNamespace ns = operation.Name.Namespace;
             string[] files = operation.Element(ns + "files") == null
                 ? new string[0]
@@ -79,7 +67,7 @@ namespace CloudServices.Areas
                         || Directory.GetFiles(folder, Path.GetFileName(name), SearchOption.AllDirectories).Length == 0).ToArray();
                     return Result(operation, missing.Select(name => new XElement(ns + "string", name)));
                 default:
-                    return Fault("Unknown operation " + operation.Name.LocalName);
+                    return Soap.Fault("soap:Client", "Unknown operation " + operation.Name.LocalName);
             }
         }
 
@@ -87,72 +75,8 @@ namespace CloudServices.Areas
         {
             XNamespace ns = operation.Name.Namespace;
             string name = operation.Name.LocalName;
-            return Envelope(new XElement(ns + (name + "Response"), new XElement(ns + (name + "Result"), content)), 200);
-        }
-
-        private static CloudResponse Fault(string message)
-        {
-            return Envelope(new XElement(XName.Get("Fault", SoapNamespace),
-                new XElement("faultcode", "soap:Client"),
-                new XElement("faultstring", message)), 500);
-        }
-
-        private static CloudResponse Envelope(XElement body, int status)
-        {
-            XDocument document = new XDocument(new XDeclaration("1.0", "utf-8", null),
-                new XElement(XName.Get("Envelope", SoapNamespace),
-                    new XAttribute(XNamespace.Xmlns + "soap", SoapNamespace),
-                    new XAttribute(XNamespace.Xmlns + "xsi", XsiNamespace),
-                    new XElement(XName.Get("Body", SoapNamespace), body)));
-            using (StringWriter writer = new Utf8StringWriter())
-            {
-                document.Save(writer, SaveOptions.DisableFormatting);
-                return CloudResponse.Text(writer.ToString(), "text/xml; charset=utf-8", status);
-            }
-        }
-
-        /// <summary>
-        /// The data of each record of a DIME message (chunked records joined): 12-byte header
-        /// (version and flags, TYPE_T, then big-endian OPTIONS, ID and TYPE lengths and DATA
-        /// length), then options, id, type and data, each padded to 4 bytes.
-        /// </summary>
-        private static List<byte[]> ReadDime(byte[] message)
-        {
-            List<byte[]> records = new List<byte[]>();
-            MemoryStream chunks = null;
-            int position = 0;
-            bool end = false;
-            while (!end)
-            {
-                bool chunked = (message[position] & 0x01) != 0;
-                end = (message[position] & 0x02) != 0;
-                int optionsLength = (message[position + 2] << 8) | message[position + 3];
-                int idLength = (message[position + 4] << 8) | message[position + 5];
-                int typeLength = (message[position + 6] << 8) | message[position + 7];
-                int dataLength = (message[position + 8] << 24) | (message[position + 9] << 16) | (message[position + 10] << 8) | message[position + 11];
-                position += 12 + Padded(optionsLength) + Padded(idLength) + Padded(typeLength);
-
-                if (chunks == null)
-                    chunks = new MemoryStream();
-                chunks.Write(message, position, dataLength);
-                position += Padded(dataLength);
-                if (!chunked)
-                {
-                    records.Add(chunks.ToArray());
-                    chunks = null;
-                }
-            }
-            return records;
-        }
-
-        private static int Padded(int length)
-        {
-            return (length + 3) / 4 * 4;
-        }
-
-        private sealed class Utf8StringWriter : StringWriter
-        {
-            public override Encoding Encoding => new UTF8Encoding(false);
+            return Soap.Envelope(new XElement(ns + (name + "Response"), new XElement(ns + (name + "Result"), content)), 200,
+                new XAttribute(XNamespace.Xmlns + "xsi", XsiNamespace));
         }
     }
 }

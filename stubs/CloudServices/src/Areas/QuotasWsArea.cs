@@ -1,9 +1,7 @@
 // Stand-in for the cloud services the host calls: the quotas web service QuotasData.asmx (081
 // QuotaRefresh's QuotasHelper.SyncQuotas proxy).
 using System;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -24,7 +22,6 @@ namespace CloudServices.Areas
     /// </summary>
     public class QuotasWsArea : ICloudArea
     {
-        private const string SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
         private const string ServiceNamespace = "http://api-quotas.tormetro.example/QuotasWS/";
 
         public string Name => "quotas-ws";
@@ -36,7 +33,7 @@ namespace CloudServices.Areas
 
         private static CloudResponse Serve(CloudServer server, CloudRequest request)
         {
-            XElement operation = XDocument.Parse(request.Body).Root.Element(XName.Get("Body", SoapNamespace)).Elements().First();
+            XElement operation = XDocument.Parse(request.Body).Root.Element(XName.Get("Body", Soap.SoapNamespace)).Elements().First();
             if (operation.Name != XName.Get("GetBalances", ServiceNamespace))
                 return Fault("soap:Client", "Unknown operation " + operation.Name.LocalName);
 
@@ -64,7 +61,7 @@ namespace CloudServices.Areas
                 if (user[side] != null && user[side].Type != JTokenType.Null)
                     answer[side] = user[side];
 
-            return Envelope(new XElement(XName.Get("GetBalancesResponse", ServiceNamespace),
+            return Soap.Envelope(new XElement(XName.Get("GetBalancesResponse", ServiceNamespace),
                 new XElement(XName.Get("GetBalancesResult", ServiceNamespace), answer.ToString(Newtonsoft.Json.Formatting.None))), 200);
         }
 
@@ -75,28 +72,7 @@ namespace CloudServices.Areas
 
         private static CloudResponse Fault(string code, string message)
         {
-            return Envelope(new XElement(XName.Get("Fault", SoapNamespace),
-                new XElement("faultcode", code),
-                new XElement("faultstring", message),
-                new XElement("detail")), 500);
-        }
-
-        private static CloudResponse Envelope(XElement body, int status)
-        {
-            XDocument document = new XDocument(new XDeclaration("1.0", "utf-8", null),
-                new XElement(XName.Get("Envelope", SoapNamespace),
-                    new XAttribute(XNamespace.Xmlns + "soap", SoapNamespace),
-                    new XElement(XName.Get("Body", SoapNamespace), body)));
-            using (StringWriter writer = new Utf8StringWriter())
-            {
-                document.Save(writer, SaveOptions.DisableFormatting);
-                return CloudResponse.Text(writer.ToString(), "text/xml; charset=utf-8", status);
-            }
-        }
-
-        private sealed class Utf8StringWriter : StringWriter
-        {
-            public override Encoding Encoding => new UTF8Encoding(false);
+            return Soap.Fault(code, message, new XElement("detail"));
         }
     }
 }
