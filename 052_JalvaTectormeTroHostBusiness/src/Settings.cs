@@ -61,31 +61,8 @@ namespace JalvaTec.tormeTro.Host.Business
         /// </summary>
         public static string PrintersMonitorConnectString
         {
-            get
-            {
-                string connectString = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", ""));
-                int start = connectString.IndexOf("Password=", StringComparison.OrdinalIgnoreCase);
-
-                if (start < 0)
-                    return connectString;
-
-                start += "Password=".Length;
-                int end = connectString.IndexOf(";", start);
-                if (end < 0)
-                    end = connectString.Length;
-
-                return connectString.Substring(0, start)
-                       + Cryptography.Decrypt(connectString.Substring(start, end - start))
-                       + connectString.Substring(end);
-            }
-            set
-            {
-                string[] parts = value.Split(new[] { "|||" }, StringSplitOptions.None);
-
-                string connectString = "Data Source=" + parts[3] + "; Initial Catalog=" + parts[2] + ";Application Name =tormeTroHost; User Id=" + parts[0]
-                                       + "; Password=" + Cryptography.Encrypt(parts[1]) + ";";
-                Registry.Write(RegistryRoot.LocalMachine, HostKey, "PrintersMonitorConnectString", connectString);
-            }
+            get { return ReadConnectString("PrintersMonitorConnectString"); }
+            set { WriteConnectString("PrintersMonitorConnectString", value); }
         }
 
         public static bool NewAuthentication
@@ -106,6 +83,41 @@ namespace JalvaTec.tormeTro.Host.Business
         {
             get { return Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, HostKey, "MPSHostKey", "")); }
             set { Registry.Write(RegistryRoot.LocalMachine, HostKey, "MPSHostKey", value ?? string.Empty); }
+        }
+
+        /// <summary>
+        /// A connection string kept under the host key, with the password decrypted (also read
+        /// by the cache's settings).
+        /// </summary>
+        public static string ReadConnectString(string valueName)
+        {
+            string connectString = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, HostKey, valueName, ""));
+            int start = connectString.IndexOf("Password=", StringComparison.OrdinalIgnoreCase);
+
+            if (start < 0)
+                return connectString;
+
+            start += "Password=".Length;
+            int end = connectString.IndexOf(";", start);
+            if (end < 0)
+                end = connectString.Length;
+
+            return connectString.Substring(0, start)
+                   + Cryptography.Decrypt(connectString.Substring(start, end - start))
+                   + connectString.Substring(end);
+        }
+
+        /// <summary>
+        /// Stores "user|||password|||database|||server" under the host key as a SQL Server
+        /// connection string with the password encrypted.
+        /// </summary>
+        public static void WriteConnectString(string valueName, string value)
+        {
+            string[] parts = value.Split(new[] { "|||" }, StringSplitOptions.None);
+
+            string connectString = "Data Source=" + parts[3] + "; Initial Catalog=" + parts[2] + ";Application Name =tormeTroHost; User Id=" + parts[0]
+                                   + "; Password=" + Cryptography.Encrypt(parts[1]) + ";";
+            Registry.Write(RegistryRoot.LocalMachine, HostKey, valueName, connectString);
         }
 
         /// <summary>

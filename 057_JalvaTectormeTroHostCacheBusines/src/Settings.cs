@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.Core.Win32;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
@@ -49,31 +48,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Business
         /// </summary>
         public static string AccountsCacheConnectString
         {
-            get
-            {
-                string connectString = Convert.ToString(Registry.Read(RegistryRoot.LocalMachine, HostKey, "AccountsCacheConnectString", ""));
-                int start = connectString.IndexOf("Password=", StringComparison.OrdinalIgnoreCase);
-
-                if (start < 0)
-                    return connectString;
-
-                start += "Password=".Length;
-                int end = connectString.IndexOf(";", start);
-                if (end < 0)
-                    end = connectString.Length;
-
-                return connectString.Substring(0, start)
-                       + Cryptography.Decrypt(connectString.Substring(start, end - start))
-                       + connectString.Substring(end);
-            }
-            set
-            {
-                string[] parts = value.Split(new[] { "|||" }, StringSplitOptions.None);
-
-                string connectString = "Data Source=" + parts[3] + "; Initial Catalog=" + parts[2] + ";Application Name =tormeTroHost; User Id=" + parts[0]
-                                       + "; Password=" + Cryptography.Encrypt(parts[1]) + ";";
-                Registry.Write(RegistryRoot.LocalMachine, HostKey, "AccountsCacheConnectString", connectString);
-            }
+            get { return Host.Business.Settings.ReadConnectString("AccountsCacheConnectString"); }
+            set { Host.Business.Settings.WriteConnectString("AccountsCacheConnectString", value); }
         }
 
         /// <summary>

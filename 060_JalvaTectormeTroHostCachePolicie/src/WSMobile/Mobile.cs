@@ -10,20 +10,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.WSMobile
     [System.Web.Services.WebServiceBindingAttribute(Name="MobileSoap", Namespace="http://wscontrol.example/nMWS_5/")]
     public class Mobile : System.Web.Services.Protocols.SoapHttpClientProtocol {
 
-        private System.Threading.SendOrPostCallback GetInfoOperationCompleted;
-
-        private System.Threading.SendOrPostCallback GetQuotasHistoryOperationCompleted;
-
-        private System.Threading.SendOrPostCallback IsItWorkingOperationCompleted;
-
         public Mobile() {
         }
-
-        public event GetInfoCompletedEventHandler GetInfoCompleted;
-
-        public event GetQuotasHistoryCompletedEventHandler GetQuotasHistoryCompleted;
-
-        public event IsItWorkingCompletedEventHandler IsItWorkingCompleted;
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wscontrol.example/nMWS_5/GetInfo", RequestNamespace="http://wscontrol.example/nMWS_5/", ResponseNamespace="http://wscontrol.example/nMWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetInfo(string enterpriseKey, string pathdomainLogon, string serialMobileDevice) {
@@ -34,23 +22,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.WSMobile
             return ((string)(results[0]));
         }
 
-        public void GetInfoAsync(string enterpriseKey, string pathdomainLogon, string serialMobileDevice, object userState) {
-            if ((this.GetInfoOperationCompleted == null)) {
-                this.GetInfoOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetInfoOperationCompleted);
-            }
-            this.InvokeAsync("GetInfo", new object[] {
-                        enterpriseKey,
-                        pathdomainLogon,
-                        serialMobileDevice}, this.GetInfoOperationCompleted, userState);
-        }
-
-        private void OnGetInfoOperationCompleted(object arg) {
-            if ((this.GetInfoCompleted != null)) {
-                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetInfoCompleted(this, new GetInfoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
-            }
-        }
-
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wscontrol.example/nMWS_5/GetQuotasHistory", RequestNamespace="http://wscontrol.example/nMWS_5/", ResponseNamespace="http://wscontrol.example/nMWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetQuotasHistory(string enterpriseKey, string pathdomainLogon, System.DateTime initialTime, bool isCorporative) {
             object[] results = this.Invoke("GetQuotasHistory", new object[] {
@@ -59,48 +30,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.WSMobile
                         initialTime,
                         isCorporative});
             return ((string)(results[0]));
-        }
-
-        public void GetQuotasHistoryAsync(string enterpriseKey, string pathdomainLogon, System.DateTime initialTime, bool isCorporative, object userState) {
-            if ((this.GetQuotasHistoryOperationCompleted == null)) {
-                this.GetQuotasHistoryOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetQuotasHistoryOperationCompleted);
-            }
-            this.InvokeAsync("GetQuotasHistory", new object[] {
-                        enterpriseKey,
-                        pathdomainLogon,
-                        initialTime,
-                        isCorporative}, this.GetQuotasHistoryOperationCompleted, userState);
-        }
-
-        private void OnGetQuotasHistoryOperationCompleted(object arg) {
-            if ((this.GetQuotasHistoryCompleted != null)) {
-                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetQuotasHistoryCompleted(this, new GetQuotasHistoryCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
-            }
-        }
-
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://wscontrol.example/nMWS_5/IsItWorking", RequestNamespace="http://wscontrol.example/nMWS_5/", ResponseNamespace="http://wscontrol.example/nMWS_5/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool IsItWorking() {
-            object[] results = this.Invoke("IsItWorking", new object[0]);
-            return ((bool)(results[0]));
-        }
-
-        public void IsItWorkingAsync(object userState) {
-            if ((this.IsItWorkingOperationCompleted == null)) {
-                this.IsItWorkingOperationCompleted = new System.Threading.SendOrPostCallback(this.OnIsItWorkingOperationCompleted);
-            }
-            this.InvokeAsync("IsItWorking", new object[0], this.IsItWorkingOperationCompleted, userState);
-        }
-
-        private void OnIsItWorkingOperationCompleted(object arg) {
-            if ((this.IsItWorkingCompleted != null)) {
-                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.IsItWorkingCompleted(this, new IsItWorkingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
-            }
-        }
-
-        public new void CancelAsync(object userState) {
-            base.CancelAsync(userState);
         }
     }
 

@@ -58,26 +58,7 @@ namespace JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule
         {
             CurrencyBalance -= debitJob.CurrencyValue;
 
-            if (forceDebit)
-            {
-                return DebitStatus.Success;
-            }
-            else if (IsQuotaExceeded() && settings.QuotasBehavior == QuotasBehavior.Blocking)
-            {
-                return DebitStatus.QuotaExceeded;
-            }
-            else if (HasOutOfQuotaAlert())
-            {
-                return DebitStatus.SuccessAndOutOfQuotaAlert;
-            }
-            else if (HasLowQuotaWarning(settings))
-            {
-                return DebitStatus.SuccessAndLowQuotaWarning;
-            }
-            else
-            {
-                return DebitStatus.Success;
-            }
+            return GetDebitStatus(settings, forceDebit);
         }
 
         protected override bool IsQuotaExceeded()

@@ -65,6 +65,31 @@ namespace JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule
 
         public abstract DebitStatus Debit(DebitJob debitJob, QuotasSettings settings, bool forceDebit);
 
+        /// <summary>
+        /// The status of a debit already subtracted, as ColorQuotaBalance.Debit works it out:
+        /// forced, blocked, out of quota, low, in that order.
+        /// </summary>
+        protected DebitStatus GetDebitStatus(QuotasSettings settings, bool forceDebit)
+        {
+            if (forceDebit)
+            {
+                return DebitStatus.Success;
+            }
+            else if (IsQuotaExceeded() && settings.QuotasBehavior == QuotasBehavior.Blocking)
+            {
+                return DebitStatus.QuotaExceeded;
+            }
+            else if (HasOutOfQuotaAlert())
+            {
+                return DebitStatus.SuccessAndOutOfQuotaAlert;
+            }
+            else if (HasLowQuotaWarning(settings))
+            {
+                return DebitStatus.SuccessAndLowQuotaWarning;
+            }
+            return DebitStatus.Success;
+        }
+
         protected abstract bool IsQuotaExceeded();
 
         protected abstract bool HasLowQuotaWarning(QuotasSettings settings);
