@@ -504,38 +504,26 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.IoC
                     mpsServerAddress);
             // The per-host clients also take the host key, read when each client is resolved: the
             // validation sync stores a key when the host has none.
-            _kernel.Bind<JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.PrintersApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<MonitoringBrandsApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<BrandsSuppliesMonitoringApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<SnmpCommunitiesApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<HttpAuthenticationsApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<BroadcastAddressesApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<UnicastAddressesApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<GenericEventsApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<EventsDiscartRulesApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<ConfigurationsApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
-                .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
-            _kernel.Bind<UsbMonitoringCountersApi>().ToSelf()
-                .WithConstructorArgument("serverAddress", mpsServerAddress)
+            BindMpsHostClient<JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi.PrintersApi>(mpsServerAddress);
+            BindMpsHostClient<MonitoringBrandsApi>(mpsServerAddress);
+            BindMpsHostClient<BrandsSuppliesMonitoringApi>(mpsServerAddress);
+            BindMpsHostClient<SnmpCommunitiesApi>(mpsServerAddress);
+            BindMpsHostClient<HttpAuthenticationsApi>(mpsServerAddress);
+            BindMpsHostClient<BroadcastAddressesApi>(mpsServerAddress);
+            BindMpsHostClient<UnicastAddressesApi>(mpsServerAddress);
+            BindMpsHostClient<GenericEventsApi>(mpsServerAddress);
+            BindMpsHostClient<EventsDiscartRulesApi>(mpsServerAddress);
+            BindMpsHostClient<ConfigurationsApi>(mpsServerAddress);
+            BindMpsHostClient<UsbMonitoringCountersApi>(mpsServerAddress);
+        }
+
+        /// <summary>
+        /// A per-host MPS client: the address, and the host key read when the client is resolved.
+        /// </summary>
+        private static void BindMpsHostClient<TClient>(string serverAddress)
+        {
+            _kernel.Bind<TClient>().ToSelf()
+                .WithConstructorArgument("serverAddress", serverAddress)
                 .WithConstructorArgument("hostKey", context => JalvaTec.tormeTro.Host.Business.Settings.MPSHostKey);
         }
 

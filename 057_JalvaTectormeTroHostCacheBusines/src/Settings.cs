@@ -113,7 +113,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business
             return parameter == null ? null : parameter.Value;
         }
 
-        private static void SetParameter(string name, string value)
+        /// <summary>
+        /// Updates the cache parameter when it exists, otherwise inserts it.
+        /// </summary>
+        public static void SetParameter(string name, string value)
         {
             var repository = new RepositorioAdoParameters();
             var parameter = new Parameters { Name = name, Value = value };

@@ -20,10 +20,6 @@ namespace Business.Tests
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
 
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", Folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", Folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
 
             // The host database as the setup makes it: the DB manager's create script and update steps.
             Setup.Installation.Install(Folder, Folder, "tormeTroHost.sdf");

@@ -31,10 +31,6 @@ namespace Mps.Tests
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
 
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", Folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", Folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
 
             Setup.Installation.Install(Folder, Folder, "tormeTroHost.sdf");
 

@@ -506,8 +506,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
             if (_domainConnectionSettings.SyncSettings.GroupsSettings.Enabled)
             {
-                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupObjectClass]) &&
-                    string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupObjectClass]))
+                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.GroupObjectClass]))
                 {
                     missingField = "GroupObjectClass";
                 }
@@ -537,8 +536,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync
 
             if (_domainConnectionSettings.SyncSettings.UsersSettings.Enabled)
             {
-                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]) &&
-                    string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]))
+                if (string.IsNullOrEmpty(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]))
                 {
                     missingField = "UserObjectClass";
                 }

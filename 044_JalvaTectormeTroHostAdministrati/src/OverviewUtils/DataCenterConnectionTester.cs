@@ -183,7 +183,7 @@ namespace JalvaTec.tormeTro.Host.Administration.OverviewUtils
             return success;
         }
 
-        private static WebProxy GetProxy()
+        internal static WebProxy GetProxy()
         {
             // The second argument bypasses the proxy for local addresses.
             WebProxy webProxy = new WebProxy(Business.AdvancedSettings.SendFileSettings.ProxyServer, true);

@@ -65,32 +65,14 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             try
             {
-                var repository = new RepositorioAdoParameters();
-                SaveParameter(repository, HAS_DEFAULT_EMAIL, ckbUseDefaultEmail.Checked.ToString());
-                SaveParameter(repository, DEFAULT_EMAIL, txtDefaultEmail.Text.Trim());
+                Settings.SetParameter(HAS_DEFAULT_EMAIL, ckbUseDefaultEmail.Checked.ToString());
+                Settings.SetParameter(DEFAULT_EMAIL, txtDefaultEmail.Text.Trim());
                 DialogResult = DialogResult.OK;
                 Close();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-        }
-
-        /// <summary>
-        /// Updates the parameter when it exists, otherwise inserts it.
-        /// </summary>
-        private static void SaveParameter(RepositorioAdoParameters repository, string name, string value)
-        {
-            var parameter = repository.Retrieve(name);
-            if (parameter != null)
-            {
-                parameter.Value = value;
-                repository.Update(parameter);
-            }
-            else
-            {
-                repository.Insert(new Parameters { Name = name, Value = value });
             }
         }
 

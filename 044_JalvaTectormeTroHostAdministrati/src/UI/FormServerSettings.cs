@@ -163,12 +163,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             var filesTransfer = new Business.SendFile.WsNsl.FilesTransfer();
             if (SendFileSettings.UseProxy)
-            {
-                var webProxy = new WebProxy(SendFileSettings.ProxyServer, true);
-                if (SendFileSettings.UseCredentials)
-                    webProxy.Credentials = new NetworkCredential(SendFileSettings.ProxyUser, SendFileSettings.ProxyPassword, SendFileSettings.ProxyDomain);
-                filesTransfer.Proxy = webProxy;
-            }
+                filesTransfer.Proxy = OverviewUtils.DataCenterConnectionTester.GetProxy();
             if (WindowsAuthentication.IsUseWindowsAuthentication)
             {
                 filesTransfer.Credentials = WindowsAuthentication.NetworkCredentials;

@@ -39,7 +39,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         private int _pendingTarget = -1;
         private bool _pendingEnter;
         private volatile bool _actionsFinished;
-        private volatile bool _actionsHaveError;
         private int _filePageIndex = -1;
         private readonly List<ComboBox> _requiredColumns = new List<ComboBox>();
         private readonly List<ComboBox> _optionalColumns = new List<ComboBox>();
@@ -334,14 +333,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
         }
 
         /// <summary>
-        /// Whether an action run by <see cref="RunActions"/> failed.
-        /// </summary>
-        protected bool ActionsHaveError
-        {
-            get { return _actionsHaveError; }
-        }
-
-        /// <summary>
         /// Runs the works one after the other on a worker thread, each shown as an action of the
         /// list (text from <paramref name="textKeys"/>); a failing work marks its action as an
         /// error with the exception's message and cancels the ones after it.
@@ -355,7 +346,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
             }
             nddWizardControl1.LoadActions(actions);
             _actionsFinished = false;
-            _actionsHaveError = false;
 
             Thread worker = new Thread(() =>
             {
@@ -372,7 +362,6 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter
                         }
                         catch (Exception ex)
                         {
-                            _actionsHaveError = true;
                             UpdateAction(name, Action.actionStatusEnum.Error, ResourceHelper.GetString("Failure"), ex.Message + "\r\n\r\n" + ex);
                             for (int j = i + 1; j < works.Length; j++)
                             {

@@ -127,7 +127,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.UI
         {
             _finishStep = new AccessAD.FinishStep(_schedule.IsToExecute, _objMgr, nddWizardControl1);
             _finishStep.StartProcess();
-            WaitFor(() => _finishStep.ProcessFinished || _finishStep.HasError);
+            WaitFor(() => _finishStep.ProcessFinished);
         }
     }
 }
