@@ -22,7 +22,7 @@ namespace tormeTro.Host.Infra.Framework.FileHelper
             // extracting after disposal would fail.
             using (ZipArchive archive = ZipFile.OpenRead(zipFile))
             {
-                string targetDir = Directory.CreateDirectory(destinationDirectoryName).FullName;
+                string targetDir = Directory.CreateDirectory(destinationDirectoryName).FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
                 List<string> unzippedFiles = new List<string>();
 

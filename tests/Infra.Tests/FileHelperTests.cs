@@ -39,6 +39,19 @@ namespace Infra.Tests
         {
             string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Assert.Throws<IOException>(() => FileHelper.ExtractToDirectory(MakeZip("ok.txt", ".."), target));
+            // A sibling whose name starts with the target's name is outside it too.
+            // The archive is marked as made on Unix, so the entry's Name keeps its backslash, as zip tools there write it.
+            string zip = MakeZip("..\\prefix-sibling.txt");
+            byte[] bytes = File.ReadAllBytes(zip);
+            for (int i = 0; i + 5 < bytes.Length; i++)
+            {
+                if (BitConverter.ToInt32(bytes, i) == 0x02014b50)
+                {
+                    bytes[i + 5] = 3;
+                }
+            }
+            File.WriteAllBytes(zip, bytes);
+            Assert.Throws<IOException>(() => FileHelper.ExtractToDirectory(zip, Path.Combine(target, "prefix")));
         }
     }
 }
