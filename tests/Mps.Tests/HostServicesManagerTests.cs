@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JalvaTec.tormeTro.Host.Business;
-using JalvaTec.tormeTro.Host.MPS.Domain.Exceptions;
 using JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi;
 using JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper;
 using tormeTro.Host.Infra.Services.Manager;
@@ -72,17 +71,24 @@ namespace Mps.Tests
         }
 
         /// <summary>
-        /// Mono has no service control manager: the check fails the way its callers expect.
+        /// With no service control manager (Mono) the real services manager keeps the start types in
+        /// the registry: a host disabled at MPS has its services disabled, an enabled one enabled.
         /// </summary>
         [Fact]
-        public void ServicesThatCannotBeControlledFailTheCheck()
+        public void HostServicesStartTypesFollowTheHostStatusAtMps()
         {
             _host.WriteMps(new { IsWorking = true, Version = 5 }, "status.json");
-            _host.WriteMps(new { EnterpriseKey = "EK-SERVICES" }, "print-hosts", "scm-host", "host.json");
             Settings.ServerType = ServerType.Cloud;
             Settings.MPSHostKey = "scm-host";
+            var services = new ServicesManager();
 
-            Assert.Throws<MPSHostFailedToValidateServiceStatusException>(() => Manager(new ServicesManager()).ValidateHostServices());
+            _host.WriteMps(new { EnterpriseKey = "EK-SERVICES", IsDisabled = true, DisabledDate = DateTime.Now.AddDays(-4) }, "print-hosts", "scm-host", "host.json");
+            Manager(services).ValidateHostServices();
+            Assert.False(services.IsEnabled("tormeTro.Host.PrintersMonitor"));
+
+            _host.WriteMps(new { EnterpriseKey = "EK-SERVICES" }, "print-hosts", "scm-host", "host.json");
+            Manager(services).ValidateHostServices();
+            Assert.True(services.IsEnabled("tormeTro.Host.PrintersMonitor"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
 using tormeTro.Host.Infra.Services.Manager.Interfaces;
@@ -11,8 +12,8 @@ namespace tormeTro.Host.Infra.Services.Manager
     /// Works through the Windows service control manager. Start and Stop never throw: callers run
     /// them in finally blocks and while closing windows, so a service that is missing, refuses or
     /// does not reach the state within the timeout is only written to the trace. IsEnabled,
-    /// Enable and Disable throw on failure; where the platform has no service control manager
-    /// (Mono) that is the exception the runtime raises.
+    /// Enable and Disable throw on failure; where the runtime has no service control manager
+    /// (Mono) they read and write the start type through RegistryStartTypes.
     /// </summary>
     public class ServicesManager : IServicesManager
     {
@@ -21,6 +22,18 @@ namespace tormeTro.Host.Infra.Services.Manager
         private const uint SERVICE_DISABLED = 0x00000004;
 
         public bool IsEnabled(string serviceName)
+        {
+            if (RegistryStartTypes.NoServiceControlManager)
+                return RegistryStartTypes.Read(serviceName) != SERVICE_DISABLED;
+
+            return IsEnabledInServiceControlManager(serviceName);
+        }
+
+        /// <summary>
+        /// Apart and never inlined: Mono cannot compile a method that names ServiceController.StartType.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool IsEnabledInServiceControlManager(string serviceName)
         {
             using (var service = new ServiceController(serviceName))
             {
@@ -90,6 +103,12 @@ namespace tormeTro.Host.Infra.Services.Manager
 
         private static void ChangeStartType(string serviceName, uint startType)
         {
+            if (RegistryStartTypes.NoServiceControlManager)
+            {
+                RegistryStartTypes.Write(serviceName, startType);
+                return;
+            }
+
             using (var service = new ServiceController(serviceName))
             {
                 if (!ChangeServiceConfig(service.ServiceHandle, SERVICE_NO_CHANGE, startType, SERVICE_NO_CHANGE,
