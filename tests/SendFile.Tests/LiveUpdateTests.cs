@@ -1,5 +1,13 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.ServiceModel.Configuration;
+using System.Threading;
+using CloudServices;
 using Xunit;
+using RemotingUpdater = JalvaTec.tormeTro.LiveUpdate.Client.Business.Updater;
 using Updater = JalvaTec.tormeTro.LiveUpdate.Client.Proxy.Updater;
 
 namespace SendFile.Tests
@@ -35,6 +43,60 @@ namespace SendFile.Tests
             string machine = File.ReadAllText(Path.Combine(_host.Folder, "LiveUpdate", "Machines", "PC1_SN1.xml"));
             Assert.Contains("<RequestedVersion>1.2.0.0</RequestedVersion>", machine);
             Assert.Contains("<ActionType>Requested</ActionType>", machine);
+        }
+
+        /// <summary>
+        /// 044's update check: through the LiveUpdate host service (mono-service, remoting on 56665)
+        /// to the LiveUpdate server its config names, the cloud stand-in on that port, which offers
+        /// its newest host package above the installed version, downloadable at the address given.
+        /// </summary>
+        [Fact]
+        public void AHostUpdateCheckThroughTheRemotingServiceGetsTheNewestPackageAndItsDownload()
+        {
+            string data = _host.NewFolder("cloud");
+            foreach (string version in new[] { "5.4.0", "5.6.0", "5.5.0" })
+            {
+                string folder = Path.Combine(data, "liveupdate", "packages", "tormeTro.Host", version);
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "tormeTroHost-" + version + ".exe"), version);
+            }
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalvaTec.tormeTro.LiveUpdate.Client.Service.exe");
+            var client = (ClientSection)ConfigurationManager.OpenExeConfiguration(exe).GetSection("system.serviceModel/client");
+
+            using (CloudServer cloud = new CloudServer(data))
+            using (Process service = Process.Start(new ProcessStartInfo("mono-service", "--no-daemon -l:" + Path.Combine(data, "service.lock") + " " + exe) { UseShellExecute = false }))
+            {
+                try
+                {
+                    cloud.Start(client.Endpoints[0].Address.Port);
+                    var updater = (RemotingUpdater)Activator.GetObject(typeof(RemotingUpdater), "tcp://localhost:56665/LiveUpdateRemoting");
+                    DateTime limit = DateTime.UtcNow.AddSeconds(30);
+                    while (true)
+                    {
+                        try
+                        {
+                            updater.IsRemotingAlive();
+                            break;
+                        }
+                        catch (Exception) when (DateTime.UtcNow < limit && !service.HasExited)
+                        {
+                            Thread.Sleep(200);
+                        }
+                    }
+                    string fileName, availableVersion, urlDownload;
+
+                    Assert.True(updater.RequestTormeTroHostUpdateByRemoting("5.4.3", "key", "Enterprise", "PC1", "SN1", out fileName, out availableVersion, out urlDownload));
+
+                    Assert.Equal("5.6.0", availableVersion);
+                    Assert.Equal("tormeTroHost-5.6.0.exe", fileName);
+                    using (WebClient web = new WebClient())
+                        Assert.Equal("5.6.0", web.DownloadString(urlDownload));
+                }
+                finally
+                {
+                    service.Kill();
+                }
+            }
         }
     }
 }
