@@ -6,7 +6,7 @@ namespace JalvaTec.tormeTro.Host.Infra.EFManager
 {
     /// <summary>
     /// The contexts of one scope, one per context type, built on first use by the first factory
-    /// that builds that type. Scopes joined to this one add their factories.
+    /// that builds that type.
     /// </summary>
     internal class DbContextCollection : IDisposable
     {

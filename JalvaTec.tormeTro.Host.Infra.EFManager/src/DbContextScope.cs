@@ -6,8 +6,9 @@ namespace JalvaTec.tormeTro.Host.Infra.EFManager
 {
     /// <summary>
     /// A scope becomes the ambient scope of the current call flow (it follows async calls) until it
-    /// is disposed. A JoinExisting scope opened inside another shares its contexts, so
-    /// SaveChanges of either writes the changes made through both. Disposing a scope that opened
+    /// is disposed. A JoinExisting scope opened inside another of the same context factory shares
+    /// its contexts, so SaveChanges of either writes the changes made through both; inside a scope
+    /// of another factory (another database) it opens its own. Disposing a scope that opened
     /// the contexts disposes them; disposing it also ends any scope opened inside it and left
     /// undisposed, and the ambient scope goes back to the nearest live scope around it.
     /// </summary>
@@ -19,18 +20,19 @@ namespace JalvaTec.tormeTro.Host.Infra.EFManager
         private readonly InstanceIdentifier _instanceIdentifier = new InstanceIdentifier();
         private readonly DbContextScope _parentScope;
         private readonly DbContextCollection _dbContexts;
+        private readonly IDbContextFactory _dbContextFactory;
         private readonly bool _nested;
         private bool _disposed;
 
         public DbContextScope(DbContextScopeOption joiningOption, IDbContextFactory dbContextFactory)
         {
             _parentScope = GetAmbientScope();
+            _dbContextFactory = dbContextFactory;
 
-            if (_parentScope != null && joiningOption == DbContextScopeOption.JoinExisting)
+            if (_parentScope != null && joiningOption == DbContextScopeOption.JoinExisting && _parentScope._dbContextFactory == dbContextFactory)
             {
                 _nested = true;
                 _dbContexts = _parentScope._dbContexts;
-                _dbContexts.AddFactory(dbContextFactory);
             }
             else
             {

@@ -3,7 +3,8 @@ namespace JalvaTec.tormeTro.Host.Infra.EFManager
     public enum DbContextScopeOption
     {
         /// <summary>
-        /// Shares the contexts of the ambient scope, if there is one; otherwise starts its own.
+        /// Shares the contexts of the ambient scope, if there is one of the same context factory;
+        /// otherwise starts its own.
         /// </summary>
         JoinExisting,
 

@@ -4,7 +4,7 @@ namespace JalvaTec.tormeTro.Host.Infra.EFManager
 {
     /// <summary>
     /// Builds the contexts of a scope. A factory that does not build the requested type returns
-    /// null, and the scope then asks the other factories joined to it.
+    /// null, and the locator then asks the scopes around it.
     /// </summary>
     public interface IDbContextFactory
     {

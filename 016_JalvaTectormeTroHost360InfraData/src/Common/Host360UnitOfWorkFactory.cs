@@ -133,8 +133,8 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.Common
         }
 
         /// <summary>
-        /// Each unit of work joins any context scope already open on the caller, so nested units of
-        /// work share one context and its pending changes.
+        /// Each unit of work joins a Host 360 context scope already open on the caller, so nested
+        /// units of work share one context and its pending changes.
         /// </summary>
         public IHost360UnitOfWork Create()
         {

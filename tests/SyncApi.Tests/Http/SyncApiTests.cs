@@ -52,8 +52,8 @@ namespace SyncApi.Tests.Http
 
         /// <summary>
         /// The 360 sync as 044 starts it through 027: a full sync brings the stand-in's
-        /// enterprise into the Host 360 database; after the server removes bob, an incremental
-        /// sync removes him here.
+        /// enterprise into the Host 360 database; after the server removes bob, renames alice and
+        /// adds carol and a group of both, one incremental sync carries all of it here.
         /// </summary>
         [Fact]
         public void _360Sync_FullThenIncrementalSyncFollowTheServer()
@@ -75,13 +75,26 @@ namespace SyncApi.Tests.Http
             JArray server = JArray.Parse(File.ReadAllText(users));
             JObject bob = server.OfType<JObject>().Single(u => (string)u["LogonName"] == "bob");
             bob["Removed"] = true;
-            bob["UpdatedDate"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+            string now = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+            bob["UpdatedDate"] = now;
+            JObject alice = server.OfType<JObject>().Single(u => (string)u["LogonName"] == "alice");
+            alice["FullName"] = "Alice Cooper";
+            alice["UpdatedDate"] = now;
+            JObject carol = (JObject)alice.DeepClone();
+            carol["ID"] = 102;
+            carol["LogonName"] = "carol";
+            carol["FullName"] = "Carol";
+            carol["Credential"] = JObject.Parse("{ \"PinCode\": \"4321\", \"PhysicalIdentifiers\": [] }");
+            server.Add(carol);
             File.WriteAllText(users, server.ToString());
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(users), "users-groups.json"), "[{ \"ID\": 200, \"Name\": \"Staff\", \"DomainID\": 1, \"UpdatedDate\": \"" + now +
+                "\", \"Members\": [{ \"ID\": 100, \"LogonName\": \"alice\", \"DomainName\": \"CORP\" }, { \"ID\": 102, \"LogonName\": \"carol\", \"DomainName\": \"CORP\" }] }]");
 
             Assert.True(sync.StartSync().Result.Success);
             WaitForThe360Sync(sync);
 
-            Assert.Equal(new[] { "alice" }, Host360Column("SELECT LogonName FROM Users"));
+            Assert.Equal(new[] { "Alice Cooper", "Carol" }, Host360Column("SELECT FullName FROM Users ORDER BY LogonName"));
+            Assert.Equal(new[] { "alice", "carol" }, Host360Column("SELECT u.LogonName FROM UserGroupMemberships m JOIN Users u ON u.UserID = m.UserID ORDER BY u.LogonName"));
             Assert.Equal(new[] { "SN-0001" }, Host360Column("SELECT SerialNumber FROM Printers"));
             Assert.Equal(new[] { "2", "2" }, Host360Column("SELECT Status FROM SyncExecutionInfo"));
         }
