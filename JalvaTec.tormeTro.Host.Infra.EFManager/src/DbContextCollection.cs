@@ -5,28 +5,21 @@ using System.Data.Entity;
 namespace JalvaTec.tormeTro.Host.Infra.EFManager
 {
     /// <summary>
-    /// The contexts of one scope, one per context type, built on first use by the first factory
-    /// that builds that type.
+    /// The contexts of one scope, one per context type, built on first use by the scope's factory.
     /// </summary>
     internal class DbContextCollection : IDisposable
     {
-        private readonly List<IDbContextFactory> _dbContextFactories = new List<IDbContextFactory>();
+        private readonly IDbContextFactory _dbContextFactory;
         private readonly Dictionary<Type, DbContext> _dbContexts = new Dictionary<Type, DbContext>();
         private bool _disposed;
 
         public DbContextCollection(IDbContextFactory dbContextFactory)
         {
-            AddFactory(dbContextFactory);
-        }
-
-        public void AddFactory(IDbContextFactory dbContextFactory)
-        {
-            if (dbContextFactory != null && !_dbContextFactories.Contains(dbContextFactory))
-                _dbContextFactories.Add(dbContextFactory);
+            _dbContextFactory = dbContextFactory;
         }
 
         /// <summary>
-        /// Null when no factory of this collection builds TDbContext.
+        /// Null when the scope's factory does not build TDbContext.
         /// </summary>
         public TDbContext Get<TDbContext>() where TDbContext : DbContext
         {
@@ -37,17 +30,11 @@ namespace JalvaTec.tormeTro.Host.Infra.EFManager
             if (_dbContexts.TryGetValue(typeof(TDbContext), out dbContext))
                 return (TDbContext)dbContext;
 
-            foreach (var dbContextFactory in _dbContextFactories)
-            {
-                var newDbContext = dbContextFactory.CreateDbContext<TDbContext>();
-                if (newDbContext != null)
-                {
-                    _dbContexts.Add(typeof(TDbContext), newDbContext);
-                    return newDbContext;
-                }
-            }
+            var newDbContext = _dbContextFactory == null ? null : _dbContextFactory.CreateDbContext<TDbContext>();
+            if (newDbContext != null)
+                _dbContexts.Add(typeof(TDbContext), newDbContext);
 
-            return null;
+            return newDbContext;
         }
 
         /// <summary>
