@@ -4,12 +4,15 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using CloudServices;
+using JalvaTec.Core.Components.UI.WizardControl;
 using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.UserImporter;
 using Group = JalvaTec.tormeTro.Common.Metadata.UserImporter.Group;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.Business.SendFile;
 using JalvaTec.tormeTro.Host.Business.SendFile.Files;
+using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using JalvaTec.tormeTro.Common.Metadata.CredentialsImporter;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAccess;
@@ -154,15 +157,48 @@ namespace Wizards.Tests
         }
 
         [Fact]
-        public void CardIDWizardOpensFromItsProcessAsTheConsoleOpensIt()
+        public void CardIDWizardOpensFromItsProcessAsTheConsoleOpensItAndSendsTheImportedCards()
         {
+            string csv = Path.Combine(_host.Root, "cards.csv");
+            File.WriteAllText(csv, "logon;domain;card\nalice;EXAMPLE;A1B2C3\nbob;EXAMPLE;0042FF99\n");
+            // A fresh site: the folder the cards file is written to does not exist yet.
+            string folder = Path.Combine(_host.WorkFolder, "Importer", "PhysicalAccess");
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
             FormWizardCardIDImporter shown = null;
+            using (var cloud = new CloudServer(Path.Combine(_host.Root, "cloud")))
             using (var timer = new Timer { Interval = 100 })
             {
+                cloud.Start(0);
+                // The server as the console's server settings set it: local, at the stand-in.
+                JalvaTec.tormeTro.Host.Business.Settings.ServerType = ServerType.Local;
+                LocalTormetro.ServerAddress = "127.0.0.1:" + cloud.Port;
+                LocalTormetro.UseHTTPS = false;
+                WizardControl wizard = null;
                 timer.Tick += (sender, e) =>
                 {
-                    shown = Application.OpenForms.OfType<FormWizardCardIDImporter>().FirstOrDefault(f => f.Visible);
-                    if (shown != null)
+                    if (shown == null)
+                    {
+                        shown = Application.OpenForms.OfType<FormWizardCardIDImporter>().FirstOrDefault(f => f.Visible);
+                        if (shown == null)
+                            return;
+                        // As a user goes: from a file, the file, its first line as names, the
+                        // logon, domain and card columns, import now.
+                        wizard = shown.Controls.OfType<WizardControl>().Single();
+                        Button next = Descendants(wizard).OfType<Button>().Single(b => b.Text == wizard.NextButtonText);
+                        next.PerformClick();
+                        Descendants(Page(wizard)).OfType<RadioButton>().First().Checked = true;
+                        next.PerformClick();
+                        Descendants(Page(wizard)).OfType<TextBox>().Single().Text = csv;
+                        next.PerformClick();
+                        Descendants(Page(wizard)).OfType<CheckBox>().Single().Checked = true;
+                        List<ComboBox> columns = Descendants(Page(wizard)).OfType<ComboBox>().ToList();
+                        for (int i = 0; i < 3; i++)
+                            columns[i].SelectedIndex = i;
+                        next.PerformClick();
+                        next.PerformClick();
+                    }
+                    else if (wizard.NextButtonEnabled)
                     {
                         timer.Stop();
                         shown.Close();
@@ -170,9 +206,21 @@ namespace Wizards.Tests
                 };
                 timer.Start();
                 new CardIDProcess().ShowDialog();
-            }
 
-            Assert.NotNull(shown);
+                string received = Path.Combine(cloud.DataFolder, "filestransfer", "received", "nHWS_5");
+                LogsManager sent = Directory.GetFiles(received, "*.nci", SearchOption.AllDirectories).Select(f => new LogsManager(f)).Single(f => f.IsSyncPhysicalAccess);
+                Assert.Equal(new[] { "EXAMPLE\\alice A1B2C3", "EXAMPLE\\bob 0042FF99" }, sent.CredentialList.Select(c => c.UserLogin + " " + c.PhysicalAccess).OrderBy(c => c));
+            }
+        }
+
+        private static Control Page(WizardControl wizard)
+        {
+            return wizard.WizardSteps[wizard.CurrentStepIndex];
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         [Fact]

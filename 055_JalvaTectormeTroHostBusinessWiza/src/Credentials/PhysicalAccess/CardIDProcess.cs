@@ -84,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             Core.Globalization.GlobalizationSettings.InitializeCulture();
 
             _credentials = new List<Credential>();
-            _physicalAccessFolder = Settings.WorkFolder + @"\Importer\physicalAccess";
+            _physicalAccessFolder = Settings.WorkFolder + @"\Importer\PhysicalAccess";
             _importFromFile = false;
             // Missing directory attribute names fall back to empty, except the card attribute.
             Logon = AdvancedSettings.PhysicalAccessSettings.AdLoggon ?? "";
@@ -153,15 +153,15 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             DateTime? dateExpirate = new DateTime();
 
             // The mapper file must exist before a CSV import can be configured.
-            if (!File.Exists(Settings.WorkFolder + @"\Importer\physicalAccess\CardsIDSyncMapper.xml"))
+            if (!File.Exists(Settings.WorkFolder + @"\Importer\PhysicalAccess\CardsIDSyncMapper.xml"))
             {
-                throw new FileNotFoundException("Arquivo de importação não foi encontrado no diretorio:" + Settings.WorkFolder + @"\Importer\physicalAccess\CardsIDSyncMapper.xml");
+                throw new FileNotFoundException("Arquivo de importação não foi encontrado no diretorio:" + Settings.WorkFolder + @"\Importer\PhysicalAccess\CardsIDSyncMapper.xml");
             }
 
             try
             {
                 //LoadFile
-                XElement element = XElement.Load(Settings.WorkFolder + @"\Importer\physicalAccess\CardsIDSyncMapper.xml");
+                XElement element = XElement.Load(Settings.WorkFolder + @"\Importer\PhysicalAccess\CardsIDSyncMapper.xml");
                 var validFirstLine = element.Element("ValidFirstLine");
                 // If the flag is absent or does not parse, it stays false and the first line is
                 // treated as data.
@@ -208,10 +208,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             }
             catch (Exception ex)
             {
-                throw new FormatException("Erro ao ler o arquivo: " + Settings.WorkFolder + @"\Importer\physicalAccess\CardsIDSyncMapper.xml" + ex.Message);
+                throw new FormatException("Erro ao ler o arquivo: " + Settings.WorkFolder + @"\Importer\PhysicalAccess\CardsIDSyncMapper.xml" + ex.Message);
             }
 
-            return new CardIDProcess(Settings.WorkFolder + @"\Importer\physicalAccess",
+            return new CardIDProcess(Settings.WorkFolder + @"\Importer\PhysicalAccess",
                                      fileValidFirstLine,
                                      logonIndex,
                                      domainIndex,
@@ -281,6 +281,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             // Credentials are written in groups of at most 1000, one encrypted file per group. For
             // example, 2,350 credentials give files of 1000, 1000 and 350. When no credential was
             // collected, no file is written.
+            Directory.CreateDirectory(_physicalAccessFolder);
             foreach (List<Credential> group in _credentials.Split<Credential>(1000))
             {
                 LogsManager logMngr = new LogsManager();

@@ -12,11 +12,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
     /// directory (Active Directory or OpenLDAP), with <see cref="CardIDProcess"/>, and sends them.
     /// The choices are kept where the scheduled run reads them: the physical access settings, and
     /// for a file the column mapper (CardsIDSyncMapper.xml) and the file itself
-    /// (UsersCardsImported.csv) in the work folder's Importer\physicalAccess.
+    /// (UsersCardsImported.csv) in the work folder's Importer\PhysicalAccess.
     /// </summary>
     public class FormWizardCardIDImporter : ImporterWizardForm
     {
-        private readonly string _physicalAccessFolder = Settings.WorkFolder + @"\Importer\physicalAccess";
+        private readonly string _physicalAccessFolder = Settings.WorkFolder + @"\Importer\PhysicalAccess";
         private readonly ComboBox cboLogon, cboDomain, cboCardID, cboFullName, cboEmail, cboCardType, cboExpiration;
         private readonly DirectoryFields _directory;
         private readonly TextBox txtCardAttribute;
