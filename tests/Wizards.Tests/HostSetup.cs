@@ -41,7 +41,7 @@ namespace Wizards.Tests
             using (var connection = new SqlCeConnection(DatabaseSettings.HostConnectionString))
             {
                 connection.Open();
-                foreach (var parameter in new[] { Tuple.Create("ServerType", "Local"), Tuple.Create("LocalTormeTroServerAddress", "127.0.0.1:" + ClosedPort()) })
+                foreach (var parameter in new[] { Tuple.Create("ServerType", "1"), Tuple.Create("LocalTormeTroServerAddress", "127.0.0.1:" + ClosedPort()) })
                 {
                     using (var command = new SqlCeCommand("INSERT INTO Parameters (ParameterName, ParameterValue) VALUES (@name, @value)", connection))
                     {

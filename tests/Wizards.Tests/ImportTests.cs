@@ -170,8 +170,7 @@ namespace Wizards.Tests
             using (var timer = new Timer { Interval = 100 })
             {
                 cloud.Start(0);
-                // The server as the console's server settings set it: local, at the stand-in.
-                JalvaTec.tormeTro.Host.Business.Settings.ServerType = ServerType.Local;
+                // The local server, at the stand-in, as the console's server settings set it.
                 LocalTormetro.ServerAddress = "127.0.0.1:" + cloud.Port;
                 LocalTormetro.UseHTTPS = false;
                 WizardControl wizard = null;
