@@ -47,8 +47,8 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
             var printer = new ListViewItem(new []{e.IpAddressResolved, e.Model, e.SerialNumber})
             {
                 // This Name is the lookup key used when the checked rows are turned back into
-                // PrinterDevice objects.
-                Name = e.Model + e.Manufacturer,
+                // PrinterDevice objects; the search reports each address once.
+                Name = e.AddressName,
                 Checked = true
             };
             target.Items.Add(printer);
@@ -244,10 +244,8 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
                         foreach(ListViewItem i in lvwPrinters.CheckedItems)
                         {
 
-                            // Each checked row is mapped back through the Model + Manufacturer key
-                            // set as its Name, so two printers sharing both values resolve to the
-                            // first match in PrintersDiscovered.
-                            PrintersDeviceDiscovered.Add(PrintersDiscovered.Find(x => x.Model + x.Manufacturer == i.Name));
+                            // Each checked row is mapped back through the address set as its Name.
+                            PrintersDeviceDiscovered.Add(PrintersDiscovered.Find(x => x.AddressName == i.Name));
                         }
 
                         MessageBox.Show(ResourceHelper.GetString("AddWithSucess"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);

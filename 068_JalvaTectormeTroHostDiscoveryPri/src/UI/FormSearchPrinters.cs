@@ -92,6 +92,15 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI
             btn_RemoveManufacturer.Enabled = false;
         }
 
+        /// <summary>
+        /// For a caller that loads the printer a search finds (the monitor's test bench): the
+        /// search-now button, hidden for the scheduled search settings, is shown.
+        /// </summary>
+        public FormSearchPrinters() : this(null)
+        {
+            btnPesquisar.Visible = true;
+        }
+
         public void SetResources()
         {
             //tab3

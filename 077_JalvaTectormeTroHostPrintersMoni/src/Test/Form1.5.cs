@@ -273,10 +273,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         private void btnsearch_Click(object sender, EventArgs e)
         {
 
-            var fsp = new FormSearchPrinters(this);
-            // The search dialog must return OK before its chosen IP replaces the text box;
-            // cancelling leaves the current IP and printer info unchanged.
-            if (fsp.ShowDialog() == DialogResult.OK)
+            var fsp = new FormSearchPrinters();
+            // The search dialog must return OK with an address chosen in its search before that
+            // IP replaces the text box; otherwise the current IP and printer info stay unchanged.
+            if (fsp.ShowDialog() == DialogResult.OK && fsp.ipForload != null)
             {
                 txtPrinterIP.Text = fsp.ipForload;
                 LoadInfoPrinter();
