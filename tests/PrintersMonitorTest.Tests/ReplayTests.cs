@@ -14,11 +14,12 @@ using Xunit;
 
 namespace PrintersMonitorTest.Tests
 {
+    [Collection("HostDatabase")]
     public class ReplayTests
     {
-        private static T Field<T>(Form1 form, string name)
+        internal static T Field<T>(object form, string name)
         {
-            return (T)typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         /// <summary>
@@ -28,7 +29,6 @@ namespace PrintersMonitorTest.Tests
         [Fact]
         public void WithReplayOnAnHPIsReadFromARecordedWalk()
         {
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "printers-monitor-test-tests", "registry"));
             using (Form1 form = new Form1())
             {
                 Field<List<TestFile>>(form, "_testFiles").Add(new TestFile
