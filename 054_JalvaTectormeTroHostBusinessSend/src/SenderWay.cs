@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business.SendFile.SenderWays;
+using JalvaTec.tormeTro.Host.ContractManager.Business;
 
 namespace JalvaTec.tormeTro.Host.Business.SendFile
 {
@@ -40,6 +41,48 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile
         protected List<FileInfo> GetFilesToSend(List<string> files, int requestSize)
         {
             return files.Take(requestSize).Select(file => new FileInfo(file)).ToList();
+        }
+
+        /// <summary>
+        /// The administration's send-now and the monitor service's send of the queued printer data.
+        /// NSL files are sent one per enterprise when contracts are enabled, and then the file for
+        /// data without a contract is always sent. Nothing here catches errors, so an exception
+        /// stops the remaining sends and reaches the caller's catch.
+        /// </summary>
+        public static void SendPrintersDataFiles()
+        {
+            if (Settings.EnablePrintersByContract)
+            {
+                // The contract file is loaded afresh here and again for the logs below. Nothing is
+                // shared with the consolidation step.
+                Manager oManager = new Manager();
+                oManager.LoadFile();
+
+                foreach (var enterprise in oManager.EnterpriseList)
+                {
+                    SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.NSL, enterprise)).Send(false, 15);
+                }
+            }
+            // Para aqueles que o contrato estiver desativado ou não possuir para o host.
+            SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.NSL, false)).Send(false, 15);
+
+            // Event logs are sent only when events monitoring is enabled. They follow the same
+            // order as the NSL files: per enterprise first, then the general file.
+            if (AdvancedSettings.MonitorationSettings.EventsMonitorEnabled)
+            {
+                if (Settings.EnablePrintersByContract)
+                {
+                    Manager oManager = new Manager();
+                    oManager.LoadFile();
+
+                    foreach (var enterprise in oManager.EnterpriseList)
+                    {
+                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.LOGS, enterprise)).Send(false, 15);
+                    }
+                }
+
+                SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.LOGS, false)).Send(false, 15);
+            }
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics;
 using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
 using AdvancedSettings = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
@@ -226,6 +227,135 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
                 Thread.Sleep(100);
             }
             return _printersDevicesListFound;
+        }
+
+        /// <summary>
+        /// Returns each non-empty read community once, in first-seen order, using a case-sensitive
+        /// comparison. For example, "public", "", "public", "Private" gives ["public", "Private"].
+        /// No entries gives an empty array.
+        /// </summary>
+        public static string[] GetOnlyReadCommunities(IEnumerable<SnmpEntry> entries)
+        {
+            List<string> communities = new List<string>();
+
+            foreach (var entry in entries)
+            {
+                if (string.IsNullOrEmpty(entry.CommunityRead) == false && !communities.Exists(c => c == entry.CommunityRead))
+                {
+                    communities.Add(entry.CommunityRead);
+                }
+            }
+
+            return communities.ToArray();
+        }
+
+        /// <summary>
+        /// Stores a printer the search found, for the administration's search and the monitor
+        /// service's scheduled search. Returns the printer to show and count as found, or null.
+        /// </summary>
+        public static PrinterDevice SaveFoundPrinterDevice(PrinterDevice printerDevice, List<SnmpEntry> snmpEntries)
+        {
+            // Both timestamps take the time of discovery. The SnmpEntry is then replaced by the
+            // loaded entry with the same read community, and it becomes null when none matches.
+            printerDevice.LastComunication = DateTime.Now;
+            printerDevice.RegisteredDate = DateTime.Now;
+            printerDevice.SnmpEntry = snmpEntries.Find(se => se.CommunityRead.Equals(printerDevice.SnmpEntry.CommunityRead));
+
+            // Devices are matched first by address, then by serial number, then by MAC address.
+            // Only a device with no record at its address can be returned as found.
+            var printerDeviceOriginal = PrinterDevice.GetPrinterDeviceByAdressName(printerDevice.AddressName);
+
+            if (printerDeviceOriginal == null)
+            {
+                // Any exception while probing or saving a new device is swallowed, so that device
+                // is skipped and discovery goes on.
+                try
+                {
+                    // Realiza o teste de ping ao criar a impressora, dependendo da configuração.
+                    var dataInformation = new DataInformation(printerDevice, null, AdvancedSettings.MonitorationSettings.EnablePingTest);
+                    // Every new device gets the default HTTP credential before it is saved.
+                    dataInformation.PrinterDevice.HttpCredential = HttpCredential.GetDefault();
+                    printerDeviceOriginal = PrinterDevice.GetPrinterDeviceBySerialNumber(dataInformation.PrinterDevice.SerialNumber);
+
+                    if (printerDeviceOriginal != null)
+                    {
+                        // A device already known by serial number is saved only when the stored
+                        // record's address has four dot-separated parts. A stored host name leaves
+                        // it unsaved.
+                        if (IsIPAddress(printerDeviceOriginal.AddressName))
+                        {
+                            dataInformation.PrinterDevice.Save();
+                            // The stored record is read again after saving, so the removed flag
+                            // comes from storage rather than from the discovered object.
+                            if (PrinterDevice.GetPrinterDeviceBySerialNumber(dataInformation.PrinterDevice.SerialNumber).IsRemoved == false)
+                            {
+                                return dataInformation.PrinterDevice;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // With no serial match, the MAC address decides, and the same four-part
+                        // address rule applies.
+                        printerDeviceOriginal = PrinterDevice.GetPrinterDeviceByMacAddress(dataInformation.PrinterDevice.MacAddress);
+
+                        if (printerDeviceOriginal != null)
+                        {
+                            if (IsIPAddress(printerDeviceOriginal.AddressName))
+                            {
+                                dataInformation.PrinterDevice.Save();
+                                if (dataInformation.PrinterDevice.IsRemoved == false)
+                                {
+                                    return dataInformation.PrinterDevice;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // A device unknown by address, serial and MAC is saved as new.
+                            dataInformation.PrinterDevice.Save();
+                            if (dataInformation.PrinterDevice.IsRemoved == false)
+                            {
+                                return dataInformation.PrinterDevice;
+                            }
+                        }
+                    }
+                }
+                catch { }
+            }
+            else if (printerDeviceOriginal.IsRemoved == true)
+            {
+                // The stored record at this address was removed. It is removed with Remove(true)
+                // and the discovered device is saved in two cases: when the serial number is
+                // non-empty and not registered, or else when the MAC address is non-empty and not
+                // registered. Devices handled here are never returned as found.
+                if (!String.IsNullOrEmpty(printerDevice.SerialNumber) &&
+                    PrinterDevice.GetPrinterDeviceBySerialNumber(printerDevice.SerialNumber) == null)
+                {
+                    printerDeviceOriginal.Remove(true);
+                    printerDevice.Save();
+                }
+                else if (!String.IsNullOrEmpty(printerDevice.MacAddress) &&
+                    PrinterDevice.GetPrinterDeviceByMacAddress(printerDevice.MacAddress) == null)
+                {
+                    printerDeviceOriginal.Remove(true);
+                    printerDevice.Save();
+                }
+            }
+            return null;
+        }
+
+        private static bool IsIPAddress(string addressName)
+        {
+            try
+            {
+                string[] ipOctets = addressName.Split('.');
+                return ipOctets.Length == 4;
+            }
+            catch
+            {
+                return false;
+            }
         }
     }
 }

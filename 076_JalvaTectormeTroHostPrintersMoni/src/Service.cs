@@ -6,7 +6,11 @@ using System.Collections.Generic;
 using System.ServiceProcess;
 using Amib.Threading;
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.SendFile;
+using JalvaTec.tormeTro.Host.Business.SendFile.Files;
 using JalvaTec.tormeTro.Host.Business.Tracer;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter;
+using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
 using JalvaTec.tormeTro.Host.ContractManager.Business;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events;
 using BA = JalvaTec.tormeTro.Host.Business.AdvancedSettings;
@@ -23,6 +27,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         private System.Threading.Timer _timerRefreshPrintersDevicesList;
         private System.Threading.Timer _timerGenerateEventsHistorics;
         private System.Threading.Timer _timerAgentSdkSetup;
+        private System.Threading.Timer _timerSchedules;
 
         private double _printerMonitorationTimeOut;
         private int _intervalCounters;
@@ -40,6 +45,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         private Dictionary<string, int> _genericAlerts;
 
         private DateTime _lastMonirotationTime;
+        // None yet: the first pass after the start sends the queued files.
+        private DateTime _lastSendTime = DateTime.MinValue;
         private List<SnmpEntry> _snmpEntries;
         private List<DiscardRule> _printerDiscardRules;
         private List<HttpCredential> _httpCredentials;
@@ -93,6 +100,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
                 // The one-minute period is overridden on each run: ExecuteMonitoration stops the
                 // timer and then re-arms it as a one-shot.
                 this._timerRefreshPrintersDevicesList = new Timer(new TimerCallback(ExecuteMonitoration), new object(), TimeSpan.FromSeconds(10), TimeSpan.FromMinutes(1)); 
+                // The scheduled work is looked at several times a minute, as the printer search's
+                // schedule is checked; ExecuteSchedules re-arms it as a one-shot too.
+                this._timerSchedules = new Timer(new TimerCallback(ExecuteSchedules), null, TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(20));
                 // If the configured interval is out of range for TimeSpan.FromHours or Timer, the
                 // catch block recreates this timer with a 4 hour period.
                 this._timerGenerateEventsHistorics = new Timer(new TimerCallback(GenerateEventsHistorics), null, TimeSpan.FromSeconds(20), TimeSpan.FromHours(JalvaTec.tormeTro.Host.Business.AdvancedSettings.MonitorationSettings.GenerateNPAHistoricInterval));
@@ -122,6 +132,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             if (this._timerGenerateEventsHistorics != null)
             {
                 _timerGenerateEventsHistorics.Dispose();
+            }
+
+            if (this._timerSchedules != null)
+            {
+                _timerSchedules.Dispose();
             }
         }
 
@@ -207,6 +222,71 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             // The delay is the events interval in seconds as read by LoadSettings. Before the
             // first load it is the field default of 30.
             this._timerRefreshPrintersDevicesList.Change(TimeSpan.FromSeconds(this._intervalEvents), TimeSpan.FromSeconds(0));
+        }
+
+        private void ExecuteSchedules(object context)
+        {
+            this._timerSchedules.Change(-1, -1);
+            this.ExecuteScheduledWork();
+            this._timerSchedules.Change(TimeSpan.FromSeconds(20), TimeSpan.FromSeconds(0));
+        }
+
+        /// <summary>
+        /// One pass of the host's scheduled work: the printer search at its scheduled times, the
+        /// found printers stored as the administration's search stores them; the imports whose
+        /// schedules are due, their files then sent as the wizards send them; and at the send time
+        /// the settings give, the print logs' consolidation and the send of the queued files as
+        /// the administration's send-now sends them.
+        /// </summary>
+        public void ExecuteScheduledWork()
+        {
+            try
+            {
+                if (HostMonitorationSchedule.CheckSearchSchedule())
+                {
+                    Settings.DiscoveryPrintersLastExecution = DateTime.Now;
+                    List<SnmpEntry> snmpEntries = SnmpEntry.GetAllSnmpCommunities();
+                    ManagerDiscoveryPrinters discovery = new ManagerDiscoveryPrinters(ManagerDiscoveryPrinters.GetOnlyReadCommunities(snmpEntries));
+                    discovery.FoundPrinterDeviceEvent += printerDevice => ManagerDiscoveryPrinters.SaveFoundPrinterDevice(printerDevice, snmpEntries);
+                    discovery.Execute();
+                }
+
+                List<IProcess> imports = ScheduleProcess.GetWizardsToExecute();
+                foreach (IProcess import in imports)
+                {
+                    try
+                    {
+                        import.Execute();
+                        import.SaveLastExecutedScheduling();
+                    }
+                    catch (Exception ex)
+                    {
+                        _trace.Write("Falha na importação agendada: " + ex);
+                    }
+                }
+                if (imports.Count > 0)
+                {
+                    foreach (FileTypes fileType in new[] { FileTypes.NUI, FileTypes.QTD, FileTypes.ALD, FileTypes.NCI })
+                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(fileType, false)).Send(false, 15);
+                }
+
+                // An interval counts from the last send; a fixed hour is due once a day.
+                DateTime sendTime = BA.SendFileSettings.SendTimeType == BA.SendTimeType.Interval
+                    ? _lastSendTime.Add(BA.SendFileSettings.SendInterval.TimeOfDay)
+                    : DateTime.Today.Add(BA.SendFileSettings.SendSpecificHour.TimeOfDay);
+                if (DateTime.Now >= sendTime && _lastSendTime < sendTime)
+                {
+                    _lastSendTime = DateTime.Now;
+                    new NplFile().ConsolidateFilesToSend();
+                    SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(FileTypes.NPL, false)).Send(false, 15);
+                    NslFile.ConsolidatePrintersDataFiles();
+                    SenderWay.SendPrintersDataFiles();
+                }
+            }
+            catch (Exception ex)
+            {
+                _trace.Write("Falha na execução do trabalho agendado: " + ex);
+            }
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace PrintersMonitor.Tests
 {
     /// <summary>
     /// A host installation for the printers monitor, all under one folder: the registry kept in
-    /// files (MONO_REGISTRY_PATH), the work folder, the host database made by the setup stand-in
-    /// on the SQL CE stand-in, the settings of a cloud host that monitors events,
+    /// files (MONO_REGISTRY_PATH), the work folder, the host and Host 360 databases made by the
+    /// setup stand-in on the SQL CE stand-in, the settings of a cloud host that monitors events,
     /// and one SNMP entry (v2c, community "public"). The tests and run-monitor.sh both use it.
     /// The host's DataManager reads the registry once per process, so a process prepares one site.
     /// </summary>
@@ -27,7 +27,7 @@ namespace PrintersMonitor.Tests
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
 
-            Setup.Installation.Install(folder, folder, "tormeTroHost.sdf");
+            Setup.Installation.Install(folder, folder, "tormeTroHost.sdf", "tormeTroHost360.sdf");
 
             // A local host writes no NSL or NPA files; events are only read when switched on. An
             // event goes to the server once it has lasted a minute.

@@ -40,7 +40,7 @@ namespace PrintersMonitor.Tests
             _site = site;
         }
 
-        private static PrinterAgent Agent(string walk)
+        internal static PrinterAgent Agent(string walk)
         {
             string[] lines = File.ReadAllLines(Path.Combine(MonitorSite.BinFolder, "Walks", walk));
             return new PrinterAgent(lines[0], lines.Skip(1).Where(l => l.Length > 0).ToArray());

@@ -418,8 +418,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // ConsolidatePrintersDataFiles catches its own errors, so sending still runs after
                 // a failed consolidation. An exception from a send ends the remaining sends and is
                 // logged by the catch below.
-                this.ConsolidatePrintersDataFiles();
-                this.SendPrintersDataFiles();
+                NslFile.ConsolidatePrintersDataFiles();
+                SenderWay.SendPrintersDataFiles();
             }
             catch (Exception ex)
             {
@@ -433,90 +433,6 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 this._serviceManager.Start(SERVICE_NAME_HOST, 30000);
                 this._serviceManager.Start(SERVICE_NAME_PRINTERS_MONITOR, 30000);
                 SetPrinterSyncNowEnabledProperty(true);
-            }
-        }
-
-        /// <summary>
-        /// Consolida os arquivos de nsl, realizando o processo de consolidação.
-        /// </summary>
-        private void ConsolidatePrintersDataFiles()
-        {
-            TraceHelper th = new TraceHelper("NSL - Consolidation");
-
-            try
-            {
-                // With contracts enabled, each enterprise's files are consolidated separately. A
-                // failure is logged with the enterprise name, without the exception detail, and
-                // the loop moves on to the next enterprise.
-                if (Settings.EnablePrintersByContract)
-                {
-                    Manager oManager = new Manager();
-                    oManager.LoadFile();
-
-                    foreach (var enterprise in oManager.EnterpriseList)
-                    {
-                        try
-                        {
-                            new NslFile(enterprise).ConsolidateFiles();
-                        }
-                        catch (Exception)
-                        {
-                            th.Write("Erro ao realizar a consolidação de nsl por contrato, na empresa: " + enterprise.Name);
-                        }
-                    }
-                }
-
-                // The main file is consolidated whether or not contracts are enabled. A failure
-                // here, or in loading the contract file, is written to the trace and not rethrown.
-                th.Write("Iniciando processo de consolidação.");
-                //Efetua a consolidação do arquivo nsl principal.
-                new NslFile().ConsolidateFiles();
-                th.Write("Rotina concluída.");
-
-            }
-            catch (Exception ex)
-            {
-                th.Write("Erro durante o processo de consolidação de NSL: " + ex);
-            }
-        }
-        /// <summary>
-        /// NSL files are sent one per enterprise when contracts are enabled, and then the file for
-        /// data without a contract is always sent. Nothing here catches errors, so an exception
-        /// stops the remaining sends and reaches the caller's catch.
-        /// </summary>
-        private void SendPrintersDataFiles()
-        {
-            if (Settings.EnablePrintersByContract)
-            {
-                // The contract file is loaded afresh here and again for the logs below. Nothing is
-                // shared with the consolidation step.
-                Manager oManager = new Manager();
-                oManager.LoadFile();
-
-                foreach (var enterprise in oManager.EnterpriseList)
-                {
-                    SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.NSL, enterprise)).Send(false, 15);
-                }
-            }
-            // Para aqueles que o contrato estiver desativado ou não possuir para o host.
-            SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.NSL, false)).Send(false, 15);
-
-            // Event logs are sent only when events monitoring is enabled. They follow the same
-            // order as the NSL files: per enterprise first, then the general file.
-            if (AdvancedSettings.MonitorationSettings.EventsMonitorEnabled)
-            {
-                if (Settings.EnablePrintersByContract)
-                {
-                    Manager oManager = new Manager();
-                    oManager.LoadFile();
-
-                    foreach (var enterprise in oManager.EnterpriseList)
-                    {
-                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.LOGS, enterprise)).Send(false, 15);
-                    }
-                }
-
-                SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(Business.SendFile.Files.FileTypes.LOGS, false)).Send(false, 15);
             }
         }
 
@@ -805,7 +721,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             _isRunning = true;
             _printerFoundCount = 0;
 
-            _discoveryPrintersManager = new ManagerDiscoveryPrinters(GetOnlyReadCommunities(_snmpEntries));
+            _discoveryPrintersManager = new ManagerDiscoveryPrinters(ManagerDiscoveryPrinters.GetOnlyReadCommunities(_snmpEntries));
 
             _discoveryPrintersManager.FoundPrinterDeviceEvent
                                     += new ManagerDiscoveryPrinters.FindPrinterDevice(m_FoundPrinterDeviceEvent);
@@ -833,133 +749,16 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         }
 
         /// <summary>
-        /// Returns each non-empty read community once, in first-seen order, using a case-sensitive
-        /// comparison. For example, "public", "", "public", "Private" gives ["public", "Private"].
-        /// No entries gives an empty array.
-        /// </summary>
-        private string[] GetOnlyReadCommunities(IEnumerable<SnmpEntry> entries)
-        {
-            List<string> communities = new List<string>();
-
-            foreach (var entry in entries)
-            {
-                if (string.IsNullOrEmpty(entry.CommunityRead) == false && !communities.Exists(c => c == entry.CommunityRead))
-                {
-                    communities.Add(entry.CommunityRead);
-                }
-            }
-
-            return communities.ToArray();
-        }
-
-        /// <summary>
         /// Evento executado sempre que uma impressora é encontrada durante o processo de descoberta.
         /// </summary>
         /// <param name="printerDevice"></param>
         private void m_FoundPrinterDeviceEvent(PrinterDevice printerDevice)
         {
-            // Both timestamps take the time of discovery. The SnmpEntry is then replaced by the
-            // loaded entry with the same read community, and it becomes null when none matches.
-            printerDevice.LastComunication = DateTime.Now;
-            printerDevice.RegisteredDate = DateTime.Now;
-            printerDevice.SnmpEntry = _snmpEntries.Find(se => se.CommunityRead.Equals(printerDevice.SnmpEntry.CommunityRead));
-
-            // Devices are matched first by address, then by serial number, then by MAC address.
-            // Only a device with no record at its address can be added to the grid and counted.
-            var printerDeviceOriginal = PrinterDevice.GetPrinterDeviceByAdressName(printerDevice.AddressName);
-
-            if (printerDeviceOriginal == null)
+            PrinterDevice printerDeviceFound = ManagerDiscoveryPrinters.SaveFoundPrinterDevice(printerDevice, _snmpEntries);
+            if (printerDeviceFound != null)
             {
-                // Any exception while probing or saving a new device is swallowed, so that device
-                // is skipped and discovery goes on.
-                try
-                {
-                    // Realiza o teste de ping ao criar a impressora, dependendo da configuração.
-                    var dataInformation = new DataInformation(printerDevice, null, AdvancedSettings.MonitorationSettings.EnablePingTest);
-                    // Every new device gets the default HTTP credential before it is saved.
-                    dataInformation.PrinterDevice.HttpCredential = HttpCredential.GetDefault();
-                    printerDeviceOriginal = PrinterDevice.GetPrinterDeviceBySerialNumber(dataInformation.PrinterDevice.SerialNumber);
-
-                    if (printerDeviceOriginal != null)
-                    {
-                        // A device already known by serial number is saved only when the stored
-                        // record's address has four dot-separated parts. A stored host name leaves
-                        // it unsaved.
-                        if (IsIPAddress(printerDeviceOriginal.AddressName))
-                        {
-                            dataInformation.PrinterDevice.Save();
-                            // The stored record is read again after saving, so the removed flag
-                            // comes from storage rather than from the discovered object.
-                            if (PrinterDevice.GetPrinterDeviceBySerialNumber(dataInformation.PrinterDevice.SerialNumber).IsRemoved == false)
-                            {
-                                _printersGridControl.GridAddPrinter(dataInformation.PrinterDevice);
-                                _printerFoundCount++;
-                            }
-                        }
-                    }
-                    else
-                    {
-                        // With no serial match, the MAC address decides, and the same four-part
-                        // address rule applies.
-                        printerDeviceOriginal = PrinterDevice.GetPrinterDeviceByMacAddress(dataInformation.PrinterDevice.MacAddress);
-
-                        if (printerDeviceOriginal != null)
-                        {
-                            if (IsIPAddress(printerDeviceOriginal.AddressName))
-                            {
-                                dataInformation.PrinterDevice.Save();
-                                if (dataInformation.PrinterDevice.IsRemoved == false)
-                                {
-                                    _printersGridControl.GridAddPrinter(dataInformation.PrinterDevice);
-                                    _printerFoundCount++;
-                                }
-                            }
-                        }
-                        else
-                        {
-                            // A device unknown by address, serial and MAC is saved as new.
-                            dataInformation.PrinterDevice.Save();
-                            if (dataInformation.PrinterDevice.IsRemoved == false)
-                            {
-                                _printersGridControl.GridAddPrinter(dataInformation.PrinterDevice);
-                                _printerFoundCount++;
-                            }
-                        }
-                    }
-                }
-                catch { }
-            }
-            else if (printerDeviceOriginal.IsRemoved == true)
-            {
-                // The stored record at this address was removed. It is removed with Remove(true)
-                // and the discovered device is saved in two cases: when the serial number is
-                // non-empty and not registered, or else when the MAC address is non-empty and not
-                // registered. Devices handled here are never added to the grid or counted.
-                if (!String.IsNullOrEmpty(printerDevice.SerialNumber) &&
-                    PrinterDevice.GetPrinterDeviceBySerialNumber(printerDevice.SerialNumber) == null)
-                {
-                    printerDeviceOriginal.Remove(true);
-                    printerDevice.Save();
-                }
-                else if (!String.IsNullOrEmpty(printerDevice.MacAddress) &&
-                    PrinterDevice.GetPrinterDeviceByMacAddress(printerDevice.MacAddress) == null)
-                {
-                    printerDeviceOriginal.Remove(true);
-                    printerDevice.Save();
-                }
-            }
-        }
-
-        private bool IsIPAddress(string addressName)
-        {
-            try
-            {
-                string[] ipOctets = addressName.Split('.');
-                return ipOctets.Length == 4;
-            }
-            catch
-            {
-                return false;
+                _printersGridControl.GridAddPrinter(printerDeviceFound);
+                _printerFoundCount++;
             }
         }
 

@@ -606,6 +606,50 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
             return computerMetadata;
         }
 
+        /// <summary>
+        /// Consolida os arquivos de nsl, realizando o processo de consolidação.
+        /// </summary>
+        public static void ConsolidatePrintersDataFiles()
+        {
+            TraceHelper th = new TraceHelper("NSL - Consolidation");
+
+            try
+            {
+                // With contracts enabled, each enterprise's files are consolidated separately. A
+                // failure is logged with the enterprise name, without the exception detail, and
+                // the loop moves on to the next enterprise.
+                if (Settings.EnablePrintersByContract)
+                {
+                    Manager oManager = new Manager();
+                    oManager.LoadFile();
+
+                    foreach (var enterprise in oManager.EnterpriseList)
+                    {
+                        try
+                        {
+                            new NslFile(enterprise).ConsolidateFiles();
+                        }
+                        catch (Exception)
+                        {
+                            th.Write("Erro ao realizar a consolidação de nsl por contrato, na empresa: " + enterprise.Name);
+                        }
+                    }
+                }
+
+                // The main file is consolidated whether or not contracts are enabled. A failure
+                // here, or in loading the contract file, is written to the trace and not rethrown.
+                th.Write("Iniciando processo de consolidação.");
+                //Efetua a consolidação do arquivo nsl principal.
+                new NslFile().ConsolidateFiles();
+                th.Write("Rotina concluída.");
+
+            }
+            catch (Exception ex)
+            {
+                th.Write("Erro durante o processo de consolidação de NSL: " + ex);
+            }
+        }
+
         public override List<string> GetArrayFilesToSend()
         {
             var folder = WorkFolder + @"\FilesToSend";
