@@ -28,6 +28,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
         private System.Threading.Timer _timerGenerateEventsHistorics;
         private System.Threading.Timer _timerAgentSdkSetup;
         private System.Threading.Timer _timerSchedules;
+        private System.Threading.Timer _timerSendFiles;
 
         private double _printerMonitorationTimeOut;
         private int _intervalCounters;
@@ -101,8 +102,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
                 // timer and then re-arms it as a one-shot.
                 this._timerRefreshPrintersDevicesList = new Timer(new TimerCallback(ExecuteMonitoration), new object(), TimeSpan.FromSeconds(10), TimeSpan.FromMinutes(1)); 
                 // The scheduled work is looked at several times a minute, as the printer search's
-                // schedule is checked; ExecuteSchedules re-arms it as a one-shot too.
+                // schedule is checked, and the send every NplNslSendInterval minutes, apart so a
+                // slow send holds up no search; both re-arm as one-shots too.
                 this._timerSchedules = new Timer(new TimerCallback(ExecuteSchedules), null, TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(20));
+                this._timerSendFiles = new Timer(new TimerCallback(SendFiles), null, TimeSpan.FromSeconds(10), TimeSpan.FromMinutes(1));
                 // If the configured interval is out of range for TimeSpan.FromHours or Timer, the
                 // catch block recreates this timer with a 4 hour period.
                 this._timerGenerateEventsHistorics = new Timer(new TimerCallback(GenerateEventsHistorics), null, TimeSpan.FromSeconds(20), TimeSpan.FromHours(JalvaTec.tormeTro.Host.Business.AdvancedSettings.MonitorationSettings.GenerateNPAHistoricInterval));
@@ -137,6 +140,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             if (this._timerSchedules != null)
             {
                 _timerSchedules.Dispose();
+            }
+
+            if (this._timerSendFiles != null)
+            {
+                _timerSendFiles.Dispose();
             }
         }
 
@@ -231,12 +239,26 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             this._timerSchedules.Change(TimeSpan.FromSeconds(20), TimeSpan.FromSeconds(0));
         }
 
+        private void SendFiles(object context)
+        {
+            this._timerSendFiles.Change(-1, -1);
+            this.SendQueuedFiles();
+            try
+            {
+                this._timerSendFiles.Change(TimeSpan.FromMinutes(BA.SendFileSettings.NplNslSendInterval), TimeSpan.FromSeconds(0));
+            }
+            catch (Exception ex)
+            {
+                // An interval that cannot be read or applied falls back to the default minute.
+                _trace.Write("Falha ao ler o intervalo de verificação de envio: " + ex);
+                this._timerSendFiles.Change(TimeSpan.FromMinutes(1), TimeSpan.FromSeconds(0));
+            }
+        }
+
         /// <summary>
         /// One pass of the host's scheduled work: the printer search at its scheduled times, the
-        /// found printers stored as the administration's search stores them; the imports whose
-        /// schedules are due, their files then sent as the wizards send them; and at the send time
-        /// the settings give, the print logs' consolidation and the send of the queued files as
-        /// the administration's send-now sends them.
+        /// found printers stored as the administration's search stores them, and the imports whose
+        /// schedules are due, their files then sent as the wizards send them.
         /// </summary>
         public void ExecuteScheduledWork()
         {
@@ -267,10 +289,24 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
                 if (imports.Count > 0)
                 {
                     foreach (FileTypes fileType in new[] { FileTypes.NUI, FileTypes.QTD, FileTypes.ALD, FileTypes.NCI })
-                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(fileType, false)).Send(false, 15);
+                        SenderWay.CreateSenderWay(ObjectToSend.CreateObjectToSend(fileType, false)).Send(false, 1);
                 }
+            }
+            catch (Exception ex)
+            {
+                _trace.Write("Falha na execução do trabalho agendado: " + ex);
+            }
+        }
 
-                // An interval counts from the last send; a fixed hour is due once a day.
+        /// <summary>
+        /// At the send time the settings give, the print logs' consolidation and the send of the
+        /// queued files as the administration's send-now sends them. An interval counts from the
+        /// last send; a fixed hour is due once a day.
+        /// </summary>
+        public void SendQueuedFiles()
+        {
+            try
+            {
                 DateTime sendTime = BA.SendFileSettings.SendTimeType == BA.SendTimeType.Interval
                     ? _lastSendTime.Add(BA.SendFileSettings.SendInterval.TimeOfDay)
                     : DateTime.Today.Add(BA.SendFileSettings.SendSpecificHour.TimeOfDay);
@@ -285,7 +321,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             }
             catch (Exception ex)
             {
-                _trace.Write("Falha na execução do trabalho agendado: " + ex);
+                _trace.Write("Falha no envio dos arquivos: " + ex);
             }
         }
 

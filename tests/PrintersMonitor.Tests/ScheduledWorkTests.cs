@@ -16,8 +16,9 @@ using MonitorService = JalvaTec.tormeTro.Host.PrintersMonitor.Service.Service;
 namespace PrintersMonitor.Tests
 {
     /// <summary>
-    /// The service's pass of scheduled work (ExecuteScheduledWork, as its timer runs it) on a
-    /// hybrid host whose servers are the cloud stand-in and take no enterprise key.
+    /// The service's passes of scheduled work and of the send (ExecuteScheduledWork and
+    /// SendQueuedFiles, as its timers run them) on a hybrid host whose servers are the cloud
+    /// stand-in and take no enterprise key.
     /// </summary>
     [Collection("MonitorSite")]
     public class ScheduledWorkTests : IDisposable
@@ -124,7 +125,7 @@ namespace PrintersMonitor.Tests
                 log.WriteFile();
             }
 
-            new MonitorService().ExecuteScheduledWork();
+            new MonitorService().SendQueuedFiles();
 
             Assert.Empty(Directory.GetFiles(logs, "*.npl"));
             LogsManager sent = new LogsManager(Received("nHWS_5", "2").Single());
@@ -146,12 +147,12 @@ namespace PrintersMonitor.Tests
             }
             MonitorService service = new MonitorService();
 
-            service.ExecuteScheduledWork();
+            service.SendQueuedFiles();
 
             Assert.Contains(Received("nHWS_5", "5"), f => f.EndsWith(Path.GetFileName(queued[0])));
             Assert.Contains(Received("nAWS_5", "10"), f => f.EndsWith(Path.GetFileName(queued[1])));
             File.WriteAllBytes(queued[0], new byte[700]);
-            service.ExecuteScheduledWork();
+            service.SendQueuedFiles();
             Assert.True(File.Exists(queued[0]));
         }
     }

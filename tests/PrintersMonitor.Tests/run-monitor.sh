@@ -3,7 +3,7 @@
 # two printers served by Debian's snmpd from Walks/*.walk on UDP 161 of loopback addresses (so as
 # root), a third stored printer at a loopback address where nothing answers (it answered two hours
 # ago), and a host installation made by MonitorSite.Prepare in the site folder: the registry kept
-# in files, the work folder and the host database on the SQL CE stand-in.
+# in files, the work folder and the host and Host 360 databases on the SQL CE stand-in.
 # The first pass runs 10 s after the start: counters and supplies stored, NSL files under
 # StatusLogs, the HP's paper jam stored as an event and the silent printer's offline event. The
 # jam goes to Events/EventsFiles as an NPA file on the first pass after it has lasted a minute
