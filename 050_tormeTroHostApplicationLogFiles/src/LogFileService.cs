@@ -21,7 +21,7 @@ namespace tormeTro.Host.Application.LogFiles
             // Folders are fixed once from the work folder read at construction; later settings
             // changes are not picked up.
             _printLogsFolder = _hostWorkFolder + @"\Logs";
-            _statusLogsFolder = _hostWorkFolder + @"\Statuslogs";
+            _statusLogsFolder = _hostWorkFolder + @"\StatusLogs";
             _logFileRepositoryFactory = logFileRepositoryFactory;
         }
 

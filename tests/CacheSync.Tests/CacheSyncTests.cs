@@ -135,6 +135,16 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void AccountsSyncBringsTheUsersAddedSinceTheLastOne()
+        {
+            _host.Seed(cloudUp: true);
+
+            new CacheSynchronizationManager().ExecuteSync(CacheSyncType.CacheAccounts, CancellationToken.None);
+
+            Assert.Equal("carol", CacheSyncSite.Scalar(_host.Root, "SELECT LogonName FROM Users WHERE UserID = 102"));
+        }
+
+        [Fact]
         public void IntegratedDomainsSyncOnAHostThatNeverSavedThemCopiesNothing()
         {
             _host.Seed(cloudUp: true);

@@ -12,12 +12,6 @@ namespace HostServices.Tests
     {
         private readonly string _logs = Path.Combine(HostEnvironment.WorkFolder, "Logs");
 
-        public LogFileServiceTests()
-        {
-            // The installer makes the work folder's Logs folder.
-            Directory.CreateDirectory(_logs);
-        }
-
         [Fact]
         public void PrintLogSentAsBase64IsSavedUnderTheWorkFolderLogs()
         {
@@ -27,6 +21,16 @@ namespace HostServices.Tests
             service.SavePrintLogsFiles("print-0001.log", Convert.ToBase64String(log));
 
             Assert.Equal(log, File.ReadAllBytes(Path.Combine(_logs, "print-0001.log")));
+        }
+
+        [Fact]
+        public void StatusLogIsSavedInTheStatusLogsFolderTheSenderTakesItFrom()
+        {
+            var service = new LogFileService(new LogFileRepositoryFactory());
+
+            service.SaveStatusLogsFiles("status-0001.nsl", Convert.ToBase64String(Encoding.ASCII.GetBytes("status")));
+
+            Assert.Equal("status", File.ReadAllText(Path.Combine(HostEnvironment.WorkFolder, "StatusLogs", "status-0001.nsl")));
         }
 
         [Fact]

@@ -23,7 +23,6 @@ namespace PrintersMonitor.Tests
 
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", folder);
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Version", "1.0.0");
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
             Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using JalvaTec.Core.Win32;
 using Xunit;
 
 namespace SendFile.Tests
@@ -17,14 +16,7 @@ namespace SendFile.Tests
         public HostFixture()
         {
             Folder = Path.Combine(Path.GetTempPath(), "sendfile-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
-
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", Folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", Folder);
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "DataProviderType", "1");
-            Registry.Write(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PrintersMonitorConnectString", "");
-
             Setup.Installation.Install(Folder, Folder, "tormeTroHost.sdf");
         }
 

@@ -5,6 +5,7 @@ using JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.ErpSettings;
 using JalvaTec.tormeTro.Host.Business.Integrations;
+using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using Xunit;
 
 namespace SendFile.Tests
@@ -25,9 +26,9 @@ namespace SendFile.Tests
             string filesToSend = Path.Combine(_host.Folder, "Logs", "FilesToSend");
             if (Directory.Exists(filesToSend))
                 Directory.Delete(filesToSend, true);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Install", "09-11-200701010000000000-011011011011-CYP.npl"),
-                Path.Combine(_host.Folder, "09-11-200701010000000000-011011011011-CYP.npl"), true);
 
+            // A local host, as the administration sets it up: the logs carry its (empty) enterprise key.
+            Settings.ServerType = ServerType.Local;
             string cypressFolder = _host.NewFolder("cypress");
             ErpCypressSettings.ErpCypressEnabled = true;
             ErpCypressSettings.CypressFolder = cypressFolder;

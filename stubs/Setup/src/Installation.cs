@@ -1,8 +1,9 @@
 // Stand-in for the host installer's setup, written for this project: it leaves what the installer
-// would leave for the programs to run (the registry values of the installation and the four SQL
-// Server Compact files at their current schema versions). Each database file is made from the DB
-// manager's shipped create script and then brought up to date by the DB manager itself, run with
-// its update switch as the installer runs it.
+// would leave for the programs to run (the registry values of the installation, the work folder's
+// log folders, the files installed in PathInstall and the four SQL Server Compact files at their
+// current schema versions). Each database file is made from the DB manager's shipped create script
+// and then brought up to date by the DB manager itself, run with its update switch as the installer
+// runs it.
 
 using System;
 using System.Diagnostics;
@@ -64,10 +65,20 @@ namespace Setup
                                                  && !File.Exists(Path.Combine(pathInstall, d.File))).ToList();
 
             Directory.CreateDirectory(pathInstall);
-            Directory.CreateDirectory(workFolder);
+            // The work folder's print and status log folders, where the cache policies save the
+            // logs sent to them.
+            Directory.CreateDirectory(Path.Combine(workFolder, "Logs"));
+            Directory.CreateDirectory(Path.Combine(workFolder, "StatusLogs"));
+            // The files the parts install (the Cypress integration's print log template); one
+            // already there is kept.
+            foreach (string file in Directory.GetFiles(Path.Combine(BinFolder, "Install")))
+                if (!File.Exists(Path.Combine(pathInstall, Path.GetFileName(file))))
+                    File.Copy(file, Path.Combine(pathInstall, Path.GetFileName(file)));
 
             Registry.Write(RegistryRoot.LocalMachine, JalvaTecKey, "WorkFolder", workFolder);
             Registry.Write(RegistryRoot.LocalMachine, HostKey, "PathInstall", pathInstall);
+            // The release installed, as the administration's overview shows it.
+            Registry.Write(RegistryRoot.LocalMachine, HostKey, "Version", "5.19.0");
 
             foreach (Database database in databases)
             {

@@ -39,7 +39,8 @@ namespace CloudServices.Areas
     ///
     /// Policies: GetChanges(enterpriseKey, listaDeIDs "id1;...;id20;") flags with "1" each set
     /// whose LastId is above the id sent; GetData_v520/GetData_v530(enterpriseKey, objectId 1-20)
-    /// answer the set's LastId with its document (an empty list when there is no file);
+    /// answer the set's LastId with its document (when there is no file an empty list, for
+    /// CacheCostAccounts empty DomainsList, AccountsList and CostAccountsList);
     /// GetCacheAccounts(enterpriseKey, policyControlAccountId) answers the LastId of
     /// CacheAccounts_v520, with the document when it is above the id sent.
     /// Credentials: GetAccountsData(enterpriseKey) answers CacheCredentials;
@@ -124,7 +125,8 @@ namespace CloudServices.Areas
                         if (objectId < 1 || objectId > DataSets.Length)
                             return Result(operation, "False|0|Unknown object " + objectId + ".");
                         JObject document = ReadJson(server, enterprise, "data", DataSets[objectId - 1] + ".json") as JObject
-                                           ?? new JObject { ["ObjectName"] = DataSets[objectId - 1], ["LastId"] = 0, ["ListObjects"] = new JArray() };
+                                           ?? new JObject { ["ObjectName"] = DataSets[objectId - 1], ["LastId"] = 0, ["ListObjects"] = DataSets[objectId - 1] != "CacheCostAccounts" ? new JArray()
+                                               : (JToken)new JObject { ["DomainsList"] = new JArray(), ["AccountsList"] = new JArray(), ["CostAccountsList"] = new JArray() } };
                         return Result(operation, "True|0|" + LastId(document), document);
 
                     case "Policies.GetCacheAccounts":
