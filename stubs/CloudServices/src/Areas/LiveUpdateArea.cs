@@ -44,7 +44,7 @@ namespace CloudServices.Areas
 
         private static CloudResponse Serve(CloudServer server, CloudRequest request)
         {
-            XElement operation = XDocument.Parse(request.Body).Root.Element(XName.Get("Body", Soap.SoapNamespace)).Elements().First();
+            XElement operation = Soap.ReadOperation(request, out _);
             Func<string, string> value = name => (string)operation.Element(Tempuri + name) ?? string.Empty;
             string machineName = value("machineName");
 

@@ -33,7 +33,7 @@ namespace CloudServices.Areas
 
         private static CloudResponse Serve(CloudServer server, CloudRequest request)
         {
-            XElement operation = XDocument.Parse(request.Body).Root.Element(XName.Get("Body", Soap.SoapNamespace)).Elements().First();
+            XElement operation = Soap.ReadOperation(request, out _);
             if (operation.Name != XName.Get("GetBalances", ServiceNamespace))
                 return Fault("soap:Client", "Unknown operation " + operation.Name.LocalName);
 
