@@ -93,7 +93,7 @@ namespace CloudServices.Areas
                 string moduleName = (string)registration["ModuleName"];
                 Guid moduleId = Agents(server)
                     .Where(a => (string)a["Registration"]?["ModuleName"] == moduleName)
-                    .Select(a => (Guid?)a.Value<Guid>("ModuleId"))
+                    .Select(a => (Guid?)a["ModuleId"])
                     .FirstOrDefault() ?? Guid.NewGuid();
                 string token = Guid.NewGuid().ToString("N");
                 JObject agent = new JObject
