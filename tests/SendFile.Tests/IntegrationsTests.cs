@@ -36,15 +36,20 @@ namespace SendFile.Tests
             ErpCypressSettings.CypressQueuesFileName = "queues.xml";
             ErpCypressSettings.CypressDomain = "ERPDOM";
             File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
-                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
+                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>" +
+                "<DEVICE OBJ_NAME=\"Desk\"><GENERAL><HOST>10.1.2.51</HOST><UNIT>515</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
             string[] columns = Enumerable.Repeat("0", 35).ToArray();
-            columns[10] = "\"Hall\"";
             columns[19] = "2024-05-06 07:08:09";
             columns[23] = "5";
             columns[24] = "11";
-            columns[33] = "\"Invoice\"";
             columns[34] = "\"ann\"";
-            File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), string.Join(",", columns) + "\r\n");
+            // Each line's title is its queue, so a job read back shows whether it kept its printer.
+            Func<string, string> line = queue =>
+            {
+                columns[10] = columns[33] = "\"" + queue + "\"";
+                return string.Join(",", columns) + "\r\n";
+            };
+            File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), line("Hall") + line("Desk"));
 
             string genericFolder = _host.NewFolder("generic");
             GenericJobsSettings.GenericJobsEnabled = true;
@@ -56,8 +61,8 @@ namespace SendFile.Tests
 
             LogsManager[] logs = Directory.GetFiles(filesToSend, "*.npl").Select(f => new LogsManager(f)).ToArray();
             Assert.Equal(2, logs.Length);
-            PrintJob cypressJob = logs.Single(l => l.ProductName == "CypressPlugin").PrintJobs.Single();
-            Assert.Equal("Invoice", cypressJob.Data.Title);
+            PrintJob cypressJob = logs.Single(l => l.ProductName == "CypressPlugin").PrintJobs.First();
+            Assert.Equal("Hall", cypressJob.Data.Title);
             Assert.Equal(11u, cypressJob.Data.PagesMono);
             Assert.True(cypressJob.Data.Duplex);
             PrintJob genericJob = logs.Single(l => l.ProductName == "GenericsJobPlugin").PrintJobs.Single();
@@ -65,6 +70,18 @@ namespace SendFile.Tests
             Assert.Equal(3u, genericJob.Data.PagesMono);
             Assert.False(File.Exists(Path.Combine(cypressFolder, "jobs.csv")));
             Assert.False(File.Exists(Path.Combine(genericFolder, "day.gld")));
+
+            // A later export is converted too, and every job keeps its own queue's printer.
+            File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), line("Desk") + line("Hall"));
+            new IntegrationsRunner().Process();
+
+            LogsManager[] cypressLogs = Directory.GetFiles(filesToSend, "*.npl").Select(f => new LogsManager(f))
+                .Where(l => l.ProductName == "CypressPlugin").ToArray();
+            Assert.Equal(2, cypressLogs.Length);
+            Assert.Equal(4, cypressLogs.Sum(l => l.PrintJobs.Count));
+            foreach (LogsManager log in cypressLogs)
+                foreach (PrintJob job in log.PrintJobs)
+                    Assert.Equal(job.Data.Title, log.FindPrinter(job.Data.PrinterID).QueueName);
         }
     }
 }

@@ -184,12 +184,13 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             _logMgr.ProductVersion = _hostVersion;
             _logMgr.Computer = MachineInformation.ComputerMetadata;
 
-            // The template's folder and name are saved. The sendable log is then written under a
-            // fresh name and moved, jobs and users are cleared, and the template location is
-            // written again. Printers are not cleared, so those learned from the queue file
-            // remain.
+            // The template's folder, name and file info are saved. The sendable log is then written
+            // under a fresh name and moved, jobs and users are cleared, and the template is written
+            // again at its location with its own file info. Printers are not cleared, so those
+            // learned from the queue file remain.
             string pathOld = _logMgr.Folder;
             string nameOld = _logMgr.LogName;
+            FileLogInfo infoOld = _logMgr.FileLogInfo;
 
             _logMgr.Folder = _filesFolder;
             _logMgr.EnterpriseKey = _enterpriseKey;
@@ -209,6 +210,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
 
             _logMgr.Folder = pathOld;
             _logMgr.LogName = nameOld;
+            _logMgr.FileLogInfo = infoOld;
             _logMgr.WriteFile();
 
             // Move o arquivo processado para o histórico ou remove o arquivo de falhas
@@ -417,6 +419,9 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                     info.AddressName = _logMgr.Computer.ComputerName;
                 }
 
+                foreach (Printer printer in this._logMgr.Printers)
+                    info.ID = Math.Max(info.ID, printer.ID);
+                info.ID++;
                 this._logMgr.Printers.Add(info);
 
                 return Convert.ToInt32(info.ID);
@@ -471,6 +476,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
 
             string pathOld = _logMgr.Folder;
             string nameOld = _logMgr.LogName;
+            FileLogInfo infoOld = _logMgr.FileLogInfo;
 
             _logMgr.Folder = _filesFolder;
             _logMgr.EnterpriseKey = _enterpriseKey;
@@ -492,6 +498,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
 
             _logMgr.Folder = pathOld;
             _logMgr.LogName = nameOld;
+            _logMgr.FileLogInfo = infoOld;
             _logMgr.WriteFile();
         }//fim SaveNPL       
 
