@@ -66,7 +66,26 @@ namespace JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule
             MonoPages -= debitJob.MonoPages;
             ColorPages -= debitJob.ColorPages;
 
-            return GetDebitStatus(settings, forceDebit);
+            if (forceDebit)
+            {
+                return DebitStatus.Success;
+            }
+            else if (IsQuotaExceeded() && settings.QuotasBehavior == QuotasBehavior.Blocking)
+            {
+                return DebitStatus.QuotaExceeded;
+            }
+            else if (HasOutOfQuotaAlert())
+            {
+                return DebitStatus.SuccessAndOutOfQuotaAlert;
+            }
+            else if (HasLowQuotaWarning(settings))
+            {
+                return DebitStatus.SuccessAndLowQuotaWarning;
+            }
+            else
+            {
+                return DebitStatus.Success;
+            }
         }
 
         protected override bool IsQuotaExceeded()

@@ -66,8 +66,8 @@ namespace JalvaTec.tormeTro.Host._360.Domain.QuotasModule.QuotaBalanceModule
         public abstract DebitStatus Debit(DebitJob debitJob, QuotasSettings settings, bool forceDebit);
 
         /// <summary>
-        /// The status of a debit already subtracted, for every kind of balance: forced, blocked,
-        /// out of quota, low, in that order.
+        /// The status of a debit already subtracted, as ColorQuotaBalance.Debit works it out:
+        /// forced, blocked, out of quota, low, in that order.
         /// </summary>
         protected DebitStatus GetDebitStatus(QuotasSettings settings, bool forceDebit)
         {
