@@ -78,8 +78,8 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
         }
 
         /// <summary>
-        /// Walks from InitialIP and stops once the next address equals FinalIP, so FinalIP itself
-        /// is never queued, and an InitialIP that lies past FinalIP never stops the walk.
+        /// Walks from InitialIP and stops once FinalIP itself has been queued (at once when InitialIP
+        /// equals FinalIP); an InitialIP that lies past FinalIP never stops the walk.
         /// </summary>
         private void Execute()
         {
@@ -128,7 +128,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
                 }
 
                 
-            } while (ip != _iPRange.FinalIP && _smartThreadPool != null);
+            } while (ip != ServerDiscoveryUtils.GetNextIp(_iPRange.FinalIP) && _smartThreadPool != null);
 
             // Waits for every queued ping and SNMP check to finish before reporting that the scan
             // is over.

@@ -8,7 +8,6 @@ using JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
-using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
 using PrintersStatistics.Tests;
 using Xunit;
 using MonitorService = JalvaTec.tormeTro.Host.PrintersMonitor.Service.Service;
@@ -61,7 +60,7 @@ namespace PrintersMonitor.Tests
                 DiscoverySettings.UnicastSearchEnabled = true;
                 IPRange.RemoveAll();
                 foreach (PrinterAgent agent in agents)
-                    new IPRange { InitialIP = agent.Address, FinalIP = ServerDiscoveryUtils.GetNextIp(agent.Address), Mask = "255.0.0.0" }.Save();
+                    new IPRange { InitialIP = agent.Address, FinalIP = agent.Address, Mask = "255.0.0.0" }.Save();
                 // This minute, and the next should the minute turn before the pass.
                 Settings.TimeToExecuteDiscoveryPrinters = DateTime.Now;
                 Settings.SchedulePrintersSearch = DateTime.Now.AddMinutes(1).ToString("HH:mm");

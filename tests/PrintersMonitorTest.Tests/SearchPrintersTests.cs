@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Business.Tests;
 using JalvaTec.tormeTro.Host.Business;
-using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
 using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business.UI;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Test;
 using PrintersStatistics.Tests;
@@ -34,7 +33,7 @@ namespace PrintersMonitorTest.Tests
                 MonitorationSettings.EnablePingTest = true;
                 IPRange.RemoveAll();
                 foreach (PrinterAgent agent in new[] { first, second })
-                    new IPRange { InitialIP = agent.Address, FinalIP = ServerDiscoveryUtils.GetNextIp(agent.Address), Mask = "255.0.0.0" }.Save();
+                    new IPRange { InitialIP = agent.Address, FinalIP = agent.Address, Mask = "255.0.0.0" }.Save();
 
                 ListViewItem chosen = SearchPrinters(bench, true);
 
