@@ -310,10 +310,21 @@ namespace JalvaTec.tormeTro.Host.Business
             set { Set("MPSPrintersToMonitorSynchronizationID", value.ToString()); }
         }
 
+        /// <summary>
+        /// The MPS enterprise key where the server settings keep it: a Cloud server shares its one
+        /// key between MPS and 360, a Hybrid server keeps its own MPS key, any other has none.
+        /// </summary>
         public static string MPSEnterpriseKey
         {
-            get { return Get("MPSEnterpriseKey") ?? string.Empty; }
-            set { Set("MPSEnterpriseKey", value); }
+            get
+            {
+                switch (ServerType)
+                {
+                    case ServerType.Cloud: return CloudTormetro.EnterpriseKeyCloud;
+                    case ServerType.Hybrid: return HybridTormetro.EnterpriseKeyMPS;
+                    default: return string.Empty;
+                }
+            }
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using CloudServices;
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using tormeTro.Host.Antares.Application.Agents;
 using tormeTro.Host.Antares.Infra.Framework.AgentsSDK;
 using tormeTro.Host.Infra.Services.Manager;
@@ -51,13 +52,14 @@ namespace Antares.Tests
             var organizationId = Guid.NewGuid();
             RegisterOrganization("test-enterprise-key", organizationId, "tenant-one");
 
-            Settings.MPSEnterpriseKey = string.Empty;
+            Settings.ServerType = ServerType.Hybrid;
+            HybridTormetro.EnterpriseKeyMPS = string.Empty;
             manager.Setup();
 
             Assert.False(helper.AgentStarted);
             Assert.Empty(_cloud.Received);
 
-            Settings.MPSEnterpriseKey = "test-enterprise-key";
+            HybridTormetro.EnterpriseKeyMPS = "test-enterprise-key";
             manager.Setup();
 
             Assert.True(helper.AgentStarted);
@@ -73,7 +75,8 @@ namespace Antares.Tests
         {
             var organizationId = Guid.NewGuid();
             RegisterOrganization("second-test-key", organizationId, "tenant-renamed");
-            Settings.MPSEnterpriseKey = "second-test-key";
+            Settings.ServerType = ServerType.Cloud;
+            CloudTormetro.EnterpriseKeyCloud = "second-test-key";
             Parameters.Set("AntaresAgentKeys", "{\"OrganizationId\":\"" + organizationId + "\",\"TenantName\":\"tenant-old\"}");
             var service = new AgentsSdkLegacyService(_cloud.BaseAddress);
 
