@@ -419,9 +419,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                     info.AddressName = _logMgr.Computer.ComputerName;
                 }
 
-                foreach (Printer printer in this._logMgr.Printers)
-                    info.ID = Math.Max(info.ID, printer.ID);
-                info.ID++;
+                info.ID = GenericJobs.GetNesxtID(this._logMgr.Printers);
                 this._logMgr.Printers.Add(info);
 
                 return Convert.ToInt32(info.ID);

@@ -458,7 +458,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
         /// <summary>
         /// Returns the highest existing ID plus one, e.g. IDs 1,2,5 give 6; an empty list gives 1.
         /// </summary>
-        private int GetNesxtID(List<Printer> addedPrinte)
+        internal static int GetNesxtID(List<Printer> addedPrinte)
         {
             int nextID = 0;
 
