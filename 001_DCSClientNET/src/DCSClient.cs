@@ -161,9 +161,13 @@ namespace DCSClientNET
 
 			DCSClientRET functionRet = (DCSClientRET)CallServiceDCSClient(idDCSClient, service, ref psRetorno, ref errorMessage, ref sP1, n1, ref sP2, n2, ref sP3, n3, ref sP4, n4, ref sP5, n5, ref sP6, n6, ref sP7, n7, ref sP8, n8, ref sP9, n9, ref sP10, n10, ref sP11, n11, ref sP12, n12);
 			
-			// The return value is converted before the status code is checked, so a failed call
-			// whose return text cannot be converted to TRet throws here instead of returning the
-			// status code.
+			// On failure the status code is returned at once, with the default TRet and the ref
+			// parameters left as they were, since the returned texts may not convert.
+			if (functionRet != DCSClientRET.DCS_OK)
+			{
+				functionReturn = default(TRet);
+				return functionRet;
+			}
 			functionReturn = (TRet)Convert.ChangeType(psRetorno, typeof(TRet));
 			ObtemRetorno(sP1, ref p1);
 			ObtemRetorno(sP2, ref p2);
