@@ -94,9 +94,9 @@ namespace JalvaTec.DCS.BaseServices
 			{
 				dataCollection.Add("_callReturn",returnObjects[0]);
 				// The collection still holds the output parameters, so this second serialization
-				// repeats them and the concatenated result carries them twice.
+				// carries them too and replaces the earlier result.
 				dataCollection.Serialize(ref returnData);
-				_result += returnData;
+				_result = returnData;
 			}
 
 			// Failure returns plain text prefixed "ERRO:", not a serialized collection.
