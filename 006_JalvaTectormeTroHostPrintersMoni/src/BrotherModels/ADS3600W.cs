@@ -130,11 +130,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Entries in this blob are ID, Length, Content; the full blob read below has ID, Tag,
             // Length, Content.
             string myValue = SnmpHelper.GetResponse(@".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.20.0", _printerDevice).ToString();
-            GetInfoMainttenanceCounter(LoadInfoMaintenances(myValue));
+            if (myValue.Trim() != "")
+            {
+                GetInfoMainttenanceCounter(LoadInfoMaintenances(myValue));
+            }
 
 
             string brInfoMaintenance = SnmpHelper.GetResponse(@".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0", _printerDevice).ToString();
-            GetInfoMainttenanceCounter(LoadInfoMaintenancesfull(brInfoMaintenance));
+            if (brInfoMaintenance.Trim() != "")
+            {
+                GetInfoMainttenanceCounter(LoadInfoMaintenancesfull(brInfoMaintenance));
+            }
         }
 
         private void GetInfoMainttenanceCounter(List<InfoMaintenanceItem> infoMaintenancesList)
@@ -157,7 +163,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         private List<InfoMaintenanceItem> LoadInfoMaintenancesfull(string infoMaintenance)
         {
             //Sometimes the return value is a string, code 28591 erases that
-            if (!(infoMaintenance.ToLower().Contains(" ff")))
+            if (!(infoMaintenance.ToLower().Contains(" ff")) &&
+                !(infoMaintenance.ToLower().Contains("-ff")))
             {
                 infoMaintenance = System.BitConverter.ToString(Encoding.GetEncoding(28591)
                                                                                          .GetBytes(infoMaintenance.Trim()));
@@ -197,7 +204,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         private List<InfoMaintenanceItem> LoadInfoMaintenances(string infoMaintenance)
         {
             //Sometimes the return value is a string, code 28591 erases that
-            if (!(infoMaintenance.ToLower().Contains(" ff")))
+            if (!(infoMaintenance.ToLower().Contains(" ff")) &&
+                !(infoMaintenance.ToLower().Contains("-ff")))
             {
                 infoMaintenance = System.BitConverter.ToString(Encoding.GetEncoding(28591)
                                                                                          .GetBytes(infoMaintenance.Trim()));
