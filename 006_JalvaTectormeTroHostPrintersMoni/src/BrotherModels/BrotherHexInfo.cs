@@ -43,12 +43,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     try
                     {
-                        // The break leaves the last token unplaced, and slots never filled stay
-                        // null, so byte.Parse throws and the whole call returns null.
-                        for (int i = 0; i < hexCodeGroup.Length - 1; i++)
+                        // Tokens fill the rows in order; tokens past the last whole group are
+                        // left out.
+                        for (int i = 0; i < hexCodeGroup.GetLength(0); i++)
                             for (int j = 0; j < groups; j++)
                             {
-                                if (hexStringIndex >= hexStringArray.Length - 1)
+                                if (hexStringIndex >= hexStringArray.Length)
                                     break;
                                 hexCodeGroup[i, j] = hexStringArray[hexStringIndex];
                                 hexStringIndex++;
