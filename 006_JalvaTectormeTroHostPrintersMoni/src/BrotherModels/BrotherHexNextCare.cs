@@ -64,12 +64,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     try
                     {
-                        // The final token is never placed, so a record missing a value slot fails
-                        // in parsing and the call returns null.
-                        for (int i = 0; i < hexCodeGroup.Length - 1; i++)
+                        // Tokens fill the groups row by row; a record whose value slots run past
+                        // its group fails in parsing and the call returns null.
+                        for (int i = 0; i < hexCodeGroup.GetLength(0); i++)
                             for (int j = 0; j < groups; j++)
                             {
-                                if (hexStringIndex >= hexStringArray.Length - 1)
+                                if (hexStringIndex >= hexStringArray.Length)
                                     break;
                                 hexCodeGroup[i, j] = hexStringArray[hexStringIndex];
                                 hexStringIndex++;
