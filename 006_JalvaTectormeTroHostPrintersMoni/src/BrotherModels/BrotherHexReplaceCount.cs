@@ -62,12 +62,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     try
                     {
-                        // The last token is never copied, so a group that needs it fails to parse
-                        // and the call returns null.
-                        for (int i = 0; i < hexCodeGroup.Length - 1; i++)
+                        // Tokens are copied in order into the whole groups.
+                        for (int i = 0; i < hexCodeGroup.GetLength(0); i++)
                             for (int j = 0; j < groups; j++)
                             {
-                                if (hexStringIndex >= hexStringArray.Length - 1)
+                                if (hexStringIndex >= hexStringArray.Length)
                                     break;
                                 hexCodeGroup[i, j] = hexStringArray[hexStringIndex];
                                 hexStringIndex++;
