@@ -115,9 +115,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 PrinterDevice.SuppliesList = new List<Supply>();
                 foreach (Supply supply in brPrivateMibInfoMaintenance.SuppliesList)
                 {
-                    // Only supplies that are not already ink cartridges are kept, and each is
-                    // relabelled as ink named after its colorant.
-                    if (supply.Type != SupplyType.InkCartridge)
+                    // Only the ink levels, which the parser types as toner or ink, are kept, and
+                    // each is relabelled as an ink cartridge named after its colorant.
+                    if (supply.Type == SupplyType.Toner || supply.Type == SupplyType.Ink)
                     {
                         supply.Description = "Ink " + supply.ColorantValue;
                         supply.Type = SupplyType.InkCartridge;

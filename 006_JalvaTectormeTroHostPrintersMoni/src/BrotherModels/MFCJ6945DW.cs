@@ -194,9 +194,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 foreach (Supply s in Pm.SuppliesList)
                 {
-                    // Only parsed entries that are not already Ink are kept, and each is
-                    // relabelled "Ink <colorant>".
-                    if (s.Type != SupplyType.Ink)
+                    // Only the ink levels, which the parser types as toner, are kept, and each
+                    // is relabelled "Ink <colorant>".
+                    if (s.Type == SupplyType.Toner)
                     {
                         s.Description = "Ink " + s.ColorantValue;
                         s.Type = SupplyType.Ink;
