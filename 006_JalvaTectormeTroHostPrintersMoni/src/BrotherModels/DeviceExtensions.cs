@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     if(supply.Level <= 0 || supply.Level == supply.StatusRemain)
                     {
                         currentLevelByPercent = ((double)supply.MaxCapacity * (double)supply.StatusRemain) / 100;
-                        if (currentLevelByPercent.GetType().IsValueType && currentLevelByPercent < supply.MaxCapacity)
+                        if (currentLevelByPercent.GetType().IsValueType && currentLevelByPercent <= supply.MaxCapacity)
                         {
                             supply.Level = (int)currentLevelByPercent;
                         }
