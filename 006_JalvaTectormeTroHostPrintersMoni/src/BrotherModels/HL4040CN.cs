@@ -42,9 +42,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.1.1.2." + index.ToString(), _printerDevice).ToString()));
 
             // Every category value matched below is added to count, including the service, copy
-            // and duplex categories. The printed total can therefore count the same page under
-            // more than one category.
+            // and duplex categories. When the overall total category (999) is reported, its value
+            // is used as the printed total instead of the sum.
             int count = 0;
+            int? overallTotal = null;
             for (var i = 1; i < index; i++)
             {
                 int typeId = 0;
@@ -62,6 +63,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 i.ToString(), _printerDevice)
                             };
                             count += counter.Total;
+                            overallTotal = counter.Total;
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
                         //Copiadora Service-allSize -> TotalCopy
@@ -216,6 +218,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
             // The printed total is added only when the summed categories are positive, so a device
             // that returns no known categories reports no TotalPrinted counter.
+            if (overallTotal.HasValue)
+            {
+                count = overallTotal.Value;
+            }
             if (count > 0)
             {
                 Statistic.AddCounter(_printerDevice, new Counter(CounterType.TotalPrinted) { Total = count });
