@@ -70,6 +70,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // Each follow-up batch begins with the row after counter, so batches overlap
                     // only if the device repeats rows.
                     Dictionary<string, string> result2 = (Dictionary<string, string>)SnmpHelper.GetBulkResponse(new string[] { counter }, 0, 30, _printerDevice);
+                    if (result2 == null || result2.Count == 0)
+                        break;
                     foreach (KeyValuePair<string, string> item in result2)
                     {
                         // The first value seen for an OID wins. A repeated OID in a later batch is
@@ -293,7 +295,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, tmpCounter);
 
             tmpCounter = new Counter(CounterType.c_6Mono);
-            tmpCounter.Total = GetCounterFromList(120);
+            tmpCounter.Total = GetCounterFromList(142);
             Statistic.AddCounter(_printerDevice, tmpCounter);
 
             tmpCounter = new Counter(CounterType.c_6FullColor);
