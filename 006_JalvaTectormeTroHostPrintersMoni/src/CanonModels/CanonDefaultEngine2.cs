@@ -28,8 +28,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             this._printerDevice = pd;
             // Primary table; its values take precedence in GetCounterFromList.
             _PrimaryCounterList = LoadOidList(this._printerDevice, "1.3.6.1.4.1.1602.1.11.1.4.1.4");
-            // Secondary table; it is read only when the primary table is non-empty but lacks a
-            // non-zero value for an index.
+            // Secondary table; it is read only when the primary table lacks a non-zero value for
+            // an index.
             _SecundaryCounterList = LoadOidList(this._printerDevice, "1.3.6.1.4.1.1602.1.11.1.3.1.4");
         }
 
@@ -66,7 +66,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 oidValue = SnmpHelper.GetNextResponse(ref nextOID, _printerDevice);
             }
             // The result is empty when the first response is already outside the subtree or has no
-            // value. GetCounterFromList then returns 0 for every index.
+            // value. GetCounterFromList then finds no value in this table for any index.
             return oidDictionary;
         }
 
@@ -1578,13 +1578,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         private int GetCounterFromList(int v)
         {
-            // Starts at "0" so that an empty primary table yields 0 without any lookup. In that
-            // case the secondary table is never consulted, even if it holds values.
+            // Starts at "0" so that two empty tables yield 0 without any lookup. An empty primary
+            // table still lets the secondary table be consulted.
             string value = "0";
 
-            // The secondary fallback sits inside this block, so it is reached only when the
-            // primary walk returned at least one entry.
-            if (_PrimaryCounterList.Count > 0)
+            // The secondary fallback sits inside this block, so it is reached only when either
+            // walk returned at least one entry.
+            if (_PrimaryCounterList.Count > 0 || _SecundaryCounterList.Count > 0)
             {
                 // The stored key depends on the OID text SnmpHelper.GetNextResponse writes back,
                 // which may or may not carry a leading dot. Both forms are tried so either style
