@@ -49,7 +49,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             try
             {
-                return SnmpHelper.GetResponse(".1.3.6.1.2.1.1.6.0", _printerDevice).ToString();
+                return SnmpHelper.GetResponse(".1.3.6.1.4.1.1602.1.2.1.8.1.3.1.1", _printerDevice).ToString();
             }
             catch
             {
@@ -156,8 +156,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var leftlevel = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", _printerDevice);
 
             // Integer percentage that truncates. For example, 37 left of 120 gives 3700 / 120 =
-            // 30. A total of 0 throws DivideByZeroException.
-            var levelK1 = (leftlevel * 100) / total;
+            // 30. A total of 0 gives -2, the unknown value.
+            var levelK1 = total != 0 ? (leftlevel * 100) / total : -2;
             
             var supplyK1 = new Supply(SupplyType.TonerCartridge);
             supplyK1.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", _printerDevice).ToString();
@@ -175,7 +175,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var total2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", _printerDevice);
             var leftlevel2 = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", _printerDevice);
 
-            var levelK2 = (leftlevel2 * 100) / total2;
+            var levelK2 = total2 != 0 ? (leftlevel2 * 100) / total2 : -2;
             
             var supplyK2 = new Supply(SupplyType.TonerCartridge);
             supplyK2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", _printerDevice).ToString();
