@@ -31,12 +31,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
+            int supplyIndex = 0;
             foreach (var item in _printerDevice.SuppliesList)
             {
                 item.MaxCapacity = -2;
-                // The same OID is queried once per supply, so every supply gets the first word of
-                // one shared response as its part number.
-                var response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
+                supplyIndex++;
+                // The description OID is queried per supply, so each supply gets the first word of
+                // its own response as its part number.
+                var response = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1." + supplyIndex, _printerDevice).ToString();
                 // Split on spaces keeps only the first token; an empty response gives an empty
                 // part number.
                 string[] parts = response.Split(' ');
