@@ -4,7 +4,7 @@ using JalvaTec.tormeTro.Host.Business.Tracer;
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.CanonModels
 {
     /// <summary>
-    /// Color model reader with fixed capabilities. It sets Level rather than MaxCapacity to -2.
+    /// Color model reader with fixed capabilities. It sets MaxCapacity to -2.
     /// </summary>
     public class IRADVC350 : CanonStatistics
     {
@@ -45,11 +45,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadSuppliesList()
         {
             base.LoadSuppliesList();
-            // Every supply gets Level -2 after the base lookup, so the level the base reported is
-            // discarded.
+            // Every supply gets MaxCapacity -2 after the base lookup, so the level the base reported is
+            // kept.
             foreach (var item in _printerDevice.SuppliesList)
             {
-                item.Level = -2;
+                item.MaxCapacity = -2;
             }
         }
         public override void LoadCountersList()
