@@ -77,8 +77,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supplyBlack.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
             supplyBlack.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", _printerDevice);
             // Integer percentage: level 3000 of capacity 6000 gives 50. A MaxCapacity of zero
-            // throws DivideByZeroException.
-            supplyBlack.StatusRemain = Convert.ToInt32((supplyBlack.Level * 100) / supplyBlack.MaxCapacity);
+            // gives -2, the unknown value.
+            supplyBlack.StatusRemain = supplyBlack.MaxCapacity != 0 ? Convert.ToInt32((supplyBlack.Level * 100) / supplyBlack.MaxCapacity) : -2;
             supplyBlack.ColorantValue = "Black";
 
             Statistic.AddSupply(_printerDevice, supplyBlack);

@@ -75,8 +75,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supplyWasteToner.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.2", _printerDevice);
             supplyWasteToner.MaxCapacity = -2;
             // Percent comes from the capacity read locally, while MaxCapacity stays the -2 marker.
-            // Level 500 of 1000 gives 50; a zero capacity throws.
-            supplyWasteToner.StatusRemain = (supplyWasteToner.Level * 100) / maxCapacity;
+            // Level 500 of 1000 gives 50; a zero capacity gives -2, the unknown value.
+            supplyWasteToner.StatusRemain = maxCapacity != 0 ? (supplyWasteToner.Level * 100) / maxCapacity : -2;
             supplyWasteToner.Type = SupplyType.Drum;
             supplyWasteToner.ColorantValue = "Black";
 
@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supplyFuserKit.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", _printerDevice);
             supplyFuserKit.MaxCapacity = -2;
             // Same integer percentage as the drum, taken from row 3.
-            supplyFuserKit.StatusRemain = (supplyFuserKit.Level * 100) / biGridCapacidade;
+            supplyFuserKit.StatusRemain = biGridCapacidade != 0 ? (supplyFuserKit.Level * 100) / biGridCapacidade : -2;
             supplyFuserKit.Type = SupplyType.FuserKit;
             supplyFuserKit.ColorantValue = "NoApply";
 

@@ -79,8 +79,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + cont.ToString(), _printerDevice);
 
                 // Level as a percentage of capacity; for example 3000 of 6000 gives 50. A capacity
-                // of 0 throws, and SNMP's negative "unknown" levels fall outside the range.
-                Int32 remain = Convert.ToInt32((supply.Level * 100) / supply.MaxCapacity);
+                // of 0 is treated as out of range, and SNMP's negative "unknown" levels fall outside the range.
+                Int32 remain = supply.MaxCapacity != 0 ? Convert.ToInt32((supply.Level * 100) / supply.MaxCapacity) : -3;
                 if (remain > 100 || remain < 0)
                 {
                     // An out-of-range value is only set locally; StatusRemain keeps whatever value
