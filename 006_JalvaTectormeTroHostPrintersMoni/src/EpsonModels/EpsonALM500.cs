@@ -191,7 +191,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 else if(sup.Description.ToLower().Contains("ink cartridge"))
                 {
                     //Verifica se a cor do toner está no PartNumber
-                    sup.PartNumber = sup.PartNumber.ToUpper().Replace(sup.ColorantValue.ToUpper(), "");
+                    if (!string.IsNullOrEmpty(sup.ColorantValue))
+                        sup.PartNumber = sup.PartNumber.ToUpper().Replace(sup.ColorantValue.ToUpper(), "");
                     // Removes the colour name and then the phrase; for example "C13T6641 BLACK INK
                     // CARTRIDGE" gives "C13T6641".
                     sup.PartNumber = sup.PartNumber.ToUpper().Replace("INK CARTRIDGE", "").Trim();

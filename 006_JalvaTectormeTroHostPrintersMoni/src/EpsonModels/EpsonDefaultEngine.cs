@@ -204,9 +204,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else if (s.Description.ToLower().Contains("ink cartridge"))
                     {
                         // The colour name goes first, then the type text. For example, "X CYAN INK
-                        // CARTRIDGE" becomes "X INK CARTRIDGE", then "X". This needs ColorantValue
-                        // to be set already, which the loop above does.
-                        s.PartNumber = s.PartNumber.ToUpper().Replace(s.ColorantValue.ToUpper(), "");
+                        // CARTRIDGE" becomes "X INK CARTRIDGE", then "X". The colour name is only
+                        // removed when the loop above has set ColorantValue.
+                        if (!string.IsNullOrEmpty(s.ColorantValue))
+                        {
+                            s.PartNumber = s.PartNumber.ToUpper().Replace(s.ColorantValue.ToUpper(), "");
+                        }
                         s.PartNumber = s.PartNumber.ToUpper().Replace("INK CARTRIDGE", "").Trim();
                     }
                     else

@@ -154,7 +154,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 else
                 {
                     // A failed colorant lookup leaves ColorantValue as it was; the ink cartridge
-                    // part-number cleanup further down calls ToUpper on it.
+                    // part-number cleanup further down then removes no colour name.
                     try
                     {
                         s.ColorantValue = SnmpHelper.GetResponse(colorantPrefix + s.ColorantIndex.ToString(), _printerDevice).ToString();
@@ -217,7 +217,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // The colour word is removed first and then the "INK CARTRIDGE" words,
                             // e.g. "T1234 BLACK INK CARTRIDGE" with colour "black" becomes
                             // "T1234".
-                            s.PartNumber = s.PartNumber.ToUpper().Replace(s.ColorantValue.ToUpper(), "");
+                            if (!string.IsNullOrEmpty(s.ColorantValue))
+                                s.PartNumber = s.PartNumber.ToUpper().Replace(s.ColorantValue.ToUpper(), "");
                             s.PartNumber = s.PartNumber.ToUpper().Replace("INK CARTRIDGE", "").Trim();
                         }
                         else

@@ -237,9 +237,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                }
                else if (szItem.Description.ToLower().Contains("ink cartridge"))
                {
-                  // Relies on ColorantValue being set; if it was left null by a failed lookup,
-                  // this line throws.
-                  szItem.PartNumber = szItem.PartNumber.ToUpper().Replace(szItem.ColorantValue.ToUpper(), "");
+                  // The colorant name is only removed when ColorantValue was set.
+                  if (!string.IsNullOrEmpty(szItem.ColorantValue))
+                     szItem.PartNumber = szItem.PartNumber.ToUpper().Replace(szItem.ColorantValue.ToUpper(), "");
                   szItem.PartNumber = szItem.PartNumber.ToUpper().Replace("INK CARTRIDGE", "").Trim();
                }
                else

@@ -164,9 +164,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     else if (supply.Description.ToLower().Contains("ink cartridge"))
                     {
-                        // Removing the colorant name relies on ColorantValue being set; a supply
-                        // left unset by the swallowed error would fail here.
-                        supply.PartNumber = supply.PartNumber.ToUpper().Replace(supply.ColorantValue.ToUpper(), "");
+                        // The colorant name is only removed when ColorantValue was set.
+                        if (!string.IsNullOrEmpty(supply.ColorantValue))
+                            supply.PartNumber = supply.PartNumber.ToUpper().Replace(supply.ColorantValue.ToUpper(), "");
                         supply.PartNumber = supply.PartNumber.ToUpper().Replace("INK CARTRIDGE", "").Trim();
                         continue;
                     }
