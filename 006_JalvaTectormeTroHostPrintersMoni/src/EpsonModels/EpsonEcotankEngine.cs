@@ -103,19 +103,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         if (__i <= 3)
         {
           // Each counter takes four consecutive bytes with the least significant first; prepending
-          // reverses them, so "10 27 00 00" becomes "2710", which is 10000.
-          if (!__responseList[__i].ToString().Equals("00"))
+          // reverses them, so "10 27 00 00" becomes "00002710", which is 10000.
+          if (!__responseList[__i].ToString().Equals(""))
           {
-            // Only "00" bytes are skipped, so a zero byte between non-zero bytes would be dropped
-            // and shift the value; a counter whose bytes are all zero stays empty and keeps the
-            // Counter default.
+            // Zero bytes are kept so every digit stays in place; a counter whose bytes are all
+            // zero parses to zero.
             __hexTotalColor = __responseList[__i] + __hexTotalColor;
           }
         }
         // Carga 2° Contador: Total Mono
         else if (__i >= 4 && __i <= 7)
         {
-          if (!__responseList[__i].ToString().Equals("00"))
+          if (!__responseList[__i].ToString().Equals(""))
           {
             __hexTotalMono = __responseList[__i] + __hexTotalMono;
           }
@@ -123,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         // Carga 3° Contador: Blank Pages
         else if (__i >= 8 && __i <= 11)
         {
-          if (!__responseList[__i].ToString().Equals("00"))
+          if (!__responseList[__i].ToString().Equals(""))
           {
             __hexBlankPages = __responseList[__i] + __hexBlankPages;
           }
@@ -131,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         // Carga 4° Contador: Auto Document Feeder
         else if (__i >= 12 && __i <= 15)
         {
-          if (!__responseList[__i].ToString().Equals("00"))
+          if (!__responseList[__i].ToString().Equals(""))
           {
             __hexAdf = __responseList[__i] + __hexAdf;
           }
@@ -139,7 +138,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         // Carga 5° Contador: Scan Mono
         else if (__i >= 16 && __i <= 19)
         {
-          if (!__responseList[__i].ToString().Equals("00"))
+          if (!__responseList[__i].ToString().Equals(""))
           {
             __hexScanMono = __responseList[__i] + __hexScanMono;
           }
@@ -147,7 +146,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         // Carga 6° Contador: Scan Color
         else if (__i >= 20 && __i <= 23)
         {
-          if (!__responseList[__i].ToString().Equals("00"))
+          if (!__responseList[__i].ToString().Equals(""))
           {
             __hexScanColor = __responseList[__i] + __hexScanColor;
           }
