@@ -101,9 +101,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
          fifthSupply.StatusRemain = fifthSupply.Level;
          fifthSupply.ColorantValue = "NoApply";
          // Takes the text after the last "dge" plus one separator; if "dge" is missing,
-         // LastIndexOf returns -1 and the substring starts at index 3.
-         fifthSupply.PartNumber =
-            fifthSupply.Description.Substring(fifthSupply.Description.LastIndexOf("dge") + 4).Trim();
+         // the part number is left empty.
+         var dgeIndex = fifthSupply.Description.LastIndexOf("dge");
+         fifthSupply.PartNumber = dgeIndex < 0 ? string.Empty :
+            fifthSupply.Description.Substring(System.Math.Min(dgeIndex + 4, fifthSupply.Description.Length)).Trim();
          Statistic.AddSupply(_printerDevice, fifthSupply);
 
       }
