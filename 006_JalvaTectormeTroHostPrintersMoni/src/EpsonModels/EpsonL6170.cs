@@ -64,8 +64,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Supply supply = new Supply(SupplyType.Cartridge);
                 supply.Description = SnmpHelper.GetResponse(OIDDescription + i.ToString(), _printerDevice).ToString();
                 // ColorantValue is the first word of the description; a description without a
-                // space makes IndexOf return -1 and Remove throw.
-                supply.ColorantValue = supply.Description.Remove(supply.Description.IndexOf(' '));                
+                // space is used whole.
+                int spaceIndex = supply.Description.IndexOf(' ');
+                supply.ColorantValue = spaceIndex < 0 ? supply.Description : supply.Description.Remove(spaceIndex);
                 supply.Level = supply.StatusRemain = SnmpHelper.GetResponseInt32(OIDLevel + i.ToString(), _printerDevice);
                 supply.MaxCapacity = -2;
                 Statistic.AddSupply(_printerDevice, supply);
