@@ -38,9 +38,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.1", _printerDevice);
             int maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.1", _printerDevice);
             // Percent left is Level*100/max, e.g. 30 of 120 gives 25. Integer division truncates,
-            // a max of 0 throws DivideByZeroException, and the read capacity is then replaced by
+            // a max of 0 gives -2, and the read capacity is then replaced by
             // -2 below.
-            supply.StatusRemain = supply.Level * 100 / maxCapacity;
+            supply.StatusRemain = GetStatusRemain(supply.Level, maxCapacity);
             supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.1", _printerDevice);
             supply.ColorantValue = getColorValue(supply.ColorantIndex);
             supply.MaxCapacity = -2;
@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // This OID has no leading dot, unlike its siblings.
             supply1.Level = SnmpHelper.GetResponseInt32("1.3.6.1.2.1.43.11.1.1.9.1.2", _printerDevice);
             maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.2", _printerDevice);
-            supply1.StatusRemain = supply1.Level * 100 / maxCapacity;
+            supply1.StatusRemain = GetStatusRemain(supply1.Level, maxCapacity);
             supply1.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.2", _printerDevice);
             supply1.ColorantValue = getColorValue(supply1.ColorantIndex);
             supply1.MaxCapacity = -2;
@@ -61,7 +61,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supply2.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.3", _printerDevice).ToString();
             supply2.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.3", _printerDevice);
             maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.3", _printerDevice);
-            supply2.StatusRemain = supply2.Level * 100 / maxCapacity;
+            supply2.StatusRemain = GetStatusRemain(supply2.Level, maxCapacity);
             supply2.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.3", _printerDevice);
             supply2.ColorantValue = getColorValue(supply2.ColorantIndex);
             supply2.MaxCapacity = -2;
@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supply3.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", _printerDevice).ToString();
             supply3.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.4", _printerDevice);
             maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.4", _printerDevice);
-            supply3.StatusRemain = supply3.Level * 100 / maxCapacity;
+            supply3.StatusRemain = GetStatusRemain(supply3.Level, maxCapacity);
             supply3.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.4", _printerDevice);
             supply3.ColorantValue = getColorValue(supply3.ColorantIndex);
             supply3.MaxCapacity = -2;
@@ -81,11 +81,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             supply4.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.5", _printerDevice).ToString();
             supply4.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", _printerDevice);
             maxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", _printerDevice);
-            supply4.StatusRemain = supply4.Level * 100 / maxCapacity;
+            supply4.StatusRemain = GetStatusRemain(supply4.Level, maxCapacity);
             supply4.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1.5", _printerDevice);
             supply4.ColorantValue = getColorValue(supply4.ColorantIndex);
             supply4.MaxCapacity = -2;
             Statistic.AddSupply(_printerDevice, supply4);
+        }
+
+        private static int GetStatusRemain(int level, int maxCapacity)
+        {
+            return maxCapacity != 0 ? level * 100 / maxCapacity : -2;
         }
 
 
