@@ -117,9 +117,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             int x = 0;
             x = pn.LastIndexOf(" ");
-            // Takes the last word; with no space x is -1, which gives "" after the Substring
-            // arithmetic only when the string is empty, otherwise Substring throws.
-            String partNumber = pn.Substring(x, pn.Length - x).Trim();
+            // Takes the last word; with no space x is -1 and the whole reply is taken.
+            String partNumber = pn.Substring(x + 1, pn.Length - x - 1).Trim();
             // A last word containing "initial" is reported as no part number.
             if (partNumber.ToLower().Contains("initial"))
             {
