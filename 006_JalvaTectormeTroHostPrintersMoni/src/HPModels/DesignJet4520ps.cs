@@ -6,6 +6,7 @@ using JalvaTec.tormeTro.Host.Business.Supplies;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.HPWebParser;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
@@ -152,7 +153,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            // Areas are summed in hundredths: a usage of 12.34 adds 1234. Parsing follows the host
+            // Areas are summed in hundredths: a usage of 12.34 adds 1234. Parsing uses the invariant
             // culture.
             Counter Area = new Counter(CounterType.UtilizedAreaSquareMeters);
 
@@ -163,7 +164,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 foreach (XmlNode node in xmlOpenUsage.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
                 {
-                    double Usage = Convert.ToDouble(node.SelectSingleNode("./Usage").InnerText.ToString());
+                    double Usage = Convert.ToDouble(node.SelectSingleNode("./Usage").InnerText.ToString(), CultureInfo.InvariantCulture);
                     Area.Total += Convert.ToInt32(Usage * 100);
                 }
                 // The area counter is added only if every media node parses; one bad node skips
@@ -181,7 +182,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     foreach (XmlNode node in nodes.SelectNodes("./Type"))
                     {
-                        double Usage = Convert.ToDouble(node.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                        double Usage = Convert.ToDouble(node.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), CultureInfo.InvariantCulture);
                         Ink.Total += Convert.ToInt32(Usage * 100);
                     }
                 }
