@@ -7,6 +7,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
    using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.HPWebParser;
    using System;
    using System.Collections.Generic;
+   using System.Globalization;
    using System.Xml;
 
    /// <summary>
@@ -186,7 +187,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
          {
             foreach (XmlNode xnCounter in xmldoc.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
             {
-               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString());
+               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                // Usage is stored in hundredths as an integer, e.g. 12.345 becomes 1235. Any
                // missing node or parse error throws, and then no area counter is added at all.
@@ -208,7 +209,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                foreach (XmlNode xnCounterType in xnCounter.SelectNodes("./Type"))
                {
-                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                   counterInk.Total += Convert.ToInt32(sUsage * 100);
                }

@@ -7,6 +7,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
    using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.HPWebParser;
    using System;
    using System.Collections.Generic;
+   using System.Globalization;
    using System.Xml;
 
    /// <summary>
@@ -203,7 +204,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                // Usage is kept in hundredths, e.g. 3.5 becomes 350. A single bad node skips the
                // whole area counter.
-               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString());
+               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                counter.Total = counter.Total + Convert.ToInt32(sUsage * 100);
             }
@@ -225,7 +226,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                {
                   // Ink consumed is summed over every Type under every Cartridge, in hundredths.
                   // Any failure leaves out the ink counter, but the area counter is unaffected.
-                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                   counterInk.Total += Convert.ToInt32(sUsage * 100);
                }
