@@ -164,8 +164,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             int iConvert = 16;
 
             // Printed area comes from the counter typed Link_Speeds_Millions_of_bits_persec, whose
-            // Total is divided by 16 to give square feet, which are then multiplied by 10.7639.
-            // For example, 1600 gives 100 ft² and 1076 m².
+            // Total is divided by 16 to give square feet, which are then divided by 10.7639.
+            // For example, 1600 gives 100 ft² and 9 m².
             foreach (Counter _Counter in _printerDevice.CountersList.ToList())
             {
                 if (_Counter.Type == CounterType.InformationRequests)
@@ -181,7 +181,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     Statistic.AddCounter(_printerDevice, c);
 
                     Counter d = new Counter(CounterType.PrintedSquareMetterTotal);
-                    double dbSqMeters = (double)diPrint * SqFtConvert;
+                    double dbSqMeters = (double)diPrint / SqFtConvert;
                     d.Total = !Decimal.Equals((decimal)dbSqMeters, 0) ? (int)Math.Round(dbSqMeters) : 0;
                     Statistic.AddCounter(_printerDevice, d);
                 }
