@@ -7,6 +7,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
    using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.HPWebParser;
    using System;
    using System.Collections.Generic;
+   using System.Globalization;
    using System.Xml;
 
    /// <summary>
@@ -178,7 +179,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                // Media usage is summed in hundredths, e.g. 2.25 becomes 225. A failure leaves out
                // the area counter only.
-               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString());
+               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                counter.Total = counter.Total + Convert.ToInt32(sUsage * 100);
             }
@@ -199,7 +200,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                foreach (XmlNode xnCounterType in xnCounter.SelectNodes("./Type"))
                {
                   // Ink is summed over each Type of each Cartridge, in hundredths.
-                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                   counterInk.Total += Convert.ToInt32(sUsage * 100);
                }
