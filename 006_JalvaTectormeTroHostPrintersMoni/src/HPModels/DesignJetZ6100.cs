@@ -7,6 +7,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
    using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.HPWebParser;
    using System;
    using System.Collections.Generic;
+   using System.Globalization;
    using System.Xml;
 
    /// <summary>
@@ -176,7 +177,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (XmlNode xnCounter in xmldoc.SelectNodes("/Serviceability/Printer_Usage/Media_Usage/Media"))
             {
                // Media usage is summed in hundredths. Any error drops the area counter.
-               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString());
+               var sUsage = Convert.ToDouble(xnCounter.SelectSingleNode("./Usage").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                counter.Total = counter.Total + Convert.ToInt32(sUsage * 100);
             }
@@ -197,7 +198,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                foreach (XmlNode xnCounterType in xnCounter.SelectNodes("./Type"))
                {
                   // Total ink is summed in hundredths over all cartridge types.
-                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString());
+                  var sUsage = Convert.ToDouble(xnCounterType.SelectSingleNode("./Total_Ink_Consumed").InnerText.ToString(), CultureInfo.InvariantCulture);
 
                   counterInk.Total += Convert.ToInt32(sUsage * 100);
                }
