@@ -68,6 +68,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 if ((supply.Type == SupplyType.TonerCartridge) &&
                     (supply.Description.ToLower().Contains("cian") ||
+                     supply.Description.ToLower().Contains("cyan") ||
                      supply.Description.ToLower().Contains("ciano")))
                 {
                     supply.PartNumber = GetPartNumberOnSupply(supply.Description);
