@@ -92,13 +92,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         /// <summary>
         /// Keeps the text from the last "hp" onward, searched case-insensitively, and trims it;
-        /// with no "hp", Substring(-1) throws, and the exception is not caught here.
+        /// with no "hp", the whole text is kept and trimmed.
         /// </summary>
         private string GetPartNumber(string oid)
         {
             string partNumber = SnmpHelper.GetResponse(oid, _printerDevice).ToString();
 
             int startindex = partNumber.ToLower().LastIndexOf("hp");
+            if (startindex < 0) startindex = 0;
             int size = partNumber.Length - startindex;
 
             return partNumber.Substring(startindex, size).Trim();
