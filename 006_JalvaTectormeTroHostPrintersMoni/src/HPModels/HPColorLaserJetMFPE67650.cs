@@ -145,10 +145,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         supply.Description.ToLower().Contains("kit alimentador") ||
                         supply.Description.ToLower().Contains("zestaw podajnika") ||
                         supply.Description.ToLower().Contains("kit alimentatore") ||
-                        supply.Description.ToLower().Contains("trealamh friothálacha") ||
-                        supply.Description.ToLower().Contains("unità di raccolta") ||
-                        supply.Description.ToLower().Contains("aonad bailiúcháin") ||
-                        supply.Description.ToLower().Contains("unidade de coleta"))
+                        supply.Description.ToLower().Contains("trealamh friothálacha"))
                 {
                     supply.Type = SupplyType.KitPickupRubber;
                     supply.PartNumber = GetPartNumberOnSupply(supply.Description);
