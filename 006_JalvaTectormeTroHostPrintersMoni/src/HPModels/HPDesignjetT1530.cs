@@ -7,6 +7,7 @@ using JalvaTec.tormeTro.Host.Business.Tracer;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels.HPWebParser;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.MonitorSNMP;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.HPModels
@@ -89,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // unit adds no counters at all.
                     if (totalArea.ToLower().Equals("squareinches"))
                     {
-                        double quadpas = Convert.ToDouble(totalAreaUsed.SelectSingleNode("dd:ValueFloat", nsmgrUnits).InnerText);
+                        double quadpas = Convert.ToDouble(totalAreaUsed.SelectSingleNode("dd:ValueFloat", nsmgrUnits).InnerText, CultureInfo.InvariantCulture);
                         // 1 in² = 0.00064516 m², so 100000 in² gives 64.516 m² and, below, 645160
                         // cm².
                         double mquadrados = (quadpas * 0.00064516);
