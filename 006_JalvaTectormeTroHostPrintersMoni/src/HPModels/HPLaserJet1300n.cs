@@ -23,13 +23,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var http = new HttpInspector(_urlSupplySettings);
             var html = http.RequestHTML();
 
-            // The part number starts two characters after the label. If the label is absent,
-            // IndexOf returns -1 and the start falls near the top of the page, so the substring is
-            // wrong or throws.
-            var pos = html.IndexOf("HP Part Number") + "HP Part Number".Length + 2;
-            var dot = html.IndexOf("</font>", pos);
+            // The part number starts two characters after the label. If the label is absent, the
+            // part number is left empty.
+            var pos = html.IndexOf("HP Part Number");
+            var pn = string.Empty;
+            if (pos >= 0)
+            {
+                pos += "HP Part Number".Length + 2;
+                var dot = html.IndexOf("</font>", pos);
 
-            var pn = html.Substring(pos, dot - pos);
+                pn = html.Substring(pos, dot - pos);
+            }
 
             var supply = new Supply();
             supply.PartNumber = pn;

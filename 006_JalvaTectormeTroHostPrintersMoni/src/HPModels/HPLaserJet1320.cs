@@ -50,9 +50,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The value starts 15 characters after the label, which is the 14 characters of "Order
             // HP Part:" plus one more, and runs up to the next closing font tag.
-            var start = cartridgeSupplyPage.IndexOf("Order HP Part:") + 15;
-            var end = cartridgeSupplyPage.IndexOf("</font>", start);
-            var cartridgePN = cartridgeSupplyPage.Substring(start, end - start);
+            var start = cartridgeSupplyPage.IndexOf("Order HP Part:");
+            var cartridgePN = string.Empty;
+            if (start >= 0)
+            {
+                start += 15;
+                var end = cartridgeSupplyPage.IndexOf("</font>", start);
+                cartridgePN = cartridgeSupplyPage.Substring(start, end - start);
+            }
 
             var supply = new Supply();
 

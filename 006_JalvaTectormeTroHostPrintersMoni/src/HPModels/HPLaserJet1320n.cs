@@ -45,10 +45,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The label here differs from the 1300n page, and the value starts one character after
             // it.
-            var pos = html.IndexOf("Order HP Part:") + "Order HP Part:".Length + 1;
-            var dot = html.IndexOf("</font>", pos);
+            var pos = html.IndexOf("Order HP Part:");
+            var pn = string.Empty;
+            if (pos >= 0)
+            {
+                pos += "Order HP Part:".Length + 1;
+                var dot = html.IndexOf("</font>", pos);
 
-            var pn = html.Substring(pos, dot - pos);
+                pn = html.Substring(pos, dot - pos);
+            }
 
             var supply = new Supply();
             supply.PartNumber = pn;
