@@ -41,6 +41,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             while (currentOID.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1"))
             {
                 valueMono = SnmpHelper.GetNextResponseInt32(ref currentOID, _printerDevice);
+                if (!currentOID.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1"))
+                    break;
                 
                 _trace.Write("currentOID :" + currentOID);
                 _trace.Write("valueMono :" + valueMono.ToString());
@@ -70,6 +72,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             while (currentOID.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3"))
             {
                 valueMono = SnmpHelper.GetNextResponseInt32(ref currentOID, _printerDevice);
+                if (!currentOID.Contains("1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3"))
+                    break;
                 _trace.Write("currentOID :" + currentOID);
                 _trace.Write("valueMono :" + valueMono.ToString());
                 if (valueMono == -1)
