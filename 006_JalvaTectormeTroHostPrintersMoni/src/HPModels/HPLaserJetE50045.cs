@@ -133,9 +133,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             var response = SnmpHelper.GetResponse(oid, _printerDevice).ToString();
 
-            // If the response has no "hp", indexHP is -1 and lengthHP is Length + 1, so Substring
-            // throws. The caller does not catch this.
-            int indexHP = response.ToLower().LastIndexOf("hp");
+            // If the response has no "hp", the whole response is used as the part number.
+            int indexHP = Math.Max(response.ToLower().LastIndexOf("hp"), 0);
             int lengthHP = response.Length - indexHP;
 
             PartNumber = response.Substring(indexHP, lengthHP).Trim();

@@ -207,9 +207,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             var res = SnmpHelper.GetResponse(oid, _printerDevice).ToString();
 
-            // If the response lacks "hp", indexHP is -1 and Substring throws. LoadSuppliesList
-            // does not catch this.
-            int indexHP = res.ToLower().LastIndexOf("hp");
+            // If the response lacks "hp", the whole response is used as the part number.
+            int indexHP = Math.Max(res.ToLower().LastIndexOf("hp"), 0);
             int lengthHP = res.Length - indexHP;
 
             partNumber = res.Substring(indexHP, lengthHP).Trim();
