@@ -217,18 +217,27 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
             }
 
-            // The page parsing is not inside a try, so an unreachable page or missing marker text
-            // makes the whole method throw after the SNMP counters have been added.
+            // When the page is unreachable or the marker text is missing, the method returns after
+            // the SNMP counters have been added.
             var http = new HttpInspector(_urlCounters);
-            var conteudoPaginaHtml = http.RequestHTML();
+            var conteudoPaginaHtml = string.Empty;
+            try
+            {
+                conteudoPaginaHtml = http.RequestHTML();
+            }
+            catch
+            {
+            }
 
             // The start marker is searched case-sensitively in the original text but used on the
             // lowercased copy; both strings have the same length only when lowercasing keeps
             // character counts, which ordinary text does.
             var indiceInicioCopiar = conteudoPaginaHtml.IndexOf("Copiar");
             // The copy section ends at the scan-count heading; if either marker is missing,
-            // IndexOf returns -1 and Substring throws.
+            // IndexOf returns -1 and the page is skipped.
             var indiceFimCopiar = conteudoPaginaHtml.ToLower().IndexOf("recuento de escaneados por");
+            if (indiceInicioCopiar < 0 || indiceFimCopiar < indiceInicioCopiar)
+                return;
 
             var pCopiar = conteudoPaginaHtml.ToLower().Substring(indiceInicioCopiar, indiceFimCopiar - indiceInicioCopiar);
 
@@ -276,10 +285,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 var valor = pCopiar.Substring(indiceInicioValor, indiceFimValor - indiceInicioValor).Replace("a4", "");
                 var valorFormatado = FormatParserCounter(valor);
 
-                // This key is mapped to the Tabloid counter type and, unlike the others, Mono is
-                // left unset.
-                var counter = new Counter(CounterType.CopyBlackAndWhiteMediaTypeTabloid);
+                // This key is mapped to the A4 counter type.
+                var counter = new Counter(CounterType.CopyBlackAndWhiteMediaSizeA4);
                 counter.Total = valorFormatado;
+                counter.Mono = counter.Total;
                 Statistic.AddCounter(_printerDevice, counter);
             }
         }
