@@ -96,16 +96,23 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             XmlNamespaceManager nsmgrDD = new XmlNamespaceManager(xmlDocConsumableConfigDyn.NameTable);
             nsmgrDD.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
 
+            var snmpSupplies = _printerDevice.SuppliesList.ToList();
+
             foreach (XmlNode xn in xmlDocConsumableConfigDyn.SelectNodes("/ccdyn:ConsumableConfigDyn/ccdyn:ConsumableInfo", nsmgrCCD))
             {
+                XmlNode typeNode = xn.SelectSingleNode("dd:ConsumableTypeEnum", nsmgrDD);
+                if (typeNode != null && typeNode.InnerText.ToLower().Contains("toner"))
+                    continue;
+
                 // Removes at most one SNMP-reported photoconductor per XML entry, so it can be
-                // replaced by the XML-based one. ToList lets the live list be modified while
+                // replaced by the XML-based one. The snapshot lets the live list be modified while
                 // iterating.
-                foreach (var supply in _printerDevice.SuppliesList.ToList())
+                foreach (var supply in snmpSupplies)
                 {
                     if (supply.Description.ToLower().Contains("photoconductor"))
                     {
                         _printerDevice.SuppliesList.Remove(supply);
+                        snmpSupplies.Remove(supply);
                         break;
                     }
 
