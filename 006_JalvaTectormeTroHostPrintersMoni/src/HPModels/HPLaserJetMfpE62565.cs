@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // -2 marks the staple cartridge as having no real capacity, and its remaining
                     // level is read directly from row 5 of the SNMP level column.
                     supply.MaxCapacity = -2;
-                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", this._printerDevice);
+                    supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", this._printerDevice);
                 }
             }
         }
