@@ -302,7 +302,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             byte[] myByteRequest3 = Encoding.UTF8.GetBytes("Accept-Language: pt");
             byte[] myByteRequest4 = Encoding.UTF8.GetBytes("UA-CPU: x86");
-            byte[] myByteRequest5 = Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate");
+            byte[] myByteRequest5 = Encoding.UTF8.GetBytes("Accept-Encoding: identity");
 
             byte[] myByteRequest6 = Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 7.0; " +
                                                            "Windows NT 6.0; SLCC1; .NET CLR 2.0.50727)");

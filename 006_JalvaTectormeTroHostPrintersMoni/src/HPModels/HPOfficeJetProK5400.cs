@@ -322,7 +322,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             byte[] method = System.Text.Encoding.UTF8.GetBytes("GET /index.htm?cat=info&page=printerInfo HTTP/1.1");
             byte[] accept = System.Text.Encoding.UTF8.GetBytes("Accept: image/gif, image/x-xbitmap, image/jpeg, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*");
             byte[] language = System.Text.Encoding.UTF8.GetBytes("Accept-Language: pt-br");
-            byte[] encoding = System.Text.Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate");
+            byte[] encoding = System.Text.Encoding.UTF8.GetBytes("Accept-Encoding: identity");
             byte[] useragent = System.Text.Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322; InfoPath.1)");
             byte[] host = System.Text.Encoding.UTF8.GetBytes("Host: " + _printerDevice.IpAddressResolved);
             // With keep-alive the server may leave the connection open, so the read loop ends on a
