@@ -232,9 +232,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             byte[] requestHTMLPrinterInfo = System.Text.Encoding.UTF8.GetBytes("GET /index.htm?cat=info&page=printerInfo HTTP/1.1");
             byte[] acceptHTML = System.Text.Encoding.UTF8.GetBytes("Accept: image/gif, image/x-xbitmap, image/jpeg, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*");
             byte[] acceptLanguage = System.Text.Encoding.UTF8.GetBytes("Accept-Language: pt-br");
-            // This header asks the printer for gzip or deflate. The body is decoded as plain UTF-8
-            // text below, so a compressed reply would not contain the markers.
-            byte[] acceptEncoding = System.Text.Encoding.UTF8.GetBytes("Accept-Encoding: gzip, deflate");
+            // This header asks the printer for an uncompressed body. The body is decoded as plain
+            // UTF-8 text below, so a compressed reply would not contain the markers.
+            byte[] acceptEncoding = System.Text.Encoding.UTF8.GetBytes("Accept-Encoding: identity");
             byte[] userAgent = System.Text.Encoding.UTF8.GetBytes("User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322; InfoPath.1)");
             byte[] host = System.Text.Encoding.UTF8.GetBytes("Host: " + _printerDevice.IpAddressResolved);
             byte[] connection = System.Text.Encoding.UTF8.GetBytes("Connection: Keep-Alive");
