@@ -378,6 +378,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     if (printerDevice.Model.Substring(initindex, 1) == " ")
                         initindex++;
                 }
+                else
+                {
+                    initindex = 0;
+                }
                 printerDevice.Model = printerDevice.Model.Substring(initindex);
             }
 
@@ -476,16 +480,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (printerDevice.Model.ToLower().Equals("laserjet 9050"))
             {
                 var modelName = SnmpHelper.GetResponse(OIDModel, printerDevice).ToString();
-                // Only the lowercase "hp" is removed here; an uppercase prefix stays.
+                // The uppercase "HP" prefix is removed here.
                 if (modelName.ToLower().Contains("9050"))
-                    printerDevice.Model = modelName.Replace("hp", "").Trim();
+                    printerDevice.Model = modelName.Replace("HP", "").Trim();
             }
 
             if (printerDevice.Model.ToLower().Equals("laserjet 4345"))
             {
                 var modelName = SnmpHelper.GetResponse(OIDModel, printerDevice).ToString();
                 if (modelName.ToLower().Contains("4345"))
-                    printerDevice.Model = modelName.Replace("hp", "").Trim();
+                    printerDevice.Model = modelName.Replace("HP", "").Trim();
             }
 
             if (printerDevice.Model.ToLower().Equals("officejet pro x451dw"))
@@ -626,8 +630,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             if (counter.Total > 0)
             {
-                counter = new Business.Counters.Counter(Business.Counters.CounterType.A3Pages);
+                AddCounter(_printerDevice, counter);
             }
+            counter = new Business.Counters.Counter(Business.Counters.CounterType.A3Pages);
 
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.1.0", _printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.1.0", _printerDevice);
