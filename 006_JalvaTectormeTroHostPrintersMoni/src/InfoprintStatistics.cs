@@ -47,9 +47,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         case "16":
                             try
                             {
-                                // Code 16: 100 / 0.3048 is about 328.08, stored as 328; an
+                                // Code 16: 100 * 0.3048 is about 30.48, stored as 30; an
                                 // overflow in the conversion leaves the raw total unchanged.
-                                counter.Total = System.Convert.ToInt32(System.Convert.ToDouble(counter.Total / 0.3048));
+                                counter.Total = System.Convert.ToInt32(System.Convert.ToDouble(counter.Total * 0.3048));
                             }
                             catch { }
                             break;
