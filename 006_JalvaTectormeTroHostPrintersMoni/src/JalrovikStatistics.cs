@@ -637,10 +637,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), _printerDevice);
             }
 
-            // Color is Total minus Mono only when Total is larger. For example, Total 1000 and
+            // Color is Total minus Mono unless Mono is larger. For example, Total 1000 and
             // Mono 700 give Color 300. Otherwise Mono is set to 0 and Color keeps the value it had
             // on construction.
-            if (counter.Total > counter.Mono)
+            if (counter.Total >= counter.Mono)
             {
                 counter.Color = counter.Total - counter.Mono;
             }

@@ -29,9 +29,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + y, _printerDevice);
 
             // Colour is whatever the total exceeds the summed mono by. For example, total 500 with
-            // mono 450 gives colour 50. When mono reaches or passes the total, mono is reset to 0
+            // mono 450 gives colour 50. When mono passes the total, mono is reset to 0
             // and colour stays at its default.
-            if (c.Total > c.Mono)
+            if (c.Total >= c.Mono)
                 c.Color = c.Total - c.Mono;
             else
                 c.Mono = 0;

@@ -30,9 +30,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             for (int i = 1; i <= 9; i++)
                 counter.Mono = counter.Mono + (SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), _printerDevice));
 
-            // Color is only the part of Total that is not mono. When Mono reaches or passes Total,
+            // Color is only the part of Total that is not mono. When Mono passes Total,
             // Mono is reset to 0 and Color stays at its default value.
-            if (counter.Total > counter.Mono)
+            if (counter.Total >= counter.Mono)
                 counter.Color = counter.Total - counter.Mono;
             else
             {
