@@ -45,10 +45,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i, _printerDevice);
                         }
                         // Colour is derived, not read directly. For example, a Total of 1000 and a
-                        // mono sum of 700 gives Color 300. When the mono sum reaches or exceeds
+                        // mono sum of 700 gives Color 300. When the mono sum exceeds
                         // Total, Color is left unset and Mono is set to 0, so a negative colour
                         // value is never recorded.
-                        if (counter.Total > counter.Mono)
+                        if (counter.Total >= counter.Mono)
                             counter.Color = counter.Total - counter.Mono;
                         else
                             counter.Mono = 0;
