@@ -64,8 +64,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     break;
                 }
 
-                // A name that matches no case leaves c pointing at the previous counter. That
-                // counter is then overwritten with this row's value and added again.
+                // A name that matches no case is skipped and the walk moves to the next index.
                 switch (tamanhoPapel.ToLower())
                 {
                     case "a4":
@@ -110,8 +109,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                     // Rows named "other2" do not add a counter of their own. They reuse the
                     // "Other" counter already in CountersList, which assumes "other1" came first.
-                    // The value from this row replaces that counter's Total rather than adding to
-                    // it. If there is no such counter, nothing is recorded, and the index still
+                    // The value from this row is added to that counter's Total. If there is no
+                    // such counter, nothing is recorded, and the index still
                     // advances so the walk can continue.
                     case "other2":
                     {
@@ -120,11 +119,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             if (counterx.Type == CounterType.CountPagesPrintedOther)
                             {
                                 c = counterx;
-                                c.Total = SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + index, _printerDevice);
+                                c.Total += SnmpHelper.GetResponseInt32(@".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + index, _printerDevice);
                                 c.Mono = c.Total;
                                 break;
                             }
                         }
+                        index++;
+                        continue;
+                    }
+                    default:
+                    {
                         index++;
                         continue;
                     }

@@ -103,14 +103,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     case "other1":
                         counter = new Counter(CounterType.ImpressaoOutro);
                         break;
-                    // "other2" adds no new counter; it overwrites the existing "other" counter
-                    // with row i's value. If no "other" counter exists, nothing is updated.
+                    // "other2" adds no new counter; it adds row i's value to the existing "other"
+                    // counter. If no "other" counter exists, nothing is updated.
                     case "other2":
                         foreach (Counter c in _printerDevice.CountersList)
                             if (c.Type == CounterType.ImpressaoOutro)    
                             {
                                 counter = c;
-                                counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + i.ToString(), _printerDevice);
+                                counter.Total += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + i.ToString(), _printerDevice);
                                 counter.Mono = counter.Total;
                                 
                                 break;
