@@ -61,9 +61,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter counter = new Counter(CounterType.Copier);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            // Here the Copier counter gets Total only, unlike the 3540 and 3140MFP readers, which
-            // also copy it into Mono.
-            ApplyMonoAndAdd(counter, false);
+            // Here the Copier counter copies Total into Mono, as the 3540 and 3140MFP readers
+            // also do.
+            ApplyMonoAndAdd(counter, true);
 
             counter = new Counter(CounterType.Total);
             counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.1", _printerDevice);
