@@ -73,11 +73,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.2", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
-            // Unlike the other sizes here, A4 reads no mono or colour column and counts its whole
-            // total as mono.
+            // Like the other sizes here, A4 reads its mono and colour columns from index 3.
             c = new Counter(CounterType.TotalA4);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", _printerDevice);
             c.Mono = c.Total;
+            c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.3", _printerDevice);
+            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
             c = new Counter(CounterType.TotalB5);
