@@ -35,9 +35,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i, _printerDevice);
                 }
                 // If the total is 1000 and the mono sum is 700, then Color is 300. When the total
-                // is not larger than the mono sum, Mono is set to 0 and Color is left unset, so no
+                // is smaller than the mono sum, Mono is set to 0 and Color is left unset, so no
                 // negative color is recorded.
-                if (counter.Total > counter.Mono)
+                if (counter.Total >= counter.Mono)
                 {
                     counter.Color = counter.Total - counter.Mono;
                 }
