@@ -120,11 +120,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // The index is advanced before continue; without it the same row would be
                         // read forever.
                         continue;
+                    default:
+                        i++;
+                        continue;
                 }
 
                 
-                // For a name not listed in the switch, the previous counter object is updated and
-                // added again.
+                // For a name listed in the switch, the new counter object is updated and
+                // added.
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1." + i.ToString(), _printerDevice);
                 counter.Mono = counter.Total;
                 Statistic.AddCounter(_printerDevice, counter);
