@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.CoverageA4);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             // The parsed value is not used. Only whether row 11 answers with something that
