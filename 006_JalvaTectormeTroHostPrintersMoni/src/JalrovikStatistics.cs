@@ -688,8 +688,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
 
             counter.Total = counter.Mono + counter.Color;
-            // This region reports the full sum as Mono, overwriting the mono reading read above.
-            counter.Mono = counter.Total;
 
             AddCounter(_printerDevice, counter);
             #endregion

@@ -47,14 +47,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Total = c.Mono;
             Statistic.AddCounter(printerDevice, c);
 
-            // The total is mono plus colour indexes 3 and 2. Mono is then overwritten with that
-            // total, so the mono field holds every printed page, colour included.
+            // The total is mono plus colour indexes 3 and 2.
             c = new Counter(CounterType.PagesPrinted);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
             c.Total = c.Mono + c.Color;
-            c.Mono = c.Total;
             Statistic.AddCounter(printerDevice, c);
 
             c = new Counter(CounterType.Sheet);

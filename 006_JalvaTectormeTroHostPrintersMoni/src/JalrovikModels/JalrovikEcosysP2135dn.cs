@@ -65,10 +65,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", _printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
             counter.Color = counter.Color + SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
-            // Mono is overwritten with the combined total after Total is computed. The stored Mono
-            // therefore includes the color prints.
             counter.Total = counter.Mono + counter.Color;
-            counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             //Scans

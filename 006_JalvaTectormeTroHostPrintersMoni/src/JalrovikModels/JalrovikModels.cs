@@ -60,9 +60,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Color =  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
             counter.Color +=  SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
             counter.Total = counter.Mono + counter.Color;
-            // After the sum, Scans are stored with Mono equal to the combined total, while Color
+            // After the sum, Scans are stored with Mono equal to the mono count alone, while Color
             // still holds the colour sum.
-            counter.Mono = counter.Total;
+            counter.Mono = counter.Total - counter.Color;
             Statistic.AddCounter(_printerDevice, counter);
 
             // Single-value counters set only Total; Mono and Color are left at whatever the
