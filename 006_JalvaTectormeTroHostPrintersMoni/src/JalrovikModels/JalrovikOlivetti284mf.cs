@@ -30,20 +30,21 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, _printerDevice);
             if (_printerDevice.IsColor == false)
                 c.Mono = c.Total;
-            // This loop runs whatever IsColor says, so the order above matters: IsColor has to be
+            // The loop below runs only when IsColor is not false, so the order above matters: IsColor has to be
             // known before this method runs for the seeding to take effect.
+            else
             for (int n = 1; n <= 9; n++)
             {
                 // Adds the nine per-size mono counters (column 7, indexes 1 to 9) to Mono. When
-                // IsColor is false, Mono already starts at Total, so this sum lands on top of it.
+                // IsColor is false, Mono is taken from Total and this sum is not made.
                 c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + n.ToString(), _printerDevice);
             }
             // Color is only the part of Total beyond Mono. When Mono meets or exceeds Total, e.g.
-            // Total 1000 and Mono 1000, Color stays unset and Mono is reset to 0.
+            // Total 1000 and Mono 1000, Color is 0 and Mono is kept.
             if (c.Total > c.Mono)
                 c.Color = c.Total - c.Mono;
             else
-                c.Mono = 0;
+                c.Color = 0;
 
             Statistic.AddCounter(_printerDevice, c);
 
