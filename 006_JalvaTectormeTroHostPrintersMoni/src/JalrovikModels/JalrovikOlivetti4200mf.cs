@@ -23,9 +23,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         public override void LoadCountersList()
         {
             Business.Counters.Counter cTotal = new Business.Counters.Counter(Business.Counters.CounterType.TotalMade);
-            // TotalMade is stored as Total only, with Mono and Color left unset, unlike the 284mf
+            // TotalMade is stored as Total, with Mono equal to Total and Color left unset, unlike the 284mf
             // derivation.
             cTotal.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, _printerDevice);
+            cTotal.Mono = cTotal.Total;
             Statistic.AddCounter(_printerDevice, cTotal);
 
 
