@@ -40,7 +40,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // então estão sendo obtidos através da Private MIB JALROVIK-KM-NETWORK-MIB mesmo.
             //********************************************************
             counter = new Counter(CounterType.ctImpressoesCopiasP_B);
-            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", _printerDevice);
+            counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.2", _printerDevice);
+            counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.3", _printerDevice);
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.1.1", _printerDevice);
             // Total is derived from the two values, so both must be read first. For example, Mono
             // 900 and Color 300 give Total 1200.
