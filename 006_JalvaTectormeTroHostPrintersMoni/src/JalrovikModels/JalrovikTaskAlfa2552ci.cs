@@ -60,7 +60,7 @@ internal class JalrovikTaskAlfa2552ci : JalrovikStatistics
 		counter = new Counter(CounterType.PrintSheet2SideCounter);
 		counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.3", _printerDevice);
 		counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", _printerDevice);
-		counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
+		counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
 		Statistic.AddCounter(_printerDevice, counter);
 
 		//OK
