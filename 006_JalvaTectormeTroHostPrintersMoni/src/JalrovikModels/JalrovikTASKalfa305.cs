@@ -104,7 +104,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.8.1.7", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
-            // Slot 8 maps to Duplex8 here, while the 3010i maps the same slot to Duplex9.
             c = new Counter(CounterType.Duplex8);//T5
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", _printerDevice); // Printer
             c.Mono = c.Total;

@@ -156,15 +156,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c12.Mono = c12.Total;
             Statistic.AddCounter(_printerDevice, c12);
 
-            // Slots 7 and 8 are both registered as Duplex9, so two counters of the same type are
-            // added.
+            // Slots 7 and 8 are registered as Duplex9 and Duplex8 respectively.
             Counter c13 = new Counter(CounterType.Duplex9);
             c13.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", _printerDevice); // Printer			
             c13.Color = 0;
             c13.Mono = c13.Total;
             Statistic.AddCounter(_printerDevice, c13);
 
-            Counter c14 = new Counter(CounterType.Duplex9);
+            Counter c14 = new Counter(CounterType.Duplex8);
             c14.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.8", _printerDevice); // Printer			
             c14.Color = 0;
             c14.Mono = c14.Total;
