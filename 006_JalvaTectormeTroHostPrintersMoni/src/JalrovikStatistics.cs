@@ -624,14 +624,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // below.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
 
-            // For a mono device, Mono starts equal to Total before the per-function counters are
-            // added. This nearly doubles it, so the else branch below sets Mono to 0.
+            // For a mono device, Mono equals Total and the per-function counters are not added.
             if (_printerDevice.IsColor == false)
             {
                 counter.Mono = counter.Total;
             }
 
-            // Adds the mono counts of the per-function table, entries 1 through 9.
+            // A colour device adds the mono counts of the per-function table, entries 1 through 9.
+            else
             for (Int32 i = 1; i <= 9; i++)
             {
                 counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), _printerDevice);

@@ -19,12 +19,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             var printerDevice = _printerDevice;
 
-            // On a device not flagged as colour, mono starts from the ADF total. The mono columns
-            // of tray rows 1 to 9 are then added to it.
+            // On a device not flagged as colour, mono is the ADF total. Otherwise the mono columns
+            // of tray rows 1 to 9 are added up.
             var c = new Counter(CounterType.Adf);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             if (!_printerDevice.IsColor)
                 c.Mono = c.Total;
+            else
             for (var y = 1; y <= 9; y++)
                 c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + y, _printerDevice);
 

@@ -19,14 +19,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             Counter counter = new Counter(CounterType.TotalBlackAndWhiteCopies);
 
-            // If the printer is monochrome, the whole total counts as mono before the per-size
-            // mono readings are added to it.
+            // If the printer is monochrome, the whole total counts as mono and the per-size mono
+            // readings are not added.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             if (!_printerDevice.IsColor)//Only BW equipament
                 counter.Mono = counter.Total;
 
-            // Adds the mono copy count of table indexes 1 to 9 to Mono. Example: total 500 on a
-            // mono device plus size counts of 20 and 30 gives Mono 550.
+            // A colour device adds the mono copy count of table indexes 1 to 9 to Mono.
+            else
             for (int i = 1; i <= 9; i++)
                 counter.Mono = counter.Mono + (SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), _printerDevice));
 

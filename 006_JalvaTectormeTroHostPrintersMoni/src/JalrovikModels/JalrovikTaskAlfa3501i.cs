@@ -26,20 +26,21 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The overall page count; the black and color values below are derived from it.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
-            // A device that is not color starts with Mono equal to Total. The loop below then adds
-            // to that starting value.
+            // A device that is not color takes Mono equal to Total. Only a color device sums the
+            // black column below.
             if (!this._printerDevice.IsColor)
                 counter.Mono = counter.Total;
 
             // Adds the black column (.7.1.i) for rows 1 to 9 of the counter table. Rows 10 and up
             // are left out of this sum.
-            for (int i = 1; i <= 9; i++)
-                counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), this._printerDevice);
+            else
+                for (int i = 1; i <= 9; i++)
+                    counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), this._printerDevice);
 
             // Color is whatever the total has left after the black count. For example, Total 1000
-            // and Mono 700 give Color 300. When Mono reaches or passes Total, no color is derived
+            // and Mono 700 give Color 300. When Mono passes Total, no color is derived
             // and Mono is set to zero, so the split is never negative.
-            if (counter.Total > counter.Mono)
+            if (counter.Total >= counter.Mono)
                 counter.Color = counter.Total - counter.Mono;
             else
                 counter.Mono = 0;
@@ -61,10 +62,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", this._printerDevice);
             counter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", this._printerDevice);
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", this._printerDevice);
-            // Total is the sum of all three readings, and Mono is then set to that same sum. For
-            // example, readings 10, 4 and 2 give Total 16, Mono 16 and Color 6.
+            // Total is the sum of all three readings. For example, readings 10, 4 and 2 give
+            // Total 16, Mono 10 and Color 6.
             counter.Total = counter.Mono + counter.Color;
-            counter.Mono = counter.Total;
             Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.HalfCarriage);
