@@ -27,6 +27,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             var c = new Counter(CounterType.PrintMono);
             c.Total = SnmpHelper.GetResponseInt32(this.OIDGeneral, _printerDevice);
+            c.Mono = c.Total;
             Statistic.AddCounter(_printerDevice, c);
             c = new Counter(CounterType.CopyColor);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.1.1.1.2", _printerDevice);
