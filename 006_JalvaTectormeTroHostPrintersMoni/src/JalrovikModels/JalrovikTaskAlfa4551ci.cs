@@ -84,10 +84,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             totalCounter.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
             totalCounter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
             totalCounter.Total = totalCounter.Mono + totalCounter.Color;
-            // After the sum, Mono is overwritten with Total, so this counter reports every page as
-            // mono. Color keeps the .2 + .3 sum, so Mono + Color is greater than Total whenever
-            // Color is non-zero.
-            totalCounter.Mono = totalCounter.Total;
+            // After the sum, Mono is set to Total minus Color. Color keeps the .2 + .3 sum, so
+            // Mono + Color equals Total.
+            totalCounter.Mono = totalCounter.Total - totalCounter.Color;
             Statistic.AddCounter(_printerDevice, totalCounter);
 
             totalCounter = new Counter(CounterType.Total_Color);
