@@ -94,10 +94,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Statistic.AddCounter(_printerDevice, counter);
 
                 counter = new Counter(CounterType.PrintsAndCopies1);
-                // This counter is built but never passed to AddCounter; the variable is replaced
+                // This counter is built and passed to AddCounter before the variable is replaced
                 // on the next step.
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.2", this._printerDevice);
                 counter.Mono = counter.Total;
+                Statistic.AddCounter(_printerDevice, counter);
 
                 counter = new Counter(CounterType.PrintsAndCopies2);
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.3", this._printerDevice);
@@ -177,10 +178,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Statistic.AddCounter(_printerDevice, counter);
 
                 counter = new Counter(CounterType.PrintedDoublesided);
-                // PrintedDoublesided is built here but never passed to AddCounter; the variable is
+                // PrintedDoublesided is built here and passed to AddCounter before the variable is
                 // replaced by the ScanToSMB counter below.
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.6", this._printerDevice);
                 counter.Mono = counter.Total;
+                Statistic.AddCounter(_printerDevice, counter);
 
                 counter = new Counter(CounterType.ScanToSMB);
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.7", this._printerDevice);
