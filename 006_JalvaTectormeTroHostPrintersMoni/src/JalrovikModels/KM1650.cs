@@ -20,12 +20,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         public override void LoadCountersList()
         {
-            // The Page mono figure starts at the general total and then has the nine per-size mono
-            // readings added on top. Colour is the remainder, so it comes out negative whenever
-            // those readings are non-zero.
+            // The Page mono figure starts at zero and then has the nine per-size mono readings
+            // added. Colour is the remainder of the general total.
             Counter counter = new Counter(CounterType.Page);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
-            counter.Mono = counter.Total;
+            counter.Mono = 0;
 
             // Indexes 1 to 9 match the first nine paper-size rows read in the duplex section
             // below; rows 10 to 12 are not included in this sum.
@@ -34,7 +33,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + j.ToString(), _printerDevice);
             }
 
-            // Example: Total 1000 and per-size mono 300 gives Mono 1300, so Color is -300.
+            // Example: Total 1000 and per-size mono 300 gives Mono 300, so Color is 700.
             counter.Color = counter.Total - counter.Mono;
             Statistic.AddCounter(_printerDevice, counter);
 
