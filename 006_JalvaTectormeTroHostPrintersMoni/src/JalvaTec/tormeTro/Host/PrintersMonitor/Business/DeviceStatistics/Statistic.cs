@@ -636,7 +636,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
 
         public virtual void GetIsDuplex()
         {
-            // prtMediaPathType rows are walked until a row fails or returns 0. Values 3, 4 and 5
+            // prtMediaPathType rows are walked until a row fails or returns 0. Values 3 and 4
             // are the duplex media-path types in the Printer MIB.
             const string sColor = ".1.3.6.1.2.1.43.13.4.1.9.1.";
             int bReturn = 0;
@@ -652,7 +652,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
                     break;
                 }
 
-                if (bReturn == 3 || bReturn == 4 || bReturn == 5)
+                if (bReturn == 3 || bReturn == 4)
                 {
                     _printerDevice.IsDuplex = true;
                     return;
@@ -1444,7 +1444,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
                 if (printerDevice.Manufacturer.ToLower().Contains("oce"))
                 {
                     int index = printerDevice.Model.IndexOf(",");
-                    printerDevice.Model = printerDevice.Model.Substring(index);
+                    if (index > -1)
+                        printerDevice.Model = printerDevice.Model.Substring(index);
                     printerDevice.Model = printerDevice.Model.Replace(",", string.Empty).Trim();
                     return;
                 }
