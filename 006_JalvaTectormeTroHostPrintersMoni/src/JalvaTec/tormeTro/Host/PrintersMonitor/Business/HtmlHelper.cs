@@ -142,9 +142,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             WebClient client = new WebClient();
             client.DownloadStringCompleted += delegate (object sender, DownloadStringCompletedEventArgs e)
             {
-                Content = e.Result;
-                if (clear)
-                    ClearAll();
+                if (e.Error == null && !e.Cancelled)
+                {
+                    Content = e.Result;
+                    if (clear)
+                        ClearAll();
+                }
+                else
+                    Content = String.Empty;
                 callback(this);
             };
 
@@ -338,7 +343,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             if (reference1.Contains(reference) && reference1.Contains(end))
             {
                 reference1 = reference1.Remove(0, reference1.IndexOf(reference));
-                reference1 = reference1.Remove(reference1.IndexOf(end));
+                int iEnd = reference1.IndexOf(end);
+                if (iEnd < 0)
+                    return null;
+                reference1 = reference1.Remove(iEnd);
 
                 int iOcurrencyCounter = 0;
                 while (reference1.Contains(occurrency))
@@ -429,7 +437,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
         /// </summary>
         public object Clone()
         {
-            return new HtmlHelper(Content);
+            return new HtmlHelper(Content, !String.IsNullOrEmpty(Content));
 
         }
 
