@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
 
             // Each record is 14 bytes: the loop steps 13 and then 1 more. Bytes 2-5 hold the
             // total, 6-9 the current level.
-            for (int i = arraySuppliesInfoStarPosition + 2; i < received.Count - 1; i = i + 13, i++)
+            for (int i = arraySuppliesInfoStarPosition + 2; i + 9 < received.Count; i = i + 13, i++)
             {
                 // ReSharper disable once UnusedVariable
                 byte a = received[i];
@@ -370,10 +370,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             // Tries the older request with two ASCII markers first, then the newer request; the
             // first match wins.
             byte[] reponse = SendPacket(CMDGetModuleNMFIsIstalledSerieAntiga());
-            for (int i = 0; i < reponse.Length; i++)
+            for (int i = 0; i + 2 < reponse.Length; i++)
             {
-                // Reading i+1 to i+3 without a bounds check can throw at the end of the buffer,
-                // and nothing here catches it.
+                // Each loop stops early enough that reading i+1 to i+3 stays inside the buffer.
                 if (reponse[i] == 0x4D && reponse[i + 1] == 0x46 && reponse[i + 2] == 0x50)
                 {
 
@@ -381,7 +380,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
                 }
             }
 
-            for (int i = 0; i < reponse.Length; i++)
+            for (int i = 0; i + 3 < reponse.Length; i++)
             {
                 if (reponse[i] == 0x53 && reponse[i + 1] == 0x43 && reponse[i + 2] == 0x53 && reponse[i + 3] == 0x49)
                 {
@@ -391,7 +390,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             }
 
             reponse = SendPacket(CMDGetModuleNMFIsIstalledSerieNova());
-            for (int i = 0; i < reponse.Length; i++)
+            for (int i = 0; i + 2 < reponse.Length; i++)
             {
                 if (reponse[i] == 0x6D && reponse[i + 1] == 0x66 && reponse[i + 2] == 0x02)
                 {
