@@ -363,10 +363,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
         public static int GetResponseInt32(string oid, PrinterDevice printerDevice, int returnDefaultValue)
         {
 
-            // The default replaces only an exact -1; unreachable devices usually give "" and
-            // therefore 0, which is returned unchanged.
-            int result = GetResponseInt32(oid, printerDevice);
-            if (result == -1)
+            // The default replaces an exact -1 and a response that is not a number, such as the ""
+            // of an unreachable device.
+            int result;
+            if (!Int32.TryParse(GetResponse(oid, printerDevice).ToString(), out result) || result == -1)
             {
                 return returnDefaultValue;
             }
