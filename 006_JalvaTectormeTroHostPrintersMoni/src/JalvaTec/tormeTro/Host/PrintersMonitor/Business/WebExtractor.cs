@@ -156,9 +156,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business
             if (ModelWebProvider != null)
             {
 
-                // GetCounters returns null when the download fails, and ApplyFilter will then
-                // throw.
-                List<Counter> counters = GetCounters(ModelWebProvider);
+                // GetCounters returns null when the download fails; an empty list is used then,
+                // so the SNMP fallback still applies.
+                List<Counter> counters = GetCounters(ModelWebProvider) ?? new List<Counter>();
                 //filtrar
                 ApplyFilter(counters, (c) => c.Total <= 0);
 
