@@ -119,9 +119,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         //Copy
                         case 1:
                             counter = new Counter(CounterType.TOTAL_COPIED_PAGES);
-                            // The value read here goes into a local and not into counter.Total, so
-                            // TOTAL_COPIED_PAGES is added with the Counter's initial totals.
-                            int _copyCounter = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
+                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
 
@@ -135,28 +133,28 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         //Scan to Email
                         case 259:
                             counter = new Counter(CounterType.TOTAL_EMAIL_PAGES);
-                            int email = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
+                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Scan to Mail Box
                         case 261:
                             counter = new Counter(CounterType.TOTAL_SCAN_TO_FILE_PAGES);
-                            int scanFile = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
+                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax Receive
                         case 516:
                             counter = new Counter(CounterType.TOTAL_RECEIVED_NOT_PRINTED_FAXS);
-                            int received = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
+                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
 
                         //Fax Output
                         case 517:
                             counter = new Counter(CounterType.TOTAL_TRANSMITED_FAXS);
-                            int faxOutPut = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
+                            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
 
