@@ -138,9 +138,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         //Copy
                         case 1:
                             counter = new Counter(CounterType.TOTAL_COPIED_PAGES);
-                            // The count stays in a local, so the TOTAL_COPIED_PAGES counter is
-                            // added without that value.
+                            // The count is read into a local and then stored as the
+                            // TOTAL_COPIED_PAGES counter's Total.
                             int _copyCounter = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice);
+                            counter.Total = _copyCounter;
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
 
