@@ -119,7 +119,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         case 1: //Copy Scan
                             cnoCounter = new Counter(CounterType.SCAN_COPY);
-                            SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
+                            cnoCounter.Total = cnoCounter.Mono = (int)SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + y.ToString(), this._printerDevice);
                             Statistic.AddCounter(this._printerDevice, cnoCounter);
                             break;
                         case 260: //Network Scan - Fax
