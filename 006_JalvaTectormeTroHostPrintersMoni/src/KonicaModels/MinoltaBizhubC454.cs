@@ -233,14 +233,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 counter.Total += CountValue;
             }
-            // counterCp takes whatever CountValue holds after the preceding read. If that read
-            // failed to parse, this is the value from an earlier successful read.
-            counterCp.Total = CountValue;
             // Número de impressões em preto e branco no modo de cópia de documentos confidenciais (Impressão)
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", _printerDevice).ToString(), out CountValue) && CountValue > 0)
             {
                 counter.Total += CountValue;
             }
+            // counterCp takes the copy total accumulated from the copy-mode reads above.
+            counterCp.Total = counter.Total;
 
             // Número de impressões em Cor
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", _printerDevice).ToString(), out CountValue) && CountValue > 0)
