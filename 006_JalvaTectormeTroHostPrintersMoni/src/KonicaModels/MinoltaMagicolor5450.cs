@@ -110,8 +110,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 && intTest > 0)
             {
                 allentryflag = true;
-                // These scan counters are added with no values copied onto them; the parsed number
-                // is only used to decide whether to add them.
+                // These scan counters take the parsed number as their total and are added only when
+                // it is positive.
+                totalCounter.Total = intTest;
                 _countersList.Add(totalCounter);
             }
             totalCounter = new Counter(CounterType.scannedColorPages);
@@ -120,6 +121,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 && intTest > 0)
             {
                 allentryflag = true;
+                totalCounter.Total = intTest;
                 _countersList.Add(totalCounter);
             }
 
@@ -129,6 +131,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 && intTest > 0)
             {
                 allentryflag = true;
+                totalCounter.Total = intTest;
                 _countersList.Add(totalCounter);
             }
 
