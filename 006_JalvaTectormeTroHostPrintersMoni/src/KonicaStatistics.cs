@@ -248,7 +248,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 case "generic 28bw-3":
                 case "28bw-3":
                 case "22bw-3":
-                case "genreic 22bw-3":
+                case "generic 22bw-3":
                     {
                         result = new KonicaModels.Konica28BW(printerDevice);
                     }
