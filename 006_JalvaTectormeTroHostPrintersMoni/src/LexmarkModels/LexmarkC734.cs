@@ -120,7 +120,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 inicio = device.IndexOf(@"<b>Fax</b></p></td><td><p>");
                 fim = device.IndexOf(@"Total</p></td><td><p>",inicio) + 60;
                 string fax = device.Substring(inicio, fim - inicio);
-                inicio = fax.IndexOf("Monocrom") + "Monocromtica</p></td><td><p>".Length;
+                inicio = fax.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length + 1;
                 fim = fax.IndexOf(@"</p></td>", inicio);
                 string faxMono = fax.Substring(inicio, fim - inicio).Replace(" ", "").Replace(">", "");
                 inicio = fax.IndexOf(@"Total</p></td><td><p>") + "Total</p></td><td><p>".Length;
@@ -295,12 +295,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string retorno = SendPacket(data, ip, 80);
 
             // strips out the special strings      
-            int intStart = retorno.IndexOf(@"session_id=") + "session_id=".Length;
-            // The session values run up to the next ';'. If either cookie is absent, Substring
-            // throws and the caller falls back.
+            int intStart = retorno.IndexOf(@"session_id=");
+            if (intStart < 0)
+                throw new Exception("session_id ausente na resposta de login.");
+            intStart += "session_id=".Length;
+            // The session values run up to the next ';'. If either cookie is absent, an exception
+            // is thrown and the caller falls back.
             int intEnd = retorno.IndexOf(@";", intStart);
             string session_id = retorno.Substring(intStart, intEnd - intStart);
-            intStart = retorno.IndexOf(@"session_key=") + "session_key=".Length;
+            intStart = retorno.IndexOf(@"session_key=");
+            if (intStart < 0)
+                throw new Exception("session_key ausente na resposta de login.");
+            intStart += "session_key=".Length;
             intEnd = retorno.IndexOf(@";", intStart);
             string session_key = retorno.Substring(intStart, intEnd - intStart);
 
