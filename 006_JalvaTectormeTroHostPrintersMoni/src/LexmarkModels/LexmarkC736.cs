@@ -71,14 +71,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             http = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
             // Lower-cased too. The Portuguese and English parsers search with lower-case labels
             // only.
-            html = http.RequestHTML().ToLower();
+            // The Spanish parser matches mixed-case labels, so it gets the page as received.
+            string _rawHtml = http.RequestHTML();
+            html = _rawHtml.ToLower();
             switch(_Lang)
             {
                 case Language.EN_EN:
                     _printerDevice.CountersList = GetCountersListHtmlParserInEnglish(html); 
                 break;
                 case Language.ES_ES:
-                    _printerDevice.CountersList = GetCountersListHtmlParserInEspanol(html);
+                    _printerDevice.CountersList = GetCountersListHtmlParserInEspanol(_rawHtml);
                 break;
                 case Language.PT_BR:
                     _printerDevice.CountersList = GetCountersListHtmlParserInPortuguese(html);
@@ -356,7 +358,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         private List<Counter> GetCountersListHtmlParserInEspanol(string html)
         {
             List<Counter> _counters = new List<Counter>();
-            System.Int32 _pag_init = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            System.Int32 _pag_init = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             System.Int32 _pag_end = html.IndexOf("</TABLE>", _pag_init);
             // No try around this slice. A missing heading or table end throws out of the method.
             string _pagHtml = html.Substring(_pag_init, _pag_end - _pag_init);

@@ -952,7 +952,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             List<Counter> counterList = new List<Counter>();
             // The parse needs this header. If it is missing, the method throws out of
             // LoadCountersList.
-            int index = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            int index = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             int end = html.ToLower().IndexOf("</table>", index);
 
             string html_part = html.Substring(index, end - index);

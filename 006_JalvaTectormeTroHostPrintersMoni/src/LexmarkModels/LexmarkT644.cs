@@ -1390,7 +1390,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             List<Counter> countersList = new List<Counter>();
 
             // A missing heading leaves i at -1, and the next IndexOf throws to the caller.
-            int i = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            int i = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             int j = html.ToLower().IndexOf("</table>", i);
 
             string htmlPart = html.Substring(i, j - i);

@@ -729,14 +729,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         }
 
         /// <summary>
-        /// This has the same structure as the English parser, with Spanish labels. "Cmputo" is
-        /// matched exactly as written, without the accented letter. A missing header throws up to
-        /// the caller.
+        /// This has the same structure as the English parser, with Spanish labels. The header is
+        /// matched from "mputo", after the accented letter. A missing header throws up to the
+        /// caller.
         /// </summary>
         private List<Counter> GetCountersListHtmlParserInEspanol(string html) {
             List<Counter> counters = new List<Counter>();
             
-            int begin = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            int begin = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             int end = html.ToLower().IndexOf("</table>", begin);
             string htmlParsed = html.Substring(begin, end - begin);
 
