@@ -119,7 +119,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     f = paginasTotais.IndexOf("Total</p></td><td><p>", i) + 60;
                     string temp = paginasTotais.Substring(i, f - i);
 
-                    i = temp.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                    i = temp.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
                     f = temp.IndexOf("</p></td>", i);
                     string Mono = temp.Substring(i, f - i).Replace(" ", "").Replace(">", "");
 
@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 try
                 {
                     i = paginasTotais.IndexOf("pia</b></p></td><td><p>");
-                    f = paginasTotais.IndexOf("Total</p></td><td><p>", i);
+                    f = paginasTotais.IndexOf("Total</p></td><td><p>", i) + 60;
                     string temp = paginasTotais.Substring(i, f - i);
 
                     // The extra 1 in the offset skips one more character after the label, so the
@@ -153,9 +153,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     f = temp.IndexOf("</p></td>", i);
                     string Mono = temp.Substring(i, f - i).Replace(" ", "").Replace(">", "");
 
-                    // On the copy row, the second value is read from the cell after the "tica"
-                    // label, not from the Total row, because this slice ends before "Total".
-                    i = temp.IndexOf("tica</p></td><td><p>") + "tica</p></td><td><p>".Length;
+                    // On the copy row, the second value is read from the Total row, which the
+                    // slice extends past.
+                    i = temp.IndexOf("Total</p></td><td><p>") + "Total</p></td><td><p>".Length;
                     f = temp.IndexOf("</p></td>", i);
                     string Total = temp.Substring(i, f - i).Replace(" ", "");
 
