@@ -112,13 +112,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 counterAux.Mono += counterValue;
                             if (color)
                                 counterAux.Color += counterValue;
-                            // For mono or color values, Total grows by the counter's whole
-                            // Mono+Color after the add. For example, Mono 10 plus 5 gives Mono 15
-                            // and Total +15.
+                            // For mono or color values, Total grows by the amount added to Mono
+                            // and Color. For example, Mono 10 plus 5 gives Mono 15
+                            // and Total +5.
                             if (!color && !mono)
                                 counterAux.Total += counterValue;
                             else
-                                counterAux.Total += counterAux.Mono + counterAux.Color;
+                                counterAux.Total += (mono ? counterValue : 0) + (color ? counterValue : 0);
 
                             return;
                         }
