@@ -164,12 +164,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 // This block reads the Fax section and fills FaxPageTotal. Its mono label is
-                // matched exactly, with no wildcard stem.
+                // matched by the stem before the accented letter.
                 index = html_part.IndexOf("<b>Fax</b></p></td><td><p>");
                 end = html_part.IndexOf("Total</p></td><td><p>", index) + 60;
                 string str_copy = html_part.Substring(index, end - index);
 
-                index = str_copy.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                index = str_copy.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
                 end = str_copy.IndexOf("</p></td>", index);
                 string totalMono = str_copy.Substring(index, end - index).Replace(" ", "").Replace(">", "");
 

@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 endField = field.IndexOf("Total</p></td><td><p>", startField) + 60;
                 var faxes = field.Substring(startField, endField - startField);
 
-                startField = faxes.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                startField = faxes.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
                 endField = faxes.IndexOf("</p></td>", startField);
                 var faxMono = faxes.Substring(startField, endField - startField).Replace(" ", "").Replace(">", "");
 

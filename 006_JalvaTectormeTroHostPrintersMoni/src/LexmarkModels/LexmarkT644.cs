@@ -170,9 +170,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 j = htmlPart.IndexOf("Total</p></td><td><p>", i) + 60;
                 string htmlSubPart = htmlPart.Substring(i, j - i);
 
-                // Unlike the print and copy blocks, this searches the full label text. If the
-                // label is not present as written, the fax counter is skipped by the catch.
-                i = htmlSubPart.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                i = htmlSubPart.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
                 j = htmlSubPart.IndexOf("</p></td>", i);
                 string faxMono = htmlSubPart.Substring(i, j - i).Replace(" ", "").Replace(">", "");
 

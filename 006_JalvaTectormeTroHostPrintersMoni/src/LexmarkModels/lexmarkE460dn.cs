@@ -160,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 pFinal = buffer.IndexOf("Total</p></td><td><p>", pInicial) + 60;
                 var bufferFax = buffer.Substring(pInicial, (pFinal - pInicial));
 
-                pInicial = bufferFax.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                pInicial = bufferFax.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
                 pFinal = bufferFax.IndexOf("</p></td>", pInicial);
                 var mono = bufferFax.Substring(pInicial, (pFinal - pInicial)).Replace(" ", "").Replace(">", "");
 
