@@ -51,13 +51,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
 
                 // Each count type only counts when its unit matches. Print, copy and fax rows need
-                // sides, and total picked needs sheets, so the same type reported in another unit
+                // sides, and total safe needs sheets, so the same type reported in another unit
                 // is skipped.
                 int paperUnit = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.3.1." + i, _printerDevice);
 
                 switch (countTypeInt)
                 {
-                    case (int)PaperGeneralCountType.TotalPicked:
+                    case (int)PaperGeneralCountType.TotalSafe:
                         if (paperUnit == (int)PaperGeneralCountUnits.Sheets)
                         {
                             int minusSafeValue = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.641.6.4.2.1.1.4.1." + i, _printerDevice);
