@@ -58,7 +58,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 foreach (Counter c in new List<Counter>(_printerDevice.CountersList))
                 {
                     if (c.Type == CounterType.FaxSent || c.Type == CounterType.CopyScanned || c.Type == CounterType.Flatbed
-                        || (int)c.Type == 2326 || c.Type == CounterType.Scan || (int)c.Type == 2330)
+                        || (int)c.Type == 2326 || c.Type == CounterType.Scan || (int)c.Type == 2330
+                        || (int)c.Type == 2327 || (int)c.Type == 2328 || (int)c.Type == 2329)
                         _printerDevice.CountersList.Remove(c);
                 }
             }
@@ -67,8 +68,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var copiesCounter = new Counter(CounterType.CopyScanned);
             var FlatbedCounter = new Counter(CounterType.Flatbed);
             var ScanCounter = new Counter(CounterType.Scan);
-            // 2326 to 2330 are used as counter types by casting; the removal above matches 2326
-            // and 2330 only, not 2327 to 2329.
+            // 2326 to 2330 are used as counter types by casting; the removal above matches all
+            // of them.
             var ScanJobs = new Counter((CounterType)2330);
             var TotalDigitalizacoes = new Counter((CounterType)2326);
             var ADF = new Counter((CounterType)2327);
