@@ -57,6 +57,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // page that gets parsed. The language detected from the first page decides which
                 // parser reads this one, so the two responses must be in the same language.
                 HttpInspector inspectorCR = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
+                inspectorCR.Cookies = new System.Net.Cookie[] { new System.Net.Cookie("lexlang", "16") };
                 html = inspectorCR.RequestHTML();
 
                 // Unknown has already thrown above, so this default is reached only for Language

@@ -52,8 +52,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             HttpInspector http = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
 
-            // Only this first request carries the language cookie. The language is detected from
-            // this response.
+            // Both requests carry the language cookie. The language is detected from this first
+            // response.
             http.Cookies = new System.Net.Cookie[] { new System.Net.Cookie("lexlang", "16") }; // idioma para português.
 
             string html = http.RequestHTML();
@@ -63,10 +63,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Detection runs on the first response, before the second request is made.
             if (language == Language.Unknown) throw new Exception(Core.Globalization.ResourceHelper.GetString("Parser"));
 
-            // A new inspector is built without the cookie, and the parser picked from the first
+            // A new inspector is built with the same cookie, and the parser picked from the first
             // response is run on this second response. Both responses must therefore come back in
             // the same language, or every label search in the chosen parser misses.
             http = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
+            http.Cookies = new System.Net.Cookie[] { new System.Net.Cookie("lexlang", "16") }; // idioma para português.
 
             html = http.RequestHTML();
 
@@ -601,6 +602,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // PRINTS OFICIO
             //
             string strCartaPrints = "";
+            counter = new Counter(CounterType.PrinterLegal);
             try
             {
                 // These rows are found by the label tail "cio-…", which also matches any size
@@ -649,8 +651,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
             catch { }
 
-            // This colour step has no try of its own. A missing plain paper row here throws out of
-            // the method.
+            // A missing plain paper row in this colour step drops this size counter.
+            try
+            {
             if (strFacesPrint != "")
             {
                 i = strFacesPrint.IndexOf("cio-Papel comum</p></td><td><p>") + "cio-Papel comum</p></td><td><p>".Length;
@@ -674,8 +677,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 counter.Total = counter.Mono;
             }
 
-            // Unlike the other sizes, this add is outside any try.
+            // As for the other sizes, this add is inside a try.
             if (counter.Total > 0) countersList.Add(counter);
+            }
+            catch { }
 
             try
             {

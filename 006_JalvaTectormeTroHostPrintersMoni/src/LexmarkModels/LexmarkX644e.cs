@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The first request sends only the language cookie and no credentials. Its page is
             // used just to detect the language. The counters are parsed from the second,
-            // authenticated request, which sends no cookie.
+            // authenticated request, which sends the same cookie.
             HttpInspector linspector = new HttpInspector(_urlDeviceStatistics, new Cookie[] { new Cookie("lexlang", "16") });
             linspector.Cookies = new Cookie[] { new Cookie("lexlang", "16") };
             string html = linspector.RequestHTML();
@@ -47,6 +47,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // This second request replaces the first page, so the language must already have been
             // decided from the first response.
             linspector = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
+            linspector.Cookies = new Cookie[] { new Cookie("lexlang", "16") };
             html = linspector.RequestHTML();
 
             switch (language) {
