@@ -45,8 +45,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
         }
         /// <summary>
-        /// SNMP fallback. Counters are registered through Statistic.AddCounter, and the returned
-        /// list is always empty, so CountersList ends up as that empty list.
+        /// SNMP fallback. Counters are registered through Statistic.AddCounter, and the device's
+        /// CountersList holding them is returned.
         /// </summary>
         private List<Counter> GetCounterDefault()
         {
@@ -56,9 +56,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
-            // The three alternative OIDs are only tried when the general OID answered above zero;
+            // The three alternative OIDs are only tried when the general OID did not answer above zero;
             // the first id that gives a positive value stops the loop.
-            if (counter.Total > 0)
+            if (counter.Total <= 0)
             {
                 for (int id = 1; id <= 3; id++)
                 {
@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Statistic.AddCounter(_printerDevice, counter);
             }
 
-            return listCounters;
+            return _printerDevice.CountersList;
         }
 
         /// <summary>
