@@ -121,7 +121,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             builder.Host = _printerDevice.IpAddressResolved;
             builder.Scheme = "http";
-            builder.Path = "counter.asp?Lang=en-us";
+            builder.Path = "counter.asp";
+            builder.Query = "Lang=en-us";
 
             Counter total = new Counter(CounterType.FeedCount);
             // Mono starts equal to the total. When the color OID reports more than zero, mono
