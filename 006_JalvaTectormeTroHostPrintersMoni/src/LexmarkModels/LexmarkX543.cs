@@ -113,10 +113,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // above stops one character short inside the tag.
                 string printMono = printCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "").Replace(">","");
 
-                // This adds the length of "Total</p></td><td><p>", which already skips past the
-                // value's "<p>". The next IndexOf of "<p>" therefore finds the next cell's "<p>",
-                // not the total's own.
-                indexOfStart = printCounters.IndexOf("total</p></td>") + "Total</p></td><td><p>".Length;
+                // This adds the length of "Total</p></td>" only, so the next IndexOf of "<p>"
+                // finds the total's own value cell.
+                indexOfStart = printCounters.IndexOf("total</p></td>") + "Total</p></td>".Length;
                 indexOfStart = printCounters.IndexOf("<p>", indexOfStart) + "<p>".Length;
                 indexOfEnd = printCounters.IndexOf("</p></td>", indexOfStart);
                 string printTotal = printCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
@@ -154,7 +153,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 indexOfEnd = printCounters.IndexOf("</p></td>", indexOfStart);
                 string printMono = printCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "").Replace(">", "");
 
-                indexOfStart = printCounters.IndexOf("total</p></td>") + "Total</p></td><td><p>".Length;
+                indexOfStart = printCounters.IndexOf("total</p></td>") + "Total</p></td>".Length;
                 indexOfStart = printCounters.IndexOf("<p>", indexOfStart) + "<p>".Length;
                 indexOfEnd = printCounters.IndexOf("</p></td>", indexOfStart);
                 string printTotal = printCounters.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
@@ -214,6 +213,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 string counterA3 = "";
+                counter = new Counter(Counters.CounterType.A3_PAPEL_COMUM);
 
                 #region A3 - PAPEL COMUM - MONO
 
@@ -224,8 +224,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     indexOfEnd = monocrom.IndexOf("</p></td>", indexOfStart);
                     counterA3 = monocrom.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
                     
-                    // The counter is created only when the plain-paper row parses. If it does not,
-                    // the later += lines update the previous section's counter object.
+                    // The counter is created at the start of this size. If the plain-paper row does
+                    // not parse, the later += lines add to that fresh counter.
                     counter = new Counter(Counters.CounterType.A3_PAPEL_COMUM);
                     counter.Mono = Convert.ToInt32(counterA3);
                 }
@@ -368,6 +368,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 string counterA4 = "";
+                counter = new Counter(Counters.CounterType.A4_PAPEL_COMUM);
 
                 #region A4 - PAPEL COMUM - MONO
 
@@ -692,6 +693,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 string counterA5 = "";
+                counter = new Counter(Counters.CounterType.A5_PAPEL_COMUM);
 
                 #region A5 - PAPEL COMUM - MONO
 
@@ -772,6 +774,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 string counterCartaoDeVisita = "";
+                counter = new Counter(Counters.CounterType.CARTAO_VIZITA_PAPEL_COMUM);
 
                 #region Cartão de visita - PAPEL COMUM - MONO
 
@@ -882,6 +885,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 string counterExecutivo = "";
+                counter = new Counter(Counters.CounterType.EXECUTIVO_PAPEL_COMUM);
 
                 #region Executivo - PAPEL COMUM - MONO
                 try
@@ -951,6 +955,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 string counterCarta = "";
+                counter = new Counter(Counters.CounterType.CARTA_PAPEL_COMUM);
 
                 #region Carta - PAPEL COMUM - MONO
                 try
