@@ -146,11 +146,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = htmlParsed.IndexOf("Total</p></td><td><p>", begin) + 60;
                 string fax = htmlParsed.Substring(begin, end - begin);
 
-                // This label is searched in full with the accented letter missing. If the page
-                // spells it differently, IndexOf returns -1 and begin becomes the label length
-                // minus one. The Substring calls then read the wrong cells, or Convert throws and
-                // the fax counter is skipped.
-                begin = fax.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                // As in the print section, only the prefix "Monocrom" is searched, and the skip
+                // adds the length of the full 29-character label.
+                begin = fax.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length;
                 end = fax.IndexOf("</p></td>", begin);
                 string mono = fax.Substring(begin, end - begin).Replace(" ", "").Replace(">", "");
 
