@@ -305,9 +305,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // GetNextResponse moves firstIndex forward by reference. The Description is read
                 // before the column check, so the value read past the end is thrown away by the
                 // break.
+                string previousIndex = firstIndex;
                 supply.Description = SnmpHelper.GetNextResponse(ref firstIndex, _printerDevice).ToString();
                 //limita o a quantidade de suprimentos que deve retornar                
-                if (!firstIndex.Contains("1.3.6.1.2.1.43.11.1.1.6.1"))
+                if (!firstIndex.Contains("1.3.6.1.2.1.43.11.1.1.6.1") || firstIndex == previousIndex)
                     break;
                 
                 // The supply index is the last arc of the OID returned by the walk, and every

@@ -50,12 +50,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (result == null)
                     break;
 
-                // Only the first value for an oid is kept. A repeated oid is skipped, so
+                // Only the first value for an oid is kept. A repeated oid ends the walk, so
                 // Dictionary.Add never throws on a duplicate key.
                 if (!counterList.ContainsKey(oid))
                 {
                     counterList.Add(oid, result.ToString());
                 }
+                else
+                    break;
 
                 result = SnmpHelper.GetNextResponse(ref oid, _printerDevice);
             }

@@ -292,9 +292,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
             {
                 try
                 {
+                    string previousOID = l_OID;
                     string alrtValue = SnmpHelper.GetNextResponse(ref l_OID, _device).ToString();
 
-                    if (string.IsNullOrEmpty(l_OID))
+                    if (string.IsNullOrEmpty(l_OID) || l_OID == previousOID)
                         break;
 
                     if (l_OID.StartsWith(".")) l_OID = l_OID.Substring(1);
@@ -454,9 +455,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics
                 try
                 {
                     //Faz uma leitura SNMP pelo próximo. Nesse caso o início se da no 8.2.1 (Bandejas de entrada)
+                    string previousOID = l_OID;
                     string alrtValue = SnmpHelper.GetNextResponse(ref l_OID, _device).ToString();
 
-                    if (string.IsNullOrEmpty(l_OID))
+                    if (string.IsNullOrEmpty(l_OID) || l_OID == previousOID)
                         break;
 
                     // After the first character is dropped, segment 7 stays "8" while the walk is
