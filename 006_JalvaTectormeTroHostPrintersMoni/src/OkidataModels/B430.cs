@@ -63,7 +63,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 supple.Type = SupplyType.Toner;
 
                 // Out of range means below zero or above capacity. The -1, -2 and -100 codes are
-                // stored first, but the waste check that follows always overwrites them with -2 or
+                // stored as-is; any other value goes through the waste check, which sets -2 or
                 // 0.
                 if (supple.Level > supple.MaxCapacity || supple.Level < 0)
                 {
@@ -73,7 +73,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     // Description must not be null here; if the response was neither a string nor
                     // an OctetString, this line throws and the catch drops the toner.
-                    if (supple.Type == SupplyType.WasteTonerContainer || supple.Description.ToLower().IndexOf("waste") > -1)
+                    else if (supple.Type == SupplyType.WasteTonerContainer || supple.Description.ToLower().IndexOf("waste") > -1)
                     {
                         supple.StatusRemain = -2;
                     }
