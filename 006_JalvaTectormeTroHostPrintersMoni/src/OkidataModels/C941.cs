@@ -142,9 +142,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.5", _printerDevice);
                     supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.5", _printerDevice);
                     // StatusRemain is a whole percentage, e.g. level 15000 of 20000 gives 75.
-                    // Integer division truncates, and a MaxCapacity of 0 throws
-                    // DivideByZeroException.
-                    supply.StatusRemain = supply.Level*100/supply.MaxCapacity;
+                    // Integer division truncates. A capacity of 0 or less, or a negative level
+                    // code, leaves the level itself as the status.
+                    supply.CalcStatusSupply();
                 }
             }
         }
