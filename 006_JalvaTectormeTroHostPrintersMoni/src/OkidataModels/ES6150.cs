@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     lBlackSupply.StatusRemain = lBlackSupply.Level;
                 }
-                if (lBlackSupply.Type == SupplyType.WastetonerBox || lBlackSupply.Description.ToLower().IndexOf("waste") > -1)
+                else if (lBlackSupply.Type == SupplyType.WastetonerBox || lBlackSupply.Description.ToLower().IndexOf("waste") > -1)
                 {
                     lBlackSupply.StatusRemain = -2;
                 }
