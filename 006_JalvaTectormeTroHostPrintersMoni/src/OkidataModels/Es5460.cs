@@ -46,14 +46,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (lBlackSupply.Level > lBlackSupply.MaxCapacity || lBlackSupply.Level < 0)
             {
                 // -1, -2 and -100 are copied through as status codes. The waste check that follows
-                // always overwrites StatusRemain, so only that outcome is kept.
+                // only runs for other out-of-range readings.
                 if (lBlackSupply.Level == -1 || lBlackSupply.Level == -2 || lBlackSupply.Level == -100)
                 {
                     lBlackSupply.StatusRemain = lBlackSupply.Level;
                 }
                 // The Description here is a fixed toner text with no "waste" in it, so this branch
                 // ends with StatusRemain set to 0.
-                if (lBlackSupply.Type == SupplyType.WastetonerBox || lBlackSupply.Description.ToLower().IndexOf("waste") > -1)
+                else if (lBlackSupply.Type == SupplyType.WastetonerBox || lBlackSupply.Description.ToLower().IndexOf("waste") > -1)
                 {
                     lBlackSupply.StatusRemain = -2;
                 }
