@@ -56,8 +56,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 lSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(@".1.3.6.1.2.1.43.11.1.1.5.1." + lNumber.ToString(), this._printerDevice);
                 #region Colorant
 
-                lSupply.ColorantValue =
-                    GetColorantValue(SnmpHelper.GetResponse(@".1.3.6.1.2.1.43.12.1.1.4.1." + lNumber.ToString(), _printerDevice).ToString());
+                int lColorantIndex = SnmpHelper.GetResponseInt32(@".1.3.6.1.2.1.43.11.1.1.3.1." + lNumber.ToString(), this._printerDevice);
+                lSupply.ColorantValue = lColorantIndex > 0
+                    ? GetColorantValue(SnmpHelper.GetResponse(@".1.3.6.1.2.1.43.12.1.1.4.1." + lColorantIndex.ToString(), _printerDevice).ToString())
+                    : "NoApply";
 
                 #endregion
                 // The level, capacity and unit all come from the standard supplies table, so the
