@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         int index2 = str1.IndexOf("<b>Fax</b></p></td><td><p>");
         int num2 = str1.IndexOf("Total</p></td><td><p>", index2) + 60;
         string str2 = str1.Substring(index2, num2 - index2);
-        int index3 = str2.IndexOf("Monocrom") + "Monocromtica</p></td><td><p>".Length;
+        int index3 = str2.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length + 1;
         int num3 = str2.IndexOf("</p></td>", index3);
         string s1 = str2.Substring(index3, num3 - index3).Replace(" ", "").Replace(">", "");
         int index4 = str2.IndexOf("Total</p></td><td><p>") + "Total</p></td><td><p>".Length;
@@ -699,14 +699,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
       stringBuilder.Append("Accept-Language: pt-BR\r\n");
       stringBuilder.Append("Content-Type: application/x-www-form-urlencoded\r\n");
       stringBuilder.Append("User-Agent: Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0; GTB6; SLCC2; .NET CLR 2.0.50727; .NET CLR 3.5.30729; .NET CLR 3.0.30729; Media Center PC 6.0; OfficeLiveConnector.1.4; OfficeLivePatch.1.3; InfoPath.2; FDM; MS-RTC LM 8; MS-RTC EA 2) chromeframe/5.0.342.0\r\n");
-      stringBuilder.Append("Accept-Encoding: gzip, deflate\r\n");
+      stringBuilder.Append("Accept-Encoding: identity\r\n");
       stringBuilder.Append("Host: " + ip + "\r\n");
+      string body = "login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html&accid=13&password=" + this._printerDevice.HttpCredential.Password;
       // This header must equal the byte length of the body appended below.
-      stringBuilder.Append("Content-Length: 108\r\n");
+      stringBuilder.Append("Content-Length: " + Encoding.UTF8.GetByteCount(body).ToString() + "\r\n");
       stringBuilder.Append("Connection: Keep-Alive\r\n");
       stringBuilder.Append("Cache-Control: no-cache\r\n");
       stringBuilder.Append("\r\n");
-      stringBuilder.Append("login_type=password_only&goto=%2Fcgi-bin%2Fdynamic%2Freports_and_information.html&accid=13&password=" + this._printerDevice.IpAddressResolved);
+      stringBuilder.Append(body);
       string str1 = stringBuilder.ToString();
       byte[] bytes = Encoding.UTF8.GetBytes(str1);
       string input = this.SendPacket(bytes, ip, 80);
@@ -725,7 +726,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
       stringBuilder.Append("Referer: http://" + ip + "/cgi-bin/dynamic/reports_and_information.html?sessionid=" + str2 + "&sessionkey=" + str3 + "\r\n");
       stringBuilder.Append("Accept-Language: pt-BR\r\n");
       stringBuilder.Append("User-Agent: Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1; Trident/4.0; GTB6; SLCC2; .NET CLR 2.0.50727; .NET CLR 3.5.30729; .NET CLR 3.0.30729; Media Center PC 6.0; OfficeLiveConnector.1.4; OfficeLivePatch.1.3; InfoPath.2; FDM; MS-RTC LM 8; MS-RTC EA 2) chromeframe/5.0.342.0\r\n");
-      stringBuilder.Append("Accept-Encoding: gzip, deflate\r\n");
+      stringBuilder.Append("Accept-Encoding: identity\r\n");
       stringBuilder.Append("Host: " + ip + "\r\n");
       stringBuilder.Append("Connection: Keep-Alive\r\n");
       // The statistics GET carries the session cookies from the login reply. Without them the page
