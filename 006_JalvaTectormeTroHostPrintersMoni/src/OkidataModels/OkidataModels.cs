@@ -440,8 +440,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			s2.Level = s2.MaxCapacity - value;
 			// StatusRemain is the remaining share in whole percent, with integer division.
 			// Example: MaxCapacity 20000 and a reading of 5000 give Level 15000 and StatusRemain
-			// 15000 * 100 / 20000 = 75. A MaxCapacity of 0 throws DivideByZeroException here.
-			s2.StatusRemain = s2.Level * 100 / s2.MaxCapacity;
+			// 15000 * 100 / 20000 = 75. A MaxCapacity of 0 gives a status of -2.
+			s2.StatusRemain = s2.MaxCapacity != 0 ? s2.Level * 100 / s2.MaxCapacity : -2;
 			s2.Unit = 7;
 			Statistic.AddSupply(this._printerDevice, s2);
 			#endregion
