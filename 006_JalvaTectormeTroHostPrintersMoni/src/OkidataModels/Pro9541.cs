@@ -59,8 +59,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Totales, General
             c = new Counter(CounterType.PRINTED_COPIES);
-            // Colour starts from .3.3, while MONOCHROME_COLOR uses .3.1. Mono reuses .5.1.
-            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.3", this._printerDevice);
+            // Colour starts from .3.1, as MONOCHROME_COLOR does. Mono reuses .5.1.
+            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", this._printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", this._printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", this._printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", this._printerDevice);
