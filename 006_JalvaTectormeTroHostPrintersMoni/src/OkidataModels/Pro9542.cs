@@ -58,8 +58,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Totales, General
             c = new Counter(CounterType.PRINTED_COPIES);
-            // This starts from .3.3, not .3.1, and mono reuses .5.1.
-            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.3", this._printerDevice);
+            // This starts from .3.1, and mono reuses .5.1.
+            c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.3.1", this._printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.34.1", this._printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.36.1", this._printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.5.1", this._printerDevice);
@@ -122,12 +122,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     s.MaxCapacity = -2;
                 }
 
-                // Only the capacity is replaced, from a vendor-private object. The level and
-                // StatusRemain are left as the base class set them.
+                // Only the capacity is replaced, from a vendor-private object. The level is left
+                // as the base class set it, and StatusRemain is recomputed.
                 if (s.Type == SupplyType.PrintCartridge && s.ColorantValue.ToLower() == "white")
                 {
                     // If ColorantValue is null, ToLower throws and the loop stops.
                     s.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.100.5", this._printerDevice);
+                    s.StatusRemain = s.CalcStatusSupply();
                 }
 
                 if (s.Type == SupplyType.DEVELOPERCARTRIDGE && s.ColorantValue.ToLower() == "black")
