@@ -98,6 +98,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 supply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", _printerDevice);
                 supply.Unit = 19;
                 supply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.4.1", _printerDevice);
+                if (supply.Level == -3)
+                {
+                    supply.Level = -100;
+                }
                 if (supply.Level > supply.MaxCapacity || (supply.Level < 0 && supply.Level != -100))
                 {
                     supply.StatusRemain = 0;
