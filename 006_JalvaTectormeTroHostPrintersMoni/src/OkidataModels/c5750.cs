@@ -107,13 +107,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 s.Type = SupplyType.Toner;
 
                 //Definir o tipo/cor do suprimento
-                s.Type = SupplyType.Unknown;
+                s.Type = SupplyType.Toner;
 
 
 
-                // The type assignments above end as Unknown, and Unit is set to 19 before the
-                // test, so the Unit != 19 branch never runs and StatusRemain is always the raw
-                // level.
+                // Unit is set to 19 before the test, so the Unit != 19 branch never runs and
+                // StatusRemain is always the raw level.
                 s.Level = SnmpHelper.GetResponseInt32(oidLevel + Convert.ToString(i + 1), _printerDevice);
                 if (s.Level == -3)
                     s.Level = -100;
