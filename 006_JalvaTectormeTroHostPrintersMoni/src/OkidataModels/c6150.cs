@@ -176,8 +176,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         if (s.Level == -3)
                             s.Level = -100;
 
-                        // When the read returned -3, the level here becomes 100 - (-100) = 200.
-                        s.Level = 100 - s.Level;
+                        // When the read returned -3, the level stays at -100; other values are inverted.
+                        else
+                            s.Level = 100 - s.Level;
                         s.StatusRemain = s.Level;
                     }
                 }
