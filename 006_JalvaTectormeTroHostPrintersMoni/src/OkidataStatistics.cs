@@ -322,13 +322,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (counter.Color < 0)
                 counter.Color = 0;
             // countColor is 2 x the first copier colour value plus the copier black-and-white
-            // colour value; e.g. 10 and 5 give 25. countMono is never raised, so the copier
-            // impression total holds colour only.
+            // colour value; e.g. 10 and 5 give 25. countMono is built the same way from the two
+            // mono values.
             countColor = counter.Color * 2;
 
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.16.1", _printerDevice);
             if (counter.Mono < 0)
                 counter.Mono = 0;
+            countMono = counter.Mono * 2;
 
             counter.Total = counter.Mono + counter.Color;
             AddCounter(_printerDevice, counter);
@@ -342,6 +343,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.17.1", _printerDevice);
             if (counter.Mono < 0)
                 counter.Mono = 0;
+            countMono += counter.Mono;
 
             counter.Total = counter.Mono + counter.Color;
             AddCounter(_printerDevice, counter);
