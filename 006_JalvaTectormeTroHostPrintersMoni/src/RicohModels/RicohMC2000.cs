@@ -79,29 +79,29 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                 }
 
-                // Unlike the black check, the color checks are not limited to toner cartridges, so
-                // any supply whose description has a color word is overwritten.
-                if (s.Description.ToLower().Contains("cyan") ||
+                // Like the black check, the color checks are limited to toner cartridges, so
+                // only toner supplies whose description has a color word are overwritten.
+                if (s.Type == SupplyType.TonerCartridge && (s.Description.ToLower().Contains("cyan") ||
                     s.Description.ToLower().Contains("cyjan") ||
                     s.Description.ToLower().Contains("ciano") ||
-                    s.Description.ToLower().Contains("cian"))
+                    s.Description.ToLower().Contains("cian")))
                 {
                     s.StatusRemain = Snmp.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1", this._printerDevice);
                 }
-                if (s.Description.ToLower().Contains("magenta"))
+                if (s.Type == SupplyType.TonerCartridge && s.Description.ToLower().Contains("magenta"))
                 {
                     s.StatusRemain = Snmp.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.2", this._printerDevice);
                 }
                 // Short words such as "gul" and "sort" can match inside longer words; if several
                 // checks match, the last one sets the value.
-                if (s.Description.ToLower().Contains("yellow") ||
+                if (s.Type == SupplyType.TonerCartridge && (s.Description.ToLower().Contains("yellow") ||
                     s.Description.ToLower().Contains("amarillo") ||
                     s.Description.ToLower().Contains("amarelo") ||
                     s.Description.ToLower().Contains("żółty") ||
                     s.Description.ToLower().Contains("gul") ||
                     s.Description.ToLower().Contains("groc") ||
                     s.Description.ToLower().Contains("giallo") ||
-                    s.Description.ToLower().Contains("jaune"))
+                    s.Description.ToLower().Contains("jaune")))
                 {
                     s.StatusRemain = Snmp.SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.3", this._printerDevice);
                 }
