@@ -126,7 +126,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // LastIndexOf picks the final "duplex" on the page, which is the entry read as the
             // duplex total.
             index = htmlTemp.ToLower().LastIndexOf("duplex");
-            index2 = htmlTemp.ToLower().IndexOf("</td></tr>", index);
+            index2 = htmlTemp.ToLower().LastIndexOf("</td>", htmlTemp.ToLower().IndexOf("</tr>", index));
             htmlpOne = new HtmlParser(htmlTemp.Substring(index, index2 - index), true);
             c = new Counter(CounterType.CopyDuplex);
             try

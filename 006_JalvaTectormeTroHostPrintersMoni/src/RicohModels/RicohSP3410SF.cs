@@ -166,9 +166,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     start = html.ToLower().LastIndexOf("dúplex");
                 }
-                // The row text runs up to "</td></tr>" with no whitespace between them; a page
-                // that puts a line break there makes IndexOf return -1 and Substring throw.
-                end = html.ToLower().IndexOf("</td></tr>", start);
+                // The row text runs up to the last "</td>" before "</tr>", whatever whitespace
+                // the page puts between them.
+                end = html.ToLower().IndexOf("</tr>", start);
+                end = html.ToLower().LastIndexOf("</td>", end);
                 result = html.Substring(start, end - start);
                 parser = new JalvaTec.tormeTro.Host.PrintersMonitor.Business.HtmlHelpers.HtmlParser(result, true);
                 int indexPoints = parser.Content.IndexOf(':');

@@ -145,7 +145,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 // The sample row above shows the shape this expects: the number in the last cell,
                 // after ":&nbsp;".
-                end = html.ToLower().IndexOf("</td></tr>", start);
+                end = html.ToLower().IndexOf("</tr>", start);
+                end = html.ToLower().LastIndexOf("</td>", end);
                 result = html.Substring(start, end - start);
                 JalvaTec.tormeTro.Host.PrintersMonitor.Business.HtmlHelpers.HtmlParser parser = new JalvaTec.tormeTro.Host.PrintersMonitor.Business.HtmlHelpers.HtmlParser(result, true);
 

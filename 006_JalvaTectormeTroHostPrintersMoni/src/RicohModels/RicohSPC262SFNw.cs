@@ -114,7 +114,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			// LastIndexOf picks the final "duplex" on the page, which must be the duplex total
 			// cell.
 			startIndex = content.ToLower().LastIndexOf("duplex");
-			length = content.ToLower().IndexOf("</td></tr>", startIndex) - startIndex;
+			length = content.ToLower().LastIndexOf("</td>", content.ToLower().IndexOf("</tr>", startIndex)) - startIndex;
 			parserScan = new HtmlParser(content.Substring(startIndex, length), true);
 			Counter printerCounterDuplex = new Counter(CounterType.Duplex);
 
