@@ -14,7 +14,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
     {
         private static TraceHelper _trace;
         private const string OIDRicohFamily = ".1.3.6.1.4.1.367.3.2.1.1.1.5.0";
+        [ThreadStatic]
         private static bool _isAlternativeOid = false;
+        private readonly bool _alternativeOid = _isAlternativeOid;
 
         /// <summary>
         /// Picks the model handler for a device. Order matters: the trace and alternative-OID flag
@@ -24,15 +26,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         internal static RicohStatistics GetRicohInstance(PrinterDevice printerDevice, PrinterCustomFeatures customFeatures)
         {
             // The alternative-OID flag and the trace are static, so each call replaces the values
-            // left by the previous device. When no custom features are given, the flag keeps
-            // whatever value an earlier call set.
+            // left by the previous device. When no custom features are given, the flag is cleared.
+            // Each handler copies the flag when it is constructed.
             if (customFeatures != null)
             {
                 _isAlternativeOid = customFeatures.IsRicohAlternativeOid;
                 _trace = new TraceHelper("Monitoration", printerDevice.AddressName, customFeatures.EnableTrace);
             }
             else
+            {
+                _isAlternativeOid = false;
                 _trace = new TraceHelper("Monitoration", printerDevice.AddressName);
+            }
 
             // The model name must be loaded before any of the name checks below, because they all
             // compare against printerDevice.Model.
@@ -73,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // The agent may return the OID with a leading dot. Every switch label is written
             // without one, so the dot is removed to let, for example, ".1.3.6…6.1" match
             // "1.3.6…6.1".
-            if (ricohFamily[0] == '.')
+            if (ricohFamily.StartsWith("."))
                 ricohFamily = ricohFamily.Substring(1);
 
             RicohStatistics ricoh = null;
@@ -772,7 +777,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         public override string GetPrinterDeviceNamedFromMib()
         {
-            if (_isAlternativeOid)
+            if (_alternativeOid)
                 return SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.6.1.1.7.1", _printerDevice).ToString();
             else
                 return base.GetPrinterDeviceNamedFromMib();
@@ -784,7 +789,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         public override void SetPrinterDeviceNamed(string name)
         {
-            if (_isAlternativeOid)
+            if (_alternativeOid)
                 SnmpHelper.Set(".1.3.6.1.4.1.367.3.2.1.6.1.1.7.1", name, _printerDevice);
             else
                 base.SetPrinterDeviceNamed(name);
@@ -1079,7 +1084,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Levels are read last, because ReadLevel matches against the descriptions filled in
             // above.
-            ReadLevel(_printerDevice.SuppliesList, _printerDevice.Model);
+            string family = SnmpHelper.GetResponse(OIDRicohFamily, _printerDevice).ToString();
+            if (family.StartsWith("."))
+                family = family.Substring(1);
+            ReadLevel(_printerDevice.SuppliesList, family);
             #endregion
         }
 
