@@ -41,8 +41,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             string textResponse = "";
             Counter c;
-            // A failed request or a blank reply also triggers the base counters. The JSON counters
-            // below are still added afterwards and read 0 when nothing was returned.
+            // A failed request or a blank reply also triggers the base counters. In that case the
+            // JSON counters below are not added.
             try
             {
                 HttpInspector obj = new HttpInspector("http://" + _printerDevice.IpAddressResolved +
@@ -53,12 +53,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 _trace.Write("Falha ao carregar os contadores via JSON: " + ex.Message);
                 base.LoadCountersList();
+                return;
             }
 
             if (textResponse != null && textResponse.Replace(" ", "").Length == 0)
             {
                 _trace.Write("Número de itens do JSON == 0. Buscando pelo padrão da Samsung.");
                 base.LoadCountersList();
+                return;
             }
 
 
