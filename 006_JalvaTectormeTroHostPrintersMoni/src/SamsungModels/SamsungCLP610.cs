@@ -93,10 +93,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 else
                 {
-                    // The colorant name is read through GetResponseInt32 and turned into text. The
-                    // switch below compares it to colour names, so the scrape only runs for a row
-                    // if that text equals one.
-                    _supply.ColorantValue = SnmpHelper.GetResponseInt32(snmpOidColorantValue + _supply.ColorantIndex.ToString(), _printerDevice).ToString();
+                    // The colorant name is read as text. The switch below compares it to colour
+                    // names, so the scrape only runs for a row if that text equals one.
+                    _supply.ColorantValue = SnmpHelper.GetResponse(snmpOidColorantValue + _supply.ColorantIndex.ToString(), _printerDevice).ToString();
                 }
             }
 
