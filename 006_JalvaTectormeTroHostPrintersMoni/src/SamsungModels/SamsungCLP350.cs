@@ -231,9 +231,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Magenta.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Magenta.Substring(i, indexOf - i);
-                            // Only the exact truncated text "Unidenti" is cleared here, unlike the
-                            // cyan case.
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -254,7 +252,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Yellow.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Yellow.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -278,7 +276,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Black.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Black.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 

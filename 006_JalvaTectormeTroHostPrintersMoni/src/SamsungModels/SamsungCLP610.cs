@@ -171,9 +171,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // the load.
                             indexOf = substring_PartNumber_Cyan.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Cyan.Substring(i, indexOf - i);
-                            // Only the exact cut text "Unidenti" is blanked. Other placeholder
-                            // spellings are kept as the part number.
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -194,7 +192,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Magenta.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Magenta.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -242,7 +240,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Black.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Black.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 

@@ -170,9 +170,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // Substring throws.
                             indexOf = substring_PartNumber_Cyan.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Cyan.Substring(i, indexOf - i);
-                            // Exact match only: the page's unidentified text is cut to "Unidenti"
-                            // by the window above.
-                            if (substring == "Unidenti")
+                            // Prefix match: the page's unidentified text begins with "Unidenti";
+                            // the window above does not cut it.
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -193,7 +193,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Magenta.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Magenta.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -241,7 +241,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Black.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Black.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
