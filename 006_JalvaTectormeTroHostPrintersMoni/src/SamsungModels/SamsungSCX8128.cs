@@ -29,17 +29,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             catch(Exception ex)
             {
                 _trace.Write("Falha ao carregar os contadores via JSON: " + ex.Message);
-                // The base loader runs on failure, but execution continues and the JSON counters
-                // below are still added with value 0 from an empty response.
+                // The base loader runs on failure and the JSON counters below are not added.
                 base.LoadCountersList();
+                return;
             }
 
-            // A whitespace-only response also falls back to the base loader, and the same 0-valued
-            // counters are still added afterwards.
+            // A whitespace-only response also falls back to the base loader, and no JSON
+            // counters are added afterwards.
             if(response != null && response.Replace(" ", "").Length == 0)
             {
                 _trace.Write("Número de itens do JSON == 0. Buscando pelo padrão da Samsung.");
                 base.LoadCountersList();
+                return;
             }
 
 
