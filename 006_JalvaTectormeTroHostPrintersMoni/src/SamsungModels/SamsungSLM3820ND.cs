@@ -28,12 +28,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             base.LoadCountersList();
 
+            Counter removedCounter = null;
             foreach (Counter item in _printerDevice.CountersList)
             {
                 if (item.Type == CounterType.TotalSimplePageRead)
                 {
                     // Breaking right after Remove keeps the foreach from continuing over a
                     // modified list, so only the first match is removed.
+                    removedCounter = item;
                     _printerDevice.CountersList.Remove(item);
                     break;
                 }
@@ -47,14 +49,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
             catch (Exception)
             {
-                // Calling the base loader again here adds the base counters a second time on top
-                // of the first call.
-                base.LoadCountersList();
+                // A failed request leaves the response empty; the base counters loaded above are
+                // kept as they are.
             }
 
-            if (response != null && response.Replace(" ", "").Length == 0)
+            if (response == null || response.Replace(" ", "").Length == 0)
             {
-                base.LoadCountersList();
+                if (removedCounter != null)
+                    Statistic.AddCounter(_printerDevice, removedCounter);
+                return;
             }
 
             //Contador de Páginas de Relatório Impressas
