@@ -39,10 +39,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 _trace.Write("Falha ao carregar os contadores via JSON: " + ex.Message);
                 _trace.Write("Será realizar coleta de contadores através de SNMP");
-                // Without JSON, counters come from SNMP via SamsungDefaultEngine, and its scan
-                // counter is removed as well.
-                SamsungDefaultEngine samsungEngine = new SamsungDefaultEngine(_printerDevice);
-                samsungEngine.LoadCountersList();
+                // Without JSON, the SNMP counters loaded above are kept, all but the scan counter.
+                _printerDevice.CountersList = cloneList;
                 //Remove o contador de digitalização trazido pelo SNMP
                 foreach (Counter item in _printerDevice.CountersList)
                     if (item.Type == CounterType.TotalSimplexScanBw)
@@ -56,8 +54,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (response != null && response.Replace(" ", "").Length == 0)
             {
                 _trace.Write("Número de itens do JSON == 0. Buscando pelo padrão da Samsung.");
-                // An empty response returns with the five counters already removed and not
-                // replaced.
+                // An empty response keeps the SNMP counters loaded above, all but the scan counter.
+                _printerDevice.CountersList = cloneList;
+                foreach (Counter item in _printerDevice.CountersList)
+                    if (item.Type == CounterType.TotalSimplexScanBw)
+                    {
+                        _printerDevice.CountersList.Remove(item);
+                        break;
+                    }
                 return;
             }
 
