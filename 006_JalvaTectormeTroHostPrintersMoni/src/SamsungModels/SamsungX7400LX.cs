@@ -122,8 +122,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         }
 
         /// <summary>
-        /// Sums the mono two-sided rows into Mono. Rows 25, 27, 29, 89, 91 and 93 are added three
-        /// times in all, once doubled and once plain. For example, 4 pages on row 25 add 12.
+        /// Sums the mono two-sided rows into Mono. Rows 25, 27, 29, 89, 91 and 93 are added
+        /// doubled. For example, 4 pages on row 25 add 8.
         /// </summary>
         private void getMonoValues(Counter item)
         {
@@ -135,7 +135,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice) * 2;
                 }
-                item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
+                else
+                    item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
             }
 
             foreach (int mono in _copyMonoDuplex)
@@ -144,7 +145,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice) * 2;
                 }
-                item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
+                else
+                    item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
             }
 
             foreach (int mono in _faxMonoDuplex)
@@ -153,13 +155,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice) * 2;
                 }
-                item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
+                else
+                    item.Mono += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
             }
         }
 
         /// <summary>
         /// Same rule as getMonoValues for the colour rows: rows 26, 28, 30, 90, 92 and 94 count
-        /// three times.
+        /// twice.
         /// </summary>
         private void getColorValues(Counter item)
         {
@@ -171,7 +174,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice) * 2;
                 }
-                item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
+                else
+                    item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
             }
 
             foreach (int mono in _copyColorDuplex)
@@ -180,7 +184,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice) * 2;
                 }
-                item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
+                else
+                    item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
             }
 
             foreach (int mono in _faxColorDuplex)
@@ -189,7 +194,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice) * 2;
                 }
-                item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
+                else
+                    item.Color += SnmpHelper.GetResponseInt32(_oidCounter + mono.ToString(), _printerDevice);
             }
         }
     }
