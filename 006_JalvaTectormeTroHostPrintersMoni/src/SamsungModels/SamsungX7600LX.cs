@@ -327,7 +327,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         break;
 
-                    // The second branch here is keyed on media-size 3, not 2. In that branch large
+                    // The second branch here is keyed on media-size 2 or 3. In that branch large
                     // paper only adds to counterTotalA3.
                     case 3:
                         if (OID5_media_size.Equals(1))
@@ -361,7 +361,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                             }
                         }
-                        else if (OID5_media_size.Equals(3))
+                        else if (OID5_media_size.Equals(2) || OID5_media_size.Equals(3))
                         {
                             if (OID6_Sides.Equals(3)) //Mono
                             {
