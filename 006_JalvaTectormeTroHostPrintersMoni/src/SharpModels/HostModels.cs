@@ -255,8 +255,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Total = c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.5.5.61", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
-            // Two counters of the same type are added, one from each counter group; any merging of
-            // duplicates is left to Statistic.AddCounter.
+            // The document counter is read from this counter group; the copy counter below comes
+            // from a different group.
             c = new Counter(CounterType.ctDocument);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.50", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.6.4.51", _printerDevice);
@@ -271,9 +271,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.9.4.61", _printerDevice);
             Statistic.AddCounter(_printerDevice, c);
 
-            // Second document counter of this method, taken from a different counter group than
-            // the first.
-            c = new Counter(CounterType.ctDocument);
+            // Copy counter, taken from a different counter group than the document counter.
+            c = new Counter(CounterType.ctCopy);
             c.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.50", _printerDevice);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.51", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2385.1.1.19.2.1.3.10.4.53", _printerDevice);
