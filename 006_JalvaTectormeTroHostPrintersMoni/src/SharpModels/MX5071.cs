@@ -82,9 +82,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.7", _printerDevice).ToString();
-            // Column 8 of the same row 7 that gave the description. Description and value indices
+            // Column 9 of the same row 7 that gave the description. Description and value indices
             // must stay paired when a row is edited.
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.7", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.7", PrinterDevice);
             // Capacity is never read for these rows and always stays at the unknown marker -2.
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
@@ -94,7 +94,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.8", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.8", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.8", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "magenta";
@@ -103,7 +103,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.9", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.9", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.9", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "yellow";
@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.10", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.10", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.10", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "black";
@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Rows 11 to 15 are not read. The list continues at row 16.
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.16", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.16", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.16", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -133,7 +133,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // that type.
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.17", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.17", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.17", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.18", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.18", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.18", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -151,7 +151,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.19", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.19", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.19", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -160,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.20", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.20", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.20", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -170,7 +170,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Row 21 is skipped.
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.22", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.22", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.22", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -180,7 +180,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Second imaging unit entry; row 19 is the first.
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.23", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.23", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.23", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -189,7 +189,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.24", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.24", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.24", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "NoApply";
@@ -200,7 +200,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // yellow, black order as the ink rows 7 to 10.
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.25", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.25", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.25", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "cyan";
@@ -209,7 +209,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.26", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.26", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.26", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "magenta";
@@ -218,7 +218,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.27", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.27", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.27", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "yellow";
@@ -227,7 +227,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply = new Supply();
             supply.Description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.28", _printerDevice).ToString();
-            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.8.1.28", PrinterDevice);
+            supply.StatusRemain = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1.28", PrinterDevice);
             supply.MaxCapacity = -2;
             supply.Level = supply.StatusRemain;
             supply.ColorantValue = "black";
