@@ -114,7 +114,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 blackSupply.MaxCapacity = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1", _printerDevice);
                 blackSupply.Unit = 7;
                 blackSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1", _printerDevice);
-                if (countDirection.ToLower().Contains("down"))
+                if (countDirection.ToLower().Contains("down") && blackSupply.Level >= 0)
                 {
                     // For a down-counting supply the used amount becomes remaining: MaxCapacity
                     // 10000 and Level 2500 give 7500.
