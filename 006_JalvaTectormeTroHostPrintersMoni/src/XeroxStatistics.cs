@@ -484,16 +484,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // The printer engine is always read at index 1. Copy, fax and scan use the
                     // indexes that GetSubUnit discovered.
                     hwUnit = "1";
-                    // GetSubUnit returns "0" for any sub-unit it did not find, so these checks
-                    // never see null or empty for it. Copy, Fax and the rest then hold "0" and not
-                    // an empty string.
-                    if (SubUnit[0] != null && SubUnit[0].Length > 0)
+                    // GetSubUnit returns "0" for any sub-unit it did not find. Fax and the rest
+                    // then hold "0"; Copy and Scan treat "0" as not found.
+                    if (SubUnit[0] != null && SubUnit[0].Length > 0 && SubUnit[0] != "0")
                         Copy = SubUnit[0];
                     if (SubUnit[1] != null && SubUnit[1].Length > 0)
                         Fax = SubUnit[1];
                     if (SubUnit[2] != null && SubUnit[2].Length > 0)
                         FaxInternet = SubUnit[2];
-                    if (SubUnit[3] != null && SubUnit[3].Length > 0)
+                    if (SubUnit[3] != null && SubUnit[3].Length > 0 && SubUnit[3] != "0")
                         Scan = SubUnit[3];
                     if (SubUnit[4] != null && SubUnit[4].Length > 0)
                         FaxOther = SubUnit[4];

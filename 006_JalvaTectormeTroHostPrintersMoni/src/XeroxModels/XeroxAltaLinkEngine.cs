@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string sisScanEngineNumber = string.Empty;
 
             // The result has five slots: 0 copy, 1 fax, 2 internet fax, 3 scanner, 4 other fax.
-            // Unmatched slots hold "0", which still counts as non-empty below.
+            // Unmatched slots hold "0", which is treated as empty below.
             listSubunit = GetSubUnit(hrDesc);
 
             // Any failure while reading the slots leaves copy and scan empty, which turns off
@@ -43,12 +43,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
 
                 sisPrintEngineNumber = "1";
-                if (listSubunit[0] != null && listSubunit[0].Length > 0)
+                if (listSubunit[0] != null && listSubunit[0].Length > 0 && listSubunit[0] != "0")
                 {
                     sisCopyEngineNumber = listSubunit[0];
                 }
 
-                if (listSubunit[3] != null && listSubunit[3].Length > 0)
+                if (listSubunit[3] != null && listSubunit[3].Length > 0 && listSubunit[3] != "0")
                 {
                     sisScanEngineNumber = listSubunit[3];
                 }

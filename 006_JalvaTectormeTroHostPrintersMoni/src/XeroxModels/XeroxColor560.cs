@@ -124,7 +124,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 if (counters[3] != null)
                 {
-                    if (counters[3].Length > 0)
+                    if (counters[3].Length > 0 && counters[3] != "0")
                     {
                         copyIndex = counters[3];
                     }
@@ -132,8 +132,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
             catch { }
 
-            // copyIndex is never empty after a successful GetSubUnit, since its default is "0", so
-            // the block normally runs even when no scanner was found.
+            // copyIndex stays empty when no scanner was found, which skips the block.
             if (copyIndex.Length > 0)
             {
                 Counter counter = new Counter(CounterType.MisfeedsCount);

@@ -94,7 +94,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // finishSubUnit take those roles despite their names. The catch is there in case
                 // the array is shorter than 4.
                 if (subUnits[0] != null &&
-                subUnits[0].Length > 0)
+                subUnits[0].Length > 0 && subUnits[0] != "0")
                 {
                     copySubUnit = subUnits[0];
                 }
@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     scrSubUnit = subUnits[2];
                 }
                 if (subUnits[3] != null &&
-                subUnits[3].Length > 0)
+                subUnits[3].Length > 0 && subUnits[3] != "0")
                 {
                     finishSubUnit = subUnits[3];
                 }
@@ -136,8 +136,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Copy 
             c = new Counter(CounterType.A3HardCopy);
-            // Unfound units are "0", not empty, so these length checks always pass and read from
-            // sub-unit "0".
             if (copySubUnit.Length > 0)
             {
                 c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + copySubUnit + ".20.5", this._printerDevice);

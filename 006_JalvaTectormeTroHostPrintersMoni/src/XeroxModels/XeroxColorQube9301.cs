@@ -517,8 +517,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             string lexhrDesc = "1.3.6.1.2.1.25.3.2.1.3";    // OID Separator Brief
 
-            // GetSubUnit fills every slot with "0" when no match is found. The Length > 0 tests
-            // below are therefore true for unmatched slots too, and those slots query row "0".
+            // GetSubUnit fills every slot with "0" when no match is found. The copy and scanner
+            // slots treat "0" as not found; the others query row "0".
             lexSubUnit = this.GetSubUnit(lexhrDesc);        // Separete Fiscal / Non Fiscal
 
             #region Determine Fiscal Brief
@@ -527,7 +527,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 lexUnicBriefFiscalNumber = "1";
-                if (lexSubUnit[0] != null && lexSubUnit[0].Length > 0) // Copia Fiscal
+                if (lexSubUnit[0] != null && lexSubUnit[0].Length > 0 && lexSubUnit[0] != "0") // Copia Fiscal
                 {
                     lexCopyFiscal = lexSubUnit[0];
                 }
@@ -539,7 +539,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     lexFaxExternal = lexSubUnit[2];
                 }
-                if (lexSubUnit[3] != null && lexSubUnit[3].Length > 0) // Scanner
+                if (lexSubUnit[3] != null && lexSubUnit[3].Length > 0 && lexSubUnit[3] != "0") // Scanner
                 {
                     lexScanner = lexSubUnit[3];
                 }

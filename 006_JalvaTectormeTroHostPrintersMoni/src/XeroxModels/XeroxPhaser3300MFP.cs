@@ -140,8 +140,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string others = string.Empty;
             string oidSubUnitTree = "1.3.6.1.2.1.25.3.2.1.3";
 
-            // The slots are never null or empty, so every check below passes. Slots without a
-            // match carry "0" into the OIDs.
+            // The slots are never null or empty. Slots without a match hold "0": the copy and
+            // scanner slots treat it as not found, the others carry "0" into the OIDs.
             arr = GetSubUnit(oidSubUnitTree);
 
             try
@@ -149,10 +149,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 copyValue = "1";
                 // The copy slot feeds scanValue and the scanner slot feeds others. Later OIDs use
                 // them under those names.
-                if (arr[0] != null && arr[0].Length > 0) scanValue = arr[0];
+                if (arr[0] != null && arr[0].Length > 0 && arr[0] != "0") scanValue = arr[0];
                 if (arr[1] != null && arr[1].Length > 0) faxValue = arr[1];
                 if (arr[2] != null && arr[2].Length > 0) internetFaxValue = arr[2];
-                if (arr[3] != null && arr[3].Length > 0) others = arr[3];
+                if (arr[3] != null && arr[3].Length > 0 && arr[3] != "0") others = arr[3];
                 if (arr[4] != null && arr[4].Length > 0) __groupAttributeFaxValue = arr[4];
 
             }

@@ -135,17 +135,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string others = string.Empty;
             string oidSubUnitTree = "1.3.6.1.2.1.25.3.2.1.3";
 
-            // The slots are never null or empty. Unmatched ones pass "0" into the OIDs below.
+            // The slots are never null or empty. Unmatched copy and scanner slots count as not
+            // found; other unmatched ones pass "0" into the OIDs below.
             arr = GetSubUnit(oidSubUnitTree);
 
             try
             {
                 copyValue = "1";
                 // The copy slot becomes scanValue and the scanner slot becomes others.
-                if (arr[0] != null && arr[0].Length > 0) scanValue = arr[0];
+                if (arr[0] != null && arr[0].Length > 0 && arr[0] != "0") scanValue = arr[0];
                 if (arr[1] != null && arr[1].Length > 0) faxValue = arr[1];
                 if (arr[2] != null && arr[2].Length > 0) internetFaxValue = arr[2];
-                if (arr[3] != null && arr[3].Length > 0) others = arr[3];
+                if (arr[3] != null && arr[3].Length > 0 && arr[3] != "0") others = arr[3];
                 if (arr[4] != null && arr[4].Length > 0) __groupAttributeFaxValue = arr[4];
 
             }
