@@ -974,7 +974,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                I = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                I = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 L = supply.Description.Length - I;
                                 supply.Description = supply.Description.Substring(I, L).Trim() + " (" + supply.PartNumber + ")";
                             }

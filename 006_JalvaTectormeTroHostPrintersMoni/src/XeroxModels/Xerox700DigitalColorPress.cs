@@ -165,10 +165,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iPosTo = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(iPos, iPosTo - iPos).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // Returning here ends LoadSuppliesList. Supplies after this one
-                                // get no part-number parsing, no capacity lookup and no status
-                                // calculation.
-                                return;
+                                // Moves on to the next supply, so this one skips the capacity
+                                // table and status calculation.
+                                continue;
                             }
                             else
                             {
@@ -198,10 +197,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             {
                                 //cortar até a parte esperada
 
-                                iPos = supply.Description.IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
-                                // The search is case-sensitive, but the description is written
-                                // with the part number appended. Only text that already contains
-                                // lowercase "genuine xerox" matches.
+                                iPos = supply.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
                                 iPosTo = supply.Description.Length - iPos;
                                 supply.Description = supply.Description.Substring(iPos, iPosTo).Trim() + " (" + supply.PartNumber + ")";
                             }

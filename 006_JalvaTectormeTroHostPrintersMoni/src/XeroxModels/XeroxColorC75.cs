@@ -145,9 +145,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 charlength = lexSupply.Description.LastIndexOf("(");
                                 lexSupply.PartNumber = lexSupply.Description.Substring(initChar, charlength - initChar).Trim();
                                 lexSupply.Description = lexSupply.Description.Substring(0, lexSupply.Description.IndexOf(",")) + " (" + lexSupply.PartNumber + ")";
-                                // This return leaves the whole method. Supplies after this one are
-                                // not parsed, and none of them reach the capacity step.
-                                return;
+                                // Moves on to the next supply, so this one skips the capacity
+                                // table and status calculation.
+                                continue;
                             }
                             else //(bk
                             {
@@ -166,8 +166,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             lexSupply.Description = lexSupply.Description.Substring(0, lexSupply.Description.IndexOf(",")) + " (" + lexSupply.PartNumber + ")";
                             // These part numbers keep the short description. Other descriptions
                             // containing "genuine xerox" are cut to the text after that phrase.
-                            // The lookup on the next line does not lowercase, so it returns -1 if
-                            // the case differs, and initChar becomes 13.
+                            // The phrase is found without regard to case.
                             if ((lexSupply.Description.ToLower().IndexOf("108r00723") == -1) &&
                                 (lexSupply.Description.ToLower().IndexOf("108r00724") == -1) &&
                                 (lexSupply.Description.ToLower().IndexOf("108r00725") == -1) &&
@@ -177,7 +176,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 (lexSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                                 )
                             {
-                                initChar = lexSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                initChar = lexSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 charlength = lexSupply.Description.Length - initChar;
                                 lexSupply.Description = lexSupply.Description.Substring(initChar, charlength).Trim() + " (" + lexSupply.PartNumber + ")";
                             }

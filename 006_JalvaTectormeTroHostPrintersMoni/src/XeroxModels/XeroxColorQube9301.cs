@@ -195,11 +195,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 {
                                     if (item.Description.ToLower().IndexOf("genuine xerox") > -1)
                                     {
-                                        // The match is made on a lowercased copy, but the position
-                                        // is searched with a case-sensitive IndexOf on the
-                                        // original text. A description that is not lowercase gives
-                                        // -1 here.
-                                        NumPos = item.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                        // The match and the position are both found on a
+                                        // lowercased copy.
+                                        NumPos = item.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                         PNTam = item.Description.Length - NumPos;
 
                                         item.Description = item.Description.Substring(NumPos, PNTam).Trim() + " (" + item.PartNumber + ")";

@@ -140,9 +140,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         {
                             s.PartNumber = s.Description.Substring(iStart, iDescMax).Trim();
                             s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
-                            // The "genuine xerox" check runs on the rebuilt description in
-                            // lowercase, but IndexOf on the original case is used to find where
-                            // the text starts.
+                            // The "genuine xerox" check and the search for where the text
+                            // starts both run on the rebuilt description in lowercase.
                             if (s.Description.ToLower().IndexOf("108r00723") == -1 &&
                                 s.Description.ToLower().IndexOf("108r00724") == -1 &&
                                 s.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -151,7 +150,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 s.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                iStart = s.Description.IndexOf("genuine xerox") + 14;
+                                iStart = s.Description.ToLower().IndexOf("genuine xerox") + 14;
                                 iDescMax =
                                     s.Description.Length - iStart;
                                 s.Description = s.Description.Substring(iStart, iDescMax).Trim()

@@ -175,10 +175,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 s.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                // The search is case-sensitive, so a description only with
-                                // "Genuine Xerox" gives -1 here and the index becomes a small
-                                // offset from the start.
-                                iniIndex = s.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                // The search ignores case.
+                                iniIndex = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 iniLent = s.Description.Length - iniIndex;
                                 s.Description = s.Description.Substring(iniIndex, iniLent).Trim() + " (" + s.PartNumber + ")";
                             }
@@ -225,7 +223,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iniLent = s.Description.LastIndexOf("(");
                                 s.PartNumber = s.Description.Substring(iniIndex, iniLent - iniIndex).Trim();
                                 s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
-                                // Unlike the "p/n" branch, this moves on to the next supply and
+                                // Like the "p/n" branch, this moves on to the next supply and
                                 // skips the capacity and status step for this one.
                                 continue;
                             }

@@ -189,12 +189,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 supply.Description.ToLower().IndexOf("108r00727") == -1 && supply.Description.ToLower().IndexOf("108r00676") == -1 && supply.Description.ToLower().IndexOf("109r00754") == -1)
                             {
                                 // Strips the "genuine xerox" prefix from the description. The
-                                // listed part numbers are exempt. The match is case-sensitive, so
-                                // "Genuine Xerox" only passes the lowercase test and then makes
-                                // IndexOf return -1.
+                                // listed part numbers are exempt. The match ignores case.
                                 if (supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                                 {
-                                    liStart = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                    liStart = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                     liLenght = supply.Description.Length - liStart;
                                     supply.Description = supply.Description.Substring(liStart, liLenght).Trim() + " (" + supply.PartNumber + ")";
                                 }

@@ -181,7 +181,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 && supply.Description.ToLower().IndexOf("109r00754") == -1
                                 && supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                inicioPN = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                inicioPN = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 tamanhoPN = supply.Description.Length - inicioPN;
 
                                 supply.Description = supply.Description.Substring(inicioPN, tamanhoPN).Trim() + " (" + supply.PartNumber + ")";
