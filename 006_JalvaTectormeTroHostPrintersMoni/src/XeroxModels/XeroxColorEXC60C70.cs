@@ -150,9 +150,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 charlength = lexSupply.Description.LastIndexOf("(");
                                 lexSupply.PartNumber = lexSupply.Description.Substring(initChar, charlength - initChar).Trim();
                                 lexSupply.Description = lexSupply.Description.Substring(0, lexSupply.Description.IndexOf(",")) + " (" + lexSupply.PartNumber + ")";
-                                // This return leaves the method, so later supplies are neither
-                                // parsed nor given MaxCapacity -2.
-                                return;
+                                // The part number is set here, so this supply goes on to the
+                                // capacity step and the final -2 like the others.
                             }
                             else //(bk
                             {
@@ -167,8 +166,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             lexSupply.PartNumber = valBrute;
                             lexSupply.Description = lexSupply.Description.Substring(0, lexSupply.Description.IndexOf(",")) + " (" + lexSupply.PartNumber + ")";
                             // Descriptions containing "genuine xerox", other than these part
-                            // numbers, are cut to the text after that phrase. The lookup on the
-                            // next line is case-sensitive.
+                            // numbers, are cut to the text after that phrase. The lookup of the
+                            // phrase ignores case.
                             if ((lexSupply.Description.ToLower().IndexOf("108r00723") == -1) &&
                                 (lexSupply.Description.ToLower().IndexOf("108r00724") == -1) &&
                                 (lexSupply.Description.ToLower().IndexOf("108r00725") == -1) &&
@@ -178,7 +177,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 (lexSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                                 )
                             {
-                                initChar = lexSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                initChar = lexSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 charlength = lexSupply.Description.Length - initChar;
                                 lexSupply.Description = lexSupply.Description.Substring(initChar, charlength).Trim() + " (" + lexSupply.PartNumber + ")";
                             }
