@@ -169,10 +169,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 PNTam = item.Description.LastIndexOf("(");
                                 item.PartNumber = item.Description.Substring(NumPos, PNTam - NumPos).Trim();
                                 item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
-                                // This return leaves LoadSuppliesList entirely. The remaining
-                                // items are not normalized, and none of the capacity or status
-                                // steps below run for them.
-                                return;
                             }
                             PNTam = item.Description.IndexOf("(") - NumPos;
                         }
@@ -239,9 +235,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 }
                                 else
                                 {
-                                    // Same part-number parsing as the "p/n" branch, but the "110
-                                    // V" case uses continue, so only the current item's text edits
-                                    // are skipped.
+                                    // Same part-number parsing as the "p/n" branch.
                                     if (item.Description.ToLower().IndexOf(", pn") > -1)
                                     {
                                         int NumPos = item.Description.LastIndexOf(" ");
@@ -261,11 +255,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                                 PNTam = item.Description.LastIndexOf("(");
                                                 item.PartNumber = item.Description.Substring(NumPos, PNTam - NumPos).Trim();
                                                 item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
-                                                continue;
                                             }
-                                            // In this branch only PNTam is set, and PartNumber is
-                                            // not assigned.
+                                            // The part number runs from the last space up to the
+                                            // first "(".
                                             PNTam = item.Description.IndexOf("(") - NumPos;
+                                            if (item.PartNumber.Length == 0)
+                                            {
+                                                item.PartNumber = item.Description.Substring(NumPos, PNTam).Trim();
+                                                item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+                                            }
                                         }
                                     }
                                     else
