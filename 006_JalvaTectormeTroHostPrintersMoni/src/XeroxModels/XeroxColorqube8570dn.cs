@@ -25,7 +25,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         public override void LoadCountersList()
         {
-            Counter lexCounter = new Counter(CounterType.TransportPaths);
+            Counter lexCounter = new Counter(CounterType.General);
             lexCounter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, this._printerDevice);
             Statistic.AddCounter(this._printerDevice, lexCounter);
 
