@@ -154,9 +154,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iniLent = s.Description.LastIndexOf("(");
                                 s.PartNumber = s.Description.Substring(iniIndex, iniLent - iniIndex).Trim();
                                 s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
-                                // This returns from the whole method, so supplies after this one
-                                // get no part-number, capacity or status processing.
-                                return;
+                                // This moves on to the next supply and skips the capacity and
+                                // status step for this one.
+                                continue;
                             }
                             iniLent = s.Description.IndexOf("(") - iniIndex;
                         }
@@ -227,8 +227,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 // skips the capacity and status step for this one.
                                 continue;
                             }
-                            // This branch only computes an index and assigns no part number.
+                            // The part number is the text between the last space and "(".
                             iniLent = s.Description.IndexOf("(") - iniIndex;
+                            s.PartNumber = s.Description.Substring(iniIndex, iniLent).Trim();
+                            s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
                         }
                     }
                     else if (s.Description.ToLower().IndexOf("reorder number") > -1 && s.Description.ToLower().IndexOf("reorder numbers") == -1)
