@@ -74,7 +74,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         tmpSupply.ColorantValue = "NoApply";
                         tmpSupply.MaxCapacity = -2;
-                        tmpSupply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + Convert.ToString(i + 1), _printerDevice);
+                        tmpSupply.Unit = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.7.1." + Convert.ToString(i + 1), _printerDevice);
                         tmpSupply.Type = (SupplyType)SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.5.1." + Convert.ToString(i + 1), _printerDevice);
                         tmpSupply.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.9.1." + Convert.ToString(i + 1), _printerDevice);
                         tmpSupply.StatusRemain = tmpSupply.Level;
