@@ -76,8 +76,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (Supply supply in _printerDevice.SuppliesList)
             {
                 // An empty PartNumber is contained in every string, and replacing an empty string
-                // throws, so supplies without a part number must not reach here.
-                if (supply.Description.Contains(supply.PartNumber))
+                // throws, so supplies without a part number are skipped.
+                if (!string.IsNullOrEmpty(supply.PartNumber) && supply.Description.Contains(supply.PartNumber))
                 {
                     supply.Description = supply.Description.Replace(supply.PartNumber, string.Empty);
 
