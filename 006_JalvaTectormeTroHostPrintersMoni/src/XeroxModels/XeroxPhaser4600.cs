@@ -165,8 +165,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             s.PartNumber = WhePartNumber;
                             s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
                             // For these part numbers the "genuine xerox" prefix is kept; for
-                            // others the text after it is used. IndexOf here is case-sensitive,
-                            // unlike the lowercase test.
+                            // others the text after it is used. IndexOf here ignores case, like
+                            // the lowercase test.
                             if (s.Description.ToLower().IndexOf("108r00723") == -1
                             && s.Description.ToLower().IndexOf("108r00724") == -1
                             && s.Description.ToLower().IndexOf("108r00725") == -1
@@ -175,7 +175,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             && s.Description.ToLower().IndexOf("109r00754") == -1
                             && s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                i = s.Description.IndexOf("genuine xerox") + "genuine xerox".Length +1;
+                                i = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length +1;
                                 count = s.Description.Length - i;
                                 s.Description = s.Description.Substring(i, count).Trim() + " (" + s.PartNumber + ")";
                             }
