@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // --- Contador Transparências Coloridas---
             totalCounter = new Counter(CounterType.ColorTransparencies);
-            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.8.104.20.14", _printerDevice);
+            totalCounter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.104.20.14", _printerDevice);
             Statistic.AddCounter(_printerDevice, totalCounter);
 
             // --- Contador páginas digitalizadas ---
