@@ -1037,13 +1037,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else if (supply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // For "(standard capacity)" the part number is the word between the last
-                        // space and the last comma. Otherwise it is the text from the last comma,
-                        // whose comma is removed below.
+                        // space and the last comma. Otherwise it is the text after the last comma.
                         if (supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(" "), supply.Description.LastIndexOf(",") - supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
-                        else supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                        else supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
 
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }

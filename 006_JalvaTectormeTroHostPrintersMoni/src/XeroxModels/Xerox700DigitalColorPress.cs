@@ -285,9 +285,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Otherwise the text from the last comma onward is kept. The comma is
-                            // removed further down.
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            // Otherwise the text after the last comma is kept.
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";

@@ -255,7 +255,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            lexSupply.PartNumber = (lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(",")));
+                            lexSupply.PartNumber = (lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(",") + 1).Trim());
                         }
                         lexSupply.Description = lexSupply.Description.Substring(0, lexSupply.Description.IndexOf(",")) + "(" + lexSupply.PartNumber + ")";
                     }

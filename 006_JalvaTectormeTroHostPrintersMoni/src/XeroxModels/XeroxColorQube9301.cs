@@ -291,7 +291,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                                     item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(" "), item.Description.LastIndexOf(",") - item.Description.LastIndexOf(" ")).Trim().Replace(",","");
                                                 }
                                                 else
-                                                    item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                                                    item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",") + 1).Trim();
 
                                                 item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
 

@@ -213,7 +213,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(","));
+                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(",") + 1).Trim();
                         }
                         s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + "(" + s.PartNumber + ")";
                     }

@@ -249,7 +249,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(","));
+                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(",") + 1).Trim();
                         }
                         //Description: Xerox DocuTech 8100 Copier Charge Brush with Foil Backing (Standard Capacity), Reorder Numbers 5x,098S89845 and 1x,043E49380
                         s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + "(" + s.PartNumber + ")";

@@ -414,10 +414,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Otherwise the part number is everything from the last comma onward.
-                            // The comma is removed by the clean-up below.
+                            // Otherwise the part number is everything after the last comma.
                             Supp.PartNumber =
-                                Supp.Description.Substring(Supp.Description.LastIndexOf(","));
+                                Supp.Description.Substring(Supp.Description.LastIndexOf(",") + 1).Trim();
                         }
                         Supp.Description = Supp.Description.Substring(0, Supp.Description.IndexOf(",")) + "(" +
                                                Supp.PartNumber + ")";

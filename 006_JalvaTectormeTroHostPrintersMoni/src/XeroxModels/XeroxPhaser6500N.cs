@@ -159,16 +159,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             //110 Volt Replacement Parts, 110 Volt Print Cartridge (108R00669)
                             if (supply.Description.ToLower().IndexOf("110 v") > -1)
                             {
-                                // Steps back 14 characters from the last space to reach the part
-                                // number inside the parentheses. This relies on the fixed layout
+                                // Takes the part number from inside the last parentheses, as in
                                 // "110 Volt Print Cartridge (108R00669)".
-                                liStart = liStart - 14;
-                                liLenght = supply.Description.LastIndexOf("(");
+                                liStart = supply.Description.LastIndexOf("(") + 1;
+                                liLenght = supply.Description.LastIndexOf(")");
                                 supply.PartNumber = supply.Description.Substring(liStart, liLenght - liStart).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // Skips the capacity lookup and the status calculation for this
-                                // supply.
-                                continue;
                             }
 
                             // When a "(" is present, the part number is the text between the last
@@ -247,12 +243,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             //110 Volt Replacement Parts, 110 Volt Print Cartridge (108R00669)
                             if (supply.Description.ToLower().IndexOf("110 v") > -1)
                             {
-                                liStart = liStart - 14;
-                                liLenght = supply.Description.LastIndexOf("(");
+                                liStart = supply.Description.LastIndexOf("(") + 1;
+                                liLenght = supply.Description.LastIndexOf(")");
                                 supply.PartNumber = supply.Description.Substring(liStart, liLenght - liStart).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                                 continue;
                             }
+
+                            liLenght = supply.Description.IndexOf("(") - liStart;
+                            supply.PartNumber = supply.Description.Substring(liStart, liLenght).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     //Tratamento para identificar part numbers com outras descriptions
@@ -273,9 +273,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Otherwise, everything from the last comma onward is taken. The comma
-                            // is stripped just below.
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            // Otherwise, everything after the last comma is taken.
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }

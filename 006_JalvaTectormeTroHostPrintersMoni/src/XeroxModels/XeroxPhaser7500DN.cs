@@ -410,10 +410,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Otherwise everything from the last comma onward is taken. The
-                            // clean-up below removes the comma.
+                            // Otherwise everything after the last comma is taken.
                             Supp.PartNumber =
-                                Supp.Description.Substring(Supp.Description.LastIndexOf(","));
+                                Supp.Description.Substring(Supp.Description.LastIndexOf(",") + 1).Trim();
                         }
                         Supp.Description = Supp.Description.Substring(0, Supp.Description.IndexOf(",")) + "(" +
                                                Supp.PartNumber + ")";
