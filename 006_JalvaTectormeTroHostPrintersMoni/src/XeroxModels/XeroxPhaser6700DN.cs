@@ -137,10 +137,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             //110 Volt Replacement Parts, 110 Volt Print Cartridge (108R00669)
                             if (supply.Description.ToLower().IndexOf("110 v") > -1)
                             {
-                                // Steps back 14 characters from the last space, relying on the
-                                // fixed layout "110 Volt Print Cartridge (108R00669)".
-                                liStart = liStart - 14;
-                                liLenght = supply.Description.LastIndexOf("(");
+                                // Takes the part number from inside the last parentheses, as in
+                                // the layout "110 Volt Print Cartridge (108R00669)".
+                                liStart = supply.Description.LastIndexOf("(") + 1;
+                                liLenght = supply.Description.LastIndexOf(")");
                                 supply.PartNumber = supply.Description.Substring(liStart, liLenght - liStart).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                                 // Skips the capacity lookup and the status calculation for this
@@ -220,12 +220,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             //110 Volt Replacement Parts, 110 Volt Print Cartridge (108R00669)
                             if (supply.Description.ToLower().IndexOf("110 v") > -1)
                             {
-                                liStart = liStart - 14;
-                                liLenght = supply.Description.LastIndexOf("(");
+                                liStart = supply.Description.LastIndexOf("(") + 1;
+                                liLenght = supply.Description.LastIndexOf(")");
                                 supply.PartNumber = supply.Description.Substring(liStart, liLenght - liStart).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                                 continue;
                             }
+
+                            liLenght = supply.Description.IndexOf("(") - liStart;
+                            supply.PartNumber = supply.Description.Substring(liStart, liLenght).Trim();
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     //Tratamento para identificar part numbers com outras descriptions
