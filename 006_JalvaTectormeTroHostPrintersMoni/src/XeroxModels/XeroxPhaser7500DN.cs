@@ -338,14 +338,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             Supp.Description = Supp.Description.Substring(0, Supp.Description.IndexOf(",")) + " (" + Supp.PartNumber + ")";
 
                             // Apart from the listed part numbers, a description containing
-                            // lowercase "genuine xerox" is cut to the text after that phrase plus
+                            // "genuine xerox" in any case is cut to the text after that phrase plus
                             // one separator.
                             if ((Supp.Description.ToLower().IndexOf("108r00723") == -1) && (Supp.Description.ToLower().IndexOf("108r00724") == -1)
                                 && (Supp.Description.ToLower().IndexOf("108r00725") == -1) && (Supp.Description.ToLower().IndexOf("108r00727") == -1)
                                 && (Supp.Description.ToLower().IndexOf("108r00676") == -1) && (Supp.Description.ToLower().IndexOf("109r00754") == -1)
                                 && (Supp.Description.ToLower().IndexOf("genuine xerox") > -1))
                             {
-                                Inicio = Supp.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                Inicio = Supp.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 Quant = Supp.Description.Length - Inicio;
                                 Supp.Description = Supp.Description.Substring(Inicio, Quant).Trim() + " (" + Supp.PartNumber + ")";
                             }
