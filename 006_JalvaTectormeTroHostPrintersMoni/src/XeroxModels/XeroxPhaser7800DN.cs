@@ -157,7 +157,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 tamanhoPN = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(inicioPN, tamanhoPN - inicioPN).Trim(); //113r00736
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                continue;
                             }
 
                             tamanhoPN = supply.Description.IndexOf("(") - inicioPN;
@@ -234,9 +233,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 tamanhoPN = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(inicioPN, tamanhoPN - inicioPN).Trim(); //113r00736
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                continue;
                             }
                             tamanhoPN = supply.Description.IndexOf("(") - inicioPN;
+                        }
+
+                        if (supply.PartNumber.Length == 0)
+                        {
+                            string stringPN = supply.Description.Substring(inicioPN, tamanhoPN).Trim();
+                            supply.PartNumber = stringPN;
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     #endregion
