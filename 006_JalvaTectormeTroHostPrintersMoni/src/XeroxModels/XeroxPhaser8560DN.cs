@@ -123,7 +123,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             List<Counter> result = new List<Counter>();
             // The web page values serve only as a fallback for SNMP reads that return 0.
-            int[] firstColorLevel = this.getCounterColorLevel_1();
+            int[] firstColorLevel = new int[3];
+            try
+            {
+                firstColorLevel = this.getCounterColorLevel_1();
+            }
+            catch { }
 
             Counter c = new Counter();
             c = new Counter(CounterType.Color_2SideCopy);
