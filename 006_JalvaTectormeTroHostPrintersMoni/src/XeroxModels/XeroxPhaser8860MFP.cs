@@ -50,13 +50,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     //Exemplo: P/N 113R00736, 110 V
                     if (supply.Description.ToLower().IndexOf("p/n") > -1)
                     {
-                        int inicioPN = supply.Description.LastIndexOf(" ");
+                        int inicioPN = supply.Description.LastIndexOf(" ", supply.Description.IndexOf(","));
                         int tamanhoPN = supply.Description.Length;
 
-                        // The part number is the last word and the description is cut at the first
+                        // The part number is the word before the first comma and the description is cut at the first
                         // comma. A description with no comma throws, and the catch leaves that
                         // supply unchanged.
-                        tamanhoPN = supply.Description.Length - inicioPN;
+                        tamanhoPN = supply.Description.IndexOf(",") - inicioPN;
                         string stringPN = supply.Description.Substring(inicioPN, tamanhoPN).Trim();
                         supply.PartNumber = stringPN;
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
