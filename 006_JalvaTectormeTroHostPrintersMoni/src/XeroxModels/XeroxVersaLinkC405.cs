@@ -87,9 +87,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
 						supply.ClientControlID = indexOID.ToString();
 						supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(snmpTypeLog + indexOID.ToString(), this._printerDevice);
-						// Colorant is read from the colorant table using the supply row index as
-						// the colorant index.
-						supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(snmpColorLog + indexOID.ToString(), _printerDevice).ToString());
+						// Colorant is read from the colorant table through the supply's colorant
+						// index.
+						supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + indexOID.ToString(), this._printerDevice);
+						supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(snmpColorLog + supply.ColorantIndex.ToString(), _printerDevice).ToString());
 
 						supply.Level = SnmpHelper.GetResponseInt32(snmpLevelLog + indexOID.ToString(), this._printerDevice);
 						supply.Unit = SnmpHelper.GetResponseInt32(snmpUnitLog + indexOID.ToString(), this._printerDevice);
@@ -193,10 +194,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 							// xerox" keep only the text after it plus the part number.
 							if (supply.Description.ToLower().IndexOf("108r00723") == -1 && supply.Description.ToLower().IndexOf("108r00724") == -1 && supply.Description.ToLower().IndexOf("108r00725") == -1 && supply.Description.ToLower().IndexOf("108r00727") == -1 && supply.Description.ToLower().IndexOf("108r00676") == -1 && supply.Description.ToLower().IndexOf("109r00754") == -1 && supply.Description.ToLower().IndexOf("genuine xerox") > -1)
 							{
-								fim = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+								fim = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
 								tam = supply.Description.Length - fim;
 
-								supply.Description = supply.Description.Substring(fim, tam).Trim() + " (" + supply.PartNumber + ")";
+								supply.Description = supply.Description.Substring(fim, tam).Trim();
 							}
 						}
 					}
@@ -244,7 +245,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 								continue;
 							}
 							else
-								tam = supply.Description.IndexOf("(") - fim;
+								supply.PartNumber = supply.Description.Substring(fim, supply.Description.IndexOf("(") - fim).Trim();
 						}
 					}
 					else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -259,7 +260,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 							supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(" "), (supply.Description.LastIndexOf(",") - supply.Description.LastIndexOf(" "))).Trim().Replace(",", "");
 						}
 						else
-							supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+							supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
 
 						supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
 					}
