@@ -1026,6 +1026,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else
                             {
                                 L = (supply.Description.IndexOf("(") - I);
+                                supply.PartNumber = supply.Description.Substring(I, L).Trim();
                             }
                         }
                     }

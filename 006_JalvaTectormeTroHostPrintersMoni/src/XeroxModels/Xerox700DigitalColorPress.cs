@@ -264,6 +264,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else
                             {
                                 iPosTo = supply.Description.IndexOf("(") - iPos;
+                                supply.PartNumber = supply.Description.Substring(iPos, iPosTo).Trim();
                             }
 
                         }

@@ -231,9 +231,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
                             else //(bk
                             {
-                                // In this form no part number is set, so the supply falls through
-                                // with an empty PartNumber.
+                                // The part number runs from the last space up to the first "(".
                                 charlength = lexSupply.Description.IndexOf("(") - initChar;
+                                lexSupply.PartNumber = lexSupply.Description.Substring(initChar, charlength).Trim();
                             }
                         }
 

@@ -230,6 +230,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else //(bk
                             {
                                 charlength = lexSupply.Description.IndexOf("(") - initChar;
+                                lexSupply.PartNumber = lexSupply.Description.Substring(initChar, charlength).Trim();
                             }
                         }
 

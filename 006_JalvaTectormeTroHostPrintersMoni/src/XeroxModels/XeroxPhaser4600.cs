@@ -232,6 +232,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else
                             {
                                 count = s.Description.IndexOf("(") - i;
+                                s.PartNumber = s.Description.Substring(i, count).Trim();
                             }
                         }
                     }

@@ -387,6 +387,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 continue;
                             }
                             Quant = Supp.Description.IndexOf("(") - Inicio;
+                            Supp.PartNumber = Supp.Description.Substring(Inicio, Quant).Trim();
                         }
 
                     }

@@ -70,7 +70,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         int ctrl = Convert.ToInt32(take.Substring(take.LastIndexOf(".") + 1));
                         s.ClientControlID = ctrl.ToString();
                         s.Type = (SupplyType)SnmpHelper.GetResponseInt32(takeType + ctrl.ToString(), _printerDevice);
-                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(takeColor + ctrl.ToString(), _printerDevice).ToString());
+                        s.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + ctrl.ToString(), _printerDevice);
+                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(takeColor + s.ColorantIndex.ToString(), _printerDevice).ToString());
                         s.Level = SnmpHelper.GetResponseInt32(takeCurrentLevel + ctrl.ToString(), _printerDevice);
                         s.Unit = SnmpHelper.GetResponseInt32(takeUnit + ctrl.ToString(), _printerDevice);
                         s.MaxCapacity = SnmpHelper.GetResponseInt32(takeMaxCapacity + ctrl.ToString(), _printerDevice);
@@ -171,9 +172,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                             item.PartNumber = item.Description.Substring(startChar, endChar - startChar).Trim();
                             item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
-                            // return ends the whole method, so later supplies are not parsed or
-                            // rated.
-                            return;
+                            // continue skips the capacity and status steps for this supply.
+                            continue;
                         }
                         else
                             endChar = item.Description.IndexOf("(") - startChar;
@@ -189,7 +189,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                             // The description is replaced by the text after "genuine xerox" only
                             // when that text is present and none of these part numbers is present.
-                            // The match is case-sensitive.
+                            // The match ignores case.
                             if (item.Description.ToLower().IndexOf("108r00723") == -1 &&
                                 item.Description.ToLower().IndexOf("108r00724") == -1 &&
                                 item.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -198,10 +198,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 item.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 item.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                startChar = (item.Description.IndexOf("genuine xerox") + "genuine xerox".Length) + 1;
+                                startChar = (item.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length) + 1;
                                 endChar = item.Description.Length - startChar;
 
-                                item.Description = item.Description.Substring(startChar, endChar).Trim() + " (" + item.PartNumber + ")";
+                                item.Description = item.Description.Substring(startChar, endChar).Trim();
                             }
                         }
                     }
@@ -252,7 +252,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             continue;
                         }
                         else
-                            endChar = item.Description.IndexOf("(") - startChar;
+                            item.PartNumber = item.Description.Substring(startChar, item.Description.IndexOf("(") - startChar).Trim();
                     }
                     else if (item.Description.ToLower().IndexOf("reorder number") > -1 && item.Description.ToLower().IndexOf("reorder numbers") == -1)
                     {
@@ -267,8 +267,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // The part number keeps a leading comma, which line 965 removes.
-                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                            // The part number is the trimmed text after the last comma.
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",") + 1).Trim();
                         }
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
                     }
