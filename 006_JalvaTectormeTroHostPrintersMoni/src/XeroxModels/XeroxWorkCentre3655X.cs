@@ -160,13 +160,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         else if (_s.Description.ToLower().IndexOf("110 v") > -1)
                         {
                             // For descriptions with "110 V", the part number is assumed to start
-                            // 14 characters before the last space and end at the last "("; the
-                            // break then stops processing every remaining supply.
+                            // 14 characters before the last space and end at the last "(".
                             _start = _start - 14;
                             _length = _s.Description.LastIndexOf("(");
                             _s.PartNumber = _s.Description.Substring(_start, _length - _start).Trim();
                             _s.Description = _s.Description.Substring(0, _s.Description.IndexOf(",")) + " (" + _s.PartNumber + ")";
-                            break;
                         }
                         else
                         {
@@ -182,8 +180,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             _s.Description = _s.Description.Substring(0, _s.Description.IndexOf(",")) + " (" + _s.PartNumber + ")";
 
                             // For these part numbers the "genuine xerox" prefix is kept; for
-                            // others the text after it becomes the description. The search uses
-                            // the mixed-case description against a lowercase phrase.
+                            // others the text after it becomes the description. The search
+                            // ignores case.
                             if (_s.Description.ToLower().IndexOf("108r00723") == -1 &&
                             _s.Description.ToLower().IndexOf("108r00724") == -1 &&
                             _s.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -192,9 +190,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             _s.Description.ToLower().IndexOf("109r00754") == -1 &&
                             _s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                _start = _s.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                _start = _s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 _length = _s.Description.Length - _start;
-                                _s.Description = _s.Description.Substring(_start, _length).Trim() + " (" + _s.PartNumber + ")";
+                                _s.Description = _s.Description.Substring(_start, _length).Trim();
                             }
                         }
                     }
@@ -236,13 +234,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             _length = _s.Description.LastIndexOf("(");
                             _s.PartNumber = _s.Description.Substring(_start, _length - _start).Trim();
                             _s.Description = _s.Description.Substring(0, _s.Description.IndexOf(",")) + " (" + _s.PartNumber + ")";
-                            // Unlike the "p/n" branch, this skips only the current supply, also
-                            // skipping the separator cleanup and capacity steps below for it.
-                            continue;
                         }
                         else
                         {
                             _length = _s.Description.IndexOf("(") - _start;
+                            _s.PartNumber = _s.Description.Substring(_start, _length).Trim();
+                            _s.Description = _s.Description.Substring(0, _s.Description.IndexOf(",")) + " (" + _s.PartNumber + ")";
                         }
                     }
                     else if (_s.Description.ToLower().IndexOf("reorder number") > -1 && _s.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -258,9 +255,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Keeps the text from the last comma on; the comma is removed by the
-                            // cleanup after the try.
-                            _s.PartNumber = _s.Description.Substring(_s.Description.LastIndexOf(","));
+                            // Keeps the trimmed text after the last comma.
+                            _s.PartNumber = _s.Description.Substring(_s.Description.LastIndexOf(",") + 1).Trim();
                         }
                         _s.Description = _s.Description.Substring(0, _s.Description.IndexOf(",")) + "(" + _s.PartNumber + ")";
                     }
@@ -483,6 +479,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// </summary>
         private void LoadSupplyProperties(Supply sup, string str)
         {
+            if (sup == null)
+            {
+                return;
+            }
             string[] array = str.Split(',');
             sup.Description = array[0];
             sup.PartNumber = array[1].Split(';')[0].Replace("PN", string.Empty).Trim();
