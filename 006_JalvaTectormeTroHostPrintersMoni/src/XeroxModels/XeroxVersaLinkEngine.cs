@@ -30,7 +30,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string descPrinter = string.Empty;
             string oidId = "1.3.6.1.2.1.25.3.2.1.3";
 
-            // GetSubUnit returns five slots, each holding "0" or a sub-unit index. The six-element
+            // GetSubUnit returns five slots, each empty or holding a sub-unit index. The six-element
             // array created above is therefore discarded. The index [4] check still stays within
             // range.
             subUnitId = GetSubUnit(oidId);
@@ -40,8 +40,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // The base-engine counters are always read under device index 1.
                 hrDeviceId = "1";
 
-                // Slots default to "0" and are never empty, so every desc* value ends up
-                // non-empty. As a result, the Length > 0 checks below are always true.
+                // Slots default to empty, so the Length > 0 checks below skip a function that
+                // was not found.
                 if ((subUnitId[0] != null) && (subUnitId[0].Length > 0))
                     descCopy = subUnitId[0];
                 if ((subUnitId[1] != null) && (subUnitId[1].Length > 0))
@@ -253,7 +253,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             string hrDescAux = hrDesc;
             string sDesc = string.Empty;
-            string[] subUnit = { "0", "0", "0", "0", "0" };
+            string[] subUnit = { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int auxSubUnit = 0;
 
             Dictionary<int, string> listSubUnit = new Dictionary<int, string>();

@@ -42,8 +42,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 _hrDeviceIndex = "1";
                 #region DeviceIndex
 
-                // A function that was not found keeps the string "0" rather than empty, so these
-                // length checks pass and later reads use sub-unit 0.
+                // A function that was not found keeps an empty string, so these length checks
+                // fail and the reads guarded by that function are skipped.
                 if (functionsArray[0] != null && functionsArray[0].Length > 0)
                 {
                     _copierFunc = functionsArray[0];
@@ -232,9 +232,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             string hrDescInitial = hrDesc;
             string hrDevDescStr = string.Empty;
-            // Slots default to "0" so a function that is not found still yields a non-empty
-            // string.
-            string[] strFunc = new string[] { "0", "0", "0", "0", "0" };
+            // Slots default to empty so a function that is not found yields an empty string.
+            string[] strFunc = new string[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int strFuncIdx = 0;
             Dictionary<int, string> descrFunc = new Dictionary<int, string>();
 
@@ -315,7 +314,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else
                             {
                                 // Any fax description already falls into slot 1 or 2 above, so
-                                // this branch is never reached and slot 4 stays "0".
+                                // this branch is never reached and slot 4 stays empty.
                                 if (func.Value.ToLower().IndexOf("fax") > -1)
                                 {
                                     strFunc[4] = func.Key.ToString();
@@ -486,10 +485,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             && supply.Description.ToLower().IndexOf("109r00754") == -1
                             && supply.Description.ToLower().IndexOf("genuine xerox") > -1)//Bug 270			
                             {
-                                supply_pn = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                supply_pn = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 supply_pn_length = supply.Description.Length - supply_pn;
 
-                                supply.Description = supply.Description.Substring(supply_pn, supply_pn_length).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(supply_pn, supply_pn_length).Trim();
                             }
                         }
                     }
@@ -544,6 +543,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else
                             {
                                 supply_pn_length = supply.Description.IndexOf("(") - supply_pn;
+                                supply.PartNumber = supply.Description.Substring(supply_pn, supply_pn_length).Trim();
                             }
                         }
                     }
@@ -565,7 +565,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";

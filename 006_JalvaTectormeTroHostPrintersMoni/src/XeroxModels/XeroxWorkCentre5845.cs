@@ -26,14 +26,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             string subunitOID = "1.3.6.1.2.1.25.3.2.1.3";
 
-            // GetSubUnit returns five entries. Any entry that was not found holds "0".
+            // GetSubUnit returns five entries. Any entry that was not found is empty.
             units = GetSubUnit(subunitOID);
 
             try
             {
-                // Unless no copy description was found, copyCount is always a non-empty index.
-                // When none was found it is "0", so the copy blocks below still run, against
-                // subtree .0.
+                // When no copy description was found, copyCount stays empty and the copy blocks
+                // below are skipped.
                 if (units[0] != null && units[0].Length > 0)
                     copyCount = units[0];
             }
@@ -125,7 +124,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             //.1.3.6.1.2.1.25.3.2.1.3.6 Xerox Server Fax Fax
             string hrDescOriginal = hrDesc;
             string res = string.Empty;
-            string[] result = new string[5] { "0", "0", "0", "0", "0" };
+            string[] result = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int unit=0;
             Dictionary<int, string> list = new Dictionary<int, string>();
             while (true)

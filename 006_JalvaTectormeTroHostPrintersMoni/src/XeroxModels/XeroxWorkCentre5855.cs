@@ -19,14 +19,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         /// <summary>
         /// Walks the table below hrDesc with GET-NEXT and returns sub-unit indexes by role: [0]
         /// copy, [1] fax without "internet", [2] fax with "internet", [3] scanner, [4] is never set
-        /// because the branch before it catches every "fax" description. Unmatched slots stay "0",
-        /// never empty.
+        /// because the branch before it catches every "fax" description. Unmatched slots stay empty.
         /// </summary>
         private string[] GetSubUnit(string hrDesc)
         {
             string strFixa = hrDesc;
             string devDesc = string.Empty;
-            string[] result = { "0", "0", "0", "0", "0" };
+            string[] result = { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
 
             int iTemp = 0;
             Dictionary<int, string> list = new Dictionary<int, string>();
@@ -124,8 +123,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string totalOfScanInternet = string.Empty;
 
             string hrDesc = "1.3.6.1.2.1.25.3.2.1.3";
-            // GetSubUnit returns "0" in every slot it cannot match, so the Length checks below
-            // always pass and unmatched roles read row 0.
+            // GetSubUnit leaves every slot it cannot match empty, so the Length checks below
+            // skip unmatched roles.
             srtSubUnit = GetSubUnit(hrDesc);
 
             try

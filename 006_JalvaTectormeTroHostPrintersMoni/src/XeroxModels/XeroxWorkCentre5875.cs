@@ -26,8 +26,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string totalAmigudCopy = string.Empty;
 
             string hrDesc = "1.3.6.1.2.1.25.3.2.1.3";
-            // Only slot 0 (the copy role) is used here. Because unmatched slots come back as "0",
-            // a missing copy unit makes the counters below read row 0.
+            // Only slot 0 (the copy role) is used here. Unmatched slots come back empty, so a
+            // missing copy unit skips the counters below.
             srtSubUnit = GetSubUnit(hrDesc);
 
             try
@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             string strFixa = hrDesc;
             string devDesc = string.Empty;
-            string[] result = { "0", "0", "0", "0", "0" };
+            string[] result = { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
 
             int iTemp = 0;
             Dictionary<int, string> list = new Dictionary<int, string>();

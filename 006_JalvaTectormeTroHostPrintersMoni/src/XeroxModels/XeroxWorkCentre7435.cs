@@ -35,8 +35,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string localFaxIndex = string.Empty;
             #region Gets index for each function like copy, fax, scann nFax and lFax
             string functionsOID = "1.3.6.1.2.1.25.3.2.1.3";
-            // GetSubUnit returns five entries, each "0" by default. So the Length checks below are
-            // true even when the function was not found, and reads then go to sub-unit "0".
+            // GetSubUnit returns five entries, each empty by default, so the Length checks below
+            // skip a function that was not found.
             subUnits = GetSubUnit(functionsOID);
             #endregion
             try
@@ -142,8 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (scannIndex.Length > 0 || faxIndex.Length > 0 || localFaxIndex.Length > 0)
             {
                 total6 = new Counter(CounterType.Scan);
-                // An empty index would give a malformed OID with a doubled dot. In practice the
-                // indexes are at least "0", because GetSubUnit defaults each entry.
+                // An empty index gives a malformed OID with a doubled dot, which reads as -1.
                 total6.Total = SnmpHelper.GetResponseInt32(prefixOIDGeneral + faxIndex + ".20.14", _printerDevice); //server fax
                 total6.Total += SnmpHelper.GetResponseInt32(prefixOIDGeneral + scannIndex + ".20.14", _printerDevice); //scan
                 total6.Total += SnmpHelper.GetResponseInt32(prefixOIDGeneral + localFaxIndex + ".20.14", _printerDevice);//Local Fax
@@ -266,7 +265,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             string hrDescRef = hrDesc;
             string retVal = string.Empty;
-            string[] hrDeviceIndex = new string[5] { "0", "0", "0", "0", "0" };
+            string[] hrDeviceIndex = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
             int hrDeviceIndexInt = 0;
 
             Dictionary<int, string> lstIndexDesc = new Dictionary<int, string>();
