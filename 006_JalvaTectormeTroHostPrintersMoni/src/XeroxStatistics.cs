@@ -976,7 +976,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             {
                                 I = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 L = supply.Description.Length - I;
-                                supply.Description = supply.Description.Substring(I, L).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(I, L).Trim();
                             }
                         }
                     }

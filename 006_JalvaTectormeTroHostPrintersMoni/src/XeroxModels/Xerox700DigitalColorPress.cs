@@ -199,7 +199,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                                 iPos = supply.Description.ToLower().IndexOf("genuine xerox") + ("genuine xerox".Length + 1);
                                 iPosTo = supply.Description.Length - iPos;
-                                supply.Description = supply.Description.Substring(iPos, iPosTo).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(iPos, iPosTo).Trim();
                             }
 
                         }

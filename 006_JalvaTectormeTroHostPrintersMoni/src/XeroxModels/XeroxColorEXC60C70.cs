@@ -179,7 +179,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             {
                                 initChar = lexSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 charlength = lexSupply.Description.Length - initChar;
-                                lexSupply.Description = lexSupply.Description.Substring(initChar, charlength).Trim() + " (" + lexSupply.PartNumber + ")";
+                                lexSupply.Description = lexSupply.Description.Substring(initChar, charlength).Trim();
                             }
                         }
                     }

@@ -196,7 +196,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                         NumPos = item.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                         PNTam = item.Description.Length - NumPos;
 
-                                        item.Description = item.Description.Substring(NumPos, PNTam).Trim() + " (" + item.PartNumber + ")";
+                                        item.Description = item.Description.Substring(NumPos, PNTam).Trim();
                                     }
                                 }
                             }

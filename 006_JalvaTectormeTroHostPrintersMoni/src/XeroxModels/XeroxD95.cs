@@ -153,8 +153,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iStart = s.Description.ToLower().IndexOf("genuine xerox") + 14;
                                 iDescMax =
                                     s.Description.Length - iStart;
-                                s.Description = s.Description.Substring(iStart, iDescMax).Trim()
-                                    + " (" + s.PartNumber + ")";
+                                s.Description = s.Description.Substring(iStart, iDescMax).Trim();
                             }
                         }
                     }

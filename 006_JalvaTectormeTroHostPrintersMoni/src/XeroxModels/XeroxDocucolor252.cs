@@ -178,7 +178,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 // The search ignores case.
                                 iniIndex = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 iniLent = s.Description.Length - iniIndex;
-                                s.Description = s.Description.Substring(iniIndex, iniLent).Trim() + " (" + s.PartNumber + ")";
+                                s.Description = s.Description.Substring(iniIndex, iniLent).Trim();
                             }
                         }
                     }

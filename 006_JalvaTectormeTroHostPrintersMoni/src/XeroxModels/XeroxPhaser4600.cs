@@ -177,7 +177,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             {
                                 i = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length +1;
                                 count = s.Description.Length - i;
-                                s.Description = s.Description.Substring(i, count).Trim() + " (" + s.PartNumber + ")";
+                                s.Description = s.Description.Substring(i, count).Trim();
                             }
                         }
                     }

@@ -190,7 +190,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 {
                                     liStart = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                     liLenght = supply.Description.Length - liStart;
-                                    supply.Description = supply.Description.Substring(liStart, liLenght).Trim() + " (" + supply.PartNumber + ")";
+                                    supply.Description = supply.Description.Substring(liStart, liLenght).Trim();
                                 }
                             }
                         }

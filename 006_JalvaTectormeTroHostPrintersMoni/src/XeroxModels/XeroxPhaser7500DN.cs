@@ -347,7 +347,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             {
                                 Inicio = Supp.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 Quant = Supp.Description.Length - Inicio;
-                                Supp.Description = Supp.Description.Substring(Inicio, Quant).Trim() + " (" + Supp.PartNumber + ")";
+                                Supp.Description = Supp.Description.Substring(Inicio, Quant).Trim();
                             }
                         }
                     }

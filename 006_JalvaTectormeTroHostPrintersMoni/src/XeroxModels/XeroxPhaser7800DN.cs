@@ -183,7 +183,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 inicioPN = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 tamanhoPN = supply.Description.Length - inicioPN;
 
-                                supply.Description = supply.Description.Substring(inicioPN, tamanhoPN).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(inicioPN, tamanhoPN).Trim();
                             }
                         }
                     }

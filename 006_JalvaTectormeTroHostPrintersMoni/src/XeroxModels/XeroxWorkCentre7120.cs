@@ -171,8 +171,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             aSup.PartNumber = strPN;
                             aSup.Description = aSup.Description.Substring(0, aSup.Description.IndexOf(",")) + " (" + aSup.PartNumber + ")";
                             // Except for the listed part numbers, the "genuine xerox" prefix is
-                            // removed from the display name. Note the check is lower-case, but
-                            // IndexOf below is case-sensitive.
+                            // removed from the display name. The check and IndexOf below both
+                            // ignore case.
                             if (aSup.Description.ToLower().IndexOf("108r00723") == -1)
                                 if (aSup.Description.ToLower().IndexOf("108r00724") == -1)
                                     if (aSup.Description.ToLower().IndexOf("108r00725") == -1)
@@ -181,9 +181,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                                 if (aSup.Description.ToLower().IndexOf("109r00754") == -1)
                                                     if (aSup.Description.ToLower().IndexOf("genuine xerox") > -1)
                                                     {
-                                                        iPos = aSup.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                                        iPos = aSup.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                                         iTam = aSup.Description.Length - iPos;
-                                                        aSup.Description = aSup.Description.Substring(iPos, iTam).Trim() + " (" + aSup.PartNumber + ")";
+                                                        aSup.Description = aSup.Description.Substring(iPos, iTam).Trim();
                                                     }
                         }
                     }
@@ -212,8 +212,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     else if (aSup.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Same positions as the "p/n" case, but no part number is assigned here.
-                        // Only the "110 v" path sets one.
+                        // Same positions as the "p/n" case.
                         int iPos = aSup.Description.LastIndexOf(" ");
                         int iTam = aSup.Description.Length;
                         if (aSup.Description.IndexOf("(") == -1)
@@ -234,7 +233,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 continue;
                             }
                             else
-                                iTam = aSup.Description.IndexOf("(") - iPos;
+                                aSup.PartNumber = aSup.Description.Substring(iPos, aSup.Description.IndexOf("(") - iPos).Trim();
                         }
                     }
                     else if ((aSup.Description.ToLower().IndexOf("reorder number") > -1) && (aSup.Description.ToLower().IndexOf("reorder numbers") == -1))
@@ -246,12 +245,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else if (aSup.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // For "(standard capacity)", the part number is the token between the last
-                        // space and the last comma. Otherwise it is everything from the last comma
-                        // on, and the comma is removed below.
+                        // space and the last comma. Otherwise it is the trimmed text after the last
+                        // comma.
                         if (aSup.Description.ToLower().IndexOf("(standard capacity)") > -1)
                             aSup.PartNumber = aSup.Description.Substring(aSup.Description.LastIndexOf(" "), aSup.Description.LastIndexOf(",") - aSup.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         else
-                            aSup.PartNumber = aSup.Description.Substring(aSup.Description.LastIndexOf(","));
+                            aSup.PartNumber = aSup.Description.Substring(aSup.Description.LastIndexOf(",") + 1).Trim();
                         aSup.Description = aSup.Description.Substring(0, aSup.Description.IndexOf(",")) + "(" + aSup.PartNumber + ")";
                     }
                 }

@@ -95,7 +95,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         }
 
         /// <summary>
-        /// Same two-pass parse as the 7120. Here the colorant is read directly at the supply index,
+        /// Same two-pass parse as the 7120. Here the colorant is read through the supply's colorant index,
         /// the only unit cleared is 13, and toner capacity is not cleared.
         /// </summary>
         public override void LoadSuppliesList()
@@ -129,9 +129,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         int ulMarkerSupplyIndex = Convert.ToInt32(sOIDPrefixDesc.Substring(sOIDPrefixDesc.LastIndexOf(".") + 1));
                         sup.ClientControlID = ulMarkerSupplyIndex.ToString();
                         sup.Type = (SupplyType)SnmpHelper.GetResponseInt32(sOIDPrefixMarkerSupplyType + ulMarkerSupplyIndex.ToString(), _printerDevice);
-                        // The colorant is looked up with the supply row index, not through a
-                        // colorant index column.
-                        sup.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(sOIDPrefixMarkerColorant + ulMarkerSupplyIndex.ToString(), _printerDevice).ToString());
+                        // The colorant is looked up through the supply's colorant index column.
+                        sup.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + ulMarkerSupplyIndex.ToString(), _printerDevice);
+                        sup.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(sOIDPrefixMarkerColorant + sup.ColorantIndex.ToString(), _printerDevice).ToString());
                         sup.Level = SnmpHelper.GetResponseInt32(sOIDPrefixLevel + ulMarkerSupplyIndex.ToString(), _printerDevice);
                         sup.Unit = SnmpHelper.GetResponseInt32(sOIDPrefixMarkerSupplyUnits + ulMarkerSupplyIndex.ToString(), _printerDevice);
                         sup.MaxCapacity = SnmpHelper.GetResponseInt32(sOIDPrefixLevelMaxCapacity + ulMarkerSupplyIndex.ToString(), _printerDevice);
@@ -226,8 +226,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             aSup.PartNumber = strPN;
                             aSup.Description = aSup.Description.Substring(0, aSup.Description.IndexOf(",")) + " (" + aSup.PartNumber + ")";
                             // Except for the listed part numbers, the "genuine xerox" prefix is
-                            // removed. The lower-case check is followed by a case-sensitive
-                            // IndexOf.
+                            // removed. Its position is found in the lower-case text.
                             if (aSup.Description.ToLower().IndexOf("108r00723") == -1)
                                 if (aSup.Description.ToLower().IndexOf("108r00724") == -1)
                                     if (aSup.Description.ToLower().IndexOf("108r00725") == -1)
@@ -236,9 +235,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                                 if (aSup.Description.ToLower().IndexOf("109r00754") == -1)
                                                     if (aSup.Description.ToLower().IndexOf("genuine xerox") > -1)
                                                     {
-                                                        iPos = aSup.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                                        iPos = aSup.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                                         iTam = aSup.Description.Length - iPos;
-                                                        aSup.Description = aSup.Description.Substring(iPos, iTam).Trim() + " (" + aSup.PartNumber + ")";
+                                                        aSup.Description = aSup.Description.Substring(iPos, iTam).Trim();
                                                     }
                         }
                     }
@@ -267,8 +266,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     else if (aSup.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Positions are computed here, but only the "110 v" path assigns a part
-                        // number.
                         int iPos = aSup.Description.LastIndexOf(" ");
                         int iTam = aSup.Description.Length;
                         if (aSup.Description.IndexOf("(") == -1)
@@ -289,7 +286,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 continue;
                             }
                             else
-                                iTam = aSup.Description.IndexOf("(") - iPos;
+                                aSup.PartNumber = aSup.Description.Substring(iPos, aSup.Description.IndexOf("(") - iPos).Trim();
                         }
                     }
                     else if ((aSup.Description.ToLower().IndexOf("reorder number") > -1) && (aSup.Description.ToLower().IndexOf("reorder numbers") == -1))
@@ -300,12 +297,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else if (aSup.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // For "(standard capacity)", the part number is between the last space and
-                        // the last comma. Otherwise it runs from the last comma, and that comma is
-                        // stripped afterwards.
+                        // the last comma. Otherwise it is the trimmed text after the last comma.
                         if (aSup.Description.ToLower().IndexOf("(standard capacity)") > -1)
                             aSup.PartNumber = aSup.Description.Substring(aSup.Description.LastIndexOf(" "), aSup.Description.LastIndexOf(",") - aSup.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         else
-                            aSup.PartNumber = aSup.Description.Substring(aSup.Description.LastIndexOf(","));
+                            aSup.PartNumber = aSup.Description.Substring(aSup.Description.LastIndexOf(",") + 1).Trim();
                         aSup.Description = aSup.Description.Substring(0, aSup.Description.IndexOf(",")) + "(" + aSup.PartNumber + ")";
                     }
                 }
