@@ -204,13 +204,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             item.Description.ToLower().IndexOf("109r00754") == -1 &&
                             item.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                // The match is case-sensitive, so the position is found only when
-                                // the description holds the phrase in lower case; otherwise
-                                // IndexOf returns -1 and the cut starts near the front of the
-                                // text.
-                                lexStringStart = item.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                // The match ignores case, like the test above.
+                                lexStringStart = item.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lexStringEnd = item.Description.Length - lexStringStart;
-                                item.Description = item.Description.Substring(lexStringStart, lexStringEnd).Trim() + " (" + item.PartNumber + ")";
+                                item.Description = item.Description.Substring(lexStringStart, lexStringEnd).Trim();
 
                             }
                         }
@@ -250,8 +247,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         //pega a posição do ultimo valor vazio
                         int lexStringStart = item.Description.LastIndexOf(" ");
-                        // This branch works out positions only and sets no part number, so the
-                        // item keeps whatever PartNumber it already had.
                         int lexStringEnd = item.Description.Length;
 
                         //verifica se esse valor capturado, não é dentro de parenteses, pois alguns partnumber pode ter vazio no meio
@@ -287,6 +282,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
                             //faz uma subtração para enconstrar o partnumber
                             lexStringEnd = item.Description.IndexOf("(") - lexStringStart;
+                            item.PartNumber = item.Description.Substring(lexStringStart, lexStringEnd).Trim();
 
                         }
 
@@ -311,9 +307,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Otherwise everything from the last comma on is kept, and the comma
-                            // is removed further down.
-                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                            // Otherwise everything after the last comma is kept, without the
+                            // surrounding spaces.
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
