@@ -191,11 +191,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             item.Description.ToLower().IndexOf("109r00754") == -1 &&
                             item.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                // This match is case-sensitive; with mixed case IndexOf returns -1
-                                // and the cut starts near the front of the text.
-                                lexStringStart = item.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                // This match ignores case, like the test above.
+                                lexStringStart = item.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lexStringEnd = item.Description.Length - lexStringStart;
-                                item.Description = item.Description.Substring(lexStringStart, lexStringEnd).Trim() + " (" + item.PartNumber + ")";
+                                item.Description = item.Description.Substring(lexStringStart, lexStringEnd).Trim();
 
                             }
                         }
@@ -231,7 +230,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         //pega a posição do ultimo valor vazio
                         int lexStringStart = item.Description.LastIndexOf(" ");
-                        // This branch sets no part number.
                         int lexStringEnd = item.Description.Length;
 
                         //verifica se esse valor capturado, não é dentro de parenteses, pois alguns partnumber pode ter vazio no meio
@@ -266,6 +264,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
                             //faz uma subtração para enconstrar o partnumber
                             lexStringEnd = item.Description.IndexOf("(") - lexStringStart;
+                            item.PartNumber = item.Description.Substring(lexStringStart, lexStringEnd).Trim();
 
                         }
 
@@ -289,9 +288,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Keeps the text from the last comma on; the comma is stripped further
-                            // down.
-                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                            // Keeps the text from the last comma on, without the comma and
+                            // surrounding spaces.
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",")).Replace(",", "").Trim();
                         }
 
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
