@@ -383,13 +383,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 item.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
 
-                                // This match is case-sensitive, unlike the lowercase test above
-                                // it. If the text is not found, IndexOf returns -1 and the start
-                                // falls at 13.
-                                posiStringBegin = item.Description.IndexOf("genuine xerox") + (String.Concat("genuine xerox", " ")).Length;
+                                // This match is case-insensitive, like the lowercase test above
+                                // it.
+                                posiStringBegin = item.Description.ToLower().IndexOf("genuine xerox") + (String.Concat("genuine xerox", " ")).Length;
                                 posiStringEnd = item.Description.Length - posiStringBegin;
 
-                                item.Description = item.Description.Substring(posiStringBegin, posiStringEnd).Trim() + " (" + item.PartNumber + ")";                                
+                                item.Description = item.Description.Substring(posiStringBegin, posiStringEnd).Trim();                                
                             }                           
                         }
                         
@@ -424,8 +423,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else if (item.Description.ToLower().IndexOf(", pn") > -1)
                     {
 
-                        // Works out the same positions as the P/N branch, but outside the "110 V"
-                        // case it never assigns a part number.
+                        // Works out the same positions as the P/N branch.
                         int posiStringBegin = item.Description.LastIndexOf(" ");
                         int posiStringEnd = item.Description.Length;
 
@@ -450,6 +448,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
 
                             posiStringEnd = item.Description.IndexOf("(") - posiStringBegin;
+                            item.PartNumber = item.Description.Substring(posiStringBegin, posiStringEnd).Trim();
                         }
 
                     }//Reorder capture
@@ -468,7 +467,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(" "), (item.Description.LastIndexOf(",") - item.Description.LastIndexOf(" "))).Trim().Replace(",", ""); 
                         }
                         else
-                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",") + 1).Trim();
 
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
                     }
