@@ -155,9 +155,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             string val = supply.Description.Substring(startIndexOf, length).Trim();
                             supply.PartNumber = val;
                             supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                            // The "genuine xerox" match is case-sensitive against the original
-                            // text, so it only rewrites descriptions that have this exact
-                            // lower-case wording.
+                            // The "genuine xerox" match is case-insensitive, so it rewrites
+                            // descriptions with this wording in any letter case.
                             if (supply.Description.ToLower().IndexOf("108r00723") == -1 &&
                                 supply.Description.ToLower().IndexOf("108r00724") == -1 &&
                                 supply.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -166,9 +165,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                startIndexOf = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                startIndexOf = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 length = supply.Description.Length - startIndexOf;
-                                supply.Description = supply.Description.Substring(startIndexOf, length).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(startIndexOf, length).Trim();
                             }
                         }
                     }/// Extrai o serial number da descricao do suprimento
@@ -216,6 +215,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 continue;
                             }
                             length = supply.Description.IndexOf("(") - startIndexOf;
+                            supply.PartNumber = supply.Description.Substring(startIndexOf, length).Trim();
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -235,7 +235,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         else
                         {
                             // para o PARTNUMBER 200 gramas
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
