@@ -156,9 +156,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 cLexLen = Supply.Description.LastIndexOf("(");
                                 Supply.PartNumber = Supply.Description.Substring(cLexStartIni, cLexLen - cLexStartIni).Trim();
                                 Supply.Description = Supply.Description.Substring(0, Supply.Description.IndexOf(",")) + " (" + Supply.PartNumber + ")";
-                                // This return leaves the whole method. Supplies after this one get
-                                // no parsing and no capacity in this pass.
-                                return;
+                                // This moves on to the next supply, so this one gets no capacity
+                                // in this pass.
+                                continue;
                             }
 
 
@@ -169,9 +169,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                         }
 
-                        // Only reached when no part number was set above. The lookup is
-                        // case-sensitive, so "Genuine Xerox" in other casing does not match the
-                        // trimming test.
+                        // Only reached when no part number was set above. The "genuine xerox"
+                        // lookup ignores case.
                         if (Supply.PartNumber.Length == 0)
                         {
                             string cLexPN = Supply.Description.Substring(cLexStartIni, cLexLen).Trim();
@@ -183,9 +182,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // parentheses.
                             if (Supply.Description.ToLower().IndexOf("108r00723") == -1 && Supply.Description.ToLower().IndexOf("108r00724") == -1 && Supply.Description.ToLower().IndexOf("108r00725") == -1 && Supply.Description.ToLower().IndexOf("108r00727") == -1 && Supply.Description.ToLower().IndexOf("108r00676") == -1 && Supply.Description.ToLower().IndexOf("109r00754") == -1 && Supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                cLexStartIni = Supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                cLexStartIni = Supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 cLexLen = Supply.Description.Length - cLexStartIni;
-                            Supply.Description = Supply.Description.Substring(cLexStartIni, cLexLen).Trim() + " (" + Supply.PartNumber + ")";
+                            Supply.Description = Supply.Description.Substring(cLexStartIni, cLexLen).Trim();
                         }
                     }
                     }
@@ -224,8 +223,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else
                     if (Supply.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Same parsing as the P/N branch, except that the "110 V" case moves on to
-                        // the next supply instead of leaving the method.
+                        // Same parsing as the P/N branch, including the "110 V" case that moves on
+                        // to the next supply.
                         int cLexStartIni = Supply.Description.LastIndexOf(" ");
                         int cLexLen = Supply.Description.Length;
                         if (Supply.Description.IndexOf("(") == -1)
@@ -248,6 +247,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
 
                             cLexLen = Supply.Description.IndexOf("(") - cLexStartIni;
+                            Supply.PartNumber = Supply.Description.Substring(cLexStartIni, cLexLen).Trim();
+                            Supply.Description = Supply.Description.Substring(0, Supply.Description.IndexOf(",")) + " (" + Supply.PartNumber + ")";
 
                         }
                     }
@@ -263,15 +264,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     if (Supply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // With "(standard capacity)", the part number is the word between the last
-                        // space and the last comma. Otherwise it is everything from the last comma
-                        // on, and the comma is removed at the step after the catch.
+                        // space and the last comma. Otherwise it is the trimmed text after the last
+                        // comma.
                         if (Supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             Supply.PartNumber = Supply.Description.Substring(Supply.Description.LastIndexOf(" "), Supply.Description.LastIndexOf(",") - Supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
                         else
                         {
-                            Supply.PartNumber = Supply.Description.Substring(Supply.Description.LastIndexOf(","));
+                            Supply.PartNumber = Supply.Description.Substring(Supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         Supply.Description = Supply.Description.Substring(0, Supply.Description.IndexOf(",")) + "(" + Supply.PartNumber + ")";
 
@@ -285,7 +286,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 // Strips separator characters left by the slicing above. The comparison below
                 // needs the bare part number.
-                Supply.PartNumber = Supply.PartNumber.Replace(",", "").Replace(";", "");
+                Supply.PartNumber = Supply.PartNumber.Replace(",", "").Replace(";", "").Trim();
                 if (Supply.PartNumber.Length > 0)
                 {
                     // Toner on a "workcentre 6400x" keeps the capacity it reported. All other part
