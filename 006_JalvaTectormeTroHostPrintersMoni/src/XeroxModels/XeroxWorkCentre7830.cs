@@ -147,9 +147,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 cLexLen = Supply.Description.LastIndexOf("(");
                                 Supply.PartNumber = Supply.Description.Substring(cLexStartIni, cLexLen - cLexStartIni).Trim();
                                 Supply.Description = Supply.Description.Substring(0, Supply.Description.IndexOf(",")) + " (" + Supply.PartNumber + ")";
-                                // This return leaves the whole method. Later supplies get no
-                                // parsing or capacity in this pass.
-                                return;
+                                // This moves on to the next supply, so this one gets no capacity
+                                // in this pass.
+                                continue;
                             }
 
 
@@ -169,9 +169,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // part numbers, the leading text up to "genuine xerox" is dropped.
                             if (Supply.Description.ToLower().IndexOf("108r00723") == -1 && Supply.Description.ToLower().IndexOf("108r00724") == -1 && Supply.Description.ToLower().IndexOf("108r00725") == -1 && Supply.Description.ToLower().IndexOf("108r00727") == -1 && Supply.Description.ToLower().IndexOf("108r00676") == -1 && Supply.Description.ToLower().IndexOf("109r00754") == -1 && Supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                cLexStartIni = Supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                cLexStartIni = Supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 cLexLen = Supply.Description.Length - cLexStartIni;
-                                Supply.Description = Supply.Description.Substring(cLexStartIni, cLexLen).Trim() + " (" + Supply.PartNumber + ")";
+                                Supply.Description = Supply.Description.Substring(cLexStartIni, cLexLen).Trim();
                             }
                         }
                     }
@@ -208,8 +208,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else
                     if (Supply.Description.ToLower().IndexOf(", pn") > -1)
                     {
-                        // Same parsing as the P/N branch, but the "110 V" case moves on to the
-                        // next supply.
+                        // Same parsing as the P/N branch, including the "110 V" case that moves on
+                        // to the next supply.
                         int cLexStartIni = Supply.Description.LastIndexOf(" ");
                         int cLexLen = Supply.Description.Length;
                         if (Supply.Description.IndexOf("(") == -1)
@@ -232,6 +232,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
 
                             cLexLen = Supply.Description.IndexOf("(") - cLexStartIni;
+                            Supply.PartNumber = Supply.Description.Substring(cLexStartIni, cLexLen).Trim();
 
                         }
                     }
@@ -247,15 +248,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     if (Supply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // With "(standard capacity)", the part number is the word before the last
-                        // comma. Otherwise it is the text from the last comma on, and the comma is
-                        // stripped below.
+                        // comma. Otherwise it is the trimmed text after the last comma.
                         if (Supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             Supply.PartNumber = Supply.Description.Substring(Supply.Description.LastIndexOf(" "), Supply.Description.LastIndexOf(",") - Supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
                         else
                         {
-                            Supply.PartNumber = Supply.Description.Substring(Supply.Description.LastIndexOf(","));
+                            Supply.PartNumber = Supply.Description.Substring(Supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         Supply.Description = Supply.Description.Substring(0, Supply.Description.IndexOf(",")) + "(" + Supply.PartNumber + ")";
 

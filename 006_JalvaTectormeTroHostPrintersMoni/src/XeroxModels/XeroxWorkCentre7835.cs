@@ -158,10 +158,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 								partLength = current.Description.LastIndexOf("(");
 								current.PartNumber = current.Description.Substring(partStart, partLength - partStart).Trim();
 								current.Description = current.Description.Substring(0, current.Description.IndexOf(",")) + " (" + current.PartNumber + ")";
-								// This return leaves the whole method, so no supply after this one
-								// is post-processed; the matching branch below uses continue
-								// instead.
-								return;
+								// This continue moves on to the next supply, as the matching
+								// branch below does.
+								continue;
 							}
 							partLength = current.Description.IndexOf("(") - partStart;
 						}
@@ -174,9 +173,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 							// "genuine xerox" keeps only the text that follows it.
 							if (current.Description.ToLower().IndexOf("108r00723") == -1 && current.Description.ToLower().IndexOf("108r00724") == -1 && current.Description.ToLower().IndexOf("108r00725") == -1 && current.Description.ToLower().IndexOf("108r00727") == -1 && current.Description.ToLower().IndexOf("108r00676") == -1 && current.Description.ToLower().IndexOf("109r00754") == -1 && current.Description.ToLower().IndexOf("genuine xerox") > -1)
 							{
-								partStart = current.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+								partStart = current.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
 								partLength = current.Description.Length - partStart;
-								current.Description = current.Description.Substring(partStart, partLength).Trim() + " (" + current.PartNumber + ")";
+								current.Description = current.Description.Substring(partStart, partLength).Trim();
 							}
 						}
 					}
@@ -233,6 +232,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 												continue;
 											}
 											pnLength = current.Description.IndexOf("(") - pnStart;
+											current.PartNumber = current.Description.Substring(pnStart, pnLength).Trim();
 										}
 									}
 									else
@@ -252,7 +252,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 												}
 												else
 												{
-													current.PartNumber = current.Description.Substring(current.Description.LastIndexOf(","));
+													current.PartNumber = current.Description.Substring(current.Description.LastIndexOf(",") + 1).Trim();
 												}
 												current.Description = current.Description.Substring(0, current.Description.IndexOf(",")) + "(" + current.PartNumber + ")";
 											}
