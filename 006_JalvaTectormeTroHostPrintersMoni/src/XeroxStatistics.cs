@@ -831,9 +831,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             //InkLevel
             string prtAlertDescription = ".1.3.6.1.2.1.43.11.1.1.6.1";
-            // The MaxCapacity, Level, Type, Unit and Colorant prefixes end in "." and take the
-            // supply index taken from the description walk; prtAlertDescription has no trailing
-            // '.' because GetNext replaces it.
+            // The MaxCapacity, Level, Type and Unit prefixes end in "." and take the supply index
+            // taken from the description walk, the Colorant prefix the supply's colorant index;
+            // prtAlertDescription has no trailing '.' because GetNext replaces it.
             string prtMarkerSuppliesMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             string prtMarkerSuppliesLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string prtMarkerSuppliesType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
@@ -861,7 +861,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         int OIDIndex = Convert.ToInt32(prtAlertDescription.Substring(prtAlertDescription.LastIndexOf(".") + 1));
                         supply.ClientControlID = OIDIndex.ToString();
                         supply.Type = (SupplyType)SnmpHelper.GetResponseInt32((prtMarkerSuppliesType + OIDIndex.ToString()), _printerDevice);
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse((strColorant + OIDIndex.ToString()), _printerDevice).ToString());
+                        supply.ColorantIndex = SnmpHelper.GetResponseInt32((".1.3.6.1.2.1.43.11.1.1.3.1." + OIDIndex.ToString()), _printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse((strColorant + supply.ColorantIndex.ToString()), _printerDevice).ToString());
                         supply.Level = SnmpHelper.GetResponseInt32((prtMarkerSuppliesLevel + OIDIndex.ToString()), _printerDevice);
                         supply.Unit = SnmpHelper.GetResponseInt32((prtMarkerSuppliesSupplyUnit + OIDIndex.ToString()), _printerDevice);
                         supply.MaxCapacity = SnmpHelper.GetResponseInt32((prtMarkerSuppliesMaxCapacity + OIDIndex.ToString()), _printerDevice);

@@ -62,7 +62,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         int id = Convert.ToInt32(description_OID.Substring(description_OID.LastIndexOf(".") + 1));
                         s.ClientControlID = id.ToString();
                         s.Type = (SupplyType)SnmpHelper.GetResponseInt32(type_OID + id.ToString(), _printerDevice);
-                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(color_OID + id.ToString(), _printerDevice).ToString());
+                        s.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id.ToString(), _printerDevice);
+                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(color_OID + s.ColorantIndex.ToString(), _printerDevice).ToString());
                         s.Level = SnmpHelper.GetResponseInt32(level_OID + id.ToString(), _printerDevice);
                         s.Unit = SnmpHelper.GetResponseInt32(unit_OID + id.ToString(), _printerDevice);
                         s.MaxCapacity = SnmpHelper.GetResponseInt32(maxCapacity_OID + id.ToString(), _printerDevice);

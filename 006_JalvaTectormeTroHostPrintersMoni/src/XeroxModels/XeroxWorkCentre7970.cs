@@ -118,7 +118,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         var id = Convert.ToInt32(objectNumber.Substring(objectNumber.LastIndexOf(".") + 1));
                         supply.ClientControlID = id.ToString();
                         supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(type + id, _printerDevice);
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(colorantValue + id, _printerDevice).ToString());
+                        supply.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id, _printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(colorantValue + supply.ColorantIndex, _printerDevice).ToString());
                         supply.Level = SnmpHelper.GetResponseInt32(level + id, _printerDevice);
                         supply.Unit = SnmpHelper.GetResponseInt32(unit + id, _printerDevice);
                         supply.MaxCapacity = SnmpHelper.GetResponseInt32(maxCapacity + id, _printerDevice);
@@ -227,9 +228,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                startIndexPN = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                startIndexPN = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 lenghtPN = supply.Description.Length - startIndexPN;
-                                supply.Description = supply.Description.Substring(startIndexPN, lenghtPN).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(startIndexPN, lenghtPN).Trim();
                             }
                         }
                     }
@@ -282,6 +283,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
 
                             lenghtPN = supply.Description.IndexOf("(") - startIndexPN;
+                            supply.PartNumber = supply.Description.Substring(startIndexPN, lenghtPN).Trim();
                         }
                     }
                     else if (supply.Description.ToLower().IndexOf("reorder number") > -1 && supply.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -300,7 +302,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                            supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
                         }
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }
@@ -503,13 +505,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
 
         /// <summary>
-        /// Returns the text after the first "PN" up to the first ";" that follows it. This throws
-        /// when there is no ";" after "PN", and the match is case-sensitive.
+        /// Returns the text after the first "PN" up to the first ";" that follows it, or to the end
+        /// when there is no ";" after "PN"; the match is case-sensitive.
         /// </summary>
         private string GetPartNumberOnSupply(Supply supply)
         {
             string pn = supply.PartNumber.Substring(supply.PartNumber.IndexOf("PN") + 2).Trim();
-            return pn.Remove(pn.IndexOf(";"));
+            int end = pn.IndexOf(";");
+            return end > -1 ? pn.Remove(end) : pn;
         }
 
     }
