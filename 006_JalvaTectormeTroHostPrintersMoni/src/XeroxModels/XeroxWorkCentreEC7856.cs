@@ -150,10 +150,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         private string GetPartNumberOnSupply(Supply supply)
         {
-            // Unlike the 7970 version, the "pn" search here ignores case; it still throws when no
-            // ";" follows.
+            // Unlike the 7970 version, the "pn" search here ignores case; when no ";" follows, the
+            // rest of the string is kept whole.
             string pn = supply.PartNumber.Substring(supply.PartNumber.ToLower().IndexOf("pn") + 2).Trim();
-            return pn.Remove(pn.IndexOf(";"));
+            return pn.IndexOf(";") < 0 ? pn : pn.Remove(pn.IndexOf(";"));
         }
 
         
