@@ -64,16 +64,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         {
                             if (lexSupply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                             {
-                                if (!lexSupply.Description.Substring(lexSupply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(","))
+                                if (lexSupply.Description.Substring(lexSupply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(","))
                                 {
                                     lexSupply.PartNumber = lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(" "), lexSupply.Description.LastIndexOf(",") - lexSupply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                                 }
                             }
                             else
                             {
-                                if (!lexSupply.Description.Substring(lexSupply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(","))
+                                if (lexSupply.Description.Substring(lexSupply.Description.ToLower().LastIndexOf("reorder numbers")).Contains(","))
                                 {
-                                    lexSupply.PartNumber = lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(","));
+                                    lexSupply.PartNumber = lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(",") + 1).Trim();
                                 }
                             }
                         }
@@ -650,10 +650,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 {
                                     if (lexSupply.Description.ToLower().IndexOf("genuine xerox") > -1)
                                     {
-                                        lexIni = lexSupply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                        lexIni = lexSupply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                         lexFim = lexSupply.Description.Length - lexIni;
 
-                                        lexSupply.Description = lexSupply.Description.Substring(lexIni, lexFim).Trim() + " (" + lexSupply.PartNumber + ")";
+                                        lexSupply.Description = lexSupply.Description.Substring(lexIni, lexFim).Trim();
                                     }
                                 }
                             }
@@ -709,6 +709,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                     continue;
                                 }
                                 lexFim = lexSupply.Description.IndexOf("(") - lexIni;
+                                lexSupply.PartNumber = lexSupply.Description.Substring(lexIni, lexFim).Trim();
                             }
                         }
                         else if (lexSupply.Description.ToLower().IndexOf("reorder number") > -1 && lexSupply.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -724,7 +725,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             }
                             else
                             {
-                                lexSupply.PartNumber = lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(","));
+                                lexSupply.PartNumber = lexSupply.Description.Substring(lexSupply.Description.LastIndexOf(",") + 1).Trim();
                             }
                             lexSupply.Description = lexSupply.Description.Substring(0, lexSupply.Description.IndexOf(",")) + "(" + lexSupply.PartNumber + ")";
                         }
