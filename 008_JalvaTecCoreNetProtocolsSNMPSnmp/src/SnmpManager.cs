@@ -101,9 +101,9 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec {
                     throw ex;
                 }
                 catch (Exception ex) {
-                    // An exception is rethrown only when retries equals agent.Retries - 1; on
+                    // An exception is rethrown once retries reaches agent.Retries - 1; on
                     // other attempts the counter is raised and the send is tried again.
-                    if (retries == agent.Retries - 1)
+                    if (retries >= agent.Retries - 1)
                         throw ex;
                     retries++;
                     continue;
@@ -187,7 +187,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec {
                     response = SendPacket(packetbytes, agent);
                 }
                 catch (Exception ex) {
-                    if (retries == agent.Retries - 1)
+                    if (retries >= agent.Retries - 1)
                         throw ex;
                     retries++;
                     continue;
@@ -307,7 +307,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec {
                     response = SendPacket(packetbytes, agent);
                 }
                 catch (Exception ex) {
-                    if (retries == agent.Retries - 1)
+                    if (retries >= agent.Retries - 1)
                         throw ex;
                     retries++;
                     continue;
@@ -397,7 +397,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec {
                     response = SendPacket(packetbytes, agent);
                 }
                 catch (Exception ex) {
-                    if (retries == agent.Retries - 1)
+                    if (retries >= agent.Retries - 1)
                         throw ex;
                     retries++;
                     continue;
@@ -491,7 +491,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec {
                     response = SendPacket(packetbytes, agent);
                 }
                 catch (Exception ex) {
-                    if (retries == agent.Retries - 1)
+                    if (retries >= agent.Retries - 1)
                         throw ex;
                     retries++;
                     continue;
