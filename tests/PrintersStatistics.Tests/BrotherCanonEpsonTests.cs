@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.Business.Supplies;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
+using Xunit;
+
+namespace PrintersStatistics.Tests
+{
+    /// <summary>
+    /// Brother, Canon and Epson printers served on a local snmpd and read the way the monitor
+    /// does, through DataInformation.
+    /// </summary>
+    public class BrotherCanonEpsonTests
+    {
+        static BrotherCanonEpsonTests()
+        {
+            // Traces go under the WorkFolder of the (file-kept) registry.
+            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
+        }
+
+        private static PrinterDevice Read(PrinterAgent agent)
+        {
+            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+            data.LoadCountersAndSupplies();
+            return data.PrinterDevice;
+        }
+
+        [Fact]
+        public void BrotherInkjetKeepsTheInkOfItsMaintenanceBlockAndNotTheWasteTank()
+        {
+            // Records ID, tag, length, content: black ink at 80% (8000), waste tank at 40%, end.
+            using (PrinterAgent agent = new PrinterAgent("Brother NC-8300w, Firmware Ver.1.04",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Brother DCP-J105\"",
+                ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0 octet_str \"81 01 04 00 00 1F 40 85 01 04 00 00 0F A0 FF\""))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal("DCP-J105", printer.Model);
+                Supply ink = printer.SuppliesList.Single();
+                Assert.Equal("Ink Black", ink.Description);
+                Assert.Equal(SupplyType.InkCartridge, ink.Type);
+                Assert.Equal(80, ink.StatusRemain);
+            }
+        }
+
+        [Fact]
+        public void CanonWithOnlyTheSecondaryCounterTableIsReadFromIt()
+        {
+            const string secondary = ".1.3.6.1.4.1.1602.1.11.1.3.1.4.";
+            using (PrinterAgent agent = new PrinterAgent("Canon iR C3580 /P",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Canon iR C3580\"",
+                secondary + "101 integer 5000",
+                secondary + "108 integer 3000"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Counter pages = printer.CountersList.First(c => c.Type == CounterType.Pages);
+                Assert.Equal(5000, pages.Total);
+                Assert.Equal(3000, pages.Mono);
+            }
+        }
+
+        [Fact]
+        public void EpsonEcotankCounterWithZeroBytesKeepsItsValue()
+        {
+            // Counter block after eight FF bytes, four little-endian bytes a counter: colour
+            // 65552 (10 00 01 00), mono 1000, then four zero counters, ended by 37 05 02.
+            using (PrinterAgent agent = new PrinterAgent("EPSON Built-in 11b/g/n Print Server",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"EPSON L3150 Series\"",
+                ".1.3.6.1.4.1.1248.1.2.2.1.1.1.4.1 octet_str 0xFFFFFFFFFFFFFFFF10000100E8030000" +
+                    "0000000000000000000000000000000037050200"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Counter total = printer.CountersList.Single(c => c.Type == CounterType.Total);
+                Assert.Equal(65552, total.Color);
+                Assert.Equal(1000, total.Mono);
+                Assert.Equal(66552, total.Total);
+            }
+        }
+    }
+}
