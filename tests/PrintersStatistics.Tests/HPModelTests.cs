@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
+using Xunit;
+
+namespace PrintersStatistics.Tests
+{
+    /// <summary>
+    /// HP model readers, each fed a small walk on a local snmpd and read the way the monitor does.
+    /// </summary>
+    public class HPModelTests
+    {
+        static HPModelTests()
+        {
+            // Traces go under the WorkFolder of the (file-kept) registry.
+            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
+        }
+
+        private static PrinterDevice Read(PrinterAgent agent)
+        {
+            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+            data.LoadCountersAndSupplies();
+            return data.PrinterDevice;
+        }
+
+        [Fact]
+        public void HPPageSizeCountersKeepTheA4Pages()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet 600 M602;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet 600 M602\"",
+                ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 30000",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.1.3.0 integer 30000",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.3.3.0 integer 0",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.10.3.0 integer 0",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0 integer 30000"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Counter a4 = printer.CountersList.Single(c => c.Type == CounterType.A4Pages);
+                Assert.Equal(30000, a4.Total);
+                Assert.Equal(30000, a4.Mono);
+                Assert.DoesNotContain(printer.CountersList, c => c.Type == CounterType.A3Pages);
+            }
+        }
+
+        [Fact]
+        public void HPLaserJet400WhoseFullNameLacksTheMakerIsStillIdentified()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet 400 M401dne;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"LaserJet 400 M401dne\""))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+
+                Assert.Equal("LaserJet 400 M401dne", data.PrinterDevice.Model);
+            }
+        }
+
+        [Fact]
+        public void HPLaserJet9040StopsEachWalkAtTheEndOfItsTable()
+        {
+            // The simplex table is followed by the duplex one, and that by a third table.
+            const string table = ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.";
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet 9040;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet 9040\"",
+                ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 7000",
+                table + "1.3.0 integer 5000", table + "3.3.0 integer 1000", table + "10.3.0 integer 200"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(5000, printer.CountersList.Single(c => c.Type == CounterType.A4Pages).Total);
+                Assert.Equal(1000, printer.CountersList.Single(c => c.Type == CounterType.Duplex).Total);
+                Assert.Equal(7000, printer.CountersList.Single(c => c.Type == CounterType.Trabalho).Total);
+            }
+        }
+
+        [Fact]
+        public void HPLaserJetMfpE62655KeepsItsSnmpCountersWhenTheUsagePageCannotBeRead()
+        {
+            string[] walk =
+            {
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet MFP E62655;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet MFP E62655\"",
+                ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 9000",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.38.1.3.0 integer 2500",
+            };
+
+            // No web server answers on the printer.
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT", walk))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(2500, printer.CountersList.Single(c => c.Type == CounterType.CopyBlackAndWhiteMediaSizeA4).Total);
+            }
+
+            // The usage page is in English, so the Spanish copy section is not found.
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT", walk))
+            using (System.Net.HttpListener web = new System.Net.HttpListener())
+            {
+                web.Prefixes.Add("http://" + agent.Address + ":80/hp/device/InternalPages/");
+                web.Start();
+                web.BeginGetContext(result =>
+                {
+                    var context = web.EndGetContext(result);
+                    byte[] page = System.Text.Encoding.ASCII.GetBytes("<html><body><h2>Copy</h2><td id=\"Copy.A4.Total\">2,500</td></body></html>");
+                    context.Response.OutputStream.Write(page, 0, page.Length);
+                    context.Response.Close();
+                }, null);
+
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(2500, printer.CountersList.Single(c => c.Type == CounterType.CopyBlackAndWhiteMediaSizeA4).Total);
+            }
+        }
+    }
+}
