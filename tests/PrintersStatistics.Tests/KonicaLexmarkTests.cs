@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
+using Xunit;
+
+namespace PrintersStatistics.Tests
+{
+    /// <summary>
+    /// Konica Minolta and Lexmark printers served by a local snmpd and read the way the monitor
+    /// does.
+    /// </summary>
+    public class KonicaLexmarkTests
+    {
+        static KonicaLexmarkTests()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
+        }
+
+        // Konica function table: column 4 of a slot gives the function code, column 5 its count.
+        private const string Functions = ".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.";
+        // Konica counter table: row (colour mode) and column (1 copy, 2 print).
+        private const string Pages = ".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.";
+
+        private static PrinterDevice Read(PrinterAgent agent)
+        {
+            PrinterDevice printerDevice = agent.NewPrinterDevice();
+            printerDevice.IpAddressResolved = agent.Address;
+            DataInformation data = new DataInformation(printerDevice, new PrinterCustomFeatures(), false);
+            data.LoadCountersAndSupplies();
+            return data.PrinterDevice;
+        }
+
+        [Fact]
+        public void KonicaMonoKeepsTheCountsOfItsFunctionTable()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub 363",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"KONICA MINOLTA 363\"",
+                Functions + "4.1.1 integer 1", Functions + "5.1.1 integer 5000",
+                Functions + "4.1.2 integer 261", Functions + "5.1.2 integer 300",
+                Functions + "4.1.3 integer 516", Functions + "5.1.3 integer 40",
+                Functions + "4.1.4 integer 517", Functions + "5.1.4 integer 25"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(5000, printer.CountersList.Single(c => c.Type == CounterType.TOTAL_COPIED_PAGES).Total);
+                Assert.Equal(300, printer.CountersList.Single(c => c.Type == CounterType.TOTAL_SCAN_TO_FILE_PAGES).Total);
+                Assert.Equal(40, printer.CountersList.Single(c => c.Type == CounterType.TOTAL_RECEIVED_NOT_PRINTED_FAXS).Total);
+                Assert.Equal(25, printer.CountersList.Single(c => c.Type == CounterType.TOTAL_TRANSMITED_FAXS).Total);
+            }
+        }
+
+        [Fact]
+        public void BizhubC454CopyCounterIsTheTotalOfAllCopies()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C454",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"KONICA MINOLTA bizhub C454\"",
+                Pages + "1.1 integer 1000", Pages + "2.1 integer 200",
+                Pages + "3.1 integer 30", Pages + "4.1 integer 4"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(1234, printer.CountersList.Single(c => c.Type == CounterType.Copy).Total);
+            }
+        }
+
+        [Fact]
+        public void Generic22BW3IsReadByThe28BWReader()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA Generic 22BW-3",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Generic 22BW-3\"",
+                Pages + "1.2 integer 700", Pages + "2.2 integer 50"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(750, printer.CountersList.Single(c => c.Type == CounterType.CopyPages).Total);
+            }
+        }
+
+        [Fact]
+        public void LexmarkX422KeepsItsSnmpCountersWhenTheWebPageIsUnreachable()
+        {
+            using (PrinterAgent agent = new PrinterAgent("Lexmark X422 version NS.NP.N212 kernel 2.6.10",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Lexmark X422\"",
+                ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 9100",
+                ".1.3.6.1.4.1.641.2.1.5.1.0 integer 7"))
+            {
+                PrinterDevice printer = Read(agent);
+
+                Assert.Equal(9100, printer.CountersList.Single(c => c.Type == CounterType.FeedCount).Total);
+            }
+        }
+    }
+}
