@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.Business.Supplies;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
+using Xunit;
+
+namespace PrintersStatistics.Tests
+{
+    /// <summary>
+    /// Okidata and Ricoh printers served on a local snmpd and read the way the monitor does.
+    /// </summary>
+    public class OkidataRicohTests
+    {
+        static OkidataRicohTests()
+        {
+            // Traces go under the WorkFolder of the (file-kept) registry.
+            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
+        }
+
+        private static DataInformation Read(PrinterAgent agent)
+        {
+            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+            data.LoadCountersAndSupplies();
+            return data;
+        }
+
+        [Fact]
+        public void OkidataCopierImpressionTotalCountsBlackAndWhiteCopies()
+        {
+            const string counters = ".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.170.1.";
+            using (PrinterAgent agent = new PrinterAgent("OKI OkiLAN 8450e",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"OKI MC999\"",
+                // Copier colour (14, 15) and black-and-white (16, 17) counts.
+                counters + "14.1 integer 10", counters + "15.1 integer 5",
+                counters + "16.1 integer 100", counters + "17.1 integer 40"))
+            {
+                PrinterDevice printer = Read(agent).PrinterDevice;
+
+                Counter copies = printer.CountersList.Single(c => c.Type == CounterType.Copier_Impression_Count);
+                Assert.Equal(25, copies.Color);
+                Assert.Equal(240, copies.Mono);
+                Assert.Equal(265, copies.Total);
+            }
+        }
+
+        [Fact]
+        public void RicohWithoutAFamilyIdIsReadByTheDefaultModel()
+        {
+            const string counters = ".1.3.6.1.4.1.367.3.2.1.2.19.5.1.";
+            using (PrinterAgent agent = new PrinterAgent("RICOH SP 5200S 1.00 / RICOH Network Printer C model",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"RICOH SP 5200S 1.00\"",
+                counters + "2.1 integer 10", counters + "9.1 integer 5100"))
+            {
+                PrinterDevice printer = Read(agent).PrinterDevice;
+
+                Assert.Equal(5100, printer.CountersList.Single(c => c.Type == CounterType.Total).Total);
+            }
+        }
+    }
+}
