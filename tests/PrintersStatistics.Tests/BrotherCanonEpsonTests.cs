@@ -1,10 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -15,21 +13,6 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class BrotherCanonEpsonTests
     {
-        static BrotherCanonEpsonTests()
-        {
-            // Traces go under the WorkFolder of the (file-kept) registry.
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
-        private static PrinterDevice Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data.PrinterDevice;
-        }
-
         [Fact]
         public void BrotherInkjetKeepsTheInkOfItsMaintenanceBlockAndNotTheWasteTank()
         {
@@ -38,7 +21,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Brother DCP-J105\"",
                 ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0 octet_str \"81 01 04 00 00 1F 40 85 01 04 00 00 0F A0 FF\""))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("DCP-J105", printer.Model);
                 Supply ink = printer.SuppliesList.Single();
@@ -57,7 +40,7 @@ namespace PrintersStatistics.Tests
                 secondary + "101 integer 5000",
                 secondary + "108 integer 3000"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Counter pages = printer.CountersList.First(c => c.Type == CounterType.Pages);
                 Assert.Equal(5000, pages.Total);
@@ -75,7 +58,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.1248.1.2.2.1.1.1.4.1 octet_str 0xFFFFFFFFFFFFFFFF10000100E8030000" +
                     "0000000000000000000000000000000037050200"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Counter total = printer.CountersList.Single(c => c.Type == CounterType.Total);
                 Assert.Equal(65552, total.Color);

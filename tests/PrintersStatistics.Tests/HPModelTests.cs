@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
@@ -13,21 +12,6 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class HPModelTests
     {
-        static HPModelTests()
-        {
-            // Traces go under the WorkFolder of the (file-kept) registry.
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
-        private static PrinterDevice Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data.PrinterDevice;
-        }
-
         [Fact]
         public void HPPageSizeCountersKeepTheA4Pages()
         {
@@ -40,7 +24,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.1.10.3.0 integer 0",
                 ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.3.0 integer 30000"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Counter a4 = printer.CountersList.Single(c => c.Type == CounterType.A4Pages);
                 Assert.Equal(30000, a4.Total);
@@ -73,7 +57,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 7000",
                 table + "1.3.0 integer 5000", table + "3.3.0 integer 1000", table + "10.3.0 integer 200"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(5000, printer.CountersList.Single(c => c.Type == CounterType.A4Pages).Total);
                 Assert.Equal(1000, printer.CountersList.Single(c => c.Type == CounterType.Duplex).Total);
@@ -95,7 +79,7 @@ namespace PrintersStatistics.Tests
             // No web server answers on the printer.
             using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT", walk))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(2500, printer.CountersList.Single(c => c.Type == CounterType.CopyBlackAndWhiteMediaSizeA4).Total);
             }
@@ -114,7 +98,7 @@ namespace PrintersStatistics.Tests
                     context.Response.Close();
                 }, null);
 
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(2500, printer.CountersList.Single(c => c.Type == CounterType.CopyBlackAndWhiteMediaSizeA4).Total);
             }

@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -19,24 +17,12 @@ namespace PrintersStatistics.Tests
         private const string SizeTotal = ".1.3.6.1.4.1.1347.42.2.1.1.1.6.1.";
         private const string SizeMono = ".1.3.6.1.4.1.1347.42.2.1.1.1.7.1.";
 
-        static JalrovikModelTests()
-        {
-            // Traces go under the WorkFolder of the (file-kept) registry.
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
         private static PrinterDevice Read(params string[] walk)
         {
             using (PrinterAgent agent = new PrinterAgent("JALROVIK Document Solutions Printing System", walk))
             {
                 // The Jalrovik reader starts from the model a stored device already has.
-                PrinterDevice device = agent.NewPrinterDevice();
-                device.Model = "";
-                DataInformation data = new DataInformation(device, new PrinterCustomFeatures(), false);
-                data.LoadCountersAndSupplies();
-                return data.PrinterDevice;
+                return agent.Read("").PrinterDevice;
             }
         }
 

@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -14,26 +12,10 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class KonicaLexmarkTests
     {
-        static KonicaLexmarkTests()
-        {
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
         // Konica function table: column 4 of a slot gives the function code, column 5 its count.
         private const string Functions = ".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.";
         // Konica counter table: row (colour mode) and column (1 copy, 2 print).
         private const string Pages = ".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.";
-
-        private static PrinterDevice Read(PrinterAgent agent)
-        {
-            PrinterDevice printerDevice = agent.NewPrinterDevice();
-            printerDevice.IpAddressResolved = agent.Address;
-            DataInformation data = new DataInformation(printerDevice, new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data.PrinterDevice;
-        }
 
         [Fact]
         public void KonicaMonoKeepsTheCountsOfItsFunctionTable()
@@ -45,7 +27,7 @@ namespace PrintersStatistics.Tests
                 Functions + "4.1.3 integer 516", Functions + "5.1.3 integer 40",
                 Functions + "4.1.4 integer 517", Functions + "5.1.4 integer 25"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(5000, printer.CountersList.Single(c => c.Type == CounterType.TOTAL_COPIED_PAGES).Total);
                 Assert.Equal(300, printer.CountersList.Single(c => c.Type == CounterType.TOTAL_SCAN_TO_FILE_PAGES).Total);
@@ -62,7 +44,7 @@ namespace PrintersStatistics.Tests
                 Pages + "1.1 integer 1000", Pages + "2.1 integer 200",
                 Pages + "3.1 integer 30", Pages + "4.1 integer 4"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(1234, printer.CountersList.Single(c => c.Type == CounterType.Copy).Total);
             }
@@ -75,7 +57,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Generic 22BW-3\"",
                 Pages + "1.2 integer 700", Pages + "2.2 integer 50"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(750, printer.CountersList.Single(c => c.Type == CounterType.CopyPages).Total);
             }
@@ -89,7 +71,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 9100",
                 ".1.3.6.1.4.1.641.2.1.5.1.0 integer 7"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(9100, printer.CountersList.Single(c => c.Type == CounterType.FeedCount).Total);
             }

@@ -1,10 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -14,21 +12,6 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class OkidataRicohTests
     {
-        static OkidataRicohTests()
-        {
-            // Traces go under the WorkFolder of the (file-kept) registry.
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
-        private static DataInformation Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data;
-        }
-
         [Fact]
         public void OkidataCopierImpressionTotalCountsBlackAndWhiteCopies()
         {
@@ -39,7 +22,7 @@ namespace PrintersStatistics.Tests
                 counters + "14.1 integer 10", counters + "15.1 integer 5",
                 counters + "16.1 integer 100", counters + "17.1 integer 40"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Counter copies = printer.CountersList.Single(c => c.Type == CounterType.Copier_Impression_Count);
                 Assert.Equal(25, copies.Color);
@@ -56,7 +39,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"RICOH SP 5200S 1.00\"",
                 counters + "2.1 integer 10", counters + "9.1 integer 5100"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(5100, printer.CountersList.Single(c => c.Type == CounterType.Total).Total);
             }

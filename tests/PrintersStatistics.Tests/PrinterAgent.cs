@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 
 namespace PrintersStatistics.Tests
 {
@@ -15,12 +16,23 @@ namespace PrintersStatistics.Tests
     /// 161, so the agent takes port 161 of a free loopback address (127.0.0.2 to 127.0.0.254);
     /// binding it needs root, as in CI.
     /// </summary>
-    public sealed class PrinterAgent : IDisposable
+    public sealed partial class PrinterAgent : IDisposable
     {
         private static readonly Random Pick = new Random();
 
         private readonly Process _process;
         private readonly string _folder;
+
+        static PrinterAgent()
+        {
+            SetUpSite();
+        }
+
+        /// <summary>
+        /// The printer tests point the registry and work folder at a folder of their own; the test
+        /// projects that link this file keep their own site and leave it out.
+        /// </summary>
+        static partial void SetUpSite();
 
         /// <param name="sysDescr">sysDescr.0, the text the maker is taken from.</param>
         /// <param name="walk">Lines "OID TYPE VALUE" (snmpd override syntax, e.g.
@@ -82,6 +94,21 @@ namespace PrintersStatistics.Tests
             printerDevice.SnmpEntry.Timeout = 1000;
             printerDevice.SnmpEntry.Retries = 1;
             return printerDevice;
+        }
+
+        /// <summary>
+        /// Reads this printer the way the monitor does: DataInformation identifies it (maker, model
+        /// class, flags) and loads its counters and supplies.
+        /// </summary>
+        /// <param name="storedModel">The model the stored device already has (none by default).</param>
+        public DataInformation Read(string storedModel = null)
+        {
+            PrinterDevice printerDevice = NewPrinterDevice();
+            printerDevice.IpAddressResolved = Address;
+            printerDevice.Model = storedModel;
+            DataInformation data = new DataInformation(printerDevice, new PrinterCustomFeatures(), false);
+            data.LoadCountersAndSupplies();
+            return data;
         }
 
         private static string FreeLoopbackAddress()

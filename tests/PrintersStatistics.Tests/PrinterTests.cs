@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
@@ -16,14 +15,6 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class PrinterTests
     {
-        static PrinterTests()
-        {
-            // Traces go under the WorkFolder of the (file-kept) registry.
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
         // Printer MIB rows of one black toner: description, colorant, capacity, unit, type, level.
         private static string[] BlackToner(string description, int maxCapacity, int unit, int level)
         {
@@ -37,13 +28,6 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.43.11.1.1.5.1.1 integer 3",
                 ".1.3.6.1.2.1.43.11.1.1.9.1.1 integer " + level,
             };
-        }
-
-        private static DataInformation Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data;
         }
 
         [Fact]
@@ -60,7 +44,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.2.22.0 counter 1200",
             }.Concat(BlackToner("Black Cartridge HP CE390X", 24000, 7, 12000)).ToArray()))
             {
-                DataInformation data = Read(agent);
+                DataInformation data = agent.Read();
                 PrinterDevice printer = data.PrinterDevice;
 
                 Assert.Equal("HP", printer.Manufacturer);
@@ -93,7 +77,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.641.6.3.3.1.7.1.1 octet_str \"MSNGM.074.025\"",
             }.Concat(BlackToner("Black Cartridge", 3000, 7, 750)).ToArray()))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("Lexmark", printer.Manufacturer);
                 Assert.Equal("MS321dn", printer.Model);
@@ -125,7 +109,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.367.3.2.1.2.24.1.1.5.1 integer 70",
             }))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("RICOH", printer.Manufacturer);
                 Assert.Equal("MP C3004", printer.Model);
@@ -150,7 +134,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.1248.1.2.2.6.1.1.4.1.8 integer 340",
             }))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("Epson", printer.Manufacturer);
                 Assert.Equal("WF-C5890", printer.Model);
@@ -174,7 +158,7 @@ namespace PrintersStatistics.Tests
                 jobs + "1.4.61 counter 4000", jobs + "1.4.63 counter 1000",
             }))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("MX-3561N", printer.Model);
                 Counter pages = printer.CountersList.Single(c => c.Type == CounterType.CounterPages);
@@ -193,7 +177,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 15000",
             }.Concat(BlackToner("Black Toner", 100, 19, 60)).ToArray()))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("Dell", printer.Manufacturer);
                 Assert.Equal("2335dn", printer.Model);
@@ -257,7 +241,7 @@ namespace PrintersStatistics.Tests
                     context.Response.Close();
                 }, null);
 
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("SCX-5835_5935", printer.Model);
                 Assert.Equal(5200, printer.CountersList.Single(c => c.Type == CounterType.TotalImpressons).Mono);
@@ -275,7 +259,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.207.1.3 integer 12000",
                 ".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.207.1.4 integer 12000"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("e-STUDIO2518A", printer.Model);
                 Assert.Equal(31000, printer.CountersList.Single(c => c.Type == CounterType.TotalBWPages).Total);
@@ -292,13 +276,24 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.4.1.367.3.2.1.2.1.4.0 octet_str \"K8251234567\"",
                 counters + "2.1 integer 10", counters + "9.1 integer 6400"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("IS 2215", printer.Model);
                 Assert.Equal("K8251234567", printer.SerialNumber);
                 Assert.True(printer.IsCopier);
                 Assert.Equal(6400, printer.CountersList.Single(c => c.Type == CounterType.Total).Total);
             }
+        }
+    }
+
+    public sealed partial class PrinterAgent
+    {
+        // Traces go under the WorkFolder of the (file-kept) registry.
+        static partial void SetUpSite()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "printers-statistics-tests");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", System.IO.Path.Combine(root, "registry"));
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -13,20 +11,6 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class SamsungSharpToshibaOceTests
     {
-        static SamsungSharpToshibaOceTests()
-        {
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
-        private static DataInformation Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data;
-        }
-
         [Fact]
         public void PrinterWithOnlyASimplexMediaPathIsNotDuplex()
         {
@@ -34,7 +18,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Dell 2335dn MFP\"",
                 ".1.3.6.1.2.1.43.13.4.1.9.1.1 integer 5"))
             {
-                Assert.False(Read(agent).PrinterDevice.IsDuplex);
+                Assert.False(agent.Read().PrinterDevice.IsDuplex);
             }
         }
 
@@ -47,7 +31,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.43.11.1.1.8.1.7 integer 100",
                 ".1.3.6.1.2.1.43.11.1.1.9.1.7 integer 40"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("MX-5071", printer.Model);
                 Assert.Equal(40, printer.SuppliesList.Single(s => s.Description == "Cyan Toner" && s.ColorantValue == "cyan").StatusRemain);
@@ -61,7 +45,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Oce VarioPrint 110\"",
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 4200"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("Oce", printer.Manufacturer);
                 Assert.Contains("VarioPrint 110", printer.Model);
@@ -76,7 +60,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 10000",
                 ".1.3.6.1.2.1.43.10.2.1.3.1.1 integer 16"))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(3048, printer.CountersList.Single(c => c.Type == CounterType.Impressions).Total);
             }
@@ -90,7 +74,7 @@ namespace PrintersStatistics.Tests
                 using (PrinterAgent agent = new PrinterAgent("Samsung " + model + " Series; V4.00.01.18",
                     ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 7000"))
                 {
-                    PrinterDevice printer = Read(agent).PrinterDevice;
+                    PrinterDevice printer = agent.Read().PrinterDevice;
 
                     Assert.Equal(model, printer.Model);
                     Assert.Equal(7000, printer.CountersList.Single(c => c.Type == CounterType.TotalPages).Total);

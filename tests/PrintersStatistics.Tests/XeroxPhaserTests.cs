@@ -1,10 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -15,25 +13,11 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class XeroxPhaserTests
     {
-        static XeroxPhaserTests()
-        {
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
         // Printer MIB supply columns, completed with ".<row> TYPE VALUE".
         private const string Description = ".1.3.6.1.2.1.43.11.1.1.6.1.";
         private const string Type = ".1.3.6.1.2.1.43.11.1.1.5.1.";
         private const string Unit = ".1.3.6.1.2.1.43.11.1.1.7.1.";
         private const string Level = ".1.3.6.1.2.1.43.11.1.1.9.1.";
-
-        private static PrinterDevice Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data.PrinterDevice;
-        }
 
         [Fact]
         public void ColorQube8570dnReportsItsLifetimeCountAsTheGeneralMeter()
@@ -42,7 +26,7 @@ namespace PrintersStatistics.Tests
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Xerox ColorQube 8570DN\"",
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 45000"))
             {
-                PrinterDevice printer = Read(agent);
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("ColorQube 8570DN", printer.Model);
                 Assert.Equal(45000, printer.CountersList.Single(c => c.Type == CounterType.General).Total);
@@ -58,7 +42,7 @@ namespace PrintersStatistics.Tests
                 Description + "1 octet_str \"Black Toner Cartridge\"",
                 Type + "1 integer 3", Unit + "1 integer 19", Level + "1 integer 40"))
             {
-                Supply toner = Read(agent).SuppliesList.Single();
+                Supply toner = agent.Read().PrinterDevice.SuppliesList.Single();
 
                 Assert.Equal("Black Toner Cartridge", toner.Description);
                 Assert.Equal(40, toner.Level);
@@ -73,7 +57,7 @@ namespace PrintersStatistics.Tests
                 Description + "1 octet_str \"Imaging Drum\"",
                 Type + "1 integer 9", Unit + "1 integer 7", Level + "1 integer 20000"))
             {
-                Supply drum = Read(agent).SuppliesList.Single();
+                Supply drum = agent.Read().PrinterDevice.SuppliesList.Single();
 
                 Assert.Equal(SupplyType.Opc, drum.Type);
                 Assert.Equal(7, drum.Unit);
@@ -88,7 +72,7 @@ namespace PrintersStatistics.Tests
                 Description + "1 octet_str \"Fuser Assembly 110 V, P/N 008R13063 (fuser)\"",
                 Description + "2 octet_str \"Black Toner Cartridge, P/N 006R01509\""))
             {
-                Supply toner = Read(agent).SuppliesList.Single(s => s.ClientControlID == "2");
+                Supply toner = agent.Read().PrinterDevice.SuppliesList.Single(s => s.ClientControlID == "2");
 
                 Assert.Equal("006R01509", toner.PartNumber);
                 Assert.Equal("Black Toner Cartridge (006R01509)", toner.Description);

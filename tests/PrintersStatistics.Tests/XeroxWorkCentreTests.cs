@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Supplies;
-using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -13,14 +11,6 @@ namespace PrintersStatistics.Tests
     /// </summary>
     public class XeroxWorkCentreTests
     {
-        static XeroxWorkCentreTests()
-        {
-            // Traces go under the WorkFolder of the (file-kept) registry.
-            string root = Path.Combine(Path.GetTempPath(), "printers-statistics-tests");
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\JalvaTec").SetValue("WorkFolder", root);
-        }
-
         // Printer MIB rows of one supply at the given row: description, colorant, capacity, unit,
         // type, level.
         private static string[] SupplyRow(int row, string description, int type, int maxCapacity, int level)
@@ -36,13 +26,6 @@ namespace PrintersStatistics.Tests
             };
         }
 
-        private static DataInformation Read(PrinterAgent agent)
-        {
-            DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
-            data.LoadCountersAndSupplies();
-            return data;
-        }
-
         [Fact]
         public void WorkCentre3550ParsesTheSuppliesAfterA110VoltFuser()
         {
@@ -54,7 +37,7 @@ namespace PrintersStatistics.Tests
             }.Concat(SupplyRow(1, "Fuser, P/N 126K24993 (110 V)", 15, 100000, 50000))
              .Concat(SupplyRow(2, "Black Toner, P/N 106R01218", 3, 8000, 4000)).ToArray()))
             {
-                PrinterDevice printer = Read(agent).PrinterDevice;
+                PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal("WorkCentre 3550", printer.Model);
                 Assert.Equal("126K24993", printer.SuppliesList[0].PartNumber);
