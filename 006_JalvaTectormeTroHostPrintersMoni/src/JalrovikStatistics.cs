@@ -624,23 +624,23 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // below.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
 
-            // For a mono device, Mono starts equal to Total before the per-function counters are
-            // added. This nearly doubles it, so the else branch below sets Mono to 0.
+            // For a mono device, Mono equals Total and the per-function counters are not added.
             if (_printerDevice.IsColor == false)
             {
                 counter.Mono = counter.Total;
             }
 
-            // Adds the mono counts of the per-function table, entries 1 through 9.
+            // A colour device adds the mono counts of the per-function table, entries 1 through 9.
+            else
             for (Int32 i = 1; i <= 9; i++)
             {
                 counter.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + i.ToString(), _printerDevice);
             }
 
-            // Color is Total minus Mono only when Total is larger. For example, Total 1000 and
+            // Color is Total minus Mono unless Mono is larger. For example, Total 1000 and
             // Mono 700 give Color 300. Otherwise Mono is set to 0 and Color keeps the value it had
             // on construction.
-            if (counter.Total > counter.Mono)
+            if (counter.Total >= counter.Mono)
             {
                 counter.Color = counter.Total - counter.Mono;
             }
@@ -688,8 +688,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
 
             counter.Total = counter.Mono + counter.Color;
-            // This region reports the full sum as Mono, overwriting the mono reading read above.
-            counter.Mono = counter.Total;
 
             AddCounter(_printerDevice, counter);
             #endregion

@@ -484,16 +484,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // The printer engine is always read at index 1. Copy, fax and scan use the
                     // indexes that GetSubUnit discovered.
                     hwUnit = "1";
-                    // GetSubUnit returns "0" for any sub-unit it did not find, so these checks
-                    // never see null or empty for it. Copy, Fax and the rest then hold "0" and not
-                    // an empty string.
-                    if (SubUnit[0] != null && SubUnit[0].Length > 0)
+                    // GetSubUnit returns "0" for any sub-unit it did not find. Fax and the rest
+                    // then hold "0"; Copy and Scan treat "0" as not found.
+                    if (SubUnit[0] != null && SubUnit[0].Length > 0 && SubUnit[0] != "0")
                         Copy = SubUnit[0];
                     if (SubUnit[1] != null && SubUnit[1].Length > 0)
                         Fax = SubUnit[1];
                     if (SubUnit[2] != null && SubUnit[2].Length > 0)
                         FaxInternet = SubUnit[2];
-                    if (SubUnit[3] != null && SubUnit[3].Length > 0)
+                    if (SubUnit[3] != null && SubUnit[3].Length > 0 && SubUnit[3] != "0")
                         Scan = SubUnit[3];
                     if (SubUnit[4] != null && SubUnit[4].Length > 0)
                         FaxOther = SubUnit[4];
@@ -832,9 +831,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             //InkLevel
             string prtAlertDescription = ".1.3.6.1.2.1.43.11.1.1.6.1";
-            // The MaxCapacity, Level, Type, Unit and Colorant prefixes end in "." and take the
-            // supply index taken from the description walk; prtAlertDescription has no trailing
-            // '.' because GetNext replaces it.
+            // The MaxCapacity, Level, Type and Unit prefixes end in "." and take the supply index
+            // taken from the description walk, the Colorant prefix the supply's colorant index;
+            // prtAlertDescription has no trailing '.' because GetNext replaces it.
             string prtMarkerSuppliesMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             string prtMarkerSuppliesLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
             string prtMarkerSuppliesType = ".1.3.6.1.2.1.43.11.1.1.5.1.";
@@ -862,7 +861,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         int OIDIndex = Convert.ToInt32(prtAlertDescription.Substring(prtAlertDescription.LastIndexOf(".") + 1));
                         supply.ClientControlID = OIDIndex.ToString();
                         supply.Type = (SupplyType)SnmpHelper.GetResponseInt32((prtMarkerSuppliesType + OIDIndex.ToString()), _printerDevice);
-                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse((strColorant + OIDIndex.ToString()), _printerDevice).ToString());
+                        supply.ColorantIndex = SnmpHelper.GetResponseInt32((".1.3.6.1.2.1.43.11.1.1.3.1." + OIDIndex.ToString()), _printerDevice);
+                        supply.ColorantValue = GetColorantValue(SnmpHelper.GetResponse((strColorant + supply.ColorantIndex.ToString()), _printerDevice).ToString());
                         supply.Level = SnmpHelper.GetResponseInt32((prtMarkerSuppliesLevel + OIDIndex.ToString()), _printerDevice);
                         supply.Unit = SnmpHelper.GetResponseInt32((prtMarkerSuppliesSupplyUnit + OIDIndex.ToString()), _printerDevice);
                         supply.MaxCapacity = SnmpHelper.GetResponseInt32((prtMarkerSuppliesMaxCapacity + OIDIndex.ToString()), _printerDevice);
@@ -975,9 +975,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 supply.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                I = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                I = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 L = supply.Description.Length - I;
-                                supply.Description = supply.Description.Substring(I, L).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(I, L).Trim();
                             }
                         }
                     }
@@ -1027,6 +1027,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             else
                             {
                                 L = (supply.Description.IndexOf("(") - I);
+                                supply.PartNumber = supply.Description.Substring(I, L).Trim();
                             }
                         }
                     }
@@ -1038,13 +1039,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     else if (supply.Description.ToLower().IndexOf("reorder numbers") > -1)
                     {
                         // For "(standard capacity)" the part number is the word between the last
-                        // space and the last comma. Otherwise it is the text from the last comma,
-                        // whose comma is removed below.
+                        // space and the last comma. Otherwise it is the text after the last comma.
                         if (supply.Description.ToLower().IndexOf("(standard capacity)") > -1)
                         {
                             supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(" "), supply.Description.LastIndexOf(",") - supply.Description.LastIndexOf(" ")).Trim().Replace(",", "");
                         }
-                        else supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(","));
+                        else supply.PartNumber = supply.Description.Substring(supply.Description.LastIndexOf(",") + 1).Trim();
 
                         supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + "(" + supply.PartNumber + ")";
                     }

@@ -19,19 +19,20 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             var printerDevice = _printerDevice;
 
-            // On a device not flagged as colour, mono starts from the ADF total. The mono columns
-            // of tray rows 1 to 9 are then added to it.
+            // On a device not flagged as colour, mono is the ADF total. Otherwise the mono columns
+            // of tray rows 1 to 9 are added up.
             var c = new Counter(CounterType.Adf);
             c.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             if (!_printerDevice.IsColor)
                 c.Mono = c.Total;
+            else
             for (var y = 1; y <= 9; y++)
                 c.Mono += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.2.1.1.1.7.1." + y, _printerDevice);
 
             // Colour is whatever the total exceeds the summed mono by. For example, total 500 with
-            // mono 450 gives colour 50. When mono reaches or passes the total, mono is reset to 0
+            // mono 450 gives colour 50. When mono passes the total, mono is reset to 0
             // and colour stays at its default.
-            if (c.Total > c.Mono)
+            if (c.Total >= c.Mono)
                 c.Color = c.Total - c.Mono;
             else
                 c.Mono = 0;
@@ -47,14 +48,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             c.Total = c.Mono;
             Statistic.AddCounter(printerDevice, c);
 
-            // The total is mono plus colour indexes 3 and 2. Mono is then overwritten with that
-            // total, so the mono field holds every printed page, colour included.
+            // The total is mono plus colour indexes 3 and 2.
             c = new Counter(CounterType.PagesPrinted);
             c.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.1", _printerDevice);
             c.Color = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.3", _printerDevice);
             c.Color += SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.2", _printerDevice);
             c.Total = c.Mono + c.Color;
-            c.Mono = c.Total;
             Statistic.AddCounter(printerDevice, c);
 
             c = new Counter(CounterType.Sheet);

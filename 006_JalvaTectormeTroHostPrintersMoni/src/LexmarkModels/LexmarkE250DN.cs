@@ -57,6 +57,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // page that gets parsed. The language detected from the first page decides which
                 // parser reads this one, so the two responses must be in the same language.
                 HttpInspector inspectorCR = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
+                inspectorCR.Cookies = new System.Net.Cookie[] { new System.Net.Cookie("lexlang", "16") };
                 html = inspectorCR.RequestHTML();
 
                 // Unknown has already thrown above, so this default is reached only for Language
@@ -164,12 +165,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 // This block reads the Fax section and fills FaxPageTotal. Its mono label is
-                // matched exactly, with no wildcard stem.
+                // matched by the stem before the accented letter.
                 index = html_part.IndexOf("<b>Fax</b></p></td><td><p>");
                 end = html_part.IndexOf("Total</p></td><td><p>", index) + 60;
                 string str_copy = html_part.Substring(index, end - index);
 
-                index = str_copy.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                index = str_copy.IndexOf("Monocrom") + "Monocromatica</p></td><td><p>".Length;
                 end = str_copy.IndexOf("</p></td>", index);
                 string totalMono = str_copy.Substring(index, end - index).Replace(" ", "").Replace(">", "");
 
@@ -952,7 +953,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             List<Counter> counterList = new List<Counter>();
             // The parse needs this header. If it is missing, the method throws out of
             // LoadCountersList.
-            int index = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            int index = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             int end = html.ToLower().IndexOf("</table>", index);
 
             string html_part = html.Substring(index, end - index);

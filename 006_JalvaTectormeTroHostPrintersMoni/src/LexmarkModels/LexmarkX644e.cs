@@ -35,7 +35,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The first request sends only the language cookie and no credentials. Its page is
             // used just to detect the language. The counters are parsed from the second,
-            // authenticated request, which sends no cookie.
+            // authenticated request, which sends the same cookie.
             HttpInspector linspector = new HttpInspector(_urlDeviceStatistics, new Cookie[] { new Cookie("lexlang", "16") });
             linspector.Cookies = new Cookie[] { new Cookie("lexlang", "16") };
             string html = linspector.RequestHTML();
@@ -47,6 +47,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // This second request replaces the first page, so the language must already have been
             // decided from the first response.
             linspector = new HttpInspector(_urlDeviceStatistics, _printerDevice.HttpCredential.UserName, _printerDevice.HttpCredential.Password);
+            linspector.Cookies = new Cookie[] { new Cookie("lexlang", "16") };
             html = linspector.RequestHTML();
 
             switch (language) {
@@ -145,11 +146,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 end = htmlParsed.IndexOf("Total</p></td><td><p>", begin) + 60;
                 string fax = htmlParsed.Substring(begin, end - begin);
 
-                // This label is searched in full with the accented letter missing. If the page
-                // spells it differently, IndexOf returns -1 and begin becomes the label length
-                // minus one. The Substring calls then read the wrong cells, or Convert throws and
-                // the fax counter is skipped.
-                begin = fax.IndexOf("Monocromtica</p></td><td><p>") + "Monocromtica</p></td><td><p>".Length;
+                // As in the print section, only the prefix "Monocrom" is searched, and the skip
+                // adds the length of the full 29-character label.
+                begin = fax.IndexOf("Monocrom") + "Monocrom?tica</p></td><td><p>".Length;
                 end = fax.IndexOf("</p></td>", begin);
                 string mono = fax.Substring(begin, end - begin).Replace(" ", "").Replace(">", "");
 
@@ -729,14 +728,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         }
 
         /// <summary>
-        /// This has the same structure as the English parser, with Spanish labels. "Cmputo" is
-        /// matched exactly as written, without the accented letter. A missing header throws up to
-        /// the caller.
+        /// This has the same structure as the English parser, with Spanish labels. The header is
+        /// matched from "mputo", after the accented letter. A missing header throws up to the
+        /// caller.
         /// </summary>
         private List<Counter> GetCountersListHtmlParserInEspanol(string html) {
             List<Counter> counters = new List<Counter>();
             
-            int begin = html.IndexOf("<b>Cmputo de caras del papel</b></p></td><td><p>");
+            int begin = html.IndexOf("mputo de caras del papel</b></p></td><td><p>");
             int end = html.ToLower().IndexOf("</table>", begin);
             string htmlParsed = html.Substring(begin, end - begin);
 

@@ -93,10 +93,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 else
                 {
-                    // The colorant name is read through GetResponseInt32 and turned into text. The
-                    // switch below compares it to colour names, so the scrape only runs for a row
-                    // if that text equals one.
-                    _supply.ColorantValue = SnmpHelper.GetResponseInt32(snmpOidColorantValue + _supply.ColorantIndex.ToString(), _printerDevice).ToString();
+                    // The colorant name is read as text. The switch below compares it to colour
+                    // names, so the scrape only runs for a row if that text equals one.
+                    _supply.ColorantValue = SnmpHelper.GetResponse(snmpOidColorantValue + _supply.ColorantIndex.ToString(), _printerDevice).ToString();
                 }
             }
 
@@ -172,9 +171,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             // the load.
                             indexOf = substring_PartNumber_Cyan.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Cyan.Substring(i, indexOf - i);
-                            // Only the exact cut text "Unidenti" is blanked. Other placeholder
-                            // spellings are kept as the part number.
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -195,7 +192,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Magenta.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Magenta.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 
@@ -243,7 +240,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             i += "<td class=\"valueFont\">".Length;
                             indexOf = substring_PartNumber_Black.IndexOf("</td>", i, 24);
                             substring = substring_PartNumber_Black.Substring(i, indexOf - i);
-                            if (substring == "Unidenti")
+                            if (substring.StartsWith("Unidenti", StringComparison.Ordinal))
                                 substring = "";
                             _supply.PartNumber = substring;
 

@@ -169,10 +169,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 PNTam = item.Description.LastIndexOf("(");
                                 item.PartNumber = item.Description.Substring(NumPos, PNTam - NumPos).Trim();
                                 item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
-                                // This return leaves LoadSuppliesList entirely. The remaining
-                                // items are not normalized, and none of the capacity or status
-                                // steps below run for them.
-                                return;
                             }
                             PNTam = item.Description.IndexOf("(") - NumPos;
                         }
@@ -195,14 +191,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 {
                                     if (item.Description.ToLower().IndexOf("genuine xerox") > -1)
                                     {
-                                        // The match is made on a lowercased copy, but the position
-                                        // is searched with a case-sensitive IndexOf on the
-                                        // original text. A description that is not lowercase gives
-                                        // -1 here.
-                                        NumPos = item.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                        // The match and the position are both found on a
+                                        // lowercased copy.
+                                        NumPos = item.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                         PNTam = item.Description.Length - NumPos;
 
-                                        item.Description = item.Description.Substring(NumPos, PNTam).Trim() + " (" + item.PartNumber + ")";
+                                        item.Description = item.Description.Substring(NumPos, PNTam).Trim();
                                     }
                                 }
                             }
@@ -241,9 +235,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 }
                                 else
                                 {
-                                    // Same part-number parsing as the "p/n" branch, but the "110
-                                    // V" case uses continue, so only the current item's text edits
-                                    // are skipped.
+                                    // Same part-number parsing as the "p/n" branch.
                                     if (item.Description.ToLower().IndexOf(", pn") > -1)
                                     {
                                         int NumPos = item.Description.LastIndexOf(" ");
@@ -263,11 +255,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                                 PNTam = item.Description.LastIndexOf("(");
                                                 item.PartNumber = item.Description.Substring(NumPos, PNTam - NumPos).Trim();
                                                 item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
-                                                continue;
                                             }
-                                            // In this branch only PNTam is set, and PartNumber is
-                                            // not assigned.
+                                            // The part number runs from the last space up to the
+                                            // first "(".
                                             PNTam = item.Description.IndexOf("(") - NumPos;
+                                            if (item.PartNumber.Length == 0)
+                                            {
+                                                item.PartNumber = item.Description.Substring(NumPos, PNTam).Trim();
+                                                item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + " (" + item.PartNumber + ")";
+                                            }
                                         }
                                     }
                                     else
@@ -295,7 +291,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                                     item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(" "), item.Description.LastIndexOf(",") - item.Description.LastIndexOf(" ")).Trim().Replace(",","");
                                                 }
                                                 else
-                                                    item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(","));
+                                                    item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",") + 1).Trim();
 
                                                 item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";
 
@@ -517,8 +513,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             string lexhrDesc = "1.3.6.1.2.1.25.3.2.1.3";    // OID Separator Brief
 
-            // GetSubUnit fills every slot with "0" when no match is found. The Length > 0 tests
-            // below are therefore true for unmatched slots too, and those slots query row "0".
+            // GetSubUnit fills every slot with "0" when no match is found. The copy and scanner
+            // slots treat "0" as not found; the others query row "0".
             lexSubUnit = this.GetSubUnit(lexhrDesc);        // Separete Fiscal / Non Fiscal
 
             #region Determine Fiscal Brief
@@ -527,7 +523,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 lexUnicBriefFiscalNumber = "1";
-                if (lexSubUnit[0] != null && lexSubUnit[0].Length > 0) // Copia Fiscal
+                if (lexSubUnit[0] != null && lexSubUnit[0].Length > 0 && lexSubUnit[0] != "0") // Copia Fiscal
                 {
                     lexCopyFiscal = lexSubUnit[0];
                 }
@@ -539,7 +535,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     lexFaxExternal = lexSubUnit[2];
                 }
-                if (lexSubUnit[3] != null && lexSubUnit[3].Length > 0) // Scanner
+                if (lexSubUnit[3] != null && lexSubUnit[3].Length > 0 && lexSubUnit[3] != "0") // Scanner
                 {
                     lexScanner = lexSubUnit[3];
                 }

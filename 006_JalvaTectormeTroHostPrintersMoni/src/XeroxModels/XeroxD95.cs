@@ -62,7 +62,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         int id = Convert.ToInt32(description_OID.Substring(description_OID.LastIndexOf(".") + 1));
                         s.ClientControlID = id.ToString();
                         s.Type = (SupplyType)SnmpHelper.GetResponseInt32(type_OID + id.ToString(), _printerDevice);
-                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(color_OID + id.ToString(), _printerDevice).ToString());
+                        s.ColorantIndex = SnmpHelper.GetResponseInt32(".1.3.6.1.2.1.43.11.1.1.3.1." + id.ToString(), _printerDevice);
+                        s.ColorantValue = GetColorantValue(SnmpHelper.GetResponse(color_OID + s.ColorantIndex.ToString(), _printerDevice).ToString());
                         s.Level = SnmpHelper.GetResponseInt32(level_OID + id.ToString(), _printerDevice);
                         s.Unit = SnmpHelper.GetResponseInt32(unit_OID + id.ToString(), _printerDevice);
                         s.MaxCapacity = SnmpHelper.GetResponseInt32(maxCapacity_OID + id.ToString(), _printerDevice);
@@ -140,9 +141,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         {
                             s.PartNumber = s.Description.Substring(iStart, iDescMax).Trim();
                             s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
-                            // The "genuine xerox" check runs on the rebuilt description in
-                            // lowercase, but IndexOf on the original case is used to find where
-                            // the text starts.
+                            // The "genuine xerox" check and the search for where the text
+                            // starts both run on the rebuilt description in lowercase.
                             if (s.Description.ToLower().IndexOf("108r00723") == -1 &&
                                 s.Description.ToLower().IndexOf("108r00724") == -1 &&
                                 s.Description.ToLower().IndexOf("108r00725") == -1 &&
@@ -151,11 +151,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 s.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                iStart = s.Description.IndexOf("genuine xerox") + 14;
+                                iStart = s.Description.ToLower().IndexOf("genuine xerox") + 14;
                                 iDescMax =
                                     s.Description.Length - iStart;
-                                s.Description = s.Description.Substring(iStart, iDescMax).Trim()
-                                    + " (" + s.PartNumber + ")";
+                                s.Description = s.Description.Substring(iStart, iDescMax).Trim();
                             }
                         }
                     }
@@ -214,7 +213,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(","));
+                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(",") + 1).Trim();
                         }
                         s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + "(" + s.PartNumber + ")";
                     }

@@ -154,9 +154,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iniLent = s.Description.LastIndexOf("(");
                                 s.PartNumber = s.Description.Substring(iniIndex, iniLent - iniIndex).Trim();
                                 s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
-                                // This returns from the whole method, so supplies after this one
-                                // get no part-number, capacity or status processing.
-                                return;
+                                // This moves on to the next supply and skips the capacity and
+                                // status step for this one.
+                                continue;
                             }
                             iniLent = s.Description.IndexOf("(") - iniIndex;
                         }
@@ -175,12 +175,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 s.Description.ToLower().IndexOf("109r00754") == -1 &&
                                 s.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                // The search is case-sensitive, so a description only with
-                                // "Genuine Xerox" gives -1 here and the index becomes a small
-                                // offset from the start.
-                                iniIndex = s.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                // The search ignores case.
+                                iniIndex = s.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 iniLent = s.Description.Length - iniIndex;
-                                s.Description = s.Description.Substring(iniIndex, iniLent).Trim() + " (" + s.PartNumber + ")";
+                                s.Description = s.Description.Substring(iniIndex, iniLent).Trim();
                             }
                         }
                     }
@@ -225,12 +223,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iniLent = s.Description.LastIndexOf("(");
                                 s.PartNumber = s.Description.Substring(iniIndex, iniLent - iniIndex).Trim();
                                 s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
-                                // Unlike the "p/n" branch, this moves on to the next supply and
+                                // Like the "p/n" branch, this moves on to the next supply and
                                 // skips the capacity and status step for this one.
                                 continue;
                             }
-                            // This branch only computes an index and assigns no part number.
+                            // The part number is the text between the last space and "(".
                             iniLent = s.Description.IndexOf("(") - iniIndex;
+                            s.PartNumber = s.Description.Substring(iniIndex, iniLent).Trim();
+                            s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + " (" + s.PartNumber + ")";
                         }
                     }
                     else if (s.Description.ToLower().IndexOf("reorder number") > -1 && s.Description.ToLower().IndexOf("reorder numbers") == -1)
@@ -249,7 +249,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(","));
+                            s.PartNumber = s.Description.Substring(s.Description.LastIndexOf(",") + 1).Trim();
                         }
                         //Description: Xerox DocuTech 8100 Copier Charge Brush with Foil Backing (Standard Capacity), Reorder Numbers 5x,098S89845 and 1x,043E49380
                         s.Description = s.Description.Substring(0, s.Description.IndexOf(",")) + "(" + s.PartNumber + ")";

@@ -157,7 +157,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 tamanhoPN = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(inicioPN, tamanhoPN - inicioPN).Trim(); //113r00736
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                continue;
                             }
 
                             tamanhoPN = supply.Description.IndexOf("(") - inicioPN;
@@ -181,10 +180,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 && supply.Description.ToLower().IndexOf("109r00754") == -1
                                 && supply.Description.ToLower().IndexOf("genuine xerox") > -1)
                             {
-                                inicioPN = supply.Description.IndexOf("genuine xerox") + "genuine xerox".Length + 1;
+                                inicioPN = supply.Description.ToLower().IndexOf("genuine xerox") + "genuine xerox".Length + 1;
                                 tamanhoPN = supply.Description.Length - inicioPN;
 
-                                supply.Description = supply.Description.Substring(inicioPN, tamanhoPN).Trim() + " (" + supply.PartNumber + ")";
+                                supply.Description = supply.Description.Substring(inicioPN, tamanhoPN).Trim();
                             }
                         }
                     }
@@ -234,9 +233,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 tamanhoPN = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(inicioPN, tamanhoPN - inicioPN).Trim(); //113r00736
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                continue;
                             }
                             tamanhoPN = supply.Description.IndexOf("(") - inicioPN;
+                        }
+
+                        if (supply.PartNumber.Length == 0)
+                        {
+                            string stringPN = supply.Description.Substring(inicioPN, tamanhoPN).Trim();
+                            supply.PartNumber = stringPN;
+                            supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
                         }
                     }
                     #endregion
