@@ -1084,11 +1084,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // Levels are read last, because ReadLevel matches against the descriptions filled in
             // above.
-            string family = SnmpHelper.GetResponse(OIDRicohFamily, _printerDevice).ToString();
-            if (family.StartsWith("."))
-                family = family.Substring(1);
-            ReadLevel(_printerDevice.SuppliesList, family);
+            ReadLevel(_printerDevice.SuppliesList, GetRicohFamily());
             #endregion
+        }
+
+        /// <summary>
+        /// The family identifier without the leading dot the agent may return, as the ReadLevel
+        /// switches compare it.
+        /// </summary>
+        protected string GetRicohFamily()
+        {
+            return SnmpHelper.GetResponse(OIDRicohFamily, _printerDevice).ToString().TrimStart('.');
         }
 
         /// <summary>

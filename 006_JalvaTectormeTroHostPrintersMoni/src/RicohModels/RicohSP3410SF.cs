@@ -325,7 +325,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             }
             // Levels must be read after Type and Unit are set, because the model-specific setters
             // work on the completed list.
-            this.ReadLevel(this._printerDevice.SuppliesList, SnmpHelper.GetResponse(".1.3.6.1.4.1.367.3.2.1.1.1.5.0", this._printerDevice).ToString().TrimStart('.'));
+            this.ReadLevel(this._printerDevice.SuppliesList, this.GetRicohFamily());
 
         }
 
