@@ -519,6 +519,11 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
                     throw new ArgumentException("Timeout field value needs to be a number.");
                 }
             }
+            int parsedTimeout;
+            if (!int.TryParse(timeout, out parsedTimeout))
+            {
+                throw new ArgumentException("Timeout field value needs to be a number.");
+            }
         }
 
         private void ValidateSearchFields()
@@ -526,6 +531,13 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper.Administration
             if (string.IsNullOrWhiteSpace(txtFilter.Text))
             {
                 throw new ArgumentException("You must specify a filter.");
+            }
+            int parsedValue;
+            if (!int.TryParse(txtPageSize.Text, out parsedValue) ||
+                !int.TryParse(txtSearchTimeout.Text, out parsedValue) ||
+                !int.TryParse(txtSizeLimit.Text, out parsedValue))
+            {
+                throw new ArgumentException("Page size, search timeout and size limit need to be numbers.");
             }
         }
 
