@@ -123,7 +123,14 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 if (_mailService.ScanFlowMailNotificationEnabled)
                 {
                     var emailBody = string.Format(ResourceHelper.GetString("ScanFlowEmailErrorMailNotification"), scanFlowBatch.ScanFlow.Name, ex.Message);
-                    _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, emailBody, mailServerSettings, scanFlowBatch.EmailToSend);
+                    try
+                    {
+                        _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, emailBody, mailServerSettings, scanFlowBatch.EmailToSend);
+                    }
+                    catch (Exception notificationEx)
+                    {
+                        _logger.Error(string.Format("Falha ao enviar notificação de erro do fluxo {0} por e-mail: {1}", scanFlowBatch.ScanFlow.Name, notificationEx));
+                    }
                 }
 
                 scanFlowBatch.Status = ScanFlowBatchStatus.Failure;

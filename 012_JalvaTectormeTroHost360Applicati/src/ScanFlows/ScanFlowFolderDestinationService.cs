@@ -136,7 +136,14 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 if (_mailService.ScanFlowMailNotificationEnabled && !string.IsNullOrWhiteSpace(mailServerSettings.ServerAddress))
                 {
                     var mailMessage = string.Format(ResourceHelper.GetString("ScanFlowFolderErrorMailNotification"), scanFlowBatch.ScanFlow.Name, e.Message);
-                    _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailMessage, mailServerSettings, scanFlowBatch.EmailToSend);
+                    try
+                    {
+                        _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailMessage, mailServerSettings, scanFlowBatch.EmailToSend);
+                    }
+                    catch (Exception notificationEx)
+                    {
+                        _logger.Error($"Falha ao enviar notificação de erro do fluxo {scanFlowBatch.ScanFlow.Name} por e-mail: {notificationEx}");
+                    }
                 }
 
                 // The full exception text, stack trace included, is kept so the cause can be read

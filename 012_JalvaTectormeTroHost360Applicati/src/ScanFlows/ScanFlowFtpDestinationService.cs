@@ -154,7 +154,14 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 if (_mailService.ScanFlowMailNotificationEnabled && !string.IsNullOrWhiteSpace(mailSettings.ServerAddress))
                 {
                     var mailbody = string.Format(ResourceHelper.GetString("ScanFlowFtpErrorMailNotification"), scanFlowBatch.ScanFlow.Name, ex.Message);
-                    _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailbody, mailSettings, scanFlowBatch.EmailToSend);
+                    try
+                    {
+                        _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailbody, mailSettings, scanFlowBatch.EmailToSend);
+                    }
+                    catch (Exception notificationEx)
+                    {
+                        _logger.Error($"Falha ao enviar notificação de erro do fluxo {scanFlowBatch.ScanFlow.Name} por e-mail: {notificationEx}");
+                    }
                 }
                 // Atualiza lote de erro para que não possa ser mais utilizado para nenhum destino.
                 scanFlowBatch.Status = ScanFlowBatchStatus.Failure;

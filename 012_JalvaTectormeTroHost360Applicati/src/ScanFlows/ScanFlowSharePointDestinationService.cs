@@ -143,7 +143,14 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
                 if (_mailService.ScanFlowMailNotificationEnabled && !string.IsNullOrWhiteSpace(mailServerSettings.ServerAddress))
                 {
                     var mailBody = string.Format(ResourceHelper.GetString("ScanFlowSharePointErrorMailNotification"), scanFlowBatch.ScanFlow.Name, ex.Message);
-                    _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailBody, mailServerSettings, scanFlowBatch.EmailToSend);
+                    try
+                    {
+                        _scanFlowMailSend.SendErrorNotificationMail(scanFlowBatch.ScanFlow.Name, mailBody, mailServerSettings, scanFlowBatch.EmailToSend);
+                    }
+                    catch (Exception notificationEx)
+                    {
+                        _logger.Error($"Falha ao enviar notificação de erro do fluxo {scanFlowBatch.ScanFlow.Name} por e-mail: {notificationEx}");
+                    }
                 }
 
                 scanFlowBatch.Status = ScanFlowBatchStatus.Failure;
