@@ -6,6 +6,7 @@ using JalvaTec.tormeTro.Host.Domain.ScanFlowModule;
 using EnvironmentSettings = JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 using JalvaTec.tormeTro.Host.Infra.Framework.Logger;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -50,7 +51,17 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             // Set before the query, so a later call returns early while this run is in progress.
             _isProcessingOcr = true;
 
-            var batchFilesFilesToDoOcrGroupedByBaDestination = _host360UnitOfWorkFactory.Create().ScanFlowFiles.RetrieveWaitingOcrByBatchDestinationType().ToList();
+            List<IGrouping<Guid, ScanFlowFile>> batchFilesFilesToDoOcrGroupedByBaDestination;
+            try
+            {
+                batchFilesFilesToDoOcrGroupedByBaDestination = _host360UnitOfWorkFactory.Create().ScanFlowFiles.RetrieveWaitingOcrByBatchDestinationType().ToList();
+            }
+            catch
+            {
+                // A failed query clears the flag, or every later call would return early.
+                _isProcessingOcr = false;
+                throw;
+            }
 
             // Se não há arquivos para executar o OCR, retornamos.
             if (!batchFilesFilesToDoOcrGroupedByBaDestination.Any())
