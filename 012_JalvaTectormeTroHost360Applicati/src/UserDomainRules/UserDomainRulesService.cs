@@ -79,7 +79,10 @@ namespace JalvaTec.tormeTro.Host._360.Application.UserDomainRules
 
         public System.Collections.Generic.IEnumerable<UserDomainRule> RetrieveAll()
         {
-            return _host360UnitOfWorkFactory.Create().UserDomainRules.RetrieveAll().OrderBy(x => x.Priority);
+            using (var uow = _host360UnitOfWorkFactory.Create())
+            {
+                return uow.UserDomainRules.RetrieveAll().OrderBy(x => x.Priority).ToList();
+            }
         }
 
         #endregion
