@@ -59,9 +59,12 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             primaryKeyDCUsers.AddRange(mergedUsersOnServer.Select(u => u.BoundUserPrimaryKeyDC));
 
             _logger.Info("Buscando usuários que serão vinculados no banco de dados.");
-            // Users must already have been synced locally. This read uses its own undisposed unit
-            // of work.
-            List<User> users = _host360UnitOfWorkFactory.Create().Users.RetrieveManyByPrimaryKeyDC(primaryKeyDCUsers.Distinct().ToList(), false, false).ToList();
+            // Users must already have been synced locally. This read uses its own unit of work.
+            List<User> users;
+            using (IHost360UnitOfWork readUnitOfWork = _host360UnitOfWorkFactory.Create())
+            {
+                users = readUnitOfWork.Users.RetrieveManyByPrimaryKeyDC(primaryKeyDCUsers.Distinct().ToList(), false, false).ToList();
+            }
 
             _logger.Info("Criando lista de vínculos de usuários.");
             List<MergedUser> mergedUsers = new List<MergedUser>();
