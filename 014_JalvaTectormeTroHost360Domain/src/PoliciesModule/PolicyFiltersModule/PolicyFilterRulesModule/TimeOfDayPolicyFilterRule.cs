@@ -43,11 +43,14 @@ namespace JalvaTec.tormeTro.Host._360.Domain.PoliciesModule.PolicyFiltersModule.
         {
             if(Operator == PolicyFilterRuleOperator.Interval)
             {
-                // Compares the full date and time, not only the time of day, against the stored
-                // bounds, both inclusive.
-                if (DateTime.Now.CompareTo(MinTime) >= 0)
+                // Compares only the time of day against the stored bounds, both inclusive; a range
+                // whose minimum is later than its maximum crosses midnight.
+                TimeSpan now = DateTime.Now.TimeOfDay;
+                if (MinTime.TimeOfDay > MaxTime.TimeOfDay)
+                    return now >= MinTime.TimeOfDay || now <= MaxTime.TimeOfDay;
+                if (now.CompareTo(MinTime.TimeOfDay) >= 0)
                 {
-                    if (DateTime.Now.CompareTo(MaxTime) <= 0)
+                    if (now.CompareTo(MaxTime.TimeOfDay) <= 0)
                         return true;
                     else
                         return false;
