@@ -186,7 +186,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.RepositoryServices
             var duplexMonoCostParam = new SqlCeParameter("@duplexMonoCost", SqlDbType.Decimal);
             var duplexColorCostParam = new SqlCeParameter("@duplexColorCost", SqlDbType.Decimal);
             var printerCostGroupIDParam = new SqlCeParameter("@printerCostGroupID", SqlDbType.Int);
-            var paperSizeCostIDParam = new SqlCeParameter("paperSizeCostID", SqlDbType.Int);
+            var paperSizeCostIDParam = new SqlCeParameter("@paperSizeCostID", SqlDbType.Int);
 
             paperSizeTypeIDParam.Value = paperSizeCostToUpdate.PaperSizeTypeID;
             simplexMonoCostParam.Value = paperSizeCostToUpdate.Cost.SimplexMonoCost;
