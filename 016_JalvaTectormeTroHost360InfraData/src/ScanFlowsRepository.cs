@@ -107,9 +107,9 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
             {
                 // XML tags are not loaded by the Include calls above, so they are fetched in one
                 // query and attached per flow; matching is by PrimaryKeyDC, not ScanFlowID.
-                // AddRange appends, so a flow entity reused by the context could end up with
-                // repeated tags.
-                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC));
+                // AddRange appends, so tags already on a flow entity reused by the context are
+                // skipped.
+                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC && !scanFlow.Destination.IntegrationBehavior.XMLTags.Contains(x)));
             }
             return scanFlows;
         }
@@ -126,7 +126,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
             List<ScanFlowXMLTag> allXMLTags = DBContext.ScanFlowXMLTags.Include(x => x.ScanFlow).ToList();
             foreach (ScanFlow scanFlow in scanFlows)
             {
-                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC));
+                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC && !scanFlow.Destination.IntegrationBehavior.XMLTags.Contains(x)));
             }
 
             return scanFlows;
@@ -187,7 +187,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
             List<ScanFlowXMLTag> allXMLTags = DBContext.ScanFlowXMLTags.Include(x => x.ScanFlow).ToList();
             foreach (ScanFlow scanFlow in scanFlows)
             {
-                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC));
+                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC && !scanFlow.Destination.IntegrationBehavior.XMLTags.Contains(x)));
             }
 
             return scanFlows;
@@ -205,7 +205,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
             List<ScanFlowXMLTag> allXMLTags = DBContext.ScanFlowXMLTags.Include(x => x.ScanFlow).ToList();
             foreach (ScanFlow scanFlow in scanFlows)
             {
-                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC));
+                scanFlow.Destination.IntegrationBehavior.XMLTags.AddRange(allXMLTags.FindAll(x => x.ScanFlow.PrimaryKeyDC == scanFlow.PrimaryKeyDC && !scanFlow.Destination.IntegrationBehavior.XMLTags.Contains(x)));
             }
             return scanFlows;
         }
