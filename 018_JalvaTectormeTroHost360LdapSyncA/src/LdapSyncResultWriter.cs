@@ -127,7 +127,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
 
             _logger.Info($"Filtros configurados com erro: {hasBasesDNWithError}");
 
-            if (hasBasesDNWithError)
+            if (hasBasesDNWithError && syncExecutionInfo != null)
             {
                 // The message is set on the object before UpdateSyncExecutionInfo saves it, so the
                 // update call persists it. It is set even when files were generated, although the
@@ -362,7 +362,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Application
                 FileLogInfo logFile = new FileLogInfo(nsu.SyncType, EnvironmentUtils.LocalIPAddress(), DateTime.Now, CompressionMethod.cmpNone, CryptographyMethod.crtNone);
                 // Keeping history follows the account settings, and only when account sync is
                 // enabled.
-                nsu.KeepHistoric = domainSyncSettings.AccountsSettings.Enabled ? domainSyncSettings.AccountsSettings.KeepHistoric : false;
+                nsu.KeepHistoric = domainSyncSettings != null && domainSyncSettings.AccountsSettings.Enabled ? domainSyncSettings.AccountsSettings.KeepHistoric : false;
                 // The folder is created only when a file is about to be written. Runs with no
                 // changes leave no folder behind.
                 if (!Directory.Exists(workFolder))
