@@ -29,13 +29,21 @@ namespace JalvaTec.tormeTro.Host.Application.Mail
         #endregion Construtores
 
         /// <summary>
-        /// Every read creates a unit of work that is never disposed. A stored value other than
+        /// Every read creates its own unit of work and disposes it. A stored value other than
         /// true/false text throws.
         /// </summary>
-        public bool ScanFlowMailNotificationEnabled =>
-            Convert.ToBoolean(
-                _hostUnitOfWorkFactory.Create().Parameters.Retrieve(ParameterType.ScanFlowMailNotificationEnabled)
-                    .ParameterValue);
+        public bool ScanFlowMailNotificationEnabled
+        {
+            get
+            {
+                using (IHostUnitOfWork unitOfWork = _hostUnitOfWorkFactory.Create())
+                {
+                    return Convert.ToBoolean(
+                        unitOfWork.Parameters.Retrieve(ParameterType.ScanFlowMailNotificationEnabled)
+                            .ParameterValue);
+                }
+            }
+        }
 
         public MailServerSettings GetMailServerSettings()
         {
