@@ -29,6 +29,8 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
 
         private ICacheSyncTask _onGoingSync;
 
+        private readonly object _queueLock = new object();
+
         #endregion Fields
 
         #region Constructor
@@ -85,12 +87,15 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
             // queued, is dropped rather than added again.
             if (_onGoingSync == null || cacheSyncTask.Equals(_onGoingSync) == false)
             {
-                if (_syncQueue.Contains(cacheSyncTask) == false)
+                lock (_queueLock)
                 {
-                    _syncQueue.Enqueue(cacheSyncTask);
-                    // The status is written when the task is queued, so OnGoingSyncIsCompleted can
-                    // find it later.
-                    _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncTask.ExecutionInfo);
+                    if (_syncQueue.Contains(cacheSyncTask) == false)
+                    {
+                        _syncQueue.Enqueue(cacheSyncTask);
+                        // The status is written when the task is queued, so OnGoingSyncIsCompleted can
+                        // find it later.
+                        _cacheSyncExecutionInfoService.UpdateSyncExecutionInfo(cacheSyncTask.ExecutionInfo);
+                    }
                 }
             }
         }
@@ -131,7 +136,10 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                 _isSyncRunning = true;
                 try
                 {
-                    _onGoingSync = _syncQueue.Dequeue();
+                    lock (_queueLock)
+                    {
+                        _onGoingSync = _syncQueue.Dequeue();
+                    }
                     if (_onGoingSync != null)
                     {
                         _logger.Debug("Starting new sync");
@@ -180,6 +188,7 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                 }
                 finally
                 {
+                    _onGoingSync = null;
                     _isSyncRunning = false;
                     // IsCacheSyncRunning is reset to false only when nothing else is queued, so it stays
                     // true between back-to-back syncs.

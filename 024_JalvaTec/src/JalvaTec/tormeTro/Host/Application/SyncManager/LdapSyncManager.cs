@@ -33,6 +33,8 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
 
         private ISyncTask _onGoingSync;
 
+        private readonly object _queueLock = new object();
+
         #endregion Fields
 
         #region Properties
@@ -103,7 +105,10 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
             };
 
             syncTask.Task = GetLdapSyncAndSendTask(syncTask, domainConnectionSettings, syncTask.ExecutionInfo);
-            _syncQueue.Enqueue(syncTask);
+            lock (_queueLock)
+            {
+                _syncQueue.Enqueue(syncTask);
+            }
         }
 
         /// <summary>
@@ -127,7 +132,10 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
             syncTask.Task = GetLdapForceSyncTask(syncTask, domainConnectionSettings, syncTask.ExecutionInfo);
             try
             {
-                _syncQueue.Enqueue(syncTask);
+                lock (_queueLock)
+                {
+                    _syncQueue.Enqueue(syncTask);
+                }
             }
             catch (ArgumentException ex)
             {
@@ -170,7 +178,10 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                 try
                 {
                     // The lock keeps a second caller from dequeuing while one sync is running.
-                    _onGoingSync = _syncQueue.Dequeue();
+                    lock (_queueLock)
+                    {
+                        _onGoingSync = _syncQueue.Dequeue();
+                    }
                     if (_onGoingSync != null)
                     {
                         _onGoingSync.Run();
@@ -189,7 +200,10 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
 
                         _onGoingSync.Priority = -1; //So we can send the sync ASAP
                         _onGoingSync.Task = GetSendPendingSyncFilesTask(_onGoingSync.DomainConnectionSettings, _onGoingSync.ExecutionInfo);
-                        _syncQueue.Enqueue(_onGoingSync);
+                        lock (_queueLock)
+                        {
+                            _syncQueue.Enqueue(_onGoingSync);
+                        }
                     }
                     else
                     {
