@@ -184,7 +184,19 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
                     }
                     if (_onGoingSync != null)
                     {
-                        _onGoingSync.Run();
+                        try
+                        {
+                            _onGoingSync.Run();
+                        }
+                        catch (AggregateException aggregateException)
+                        {
+                            var apiException = aggregateException.InnerException as Portal360ServerApiException;
+                            if (apiException == null)
+                            {
+                                throw;
+                            }
+                            throw apiException;
+                        }
                     }
                 }
                 catch (Portal360ServerApiException ex)
