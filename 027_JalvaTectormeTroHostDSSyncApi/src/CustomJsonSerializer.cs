@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Text;
 using Nancy;
 using Nancy.Responses.Negotiation;
 using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Serialization;
@@ -21,7 +22,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
             if (model is string)
                 return;
 
-            using (var writer = new StreamWriter(outputStream))
+            using (var writer = new StreamWriter(outputStream, new UTF8Encoding(false), 1024, true))
             {
                 writer.Write(JsonHelper.Serialize(model, CultureInfo.InvariantCulture, true, true));
                 writer.Flush();
