@@ -46,9 +46,8 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
 
                 if (!response.IsSuccessStatusCode)
                 {
-                    // A non-success status yields an implicitly converted empty-string result
-                    // instead of an exception.
-                    return String.Empty;
+                    // A non-success status is reported as an exception.
+                    throw new HostApiException("Error in HostApi Certificate/Install: " + (int)response.StatusCode + " " + response.ReasonPhrase, null);
                 }
 
                 var content = await response.Content.ReadAsStringAsync();
