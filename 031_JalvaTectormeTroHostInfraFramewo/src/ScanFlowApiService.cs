@@ -151,18 +151,20 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
             }
         }
 
+        private static readonly HttpClient SharedHttpClient = new HttpClient()
+        {
+            DefaultRequestHeaders =
+            {
+                { "Accept", "application/json" }
+            }
+        };
+
         /// <summary>
-        /// Same per-call client construction as in the sync service.
+        /// Returns one client shared by all calls.
         /// </summary>
         private HttpClient GetHttpClient()
         {
-            return new HttpClient()
-            {
-                DefaultRequestHeaders =
-                {
-                    { "Accept", "application/json" }
-                }
-            };
+            return SharedHttpClient;
         }
     }
 }

@@ -161,20 +161,20 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
             }            
         }
 
+        private static readonly HttpClient SharedHttpClient = new HttpClient()
+        {
+            DefaultRequestHeaders =
+            {
+                { "Accept", "application/json" }
+            }
+        };
+
         /// <summary>
-        /// A new HttpClient per call; each instance is left undisposed and opens its own
-        /// connection.
+        /// Returns one client shared by all calls.
         /// </summary>
         private HttpClient GetHttpClient()
         {
-            return new HttpClient()
-            {
-                DefaultRequestHeaders =
-                {
-                    { "Accept", "application/json" }
-                }
-            };
-
+            return SharedHttpClient;
         }
     }
 }
