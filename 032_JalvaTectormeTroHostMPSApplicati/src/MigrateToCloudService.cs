@@ -89,12 +89,12 @@ namespace JalvaTec.tormeTro.Host.MPS.Application.Sync
                 if (string.IsNullOrWhiteSpace(item))
                     continue;
 
-                // An item with no space makes IndexOf return -1 and Substring(0, -1) throws, which
-                // aborts the whole migration.
+                // An item with no space is sent as a brand name with an empty model name.
+                var spaceIndex = item.IndexOf(" ");
                 resultList.Add(new UsbMonitoringModel
                 {
-                    BrandName = item.Substring(0, item.IndexOf(" ")),
-                    ModelName = item.Substring(item.IndexOf(" ") + 1) 
+                    BrandName = spaceIndex < 0 ? item : item.Substring(0, spaceIndex),
+                    ModelName = spaceIndex < 0 ? string.Empty : item.Substring(spaceIndex + 1) 
                 });
             }
 

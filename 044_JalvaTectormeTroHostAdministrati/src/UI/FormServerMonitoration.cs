@@ -174,8 +174,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 			{
 				if (!string.IsNullOrWhiteSpace(printer))
 				{
-					var subitem = new ListViewItem(printer.Substring(0, printer.IndexOf(" ")));
-					subitem.SubItems.Add(printer.Substring(printer.IndexOf(" ") + 1));
+					// An entry with no space is read as a manufacturer with an empty model.
+					var spaceIndex = printer.IndexOf(" ");
+					var subitem = new ListViewItem(spaceIndex < 0 ? printer : printer.Substring(0, spaceIndex));
+					subitem.SubItems.Add(spaceIndex < 0 ? string.Empty : printer.Substring(spaceIndex + 1));
 
 					lvlUsbPrinterList.Items.Add(subitem);
 				}
