@@ -33,7 +33,10 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
 
         #endregion
 
-        public AliasesManager() { }
+        public AliasesManager()
+        {
+            _aliasCollection = new Aliases();
+        }
 
         public AliasesManager(string filePath, string content)
         {
