@@ -22,7 +22,11 @@ namespace JalvaTec.tormeTro.Common.Metadata.CredentialsImporter
 
         public string DomainName
         {
-            get { return _userLogin.Substring(0, _userLogin.IndexOf("\\", StringComparison.Ordinal)); }
+            get
+            {
+                int index = _userLogin.IndexOf("\\", StringComparison.Ordinal);
+                return index < 0 ? string.Empty : _userLogin.Substring(0, index);
+            }
         }
 
         public string LogonName
