@@ -348,11 +348,13 @@ namespace JalvaTec.tormeTro.Common.Metadata.CredentialsImporter
 
             fileContent.Append("</ROOT>");
 
+            string encodedContent = Manager.SetDataFile(fileContent.ToString(), _fileLogInfo.CompMethod, _fileLogInfo.CryptoMethod);
+
             if (System.Diagnostics.Process.GetCurrentProcess().ProcessName.Contains("vshost"))
-                File.WriteAllText(@"C:\xy.xml", fileContent.ToString());
+                File.WriteAllText(@"C:\xy.xml", encodedContent);
 
             // Code page 28591 is ISO-8859-1, which matches the encoding declared in Header.
-            byte[] fileToWrite = Encoding.GetEncoding(28591).GetBytes(Manager.SetDataFile(fileContent.ToString(), _fileLogInfo.CompMethod, _fileLogInfo.CryptoMethod));
+            byte[] fileToWrite = Encoding.GetEncoding(28591).GetBytes(encodedContent);
 
             // File.Create replaces any existing file. WriteThrough asks the OS to write through
             // its cache to the disk.
