@@ -643,7 +643,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
         {
             string dateOffset = string.Join("-", new string[] { date.Year.ToString("0000"), date.Month.ToString("00"), date.Day.ToString("00") });
             string time = string.Join(":", new string[] { date.Hour.ToString("00"), date.Minute.ToString("00"), date.Second.ToString("00") });
-            string zone = DateTimeOffset.Now.ToString("zzz");
+            string zone = new DateTimeOffset(date).ToString("zzz");
             return string.Join(" ", new string[] { dateOffset, time, zone });
             
         }
