@@ -27,10 +27,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
             // than an empty open/close pair.
             if (value.Length > 0)
             {
-                // Value and name are concatenated as given, with no escaping, so a value
-                // containing '<' or '&' yields malformed XML; callers must pass text that is
-                // already XML-safe.
-                xml.Append("<" + name + ">" + value + "</" + name + ">");                
+                // Value is escaped for XML text; name is used as given and must already be
+                // a valid element name.
+                xml.Append("<" + name + ">" + System.Security.SecurityElement.Escape(value) + "</" + name + ">");                
             }
             else
             {
