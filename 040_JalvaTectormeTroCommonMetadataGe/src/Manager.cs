@@ -305,7 +305,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.General
             byte[] BytesDecompressed = null;
             try
             {
-                BytesDecompressed = XceedCompressedStream.Decompress(bytes, 0, bytes.Length);
+                BytesDecompressed = XceedCompressedStream.Decompress(bytesCompress, 0, bytesCompress.Length);
                 return System.Text.Encoding.GetEncoding(28591).GetString(BytesDecompressed);
             }
             catch (Exception ex)
