@@ -121,13 +121,13 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
             _compressionMethod = compressionMethod;
             _cryptographyMethod = cryptographyMethod;
             _dateTimeFile = dateTimeFile;
-            _ipAddress = this.GenerateNameIP(ipAddress);
+            _ipAddress = ipAddress;
             _hash = this.GenerateHash();
 
             // Each enum is written as one digit from its hash code, which for an enum is its
             // underlying value; values of 10 or more would give two digits and break parsing,
             // which reads one digit each.
-            _fileName = _version + "-" + _compressionMethod.GetHashCode().ToString() + _cryptographyMethod.GetHashCode().ToString() + "-" + _dateTimeFile.ToString("yyyyMMddHHmmssfff") + "-" + _ipAddress + "-" + _hash + ".npl";
+            _fileName = _version + "-" + _compressionMethod.GetHashCode().ToString() + _cryptographyMethod.GetHashCode().ToString() + "-" + _dateTimeFile.ToString("yyyyMMddHHmmssfff") + "-" + this.GenerateNameIP(_ipAddress) + "-" + _hash + ".npl";
             return _fileName;
         }
 
