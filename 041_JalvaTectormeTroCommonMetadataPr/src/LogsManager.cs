@@ -1350,6 +1350,11 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 
                 if (contentXML.IndexOf("<EnterpriseKey>") > -1)
                 {
+                    if (_xman == null)
+                    {
+                        _xman = new XmlManipulation();
+                        _xman.InitializeComponent();
+                    }
                     enterpriseKey = _xman.TagSeek(contentXML, "EnterpriseKey");
                 }
             }
