@@ -375,12 +375,13 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                 {
                     // The user is matched by comparing UserID with AccountID from the log.
                     _user = users.Find(delegate(User u) { return (u.UserID == _data.AccountID); });
+                    double bureauCost;
                     if (_user == null)
                     {
                         _status = PrintJobStatus.pjError;
                         _errorResourceString = "ERROR_COULDNOTFINDUSERID";
                     }
-                    else if (!string.IsNullOrEmpty(_data.BureauCost))
+                    else if (!string.IsNullOrEmpty(_data.BureauCost) && !double.TryParse(_data.BureauCost, NumberStyles.Number, CultureInfo.InvariantCulture, out bureauCost))
                     {
                         _status = PrintJobStatus.pjError;
                         _errorResourceString = "ERROR_BUREAUCOST";
