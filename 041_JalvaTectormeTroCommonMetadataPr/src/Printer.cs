@@ -336,6 +336,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                 {
                     if (s.Length == 1)
                         formattedMAC += "0" + s + "-";
+                    else if (s.Length == 12 && splittedMAC.Length == 1)
+                        for (int i = 0; i < 12; i += 2)
+                            formattedMAC += s.Substring(i, 2) + "-";
                     else
                         formattedMAC += s + "-";
                 }
