@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using Pollux.Parser;
 using System.Text;
 using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
@@ -621,10 +622,10 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                             printJob.SuppliesUsed = new SuppliesUsed();
                         }
                         printJob.SuppliesUsed.SupplyUnit = _xman.TagSeek(_xman.XMLResult, "SupplyUnit");
-                        printJob.SuppliesUsed.SupplyCyan = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyCyan"));
-                        printJob.SuppliesUsed.SupplyMagenta = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyMagenta"));
-                        printJob.SuppliesUsed.SupplyYellow = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyYellow"));
-                        printJob.SuppliesUsed.SupplyBlack = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyBlack"));
+                        printJob.SuppliesUsed.SupplyCyan = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyCyan"), CultureInfo.InvariantCulture);
+                        printJob.SuppliesUsed.SupplyMagenta = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyMagenta"), CultureInfo.InvariantCulture);
+                        printJob.SuppliesUsed.SupplyYellow = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyYellow"), CultureInfo.InvariantCulture);
+                        printJob.SuppliesUsed.SupplyBlack = Convert.ToDouble(_xman.TagSeek(_xman.XMLResult, "SupplyBlack"), CultureInfo.InvariantCulture);
                     }
 
                     // The same on-demand rule applies to colour levels; MiddleColor and FullColor
@@ -681,7 +682,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 
                         plotterSupply.PlotterSupplyUnit = _xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyUnit");
                         plotterSupply.PlotterSupplyName = _xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyName");
-                        plotterSupply.PlotterSupplyValue = Convert.ToDouble(_xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyValue"));
+                        plotterSupply.PlotterSupplyValue = Convert.ToDouble(_xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyValue"), CultureInfo.InvariantCulture);
 
                         printJob.PlotterSuppliesUsed.Add(plotterSupply);
                     }

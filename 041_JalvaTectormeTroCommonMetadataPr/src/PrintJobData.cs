@@ -195,8 +195,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 				// The line has twenty-four fields in a fixed order, joined by "¬" with no
 				// escaping, with the title last. Enums go out through GetHashCode as numbers
 				// rather than names, and booleans go out as 1 or 0. Invariant culture keeps '/'
-				// and ':' literal in the date and time fields, but the coverage doubles still use
-				// the current culture. A bureau cost of "1,25" is logged as "1.25". BureauID and
+				// and ':' literal in the date and time fields and '.' in the coverage doubles,
+				// which PrintJob reads back with the invariant culture. A bureau cost of "1,25"
+				// is logged as "1.25". BureauID and
 				// BureauCost must not be null, because calling ToString or Replace on null throws.
 				// Other null strings are concatenated as empty.
 				string line = _originID.GetHashCode().ToString() + "¬" +
@@ -208,8 +209,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 					_accountID.ToString() + "¬" +
 					_pagesMono.ToString() + "¬" +
 					_pagesColor.ToString() + "¬" +
-					_coveragePagesMono.ToString() + "¬" + //Number
-					_coveragePagesColor.ToString() + "¬" +
+					_coveragePagesMono.ToString(CultureInfo.InvariantCulture) + "¬" + //Number
+					_coveragePagesColor.ToString(CultureInfo.InvariantCulture) + "¬" +
 					_spoolSize.ToString() + "¬" +
 					_datePrinted.ToString("yyyy/MM/dd",CultureInfo.InvariantCulture)+ "¬" +
 					_datePrinted.ToString("HH:mm:ss",CultureInfo.InvariantCulture)+ "¬" + 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security;
 using System.Text;
 using JalvaTec.tormeTro.Common.Metadata.EventLogs2;
@@ -140,12 +141,12 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                     {
                         sb.Append("<SuppliesUsed>");
                         sb.Append(BuilElement("SupplyUnit", printJob.SuppliesUsed.SupplyUnit, false));
-                        // Numeric values use the current culture's ToString. Decimal separators
-                        // can therefore differ between machines.
-                        sb.Append(BuilElement("SupplyCyan", printJob.SuppliesUsed.SupplyCyan.ToString(), false));
-                        sb.Append(BuilElement("SupplyMagenta", printJob.SuppliesUsed.SupplyMagenta.ToString(), false));
-                        sb.Append(BuilElement("SupplyYellow", printJob.SuppliesUsed.SupplyYellow.ToString(), false));
-                        sb.Append(BuilElement("SupplyBlack", printJob.SuppliesUsed.SupplyBlack.ToString(), false));
+                        // Supply values are written with the invariant culture, so the decimal
+                        // separator is the same on every machine.
+                        sb.Append(BuilElement("SupplyCyan", printJob.SuppliesUsed.SupplyCyan.ToString(CultureInfo.InvariantCulture), false));
+                        sb.Append(BuilElement("SupplyMagenta", printJob.SuppliesUsed.SupplyMagenta.ToString(CultureInfo.InvariantCulture), false));
+                        sb.Append(BuilElement("SupplyYellow", printJob.SuppliesUsed.SupplyYellow.ToString(CultureInfo.InvariantCulture), false));
+                        sb.Append(BuilElement("SupplyBlack", printJob.SuppliesUsed.SupplyBlack.ToString(CultureInfo.InvariantCulture), false));
                         sb.Append("</SuppliesUsed>");
                     }
                     if (printJob.ColorLevels != null)
@@ -184,7 +185,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                             sb.Append("<PlotterSupply>");
                             sb.Append(BuilElement("PlotterSupplyUnit", psu.PlotterSupplyUnit, false));
                             sb.Append(BuilElement("PlotterSupplyName", psu.PlotterSupplyName, false));
-                            sb.Append(BuilElement("PlotterSupplyValue", psu.PlotterSupplyValue.ToString(), false));
+                            sb.Append(BuilElement("PlotterSupplyValue", psu.PlotterSupplyValue.ToString(CultureInfo.InvariantCulture), false));
                             sb.Append("</PlotterSupply>");
                         }
                         sb.Append("</PlotterSuppliesUsed>");
