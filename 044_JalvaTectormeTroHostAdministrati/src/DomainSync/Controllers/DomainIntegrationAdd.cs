@@ -330,7 +330,14 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
         {
             // Leaving the control commits the values on screen into the shared settings, even
             // without a connection test.
-            LoadFields();
+            try
+            {
+                LoadFields();
+            }
+            catch (FormatException ex)
+            {
+                MessageBox.Show(ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void txtPort_TextChanged(object sender, EventArgs e)
@@ -522,12 +529,13 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
         /// </summary>
         private async void btnGoogleCertificate_Click(object sender, EventArgs e)
         {
-            // An installed certificate is removed only after the operator confirms, and before a
-            // new file is chosen. Answering No leaves everything as it is.
+            // An installed certificate is removed only after the operator confirms, and only once
+            // the new one is installed. Answering No leaves everything as it is.
+            string previousThumbPrint = null;
             if (!string.IsNullOrWhiteSpace(_domainConnectionSettings.CertificateThumbPrint))
             {
                 if (MessageBox.Show(JalvaTec.Core.Globalization.ResourceHelper.GetString("ReplaceInstalledCertificate"), JalvaTec.Core.Globalization.ResourceHelper.GetString("Certificate"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                    IoC.GetInstance().Get<ICertificateService>().RemoveCertificate(_domainConnectionSettings.CertificateThumbPrint);
+                    previousThumbPrint = _domainConnectionSettings.CertificateThumbPrint;
                 else
                     return;
             }
@@ -550,6 +558,9 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
                         throw result.Failure;
 
                     var certificate = IoC.GetInstance().Get<ICertificateService>().GetCertificate(result.Success);
+
+                    if (!string.IsNullOrWhiteSpace(previousThumbPrint) && !string.Equals(previousThumbPrint, certificate.Thumbprint, StringComparison.OrdinalIgnoreCase))
+                        IoC.GetInstance().Get<ICertificateService>().RemoveCertificate(previousThumbPrint);
 
                     _domainConnectionSettings.CertificateThumbPrint = certificate.Thumbprint;
 
