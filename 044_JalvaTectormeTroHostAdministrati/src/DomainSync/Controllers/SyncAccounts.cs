@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.Administration.DomainSync.Controllers
         private void rbUseUserAttribute_CheckedChanged(object sender, EventArgs e)
         {
             ckbIncludeUsersWithoutAccount.Enabled = rbUseUserAttribute.Checked && _domainConnectionSettings.SyncSettings.UsersSettings.Enabled;
-            ckbIncludeUsersWithoutAccount.Checked = !ckbIncludeUsersWithoutAccount.Enabled && ckbIncludeUsersWithoutAccount.Checked;
+            ckbIncludeUsersWithoutAccount.Checked = ckbIncludeUsersWithoutAccount.Enabled && ckbIncludeUsersWithoutAccount.Checked;
         }
 
         /// <summary>
