@@ -446,7 +446,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // The local domain cannot stay the default once system-domain sign-in is off, so
             // unchecking is refused while it is selected. Re-checking fires this handler again,
             // which then takes the else branch.
-            if (!ckbAllowedAuthSystemDomain.Checked && cmbDefaultDomains.SelectedItem.Equals(LOCAL_DOMAIN_TORMETRO))
+            if (!ckbAllowedAuthSystemDomain.Checked && LOCAL_DOMAIN_TORMETRO.Equals(cmbDefaultDomains.SelectedItem))
             {
                 MessageBox.Show(ResourceHelper.GetString("FailedUnchecktormeTroDefaultDomain"), "",
                     MessageBoxButtons.OK,
@@ -522,7 +522,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // Case-insensitive, unlike the match in Apply; the combo then shows the stored
                 // spelling of the domain. A cached "tormeTro" matches no connection setting and
                 // goes to SetLocalDomainAsDefault.
-                var domainSelected = _domainsConnectionSettings.Find(d => d.DomainName.Equals(defaultDomainName, StringComparison.InvariantCultureIgnoreCase));
+                var domainSelected = _domainsConnectionSettings.Find(d => d.IntegratedAuthenticationEnabled && d.DomainName.Equals(defaultDomainName, StringComparison.InvariantCultureIgnoreCase));
 
                 if (domainSelected != null)
                 {
