@@ -36,8 +36,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             lblInfo.Text = ResourceHelper.GetString("VerifyEntrySnmpInformations");
 
             btnAdd.Text = ResourceHelper.GetString("Ok");
-            // Setting DialogResult on the button makes any click close the modal dialog with OK
-            // after the click handler runs, whether or not the handler saved.
+            // Setting DialogResult on the button makes a click close the modal dialog with OK
+            // after the click handler runs, unless the handler resets it when saving fails.
             btnAdd.DialogResult = DialogResult.OK;
             btnOK.Visible = false;
         }
@@ -187,6 +187,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             try
             {
+                this.DialogResult = DialogResult.None;
                 ValidateFields();
                 // These values are written to _snmp before the checks below. A rejected attempt
                 // still leaves them on the object, which in edit mode is the caller's instance.
@@ -247,6 +248,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 if (_isEdit)
                 {
                     btnAdd.Enabled = false;
+                    this.DialogResult = DialogResult.OK;
                 }
                 else
                 {
@@ -341,7 +343,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
         private void cmbPrivacy_SelectedValueChanged(object sender, EventArgs e)
         {
-            if (cmbPrivacy.SelectedIndex == 0)
+            if (Equals(cmbPrivacy.SelectedItem, PrivacyProtocols.None))
             {
                 lblPrivacyPass.Enabled = false;
                 txtPrivacyPass.Enabled = false;
