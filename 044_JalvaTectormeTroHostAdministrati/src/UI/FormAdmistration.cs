@@ -930,7 +930,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
         private void tabCtrlMain_Selecting(object sender, TabControlCancelEventArgs e)
         {
-            EnablePrinterControls(tabCtrlMain.SelectedTab.Equals(tabPagePrinters));
+            EnablePrinterControls(e.TabPage == tabPagePrinters);
         }
 
         private void FormAdmistration_FormClosing(object sender, FormClosingEventArgs e)
