@@ -132,7 +132,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             try
             {
                 this.ValidateFields();
-                this.TesteServerConnection();
+                if (!this.TesteServerConnection())
+                {
+                    throw new Exception(ResourceHelper.GetString("FailedToPerformTestServerConnection"));
+                }
                 MessageBox.Show(ResourceHelper.GetString("ConnectionSucess"), 
                     ResourceHelper.GetString("Information"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -242,8 +245,9 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     throw new Exception(ResourceHelper.GetString("Details") + ": " + ex.Message + ".");
                 }
                 // The enterprise check runs only after the attachment call succeeds, and its
-                // errors get only the outer prefix.
-                return FilesTransfer.ExistsEnterprise(enterpriseKey);
+                // errors get only the outer prefix. With no key sent (on-premise, or hybrid
+                // without a 360 key) there is no key to check, as in DataCenterConnectionTester.
+                return FilesTransfer.ExistsEnterprise(enterpriseKey) || string.IsNullOrEmpty(enterpriseKey);
             }
             catch (Exception excp)
             {
