@@ -85,6 +85,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             cmbDefaultDomains.Items.Clear();
 
+            // The domain list failed to load; the error was already shown.
+            if (_domains == null)
+                return;
+
             if (_domains.Count > 0)
             {
                 if (ckbAllowedAuthSystemDomain.Checked)
@@ -273,7 +277,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // The local domain cannot be turned off while it is the default. Setting Checked back
             // to true re-enters this handler, which then saves true.
             if (!ckbAllowedAuthSystemDomain.Checked)
-                if (cmbDefaultDomains.SelectedItem.Equals(LOCAL_DOMAIN_TORMETRO))
+                if (LOCAL_DOMAIN_TORMETRO.Equals(cmbDefaultDomains.SelectedItem))
                 {
                     MessageBox.Show(ResourceHelper.GetString("FailedUnchecktormeTroDefaultDomain"), _formTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     ckbAllowedAuthSystemDomain.Checked = true;
@@ -301,7 +305,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             string domainDefaultName = string.Empty;
 
-            var domain = _domains.Find(d => d.Name == cmbDefaultDomains.SelectedItem.ToString());
+            var domain = _domains?.Find(d => d.Name == cmbDefaultDomains.SelectedItem.ToString());
 
             if (domain != null)
             {
