@@ -88,7 +88,11 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             {
                 if (this.ValidateFields())
                 {
-                    this.TestConnection();
+                    if (!this.TestConnection())
+                    {
+                        MessageBox.Show(ResourceHelper.GetString("UserOrPassInvalid").Replace("\\\\", "\\"), this._formTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        return;
+                    }
 
                     this._domain.Name = this.txtDomainName.Text;
                     this._domain.AddressName = this.txtDomainServerAddress.Text;
