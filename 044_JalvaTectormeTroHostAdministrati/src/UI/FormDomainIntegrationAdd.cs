@@ -290,6 +290,11 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     ckUseLDAP.Checked = !((CheckBox)sender).Checked;
                 }
 
+                if (!((CheckBox)sender).Checked && !ckUseLDAP.Checked)
+                {
+                    this.ckbEnableSSL.Checked = false;
+                }
+
                 // This runs after the nested uncheck of ckUseLDAP, which disabled SSL. Setting
                 // Enabled last is what keeps SSL usable once OpenLDAP is checked.
                 this.ckbEnableSSL.Enabled = lblBaseDn.Enabled = lblLoginFilter.Enabled = txtBaseDn.Enabled =

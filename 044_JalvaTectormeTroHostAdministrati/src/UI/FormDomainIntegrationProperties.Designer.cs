@@ -131,6 +131,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.ckbValidCertificate.TabIndex = 81;
             this.ckbValidCertificate.Text = "Validar certificado";
             this.ckbValidCertificate.UseVisualStyleBackColor = true;
+            this.ckbValidCertificate.CheckedChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // label1
             // 
@@ -151,6 +152,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.txbPortNumber.TabIndex = 79;
             this.txbPortNumber.Text = "389";
             this.txbPortNumber.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.txbPortNumber.TextChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // ckbEnableSSL
             // 
@@ -163,6 +165,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.ckbEnableSSL.UseVisualStyleBackColor = true;
             this.ckbEnableSSL.CheckedChanged += new System.EventHandler(this.ckbEnableSSL_CheckedChanged);
             this.ckbEnableSSL.EnabledChanged += new System.EventHandler(this.ckbEnableSSL_EnabledChanged);
+            this.ckbEnableSSL.CheckedChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // lblAtetion
             // 
@@ -200,6 +203,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.ckUseWinNT.TabIndex = 71;
             this.ckUseWinNT.Text = "Utilizar WinNT";
             this.ckUseWinNT.UseVisualStyleBackColor = true;
+            this.ckUseWinNT.CheckedChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // ckUseLDAP
             // 
@@ -211,6 +215,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.ckUseLDAP.Text = "Utilizar LDAP";
             this.ckUseLDAP.UseVisualStyleBackColor = true;
             this.ckUseLDAP.CheckedChanged += new System.EventHandler(this.ckLDAP_CheckedChanged);
+            this.ckUseLDAP.CheckedChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // txtUser
             // 
@@ -218,6 +223,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.txtUser.Name = "txtUser";
             this.txtUser.Size = new System.Drawing.Size(185, 20);
             this.txtUser.TabIndex = 72;
+            this.txtUser.TextChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // txtPassword
             // 
@@ -226,6 +232,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.txtPassword.PasswordChar = '*';
             this.txtPassword.Size = new System.Drawing.Size(179, 20);
             this.txtPassword.TabIndex = 73;
+            this.txtPassword.TextChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // btnValidateUser
             // 
@@ -277,6 +284,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.txtLoginFilter.Name = "txtLoginFilter";
             this.txtLoginFilter.Size = new System.Drawing.Size(179, 20);
             this.txtLoginFilter.TabIndex = 86;
+            this.txtLoginFilter.TextChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // lblLoginFilter
             // 
@@ -305,6 +313,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.txtBaseDn.Name = "txtBaseDn";
             this.txtBaseDn.Size = new System.Drawing.Size(185, 20);
             this.txtBaseDn.TabIndex = 83;
+            this.txtBaseDn.TextChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // ckUseOpenLDAP
             // 
@@ -316,6 +325,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             this.ckUseOpenLDAP.Text = "Utilizar OpenLDAP";
             this.ckUseOpenLDAP.UseVisualStyleBackColor = true;
             this.ckUseOpenLDAP.CheckedChanged += new System.EventHandler(this.ckLDAP_CheckedChanged);
+            this.ckUseOpenLDAP.CheckedChanged += new System.EventHandler(this.BtnApply_Enable);
             // 
             // FormDomainIntegrationProperties
             // 

@@ -277,8 +277,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         }
 
         /// <summary>
-        /// Wired only to the server address TextChanged. A non-empty address assigned in Load
-        /// raises it as well.
+        /// Wired to the changes of the editable fields and boxes. Values assigned in Load
+        /// raise it as well.
         /// </summary>
         private void BtnApply_Enable(object sender, EventArgs e)
         {
@@ -360,6 +360,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 if (ckUseLDAP.Checked)
                 {
                     ckUseLDAP.Checked = !((CheckBox)sender).Checked;
+                }
+                if (!((CheckBox)sender).Checked && !ckUseLDAP.Checked)
+                {
+                    ckbEnableSSL.Checked = false;
                 }
                 // The Base DN and login filter fields are enabled only while OpenLDAP is checked,
                 // which matches the OpenLDAP-only checks in ValidateFields.
