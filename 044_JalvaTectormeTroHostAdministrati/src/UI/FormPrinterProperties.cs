@@ -533,8 +533,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             catch (Exception ex)
             {
                 MessageBox.Show(ResourceHelper.GetString("CanNotWriteToTheMIBValueOfTheEquipment") + ex.Message + ".", ResourceHelper.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                // On failure, the box shows the stored PrinterDeviceNamed.
-                txtPrinterName.Text = _printer.PrinterDeviceNamed;
+                // On failure, the box shows the stored name of the active name source.
+                txtPrinterName.Text = ckbIsUseMibPrinterDeviceName.Checked ? _printer.MibPrinterDeviceName : _printer.PrinterDeviceNamed;
             }
             finally
             {
