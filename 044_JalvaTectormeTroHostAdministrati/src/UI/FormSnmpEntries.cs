@@ -177,7 +177,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // The default's Id is kept because RefreshEntries reloads the combo with new
                 // objects. The default is then selected again by that Id and written back to the
                 // setting.
-                int indexSelected = (cmbSnmpEntries.SelectedItem as SnmpEntry).Id;
+                var defaultSelected = cmbSnmpEntries.SelectedItem as SnmpEntry;
+                int indexSelected = defaultSelected != null ? defaultSelected.Id : -1;
                 var formAdd = new FormAddSnmpEntries(SnmpEntry.GetSnmpEntry(lvSnmpEntries.SelectedItems[0].SubItems[0].Text));
                 if (formAdd.ShowDialog() == DialogResult.OK)
                 {
@@ -185,8 +186,11 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 }
 
 
-                cmbSnmpEntries.SelectedItem = SnmpEntry.GetSnmpEntry(indexSelected);
-                Settings.DefaultSnmpEntry = cmbSnmpEntries.SelectedItem as SnmpEntry;
+                if (defaultSelected != null)
+                {
+                    cmbSnmpEntries.SelectedItem = SnmpEntry.GetSnmpEntry(indexSelected);
+                    Settings.DefaultSnmpEntry = cmbSnmpEntries.SelectedItem as SnmpEntry;
+                }
             }
         }
 
@@ -197,8 +201,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
         private void FormSnmpEntries_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is refused until a real entry is chosen. The placeholder has Id -1.
-            if (cmbSnmpEntries.SelectedItem == null || (cmbSnmpEntries.SelectedItem as SnmpEntry).Id == -1)
+            // When editing is allowed, closing is refused until a real entry is chosen. The placeholder has Id -1.
+            if (!_disableEdit && (cmbSnmpEntries.SelectedItem == null || (cmbSnmpEntries.SelectedItem as SnmpEntry).Id == -1))
             {
                 MessageBox.Show(ResourceHelper.GetString("PleaseSelectASnmpEntries"), "",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
