@@ -39,8 +39,9 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             InitializeComponent();
             _policyList = policyList;
-            // Rows are filled here, before the Load handler runs InitializeCulture and
-            // LoadResources.
+            // Rows are filled here, before the Load handler runs LoadResources, so the
+            // culture is initialized first for the row texts.
+            GlobalizationSettings.InitializeCulture();
             LoadPolicyListView();
         }
 
