@@ -15,8 +15,8 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             InitializeComponent();
             GlobalizationSettings.InitializeCulture();
-            // Turns off the cross-thread check, because RefreshTable runs on a pool thread and
-            // fills dgvScheduling directly.
+            // Turns off the cross-thread check. RefreshTable runs on a pool thread and reaches
+            // dgvScheduling through SafeInvoke.
             Control.CheckForIllegalCrossThreadCalls = false;
         }
 
@@ -38,20 +38,25 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             btnRemove.Text = ResourceHelper.GetString("Remove");
         }
 
+        private readonly object refreshLock = new object();
+
         private void RefreshTable()
         {
-            // RefreshTable runs on a pool thread, so the culture is applied again here before
-            // resource strings and date patterns are read.
-            GlobalizationSettings.InitializeCulture();
-            dgvScheduling.Rows.Clear();
+            lock (refreshLock)
+            {
+                // RefreshTable runs on a pool thread, so the culture is applied again here before
+                // resource strings and date patterns are read.
+                GlobalizationSettings.InitializeCulture();
+                dgvScheduling.SafeInvoke(() => { dgvScheduling.Rows.Clear(); });
 
-            AddImportSchedule<AliasesImporterSettings>(ResourceHelper.GetString("UsersAliasesButton"));
-            AddImportSchedule<CodePINImporterSettings>(ResourceHelper.GetString("PINCodes"));
-            AddImportSchedule<GroupsImporterSettings>(ResourceHelper.GetString("GroupSyncTabName"));
-            AddImportSchedule<PhysicalAccessSettings>(ResourceHelper.GetString("PhysicalIdentifiers"));
-            AddImportSchedule<QuotasImporterSettings>(ResourceHelper.GetString("Credits"));
-            AddImportSchedule<SelectableAccountsSettings>(ResourceHelper.GetString("SelectableAccounts"));
-            AddImportSchedule<UserImporterSettings>(ResourceHelper.GetString("Users"));
+                AddImportSchedule<AliasesImporterSettings>(ResourceHelper.GetString("UsersAliasesButton"));
+                AddImportSchedule<CodePINImporterSettings>(ResourceHelper.GetString("PINCodes"));
+                AddImportSchedule<GroupsImporterSettings>(ResourceHelper.GetString("GroupSyncTabName"));
+                AddImportSchedule<PhysicalAccessSettings>(ResourceHelper.GetString("PhysicalIdentifiers"));
+                AddImportSchedule<QuotasImporterSettings>(ResourceHelper.GetString("Credits"));
+                AddImportSchedule<SelectableAccountsSettings>(ResourceHelper.GetString("SelectableAccounts"));
+                AddImportSchedule<UserImporterSettings>(ResourceHelper.GetString("Users"));
+            }
         }
 
         private void AddImportSchedule<T>(string importScheduleType)
@@ -79,7 +84,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             var row = GetFormatedGridRow(source, importScheduleType, lastExecution, scheduleType, scheduleTime, scheduleDay);
 
             if (row != null)
-                dgvScheduling.Rows.Add(row);
+            {
+                var rowToAdd = row;
+                dgvScheduling.SafeInvoke(() => { dgvScheduling.Rows.Add(rowToAdd); });
+            }
 
             // Only the users import has a second, domain-controller schedule; it gets its own row
             // unless AdIntervalType is Nenhum.
@@ -94,7 +102,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             row = GetFormatedGridRow(source, importScheduleType, lastExecution, scheduleType, scheduleTime, scheduleDay);
 
             if (row != null)
-                dgvScheduling.Rows.Add(row);
+            {
+                var rowToAdd = row;
+                dgvScheduling.SafeInvoke(() => { dgvScheduling.Rows.Add(rowToAdd); });
+            }
         }
 
         private string[] GetFormatedGridRow(
@@ -219,9 +230,9 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
         private static DateTime GetNextMonthlyExecution(DateTime lastExecution, int monthlyScheduleDay, DateTime scheduledTime)
         {
-            // monthlyScheduleDay must fall within the current month; the DateTime constructor
-            // throws when it is 0 or past the month's last day (for example 31 in April).
-            var nextExecution = new DateTime(DateTime.Today.Year, DateTime.Today.Month, monthlyScheduleDay, scheduledTime.Hour, scheduledTime.Minute, 0);
+            // monthlyScheduleDay is capped at the current month's last day (for example 31 becomes
+            // 30 in April); the DateTime constructor throws when it is 0.
+            var nextExecution = new DateTime(DateTime.Today.Year, DateTime.Today.Month, Math.Min(monthlyScheduleDay, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month)), scheduledTime.Hour, scheduledTime.Minute, 0);
             // Only the month is compared, not the year. Example: today 10 March with day 15 gives
             // 15 March if the last run was in February, and 15 April if it ran in March or today
             // were past the 15th.
@@ -292,13 +303,22 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             // until the whole table has been rebuilt.
             Task.Factory.StartNew(() =>
             {
-                pbxRefresh.SafeInvoke(() => pbxRefresh.Visible = false);
-                pbxRefreshAnimation.SafeInvoke(() => pbxRefreshAnimation.Visible = true);
+                try
+                {
+                    pbxRefresh.SafeInvoke(() => pbxRefresh.Visible = false);
+                    pbxRefreshAnimation.SafeInvoke(() => pbxRefreshAnimation.Visible = true);
 
-                Task.Factory.StartNew(RefreshTable).Wait();
-
-                pbxRefresh.SafeInvoke(() => pbxRefresh.Visible = true);
-                pbxRefreshAnimation.SafeInvoke(() => pbxRefreshAnimation.Visible = false);
+                    Task.Factory.StartNew(RefreshTable).Wait();
+                }
+                catch (Exception ex)
+                {
+                    pbxRefresh.SafeInvoke(() => { MessageBox.Show(ex.GetBaseException().Message); });
+                }
+                finally
+                {
+                    pbxRefresh.SafeInvoke(() => pbxRefresh.Visible = true);
+                    pbxRefreshAnimation.SafeInvoke(() => pbxRefreshAnimation.Visible = false);
+                }
             });
         }
 
