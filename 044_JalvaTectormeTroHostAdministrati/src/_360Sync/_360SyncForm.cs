@@ -89,6 +89,9 @@ namespace JalvaTec.tormeTro.Host.Administration._360Sync
             }
             catch (Exception ex)
             {
+                // The baseline follows whatever the picker shows, so closing without edits saves nothing.
+                _currentSyncInterval = GetMinutesInterval(dtSyncInterval.Value);
+
                 // This shows the whole exception text, not only its message.
                 MessageBox.Show($"{ResourceHelper.GetString("errorLoadingSyncInterval")}\r\n{ResourceHelper.GetString("Details")}: {ex}", ResourceHelper.GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -101,7 +104,7 @@ namespace JalvaTec.tormeTro.Host.Administration._360Sync
                 var minutesInterval = GetMinutesInterval(dtSyncInterval.Value);
 
                 // The interval is only written when it differs from the loaded baseline. If
-                // loading failed, the baseline stays 0, so any nonzero picker value is saved.
+                // loading failed, the baseline is the picker's value, so only an edit is saved.
                 if(minutesInterval != _currentSyncInterval)
                 {
                     _360SyncService.SetSyncInterval(minutesInterval);
