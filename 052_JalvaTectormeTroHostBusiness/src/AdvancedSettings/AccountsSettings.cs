@@ -36,13 +36,12 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
 
 				if (db.Retrieve("AccountsImporterLastExecution") == null)
 				{
-					// Only hours and minutes are kept; the date is lost, and reading back yields
-					// that time on the current date.
-					db.Insert("AccountsImporterLastExecution", value.ToString("HH:mm", CultureInfo.InvariantCulture));
+					// Date and time are kept, so reading back yields the same moment.
+					db.Insert("AccountsImporterLastExecution", value.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 				}
 				else
 				{
-					db.Update("AccountsImporterLastExecution", value.ToString("HH:mm", CultureInfo.InvariantCulture));
+					db.Update("AccountsImporterLastExecution", value.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 				}
 			}
 			get
