@@ -112,6 +112,7 @@ namespace tormeTro.Host.Application.Recovery
                 "QuotasCreditsRecurrenceInterval",
                 "QuotaCreditsRecurrenceUnit",
                 "QuotaRecurrenceDay",
+                "QuotaEnableRecurrence",
                 "QuotaRecurrenceTimes",
                 "SelectableAccountsImporterLastExecution",
                 "SelectableAccountsImporterType",

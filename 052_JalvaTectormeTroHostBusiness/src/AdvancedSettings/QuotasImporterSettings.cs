@@ -462,7 +462,7 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             {
                 ParametersDB reader = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotaRecurrenceDay");
+                string resultRead = reader.Retrieve("QuotaEnableRecurrence");
 
                 bool result = false;
 
@@ -478,13 +478,13 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             {
                 ParametersDB router = new ParametersDB();
 
-                if (router.Retrieve("QuotaRecurrenceDay") == null)
+                if (router.Retrieve("QuotaEnableRecurrence") == null)
                 {
-                    router.Insert("QuotaRecurrenceDay", value.ToString());
+                    router.Insert("QuotaEnableRecurrence", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotaRecurrenceDay", value.ToString());
+                    router.Update("QuotaEnableRecurrence", value.ToString());
                 }
             }
         }
