@@ -36,12 +36,12 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
                 // deletes a row, so once written, a key stays present.
                 if (paramDB.Retrieve("MPSEncoding") == null)
                 {
-                    // BodyName is stored so that GetEncoding can resolve it on the next read.
-                    paramDB.Insert("MPSEncoding", value.BodyName);
+                    // WebName is stored so that GetEncoding can resolve it on the next read.
+                    paramDB.Insert("MPSEncoding", value.WebName);
                 }
                 else
                 {
-                    paramDB.Update("MPSEncoding", value.BodyName);
+                    paramDB.Update("MPSEncoding", value.WebName);
                 }
             }
         }
