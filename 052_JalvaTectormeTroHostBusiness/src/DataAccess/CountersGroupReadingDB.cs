@@ -61,7 +61,10 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
             }
             finally
             {
-                reader.Close();
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 if (_provider.Connection.State == ConnectionState.Open)
                 {
                     _provider.Connection.Close();
