@@ -131,7 +131,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                 // The fixed "yyyy/MM/dd HH:mm:ss" format keeps the stored date text independent of
                 // the culture's field order. For example, 5 March 2024 14:07:09 is written as
                 // "2024/03/05 14:07:09".
-                commandText = string.Format("INSERT INTO CountersGroupsReadings (PrinterDeviceID, DateTimeRead) Values ('{0}', '{1}')", currentCounters.PrinterDeviceID, currentCounters.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss"));
+                commandText = string.Format("INSERT INTO CountersGroupsReadings (PrinterDeviceID, DateTimeRead) Values ('{0}', '{1}')", currentCounters.PrinterDeviceID, currentCounters.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                 Core.DataAccess.DataBaseHelper.ExecuteNonQuery(_provider, CommandType.Text, commandText);
                 // Read right after the header insert, before any counter insert, so it identifies
                 // the header row and not a counter row.
@@ -223,7 +223,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                 commandText = new StringBuilder("INSERT INTO CountersGroupsReadings (PrinterDeviceID, DateTimeRead) Values (");
                 // PrinterDeviceID is written unquoted here, but Save quotes it; both give the same
                 // stored integer.
-                commandText.Append(countersGroupReading.PrinterDeviceID.ToString() + ", '" + countersGroupReading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss") + "')");
+                commandText.Append(countersGroupReading.PrinterDeviceID.ToString() + ", '" + countersGroupReading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "')");
                 this._provider.Connection.Open();
                 Core.DataAccess.DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, commandText.ToString());
                 var lastId = Core.DataAccess.DataBaseHelper.ExecuteScalar(this._provider, CommandType.Text, "Select @@Identity as [CountersGroupsReadings]");
@@ -258,7 +258,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
             {
                 // Uses the same date format as Save and Insert, so updated times sort the same way
                 // as inserted ones.
-                commandText = new StringBuilder("Update CountersGroupsReadings Set DateTimeRead = '" + countersGroupReading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss") + "', ");
+                commandText = new StringBuilder("Update CountersGroupsReadings Set DateTimeRead = '" + countersGroupReading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "', ");
                 commandText.Append("PrinterDeviceID = " + countersGroupReading.PrinterDeviceID.ToString());
                 commandText.Append(" Where CounterGroupReadingID = " + countersGroupReading.Id.ToString());
                 Core.DataAccess.DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, commandText.ToString());

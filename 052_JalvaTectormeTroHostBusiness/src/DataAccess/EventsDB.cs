@@ -332,13 +332,13 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                 _event.ID = Convert.ToInt32(reader["EventID"]);
                 // Dates are given back as text in the same yyyy/MM/dd HH:mm:ss form, e.g.
                 // 2020/03/07 14:05:09.
-                _event.DateRaised = Convert.ToDateTime(reader["DateRaised"]).ToString("yyyy/MM/dd HH:mm:ss");
+                _event.DateRaised = Convert.ToDateTime(reader["DateRaised"]).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
                 // A DBNull DateSolved turns into an empty string and so becomes null on the event.
                 string solvedDate = Convert.ToString(reader["DateSolved"]);
                 if (!string.IsNullOrEmpty(solvedDate))
                 {
-                    _event.DateSolved = Convert.ToDateTime(solvedDate).ToString("yyyy/MM/dd HH:mm:ss");
+                    _event.DateSolved = Convert.ToDateTime(solvedDate).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -374,12 +374,12 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                 Event _event = new Event();
 
                 _event.ID = Convert.ToInt32(reader["EventID"]);
-                _event.DateRaised = Convert.ToDateTime(reader["DateRaised"]).ToString("yyyy/MM/dd HH:mm:ss");
+                _event.DateRaised = Convert.ToDateTime(reader["DateRaised"]).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
                 string solvedDate = Convert.ToString(reader["DateSolved"]);
                 if (!string.IsNullOrEmpty(solvedDate))
                 {
-                    _event.DateSolved = Convert.ToDateTime(solvedDate).ToString("yyyy/MM/dd HH:mm:ss");
+                    _event.DateSolved = Convert.ToDateTime(solvedDate).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {

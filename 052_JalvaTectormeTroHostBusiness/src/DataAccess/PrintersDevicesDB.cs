@@ -1021,10 +1021,9 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 
             query.Append("Update PrintersDevices Set ");
             // The date is written as a literal with the "yyyy/MM/dd HH:mm:ss" pattern; for example
-            // 5 March 2024 14:07:09 becomes '2024/03/05 14:07:09'. Because "/" in a format string
-            // is the culture's date separator, the current culture affects the text, and seconds
-            // fractions are dropped.
-            query.Append("LastSupplyRead = '" + printerDevice.LastSupplyRead.ToString("yyyy/MM/dd HH:mm:ss") + "' ");
+            // 5 March 2024 14:07:09 becomes '2024/03/05 14:07:09'. The invariant culture keeps the
+            // "/" whatever the host culture, and seconds fractions are dropped.
+            query.Append("LastSupplyRead = '" + printerDevice.LastSupplyRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' ");
             query.Append("WHERE PrinterDeviceID = " + printerDevice.Id.ToString());
 
             try
@@ -1047,8 +1046,8 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
             StringBuilder query = new StringBuilder();
 
             query.Append("Update PrintersDevices Set ");
-            // Same literal format and culture dependence as UpdateLastSupplyRead.
-            query.Append("LastCounterRead = '" + printerDevice.LastCounterRead.ToString("yyyy/MM/dd HH:mm:ss") + "' ");
+            // Same literal format as UpdateLastSupplyRead.
+            query.Append("LastCounterRead = '" + printerDevice.LastCounterRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' ");
             query.Append("WHERE PrinterDeviceID = " + printerDevice.Id.ToString());
 
             try

@@ -81,8 +81,8 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 		}
 
 		/// <summary>
-		/// Unlike ProcessAllReading, this query has no ORDER BY, so which row comes first is up to
-		/// the database.
+		/// Like ProcessAllReading, this query orders by DateTimeRead descending, so the newest row
+		/// comes first.
 		/// </summary>
 		internal IDataReader ProcessLastReading(int pdID)
 		{
@@ -91,7 +91,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 				string query = string.Format(@"SELECT [ReadingID], [PrinterDeviceID], [CounterTotal], 
 									[CounterColor], [DateTimeRead] 
 									FROM [SuppliesReadings] 
-									WHERE [PrinterDeviceID] = {0}", pdID.ToString());
+									WHERE [PrinterDeviceID] = {0} Order By DateTimeRead Desc, ReadingID Desc", pdID.ToString());
 
 				return DataBaseHelper.ExecuteReader(_provider, CommandType.Text, query);
 				 
@@ -104,7 +104,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 		 
 		
 		/// <summary>
-		/// Returns the first row the unordered query yields, or null when the device has no
+		/// Returns the newest reading of the device, or null when the device has no
 		/// readings or the first ReadingID is not positive.
 		/// </summary>
 		internal SupplyReading RetrieveLastRead(int printerDeviceID)
@@ -162,7 +162,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 				// host culture, e.g. 2013/04/01 14:05:00.
 				query = string.Format("INSERT INTO SuppliesReadings (PrinterDeviceID, CounterTotal, CounterColor, DateTimeRead) Values ({0}, {1}, {2}, '{3}')",
 					reading.PrinterDeviceID, reading.CounterTotal,
-					reading.CounterColor, reading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss"));
+					reading.CounterColor, reading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 
 				DataBaseHelper.ExecuteNonQuery(_provider, CommandType.Text, query);
 
@@ -281,8 +281,8 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 		 
 		/// <summary>
 		/// The inner join returns nothing for a reading without histories, so such a device gives
-		/// null. With no ORDER BY and no filter on a single ReadingID, histories from several
-		/// readings all land under the first row's reading.
+		/// null. Rows are ordered newest reading first, and only the histories of that reading
+		/// are kept.
 		/// </summary>
 		internal SupplyReading RetrieveReadingAndSuppliesList(PrinterDevice printerDevice)
 		{
@@ -291,7 +291,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 			{
 				StringBuilder sbQuery = new StringBuilder(@"Select * from SuppliesReadings ");
 				sbQuery.Append(@"Inner Join SuppliesHistorics on SuppliesReadings.ReadingID = SuppliesHistorics.ReadingID ");
-				sbQuery.Append(@"Where PrinterDeviceID = " + printerDevice.Id.ToString());
+				sbQuery.Append(@"Where PrinterDeviceID = " + printerDevice.Id.ToString() + " Order By SuppliesReadings.DateTimeRead Desc, SuppliesReadings.ReadingID Desc");
 
 				reader = DataBaseHelper.ExecuteReader(_provider, CommandType.Text, sbQuery.ToString());
 
@@ -323,6 +323,10 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 
 					while (reader.Read())
 					{
+						if (Convert.ToInt32(reader["ReadingID"]) != readingItem.Id)
+						{
+							break;
+						}
 						supplyItem = new SupplyHistoric();
 						supplyItem.Id = Convert.ToInt32(reader["SupplyHistoricID"]);
 						supplyItem.Description = Convert.ToString(reader["Description"]);
@@ -372,7 +376,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 				StringBuilder sbQuery = new StringBuilder(@"Update SuppliesReadings Set PrinterDeviceID = " + supplyReading.PrinterDeviceID.ToString()+", ");
 				sbQuery.Append(@"CounterTotal = " + supplyReading.CounterTotal.ToString()+ ", ");
 				sbQuery.Append(@"CounterColor = " + supplyReading.CounterColor.ToString()+ ", ");
-				sbQuery.Append(@"DateTimeRead = '" + supplyReading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss")+ "' ");
+				sbQuery.Append(@"DateTimeRead = '" + supplyReading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)+ "' ");
 				sbQuery.Append(@"Where ReadingID = " + supplyReading.Id.ToString());
 
 				DataBaseHelper.ExecuteNonQuery(_provider, CommandType.Text, sbQuery.ToString());
@@ -412,7 +416,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
 
 				query = string.Format("INSERT INTO SuppliesReadings (PrinterDeviceID, CounterTotal, CounterColor, DateTimeRead) Values ({0}, {1}, {2}, '{3}')",
 					reading.PrinterDeviceID, reading.CounterTotal,
-					reading.CounterColor, reading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss"));
+					reading.CounterColor, reading.DateTimeRead.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 
 				DataBaseHelper.ExecuteNonQuery(_provider, CommandType.Text, query);
 
