@@ -45,13 +45,13 @@ namespace JalvaTec.tormeTro.Host.Business.ServerSettings
                 ParametersDB pdb = new ParametersDB();
 
                 string isUseHTTPSTormeTroLocal = pdb.Retrieve("UseHTTPSTormeTroLocal");
-                // On first read this writes "False" but returns true, so the first read and every
-                // later read give different results. The empty-value case also calls Insert for an
+                // On first read this writes "False" and returns false, so the first read and every
+                // later read give the same result. The empty-value case also calls Insert for an
                 // existing key.
                 if (String.IsNullOrEmpty(isUseHTTPSTormeTroLocal))
                 {
                     pdb.Insert("UseHTTPSTormeTroLocal", "False");
-                    return true;
+                    return false;
                 }
 
                 // Throws unless the stored text is "True" or "False" in any case.
