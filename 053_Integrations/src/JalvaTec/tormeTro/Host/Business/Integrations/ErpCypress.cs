@@ -73,7 +73,7 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 this.ProcessFile(_filesFolder + "\\" + _strCypressFileName, false);
 
                 // Processa arquivos com jobs com erro.
-                foreach (string fileName in Directory.GetFiles(_filesFolder, "CypressFailed*" + ".csv"))
+                foreach (string fileName in Directory.GetFiles(_errorFolder, "CypressFailed*" + ".csv"))
                 {
                     this.ProcessFile(fileName, true);
                 }
@@ -128,9 +128,15 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
             // Le primera linha
             string jobLine = sr.ReadLine();
             // Enquanto não tiver chegado ao fim do arquivo
-            while (jobLine != "" && jobLine != null)
+            while (jobLine != null)
             {
                 string job = "";
+
+                if (jobLine.Trim() == "")
+                {
+                    jobLine = sr.ReadLine();
+                    continue;
+                }
 
                 try
                 {
