@@ -164,14 +164,16 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 
                 try
                 {
-                    // The move failure is only traced; the package stays in the cache folder as a
-                    // .npl file and ClearListLogs will then treat it like a cache log.
+                    // A move failure is traced and rethrown, so the source file goes to the error
+                    // folder; the package stays in the cache folder as a .npl file and
+                    // ClearListLogs will then treat it like a cache log.
                     File.Move(lm.FullName, _nplFolderPath + nameLog);
                     _trace.Write("Arquivo salvo e movido para a FilesToSend: " + lm.FullName);
                 }
                 catch (Exception ex)
                 {
                     _trace.Write("Erro ao mover arquivo: " + lm.FullName + "\r\n" + ex.Message);
+                    throw;
                 }
             }
         }
@@ -674,8 +676,12 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
                 {
                     File.Move(logBreak.FullName, _nplFolderPath + nameLog);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    // The jobs stay in the current log and are written with a later package.
+                    _trace.Write("Erro ao mover arquivo: " + logBreak.FullName + "\r\n" + ex.Message);
+                    File.Delete(logBreak.FullName);
+                    return;
                 }
                 ((List<User>)_lstLog9Mgr[cacheID].Users).Clear();
                 _lstLog9Mgr[cacheID].PrintJobs.Clear();
