@@ -118,9 +118,12 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations.UI
 
 		private void btnOK_Click(object sender, EventArgs e)
 		{
-			// The form closes even when saving failed, after the error message.
+			// The form closes only when saving succeeded or nothing needed saving.
 			btnSave_Click(null, null);
-			Close();
+			if (!btnSave.Enabled)
+			{
+				Close();
+			}
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)

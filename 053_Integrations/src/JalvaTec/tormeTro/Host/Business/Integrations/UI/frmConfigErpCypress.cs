@@ -92,7 +92,10 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations.UI
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			btnSave_Click(null, null);
-			Close();
+			if (!btnSave.Enabled)
+			{
+				Close();
+			}
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
