@@ -129,7 +129,10 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations.UI
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			this.btnSave_Click(null, null);
-			base.Close();
+			if (!this._needSave)
+			{
+				base.Close();
+			}
 		}
 
 		private void txtGenericJobsFolder_TextChanged(object sender, EventArgs e)

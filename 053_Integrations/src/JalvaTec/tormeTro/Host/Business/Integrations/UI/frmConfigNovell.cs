@@ -423,9 +423,10 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations.UI
         private void btnOK_Click(object sender, EventArgs e)
         {
            // The save runs only if something changed. If it fails, the error box is shown and the
-           // form still closes.
+           // form stays open.
            this.btnSave_Click_1(sender, e);
-           this.Close();
+           if (!btnSave.Enabled)
+               this.Close();
         }
 
         /// <summary>
