@@ -165,10 +165,19 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                         if (cs.Name.ToLower().IndexOf("usb.nsl") > 0)
                             logFile.Filename = logFile.Filename.ToUpper().Replace(cnsl.Hash + ".NSL", "USB.NSL");
 
-                        if (Settings.EnablePrintersByContract && cs.Name.ToLower().IndexOf("usb.nsl") > 0)
-                            VerifyContractUSB(logFile);
-                        else
-                            logFile.WriteFile();
+                        try
+                        {
+                            if (Settings.EnablePrintersByContract && cs.Name.ToLower().IndexOf("usb.nsl") > 0)
+                                VerifyContractUSB(logFile);
+                            else
+                                logFile.WriteFile();
+                        }
+                        catch (Exception e)
+                        {
+                            TraceHelper.Write("Falha ao Salvar arquivo: " + nslfile + ". Error: " + e.Message);
+                            MoveFileToErrorsFolder(nslfile, TraceHelper);
+                            continue;
+                        }
 
                         //remove the arquivo depois de escrever na FilesToSend
                         try
