@@ -290,9 +290,9 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.SenderWays
             }
             else
             {
-                // Server error entries are matched against full local paths, ignoring case, and
-                // any file that matches stays on disk for a later pass.
-                var deletarArquivosSucesso = fInfos.Select(file => new {@file, foundFile = filesErrors.Any(fileNameError => String.Equals(file.FullName, fileNameError, StringComparison.CurrentCultureIgnoreCase))}).Where(c => !c.foundFile).Select(c => c.file);
+                // Server error entries are matched against the file names that were sent, ignoring
+                // case, and any file that matches stays on disk for a later pass.
+                var deletarArquivosSucesso = fInfos.Select(file => new {@file, foundFile = filesErrors.Any(fileNameError => String.Equals(file.Name, fileNameError, StringComparison.CurrentCultureIgnoreCase))}).Where(c => !c.foundFile).Select(c => c.file);
 
                 foreach (var file in deletarArquivosSucesso)
                 {
