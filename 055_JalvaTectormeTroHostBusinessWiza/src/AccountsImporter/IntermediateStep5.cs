@@ -393,6 +393,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
         public void OrderByCode(DataSet ds)
         {
             int arrLenght = _intermediateStep4.Mask.Split(_intermediateStep4.Character.ToCharArray()).Length;
+            if (ds.Tables.Count == 0) return;
             UltraTreeNode LastNode = null;
 
             // Sorting by code text puts each parent before its children, because a zero-filled
@@ -610,8 +611,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
                         string[] arrCode = new string[arrMask.Length];
                         string[] arrAux = arrValores[_intermediateStep2.PosCode].Split(_intermediateStep4.Character.ToCharArray());
 
-                        // A code with more segments than the mask overflows arrCode here.
-                        for (int i = 0; i <= arrAux.Length - 1; i++)
+                        // Segments beyond the mask are ignored.
+                        for (int i = 0; i <= arrAux.Length - 1 && i < arrCode.Length; i++)
                         {
                             arrCode[i] = arrAux[i];
                         }
@@ -685,6 +686,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
             DataSet ds = _dsHierarquichalBreak;
 
             int arrLenght = _intermediateStep4.ArrMask.Length;
+            if (ds.Tables.Count == 0) return true;
             UltraTreeNode LastNode = null;
 
             foreach (DataRow row in ds.Tables[0].Select("", "Code ASC"))
@@ -886,13 +888,12 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
                     if (_treCostCenters.SelectedNodes[0].Level != 0)
                     {
                         int Quantidade = _treCostCenters.SelectedNodes.Count;
-                        // The inclusive bound also runs one extra step, and that out-of-range
-                        // access ends in the swallowed catch.
-                        for (int i = 0; i <= Quantidade; i++)
+                        // The loop runs once for each selected node.
+                        for (int i = 0; i < Quantidade; i++)
                         {
                             // Places each selected node right after its own parent, which moves it
                             // up one level.
-                            _treCostCenters.SelectedNodes[0].Reposition(_treCostCenters.SelectedNodes[0].Parent, Infragistics.Win.UltraWinTree.NodePosition.Next);
+                            _treCostCenters.SelectedNodes[i].Reposition(_treCostCenters.SelectedNodes[i].Parent, Infragistics.Win.UltraWinTree.NodePosition.Next);
                         }
                     }
                 }
