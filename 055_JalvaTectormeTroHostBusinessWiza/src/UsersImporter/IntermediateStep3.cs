@@ -148,6 +148,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             {
                 Validate();
             }
+            else
+            {
+                _hasError = true;
+                _processFinished = true;
+            }
         }
         private bool LoadActions()
         {

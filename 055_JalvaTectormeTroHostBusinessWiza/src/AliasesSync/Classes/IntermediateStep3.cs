@@ -143,15 +143,15 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.Classes
         {
             _mgr = new Manager();
 
-            if (!System.IO.Directory.Exists(_aliasesFolder))
-            {
-                System.IO.Directory.CreateDirectory(_aliasesFolder);
-            }
-
             // Every UI update goes through Invoke because this method runs off the UI thread.
             _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "processing", "1", "", "");
             try
             {
+                if (!System.IO.Directory.Exists(_aliasesFolder))
+                {
+                    System.IO.Directory.CreateDirectory(_aliasesFolder);
+                }
+
                 // Stale .txt, .csv and .alm files are removed first so the copy below does not
                 // fail on an existing name and no older mapper is left behind.
                 ClearFolder(_aliasesFolder);
@@ -326,6 +326,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.Classes
             if (LoadActions())
             {
                 Validate();
+            }
+            else
+            {
+                _hasError = true;
+                _processFinished = true;
             }
         }
 

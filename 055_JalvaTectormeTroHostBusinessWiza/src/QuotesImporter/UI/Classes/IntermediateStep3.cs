@@ -155,6 +155,11 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter.UI.Clas
             {
                 this.Validate();
             }
+            else
+            {
+                _hasError = true;
+                _processFinished = true;
+            }
         }
 
         /// <summary>
