@@ -143,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync
             string[] split = null;
 
             // The column count comes from the first line only. A later row with more fields than
-            // that makes Rows.Add throw.
+            // that is cut to it below.
             if (line != null)
                 if (!validFirstLine)
                 {
@@ -172,12 +172,20 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync
                     line = objReader.ReadLine();
                 }
 
-            // At most 11 rows are shown in the preview, and the reader is never closed.
-            while (line != null && this._dsDataFile.Tables[0].Rows.Count < 11)
+            // At most 11 rows are shown in the preview, and the reader is closed once they are read.
+            // Fields beyond the first line's columns are left out of the preview.
+            try
             {
-                split = line.Split(";".ToCharArray());
-                this._dsDataFile.Tables[0].Rows.Add(split);
-                line = objReader.ReadLine();
+                while (line != null && this._dsDataFile.Tables[0].Rows.Count < 11)
+                {
+                    split = line.Split(";".ToCharArray());
+                    this._dsDataFile.Tables[0].Rows.Add(split.Take(this._dsDataFile.Tables[0].Columns.Count).ToArray());
+                    line = objReader.ReadLine();
+                }
+            }
+            finally
+            {
+                objReader.Close();
             }
 
             return "OK";
