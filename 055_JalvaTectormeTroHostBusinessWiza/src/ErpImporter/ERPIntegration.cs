@@ -253,8 +253,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
                     nr["Size"] = columns[22];//PaperSize
 
                     // Column 23 is sheets and 24 pages: 5 sheets with 10 or 9 pages counts as
-                    // duplex (1), otherwise 0.
-                    if (Convert.ToInt16(columns[23]) * 2 == Convert.ToInt16(columns[24]) || Convert.ToInt16(columns[23]) * 2 == Convert.ToInt16(columns[24]) - 1)//se o número de chapas for igual o número de páginas significa que está impresso single
+                    // duplex (1), otherwise 0; one sheet with one page stays 0.
+                    if (Convert.ToInt16(columns[23]) * 2 == Convert.ToInt16(columns[24]) || (Convert.ToInt16(columns[23]) * 2 == Convert.ToInt16(columns[24]) + 1 && Convert.ToInt16(columns[23]) > 1))//se o número de chapas for igual o número de páginas significa que está impresso single
                         nr["Duplex"] = 1;
                     else
                         nr["Duplex"] = 0;
@@ -354,8 +354,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
 
             foreach(string sSourceFile in arFiles)
             {
-                // If a matching .OLD file already exists, File.Move throws and the list is not
-                // rewritten.
+                // A matching .OLD file left by an earlier run is replaced.
+                if (File.Exists(sSourceFile + ".OLD"))
+                    File.Delete(sSourceFile + ".OLD");
                 File.Move(sSourceFile, sSourceFile + ".OLD");
             }   
 
