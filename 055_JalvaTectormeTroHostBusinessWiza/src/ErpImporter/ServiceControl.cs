@@ -125,7 +125,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
             // Quotes are stripped from values placed inside quoted arguments so they cannot end
             // the argument early.
             newArgs = "/s /t:" + startMode + " /Name:\"" + htService["name"]?.ToString().Replace("\"", "") + "\" /Display:\"" + htService["display"]?.ToString().Replace("\"", "")  +
-                "\" /Account:" + htService["account"]?.ToString() + " /FilePath:\"" + htService["path"]?.ToString().Replace("\"", "") + "\"";
+                "\" /Account:\"" + htService["account"]?.ToString().Replace("\"", "") + "\" /FilePath:\"" + htService["path"]?.ToString().Replace("\"", "") + "\"";
             fileName = Process.Start(Application.StartupPath + @"\ToolSI.exe", newArgs);
             fileName.WaitForExit();
         }
