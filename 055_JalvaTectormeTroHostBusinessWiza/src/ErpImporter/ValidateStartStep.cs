@@ -117,11 +117,18 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
             {
                 FileInfo infoFile = new FileInfo(fileInfosToRename[0].ToString());
                 // Only the first match is renamed, and SAP wins when both types are enabled, e.g.
-                // "x-ERP.npl" becomes "x-SAP.npl".
+                // "x-ERP.npl" becomes "x-SAP.npl". A log already under the new name is kept, and
+                // the old file is then left as it is.
                 if (bSapEnabled)
-                    infoFile.MoveTo(infoFile.FullName.Replace("-ERP", "-SAP"));
+                {
+                    if (!File.Exists(infoFile.FullName.Replace("-ERP", "-SAP")))
+                        infoFile.MoveTo(infoFile.FullName.Replace("-ERP", "-SAP"));
+                }
                 else if (bCypressEnabled)
-                    infoFile.MoveTo(infoFile.FullName.Replace("-ERP", "-CYP"));
+                {
+                    if (!File.Exists(infoFile.FullName.Replace("-ERP", "-CYP")))
+                        infoFile.MoveTo(infoFile.FullName.Replace("-ERP", "-CYP"));
+                }
             }
 
             if (bSapEnabled)
