@@ -110,7 +110,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
             string[] arrNodes = strValueComputer.Split(',');
 
             _logMgr.Computer.ComputerName = arrNodes[0];
-            // Assumes the log already holds an address; with none, index 0 throws.
+            // A log without an address gets one, as ValidateStep2 adds it, so the edit is kept.
+            if (_logMgr.Computer.NetworksAddresses.Count == 0)
+                _logMgr.Computer.NetworksAddresses.Add(new JalvaTec.tormeTro.Common.Metadata.PrintLogs9.NetworkAddress { MacAddress = "" });
             _logMgr.Computer.NetworksAddresses[0].IP = arrNodes[1];
             _logMgr.Computer.NetworksAddresses[0].Mask = arrNodes[2];
 
@@ -315,6 +317,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
             tokenArrayList = RemoveDuplicateTokens(lstPrintersFile);
             tokenArrayList.Sort(0, tokenArrayList.Count, null);
 
+            int maxPrinterId = 0;
+            for (int p = 0; p < _logMgr.Printers.Count; p++)
+                maxPrinterId = Math.Max(maxPrinterId, Convert.ToInt32(_logMgr.Printers[p].ID));
+
             for (int i = 0; i < tokenArrayList.Count; i++)
             {
                 bool validateLOCL = true;
@@ -329,9 +335,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
                 if (validateLOCL)
                 {
                     DataRow newRow = _dsPrinters.Tables[0].NewRow();
-                    // IDs restart at 1 from the sorted position and can collide with IDs loaded
-                    // from the log; skipped entries leave gaps.
-                    newRow["IDPrinter"] = (i + 1);
+                    // IDs continue after the highest ID in the log, following the sorted
+                    // position; skipped entries leave gaps.
+                    newRow["IDPrinter"] = maxPrinterId + (i + 1);
                     newRow["QueueName"] = tokenArrayList[i];
 
                     if (_erpType == "Cypress")
