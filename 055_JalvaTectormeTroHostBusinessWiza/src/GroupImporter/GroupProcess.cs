@@ -276,8 +276,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
             var userDomainsFromDb = IoC.GetInstance().Get<IHost360UnitOfWorkFactory>().Create().UserDomains.RetrieveAll().ToList();
             var userDomainRulesFromDb = IoC.GetInstance().Get<IUserDomainRulesService>().RetrieveAll().ToList();
             // _groups, _fullNames and _emails get one entry per data row, so index i lines up
-            // across them. _domains[i] is read here, so a domain column is required whenever this
-            // runs.
+            // across them. _domains[i] is read only when a domain column is set.
             for (int i = 0; i < _groups.Count; i++)
             {
                 // Groups are matched case-insensitively. The first spelling seen is kept and IDs
@@ -289,7 +288,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                     grp = new Group();
                     grp.GroupName = _groups[i];
                     grp.GroupID = GroupsList.Count + 1;
-                    grp.DomainID = GetDomainId(userDomainsFromDb, userDomainRulesFromDb, _domains[i]);
+                    if (_domainIndex != -1)
+                        grp.DomainID = GetDomainId(userDomainsFromDb, userDomainRulesFromDb, _domains[i]);
 
                     GroupsList.Add(grp);
                 }
