@@ -89,7 +89,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.PrintersByContractImpo
             string line = string.Empty;
             try
             {
-                using (StreamReader sr = new StreamReader(_filePath, Encoding.UTF7))
+                using (StreamReader sr = new StreamReader(_filePath, Encoding.GetEncoding(28591)))
                 {
                     line = sr.ReadLine();
                     if (_firstLineHasColumnNames)
