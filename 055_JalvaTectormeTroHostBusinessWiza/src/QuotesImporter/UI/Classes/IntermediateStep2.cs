@@ -304,7 +304,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.QuotesImporter.UI.Clas
                     }
                     else if (_quoteType == 3)
                     {
-                        if (_iIsLimited == 0)
+                        if (_iPgsMono == 0)
                             return ResourceHelper.GetString("PleaseMappeColumnQuotevalue");
                     }
                 }
