@@ -47,11 +47,12 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SplashFiery
 
             StrongName = (string)Registry.Read(RegistryRoot.LocalMachine, @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers", "JalvaTecSN", "");
             // The identifier is created once and then reused from the registry. Creating it reads
-            // NetworksAddresses[0], so it needs at least one valid address.
+            // the first valid address, or an empty string when there is none.
             if (StrongName == "")
             {
                 //Gera novo ID
-                myMetadata.StrongName = GenerateNewStrongName(myMetadata.NetworksAddresses[0].IP, myMetadata.ComputerName);
+                string firstIP = myMetadata.NetworksAddresses.Count > 0 ? myMetadata.NetworksAddresses[0].IP : "";
+                myMetadata.StrongName = GenerateNewStrongName(firstIP, myMetadata.ComputerName);
             }
             else
             {

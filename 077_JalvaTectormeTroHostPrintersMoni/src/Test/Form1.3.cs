@@ -130,10 +130,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                 (String)Registry.Read(RegistryRoot.LocalMachine, "Software\\Microsoft\\Windows NT\\CurrentVersion\\Print\\Printers",
                                     "JalvaTecSN", String.Empty);
             // With no stored strong name a new one is derived from the first IP and the machine
-            // name; with no network address found this indexing throws out of GetComputerMetadata.
+            // name; with no network address found "0.0.0.0" stands for the IP.
             if (localStrongName == String.Empty)
             {
-                computerMetadata.StrongName = MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses[0].IP,
+                computerMetadata.StrongName = MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses.Count > 0 ? computerMetadata.NetworksAddresses[0].IP : "0.0.0.0",
                                                                              computerMetadata.ComputerName);
             }
             else
