@@ -208,7 +208,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
 					}
 					else
 					{
-						return "LDAP://"+this._DomainName;
+						return "LDAP://"+this._DomainIP;
 					}
 				// An unknown provider yields an empty path, which later binds will reject.
 				default:
