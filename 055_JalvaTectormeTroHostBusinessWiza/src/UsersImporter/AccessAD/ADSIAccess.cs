@@ -65,6 +65,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
 				OUTable.Rows.Add(OURow);
 			}
 
+			CaptureRescScoID.Dispose();
+			captureSearch.SearchRoot.Dispose();
+			captureSearch.Dispose();
+
 			System.Data.DataSet AccountsInfo = new System.Data.DataSet();
 			AccountsInfo.Tables.Add(OUTable);
 
@@ -102,7 +106,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                 // instead of searching, so it must be an exact account name.
                 if (searchCondition.Trim() != "")
 				{
-					entry = new DirectoryEntry(stringPath + "/" + searchCondition);
+					entry = new DirectoryEntry(stringPath + "/" + searchCondition, userName, password);
 					try
 					{
 						// Reading SchemaClassName binds the entry; a missing or unreadable object
@@ -114,7 +118,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                                 {
                                     row = ADTable.NewRow();
                                     row["Name"] = entry.Name;
-                                    row["FullName"] = entry.Properties["FullName"].ToString();
+                                    row["FullName"] = Convert.ToString(entry.Properties["FullName"].Value);
                                     row["IsGroup"] = false;
                                     row["Path"] = entry.Path;
                                     ADTable.Rows.Add(row);
@@ -125,7 +129,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                                 {
                                     row = ADTable.NewRow();
                                     row["Name"] = entry.Name;
-                                    row["FullName"] = entry.Properties["FullName"].ToString();
+                                    row["FullName"] = Convert.ToString(entry.Properties["FullName"].Value);
                                     // IsGroup receives the container path here rather than a flag,
                                     // unlike the listing below.
                                     row["IsGroup"] = stringPath;
@@ -143,7 +147,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
 					return new System.Data.DataSet {Tables = {ADTable}};
 				}
 
-				entry = new DirectoryEntry(stringPath);
+				entry = new DirectoryEntry(stringPath, userName, password);
 
 				foreach (DirectoryEntry childEntry in entry.Children)
 				{
@@ -154,7 +158,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                             {
                                 row = ADTable.NewRow();
                                 row["Name"] = childEntry.Name;
-                                row["FullName"] = childEntry.Properties["FullName"].ToString();
+                                row["FullName"] = Convert.ToString(childEntry.Properties["FullName"].Value);
                                 row["IsGroup"] = false;
                                 row["Path"] = childEntry.Path;
                                 ADTable.Rows.Add(row);
@@ -254,6 +258,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                         }
 					}
 				}
+				CaptureRescScoID.Dispose();
+				captureSearch.SearchRoot.Dispose();
+				captureSearch.Dispose();
 				return new System.Data.DataSet {Tables = {ADTable}};
 			}
 		}
@@ -299,9 +306,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
             searchUser.PropertiesToLoad.Add("samaccountname");
 
            
-            // The name is matched as a prefix and only the first hit is kept, so two users sharing
-            // a name prefix can resolve to the same account.
-            searchUser.Filter = ("(&(name=" + EscapeLdapFilterValue(name) + "*) (objectClass=User)(objectCategory=Person))");
+            // The name is matched exactly and only the first hit is kept.
+            searchUser.Filter = ("(&(name=" + EscapeLdapFilterValue(name) + ") (objectClass=User)(objectCategory=Person))");
             searchUser.SizeLimit = 1;
 
             SearchResultCollection userRS = searchUser.FindAll();
@@ -312,6 +318,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                 // Index 0 stays null when nothing matches, which the caller checks.
                 userInfo[0] = userReg.Properties["samaccountname"][0].ToString();
             }
+            userRS.Dispose();
+            searchUser.SearchRoot.Dispose();
+            searchUser.Dispose();
             return userInfo;
         }
 
