@@ -217,8 +217,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
             }
             catch (Exception ex)
             {
-                // The messages shown come from WriteConfig and are empty here; the real error goes
-                // only to the event log.
+                // The messages shown are taken from the exception, which is also written to the
+                // event log.
+                _msgError = ex.Message;
+                _msgException = ex.ToString();
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "error", "1", ResourceHelper.GetString("Failure"), _msgError + "\r\n\r\n" + _msgException);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "2", ResourceHelper.GetString("Canceled"), _msgError + "\r\n\r\n" + _msgException);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "3", ResourceHelper.GetString("Canceled"), _msgError + "\r\n\r\n" + _msgException);
@@ -245,14 +247,16 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
 			{
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "error", "2", ResourceHelper.GetString("Failure"), ex.Message + "\r\n\r\n" + ex);
                 _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "canceled", "3", ResourceHelper.GetString("Canceled"), ex.Message + "\r\n\r\n" + ex);
+                _hasError = true;
+                _processFinished = true;
+                return;
             }
 			finally
 			{
 				objectProcess.Close();	
 			}
 
-            // Step 2 is marked success even after the catch above reported an error, so this later
-            // update overwrites that state.
+            // Step 2 is marked success only when the send above did not fail.
             _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "success", "2", "", "");
             Thread.Sleep(500);
             // Flags are set last so a poller sees the finished state only after every update was
