@@ -100,9 +100,10 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                             dtGroups.Rows.Add(drVar);
                         }
                     }
-                    // Every successful call adds another "Grupos" table to the same DataSet, so a
-                    // second call throws a duplicate table name error, which the catch reports as
-                    // a failure.
+                    // Every successful call replaces the "Grupos" table in the same DataSet, so a
+                    // second call reloads the groups.
+                    if (_dsGroups.Tables.Contains(dtGroups.TableName))
+                        _dsGroups.Tables.Remove(dtGroups.TableName);
                     _dsGroups.Tables.Add(dtGroups);
                 }
                 catch (Exception ex)
@@ -132,6 +133,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
                                 break;
                         }
                     }
+                    if (_dsGroups.Tables.Contains(dtGroups.TableName))
+                        _dsGroups.Tables.Remove(dtGroups.TableName);
                     _dsGroups.Tables.Add(dtGroups);
                 }
                 catch (Exception ex)
