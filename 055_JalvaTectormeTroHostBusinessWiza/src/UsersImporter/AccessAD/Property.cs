@@ -60,7 +60,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
             if (baseIndex == 0)
                 return @"\";
 
-            distinguishedName = distinguishedName.Substring(0, baseIndex - 1);
+            if (baseIndex > 0)
+                distinguishedName = distinguishedName.Substring(0, baseIndex - 1);
 
             var splits = distinguishedName.Split('=', ',').ToList();
             splits.Reverse();
@@ -209,10 +210,24 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.AccessAD
 
 
 
-                var response = (System.DirectoryServices.Protocols.SearchResponse)connection.SendRequest(request);
+                var entries = new List<System.DirectoryServices.Protocols.SearchResultEntry>();
+                var pageControl = new System.DirectoryServices.Protocols.PageResultRequestControl(_objMgr.ADPageSize);
+                request.Controls.Add(pageControl);
+
+                while (true)
+                {
+                    var response = (System.DirectoryServices.Protocols.SearchResponse)connection.SendRequest(request);
+                    entries.AddRange(response.Entries.Cast<System.DirectoryServices.Protocols.SearchResultEntry>());
+
+                    var pageResponse = response.Controls.OfType<System.DirectoryServices.Protocols.PageResultResponseControl>().FirstOrDefault();
+                    if (pageResponse == null || pageResponse.Cookie == null || pageResponse.Cookie.Length == 0)
+                        break;
+
+                    pageControl.Cookie = pageResponse.Cookie;
+                }
 
                 int iCont = 0;
-                foreach (System.DirectoryServices.Protocols.SearchResultEntry result in response.Entries)
+                foreach (System.DirectoryServices.Protocols.SearchResultEntry result in entries)
                 {
                     if (ValidateObjectPath(result.DistinguishedName, checkedListOUFilter))
                     {
