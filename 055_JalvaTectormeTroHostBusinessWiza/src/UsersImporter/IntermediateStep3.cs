@@ -303,22 +303,32 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "Success", "2", String.Empty, String.Empty);
             // Old .csv and .txt files are cleared from the accounts folder only after success. The
             // type-3 copy below then runs against an emptied folder.
-            foreach (string rfile in Directory.GetFiles(_mgr.AccountsFolder, "*.csv"))
+            try
             {
-                File.Delete(rfile);
-            }
-            foreach (string rfile in Directory.GetFiles(_mgr.AccountsFolder, "*.txt"))
-            {
-                File.Delete(rfile);
-            }
+                foreach (string rfile in Directory.GetFiles(_mgr.AccountsFolder, "*.csv"))
+                {
+                    File.Delete(rfile);
+                }
+                foreach (string rfile in Directory.GetFiles(_mgr.AccountsFolder, "*.txt"))
+                {
+                    File.Delete(rfile);
+                }
 
-            if (_executeType == 3)
+                if (_executeType == 3)
+                {
+                    FileInfo fi = new FileInfo(_filePath);
+                    // File.Copy without overwrite throws if a file of that name exists. Any such .csv
+                    // or .txt file was just deleted. An exception here marks the process as failed
+                    // and finished.
+                    File.Copy(_filePath, _mgr.AccountsFolder + "\\" + fi.Name);
+                }
+            }
+            catch (Exception ex)
             {
-                FileInfo fi = new FileInfo(_filePath);
-                // File.Copy without overwrite throws if a file of that name exists. Any such .csv
-                // or .txt file was just deleted. An exception here is not caught, so
-                // _processFinished would stay false.
-                File.Copy(_filePath, _mgr.AccountsFolder + "\\" + fi.Name);
+                _hasError = true;
+                _processFinished = true;
+                _nddWizardControl.Invoke(new DelUpdateActions(UpdateActions), "Error", "2", Core.Globalization.ResourceHelper.GetString("Failure"), ex.Message + "\r\n\r\n" + ex);
+                return;
             }
             _hasError = false;
             _processFinished = true; ;
