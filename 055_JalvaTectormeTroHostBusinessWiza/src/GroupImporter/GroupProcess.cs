@@ -568,9 +568,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter
                 // first "DC=" (the -1 drops the comma) to "CN=Sales,OU=Users,OU=Br". Splitting on
                 // '=' and ',' gives [CN,Sales,OU,Users,OU,Br], and reversing gives
                 // [Br,OU,Users,OU,Sales,CN]. The even positions are kept, so the result is
-                // "\Br\Users\Sales". A name with no "DC=" part makes dcIndex -1, and Substring
-                // then throws.
-                var vs = distinguishedName.Substring(0, dcIndex - 1).Split('=', ',').Reverse().ToList();
+                // "\Br\Users\Sales". A name with no "DC=" part is taken whole.
+                var vs = distinguishedName.Substring(0, (dcIndex >= 0 ? dcIndex - 1 : distinguishedName.Length)).Split('=', ',').Reverse().ToList();
                 for (int i = 0; i < vs.Count; i++)
                 {               
                     if (i % 2 == 0)

@@ -530,7 +530,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             {
                 StringBuilder sb = new StringBuilder();
                 int pos_DC = distinguishedName.IndexOf("DC=", StringComparison.InvariantCultureIgnoreCase);
-                List<string> pathSplit = distinguishedName.Substring(0, (pos_DC - 1)).Split(new char[] { '=', ',' }).Reverse().ToList();
+                List<string> pathSplit = distinguishedName.Substring(0, (pos_DC >= 0 ? pos_DC - 1 : distinguishedName.Length)).Split(new char[] { '=', ',' }).Reverse().ToList();
                 for (int i = 0; i < pathSplit.Count; i++)
                 {
                     if (i % 2 == 0)
@@ -838,7 +838,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
                             }
 
                             acc.DomainID = 1;
-                            acc.FullName = (entry.Attributes[_adFullNameProperty][0] ?? string.Empty).ToString();
+                            acc.FullName = entry.Attributes[_adFullNameProperty] != null
+                                ? (entry.Attributes[_adFullNameProperty][0] ?? string.Empty).ToString()
+                                : string.Empty;
                             if (entry.Attributes["mail"] != null)
                                 acc.Email = (entry.Attributes["mail"][0] ?? string.Empty).ToString();
 
