@@ -669,7 +669,7 @@ public class ActiveDirectoryManager : IActiveDirectory
                             var userResults = new UserProperties();
                             userResults.login = (string)item.Properties[filterlogin][0];
 
-                            string pathname = (string)item.Properties["dn"][0];
+                            string pathname = (string)item.Properties["adspath"][0];
                             userResults.fullDN = pathname.Replace("LDAP://" + ipadress + "/", "");
                             if (item.Properties["mail"].Count > 0)
                             {
