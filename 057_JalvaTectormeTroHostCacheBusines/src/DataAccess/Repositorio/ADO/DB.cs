@@ -64,6 +64,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                     _trys++;
                     return Retrieve(sbQuery, make);
                 }
+                throw;
             }
             catch (Exception err)
             {
@@ -81,7 +82,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                     _provider.Connection.Close();
             }
 
-            // Reached only after the retries run out on a SqlCeException.
+            // Not reached: after the retries run out the SqlCeException is rethrown.
             return default(T);
         }
 
@@ -118,6 +119,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                     _trys++;
                     return RetrieveAll(sbQuery, make);
                 }
+                throw;
             }
             catch (Exception err)
             {
@@ -213,13 +215,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                     _trys++;
                     return InsertQuery(sbQuery);
                 }
+                throw;
             }
             finally
             {
                 if (_provider.Connection.State == ConnectionState.Open)
                     _provider.Connection.Close();
             }
-            // Reached after three failed retries; callers get 0 with no exception.
+            // Not reached: after three failed retries the SqlCeException is rethrown.
             return 0;
         }
 
@@ -252,11 +255,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 if (_trys < 3)
                 {
                     // Update waits 2666 ms per retry, not 2000; after three failures the error is
-                    // swallowed and nothing is thrown.
+                    // rethrown.
                     Thread.Sleep(2666);
                     _trys++;
                     Update(sbQuery);
+                    return;
                 }
+                throw;
             }
             catch (Exception err)
             {
