@@ -355,14 +355,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 new PolicyMessage { PolicyMessageID = Convert.ToInt32(reader["PolicyMessageId"]), MessageText = Convert.ToString(reader["MessageText"]) },
                 Enabled = Convert.ToBoolean(reader["Enabled"])
             };
-            // This empty device is always replaced by the repository result below.
+            // This empty device stays for members that have no PrinterDeviceID.
             policyMember.PrinterDevice = new PrinterDevice();
 
             RepositorioAdoPrinterDevice repo= new RepositorioAdoPrinterDevice();
 
-            // The lookup passes PolicyMemberID, not the PrinterDeviceID column, which is not in
-            // this select. The result holds only what that repository returns for that id.
-            policyMember.PrinterDevice = repo.Retrieve(policyMember.PolicyMemberID);
+            // The lookup passes the member's PrinterDeviceID column from this select. The result
+            // holds only what that repository returns for that id.
+            if (reader["PrinterDeviceID"] != DBNull.Value)
+                policyMember.PrinterDevice = repo.Retrieve(Convert.ToInt32(reader["PrinterDeviceID"]));
 
             return policyMember;
         }
