@@ -21,16 +21,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PolicyMessage policyMessage)
         {
-            if (policyMessage.MessageText != null && policyMessage.MessageText.Contains("'"))
+            string messageText = policyMessage.MessageText;
+            if (messageText != null && messageText.Contains("'"))
             {
-                policyMessage.MessageText = policyMessage.MessageText.Replace("'", "''");
+                messageText = messageText.Replace("'", "''");
             }
    
             DB db = new DB();
 
 	        StringBuilder s = new StringBuilder();
 	        s.Append("Insert Into PoliciesMessages (PolicyMessageID,MessageText) ");
-	        s.Append("Values('" + policyMessage.PolicyMessageID + "','" + policyMessage.MessageText + "')");
+	        s.Append("Values('" + policyMessage.PolicyMessageID + "','" + messageText + "')");
 
             int id;
 
@@ -48,15 +49,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PolicyMessage policyMessage)
         {
-            if (policyMessage.MessageText != null && policyMessage.MessageText.Contains("'"))
+            string messageText = policyMessage.MessageText;
+            if (messageText != null && messageText.Contains("'"))
             {
-                policyMessage.MessageText = policyMessage.MessageText.Replace("'", "''");
+                messageText = messageText.Replace("'", "''");
             }
 
             DB db = new DB();
 
             StringBuilder s = new StringBuilder();
-            s.Append("Update PoliciesMessages Set MessageText = '" + policyMessage.MessageText + "' ");
+            s.Append("Update PoliciesMessages Set MessageText = '" + messageText + "' ");
             s.Append("Where PolicyMessageID = '" + policyMessage.PolicyMessageID + "' ");
 
 	        db.Update(s.ToString());
