@@ -30,16 +30,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PolicyParameter policyParameter)
         {
-            if (policyParameter.PolicyParameterValue != null && policyParameter.PolicyParameterValue.Contains("'"))
+            string policyParameterValue = policyParameter.PolicyParameterValue;
+            if (policyParameterValue != null && policyParameterValue.Contains("'"))
             {
-                policyParameter.PolicyParameterValue = policyParameter.PolicyParameterValue.Replace("'", "''");
+                policyParameterValue = policyParameterValue.Replace("'", "''");
             }
    
             DB db = new DB();
 
 	        StringBuilder s = new StringBuilder();
             s.Append("Insert Into PoliciesParameters ( PolicyParameterName, PolicyParameterValue) ");
-	        s.Append("Values('" + EscapeSql(policyParameter.PolicyParameterName) + "', '" + policyParameter.PolicyParameterValue + "')");
+	        s.Append("Values('" + EscapeSql(policyParameter.PolicyParameterName) + "', '" + policyParameterValue + "')");
 
 	        try
 	        {
@@ -53,15 +54,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PolicyParameter policyParameter)
         {
-            if (policyParameter.PolicyParameterValue != null && policyParameter.PolicyParameterValue.Contains("'"))
+            string policyParameterValue = policyParameter.PolicyParameterValue;
+            if (policyParameterValue != null && policyParameterValue.Contains("'"))
             {
-                policyParameter.PolicyParameterValue = policyParameter.PolicyParameterValue.Replace("'", "''");
+                policyParameterValue = policyParameterValue.Replace("'", "''");
             }
 
             DB db = new DB();
 
             StringBuilder s = new StringBuilder();
-            s.Append("Update PoliciesParameters Set PolicyParameterValue = '" + policyParameter.PolicyParameterValue + "' ");
+            s.Append("Update PoliciesParameters Set PolicyParameterValue = '" + policyParameterValue + "' ");
             s.Append("Where PolicyParameterName = '" + EscapeSql(policyParameter.PolicyParameterName) + "' ");
 	        db.Update(s.ToString());
         }
