@@ -21,13 +21,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
             StringBuilder sSql = new StringBuilder();
+            string printApplicationName = printApplication.PrintApplicationName;
             if (printApplication.PrintApplicationName != null && printApplication.PrintApplicationName.Contains("'"))
             {
-                printApplication.PrintApplicationName = printApplication.PrintApplicationName.Replace("'","''");
+                printApplicationName = printApplication.PrintApplicationName.Replace("'","''");
             }
             
             sSql.Append("Insert Into PrintApplications (PrintApplicationID,PrintApplicationName)");
-            sSql.Append("Values('" +  printApplication.PrintApplicationID.ToString() + "','" +  printApplication.PrintApplicationName + "')");
+            sSql.Append("Values('" +  printApplication.PrintApplicationID.ToString() + "','" +  printApplicationName + "')");
             try
             {
                 return db.Insert(sSql.ToString());
@@ -42,13 +43,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
             StringBuilder sSql = new StringBuilder();
+            string printApplicationName = printApplication.PrintApplicationName;
 
             if (printApplication.PrintApplicationName != null && printApplication.PrintApplicationName.Contains("'"))
             {
-                printApplication.PrintApplicationName = printApplication.PrintApplicationName.Replace("'", "''");
+                printApplicationName = printApplication.PrintApplicationName.Replace("'", "''");
             }
 
-            sSql.Append("Update PrintApplications Set PrintApplicationName = '" + printApplication.PrintApplicationName + "'");
+            sSql.Append("Update PrintApplications Set PrintApplicationName = '" + printApplicationName + "'");
             sSql.Append("Where PrintApplicationID = '" + printApplication.PrintApplicationID.ToString() + "' ");
 
             db.Update(sSql.ToString());
