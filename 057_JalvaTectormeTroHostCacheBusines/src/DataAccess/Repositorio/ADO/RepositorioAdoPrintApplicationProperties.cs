@@ -22,13 +22,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             DB db = new DB();
             StringBuilder sSql = new StringBuilder();
 
-            if (applicationProperties.FindString != null && applicationProperties.FindString.Contains("'"))
+            string findString = applicationProperties.FindString;
+            if (findString != null && findString.Contains("'"))
             {
-                applicationProperties.FindString = applicationProperties.FindString.Replace("'", "''");
+                findString = findString.Replace("'", "''");
             }
 
             sSql.Append("Insert Into PrintApplicationProperties (PrintApplicationID,FindString,BeginNameFind,EndNameFind,RuleType)");
-            sSql.Append("Values('" + applicationProperties.PrintApplicationID.ToString() + "','" + applicationProperties.FindString + "','" + applicationProperties.BeginNameFind.ToString() + "','" + applicationProperties.EndNameFind.ToString() + "' ,'" + applicationProperties.RuleType.ToString() + "')");
+            sSql.Append("Values('" + applicationProperties.PrintApplicationID.ToString() + "','" + findString + "','" + applicationProperties.BeginNameFind.ToString() + "','" + applicationProperties.EndNameFind.ToString() + "' ,'" + applicationProperties.RuleType.ToString() + "')");
 
             try
             {
@@ -46,12 +47,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             DB db = new DB();
             StringBuilder sSql = new StringBuilder();
 
-            if (applicationProperties.FindString != null && applicationProperties.FindString.Contains("'"))
+            string findString = applicationProperties.FindString;
+            if (findString != null && findString.Contains("'"))
             {
-                applicationProperties.FindString = applicationProperties.FindString.Replace("'", "''");
+                findString = findString.Replace("'", "''");
             }
 
-            sSql.Append("Update PrintApplicationProperties Set PrintApplicationID = '" + applicationProperties.PrintApplicationID.ToString() + "',FindString = '" + applicationProperties.FindString + "' ,BeginNameFind = '" + applicationProperties.BeginNameFind.ToString() + "',EndNameFind = '" + applicationProperties.EndNameFind.ToString() + "' ,RuleType = '" + applicationProperties.RuleType.ToString() + "'");
+            sSql.Append("Update PrintApplicationProperties Set PrintApplicationID = '" + applicationProperties.PrintApplicationID.ToString() + "',FindString = '" + findString + "' ,BeginNameFind = '" + applicationProperties.BeginNameFind.ToString() + "',EndNameFind = '" + applicationProperties.EndNameFind.ToString() + "' ,RuleType = '" + applicationProperties.RuleType.ToString() + "'");
             sSql.Append("Where PrintApplicationPropertiesID = '" + applicationProperties.PrintApplicationPropertiesID.ToString() + "'");
             db.Update(sSql.ToString());
         }
