@@ -23,22 +23,24 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
            DB banco = new DB();
            StringBuilder sbQuery = new StringBuilder();
 
-            // Doubling the quotes changes the caller's Account object, so a second Insert or
-            // Update with the same object would double them again, turning O'Neil into O''''Neil.
+            // The quotes are doubled in local copies, so the caller's Account object keeps its
+            // text and a second Insert or Update with it stores the same O'Neil.
+            string name = account.Name;
             if(account.Name != null && account.Name.Contains("'"))
             {
-                account.Name = account.Name.Replace("'", "''");
+                name = account.Name.Replace("'", "''");
             }
+            string code = account.Code;
             if (account.Code != null && account.Code.Contains("'"))
             {
-                account.Code = account.Code.Replace("'", "''");
+                code = account.Code.Replace("'", "''");
             }
 
             // AccountID is written explicitly, so the returned identity value is not the account
             // id.
             sbQuery.Append("Insert Into " + "Accounts" + " (" + "AccountID" + ", " + "Name" + ", " + "Code" + ") ");
 
-            sbQuery.Append("Values('" + account.AccountID.ToString() + "', '" + account.Name + "', '" + account.Code + "')");
+            sbQuery.Append("Values('" + account.AccountID.ToString() + "', '" + name + "', '" + code + "')");
 
             var insertedId = 0;
             try
@@ -64,17 +66,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             DB banco = new DB();
             StringBuilder sbQuery = new StringBuilder();
 
+            string name = account.Name;
             if (account.Name != null && account.Name.Contains("'"))
             {
-                account.Name = account.Name.Replace("'", "''");
+                name = account.Name.Replace("'", "''");
             }
+            string code = account.Code;
             if (account.Code != null && account.Code.Contains("'"))
             {
-                account.Code = account.Code.Replace("'", "''");
+                code = account.Code.Replace("'", "''");
             }
 
-            sbQuery.Append("Update " + "Accounts" + " Set " + "Name" + " = '" + account.Name
-                                                        + "' ," + "Code" + " = '" + account.Code + "' ");
+            sbQuery.Append("Update " + "Accounts" + " Set " + "Name" + " = '" + name
+                                                        + "' ," + "Code" + " = '" + code + "' ");
 
             sbQuery.Append("Where " + "AccountID" + " = '" + account.AccountID.ToString() + "' ");
 

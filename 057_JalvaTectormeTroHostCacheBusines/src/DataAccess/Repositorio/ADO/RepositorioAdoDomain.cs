@@ -32,9 +32,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             var sbQuery = new StringBuilder();
 
             //encode quote reader
+            string name = domain.Name;
             if (domain.Name != null && domain.Name.Contains("'"))
             {
-                domain.Name = domain.Name.Replace("'", "''");
+                name = domain.Name.Replace("'", "''");
             }
 
             sbQuery.Append("Insert Into " + "Domains" + " (" + "DomainID" + ", " + "Name" + ", " + "IsLocal" + ", " + "UseLDAP" + ", " + "UseWinNT" + ", " + "AddressName" + ","+"LdapPort"+", "+"LdapCheckCertificate"+","+"LdapUseSSL"+","+"UseOpenLDAP"+" )");
@@ -42,7 +43,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             // Booleans are written with bool.ToString(), so the values stored are "True" and
             // "False".
             sbQuery.Append("Values('" + domain.DomainID.ToString()
-                                      + "', '" + domain.Name + "' ,'" + domain.IsLocal.ToString() + "',"
+                                      + "', '" + name + "' ,'" + domain.IsLocal.ToString() + "',"
                                       + "'" + domain.UseLDAP.ToString() + "'," + "'" + domain.UseWinNT.ToString() + "',"
                                       + "'" + (domain.AddressName ?? string.Empty).Replace("'", "''") + "', '" + domain.LdapPort.ToString() + "', '" +
                                       domain.LdapCheckCertificate.ToString() + "', '" + domain.LdapUseSSL.ToString() +
@@ -67,12 +68,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             StringBuilder sbQuery = new StringBuilder();
 
             //encode quote reader
+            string name = domain.Name;
             if (domain.Name != null && domain.Name.Contains("'"))
             {
-                domain.Name = domain.Name.Replace("'", "''");
+                name = domain.Name.Replace("'", "''");
             }
 
-            sbQuery.Append("Update " + "Domains" + " Set " + "Name" + " = '" + domain.Name 
+            sbQuery.Append("Update " + "Domains" + " Set " + "Name" + " = '" + name 
                                                                + "' ," + "IsLocal" + " = '" + domain.IsLocal.ToString() 
                                                                + "' ," + "UseLDAP" + " = '" + domain.UseLDAP.ToString()
                                                                + "' ," + "UseWinNT" + " = '" + domain.UseWinNT.ToString()

@@ -32,18 +32,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
+            string name = domainGroup.Name;
             if (domainGroup.Name != null && domainGroup.Name.Contains("'"))
             {
-                // The escape is written back into the caller's object, so Name stays doubled after
-                // the call. Passing the same object twice doubles again: O'Neil becomes O''Neil,
-                // then O''''Neil.
-                domainGroup.Name = domainGroup.Name.Replace("'", "''");
+                // The escape goes into a local copy, so the caller's Name is left as it was.
+                name = domainGroup.Name.Replace("'", "''");
             }
 
             sql.Append("Insert Into DomainsGroups (DomainGroupID, Name, DomainID) ");
             // Domain must be non-null. The ids are sent as quoted text and converted by the
             // database.
-            sql.Append("Values('" + domainGroup.DomainGroupID + "', '" + domainGroup.Name + "', '" + domainGroup.Domain.DomainID + "')");
+            sql.Append("Values('" + domainGroup.DomainGroupID + "', '" + name + "', '" + domainGroup.Domain.DomainID + "')");
             
 
                 
@@ -111,15 +110,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
+            string name = domainGroup.Name;
             if (domainGroup.Name != null && domainGroup.Name.Contains("'"))
             {
-                // Same write-back escape as in Insert, so updating the same object twice doubles
-                // the quotes twice.
-                domainGroup.Name = domainGroup.Name.Replace("'", "''");
+                // Escaped on a local copy, as in Insert.
+                name = domainGroup.Name.Replace("'", "''");
             }
                 
                 
-            sql.Append("Update DomainsGroups Set Name = '" + domainGroup.Name + "' ,DomainID = '" + domainGroup.Domain.DomainID.ToString() +"' ");
+            sql.Append("Update DomainsGroups Set Name = '" + name + "' ,DomainID = '" + domainGroup.Domain.DomainID.ToString() +"' ");
             sql.Append("Where DomainGroupID = '" + domainGroup.DomainGroupID.ToString() + "' ");
             
             

@@ -26,15 +26,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
+            string driverName = driversQualities.DriverName;
             if (driversQualities.DriverName != null && driversQualities.DriverName.Contains("'"))
             {
-                // The escaped name is written back into the caller's object, so repeated calls
-                // with it double the quotes again.
-                driversQualities.DriverName = driversQualities.DriverName.Replace("'", "''");
+                // The escaped name goes into a local copy, so the caller's object is left as it
+                // was.
+                driverName = driversQualities.DriverName.Replace("'", "''");
             }
 
             sql.Append("Insert Into DriversQualities (DriverID, DriverName, DraftQuality)");
-            sql.Append("Values('" + driversQualities.DriverID + "', '" + driversQualities.DriverName + "', '" + driversQualities.DraftQuality + "')");
+            sql.Append("Values('" + driversQualities.DriverID + "', '" + driverName + "', '" + driversQualities.DraftQuality + "')");
 
 
 
@@ -58,14 +59,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
+            string driverName = driversQualities.DriverName;
             if (driversQualities.DriverName != null && driversQualities.DriverName.Contains("'"))
             {
-                // Same write-back escape as Insert.
-                driversQualities.DriverName = driversQualities.DriverName.Replace("'", "''");
+                // Escaped on a local copy, as in Insert.
+                driverName = driversQualities.DriverName.Replace("'", "''");
             }
 
 
-            sql.Append("Update DriversQualities Set DriverName = '" + driversQualities.DriverName + "' ,DraftQuality = '" + driversQualities.DraftQuality.ToString() + "'");
+            sql.Append("Update DriversQualities Set DriverName = '" + driverName + "' ,DraftQuality = '" + driversQualities.DraftQuality.ToString() + "'");
             sql.Append("Where DriverID = '" + driversQualities.DriverID.ToString() + "' ");
 
 

@@ -42,16 +42,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
+            string policyName = policy.PolicyName;
             if (policy.PolicyName != null && policy.PolicyName.Contains("'"))
             {
-                // The escape is written back into the caller's object, so repeated calls with it
-                // double the quotes again.
-                policy.PolicyName = policy.PolicyName.Replace("'", "''");
+                // The escape goes into a local copy, so the caller's object is left as it was.
+                policyName = policy.PolicyName.Replace("'", "''");
             }
 
             sql.Append("Insert Into Policies (PolicyID, PolicyName, JobTypeID, PolicyType,PolicyMessageID, Enabled)");
             // PolicyMessage must be non-null. Enabled is written as its bool text, True or False.
-            sql.Append("Values('" + policy.PolicyID + "','" + policy.PolicyName + "', '" + policy.JobTypeID + "' ,'" + policy.PolicyType + "','" + policy.PolicyMessage.PolicyMessageID + "','" + policy.Enabled + "')");
+            sql.Append("Values('" + policy.PolicyID + "','" + policyName + "', '" + policy.JobTypeID + "' ,'" + policy.PolicyType + "','" + policy.PolicyMessage.PolicyMessageID + "','" + policy.Enabled + "')");
 
 
 
@@ -74,14 +74,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
           
             var sql = new StringBuilder();
             // handle scape para single quote
+            string policyName = policy.PolicyName;
             if (policy.PolicyName != null && policy.PolicyName.Contains("'"))
             {
-                policy.PolicyName = policy.PolicyName.Replace("'", "''");
+                policyName = policy.PolicyName.Replace("'", "''");
             }
 
 
             // Same column conventions as Insert. The row is matched by PolicyID.
-            sql.Append("Update Policies Set PolicyName = '" + policy.PolicyName + "' ,JobTypeID = '" + policy.JobTypeID.ToString() + "' ,PolicyType = '" + policy.PolicyType.ToString() + "' ,PolicyMessageID = '" + policy.PolicyMessage.PolicyMessageID.ToString() + "',Enabled = '" +policy.Enabled.ToString() + "'");
+            sql.Append("Update Policies Set PolicyName = '" + policyName + "' ,JobTypeID = '" + policy.JobTypeID.ToString() + "' ,PolicyType = '" + policy.PolicyType.ToString() + "' ,PolicyMessageID = '" + policy.PolicyMessage.PolicyMessageID.ToString() + "',Enabled = '" +policy.Enabled.ToString() + "'");
             sql.Append("Where PolicyID = '" + policy.PolicyID.ToString() + "' ");
 
             

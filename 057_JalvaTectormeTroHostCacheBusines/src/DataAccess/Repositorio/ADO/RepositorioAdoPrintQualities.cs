@@ -20,13 +20,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PrintQualities printQualities)
         {
-            if (printQualities.PrintQualityname != null)
-                if (printQualities.PrintQualityname.Contains("'"))
-                    printQualities.PrintQualityname = printQualities.PrintQualityname.Replace("'", "''");
+            string printQualityname = printQualities.PrintQualityname;
+            if (printQualityname != null)
+                if (printQualityname.Contains("'"))
+                    printQualityname = printQualityname.Replace("'", "''");
             DB db = new DB();
             StringBuilder query = new StringBuilder();
             query.Append("Insert Into PrintQualities (PrintQualityID,PrintQualityname) ");
-            query.Append("Values('" + printQualities.PrintQualityID + "','" + printQualities.PrintQualityname + "')");
+            query.Append("Values('" + printQualities.PrintQualityID + "','" + printQualityname + "')");
 
             int result = 0;
             try
@@ -44,12 +45,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PrintQualities printQualities)
         {
+            string printQualityname = printQualities.PrintQualityname;
             if (printQualities.PrintQualityname != null)
                 if (printQualities.PrintQualityname.Contains("'"))
-                    printQualities.PrintQualityname = printQualities.PrintQualityname.Replace("'", "''");
+                    printQualityname = printQualities.PrintQualityname.Replace("'", "''");
             DB db = new DB();
             StringBuilder query = new StringBuilder();
-            query.Append("Update PrintQualities Set PrintQualityname = '" + printQualities.PrintQualityname + "'");
+            query.Append("Update PrintQualities Set PrintQualityname = '" + printQualityname + "'");
             query.Append("Where PrintQualityID = '" + printQualities.PrintQualityID.ToString() + "' ");
             db.Update(query.ToString());
         }

@@ -21,16 +21,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PrinterDeviceBillingRule printerDeviceBillingRule)
         {
+            string billingRule = printerDeviceBillingRule.BillingRule;
             if (printerDeviceBillingRule.BillingRule != null && printerDeviceBillingRule.BillingRule.Contains("'"))
             {
-                printerDeviceBillingRule.BillingRule = printerDeviceBillingRule.BillingRule.Replace("'", "''");
+                billingRule = printerDeviceBillingRule.BillingRule.Replace("'", "''");
             }
    
             DB db = new DB();
 
 	        StringBuilder s = new StringBuilder();
 	        s.Append("Insert Into PrintersDevicesBillingRules (BillingRuleID, BillingRule,BillingRuleTypeID ) ");
-	        s.Append("Values('" + printerDeviceBillingRule.BillingRuleID + "','" + printerDeviceBillingRule.BillingRule + "', '" + printerDeviceBillingRule.BillingRuleTypeID + "')");
+	        s.Append("Values('" + printerDeviceBillingRule.BillingRuleID + "','" + billingRule + "', '" + printerDeviceBillingRule.BillingRuleTypeID + "')");
 
 	        int id;
 
@@ -48,15 +49,16 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PrinterDeviceBillingRule printerDeviceBillingRule)
         {
+            string billingRule = printerDeviceBillingRule.BillingRule;
             if (printerDeviceBillingRule.BillingRule != null && printerDeviceBillingRule.BillingRule.Contains("'"))
             {
-                printerDeviceBillingRule.BillingRule = printerDeviceBillingRule.BillingRule.Replace("'", "''");
+                billingRule = printerDeviceBillingRule.BillingRule.Replace("'", "''");
             }
 
             DB db = new DB();
 
             StringBuilder s = new StringBuilder();
-            s.Append("Update PrintersDevicesBillingRules Set BillingRule = '" + printerDeviceBillingRule.BillingRule + "' ,BillingRuleTypeID = '" + printerDeviceBillingRule.BillingRuleTypeID + "' ");
+            s.Append("Update PrintersDevicesBillingRules Set BillingRule = '" + billingRule + "' ,BillingRuleTypeID = '" + printerDeviceBillingRule.BillingRuleTypeID + "' ");
             s.Append("Where BillingRuleID = '" + printerDeviceBillingRule.BillingRuleID + "' ");
 
             db.Update(s.ToString());

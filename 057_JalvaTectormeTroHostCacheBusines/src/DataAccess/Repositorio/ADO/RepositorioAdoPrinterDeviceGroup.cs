@@ -33,14 +33,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         public int Insert(PrinterDeviceGroup printerDeviceGroup)
         {
 
+            string printerDeviceGroupName = printerDeviceGroup.PrinterDeviceGroupName;
             if (printerDeviceGroup.PrinterDeviceGroupName != null)
                 if (printerDeviceGroup.PrinterDeviceGroupName.Contains("'"))
-                    printerDeviceGroup.PrinterDeviceGroupName = printerDeviceGroup.PrinterDeviceGroupName.Replace("'", "''");
+                    printerDeviceGroupName = printerDeviceGroup.PrinterDeviceGroupName.Replace("'", "''");
             
             DB db = new DB();
             StringBuilder query = new StringBuilder();
             query.Append("Insert Into PrintersDevicesGroups (PrinterDeviceGroupID, PrinterDeviceGroupName,  IsDefault,CostScan, CostSentFax, CostColorLevelID , CostLevel1, CostLevel2, CostLevel3)");
-            query.Append("Values('" + printerDeviceGroup.PrinterDeviceGroupID + "','" + printerDeviceGroup.PrinterDeviceGroupName + "','" + printerDeviceGroup.IsDefault.ToString() + "','" + printerDeviceGroup.CostScan.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostSentFax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostColorLevelID + "','" + printerDeviceGroup.CostLevel1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostLevel2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostLevel3.ToString(System.Globalization.CultureInfo.InvariantCulture) + "')");
+            query.Append("Values('" + printerDeviceGroup.PrinterDeviceGroupID + "','" + printerDeviceGroupName + "','" + printerDeviceGroup.IsDefault.ToString() + "','" + printerDeviceGroup.CostScan.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostSentFax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostColorLevelID + "','" + printerDeviceGroup.CostLevel1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostLevel2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "','" + printerDeviceGroup.CostLevel3.ToString(System.Globalization.CultureInfo.InvariantCulture) + "')");
 
             int result = 0;
             try
@@ -58,13 +59,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PrinterDeviceGroup printerDeviceGroup)
         {
+            string printerDeviceGroupName = printerDeviceGroup.PrinterDeviceGroupName;
             if (printerDeviceGroup.PrinterDeviceGroupName != null)
                 if (printerDeviceGroup.PrinterDeviceGroupName.Contains("'"))
-                    printerDeviceGroup.PrinterDeviceGroupName = printerDeviceGroup.PrinterDeviceGroupName.Replace("'", "''");
+                    printerDeviceGroupName = printerDeviceGroup.PrinterDeviceGroupName.Replace("'", "''");
            
             DB db = new DB();
             StringBuilder query = new StringBuilder();
-            query.Append("Update PrintersDevicesGroups Set PrinterDeviceGroupName = '" + printerDeviceGroup.PrinterDeviceGroupName + "',IsDefault = '" + printerDeviceGroup.IsDefault.ToString() + "',CostScan = '" + printerDeviceGroup.CostScan.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostSentFax = '" + printerDeviceGroup.CostSentFax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostColorLevelID = '" + printerDeviceGroup.CostColorLevelID.ToString() + "',CostLevel1 = '" + printerDeviceGroup.CostLevel1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostLevel2 = '" + printerDeviceGroup.CostLevel2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostLevel3 = '" + printerDeviceGroup.CostLevel3.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'");
+            query.Append("Update PrintersDevicesGroups Set PrinterDeviceGroupName = '" + printerDeviceGroupName + "',IsDefault = '" + printerDeviceGroup.IsDefault.ToString() + "',CostScan = '" + printerDeviceGroup.CostScan.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostSentFax = '" + printerDeviceGroup.CostSentFax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostColorLevelID = '" + printerDeviceGroup.CostColorLevelID.ToString() + "',CostLevel1 = '" + printerDeviceGroup.CostLevel1.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostLevel2 = '" + printerDeviceGroup.CostLevel2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',CostLevel3 = '" + printerDeviceGroup.CostLevel3.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'");
             query.Append("Where PrinterDeviceGroupID = '" + printerDeviceGroup.PrinterDeviceGroupID.ToString() + "' ");
            
             db.Update(query.ToString());

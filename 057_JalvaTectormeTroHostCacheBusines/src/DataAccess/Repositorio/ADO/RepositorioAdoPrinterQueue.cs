@@ -19,22 +19,26 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PrinterQueue printerQueue)
         {
+            string shareName = printerQueue.ShareName;
             if (printerQueue.ShareName != null)
                 if (printerQueue.ShareName.Contains("'"))
-                    printerQueue.ShareName = printerQueue.ShareName.Replace("'", "''");
+                    shareName = printerQueue.ShareName.Replace("'", "''");
+            string name = printerQueue.Name;
             if (printerQueue.Name != null)
                 if (printerQueue.Name.Contains("'"))
-                    printerQueue.Name = printerQueue.Name.Replace("'", "''");
+                    name = printerQueue.Name.Replace("'", "''");
+            string driver = printerQueue.Driver;
             if (printerQueue.Driver != null)
                 if (printerQueue.Driver.Contains("'"))
-                    printerQueue.Driver = printerQueue.Driver.Replace("'", "''");
+                    driver = printerQueue.Driver.Replace("'", "''");
+            string port = printerQueue.Port;
             if (printerQueue.Port != null)
                 if (printerQueue.Port.Contains("'"))
-                    printerQueue.Port = printerQueue.Port.Replace("'", "''");
+                    port = printerQueue.Port.Replace("'", "''");
             DB db = new DB();
             StringBuilder query = new StringBuilder();
             query.Append("Insert Into PrintersQueues (PrinterQueueID,PrinterDeviceID, MachineID, TypeID, Name, Driver, Port, ShareName, KeyIdentication, Removed)");
-            query.Append("Values('" + printerQueue.PrinterQueueID + "','" + printerQueue.PrinterDevice.PrinterDeviceID + "', '" + printerQueue.MachineID + "' ,'" + printerQueue.TypeID + "','" + printerQueue.Name + "','" + printerQueue.Driver + "','" + printerQueue.Port + "','" + printerQueue.ShareName + "','" + printerQueue.KeyIdentification + "','" + printerQueue.Removed.ToString() + "')");
+            query.Append("Values('" + printerQueue.PrinterQueueID + "','" + printerQueue.PrinterDevice.PrinterDeviceID + "', '" + printerQueue.MachineID + "' ,'" + printerQueue.TypeID + "','" + name + "','" + driver + "','" + port + "','" + shareName + "','" + printerQueue.KeyIdentification + "','" + printerQueue.Removed.ToString() + "')");
 
             int result = 0;
             try
@@ -53,28 +57,32 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         public void Update(PrinterQueue printerQueue)
         {
 
+            string shareName = printerQueue.ShareName;
             if (printerQueue.ShareName != null)
                 if (printerQueue.ShareName.Contains("'"))
-                    printerQueue.ShareName = printerQueue.ShareName.Replace("'", "''");
+                    shareName = printerQueue.ShareName.Replace("'", "''");
+            string name = printerQueue.Name;
             if (printerQueue.Name != null)
                 if (printerQueue.Name.Contains("'"))
-                    printerQueue.Name = printerQueue.Name.Replace("'", "''");
+                    name = printerQueue.Name.Replace("'", "''");
+            string driver = printerQueue.Driver;
             if (printerQueue.Driver != null)
                 if (printerQueue.Driver.Contains("'"))
-                    printerQueue.Driver = printerQueue.Driver.Replace("'", "''");
+                    driver = printerQueue.Driver.Replace("'", "''");
+            string port = printerQueue.Port;
             if (printerQueue.Port != null)
                 if (printerQueue.Port.Contains("'"))
-                    printerQueue.Port = printerQueue.Port.Replace("'", "''");
+                    port = printerQueue.Port.Replace("'", "''");
            
             DB db = new DB();
             StringBuilder query = new StringBuilder();
             query.Append("Update PrintersQueues Set PrinterDeviceID = '" + printerQueue.PrinterDevice.PrinterDeviceID.ToString() + "' " +
                                                   ",MachineID = '" + printerQueue.MachineID.ToString() + "' " +
                                                   ",TypeID = '" + printerQueue.TypeID.ToString() + "' " +
-                                                  ",Name = '" + printerQueue.Name + "' " +
-                                                  ",Driver = '" + printerQueue.Driver + "'" +
-                                                  ",Port = '" + printerQueue.Port + "'" +
-                                                  ",ShareName = '" + printerQueue.ShareName + "'" +
+                                                  ",Name = '" + name + "' " +
+                                                  ",Driver = '" + driver + "'" +
+                                                  ",Port = '" + port + "'" +
+                                                  ",ShareName = '" + shareName + "'" +
                                                   ",KeyIdentication = '" + printerQueue.KeyIdentification.ToString() + "'" +
                                                   ",Removed = '" + printerQueue.Removed.ToString() + "' ");
             query.Append("Where PrinterQueueID = '" + printerQueue.PrinterQueueID.ToString() + "' ");

@@ -34,19 +34,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            // This escapes the caller's object in place, so its LogonName keeps doubled quotes
-            // after the call. Calling Insert or Update twice with the same object doubles them
-            // again, for example O'Brien becomes O''Brien and then O''''Brien.
+            // LogonName is escaped on a local copy, so the caller's object keeps O'Brien and a
+            // second Insert or Update with it stores the same name.
+            string logonName = unsyncBalancesValues.LogonName;
             if (unsyncBalancesValues.LogonName != null && unsyncBalancesValues.LogonName.Contains("'"))
             {
-                unsyncBalancesValues.LogonName = unsyncBalancesValues.LogonName.Replace("'", "''");
+                logonName = unsyncBalancesValues.LogonName.Replace("'", "''");
             }
 
             StringBuilder query = new StringBuilder();
             query.Append(@"INSERT INTO UnsyncBalancesValues (Domain,LogonName, IsCorporative,PagesMono,PagesColor,Value)");
-            // Domain is escaped on a copy through EscapeQuotes, while LogonName was already
-            // escaped above and must not be escaped again.
-            query.Append(@"Values('"+ EscapeQuotes(unsyncBalancesValues.Domain) + "','"+ unsyncBalancesValues.LogonName + "','" + 
+            // Domain is escaped on a copy through EscapeQuotes, while the LogonName copy was
+            // already escaped above and must not be escaped again.
+            query.Append(@"Values('"+ EscapeQuotes(unsyncBalancesValues.Domain) + "','"+ logonName + "','" + 
                                         unsyncBalancesValues.IsCorporative + "','" +
                                         unsyncBalancesValues.PagesMono + "','" +
                                         unsyncBalancesValues.PagesColor + "','" +
@@ -67,18 +67,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         /// <param name="unsyncBalancesValues">Objeto de valores da informação de cota</param>
         public void Update(UnsyncBalancesValues unsyncBalancesValues)
         {
-            // The same in-place mutation as in Insert: the caller's LogonName is changed.
+            // Escaped on a local copy, as in Insert: the caller's LogonName is left unchanged.
+            string logonName = unsyncBalancesValues.LogonName;
             if (unsyncBalancesValues.LogonName != null && unsyncBalancesValues.LogonName.Contains("'"))
             {
-                unsyncBalancesValues.LogonName = unsyncBalancesValues.LogonName.Replace("'", "''");
+                logonName = unsyncBalancesValues.LogonName.Replace("'", "''");
             }
 
             DB db = new DB();
 
             StringBuilder query = new StringBuilder();
-            // Domain is escaped on a copy, and LogonName was escaped in place above.
+            // Domain is escaped on a copy, and LogonName on its copy above.
             query.Append(@"Update UnsyncBalancesValues Set Domain = '" + EscapeQuotes(unsyncBalancesValues.Domain) + "', " +
-                                                "LogonName = '" + unsyncBalancesValues.LogonName + "'," +
+                                                "LogonName = '" + logonName + "'," +
                                                 "IsCorporative = '" + unsyncBalancesValues.IsCorporative + "'," +
                                                 "PagesMono = '" + unsyncBalancesValues.PagesMono + "'," +
                                                 "PagesColor = '" + unsyncBalancesValues.PagesColor + "'," +
