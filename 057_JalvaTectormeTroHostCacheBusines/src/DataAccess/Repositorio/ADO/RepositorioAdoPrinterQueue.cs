@@ -122,7 +122,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                               ", PrintersQueues.TypeID" +                         
                               ", PrintersQueues.Name" +
                               ", PrintersQueues.Driver" +
-                              " FROM  PrintersQueues INNER JOIN Machines ON Machines.MachineName = '" + serverFilter + "' " +
+                              " FROM  PrintersQueues INNER JOIN Machines ON Machines.MachineID = PrintersQueues.MachineID AND Machines.MachineName = '" + serverFilter + "' " +
                               "AND PrintersQueues.ShareName = '" + filter + "'";
 
             return db.Retrieve<PrinterQueue>(sqlQuery, Converter);
