@@ -107,6 +107,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                                                   ",DebitDate = '" + quotaDebits.DebitDate.ToString() + "' " +
                                                   ",Value = '" + quotaDebits.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "' ");
             query.Append("Where DebitID = '" + quotaDebits.DebitID.ToString() + "' ");
+            DB db = new DB();
+            db.Update(query.ToString());
         }
 
         public List<QuotaDebits> RetrieveAll()
