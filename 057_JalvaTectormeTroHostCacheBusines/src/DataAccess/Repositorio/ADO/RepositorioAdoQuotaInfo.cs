@@ -63,7 +63,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                         quotaInfo.DefaultCorporativeQuota.ToString(CultureInfo.InvariantCulture) + "','" +
                         quotaInfo.DefaultPersonalQuota.ToString(CultureInfo.InvariantCulture) + "','" +
                         quotaInfo.AllowAddPrepaidCard + "','" +
-                        quotaInfo.ColorWarningValue + "','" +
+                        quotaInfo.ColorWarningValue.ToString(CultureInfo.InvariantCulture) + "','" +
                         quotaInfo.WarningEnabled + "','" +
                         quotaInfo.IsCorporativePrepaidCard + "'," +
                         (int)quotaInfo.QuotaObjectType +
@@ -103,7 +103,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                                                 "defaultCorporativeQuota = '" + quotaInfo.DefaultCorporativeQuota.ToString(CultureInfo.InvariantCulture) + "'," +
                                                 "DefaultPersonalQuota = '" + quotaInfo.DefaultPersonalQuota.ToString(CultureInfo.InvariantCulture) + "'," +
                                                 "AllowAddPrepaidCard = '" + quotaInfo.AllowAddPrepaidCard + "'," +
-                                                "ColorWarningValue = '" + quotaInfo.ColorWarningValue + "'," +
+                                                "ColorWarningValue = '" + quotaInfo.ColorWarningValue.ToString(CultureInfo.InvariantCulture) + "'," +
                                                 "WarningEnabled = '" + quotaInfo.WarningEnabled + "'," + 
                                                 "IsCorporativePrepaidCard = '" + quotaInfo.IsCorporativePrepaidCard + "'," +
                                                 "QuotaObjectType=" + (int)quotaInfo.QuotaObjectType
