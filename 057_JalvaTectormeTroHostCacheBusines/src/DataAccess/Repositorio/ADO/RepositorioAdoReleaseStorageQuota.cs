@@ -32,10 +32,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            // TOP 1 without ORDER BY has no defined row, and UserID is not selected, but Converter
-            // reads reader["UserID"], so that call depends on how the reader handles a missing
-            // column.
-            return db.Retrieve<ReleaseStorageQuota>(@"SELECT TOP 1 ReleaserStorageQuotaID,QuotaAllowed,Enable From ReleaseStorageQuota", Converter);
+            // TOP 1 without ORDER BY has no defined row; UserID is selected because Converter
+            // reads reader["UserID"].
+            return db.Retrieve<ReleaseStorageQuota>(@"SELECT TOP 1 ReleaserStorageQuotaID,QuotaAllowed,Enable,UserID From ReleaseStorageQuota", Converter);
         }
 
         /// <summary>
