@@ -397,23 +397,25 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             StringBuilder sql = new StringBuilder();
 
+            string logonName = user.LogonName;
             if (user.LogonName != null && user.LogonName.Contains("'"))
             {
-                user.LogonName = user.LogonName.Replace("'", "''");
+                logonName = user.LogonName.Replace("'", "''");
             }
 
+            string fullName = user.FullName;
             if (user.FullName != null && user.FullName.Contains("'"))
             {
-                user.FullName = user.FullName.Replace("'", "''");
+                fullName = user.FullName.Replace("'", "''");
             }
 
             sql.Append("Update Users Set UserID = '" + user.UserID + "'," +
                        "PinID = '" + Escape(user.Pin) + "' ," +
                        "HasAliases = '" + (user.HasAliases) + "' ," +
-                       "FullName = '" + user.FullName + "' ," +
+                       "FullName = '" + fullName + "' ," +
                        "Email = '" + Escape(user.Email) + "' ," +
                        "UnlimitedQuota = '" + user.UnlimitedQuota + "'");
-            sql.Append("Where LogonName = '" + user.LogonName + "' AND DomainID  = '" + user.Domain.DomainID + "'");
+            sql.Append("Where LogonName = '" + logonName + "' AND DomainID  = '" + user.Domain.DomainID + "'");
 
             db.Update(sql.ToString());
         }
@@ -424,7 +426,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         /// <param name="reader"></param>
         public int ConvertMaxId(IDataReader reader)
         {
-            return Convert.ToInt32(reader["Expr1"]);
+            return reader["Expr1"] == DBNull.Value ? 0 : Convert.ToInt32(reader["Expr1"]);
         }
 
         public void RemoveByUserId(int userId)
@@ -446,15 +448,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             StringBuilder sql = new StringBuilder();
 
             // Validações para o nome
+            string logonName = user.LogonName;
             if (user.LogonName != null && user.LogonName.Contains("'"))
             {
-                user.LogonName = user.LogonName.Replace("'", "''");
+                logonName = user.LogonName.Replace("'", "''");
             }
 
             // Validações para o fullName
+            string fullName = user.FullName;
             if (user.FullName != null && user.FullName.Contains("'"))
             {
-                user.FullName = user.FullName.Replace("'", "''");
+                fullName = user.FullName.Replace("'", "''");
             }
 
             if (user.AccountID != -1)
@@ -462,10 +466,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 sql.Append("Insert Into Users (UserID,DomainID, LogonName, AccountID, HasAliases, FullName, PinID, Email, UnlimitedQuota )");
                 sql.Append("Values('" + user.UserID + "', '" +
                            user.Domain.DomainID + "', '" +
-                           user.LogonName + "', '" +
+                           logonName + "', '" +
                            user.AccountID + "' ,'" +
                            (user.HasAliases) + "','" +
-                           user.FullName + "','" +
+                           fullName + "','" +
                            Escape(user.Pin) + "','" +
                            Escape(user.Email) + "','" +
                            user.UnlimitedQuota + "')");
@@ -475,9 +479,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 sql.Append("Insert Into Users (UserID,DomainID, LogonName,  HasAliases, FullName, PinID, Email, UnlimitedQuota )");
                 sql.Append("Values('" + user.UserID + "', '" +
                            user.Domain.DomainID + "', '" +
-                           user.LogonName + "' ,'" +
+                           logonName + "' ,'" +
                            (user.HasAliases) + "','" +
-                           user.FullName + "','" +
+                           fullName + "','" +
                            Escape(user.Pin) + "','" +
                            Escape(user.Email) + "','" +
                            user.UnlimitedQuota + "')");
@@ -502,15 +506,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         public void Update(User user)
         {
             // Validações para o nome
+            string logonName = user.LogonName;
             if (user.LogonName != null && user.LogonName.Contains("'"))
             {
-                user.LogonName = user.LogonName.Replace("'", "''");
+                logonName = user.LogonName.Replace("'", "''");
             }
 
             // Validações para o fullName
+            string fullName = user.FullName;
             if (user.FullName != null && user.FullName.Contains("'"))
             {
-                user.FullName = user.FullName.Replace("'", "''");
+                fullName = user.FullName.Replace("'", "''");
             }
 
             DB db = new DB();
@@ -520,11 +526,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             if (user.AccountID != -1)
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                           "LogonName = '" + user.LogonName + "' ," +
+                           "LogonName = '" + logonName + "' ," +
                            "AccountID = '" + user.AccountID + "' ," +
                            "PinID = '" + Escape(user.Pin) + "' ," +
                            "HasAliases = '" + (user.HasAliases) + "' ," +
-                           "FullName = '" + user.FullName + "' ," +
+                           "FullName = '" + fullName + "' ," +
                            "Email = '" + Escape(user.Email) + "' ," +
                            "UnlimitedQuota = '" + user.UnlimitedQuota + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
@@ -532,11 +538,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             else
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                  "LogonName = '" + user.LogonName + "' ," +
+                  "LogonName = '" + logonName + "' ," +
                   "AccountID = NULL," +
                   "PinID = '" + Escape(user.Pin) + "' ," +
                   "HasAliases = '" + (user.HasAliases) + "' ," +
-                  "FullName = '" + user.FullName + "' ," +
+                  "FullName = '" + fullName + "' ," +
                   "Email = '" + Escape(user.Email) + "' ," +
                   "UnlimitedQuota = '" + user.UnlimitedQuota + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
@@ -547,15 +553,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         public void UpdateCacheUser(User user)
         {
             // Validações para o nome
+            string logonName = user.LogonName;
             if (user.LogonName != null && user.LogonName.Contains("'"))
             {
-                user.LogonName = user.LogonName.Replace("'", "''");
+                logonName = user.LogonName.Replace("'", "''");
             }
 
             // Validações para o fullName
+            string fullName = user.FullName;
             if (user.FullName != null && user.FullName.Contains("'"))
             {
-                user.FullName = user.FullName.Replace("'", "''");
+                fullName = user.FullName.Replace("'", "''");
             }
 
             DB db = new DB();
@@ -565,20 +573,20 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             if (user.AccountID != -1)
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                           "LogonName = '" + user.LogonName + "' ," +
+                           "LogonName = '" + logonName + "' ," +
                            "AccountID = '" + user.AccountID + "' ," +
                            "HasAliases = '" + (user.HasAliases) + "' ," +
-                           "FullName = '" + user.FullName + "' ," +
+                           "FullName = '" + fullName + "' ," +
                            "Email = '" + Escape(user.Email) + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
             }
             else
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                  "LogonName = '" + user.LogonName + "' ," +
+                  "LogonName = '" + logonName + "' ," +
                   "AccountID = NULL," +
                   "HasAliases = '" + (user.HasAliases) + "' ," +
-                  "FullName = '" + user.FullName + "' ," +
+                  "FullName = '" + fullName + "' ," +
                   "Email = '" + Escape(user.Email) + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
             }
