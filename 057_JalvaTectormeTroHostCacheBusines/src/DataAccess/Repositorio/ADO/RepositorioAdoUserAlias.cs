@@ -25,8 +25,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB repositorio = new DB();
           // The join returns the main user's columns for the alias whose UserID equals id, so the
-          // result describes the main user, not the alias row itself.
-          return repositorio.Retrieve<UserAlias>("SELECT Users.UserID, Users.UserId, Users.DomainID, Users.LogonName, Users.AccountID, \r\n                 Users.HasAliases, Users.FullName, Users.PinID,  Users.Email, Users.UnlimitedQuota\r\n                FROM UsersAliases INNER JOIN Users ON Users.UserID = UsersAliases.UserMainID AND UsersAliases.UserID ='" + id.ToString() + "'", this.Converter);
+          // alias's own UserID is set from id after conversion.
+          UserAlias userAlias = repositorio.Retrieve<UserAlias>("SELECT Users.UserID, Users.UserId, Users.DomainID, Users.LogonName, Users.AccountID, \r\n                 Users.HasAliases, Users.FullName, Users.PinID,  Users.Email, Users.UnlimitedQuota\r\n                FROM UsersAliases INNER JOIN Users ON Users.UserID = UsersAliases.UserMainID AND UsersAliases.UserID ='" + id.ToString() + "'", this.Converter);
+          if (userAlias != null) userAlias.UserID = id;
+          return userAlias;
         }
 
         /// <summary>
