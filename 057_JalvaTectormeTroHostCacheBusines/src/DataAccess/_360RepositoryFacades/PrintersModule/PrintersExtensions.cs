@@ -23,7 +23,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
                 PrinterDeviceGroup = printerToParse.CostGroup?.AsLegacyPrinterDeviceGroup(),
                 ForceColor = (int)printerToParse.ForceColorConfiguration,
                 IsUSBPort = printerToParse.IsUsb,
-                Disabled = printerToParse.AccountingEnabled,
+                Disabled = !printerToParse.AccountingEnabled,
                 IsConsolidated = printerToParse is ConsolidatedPrinter
             };
             if (printerDevice.IsConsolidated) 
