@@ -138,16 +138,17 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
             }
             else
             {
-                var unitOfWork = _host360UnitOfWorkFactory.Create();
-
-                var serverParameters = unitOfWork.ServerParameters.RetrieveByName(policyParameterName);
-                if (serverParameters == null) 
+                using (var unitOfWork = _host360UnitOfWorkFactory.Create())
                 {
-                    // An unknown name gives null, while the defaultdomain branch always builds an
-                    // object.
-                    return null;
+                    var serverParameters = unitOfWork.ServerParameters.RetrieveByName(policyParameterName);
+                    if (serverParameters == null) 
+                    {
+                        // An unknown name gives null, while the defaultdomain branch always builds an
+                        // object.
+                        return null;
+                    }
+                    serverParameter = serverParameters.AsPolicyParameter();
                 }
-                serverParameter = serverParameters.AsPolicyParameter();
             }
 
             return serverParameter;
@@ -156,7 +157,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess._360RepositoryFacades
 
         public void RemoveAll()
         {
-            _host360UnitOfWorkFactory.Create().ServerParameters.DeleteAll();
+            using (var unitOfWork = _host360UnitOfWorkFactory.Create())
+            {
+                unitOfWork.ServerParameters.DeleteAll();
+            }
         }
     }
 }
