@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using JalvaTec.tormeTro.Host.Cache.Business;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
@@ -103,7 +104,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
             if (compareTypeID != (int)CompareType.Between)
             {
-                fData = Convert.ToDecimal(featureData.Replace(".", ","));
+                fData = Convert.ToDecimal(featureData.Replace(",", "."), CultureInfo.InvariantCulture);
             }
 
             switch (compareTypeID)
@@ -135,8 +136,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 case (int)CompareType.Between:
                     {
                         string[] data = featureData.Split('¬');
-                        decimal fDataInit = Convert.ToDecimal(data[0].Replace(".", ","));
-                        decimal fDataFinal = Convert.ToDecimal(data[1].Replace(".", ","));
+                        decimal fDataInit = Convert.ToDecimal(data[0].Replace(",", "."), CultureInfo.InvariantCulture);
+                        decimal fDataFinal = Convert.ToDecimal(data[1].Replace(",", "."), CultureInfo.InvariantCulture);
 
                         return (fDataInit <= jobData && fDataFinal >= jobData);
                     }
@@ -206,6 +207,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 curDate = DateTime.Today;
                 curDate = curDate.AddHours(Convert.ToDouble(data2[0]));
                 dEnd = curDate.AddMinutes(Convert.ToDouble(data2[1]));
+
+                if (dInit > dEnd)
+                {
+                    return (jobTime.CompareTo(dInit) >= 0 || jobTime.CompareTo(dEnd) <= 0);
+                }
 
                 return (jobTime.CompareTo(dInit) >= 0 && jobTime.CompareTo(dEnd) <= 0);
             }
