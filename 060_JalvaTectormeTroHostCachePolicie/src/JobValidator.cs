@@ -326,11 +326,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             }
 
             //Check lower behavior and remove it
-            for (var i = 0; i < featureList.Count; i++)
+            foreach (var item in featureList.ToList())
             {
-                // ElementAt walks the dictionary while it is being changed; removing an entry
-                // shifts later ones, so the next item is skipped.
-                var item = featureList.ElementAt(i);
+                // Walks a snapshot of the dictionary, so every entry is checked while entries
+                // are removed from it.
                 // A lower-level policy with a weaker behavior removes stronger entries from higher
                 // levels, or takes over its own feature's entry.
                 if (objPolicyData.Level < item.Value.level && objPolicyBehavior < item.Value.behavior)
