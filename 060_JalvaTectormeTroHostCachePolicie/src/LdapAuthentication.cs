@@ -93,7 +93,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             if (_domainConnectionSettings.AdvancedParameters.ContainsKey(AdvancedParameters.UserObjectClass) && !string.IsNullOrWhiteSpace(_domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass]))
             {
                 var filterByUserObjectClass = "(objectClass=" + _domainConnectionSettings.AdvancedParameters[AdvancedParameters.UserObjectClass] + ")";
-                return "(&(" + filterByUserObjectClass +")(" + filter + "))";
+                return "(&" + filterByUserObjectClass + filter + ")";
             }
             else
                 return filter;
