@@ -25,9 +25,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 var printer = PrinterDevice.GetPrinterDeviceByAdressName(ipAddress);
                 var printerDeviceInfo = new PrinterDeviceInfo();
 
-                // SNMP probing runs only when the address is unknown and the ping fails. An
-                // unknown printer that answers ping gets a reply with no device.
-                if (printer == null && !NetworkTools.DoPing(ipAddress))
+                // SNMP probing runs only when the address is unknown and the ping succeeds. An
+                // unknown printer that does not answer ping gets a reply with no device.
+                if (printer == null && NetworkTools.DoPing(ipAddress))
                 {
                     var ler360 = SnmpEntry.GetAllSnmpCommunities();
 
