@@ -71,7 +71,18 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     return false;
                 }
 
-                this.GetUser(userPhysicalAccess.UserID);
+                if (this.GetUser(userPhysicalAccess.UserID) == null)
+                {
+                    _errorId = 1001001;
+                    _errorDescription = "Cartão inválido!";
+
+                    JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(
+                        ActivitiesSources.tormeTroHostAccess,
+                        String.Format((ResourceHelper.GetString("AutenticFaillCard") + " {0}"), card),
+                        EventLogEntryType.Information, ActivitiesType.General);
+
+                    return false;
+                }
                 
                 JalvaTec.tormeTro.Common.ActivitiesEventLog.Activity.Publish(ActivitiesSources.tormeTroHostAccess,
                     String.Format((ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}"), card, _login, _domainName),
