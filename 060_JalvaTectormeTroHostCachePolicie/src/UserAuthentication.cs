@@ -284,6 +284,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                         userId = user.UserID;
                     }
+                    else
+                    {
+                        return JsonConvert.SerializeObject(
+                            new AccessError
+                            {
+                                errorDescription = "Domínio não encontrado!"
+                            }
+                        );
+                    }
                 }
 
 
@@ -419,6 +428,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
             string domain = accessUserAuthenticatResult.userInfo.domain;
             string name = accessUserAuthenticatResult.userInfo.logon;
+
+            credentialObj.encryptSerialization = accessUserAuthenticatResult.encryptSerialization;
 
             if(accessUserAuthenticatResult.encryptSerialization)
             {
