@@ -184,12 +184,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CacheSyncServic
 					        var usepermissiondbList = userspermissiondb.FindAll(account => account.UserID == accountsList.AccountID
                                                 && (account.DomainID == accountsList.DomainID) && account.AccountID == accountId);
 
-					        // More than one match counts as duplicates. They are deleted together
-					        // with every permission row for that account id, and the cleared cache
+					        // More than one match counts as duplicates. They are deleted by their
+					        // own ids, and the cleared cache
 					        // then causes the insert that follows.
 					        if (usepermissiondbList.Count > 1)
 					        {
-                                _repositorioUsersPermissionAccounts.RemoveByAccountId(usepermissiondb.AccountID);
+                                foreach (var duplicate in usepermissiondbList)
+                                {
+                                    _repositorioUsersPermissionAccounts.RemoveByUsersPermissionAccountsId(duplicate.UsersPermissionAccountsID);
+                                }
 					            userspermissiondb.RemoveAll(account => account.UserID == accountsList.AccountID
                                                 && (account.DomainID == accountsList.DomainID) && account.AccountID == accountId);
 					        }
