@@ -403,7 +403,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
                             if (physicalAccess != null)
                             {
                                 // Moving a card from another user deletes that previous user. That
-                                // delete does not touch the users snapshot passed in.
+                                // delete also drops the user from the users snapshot passed in.
                                 if (physicalAccess.UserID != credentials.UserID)
                                 {
                                     int oldUserId = physicalAccess.UserID;
@@ -411,6 +411,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSync
                                     physicalAccess.UnSyncCard = false;
                                     _repositorioAdoUserPhysicalAccess.Update(physicalAccess);
                                     _repositorioAdoUser.RemoveByUserId(oldUserId);
+                                    users.RemoveAll(existingUser => existingUser.UserID == oldUserId);
                                 }
                                 else
                                 {
