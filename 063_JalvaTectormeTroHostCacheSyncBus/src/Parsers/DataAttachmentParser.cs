@@ -22,7 +22,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers
             if (stream != null)
             {
                 byte[] data = new byte[stream.Length];
-                stream.Read(data, 0, Convert.ToInt32(stream.Length));
+                int read = 0, n;
+                while (read < data.Length && (n = stream.Read(data, read, data.Length - read)) > 0)
+                    read += n;
                 // Code page 28591 maps each byte to exactly one character, so every byte value
                 // survives the conversion.
                 result = Manager.GetDataFile(Encoding.GetEncoding(28591).GetString(data), false, CompressionMethod.cmpGZipStream, CryptographyMethod.crtNone);
