@@ -74,7 +74,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
                             }
                             else
                             {
-                                obj.ReleaseStorageQuota.QuotaAllowed = (long) quota;
+                                obj.ReleaseStorageQuota.QuotaAllowed = lstUsers.ReleaseStorageQuota.QuotaAllowed;
                             }
                         }
                         else
