@@ -49,11 +49,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 }
 
             var repositorioAdoUserSearch = new RepositorioAdoUserSearch();
-            // Each search user is skipped when a search user already exists for its domain id, so
-            // at most one is added per local domain id.
+            // Each search user is skipped when a search user already exists for the local domain of
+            // the same name, so at most one is added per local domain id.
             foreach (var userSearch in list.UserSearches)
             {
-                if(repositorioAdoUserSearch.RetrieveByDomainId(userSearch.Domain.LocalDomainID) != null) 
+                var dominioLocal = repositorioAdoDomain.RetrieveByName(userSearch.Domain.Name);
+                if(dominioLocal != null && repositorioAdoUserSearch.RetrieveByDomainId(dominioLocal.LocalDomainID) != null) 
                     continue;
 
                 // The incoming LocalDomainID may not match the local store, so it is replaced with
