@@ -103,7 +103,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 				// If the newest stored debit equals the last one sent, there is nothing new and
 				// the run ends without contacting the server. An empty debit table also skips the
 				// send.
-				if (lastDebit != null && lastDebitId != lastDebit.DebitID)
+				if (lastDebit != null && lastDebitId != lastDebit.DebitID && quotasInfo != null)
 				{
 					var debits = new QuotasSendDebits();
 					debits.QuotaHostID =
