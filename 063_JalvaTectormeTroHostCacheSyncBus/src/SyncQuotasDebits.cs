@@ -217,7 +217,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 							// The fixed format keeps the date culture-neutral, e.g. "2024/01/31
 							// 14:05:09". Because "/" in a custom format is the culture date
 							// separator, this still relies on the culture set at the start.
-							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 
 							debitsList.IsCorporative = Convert.ToByte(retrieveSyncUser.IsCorporative).ToString(CultureInfo.InvariantCulture);
 
@@ -288,7 +288,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 							debitsList.PrinterDeviceID = quotaDebit.PrintDeviceId.ToString();
 
 
-							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 
 							debitsList.IsCorporative = Convert.ToByte(retrieveSyncUser.IsCorporative).ToString();
 
@@ -592,7 +592,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 							}
 							debitsList.PrinterDeviceID = quotaDebit.PrintDeviceId.ToString(CultureInfo.InvariantCulture);
 
-							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 
 							debitsList.IsCorporative =
 								Convert.ToByte(retrieveUnsyncUser.IsCorporative).ToString(CultureInfo.InvariantCulture);
@@ -647,7 +647,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 						GetDebitID(quotaDebit.DebitID);
 						debitsList.DebitValue = GetDebitValue(debits.QuotaType, quotaDebit);
 						debitsList.PrinterDeviceID = quotaDebit.PrintDeviceId.ToString();
-						debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+						debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 						debitsList.IsCorporative = Convert.ToByte(balance.IsCorporative).ToString();
 						objectList.DebitsList.Add(debitsList);
 					}
@@ -698,7 +698,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 						GetDebitID(quotaDebit.DebitID);
 						debitsList.DebitValue = GetDebitValue(debits.QuotaType, quotaDebit);
 						debitsList.PrinterDeviceID = quotaDebit.PrintDeviceId.ToString();
-						debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+						debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 						debitsList.IsCorporative = Convert.ToByte(balance.IsCorporative).ToString();
 						objectList.DebitsList.Add(debitsList);
 					}

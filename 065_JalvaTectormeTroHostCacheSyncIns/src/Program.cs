@@ -138,9 +138,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
                                  }
 
                                  debitos.PrinterDeviceID = qd.PrintDeviceId.ToString();
-                                 // No format provider is passed, so '/' and ':' are replaced by
-                                 // the current culture's date and time separators.
-                                 debitos.DebitDate = qd.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+                                 // The invariant culture is passed, so '/' and ':' are kept as
+                                 // they are, whatever the current culture.
+                                 debitos.DebitDate = qd.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
                                  // The IsCorporative flag is sent as "0" or "1".
                                  debitos.IsCorporative = System.Convert.ToByte(sync.IsCorporative).ToString();
 
@@ -204,7 +204,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.InstallerSync
                                 }
 
                                 debitos.PrinterDeviceID = qd.PrintDeviceId.ToString(CultureInfo.InvariantCulture);
-                                debitos.DebitDate = qd.DebitDate.ToString("yyyy/MM/dd HH:mm:ss");
+                                debitos.DebitDate = qd.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
                                 debitos.IsCorporative = System.Convert.ToByte(unSync.IsCorporative).ToString(CultureInfo.InvariantCulture);
 
                                 debito.DebitsList.Add(debitos);
