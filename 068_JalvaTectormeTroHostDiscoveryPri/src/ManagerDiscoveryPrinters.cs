@@ -24,6 +24,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
         private string[] _communitiesToSearch;
 
         private List<PrinterDevice> _printersDevicesListFound;
+        private readonly object _printersDevicesListLock = new object();
         private bool _isRunning;
 
         private bool _discoveryManufacturerRestrictionEnabled;
@@ -169,7 +170,12 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             pdFound.SnmpEntry.CommunityRead = snmpCommunity;
 
             //verifica se o endereço IP já não esta na lista antes de cara a classe de gerenciamento de SNMP
-            if (_printersDevicesListFound.Find(x => x.AddressName == pdFound.AddressName) == null)
+            bool alreadyFound;
+            lock (_printersDevicesListLock)
+            {
+                alreadyFound = _printersDevicesListFound.Find(x => x.AddressName == pdFound.AddressName) != null;
+            }
+            if (!alreadyFound)
             {
                 try
                 {
@@ -191,7 +197,14 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
                         return;
                     }
 
-                    _printersDevicesListFound.Add(pdFound);
+                    lock (_printersDevicesListLock)
+                    {
+                        if (_printersDevicesListFound.Find(x => x.AddressName == pdFound.AddressName) != null)
+                        {
+                            return;
+                        }
+                        _printersDevicesListFound.Add(pdFound);
+                    }
                     FoundPrinterDeviceEvent(pdFound);
                     _trace.Write("Host adicionado com sucesso a lista de monitoração.");
                 }
