@@ -1,4 +1,5 @@
 using JalvaTec.tormeTro.Host.Domain.Interfaces.Infra;
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -50,6 +51,8 @@ namespace tormeTro.Host.Infra.Framework.Ssl
 
             process.Start();
             process.WaitForExit();
+            if (process.ExitCode != 0)
+                throw new InvalidOperationException($"Process '{executablePath}' exited with code {process.ExitCode}.");
         }
 
         public X509Certificate2 InstallCertificate(string certificate, string certificateFriendlyName)
@@ -60,7 +63,7 @@ namespace tormeTro.Host.Infra.Framework.Ssl
             {
                 store.Open(OpenFlags.ReadWrite);
                 storeRoot.Open(OpenFlags.ReadWrite);
-                var cert = new X509Certificate2(certificate, CERTIFICATE_PASS, X509KeyStorageFlags.PersistKeySet);
+                var cert = new X509Certificate2(certificate, CERTIFICATE_PASS, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
 
                 // Mono's certificate stores keep no friendly name: its setter throws outside Windows.
                 if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
