@@ -303,10 +303,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
                 _trace.Write("Erro ao gerar arquivo NPA de eventos. " + ex.Message);
                 TraceHelper.WriteInEventVwr(_device.AddressName + " - Erro ao gerar arquivo NPA de eventos. " + ex.Message,
                     System.Diagnostics.EventLogEntryType.Error);
+                toSave.RemoveAll(e => toSendServer.Contains(e));
             }
 
-            // Saving happens even if the file write failed. Such events are then stored as sent or
-            // closed although no file holds them.
+            // If the file write failed, the events meant for the server are not saved, so they
+            // are handled again on the next run.
             _trace.Write("Salvar status de eventos.");
             foreach (Event ev in toSave)
             {
@@ -362,16 +363,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
                 {
                     if (LimitTimeIsExpired(ev))
                     {
-                        // IsSent is saved before the file is written, so if the write fails the
-                        // offline event is not retried.
+                        // IsSent is saved only after the file is written, so if the write fails the
+                        // offline event is retried.
                         ev.IsSent = true;
-                        ev.Save();
                         var lstEvs = new List<Event>();
                         lstEvs.Add(ev);
 
                         try
                         {
                             evtData.WriteEventsFile(pd, lstEvs);
+                            ev.Save();
                         }
                         catch (Exception ex)
                         {
