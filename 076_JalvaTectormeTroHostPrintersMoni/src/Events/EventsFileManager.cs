@@ -413,6 +413,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
         {
             try
             {
+                if (!Directory.Exists(EventsMonitorConfiguration.GetInstance().TempFolderPath))
+                {
+                    return;
+                }
+
                 // Reads the configured temp folder, not _tempFolderPath, so for enterprise
                 // instances the per-enterprise temp files are not cleaned.
                 System.Collections.ArrayList files = new System.Collections.ArrayList(
