@@ -53,6 +53,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             // This starts as an empty list rather than null, so the steps after a failed load
             // iterate over nothing instead of throwing.
             List<PrinterDevice> allPrintersHistorics = new List<PrinterDevice>();
+            bool historicWritten = true;
+            bool tempWritten = true;
 
             // Each step has its own try block, so a failure in one is logged and the later steps
             // still run. If loading fails, the list stays empty or partly filled and the later
@@ -98,6 +100,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             }
             catch (Exception ex)
             {
+                historicWritten = false;
                 _trace.Write("Falha ao escrever arquivo de historico: " + ex.Message);
                 TraceHelper.WriteInEventVwr("EventsHistoricManager. Falha ao escrever arquivo de historico: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
             }
@@ -113,6 +116,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             }
             catch (Exception ex)
             {
+                tempWritten = false;
                 _trace.Write("Falha ao escrever arquivo de historico TEMPORÁRIO: " + ex.Message);
                 TraceHelper.WriteInEventVwr("EventsHistoricManager. Falha ao escrever arquivo de historico TEMPORÁRIO: " + ex.Message, System.Diagnostics.EventLogEntryType.Error);
             }
@@ -120,8 +124,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             //Remover eventos no arquivo de eventos do banco de dados
             try
             {
-                // Every loaded event is deleted, including those just written to the temp file and
-                // those whose file write failed. The files are the only copy left after this step.
+                // Every loaded event is deleted, including those just written to the temp file, but
+                // those whose file write failed stay for the next run. The files are the only copy
+                // left after this step.
                 _trace.Write("Remover dados de eventos de historico do banco de dados");
                 List<Event> historicEvents = new List<Event>();
 
@@ -129,8 +134,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
                 foreach (PrinterDevice pd in allPrintersHistorics)
                 {
                     // This throws if a device has a null EventsList. The exception lands in the
-                    // catch below and skips every deletion.
-                    historicEvents.AddRange(pd.EventsList);
+                    // catch below and skips every deletion. Sent events go to neither file.
+                    historicEvents.AddRange(pd.EventsList.FindAll(ev => ev.IsSent || (LimitTimeHistoricExpired(ev) ? historicWritten : tempWritten)));
                 }
                 DataEventRemove(historicEvents);
                 _trace.Write("Banco de dados atualizado com sucesso");
