@@ -199,7 +199,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             string[] gates = null;
 
             // Network errors are swallowed, so the host may end up with no addresses. The strong
-            // name branch below then indexes address 0.
+            // name branch below then uses the address 0.0.0.0.
             try
             {
                 MiscUtils.GetServerAddress(ref ips, ref masks, ref gates);
@@ -229,7 +229,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service.Events
             if (ns == "")
             {
                 //Gerar uma nova assinatura
-                _cpu.StrongName = MiscUtils.GenereteNewStrongName(_cpu.NetworksAddresses[0].IP, _cpu.ComputerName);
+                _cpu.StrongName = MiscUtils.GenereteNewStrongName(_cpu.NetworksAddresses.Count > 0 ? _cpu.NetworksAddresses[0].IP : "0.0.0.0", _cpu.ComputerName);
             }
             else
             {
