@@ -325,10 +325,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
 
             if (strongName == "")
             {
-                // Reached only when the registry value is empty. This indexes the first host
+                // Reached only when the registry value is empty. This uses the first host
                 // address, which exists only if the address lookup above succeeded and found at
-                // least one IP; an empty list throws here.
-                computerMetadata.StrongName = MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses[0].IP
+                // least one IP; an empty list falls back to "0.0.0.0".
+                computerMetadata.StrongName = MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses.Count > 0 ? computerMetadata.NetworksAddresses[0].IP : "0.0.0.0"
                     , computerMetadata.ComputerName);
             }
             else

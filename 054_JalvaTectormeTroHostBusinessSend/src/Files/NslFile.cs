@@ -602,10 +602,10 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                 @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers", "JalvaTecSN", "");
             if (strong == "")
             {
-                // This indexes the first network address, so it throws if none was found and no
+                // This uses the first network address, or "0.0.0.0" if none was found and no
                 // stored name exists.
                 computerMetadata.StrongName =
-                    MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses[0].IP, computerMetadata.ComputerName);
+                    MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses.Count > 0 ? computerMetadata.NetworksAddresses[0].IP : "0.0.0.0", computerMetadata.ComputerName);
             }
             else
             {
