@@ -209,8 +209,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
                 TraceHelper.WriteInEventVwr("Erro durante o processo de geração de historico de eventos: " + ex, EventLogEntryType.Error);
 
                 // When even the configured delay cannot be applied, or anything else here fails,
-                // retry in 4 hours.
-                this._timerGenerateEventsHistorics.Change(TimeSpan.FromHours(4), TimeSpan.FromSeconds(0));
+                // retry in 4 hours, unless OnStop disposed the timer.
+                if (!(ex is ObjectDisposedException))
+                    this._timerGenerateEventsHistorics.Change(TimeSpan.FromHours(4), TimeSpan.FromSeconds(0));
             }
         }
 
@@ -229,14 +230,32 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             }
             // The delay is the events interval in seconds as read by LoadSettings. Before the
             // first load it is the field default of 30.
-            this._timerRefreshPrintersDevicesList.Change(TimeSpan.FromSeconds(this._intervalEvents), TimeSpan.FromSeconds(0));
+            try
+            {
+                this._timerRefreshPrintersDevicesList.Change(TimeSpan.FromSeconds(this._intervalEvents), TimeSpan.FromSeconds(0));
+            }
+            catch (Exception ex)
+            {
+                // An interval that cannot be applied falls back to the default 30 seconds; a timer
+                // disposed by OnStop stays stopped.
+                _trace.Write("Falha ao reagendar serviço de monitoria: " + ex.Message);
+                if (!(ex is ObjectDisposedException))
+                    this._timerRefreshPrintersDevicesList.Change(TimeSpan.FromSeconds(30), TimeSpan.FromSeconds(0));
+            }
         }
 
         private void ExecuteSchedules(object context)
         {
             this._timerSchedules.Change(-1, -1);
             this.ExecuteScheduledWork();
-            this._timerSchedules.Change(TimeSpan.FromSeconds(20), TimeSpan.FromSeconds(0));
+            try
+            {
+                this._timerSchedules.Change(TimeSpan.FromSeconds(20), TimeSpan.FromSeconds(0));
+            }
+            catch (ObjectDisposedException)
+            {
+                // OnStop disposed the timer while this pass ran.
+            }
         }
 
         private void SendFiles(object context)
@@ -251,7 +270,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Service
             {
                 // An interval that cannot be read or applied falls back to the default minute.
                 _trace.Write("Falha ao ler o intervalo de verificação de envio: " + ex);
-                this._timerSendFiles.Change(TimeSpan.FromMinutes(1), TimeSpan.FromSeconds(0));
+                if (!(ex is ObjectDisposedException))
+                    this._timerSendFiles.Change(TimeSpan.FromMinutes(1), TimeSpan.FromSeconds(0));
             }
         }
 
