@@ -40,15 +40,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         private LogsManager GetNewInstaceOfLogsManager(String path)
         {
             LogsManager logsManager = new LogsManager();
-            // The check reads the default Folder of the new instance, not the path argument, so
-            // path is created only when that default folder is missing; CreateDirectory does
-            // nothing if path already exists.
-            if (!Directory.Exists(logsManager.Folder))
+            // The check reads the path argument, so path is created whenever it is missing;
+            // CreateDirectory does nothing if path already exists.
+            if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
 
-            // Folder is assigned after the existence check, so the check above never sees path.
+            // Folder is assigned after the existence check, once path is known to exist.
             logsManager.Folder = path;
 
             ComputerMetadata computerMetadata = GetComputerMetadata();
