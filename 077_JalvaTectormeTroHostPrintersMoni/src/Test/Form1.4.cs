@@ -347,9 +347,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         }
 
         /// <summary>
-        /// Unlike the other engine buttons, this one builds DataInformation outside any try block
-        /// and rethrows a bare exception on failure, so errors surface as an unhandled exception
-        /// instead of a message box, and supplies and printer properties are not shown.
+        /// Unlike the other engine buttons, this one builds DataInformation outside any try block,
+        /// so a failure there surfaces as an unhandled exception instead of a message box, and
+        /// supplies and printer properties are not shown.
         /// </summary>
         private void btnMaxifyEngine_Click(object sender, EventArgs e)
         {
@@ -365,9 +365,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                 // object it was given.
                 new CanonMaxifyEngine(_printer).LoadCountersList();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                throw new Exception();
+                MessageBox.Show(ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             LoadLVCounters();
