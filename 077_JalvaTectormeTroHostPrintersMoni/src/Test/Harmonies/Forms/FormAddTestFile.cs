@@ -68,7 +68,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Forms
 
             if (!rbExcelTable.Checked)
             {
-                TestFile.PhysicalFile = File.ReadAllBytes(TxtFilePath.Text);
+                try
+                {
+                    TestFile.PhysicalFile = File.ReadAllBytes(TxtFilePath.Text);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Erro ao carregar arquivo", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    this.TestFile = null;
+                    return;
+                }
             }
 
             // Kinds 2 and 5 must parse as XML; 0 and 1 must be .txt; any other kind is accepted
