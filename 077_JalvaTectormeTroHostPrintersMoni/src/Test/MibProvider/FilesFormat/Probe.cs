@@ -96,8 +96,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
                         if (partes[3].Trim().Equals(oid))
                             linhaAtual = reader.ReadLine();
 
-                        int parToEndLine = linhaAtual.LastIndexOf('\t');
-                        int StartResult = linhaAtual.LastIndexOf('\t', parToEndLine - 1) + 1;
+                        int parToEndLine = linhaAtual.LastIndexOf(valorSeparador);
+                        int StartResult = linhaAtual.LastIndexOf(valorSeparador, parToEndLine - 1) + 1;
 
                         oid = linhaAtual.Substring(StartResult + 1);
 
