@@ -133,7 +133,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
             // The next OID is the following oid="..." attribute. When the matched attribute holds
             // a longer OID than the one asked for, that attribute is taken as the next OID
             // instead.
-            int indexOid = _xmlMib.IndexOf("oid=\"" + oid) + "oid=\"".Length;
+            int indexOid = _xmlMib.IndexOf("oid=\"" + oid);
+            if (indexOid < 0)
+                return "";
+            indexOid += "oid=\"".Length;
 
             if (_xmlMib[indexOid + oid.Length] != '"')// esta aqui por causa da equipamento xyz que tem um oid seguido do outro ex (oid1="..."oid2="")
             {
