@@ -42,7 +42,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider
             // Values starting with "0x31" skip byte decoding and lose their first five characters,
             // so "0x31 AB" gives "AB".
             if (value.ToLower().StartsWith("0x31"))
-                return value.Substring(5, value.Length - 5);
+                return value.Length > 5 ? value.Substring(5, value.Length - 5) : string.Empty;
 
             try
             {
