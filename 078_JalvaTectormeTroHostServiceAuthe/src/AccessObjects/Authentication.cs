@@ -114,10 +114,17 @@ namespace JalvaTec.tormeTro.Host.Service.AuthenticatorHelper.AccessObjects
                         {
                             var connection = new Novell.Directory.Ldap.LdapConnection();
 
-                            connection.Connect(ipAddress, port);
-                            connection.Bind(logon, password);
+                            try
+                            {
+                                connection.Connect(ipAddress, port);
+                                connection.Bind(logon, password);
 
-                            return true;
+                                return true;
+                            }
+                            finally
+                            {
+                                connection.Disconnect();
+                            }
                         }
                         catch (Exception ex1)
                         {
