@@ -54,6 +54,7 @@ namespace JalvaTec.tormeTro.Host.Service.AuthenticatorHelper
         properties.Add("portName", "JalvaTec.tormeTro.Host.Service.AuthenticatorHelper");
         properties.Add("authorizedGroup", "Everyone");
         properties.Add("exclusiveAddressUse", false);
+        properties.Add("rejectRemoteRequests", true);
 
         this._serverChannel = new TcpChannel(properties, clientSinkProvider, serverSinkProvider);
       }
