@@ -89,6 +89,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.DataAcess
 
                 var cacheStartIndex = connectString.IndexOf("Password=") + 9;
                 var cacheEndIndex = connectString.IndexOf(";", cacheStartIndex);
+                if (cacheEndIndex < 0) cacheEndIndex = connectString.Length;
                 var password = connectString.Substring(cacheStartIndex, cacheEndIndex - cacheStartIndex);
 
                 _connectionString = connectString.Replace(password, Cryptography.Decrypt(password));
