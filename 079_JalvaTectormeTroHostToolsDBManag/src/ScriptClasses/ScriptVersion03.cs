@@ -24,9 +24,11 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.ScriptClasses
             DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, "Alter Table [PrintersDevices] ADD [MibPrinterDeviceName] nvarchar(128) NOT NULL DEFAULT ''");
             DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, "Alter Table [PrintersDevices] ADD [IsUseMibPrinterDeviceName] bit NOT NULL DEFAULT 0");
             DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, "Delete from Events Where IsClosed = 0");
-            // Moves LastSync two days before the upgrade time, formatted yyyy/MM/dd HH:mm:ss with
+            // Moves LastSync two days before the upgrade time, passed as a date parameter with
             // the local clock, e.g. run at 2 PM becomes 2 PM two days earlier.
-            DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, "Update PrintersDevices Set LastSync = '" + DateTime.Now.AddDays(-2).ToString("yyyy/MM/dd HH:mm:ss") + "'");
+            DataBaseParameters lastSync = new DataBaseParameters(this._provider);
+            lastSync.Add("LastSync", DateTime.Now.AddDays(-2));
+            DataBaseHelper.ExecuteNonQuery(this._provider, CommandType.Text, "Update PrintersDevices Set LastSync = @LastSync", lastSync);
 
             // The version row is inserted only when no DatabaseVersion row exists; otherwise the
             // existing row is updated in place.
