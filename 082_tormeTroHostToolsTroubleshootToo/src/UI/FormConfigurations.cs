@@ -38,7 +38,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
         /// </summary>
         private void btnApply_Click(object sender, EventArgs e)
         {
-            if (_currentCulture != cmbLanguage.SelectedItem.ToString())
+            if (cmbLanguage.SelectedItem != null && _currentCulture != cmbLanguage.SelectedItem.ToString())
             {
                 try
                 {
