@@ -396,14 +396,16 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
                     }
                     break;
                 case 1:
+                    int customPort;
+                    if (!int.TryParse(this.txtPortCustom.Text, out customPort))
+                        break;
                     if (_useTCP)
                     {
                         ListViewItem itemResult = new ListViewItem();
                         itemResult.SubItems[0].Text = this.txtPortCustom.Text.ToString();
                         itemResult.SubItems.Add("TCP");
-                        // Convert.ToInt32 throws FormatException for empty or non-numeric text and
-                        // OverflowException beyond the Int32 range.
-                        itemResult.SubItems.Add(ports.TestTCP(serverName, Convert.ToInt32(this.txtPortCustom.Text)));
+                        // Empty, non-numeric or out-of-range text skips the test above.
+                        itemResult.SubItems.Add(ports.TestTCP(serverName, customPort));
                         this.lvlPortsResult.BeginInvoke(new MethodInvoker(() =>
                         {
                             this.lvlPortsResult.Items.Add(itemResult);
@@ -414,7 +416,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
                         ListViewItem itemResult = new ListViewItem();
                         itemResult.SubItems[0].Text = this.txtPortCustom.Text.ToString();
                         itemResult.SubItems.Add("UDP");
-                        itemResult.SubItems.Add(ports.TestUDP(serverName, Convert.ToInt32(this.txtPortCustom.Text)));
+                        itemResult.SubItems.Add(ports.TestUDP(serverName, customPort));
                         this.lvlPortsResult.BeginInvoke(new MethodInvoker(() =>
                         {
                             this.lvlPortsResult.Items.Add(itemResult);
