@@ -186,6 +186,26 @@ namespace ScanFlow.Tests
         }
 
         /// <summary>
+        /// Flows read more than once in one unit of work (GetScanFlows reads those open to all and
+        /// then the user's) keep their one integration tag.
+        /// </summary>
+        [Fact]
+        public void AFlowReadAgainInOneUnitOfWorkKeepsItsTags()
+        {
+            Flow flow = AddFlow(DestinationType.DefaultFolder, (f, unitOfWork) =>
+                f.Destination.IntegrationBehavior.XMLTags.Add(new ScanFlowXMLTag { Key = "Department", Value = "Finance" }));
+
+            using (var unitOfWork = _env.Kernel.Get<IHost360UnitOfWorkFactory>().Create())
+            {
+                unitOfWork.ScanFlows.RetrieveAll();
+                unitOfWork.ScanFlows.RetrieveApplicableToAll();
+                Flow read = unitOfWork.ScanFlows.RetrieveAll().Single(f => f.ScanFlowID == flow.ScanFlowID);
+
+                Assert.Single(read.Destination.IntegrationBehavior.XMLTags);
+            }
+        }
+
+        /// <summary>
         /// A scanned TIFF page becomes a searchable PDF of the same name (Debian's tesseract).
         /// </summary>
         [Fact]
