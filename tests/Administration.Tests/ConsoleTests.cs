@@ -5,9 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using JalvaTec.tormeTro.Host._360.LdapSync.Application.Interfaces;
 using JalvaTec.tormeTro.Host.Administration.UI;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
+using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using PrintersStatistics.Tests;
 using Xunit;
 
@@ -106,6 +109,70 @@ namespace Administration.Tests
             Assert.Equal(TimeSpan.FromMinutes(10), SendFileSettings.SendInterval.TimeOfDay);
             Assert.Equal(60, MonitorationSettings.MonitorarionCompleteInterval);
             Assert.Equal(30, MonitorationSettings.MonitorationSupliesInterval);
+        }
+
+        /// <summary>
+        /// An SNMPv3 entry with DES privacy takes a privacy password; with no privacy it takes none.
+        /// </summary>
+        [Fact]
+        public void SnmpEntryWithDesPrivacyTakesAPrivacyPassword()
+        {
+            using (var form = new FormAddSnmpEntries())
+            {
+                form.Show();
+                Field<RadioButton>(form, "rbV3").Checked = true;
+                var privacy = Field<ComboBox>(form, "cmbPrivacy");
+
+                privacy.SelectedItem = PrivacyProtocols.DES;
+                Assert.True(Field<TextBox>(form, "txtPrivacyPass").Enabled);
+
+                privacy.SelectedItem = PrivacyProtocols.None;
+                Assert.False(Field<TextBox>(form, "txtPrivacyPass").Enabled);
+            }
+        }
+
+        /// <summary>
+        /// Opened read-only (cloud monitoring) on a site with no default entry, the SNMP entries
+        /// screen still closes: its default-entry combo cannot be changed there.
+        /// </summary>
+        [Fact]
+        public void ReadOnlySnmpEntriesCloseWithNoDefaultEntry()
+        {
+            Settings.DefaultSnmpEntry = null;
+            using (AnswerMessageBoxes())
+            using (var form = new FormSnmpEntries(true))
+            {
+                form.Show();
+                form.Close();
+                Assert.True(form.IsDisposed);
+            }
+        }
+
+        /// <summary>
+        /// A cached default domain whose integrated sign-in was turned off is not listed; the
+        /// local domain is then the default and Apply saves.
+        /// </summary>
+        [Fact]
+        public void AccessControlAppliesWhenTheDefaultDomainIsNotListed()
+        {
+            Settings.NewAuthentication = true;
+            IoC.GetInstance().Get<IDomainConnectionSettingsService>().Add(new DomainConnectionSettings
+            {
+                DomainName = "corp.example",
+                ServerAddress = "127.0.0.1",
+                Logon = "cn=admin,dc=corp,dc=example",
+                BaseDN = "dc=corp,dc=example"
+            });
+            JalvaTec.tormeTro.Host.Cache.Business.Settings.DefaultDomain = "corp.example";
+
+            using (AnswerMessageBoxes())
+            using (var form = new FormAccessControlSettings())
+            {
+                form.Show();
+                Invoke(form, "btnApply_Click");
+            }
+
+            Assert.Equal("tormeTro", JalvaTec.tormeTro.Host.Cache.Business.Settings.DefaultDomain);
         }
 
         /// <summary>
