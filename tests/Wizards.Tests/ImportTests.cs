@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,6 +11,7 @@ using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.UserImporter;
 using Group = JalvaTec.tormeTro.Common.Metadata.UserImporter.Group;
 using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.Host.Business.ErpSettings;
 using JalvaTec.tormeTro.Host.Business.SendFile;
 using JalvaTec.tormeTro.Host.Business.SendFile.Files;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
@@ -17,9 +19,11 @@ using JalvaTec.tormeTro.Common.Metadata.CredentialsImporter;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAccess;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PinID;
+using JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter.GroupImporter;
 using JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter;
 using LdapSync.Tests;
+using PrintLogs9 = JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
 using Xunit;
 
 namespace Wizards.Tests
@@ -137,6 +141,61 @@ namespace Wizards.Tests
             }
         }
     
+
+        [Fact]
+        public void GroupsCsvWithoutADomainColumnWritesItsGroups()
+        {
+            string folder = _host.ImporterFolder("Groups");
+            string csv = Path.Combine(_host.Root, "groups.csv");
+            File.WriteAllText(csv, "Sales;alice\nHR;bob\n");
+
+            new GroupProcess(csv, 0, 1, -1, -1, -1, false, false, false).Execute();
+
+            XElement content = ReadNui(Directory.GetFiles(folder, "*.nui").Single());
+            Assert.Equal(new[] { "HR", "Sales" }, content.Descendants("Group").Select(g => (string)g.Element("GroupName")).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void AliasesPreviewShowsAFileWhoseLaterRowsHaveMoreFields()
+        {
+            string csv = Path.Combine(_host.Root, "aliases.csv");
+            File.WriteAllText(csv, "EXAMPLE;alice;EXAMPLE;aa\nEXAMPLE;bob;EXAMPLE;bb;\n");
+
+            var preview = new JalvaTec.tormeTro.Host.Business.WizardsImporter.AliasesSync.IntermediateStep2(csv);
+
+            Assert.True(preview.InitializeStep2(false), preview.MsgError);
+            Assert.Equal(new[] { "alice", "bob" }, preview.DataFile.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r[1]));
+        }
+
+        [Fact]
+        public void CypressPrintersNewToTheErpLogTakeIDsAfterThoseItHolds()
+        {
+            string cypressFolder = Path.Combine(_host.Root, "cypress");
+            Directory.CreateDirectory(cypressFolder);
+            ErpSapSettings.ErpSAPEnabled = false;
+            ErpCypressSettings.ErpCypressEnabled = true;
+            ErpCypressSettings.CypressFolder = cypressFolder;
+            ErpCypressSettings.CypressFileName = "jobs.csv";
+            ErpCypressSettings.CypressQueuesFileName = "queues.xml";
+            File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
+                "<DEVICE OBJ_NAME=\"DESK\"><GENERAL><HOST>10.1.2.51</HOST><UNIT>515</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
+            string[] columns = Enumerable.Repeat("1", 35).ToArray();
+            columns[10] = columns[33] = "\"Desk\"";
+            columns[19] = "2024-05-06 07:08";
+            columns[34] = "\"ann\"";
+            File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), string.Join(",", columns) + "\r\n");
+            // The ERP log already holds the queue Hall as printer 1.
+            var log = new PrintLogs9.LogsManager();
+            log.Printers.Add(new PrintLogs9.Printer { ID = 1, QueueName = "Hall", QueueDriverName = "pcl.dll" });
+            var start = new ValidateStartStep();
+            Assert.Equal("OK", start.ValidateStep());
+
+            using (var form = new BaseWizardForm())
+            {
+                DataTable printers = new ValidateStep3(log, start, form, "Cypress").DsPrinters.Tables[0];
+                Assert.Equal(new[] { "1 Hall", "2 Desk" }, printers.Rows.Cast<DataRow>().Select(r => r["IDPrinter"] + " " + r["QueueName"]));
+            }
+        }
 
         [Fact]
         public void CardIDCsvWritesTheCardsAsQueuedCredentials()
