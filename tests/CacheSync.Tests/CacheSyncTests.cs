@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using CloudServices;
+using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
 using Newtonsoft.Json.Linq;
@@ -158,6 +159,30 @@ namespace CacheSync.Tests
             new SyncIntegratedDomains().GetSyncIntegratedDomains();
 
             Assert.Equal(1, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM Domains")));
+        }
+
+        [Fact]
+        public void ASharedPrinterIsFoundOnItsOwnServer()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root),
+                "DELETE FROM PrintersQueues",
+                "DELETE FROM Machines",
+                "INSERT INTO Machines (MachineID, MachineName) VALUES (1, 'SRV1')",
+                "INSERT INTO Machines (MachineID, MachineName) VALUES (2, 'SRV2')",
+                "INSERT INTO PrintersQueues (PrinterQueueID, PrinterDeviceID, MachineID, Name, ShareName, KeyIdentication) VALUES (1, 5, 1, 'hp', 'hp', '0')",
+                "INSERT INTO PrintersQueues (PrinterQueueID, PrinterDeviceID, MachineID, Name, ShareName, KeyIdentication) VALUES (2, 6, 2, 'hp', 'hp', '0')");
+
+            Assert.Equal(2, new RepositorioAdoPrinterQueue().RetrieveByShareNameAndServer("hp", "SRV2").PrinterQueueID);
+        }
+
+        [Fact]
+        public void ACacheWithNoUsersGivesTheFirstNewUserAnId()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root), "DELETE FROM Users");
+
+            Assert.Equal(0, new RepositorioAdoUser().RetrieveMaxId());
         }
     }
 }
