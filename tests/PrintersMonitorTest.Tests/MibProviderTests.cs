@@ -64,6 +64,20 @@ namespace PrintersMonitorTest.Tests
             Assert.Equal(".1.3.6.1.2.1.1.5.0", oid);
         }
 
+        /// <summary>
+        /// A get-next from an OID the recording does not hold answers nothing and leaves the OID,
+        /// so a walk stops there instead of going on from the top of the file.
+        /// </summary>
+        [Fact]
+        public void ReasoningAnswersNothingAfterAnOidItDoesNotHold()
+        {
+            ISnmpHelper reasoning = new Reasoning(File.ReadAllBytes(Walk("Small.xml")));
+
+            string oid = ".1.3.6.1.2.1.43.11.1.1.6.1.1";
+            Assert.Equal("", reasoning.GetNextResponse(ref oid));
+            Assert.Equal(".1.3.6.1.2.1.43.11.1.1.6.1.1", oid);
+        }
+
         [Fact]
         public void ExcelFileWalksItsTableInOidOrder()
         {
