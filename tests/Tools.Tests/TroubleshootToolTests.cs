@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Windows.Forms;
 using CachePolicies.Tests;
 using JalvaTec.Core.Globalization;
@@ -34,6 +35,30 @@ namespace Tools.Tests
             int unused = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Assert.Equal(ResourceHelper.GetString("Closed"), CheckPorts(unused).Single().SubItems[2].Text);
+        }
+
+        /// <summary>
+        /// The specific-port test with the port box left empty tests nothing and the tab comes back
+        /// ready. The ports thread's work is run here, so that what it throws is this test's.
+        /// </summary>
+        [Fact]
+        public void ASpecificPortTestWithNoPortTestsNothing()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Control<TextBox>(form, "txtServerAddressPorts").Text = "127.0.0.1";
+                Control<ComboBox>(form, "cbxPortstestType").SelectedIndex = 1;
+                Control<TextBox>(form, "txtPortCustom").Text = "";
+                Control<ComboBox>(form, "cmbProtocol").SelectedIndex = 0;
+                Button check = Control<Button>(form, "btnCheckPorts");
+                ListView results = Control<ListView>(form, "lvlPortsResult");
+
+                typeof(MainForm).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                PumpUntil(() => results.Columns.Count == 3 && check.Enabled);
+
+                Assert.Empty(results.Items);
+            }
         }
 
         /// <summary>
