@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
@@ -51,6 +52,19 @@ namespace Metadata.Tests
             Assert.Equal(4u, reader.PrintJobs[1].Data.PagesColor);
             Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), reader.PrintJobs[1].Data.DatePrinted);
             Assert.Equal(new[] { 7 }, reader.DistinctPrintersList);
+        }
+
+        [Fact]
+        public void VerifyJobData_AcceptsAJobWithABureauCost()
+        {
+            PrintJob job = Job("Invoice", 3, 0);
+            job.Data.BureauID = "B-1";
+            job.Data.BureauCost = "1.25";
+
+            job.VerifyJobData(new List<Printer> { new Printer { ID = 7 } }, new List<User> { new User { UserID = 3 } });
+
+            Assert.Equal(PrintJobStatus.pjOK, job.Status);
+            Assert.Equal("", job.ErrorResourceString);
         }
     }
 }
