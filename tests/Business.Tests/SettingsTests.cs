@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using JalvaTec.tormeTro.Host.Business.Tracer;
 using Xunit;
@@ -32,6 +33,17 @@ namespace Business.Tests
             Assert.Equal("3", Parameters.Get("ServerType"));
             Assert.Equal(new DateTime(2024, 3, 5, 14, 7, 9), Settings.LastCommunicationMPS);
             Assert.Equal(new[] { "carl" }, Settings.BlockedUsers);
+        }
+
+        [Fact]
+        public void QuotaRecurrenceDayAndEnableRecurrenceAreKeptApart()
+        {
+            // The order the quotas wizard saves them in.
+            QuotasImporterSettings.RecurrenceDay = 15;
+            QuotasImporterSettings.EnableRecurrence = true;
+
+            Assert.Equal(15, QuotasImporterSettings.RecurrenceDay);
+            Assert.True(QuotasImporterSettings.EnableRecurrence);
         }
 
         [Fact]
