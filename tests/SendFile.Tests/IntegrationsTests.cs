@@ -83,5 +83,36 @@ namespace SendFile.Tests
                 foreach (PrintJob job in log.PrintJobs)
                     Assert.Equal(job.Data.Title, log.FindPrinter(job.Data.PrinterID).QueueName);
         }
+
+        [Fact]
+        public void ACypressCsvWithAnEmptyLineKeepsTheJobsAfterIt()
+        {
+            string filesToSend = Path.Combine(_host.Folder, "Logs", "FilesToSend");
+            if (Directory.Exists(filesToSend))
+                Directory.Delete(filesToSend, true);
+
+            Settings.ServerType = ServerType.Local;
+            string cypressFolder = _host.NewFolder("cypress");
+            ErpCypressSettings.ErpCypressEnabled = true;
+            ErpCypressSettings.CypressFolder = cypressFolder;
+            ErpCypressSettings.CypressFileName = "jobs.csv";
+            ErpCypressSettings.CypressQueuesFileName = "queues.xml";
+            ErpCypressSettings.CypressDomain = "ERPDOM";
+            File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
+                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
+            string[] columns = Enumerable.Repeat("0", 35).ToArray();
+            columns[10] = columns[33] = "\"Hall\"";
+            columns[19] = "2024-05-06 07:08:09";
+            columns[23] = "5";
+            columns[24] = "11";
+            columns[34] = "\"ann\"";
+            string line = string.Join(",", columns) + "\r\n";
+            File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), line + "\r\n" + line);
+
+            new IntegrationsRunner().Process();
+
+            Assert.Equal(2, Directory.GetFiles(filesToSend, "*.npl").Select(f => new LogsManager(f))
+                .Where(l => l.ProductName == "CypressPlugin").Sum(l => l.PrintJobs.Count));
+        }
     }
 }
