@@ -159,6 +159,21 @@ namespace ScanFlow.Tests
             }
         }
 
+        /// <summary>
+        /// The mail server is gone and failures are to be notified: the notification fails as well,
+        /// yet the batch still ends as a failure and the run completes.
+        /// </summary>
+        [Fact]
+        public void MailBatchToAnUnreachableServerFailsWithoutStoppingTheRun()
+        {
+            _env.SetMailServer("127.0.0.1", ScanFlowEnvironment.FreePort(), true);
+            Guid batchID = SendBatch(AddFlow(DestinationType.Email), BatchDestinationType.Email, "bob@scan.test");
+
+            SendCommittedFiles();
+
+            Assert.Equal(ScanFlowBatchStatus.Failure, Status(batchID));
+        }
+
         [Fact]
         public void SharePointBatchIsUploadedToTheLibrary()
         {
