@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using CloudServices;
 using JalvaTec.Core.Win32;
+using JalvaTec.tormeTro.Host._360.Application.ScanFlows;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowBatchModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowDestinationModule;
@@ -172,6 +173,24 @@ namespace ScanFlow.Tests
             SendCommittedFiles();
 
             Assert.Equal(ScanFlowBatchStatus.Failure, Status(batchID));
+        }
+
+        /// <summary>
+        /// The query for the files waiting for OCR fails (the database cannot be reached): that run
+        /// fails, and OCR is not left marked as running, which would turn every later run away.
+        /// </summary>
+        [Fact]
+        public void OcrIsNotLeftRunningAfterItsQueryFails()
+        {
+            var ocr = new ScanFlowOcrService(new UnreachableHost360Database(), null, null, null, null);
+
+            Assert.ThrowsAny<Exception>(() => ocr.DoOcr());
+            Assert.False(ocr.IsExecuting());
+        }
+
+        private class UnreachableHost360Database : IHost360UnitOfWorkFactory
+        {
+            public IHost360UnitOfWork Create() => throw new InvalidOperationException("The Host 360 database cannot be reached.");
         }
 
         [Fact]
