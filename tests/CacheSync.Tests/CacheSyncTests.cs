@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
@@ -6,9 +7,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using CloudServices;
+using JalvaTec.tormeTro.Host.Cache.Business;
 using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSyncServices;
 using Newtonsoft.Json.Linq;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using Xunit;
@@ -143,6 +146,29 @@ namespace CacheSync.Tests
             new CacheSynchronizationManager().ExecuteSync(CacheSyncType.CacheAccounts, CancellationToken.None);
 
             Assert.Equal("carol", CacheSyncSite.Scalar(_host.Root, "SELECT LogonName FROM Users WHERE UserID = 102"));
+        }
+
+        [Fact]
+        public void ACardMovedToAnotherUserLeavesItsFormerOwnerInTheCache()
+        {
+            _host.Seed(cloudUp: true);
+            using (var connection = new SqlCeConnection(CacheSyncSite.CacheConnectionString(_host.Root)))
+            {
+                connection.Open();
+                foreach (string sql in new[] { "DELETE FROM UsersPhysicalAccess", "INSERT INTO UsersPhysicalAccess (RawDataCode, UserID, ReaderTypeID, UnSyncCard) VALUES ('0012345678', 100, 1, 0)" })
+                    using (var command = new SqlCeCommand(sql, connection))
+                        command.ExecuteNonQuery();
+            }
+
+            // ana's card now belongs to bob; ana herself comes later in the same feed.
+            new CredentialsSyncUtils().UpdateUsersCredentials(new List<UsersCredentials>
+            {
+                new UsersCredentials { UserID = 101, LogonName = "bob", DomainID = 10, IDCardList = new List<string> { "0012345678" } },
+                new UsersCredentials { UserID = 100, LogonName = "ana", DomainID = 10, IDCardList = new List<string>() }
+            });
+
+            Assert.Equal(101, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT UserID FROM UsersPhysicalAccess WHERE RawDataCode = '0012345678'")));
+            Assert.Equal("ana", CacheSyncSite.Scalar(_host.Root, "SELECT LogonName FROM Users WHERE UserID = 100"));
         }
 
         [Fact]
