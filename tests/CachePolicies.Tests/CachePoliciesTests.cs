@@ -50,6 +50,15 @@ namespace CachePolicies.Tests
         }
 
         [Fact]
+        public void CardOfAUserTheCacheNoLongerHoldsIsRefused()
+        {
+            JObject result = Authenticate("ProximityCard", CacheServiceHost.CardOfNoUser);
+
+            Assert.Equal("Access_Error", (string)result["objectName"]);
+            Assert.Equal(1001001, (int)result["errorId"]);
+        }
+
+        [Fact]
         public void JobIsAuthorizedAgainstTheQuotaAndDebited()
         {
             int before = _host.CorporativePages(100);
