@@ -4,6 +4,8 @@ using System.IO;
 using System.Net.Sockets;
 using System.Runtime.Remoting;
 using System.Threading;
+using JalvaTec.tormeTro.Host.Cache.Policies.Business;
+using JalvaTec.tormeTro.Host.Domain.DomainConnectionSettingsModule;
 using JalvaTec.tormeTro.Host.Service.AuthenticatorHelper.AccessObjects;
 using LdapSync.Tests;
 using Xunit;
@@ -147,6 +149,28 @@ namespace Tools.Tests
 
             Exception refused = Assert.ThrowsAny<Exception>(() => ValidUser(authentication, "wrong-password", true));
             Assert.Contains("OPENLDAP Bind user(" + AuthenticatorHelperService.Alice + ")", refused.Message);
+        }
+
+        /// <summary>
+        /// 060's sign-in of an end user with the DN option: the logon is looked up among the users'
+        /// object class, and the user binds with the DN found.
+        /// </summary>
+        [Fact]
+        public void AnEndUserSignsInWithTheDnFoundForTheLogon()
+        {
+            var settings = new DomainConnectionSettings("example.org", "127.0.0.1", Slapd.AdminDN, Slapd.AdminPassword)
+            {
+                Port = _service.Slapd.Port,
+                IgnoreDomain = true,
+                BaseDN = Slapd.BaseDN,
+                AuthenticationType = AuthType.Basic,
+                UseDnOnAuthentication = true
+            };
+            settings.AdvancedParameters[AdvancedParameters.Logon] = "uid";
+            settings.AdvancedParameters[AdvancedParameters.UserObjectClass] = "inetOrgPerson";
+            settings.SearchSettings.SearchOptionsControlIsCritical = false;
+
+            Assert.True(new LdapAuthentication(settings).AuthenticateEndUser("alice", AuthenticatorHelperService.AlicePassword));
         }
 
         private bool ValidUser(Authentication authentication, string password, bool raiseException)
