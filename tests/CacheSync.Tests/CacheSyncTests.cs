@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
@@ -6,8 +7,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using CloudServices;
+using JalvaTec.tormeTro.Host.Cache.Business;
+using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSyncServices;
 using Newtonsoft.Json.Linq;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using Xunit;
@@ -145,6 +149,29 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void ACardMovedToAnotherUserLeavesItsFormerOwnerInTheCache()
+        {
+            _host.Seed(cloudUp: true);
+            using (var connection = new SqlCeConnection(CacheSyncSite.CacheConnectionString(_host.Root)))
+            {
+                connection.Open();
+                foreach (string sql in new[] { "DELETE FROM UsersPhysicalAccess", "INSERT INTO UsersPhysicalAccess (RawDataCode, UserID, ReaderTypeID, UnSyncCard) VALUES ('0012345678', 100, 1, 0)" })
+                    using (var command = new SqlCeCommand(sql, connection))
+                        command.ExecuteNonQuery();
+            }
+
+            // ana's card now belongs to bob; ana herself comes later in the same feed.
+            new CredentialsSyncUtils().UpdateUsersCredentials(new List<UsersCredentials>
+            {
+                new UsersCredentials { UserID = 101, LogonName = "bob", DomainID = 10, IDCardList = new List<string> { "0012345678" } },
+                new UsersCredentials { UserID = 100, LogonName = "ana", DomainID = 10, IDCardList = new List<string>() }
+            });
+
+            Assert.Equal(101, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT UserID FROM UsersPhysicalAccess WHERE RawDataCode = '0012345678'")));
+            Assert.Equal("ana", CacheSyncSite.Scalar(_host.Root, "SELECT LogonName FROM Users WHERE UserID = 100"));
+        }
+
+        [Fact]
         public void IntegratedDomainsSyncOnAHostThatNeverSavedThemCopiesNothing()
         {
             _host.Seed(cloudUp: true);
@@ -158,6 +185,30 @@ namespace CacheSync.Tests
             new SyncIntegratedDomains().GetSyncIntegratedDomains();
 
             Assert.Equal(1, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM Domains")));
+        }
+
+        [Fact]
+        public void ASharedPrinterIsFoundOnItsOwnServer()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root),
+                "DELETE FROM PrintersQueues",
+                "DELETE FROM Machines",
+                "INSERT INTO Machines (MachineID, MachineName) VALUES (1, 'SRV1')",
+                "INSERT INTO Machines (MachineID, MachineName) VALUES (2, 'SRV2')",
+                "INSERT INTO PrintersQueues (PrinterQueueID, PrinterDeviceID, MachineID, Name, ShareName, KeyIdentication) VALUES (1, 5, 1, 'hp', 'hp', '0')",
+                "INSERT INTO PrintersQueues (PrinterQueueID, PrinterDeviceID, MachineID, Name, ShareName, KeyIdentication) VALUES (2, 6, 2, 'hp', 'hp', '0')");
+
+            Assert.Equal(2, new RepositorioAdoPrinterQueue().RetrieveByShareNameAndServer("hp", "SRV2").PrinterQueueID);
+        }
+
+        [Fact]
+        public void ACacheWithNoUsersGivesTheFirstNewUserAnId()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root), "DELETE FROM Users");
+
+            Assert.Equal(0, new RepositorioAdoUser().RetrieveMaxId());
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using CloudServices;
 using JalvaTec.Core.Win32;
+using JalvaTec.tormeTro.Host._360.Application.ScanFlows;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowBatchModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowDestinationModule;
@@ -159,6 +160,39 @@ namespace ScanFlow.Tests
             }
         }
 
+        /// <summary>
+        /// The mail server is gone and failures are to be notified: the notification fails as well,
+        /// yet the batch still ends as a failure and the run completes.
+        /// </summary>
+        [Fact]
+        public void MailBatchToAnUnreachableServerFailsWithoutStoppingTheRun()
+        {
+            _env.SetMailServer("127.0.0.1", ScanFlowEnvironment.FreePort(), true);
+            Guid batchID = SendBatch(AddFlow(DestinationType.Email), BatchDestinationType.Email, "bob@scan.test");
+
+            SendCommittedFiles();
+
+            Assert.Equal(ScanFlowBatchStatus.Failure, Status(batchID));
+        }
+
+        /// <summary>
+        /// The query for the files waiting for OCR fails (the database cannot be reached): that run
+        /// fails, and OCR is not left marked as running, which would turn every later run away.
+        /// </summary>
+        [Fact]
+        public void OcrIsNotLeftRunningAfterItsQueryFails()
+        {
+            var ocr = new ScanFlowOcrService(new UnreachableHost360Database(), null, null, null, null);
+
+            Assert.ThrowsAny<Exception>(() => ocr.DoOcr());
+            Assert.False(ocr.IsExecuting());
+        }
+
+        private class UnreachableHost360Database : IHost360UnitOfWorkFactory
+        {
+            public IHost360UnitOfWork Create() => throw new InvalidOperationException("The Host 360 database cannot be reached.");
+        }
+
         [Fact]
         public void SharePointBatchIsUploadedToTheLibrary()
         {
@@ -182,6 +216,26 @@ namespace ScanFlow.Tests
                 Assert.Equal(ScanFlowBatchStatus.Finished, Status(batchID));
                 Assert.Equal("%PDF-1.4 scanned page",
                     File.ReadAllText(Path.Combine(data, "sharepoint", "sites", "scan", "Shared Documents", "inbox", "Invoice-001.pdf")));
+            }
+        }
+
+        /// <summary>
+        /// Flows read more than once in one unit of work (GetScanFlows reads those open to all and
+        /// then the user's) keep their one integration tag.
+        /// </summary>
+        [Fact]
+        public void AFlowReadAgainInOneUnitOfWorkKeepsItsTags()
+        {
+            Flow flow = AddFlow(DestinationType.DefaultFolder, (f, unitOfWork) =>
+                f.Destination.IntegrationBehavior.XMLTags.Add(new ScanFlowXMLTag { Key = "Department", Value = "Finance" }));
+
+            using (var unitOfWork = _env.Kernel.Get<IHost360UnitOfWorkFactory>().Create())
+            {
+                unitOfWork.ScanFlows.RetrieveAll();
+                unitOfWork.ScanFlows.RetrieveApplicableToAll();
+                Flow read = unitOfWork.ScanFlows.RetrieveAll().Single(f => f.ScanFlowID == flow.ScanFlowID);
+
+                Assert.Single(read.Destination.IntegrationBehavior.XMLTags);
             }
         }
 

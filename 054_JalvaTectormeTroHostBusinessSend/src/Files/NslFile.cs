@@ -165,10 +165,19 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                         if (cs.Name.ToLower().IndexOf("usb.nsl") > 0)
                             logFile.Filename = logFile.Filename.ToUpper().Replace(cnsl.Hash + ".NSL", "USB.NSL");
 
-                        if (Settings.EnablePrintersByContract && cs.Name.ToLower().IndexOf("usb.nsl") > 0)
-                            VerifyContractUSB(logFile);
-                        else
-                            logFile.WriteFile();
+                        try
+                        {
+                            if (Settings.EnablePrintersByContract && cs.Name.ToLower().IndexOf("usb.nsl") > 0)
+                                VerifyContractUSB(logFile);
+                            else
+                                logFile.WriteFile();
+                        }
+                        catch (Exception e)
+                        {
+                            TraceHelper.Write("Falha ao Salvar arquivo: " + nslfile + ". Error: " + e.Message);
+                            MoveFileToErrorsFolder(nslfile, TraceHelper);
+                            continue;
+                        }
 
                         //remove the arquivo depois de escrever na FilesToSend
                         try
@@ -593,10 +602,10 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                 @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers", "JalvaTecSN", "");
             if (strong == "")
             {
-                // This indexes the first network address, so it throws if none was found and no
+                // This uses the first network address, or "0.0.0.0" if none was found and no
                 // stored name exists.
                 computerMetadata.StrongName =
-                    MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses[0].IP, computerMetadata.ComputerName);
+                    MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses.Count > 0 ? computerMetadata.NetworksAddresses[0].IP : "0.0.0.0", computerMetadata.ComputerName);
             }
             else
             {

@@ -40,15 +40,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         private LogsManager GetNewInstaceOfLogsManager(String path)
         {
             LogsManager logsManager = new LogsManager();
-            // The check reads the default Folder of the new instance, not the path argument, so
-            // path is created only when that default folder is missing; CreateDirectory does
-            // nothing if path already exists.
-            if (!Directory.Exists(logsManager.Folder))
+            // The check reads the path argument, so path is created whenever it is missing;
+            // CreateDirectory does nothing if path already exists.
+            if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
 
-            // Folder is assigned after the existence check, so the check above never sees path.
+            // Folder is assigned after the existence check, once path is known to exist.
             logsManager.Folder = path;
 
             ComputerMetadata computerMetadata = GetComputerMetadata();
@@ -130,10 +129,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
                 (String)Registry.Read(RegistryRoot.LocalMachine, "Software\\Microsoft\\Windows NT\\CurrentVersion\\Print\\Printers",
                                     "JalvaTecSN", String.Empty);
             // With no stored strong name a new one is derived from the first IP and the machine
-            // name; with no network address found this indexing throws out of GetComputerMetadata.
+            // name; with no network address found "0.0.0.0" stands for the IP.
             if (localStrongName == String.Empty)
             {
-                computerMetadata.StrongName = MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses[0].IP,
+                computerMetadata.StrongName = MiscUtils.GenereteNewStrongName(computerMetadata.NetworksAddresses.Count > 0 ? computerMetadata.NetworksAddresses[0].IP : "0.0.0.0",
                                                                              computerMetadata.ComputerName);
             }
             else
