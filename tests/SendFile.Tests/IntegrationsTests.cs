@@ -23,26 +23,9 @@ namespace SendFile.Tests
         [Fact]
         public void ACypressCsvAndAGenericJobsFileBecomePrintLogsToSend()
         {
-            string filesToSend = Path.Combine(_host.Folder, "Logs", "FilesToSend");
-            if (Directory.Exists(filesToSend))
-                Directory.Delete(filesToSend, true);
-
-            // A local host, as the administration sets it up: the logs carry its (empty) enterprise key.
-            Settings.ServerType = ServerType.Local;
-            string cypressFolder = _host.NewFolder("cypress");
-            ErpCypressSettings.ErpCypressEnabled = true;
-            ErpCypressSettings.CypressFolder = cypressFolder;
-            ErpCypressSettings.CypressFileName = "jobs.csv";
-            ErpCypressSettings.CypressQueuesFileName = "queues.xml";
-            ErpCypressSettings.CypressDomain = "ERPDOM";
-            File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
-                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>" +
+            string filesToSend, cypressFolder;
+            string[] columns = NewCypressExport(out filesToSend, out cypressFolder,
                 "<DEVICE OBJ_NAME=\"Desk\"><GENERAL><HOST>10.1.2.51</HOST><UNIT>515</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
-            string[] columns = Enumerable.Repeat("0", 35).ToArray();
-            columns[19] = "2024-05-06 07:08:09";
-            columns[23] = "5";
-            columns[24] = "11";
-            columns[34] = "\"ann\"";
             // Each line's title is its queue, so a job read back shows whether it kept its printer.
             Func<string, string> line = queue =>
             {
@@ -87,25 +70,9 @@ namespace SendFile.Tests
         [Fact]
         public void ACypressCsvWithAnEmptyLineKeepsTheJobsAfterIt()
         {
-            string filesToSend = Path.Combine(_host.Folder, "Logs", "FilesToSend");
-            if (Directory.Exists(filesToSend))
-                Directory.Delete(filesToSend, true);
-
-            Settings.ServerType = ServerType.Local;
-            string cypressFolder = _host.NewFolder("cypress");
-            ErpCypressSettings.ErpCypressEnabled = true;
-            ErpCypressSettings.CypressFolder = cypressFolder;
-            ErpCypressSettings.CypressFileName = "jobs.csv";
-            ErpCypressSettings.CypressQueuesFileName = "queues.xml";
-            ErpCypressSettings.CypressDomain = "ERPDOM";
-            File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
-                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>");
-            string[] columns = Enumerable.Repeat("0", 35).ToArray();
+            string filesToSend, cypressFolder;
+            string[] columns = NewCypressExport(out filesToSend, out cypressFolder);
             columns[10] = columns[33] = "\"Hall\"";
-            columns[19] = "2024-05-06 07:08:09";
-            columns[23] = "5";
-            columns[24] = "11";
-            columns[34] = "\"ann\"";
             string line = string.Join(",", columns) + "\r\n";
             File.WriteAllText(Path.Combine(cypressFolder, "jobs.csv"), line + "\r\n" + line);
 
@@ -113,6 +80,33 @@ namespace SendFile.Tests
 
             Assert.Equal(2, Directory.GetFiles(filesToSend, "*.npl").Select(f => new LogsManager(f))
                 .Where(l => l.ProductName == "CypressPlugin").Sum(l => l.PrintJobs.Count));
+        }
+
+        // A local host, as the administration sets it up (the logs carry its empty enterprise key),
+        // with the Cypress export on and its queues file holding Hall and the queues given; returns
+        // the columns of a job line of 5 sheets and 11 pages by ann.
+        private string[] NewCypressExport(out string filesToSend, out string cypressFolder, params string[] queues)
+        {
+            filesToSend = Path.Combine(_host.Folder, "Logs", "FilesToSend");
+            if (Directory.Exists(filesToSend))
+                Directory.Delete(filesToSend, true);
+
+            Settings.ServerType = ServerType.Local;
+            cypressFolder = _host.NewFolder("cypress");
+            ErpCypressSettings.ErpCypressEnabled = true;
+            ErpCypressSettings.CypressFolder = cypressFolder;
+            ErpCypressSettings.CypressFileName = "jobs.csv";
+            ErpCypressSettings.CypressQueuesFileName = "queues.xml";
+            ErpCypressSettings.CypressDomain = "ERPDOM";
+            File.WriteAllText(Path.Combine(cypressFolder, "queues.xml"),
+                "<DEVICE OBJ_NAME=\"Hall\"><GENERAL><HOST>10.1.2.50</HOST><UNIT>9100</UNIT><DEVICE_DLL>pcl.dll</DEVICE_DLL></GENERAL></DEVICE>" +
+                string.Concat(queues));
+            string[] columns = Enumerable.Repeat("0", 35).ToArray();
+            columns[19] = "2024-05-06 07:08:09";
+            columns[23] = "5";
+            columns[24] = "11";
+            columns[34] = "\"ann\"";
+            return columns;
         }
     }
 }
