@@ -30,17 +30,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PolicyParameter policyParameter)
         {
-            string policyParameterValue = policyParameter.PolicyParameterValue;
-            if (policyParameterValue != null && policyParameterValue.Contains("'"))
-            {
-                policyParameterValue = policyParameterValue.Replace("'", "''");
-            }
-   
             DB db = new DB();
 
 	        StringBuilder s = new StringBuilder();
             s.Append("Insert Into PoliciesParameters ( PolicyParameterName, PolicyParameterValue) ");
-	        s.Append("Values('" + EscapeSql(policyParameter.PolicyParameterName) + "', '" + policyParameterValue + "')");
+	        s.Append("Values('" + EscapeSql(policyParameter.PolicyParameterName) + "', '" + EscapeSql(policyParameter.PolicyParameterValue) + "')");
 
 	        try
 	        {
@@ -54,16 +48,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PolicyParameter policyParameter)
         {
-            string policyParameterValue = policyParameter.PolicyParameterValue;
-            if (policyParameterValue != null && policyParameterValue.Contains("'"))
-            {
-                policyParameterValue = policyParameterValue.Replace("'", "''");
-            }
-
             DB db = new DB();
 
             StringBuilder s = new StringBuilder();
-            s.Append("Update PoliciesParameters Set PolicyParameterValue = '" + policyParameterValue + "' ");
+            s.Append("Update PoliciesParameters Set PolicyParameterValue = '" + EscapeSql(policyParameter.PolicyParameterValue) + "' ");
             s.Append("Where PolicyParameterName = '" + EscapeSql(policyParameter.PolicyParameterName) + "' ");
 	        db.Update(s.ToString());
         }

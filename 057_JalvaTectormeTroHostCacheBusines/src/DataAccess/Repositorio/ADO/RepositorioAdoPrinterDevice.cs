@@ -32,17 +32,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public int Insert(PrinterDevice printerDevice)
         {
-            string name = printerDevice.Name;
-            if (printerDevice.Name != null && printerDevice.Name.Contains("'"))
-            {
-                name = printerDevice.Name.Replace("'", "''");
-            }
-           
             DB db = new DB();
 
 	        StringBuilder s = new StringBuilder();
 	        s.Append("Insert Into PrintersDevices (PrinterDeviceID, Name, SerialNumber, MacAddress, AddressName, AddressPort, IsLocal, IsUSBPort, AccountID, Disabled, ForceColor, IsConsolidated,PrinterDeviceGroupID)");
-	        s.Append("Values('" + printerDevice.PrinterDeviceID + "', '" + name + "', '" + EscapeSql(printerDevice.SerialNumber) + "' ,'" + EscapeSql(printerDevice.MacAddress) + "','"
+	        s.Append("Values('" + printerDevice.PrinterDeviceID + "', '" + EscapeSql(printerDevice.Name) + "', '" + EscapeSql(printerDevice.SerialNumber) + "' ,'" + EscapeSql(printerDevice.MacAddress) + "','"
                                 + EscapeSql(printerDevice.AddressName) + "','" + EscapeSql(printerDevice.AddressPort) + "','" + printerDevice.IsLocal.ToString() + "','" + printerDevice.IsUSBPort.ToString() + "','" + printerDevice.AccountID + "','" + printerDevice.Disabled.ToString() + "','" +
                                 printerDevice.ForceColor + "','" + printerDevice.IsConsolidated.ToString() + "','" + printerDevice.PrinterDeviceGroup.PrinterDeviceGroupID + "')");
 
@@ -64,16 +58,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(PrinterDevice printerDevice)
         {
-            string name = printerDevice.Name;
-            if (printerDevice.Name != null && printerDevice.Name.Contains("'"))
-            {
-                name = printerDevice.Name.Replace("'", "''");
-            }
-
             DB db = new DB();
 
             StringBuilder s = new StringBuilder();
-            s.Append("Update PrintersDevices Set Name = '" + name + "' ,SerialNumber = '" + EscapeSql(printerDevice.SerialNumber) + "' ,MacAddress = '" + EscapeSql(printerDevice.MacAddress) + "' ,AddressPort = '" + EscapeSql(printerDevice.AddressPort) + "' ,IsLocal = '" + printerDevice.IsLocal.ToString()+ "',IsUSBPort = '" + printerDevice.IsUSBPort.ToString()+ "',AccountID = '" + printerDevice.AccountID.ToString()+ "',Disabled = '" + printerDevice.Disabled.ToString()+ "',ForceColor = '" + printerDevice.ForceColor.ToString()+ "',IsConsolidated = '" + printerDevice.IsConsolidated.ToString()+ "',PrinterDeviceGroupID = '" + printerDevice.PrinterDeviceGroup.PrinterDeviceGroupID.ToString()+ "'");
+            s.Append("Update PrintersDevices Set Name = '" + EscapeSql(printerDevice.Name) + "' ,SerialNumber = '" + EscapeSql(printerDevice.SerialNumber) + "' ,MacAddress = '" + EscapeSql(printerDevice.MacAddress) + "' ,AddressPort = '" + EscapeSql(printerDevice.AddressPort) + "' ,IsLocal = '" + printerDevice.IsLocal.ToString()+ "',IsUSBPort = '" + printerDevice.IsUSBPort.ToString()+ "',AccountID = '" + printerDevice.AccountID.ToString()+ "',Disabled = '" + printerDevice.Disabled.ToString()+ "',ForceColor = '" + printerDevice.ForceColor.ToString()+ "',IsConsolidated = '" + printerDevice.IsConsolidated.ToString()+ "',PrinterDeviceGroupID = '" + printerDevice.PrinterDeviceGroup.PrinterDeviceGroupID.ToString()+ "'");
             s.Append("Where PrinterDeviceID = '" + printerDevice.PrinterDeviceID + "' ");
 	        db.Update(s.ToString());
         }
