@@ -34,19 +34,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            // LogonName is escaped on a local copy, so the caller's object keeps O'Brien and a
-            // second Insert or Update with it stores the same name.
-            string logonName = unsyncBalancesValues.LogonName;
-            if (unsyncBalancesValues.LogonName != null && unsyncBalancesValues.LogonName.Contains("'"))
-            {
-                logonName = unsyncBalancesValues.LogonName.Replace("'", "''");
-            }
-
             StringBuilder query = new StringBuilder();
             query.Append(@"INSERT INTO UnsyncBalancesValues (Domain,LogonName, IsCorporative,PagesMono,PagesColor,Value)");
-            // Domain is escaped on a copy through EscapeQuotes, while the LogonName copy was
-            // already escaped above and must not be escaped again.
-            query.Append(@"Values('"+ EscapeQuotes(unsyncBalancesValues.Domain) + "','"+ logonName + "','" + 
+            // Domain and LogonName are escaped on copies through EscapeQuotes, so the caller's
+            // object keeps O'Brien and a second Insert or Update with it stores the same name.
+            query.Append(@"Values('"+ EscapeQuotes(unsyncBalancesValues.Domain) + "','"+ EscapeQuotes(unsyncBalancesValues.LogonName) + "','" + 
                                         unsyncBalancesValues.IsCorporative + "','" +
                                         unsyncBalancesValues.PagesMono + "','" +
                                         unsyncBalancesValues.PagesColor + "','" +
@@ -67,19 +59,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         /// <param name="unsyncBalancesValues">Objeto de valores da informação de cota</param>
         public void Update(UnsyncBalancesValues unsyncBalancesValues)
         {
-            // Escaped on a local copy, as in Insert: the caller's LogonName is left unchanged.
-            string logonName = unsyncBalancesValues.LogonName;
-            if (unsyncBalancesValues.LogonName != null && unsyncBalancesValues.LogonName.Contains("'"))
-            {
-                logonName = unsyncBalancesValues.LogonName.Replace("'", "''");
-            }
-
             DB db = new DB();
 
             StringBuilder query = new StringBuilder();
-            // Domain is escaped on a copy, and LogonName on its copy above.
+            // Domain and LogonName are escaped on copies, as in Insert.
             query.Append(@"Update UnsyncBalancesValues Set Domain = '" + EscapeQuotes(unsyncBalancesValues.Domain) + "', " +
-                                                "LogonName = '" + logonName + "'," +
+                                                "LogonName = '" + EscapeQuotes(unsyncBalancesValues.LogonName) + "'," +
                                                 "IsCorporative = '" + unsyncBalancesValues.IsCorporative + "'," +
                                                 "PagesMono = '" + unsyncBalancesValues.PagesMono + "'," +
                                                 "PagesColor = '" + unsyncBalancesValues.PagesColor + "'," +

@@ -397,25 +397,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             StringBuilder sql = new StringBuilder();
 
-            string logonName = user.LogonName;
-            if (user.LogonName != null && user.LogonName.Contains("'"))
-            {
-                logonName = user.LogonName.Replace("'", "''");
-            }
-
-            string fullName = user.FullName;
-            if (user.FullName != null && user.FullName.Contains("'"))
-            {
-                fullName = user.FullName.Replace("'", "''");
-            }
-
             sql.Append("Update Users Set UserID = '" + user.UserID + "'," +
                        "PinID = '" + Escape(user.Pin) + "' ," +
                        "HasAliases = '" + (user.HasAliases) + "' ," +
-                       "FullName = '" + fullName + "' ," +
+                       "FullName = '" + Escape(user.FullName) + "' ," +
                        "Email = '" + Escape(user.Email) + "' ," +
                        "UnlimitedQuota = '" + user.UnlimitedQuota + "'");
-            sql.Append("Where LogonName = '" + logonName + "' AND DomainID  = '" + user.Domain.DomainID + "'");
+            sql.Append("Where LogonName = '" + Escape(user.LogonName) + "' AND DomainID  = '" + user.Domain.DomainID + "'");
 
             db.Update(sql.ToString());
         }
@@ -447,29 +435,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             StringBuilder sql = new StringBuilder();
 
-            // Validações para o nome
-            string logonName = user.LogonName;
-            if (user.LogonName != null && user.LogonName.Contains("'"))
-            {
-                logonName = user.LogonName.Replace("'", "''");
-            }
-
-            // Validações para o fullName
-            string fullName = user.FullName;
-            if (user.FullName != null && user.FullName.Contains("'"))
-            {
-                fullName = user.FullName.Replace("'", "''");
-            }
-
             if (user.AccountID != -1)
             {
                 sql.Append("Insert Into Users (UserID,DomainID, LogonName, AccountID, HasAliases, FullName, PinID, Email, UnlimitedQuota )");
                 sql.Append("Values('" + user.UserID + "', '" +
                            user.Domain.DomainID + "', '" +
-                           logonName + "', '" +
+                           Escape(user.LogonName) + "', '" +
                            user.AccountID + "' ,'" +
                            (user.HasAliases) + "','" +
-                           fullName + "','" +
+                           Escape(user.FullName) + "','" +
                            Escape(user.Pin) + "','" +
                            Escape(user.Email) + "','" +
                            user.UnlimitedQuota + "')");
@@ -479,9 +453,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 sql.Append("Insert Into Users (UserID,DomainID, LogonName,  HasAliases, FullName, PinID, Email, UnlimitedQuota )");
                 sql.Append("Values('" + user.UserID + "', '" +
                            user.Domain.DomainID + "', '" +
-                           logonName + "' ,'" +
+                           Escape(user.LogonName) + "' ,'" +
                            (user.HasAliases) + "','" +
-                           fullName + "','" +
+                           Escape(user.FullName) + "','" +
                            Escape(user.Pin) + "','" +
                            Escape(user.Email) + "','" +
                            user.UnlimitedQuota + "')");
@@ -505,20 +479,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void Update(User user)
         {
-            // Validações para o nome
-            string logonName = user.LogonName;
-            if (user.LogonName != null && user.LogonName.Contains("'"))
-            {
-                logonName = user.LogonName.Replace("'", "''");
-            }
-
-            // Validações para o fullName
-            string fullName = user.FullName;
-            if (user.FullName != null && user.FullName.Contains("'"))
-            {
-                fullName = user.FullName.Replace("'", "''");
-            }
-
             DB db = new DB();
 
             StringBuilder sql = new StringBuilder();
@@ -526,11 +486,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             if (user.AccountID != -1)
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                           "LogonName = '" + logonName + "' ," +
+                           "LogonName = '" + Escape(user.LogonName) + "' ," +
                            "AccountID = '" + user.AccountID + "' ," +
                            "PinID = '" + Escape(user.Pin) + "' ," +
                            "HasAliases = '" + (user.HasAliases) + "' ," +
-                           "FullName = '" + fullName + "' ," +
+                           "FullName = '" + Escape(user.FullName) + "' ," +
                            "Email = '" + Escape(user.Email) + "' ," +
                            "UnlimitedQuota = '" + user.UnlimitedQuota + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
@@ -538,11 +498,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             else
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                  "LogonName = '" + logonName + "' ," +
+                  "LogonName = '" + Escape(user.LogonName) + "' ," +
                   "AccountID = NULL," +
                   "PinID = '" + Escape(user.Pin) + "' ," +
                   "HasAliases = '" + (user.HasAliases) + "' ," +
-                  "FullName = '" + fullName + "' ," +
+                  "FullName = '" + Escape(user.FullName) + "' ," +
                   "Email = '" + Escape(user.Email) + "' ," +
                   "UnlimitedQuota = '" + user.UnlimitedQuota + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
@@ -552,20 +512,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
         public void UpdateCacheUser(User user)
         {
-            // Validações para o nome
-            string logonName = user.LogonName;
-            if (user.LogonName != null && user.LogonName.Contains("'"))
-            {
-                logonName = user.LogonName.Replace("'", "''");
-            }
-
-            // Validações para o fullName
-            string fullName = user.FullName;
-            if (user.FullName != null && user.FullName.Contains("'"))
-            {
-                fullName = user.FullName.Replace("'", "''");
-            }
-
             DB db = new DB();
 
             StringBuilder sql = new StringBuilder();
@@ -573,20 +519,20 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             if (user.AccountID != -1)
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                           "LogonName = '" + logonName + "' ," +
+                           "LogonName = '" + Escape(user.LogonName) + "' ," +
                            "AccountID = '" + user.AccountID + "' ," +
                            "HasAliases = '" + (user.HasAliases) + "' ," +
-                           "FullName = '" + fullName + "' ," +
+                           "FullName = '" + Escape(user.FullName) + "' ," +
                            "Email = '" + Escape(user.Email) + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
             }
             else
             {
                 sql.Append("Update Users Set DomainID = '" + user.Domain.DomainID + "' ," +
-                  "LogonName = '" + logonName + "' ," +
+                  "LogonName = '" + Escape(user.LogonName) + "' ," +
                   "AccountID = NULL," +
                   "HasAliases = '" + (user.HasAliases) + "' ," +
-                  "FullName = '" + fullName + "' ," +
+                  "FullName = '" + Escape(user.FullName) + "' ," +
                   "Email = '" + Escape(user.Email) + "' ");
                 sql.Append("Where UserID = '" + user.UserID + "' ");
             }
