@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Threading;
 using dalvaLin.Agent.SDK.Common.Exceptions;
 using dalvaLin.Agent.SDK.Common.Helpers;
+using dalvaLin.Agent.SDK.Setup;
 using Result = dalvaLin.DesignPatterns.Results.Result<torrelio.SharedKernel.Exceptions.BusinessException, dalvaLin.Agent.SDK.Common.Base.BaseTask>;
 
 namespace dalvaLin.Agent.SDK.Common.Base
@@ -36,6 +37,11 @@ namespace dalvaLin.Agent.SDK.Common.Base
                 // Stops the timer while the action runs so slow runs never overlap.
                 _timer.SetInfiniteInterval();
                 CallbackAction();
+            }
+            catch (Exception ex)
+            {
+                // A failed run must not end the process; the next run is still scheduled below.
+                AgentSDK.Log.Error(ex, "{TaskName} failed; the next run is still scheduled", GetType().Name);
             }
             finally
             {

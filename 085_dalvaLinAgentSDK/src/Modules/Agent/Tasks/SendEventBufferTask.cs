@@ -7,6 +7,7 @@ using dalvaLin.DesignPatterns.Results;
 using torrelio.SharedKernel.Exceptions;
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace dalvaLin.Agent.SDK.Modules.Agent.Tasks;
 
@@ -25,9 +26,11 @@ internal class SendEventBufferTask : BaseTask
     }
 
     /// <summary>
-    /// This is async void, so an exception thrown here is not observed by the timer.
+    /// Runs the send to its end, so an exception thrown here reaches the timer's handler.
     /// </summary>
-    protected override async void CallbackAction()
+    protected override void CallbackAction() => AsyncHelper.RunSync(SendBufferedEventsAsync);
+
+    private async Task SendBufferedEventsAsync()
     {
         var events = _eventBuffer.ReadBufferFiles();
 

@@ -3,6 +3,7 @@ using dalvaLin.Agent.SDK.Common.Helpers;
 using dalvaLin.Agent.SDK.Setup;
 using dalvaLin.DesignPatterns.Results;
 using System;
+using System.Threading.Tasks;
 using torrelio.SharedKernel.Exceptions;
 
 namespace dalvaLin.Agent.SDK.Modules.Agent.Tasks;
@@ -21,9 +22,11 @@ internal class SendHeartbeatTask : BaseTask
     }
 
     /// <summary>
-    /// This is async void, so failures show up only in the log.
+    /// Runs the send to its end, so an exception thrown here reaches the timer's handler.
     /// </summary>
-    protected override async void CallbackAction()
+    protected override void CallbackAction() => AsyncHelper.RunSync(SendHeartbeatAsync);
+
+    private async Task SendHeartbeatAsync()
     {
         var response = await _serverApi.Agent.SendHeartbeat();
 

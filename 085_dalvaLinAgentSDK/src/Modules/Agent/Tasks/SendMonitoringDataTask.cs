@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using dalvaLin.Agent.SDK.Common.Base;
 using dalvaLin.Agent.SDK.Common.Helpers;
 using dalvaLin.Agent.SDK.Modules.Agent.Api.Options;
@@ -27,10 +28,12 @@ namespace dalvaLin.Agent.SDK.Modules.Agent.Tasks
         }
 
         /// <summary>
-        /// Runs as async void from the timer, so an exception thrown here is not returned to the
-        /// caller; failures from the server are only logged.
+        /// Runs the send to its end, so an exception thrown here reaches the timer's handler;
+        /// failures from the server are only logged.
         /// </summary>
-        protected override async void CallbackAction()
+        protected override void CallbackAction() => AsyncHelper.RunSync(SendMonitoringDataAsync);
+
+        private async Task SendMonitoringDataAsync()
         {
             // A null or empty list is passed on as is; values are refreshed in place before the
             // options object captures the same list.
