@@ -196,9 +196,9 @@ namespace dalvaLin.Agent.SDK.Modules.Agent.Services
 
             using var startProcess = Process.Start(startInfo);
             var resultWaitingProcess = Result.Run(() => startProcess.WaitForExit());
-            // Success only means the wait completed; the exit code and standard error are not
-            // checked, so a failed NET START or systemctl still returns success.
-            if (resultWaitingProcess.IsFailure)
+            // Success means the wait completed and the command exited with code zero; otherwise
+            // the wait failure or standard error is returned.
+            if (resultWaitingProcess.IsFailure || startProcess.ExitCode != 0)
             {
                 return new StartUnhandledException(resultWaitingProcess.IsFailure
                     ? resultWaitingProcess.Failure.Message
@@ -225,7 +225,7 @@ namespace dalvaLin.Agent.SDK.Modules.Agent.Services
 
             using var startProcess = Process.Start(startInfo);
             var resultWaitingProcess = Result.Run(() => startProcess.WaitForExit());
-            if (resultWaitingProcess.IsFailure)
+            if (resultWaitingProcess.IsFailure || startProcess.ExitCode != 0)
             {
                 return new StartUnhandledException(resultWaitingProcess.IsFailure
                     ? resultWaitingProcess.Failure.Message
