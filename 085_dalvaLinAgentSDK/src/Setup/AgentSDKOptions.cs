@@ -316,7 +316,7 @@ namespace dalvaLin.Agent.SDK.Setup
                 // The file name is a sample with the same length as the timestamped event files,
                 // used only to measure the path.
                 var sdkEventsPathResult = Path
-                    .Combine(Path.Combine(this.WorkFolder, "events"), "yyyyMMddTHH-mm-ss-fff.txt")
+                    .Combine(Path.Combine(this.WorkFolder, "events"), $"yyyyMMddTHH-mm-ss-fff-{Guid.Empty:N}.txt")
                     .CheckPathLength(true);
 
                 if (sdkEventsPathResult.IsFailure)

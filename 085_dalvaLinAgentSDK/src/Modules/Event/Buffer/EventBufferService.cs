@@ -25,8 +25,8 @@ internal class EventBufferService
             Directory.CreateDirectory(_pathDirectory);
         }
 
-        // Each event goes into its own file, named after the UTC time to the millisecond. Two
-        // writes within the same millisecond share a name, and the second overwrites the first.
+        // Each event goes into its own file, named after the UTC time to the millisecond followed
+        // by a unique suffix, so writes within the same millisecond get distinct names.
         File.WriteAllText(CreateFileName(_pathDirectory), JsonConvert.SerializeObject(eventSend));
     }
 
@@ -40,9 +40,24 @@ internal class EventBufferService
 
             foreach (var filePath in filesPaths)
             {
-                var fileData = File.ReadAllText(filePath);
-                var eventData = Newtonsoft.Json.JsonConvert.DeserializeObject<AgentSendEventOptions>(fileData);
-                eventsFileNames.Add(filePath, eventData);
+                AgentSendEventOptions eventData;
+                try
+                {
+                    var fileData = File.ReadAllText(filePath);
+                    eventData = Newtonsoft.Json.JsonConvert.DeserializeObject<AgentSendEventOptions>(fileData);
+                }
+                catch (IOException)
+                {
+                    continue;
+                }
+                catch (JsonException)
+                {
+                    continue;
+                }
+                if (eventData != null)
+                {
+                    eventsFileNames.Add(filePath, eventData);
+                }
             }
         }
 
@@ -64,6 +79,6 @@ internal class EventBufferService
     }
     private string CreateFileName(string pathDirectory)
     {
-        return pathDirectory + $"/{DateTime.UtcNow.ToString("yyyyMMddTHH-mm-ss-fff")}.txt";
+        return pathDirectory + $"/{DateTime.UtcNow.ToString("yyyyMMddTHH-mm-ss-fff")}-{Guid.NewGuid().ToString("N")}.txt";
     }
 }
