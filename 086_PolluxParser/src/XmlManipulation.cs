@@ -171,7 +171,7 @@ namespace Pollux.Parser
 
         public XmlManipulation(string xml)
         {
-            XMLBase = xml;
+            InitializeComponent(xml);
         }
       	
         public void InitializeComponent()
@@ -312,6 +312,10 @@ namespace Pollux.Parser
             if (!htTagsAction.ContainsKey(RefTag))
             {
                 htTagsAction.Add(RefTag, new ArrayList());
+            }
+
+            if (!htTagsXml.ContainsKey(RefTag))
+            {
                 htTagsXml.Add(RefTag, new XmlData());
             }
 
@@ -331,22 +335,27 @@ namespace Pollux.Parser
         }
 
         /// <summary>
-        /// The first call for a tag also queues the removal of an attribute with the same name, so
-        /// the new value replaces the old one instead of being added as a duplicate.
+        /// Each call also queues the removal of an attribute with the same name, so the new value
+        /// replaces the old one instead of being added as a duplicate.
         /// </summary>
         public void InsertTagAttribute(string Tag, string Name, string Value)
         {
             if (!htTagsAction.ContainsKey(Tag))
             {
                 htTagsAction.Add(Tag, new ArrayList());
+            }
+
+            if (!htTagsXml.ContainsKey(Tag))
+            {
                 htTagsXml.Add(Tag, new XmlData());
             }
 
             if (!((ArrayList)htTagsAction[Tag]).Contains("!At"))
             {
                 ((ArrayList)htTagsAction[Tag]).Add("!At");
-                DeleteTagAttribute(Tag, Name);
             }
+
+            DeleteTagAttribute(Tag, Name);
 
             ((XmlData)htTagsXml[Tag]).sbAttribute.Append(" " + Name + "=" + Quote  + Value + Quote);
         }
@@ -356,6 +365,10 @@ namespace Pollux.Parser
             if (!htTagsAction.ContainsKey(RefTag))
             {                
                 htTagsAction.Add(RefTag, new ArrayList());
+            }
+
+            if (!htTagsXml.ContainsKey(RefTag))
+            {
                 htTagsXml.Add(RefTag, new XmlData());
             }
 
@@ -440,7 +453,7 @@ namespace Pollux.Parser
         /// </summary>
         public string DeleteTag(string XML, string Tag)
         {          
-            Rg = new Regex("(.*?)<" + Tag + ">(.*?)</" + Tag + ">(.*?)",  RegexOptions.Singleline);
+            Rg = new Regex("(.*?)<" + Tag + ">(.*?)</" + Tag + ">(.*)",  RegexOptions.Singleline);
             Mt = Rg.Match(XML);
 
             if (Mt.Success)
@@ -460,6 +473,10 @@ namespace Pollux.Parser
             if (!htTagsAction.ContainsKey(RefTag))
             {
                 htTagsAction.Add(RefTag, new ArrayList());
+            }
+
+            if (!htTagsXml.ContainsKey(RefTag))
+            {
                 htTagsXml.Add(RefTag, new XmlDataGroup());
                 ((XmlDataGroup)htTagsXml[RefTag]).Position = 0;
                 
@@ -505,6 +522,10 @@ namespace Pollux.Parser
             if (!htTagsAction.ContainsKey(Tag))
             {
                 htTagsAction.Add(Tag, new ArrayList());
+            }
+
+            if (!htTagsXml.ContainsKey(Tag))
+            {
                 htTagsXml.Add(Tag, new XmlDataGroup());
                 ((XmlDataGroup)htTagsXml[Tag]).Position = 0;
 
@@ -879,12 +900,12 @@ namespace Pollux.Parser
                             }
                         }
 
-                        // When the counter reaches the number of queued entries, it is reset to
-                        // -1, so a second run of the same repeated group starts again at index 0.
+                        // When the counter reaches the index of the last queued entry, it is reset
+                        // to -1, so a second run of the same repeated group starts again at index 0.
                         if (htIndex != null && htIndex.ContainsKey(XTScan.Name) && 
                                 int.Parse(htIndex[XTScan.Name].ToString()) >= -1 &&  
                                 (XmlDataGroup)htTagsXml[TagName] != null && 
-                                int.Parse(htIndex[XTScan.Name].ToString()) >= ((XmlDataGroup)htTagsXml[TagName]).htValues.Count)
+                                int.Parse(htIndex[XTScan.Name].ToString()) >= ((XmlDataGroup)htTagsXml[TagName]).htValues.Count - 1)
                         {
                             htIndex[XTScan.Name] = -1; 
                         }
@@ -1018,7 +1039,7 @@ namespace Pollux.Parser
 
         /// <summary>
         /// Each call moves to the next TagGroup match. The next search starts from the match index
-        /// plus the length of its inner text, which lands inside the match just found, so the same
+        /// plus the length of its inner text plus one, which lands inside the match just found, so the same
         /// element is never returned twice.
         /// </summary>
         public bool Read()
@@ -1031,8 +1052,8 @@ namespace Pollux.Parser
                     MtReader = RgReader.Match(XML.ToString(), 0);
                 } else {
                     // Example: a match at index 10 with 5 characters of inner text makes the next
-                    // search begin at 15.
-                    MtReader = RgReader.Match(XML.ToString(), MtReader.Index + MtReader.Groups[1].Value.Length);
+                    // search begin at 16.
+                    MtReader = RgReader.Match(XML.ToString(), MtReader.Index + MtReader.Groups[1].Value.Length + 1);
                 }
 
                 return MtReader.Success;
@@ -1064,7 +1085,7 @@ namespace Pollux.Parser
 
         public string TagSeekAttribute(string Xml, string Attribute)
         {
-            Rg = new Regex(Attribute + " = \"(.*)\"", RegexOptions.Singleline);
+            Rg = new Regex(Attribute + "\\s*=\\s*\"(.*?)\"", RegexOptions.Singleline);
             Mt = Rg.Match(Xml);
 
             if (Mt.Success)
