@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Pollux.Parser;
 using Xunit;
@@ -30,6 +31,38 @@ namespace Metadata.Tests
             string edited = File.ReadAllText(xml);
             Assert.Equal("<Order><Item>Toner</Item><Quantity>3</Quantity></Order>", edited);
             Assert.True(xman.IsValidSchema(edited));
+        }
+
+        [Fact]
+        public void Read_StepsPastAGroupElementWithNoText()
+        {
+            var xman = new XmlManipulation();
+            xman.ExecuteXMLReader("<List><Item></Item><Item>b</Item></List>", "List", "Item");
+
+            var read = new List<string>();
+            while (read.Count < 5 && xman.Read())
+                read.Add(xman.XMLResult);
+
+            Assert.Equal(new[] { "", "b" }, read);
+        }
+
+        [Fact]
+        public void DeleteTag_KeepsTheTextAfterTheDeletedElement()
+        {
+            var xman = new XmlManipulation();
+
+            Assert.Equal("<Order><Quantity>3</Quantity></Order>", xman.DeleteTag("<Order><Item>Toner</Item><Quantity>3</Quantity></Order>", "Item"));
+        }
+
+        [Fact]
+        public void ProcessXML_ReplacesEachExistingAttributeThatInsertTagAttributeNames()
+        {
+            var xman = new XmlManipulation();
+            xman.InsertTagAttribute("Item", "code", "T2");
+            xman.InsertTagAttribute("Item", "unit", "box");
+
+            Assert.Equal("<Order><Item code='T2' unit='box'>Toner</Item></Order>",
+                         xman.ProcessXML("<Order><Item code='T1' unit='each'>Toner</Item></Order>"));
         }
     }
 }
