@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using CloudServices;
+using dalvaLin.Agent.SDK.Setup;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.ServerSettings;
 using tormeTro.Host.Antares.Application.Agents;
@@ -68,6 +69,29 @@ namespace Antares.Tests
             Assert.Equal("tenant-one", (string)registration["TenantName"]);
             Assert.True(SpinWait.SpinUntil(() => _cloud.Received.Any(r => r.Method == "PUT" && r.Path == "agent-sdk/v1/agentservices/heartbeat"),
                 TimeSpan.FromSeconds(30)));
+        }
+
+        [Fact]
+        public void BufferedEventsAreSentAlthoughAnotherBufferFileIsCutShort()
+        {
+            var organizationId = Guid.NewGuid();
+            RegisterOrganization("buffer-test-key", organizationId, "tenant-buffer");
+            string workFolder = Path.Combine(_data, "sdk");
+            string events = Path.Combine(workFolder, "events");
+            Directory.CreateDirectory(events);
+            string buffered = "{\"DisplayName\":\"Printer offline\",\"OccurrenceDateUTC\":\"2026-01-01T10:00:00Z\",\"AdditionalInfo\":\"\",\"Criticality\":2}";
+            File.WriteAllText(Path.Combine(events, "20260101T10-00-00-000.txt"), buffered);
+            File.WriteAllText(Path.Combine(events, "20260101T10-00-00-001.txt"), buffered.Substring(0, 30));
+
+            var result = AgentSDK.Instance.Setup(o => o.SetWorkFolder(workFolder).SetAgentDisplayName("Buffer test")
+                .SetServiceName("BufferTest").SetAgentType("Printer").SetVersion("1.0.0").SetModule("tormeTro Host")
+                .SetHostType("Server").SetTenantName("tenant-buffer").SetOrganizationId(organizationId.ToString())
+                .SetServerAddress(_cloud.BaseAddress + "agent-sdk/"), true, true);
+
+            Assert.True(result.IsSuccess);
+            Assert.True(SpinWait.SpinUntil(() => _cloud.Received.Any(r => r.Path == "agent-sdk/v1/agentservices/events" && r.Body.Contains("Printer offline")),
+                TimeSpan.FromSeconds(30)));
+            AgentSDK.Instance.Dispose();
         }
 
         [Fact]
