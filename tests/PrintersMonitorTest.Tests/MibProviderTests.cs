@@ -65,8 +65,8 @@ namespace PrintersMonitorTest.Tests
         }
 
         /// <summary>
-        /// A get-next from an OID the recording does not hold answers nothing and leaves the OID,
-        /// so a walk stops there instead of going on from the top of the file.
+        /// A get-next from an OID the recording does not hold, or from its last OID, answers nothing
+        /// and leaves the OID, so a walk stops there instead of going on from the top of the file.
         /// </summary>
         [Fact]
         public void ReasoningAnswersNothingAfterAnOidItDoesNotHold()
@@ -76,6 +76,9 @@ namespace PrintersMonitorTest.Tests
             string oid = ".1.3.6.1.2.1.43.11.1.1.6.1.1";
             Assert.Equal("", reasoning.GetNextResponse(ref oid));
             Assert.Equal(".1.3.6.1.2.1.43.11.1.1.6.1.1", oid);
+
+            oid = ".1.3.6.1.2.1.43.10.2.1.4.1.1";
+            Assert.Equal("", reasoning.GetNextResponse(ref oid));
         }
 
         [Fact]

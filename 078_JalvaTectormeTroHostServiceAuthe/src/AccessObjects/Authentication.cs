@@ -160,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.Service.AuthenticatorHelper.AccessObjects
 
         private bool Authenticate(string domain, string ipAddress, int port, bool checkCertificate, string user, string password)
         {
-            System.DirectoryServices.Protocols.LdapConnection ldapConnection = new System.DirectoryServices.Protocols.LdapConnection(ipAddress + ":" + port);
+            using var ldapConnection = new System.DirectoryServices.Protocols.LdapConnection(ipAddress + ":" + port);
 
             LdapSessionOptions options = ldapConnection.SessionOptions;
 

@@ -397,7 +397,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.UI
                     break;
                 case 1:
                     int customPort;
-                    if (!int.TryParse(this.txtPortCustom.Text, out customPort))
+                    if (!int.TryParse(this.txtPortCustom.Text, out customPort) || customPort < System.Net.IPEndPoint.MinPort || customPort > System.Net.IPEndPoint.MaxPort)
                         break;
                     if (_useTCP)
                     {

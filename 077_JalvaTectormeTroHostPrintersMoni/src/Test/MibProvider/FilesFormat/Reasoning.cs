@@ -145,7 +145,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
                 return GetResponse(oid);
             }
 
-            int start = _xmlMib.IndexOf("oid=\"", indexOid + oid.Length) + "oid=\"".Length;
+            int start = _xmlMib.IndexOf("oid=\"", indexOid + oid.Length);
+            if (start < 0)
+                return "";
+            start += "oid=\"".Length;
 
             int end = _xmlMib.IndexOf("\"", start);
 
