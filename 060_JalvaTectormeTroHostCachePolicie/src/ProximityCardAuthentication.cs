@@ -23,7 +23,9 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
                 UserPhysicalAccess obj = GetCard(card);
                 
-                if(obj == null) {
+                // GetUser fills _login, _domainName and the other fields; a card whose user is
+                // not found fails like an unknown card.
+                if(obj == null || GetUser(obj.UserID) == null) {
 
                     _errorId = 1001001;
                     _errorDescription = "Cartão inválido!";
@@ -33,15 +35,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     return false;
                 }
 				
-                // The call fills _login, _domainName and the other fields; a card whose user is
-                // not found fails like an unknown card.
-                if(GetUser(obj.UserID) == null) {
-                    _errorId = 1001001;
-                    _errorDescription = "Cartão inválido!";
-                    Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("AutenticFaillCard") + " {0}", card)
-                                                           , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonCardFailed);
-                    return false;
-                }
                 Activity.Publish(ActivitiesSources.tormeTroHostAccess, string.Format(ResourceHelper.GetString("UserSucess") + " {0}, {2}/{1}", card, _login, _domainName)
                                                         , System.Diagnostics.EventLogEntryType.Information, ActivitiesType.UserLogonCardSuccessful);
                 return true;

@@ -53,13 +53,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             // the same name, so at most one is added per local domain id.
             foreach (var userSearch in list.UserSearches)
             {
-                var dominioLocal = repositorioAdoDomain.RetrieveByName(userSearch.Domain.Name);
-                if(dominioLocal != null && repositorioAdoUserSearch.RetrieveByDomainId(dominioLocal.LocalDomainID) != null) 
-                    continue;
-
                 // The incoming LocalDomainID may not match the local store, so it is replaced with
                 // the id of the local domain found by name.
                 var dominioModificado = repositorioAdoDomain.RetrieveByName(userSearch.Domain.Name);
+                if(dominioModificado != null && repositorioAdoUserSearch.RetrieveByDomainId(dominioModificado.LocalDomainID) != null) 
+                    continue;
 
                 if (dominioModificado != null)
                     userSearch.Domain.LocalDomainID = dominioModificado.LocalDomainID;

@@ -75,8 +75,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 			// Retorno a quota informado no servidor de banco
 			var quotasInfo = repositorioQuotaInfo.Retrieve();
 
-			// With no quota info row, quotasInfo is null and falls through here. It is then read
-			// at line 77, so that path needs the row to exist.
+			// With no quota info row, quotasInfo is null and falls through here; the send below
+			// is skipped when it is null.
 			if (quotasInfo != null && quotasInfo.QuotaObjectType == QuotaObjectTypes.Printers)
 			{
 				new DC.SyncQuotas().SendDebits("", "");  // Debitos de Grupos são sincronizados por serviço diferente
@@ -215,8 +215,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 							debitsList.PrinterDeviceID = quotaDebit.PrintDeviceId.ToString(CultureInfo.InvariantCulture);
 
 							// The fixed format keeps the date culture-neutral, e.g. "2024/01/31
-							// 14:05:09". Because "/" in a custom format is the culture date
-							// separator, this still relies on the culture set at the start.
+							// 14:05:09". The invariant culture is passed, so '/' and ':' are kept
+							// as they are, whatever the current culture.
 							debitsList.DebitDate = quotaDebit.DebitDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 
 							debitsList.IsCorporative = Convert.ToByte(retrieveSyncUser.IsCorporative).ToString(CultureInfo.InvariantCulture);

@@ -51,8 +51,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     lBlackSupply.StatusRemain = lBlackSupply.Level;
                 }
-                // The Description here is a fixed toner text with no "waste" in it, so this branch
-                // ends with StatusRemain set to 0.
+                // The Description here is a fixed toner text with no "waste" in it, so other
+                // out-of-range readings end with StatusRemain set to 0.
                 else if (lBlackSupply.Type == SupplyType.WastetonerBox || lBlackSupply.Description.ToLower().IndexOf("waste") > -1)
                 {
                     lBlackSupply.StatusRemain = -2;

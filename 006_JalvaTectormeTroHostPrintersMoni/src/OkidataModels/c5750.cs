@@ -106,9 +106,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 s.Unit = 7;
                 s.Type = SupplyType.Toner;
 
-                //Definir o tipo/cor do suprimento
-                s.Type = SupplyType.Toner;
-
 
 
                 // Unit is set to 19 before the test, so the Unit != 19 branch never runs and

@@ -256,9 +256,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                                 iPosTo = supply.Description.LastIndexOf("(");
                                 supply.PartNumber = supply.Description.Substring(iPos, iPosTo - iPos).Trim();
                                 supply.Description = supply.Description.Substring(0, supply.Description.IndexOf(",")) + " (" + supply.PartNumber + ")";
-                                // Unlike the matching "p/n" branch, this moves on to the next
-                                // supply instead of leaving the method. That also skips the
-                                // capacity and status steps for this supply.
+                                // Moves on to the next supply, so this one skips the capacity
+                                // table and status calculation.
                                 continue;
                             }
                             else

@@ -95,8 +95,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         }
 
         /// <summary>
-        /// Same two-pass parse as the 7120. Here the colorant is read through the supply's colorant index,
-        /// the only unit cleared is 13, and toner capacity is not cleared.
+        /// Same two-pass parse as the 7120, with the colorant read through the supply's colorant index as
+        /// there. Here the only unit cleared is 13, and toner capacity is not cleared.
         /// </summary>
         public override void LoadSuppliesList()
         {

@@ -288,9 +288,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         }
                         else
                         {
-                            // Keeps the text from the last comma on, without the comma and
-                            // surrounding spaces.
-                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",")).Replace(",", "").Trim();
+                            // Keeps the text after the last comma, without surrounding spaces.
+                            item.PartNumber = item.Description.Substring(item.Description.LastIndexOf(",") + 1).Trim();
                         }
 
                         item.Description = item.Description.Substring(0, item.Description.IndexOf(",")) + "(" + item.PartNumber + ")";

@@ -142,7 +142,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             if (scannIndex.Length > 0 || faxIndex.Length > 0 || localFaxIndex.Length > 0)
             {
                 total6 = new Counter(CounterType.Scan);
-                // An empty index gives a malformed OID with a doubled dot, which reads as -1.
+                // An empty index gives a malformed OID with a doubled dot, which reads as 0 and adds nothing.
                 total6.Total = SnmpHelper.GetResponseInt32(prefixOIDGeneral + faxIndex + ".20.14", _printerDevice); //server fax
                 total6.Total += SnmpHelper.GetResponseInt32(prefixOIDGeneral + scannIndex + ".20.14", _printerDevice); //scan
                 total6.Total += SnmpHelper.GetResponseInt32(prefixOIDGeneral + localFaxIndex + ".20.14", _printerDevice);//Local Fax

@@ -153,7 +153,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Unlike the 7970 version, the "pn" search here ignores case; when no ";" follows, the
             // rest of the string is kept whole.
             string pn = supply.PartNumber.Substring(supply.PartNumber.ToLower().IndexOf("pn") + 2).Trim();
-            return pn.IndexOf(";") < 0 ? pn : pn.Remove(pn.IndexOf(";"));
+            int end = pn.IndexOf(";");
+            return end > -1 ? pn.Remove(end) : pn;
         }
 
         

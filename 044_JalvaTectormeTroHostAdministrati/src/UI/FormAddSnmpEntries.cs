@@ -36,9 +36,6 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             lblInfo.Text = ResourceHelper.GetString("VerifyEntrySnmpInformations");
 
             btnAdd.Text = ResourceHelper.GetString("Ok");
-            // Setting DialogResult on the button makes a click close the modal dialog with OK
-            // after the click handler runs, unless the handler resets it when saving fails.
-            btnAdd.DialogResult = DialogResult.OK;
             btnOK.Visible = false;
         }
 
@@ -187,7 +184,6 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         {
             try
             {
-                this.DialogResult = DialogResult.None;
                 ValidateFields();
                 // These values are written to _snmp before the checks below. A rejected attempt
                 // still leaves them on the object, which in edit mode is the caller's instance.

@@ -247,7 +247,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // The enterprise check runs only after the attachment call succeeds, and its
                 // errors get only the outer prefix. With no key sent (on-premise, or hybrid
                 // without a 360 key) there is no key to check, as in DataCenterConnectionTester.
-                return FilesTransfer.ExistsEnterprise(enterpriseKey) || string.IsNullOrEmpty(enterpriseKey);
+                return string.IsNullOrEmpty(enterpriseKey) || FilesTransfer.ExistsEnterprise(enterpriseKey);
             }
             catch (Exception excp)
             {

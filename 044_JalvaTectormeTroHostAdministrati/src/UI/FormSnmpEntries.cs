@@ -178,7 +178,6 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 // objects. The default is then selected again by that Id and written back to the
                 // setting.
                 var defaultSelected = cmbSnmpEntries.SelectedItem as SnmpEntry;
-                int indexSelected = defaultSelected != null ? defaultSelected.Id : -1;
                 var formAdd = new FormAddSnmpEntries(SnmpEntry.GetSnmpEntry(lvSnmpEntries.SelectedItems[0].SubItems[0].Text));
                 if (formAdd.ShowDialog() == DialogResult.OK)
                 {
@@ -188,7 +187,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
                 if (defaultSelected != null)
                 {
-                    cmbSnmpEntries.SelectedItem = SnmpEntry.GetSnmpEntry(indexSelected);
+                    cmbSnmpEntries.SelectedItem = SnmpEntry.GetSnmpEntry(defaultSelected.Id);
                     Settings.DefaultSnmpEntry = cmbSnmpEntries.SelectedItem as SnmpEntry;
                 }
             }

@@ -174,11 +174,9 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
           {
             string file = Directory.GetFiles(_logsFilePath, "*" + lastProccessingHostName + "*")[0];
             _filesToConsolidate.Remove(file);
-            if (File.Exists(file.Replace(_logsFilePath, _logsErrorPath)))
-            {
-              File.Delete(file.Replace(_logsFilePath, _logsErrorPath));
-            }
-            File.Move(file, file.Replace(_logsFilePath, _logsErrorPath));
+            string errorFile = file.Replace(_logsFilePath, _logsErrorPath);
+            File.Delete(errorFile);
+            File.Move(file, errorFile);
           }
           // Every branch removes at least the current file from the pending list, which lets this
           // loop move on to the next host.

@@ -355,8 +355,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
             foreach(string sSourceFile in arFiles)
             {
                 // A matching .OLD file left by an earlier run is replaced.
-                if (File.Exists(sSourceFile + ".OLD"))
-                    File.Delete(sSourceFile + ".OLD");
+                File.Delete(sSourceFile + ".OLD");
                 File.Move(sSourceFile, sSourceFile + ".OLD");
             }   
 

@@ -121,13 +121,15 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
                 // the old file is then left as it is.
                 if (bSapEnabled)
                 {
-                    if (!File.Exists(infoFile.FullName.Replace("-ERP", "-SAP")))
-                        infoFile.MoveTo(infoFile.FullName.Replace("-ERP", "-SAP"));
+                    string renamed = infoFile.FullName.Replace("-ERP", "-SAP");
+                    if (!File.Exists(renamed))
+                        infoFile.MoveTo(renamed);
                 }
                 else if (bCypressEnabled)
                 {
-                    if (!File.Exists(infoFile.FullName.Replace("-ERP", "-CYP")))
-                        infoFile.MoveTo(infoFile.FullName.Replace("-ERP", "-CYP"));
+                    string renamed = infoFile.FullName.Replace("-ERP", "-CYP");
+                    if (!File.Exists(renamed))
+                        infoFile.MoveTo(renamed);
                 }
             }
 

@@ -81,9 +81,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 if (_provider.Connection.State == ConnectionState.Open)
                     _provider.Connection.Close();
             }
-
-            // Not reached: after the retries run out the SqlCeException is rethrown.
-            return default(T);
         }
 
         /// <summary>
@@ -133,8 +130,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 if (_provider.Connection.State == ConnectionState.Open)
                     _provider.Connection.Close();
             }
-
-            return lstObjects;
         }
 
         /// <summary>
@@ -222,8 +217,6 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
                 if (_provider.Connection.State == ConnectionState.Open)
                     _provider.Connection.Close();
             }
-            // Not reached: after three failed retries the SqlCeException is rethrown.
-            return 0;
         }
 
         /// <summary>

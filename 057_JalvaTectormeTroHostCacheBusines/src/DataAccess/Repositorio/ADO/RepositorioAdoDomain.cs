@@ -31,19 +31,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             var banco = new DB();
             var sbQuery = new StringBuilder();
 
-            //encode quote reader
-            string name = domain.Name;
-            if (domain.Name != null && domain.Name.Contains("'"))
-            {
-                name = domain.Name.Replace("'", "''");
-            }
-
             sbQuery.Append("Insert Into " + "Domains" + " (" + "DomainID" + ", " + "Name" + ", " + "IsLocal" + ", " + "UseLDAP" + ", " + "UseWinNT" + ", " + "AddressName" + ","+"LdapPort"+", "+"LdapCheckCertificate"+","+"LdapUseSSL"+","+"UseOpenLDAP"+" )");
 
             // Booleans are written with bool.ToString(), so the values stored are "True" and
             // "False".
             sbQuery.Append("Values('" + domain.DomainID.ToString()
-                                      + "', '" + name + "' ,'" + domain.IsLocal.ToString() + "',"
+                                      + "', '" + (domain.Name ?? string.Empty).Replace("'", "''") + "' ,'" + domain.IsLocal.ToString() + "',"
                                       + "'" + domain.UseLDAP.ToString() + "'," + "'" + domain.UseWinNT.ToString() + "',"
                                       + "'" + (domain.AddressName ?? string.Empty).Replace("'", "''") + "', '" + domain.LdapPort.ToString() + "', '" +
                                       domain.LdapCheckCertificate.ToString() + "', '" + domain.LdapUseSSL.ToString() +
@@ -67,14 +60,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
             var banco = new DB();
             StringBuilder sbQuery = new StringBuilder();
 
-            //encode quote reader
-            string name = domain.Name;
-            if (domain.Name != null && domain.Name.Contains("'"))
-            {
-                name = domain.Name.Replace("'", "''");
-            }
-
-            sbQuery.Append("Update " + "Domains" + " Set " + "Name" + " = '" + name 
+            sbQuery.Append("Update " + "Domains" + " Set " + "Name" + " = '" + (domain.Name ?? string.Empty).Replace("'", "''")
                                                                + "' ," + "IsLocal" + " = '" + domain.IsLocal.ToString() 
                                                                + "' ," + "UseLDAP" + " = '" + domain.UseLDAP.ToString()
                                                                + "' ," + "UseWinNT" + " = '" + domain.UseWinNT.ToString()

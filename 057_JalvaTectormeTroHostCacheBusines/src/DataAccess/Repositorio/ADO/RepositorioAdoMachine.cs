@@ -25,17 +25,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
-            string machineName = machine.MachineName;
-            if (machine.MachineName != null && machine.MachineName.Contains("'"))
-            {
-                // MachineName is escaped on a local copy and the other strings inline, so the
-                // caller's object is left unchanged.
-                machineName = machine.MachineName.Replace("'", "''");
-            }
 
             sql.Append("Insert Into Machines (MachineID, StrongName, MachineName, IPAddress01, IPAddress02 )");
             // A null StrongName or IP address is stored as an empty string, not NULL.
-            sql.Append("Values('" + machine.MachineID + "','" + (machine.StrongName ?? "").Replace("'", "''") + "', '" + machineName + "' ,'" + (machine.IPAddress01 ?? "").Replace("'", "''") + "','" + (machine.IPAddress02 ?? "").Replace("'", "''") + "')");
+            sql.Append("Values('" + machine.MachineID + "','" + (machine.StrongName ?? "").Replace("'", "''") + "', '" + (machine.MachineName ?? "").Replace("'", "''") + "' ,'" + (machine.IPAddress01 ?? "").Replace("'", "''") + "','" + (machine.IPAddress02 ?? "").Replace("'", "''") + "')");
 
 
 
@@ -65,16 +58,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             var sql = new StringBuilder();
             // handle scape para single quote
-            string machineName = machine.MachineName;
-            if (machine.MachineName != null && machine.MachineName.Contains("'"))
-            {
-                // Escaped on a local copy, as in Insert.
-                machineName = machine.MachineName.Replace("'", "''");
-            }
 
 
             // As in Insert, null strings are written as empty text.
-            sql.Append("Update Machines Set StrongName = '" + (machine.StrongName ?? "").Replace("'", "''") + "' ,MachineName = '" + machineName + "' ,IPAddress01 = '" + (machine.IPAddress01 ?? "").Replace("'", "''") + "' ,IPAddress02 = '" + (machine.IPAddress02 ?? "").Replace("'", "''") + "' ");
+            sql.Append("Update Machines Set StrongName = '" + (machine.StrongName ?? "").Replace("'", "''") + "' ,MachineName = '" + (machine.MachineName ?? "").Replace("'", "''") + "' ,IPAddress01 = '" + (machine.IPAddress01 ?? "").Replace("'", "''") + "' ,IPAddress02 = '" + (machine.IPAddress02 ?? "").Replace("'", "''") + "' ");
             sql.Append("Where MachineID = '" + machine.MachineID.ToString() + "' ");
 
 

@@ -173,11 +173,11 @@ namespace JalvaTec.tormeTro.Host.Application.SyncManager
 
         private void StartNextSync()
         {
+            // The lock keeps a second caller from dequeuing while one sync is running.
             lock (_padlock)
             {
                 try
                 {
-                    // The lock keeps a second caller from dequeuing while one sync is running.
                     lock (_queueLock)
                     {
                         _onGoingSync = _syncQueue.Dequeue();
