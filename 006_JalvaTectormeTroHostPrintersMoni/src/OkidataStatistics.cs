@@ -279,9 +279,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override string GetFirmwareVersion()
         {
-            var version = SnmpHelper.GetResponse(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.56.0", _printerDevice).ToString();
-            
-            return version;
+            return SnmpHelper.GetResponse(".1.3.6.1.4.1.2001.1.1.1.1.11.1.10.56.0", _printerDevice).ToString();
         }
 
         /// <summary>

@@ -64,8 +64,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 			fwMainCtrl = GetFirmware(fwMainCtrl);
 			string fwMainBoot = SnmpHelper.GetResponse(".1.3.6.1.4.1.2435.2.4.3.99.3.1.6.1.2.10", _printerDevice).ToString();
 			fwMainBoot = GetFirmware(fwMainBoot);
-			string firmware = fwMainPrinter + "¬" + fwMainScan + " " + fwMainCtrl + "¬" + fwDmCon + " " + fwMainBoot;
-			return firmware;
+			return fwMainPrinter + "¬" + fwMainScan + " " + fwMainCtrl + "¬" + fwDmCon + " " + fwMainBoot;
 		}
 
         public override void LoadSuppliesList()

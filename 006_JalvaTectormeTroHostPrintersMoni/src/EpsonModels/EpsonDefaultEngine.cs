@@ -24,8 +24,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string OIDControllerB = ".1.3.6.1.4.1.1248.1.2.2.2.1.1.2.1.3";
             // The version string is the two controller values joined by one space. If either
             // response is missing, the whole call fails rather than returning half a version.
-            string ver = SnmpHelper.GetResponse(OIDControllerA, this._printerDevice).ToString() + " " + SnmpHelper.GetResponse(OIDControllerB, this._printerDevice).ToString();
-            return ver;
+            return SnmpHelper.GetResponse(OIDControllerA, this._printerDevice).ToString() + " " + SnmpHelper.GetResponse(OIDControllerB, this._printerDevice).ToString();
         }
 
         public override string GetSerialNumber()

@@ -48,9 +48,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
       public override string GetSerialNumber()
       {
         // Serial number is read raw, without the cleanup other models apply.
-        var saida = SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", _printerDevice).ToString();
-
-         return saida;
+        return SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.2.2.1.1.1.5.1", _printerDevice).ToString();
       }
 
       public override string GetFirmwareVersion()

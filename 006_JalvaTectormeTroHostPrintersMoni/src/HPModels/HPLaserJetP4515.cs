@@ -45,8 +45,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 var ff2 = hexToString(SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _printerDevice)).Remove(0, 2);
                 // The two parts are joined with "¬", so consumers splitting the firmware string
                 // must split on that character.
-                var ff3 = ff1 + "¬" + ff2;
-                return ff3;
+                return ff1 + "¬" + ff2;
             }
             catch
             {

@@ -57,8 +57,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 var ff1 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0", _printerDevice).ToString();
                 var ff2 = SnmpHelper.GetResponse(".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0", _printerDevice).ToString();
                 // Firmware parts are joined with "¬", the same separator the P4515 handler uses.
-                var ff3 = ff1 + "¬" + ff2;
-                return ff3;
+                return ff1 + "¬" + ff2;
             }
             catch
             {

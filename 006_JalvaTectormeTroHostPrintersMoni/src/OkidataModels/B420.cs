@@ -160,8 +160,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         private int GetSpecialCounter(string baseOid, int region, int id)
         {
-            var result = SnmpHelper.GetResponseInt32(string.Format("{0}.{1}.{2}", baseOid, region, id), _printerDevice);
-            return result;
+            return SnmpHelper.GetResponseInt32(string.Format("{0}.{1}.{2}", baseOid, region, id), _printerDevice);
         }
     }
 }

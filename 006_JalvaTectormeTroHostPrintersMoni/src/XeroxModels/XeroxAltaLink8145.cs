@@ -193,9 +193,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             try
             {
                 int start = description.IndexOf(" 0");
-                var partNumber = description.Remove(0, start).Trim();
-
-                return partNumber;
+                return description.Remove(0, start).Trim();
             }
             catch
             {

@@ -59,8 +59,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var ac = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.12", _printerDevice).ToString().Replace(";", ":") + "¬";
             var ad = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.13", _printerDevice).ToString().Replace(";", ":") + "¬";
             var ae = SnmpHelper.GetResponse(".1.3.6.1.2.1.25.6.3.1.2.14", _printerDevice).ToString().Replace(";", ":");
-            var firmwareVersion = x + y + z + w + t + s + v + u + a + ab + ac + ad + ae;
-            return firmwareVersion;
+            return x + y + z + w + t + s + v + u + a + ab + ac + ad + ae;
         }
 
         public override void LoadSuppliesList()

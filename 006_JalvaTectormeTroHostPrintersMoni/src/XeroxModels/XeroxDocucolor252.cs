@@ -14,9 +14,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override string GetSerialNumber()
         {
-            string tmpSerialNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.9.2.1.11.1.1", _printerDevice).ToString();
-
-            return tmpSerialNumber;
+            return SnmpHelper.GetResponse(".1.3.6.1.2.1.43.9.2.1.11.1.1", _printerDevice).ToString();
 
         }
 
