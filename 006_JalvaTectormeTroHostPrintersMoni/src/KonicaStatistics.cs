@@ -783,7 +783,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var oidSearch = "1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2";
             var oidResult = oidSearch;
             var nextOid = string.Empty;
-            var teste = 0;
+            var rowIndex = 0;
             Dictionary<int, string> _features = new Dictionary<int, string>();
             while (true)
             {
@@ -799,7 +799,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // "1.3.6.1.4.1.18334.1.1.1.5.5.1.1.2.3" gives 3: the part up to the last dot
                     // is replaced by an empty string, leaving ".3", and the dot is then removed. A
                     // non-numeric tail or any SNMP error ends the walk.
-                    teste = Convert.ToInt32(oidResult.Replace(oidResult.Substring(0, oidResult.LastIndexOf(".")), "").Remove(0, 1));
+                    rowIndex = Convert.ToInt32(oidResult.Replace(oidResult.Substring(0, oidResult.LastIndexOf(".")), "").Remove(0, 1));
                 }
                 catch { break; }
 
@@ -809,7 +809,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     // Row index 0 is not fetched, so nextOid keeps its value from the previous
                     // row.
-                    if (teste != 0)
+                    if (rowIndex != 0)
                     {
                         nextOid = SnmpHelper.GetResponse("." + oidResult, _printerDevice).ToString();
                     }
@@ -826,7 +826,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     // Dictionary.Add throws on a repeated index. The catch turns that into the end
                     // of the walk, which also stops a loop that keeps returning the same OID.
                     if (oidResult != null)
-                        _features.Add(teste, nextOid);
+                        _features.Add(rowIndex, nextOid);
                 }
                 catch { break; }
             }

@@ -99,57 +99,57 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // Every matched block below runs regardless of earlier matches, so a description that
             // hits several lists ends with the values set by the last matching block in this
             // order.
-            foreach (Supply variabe in this._printerDevice.SuppliesList)
+            foreach (Supply supply in this._printerDevice.SuppliesList)
             {
                 #region // Colour assignment
 
                 // Colour black assignment
-                if (variabe.Description.ToLower().Contains("preto") || variabe.Description.ToLower().Contains("black") ||
-                    variabe.Description.ToLower().Contains("negro") ||
-                    variabe.Description.ToLower().Contains("zwart") ||
-                    variabe.Description.ToLower().Contains("czarny") ||
-                    variabe.Description.ToLower().Contains("negre") ||
-                    variabe.Description.ToLower().Contains("nero") ||
-                    variabe.Description.ToLower().Contains("noir") ||
-                    variabe.Description.ToLower().Contains("dubh"))
+                if (supply.Description.ToLower().Contains("preto") || supply.Description.ToLower().Contains("black") ||
+                    supply.Description.ToLower().Contains("negro") ||
+                    supply.Description.ToLower().Contains("zwart") ||
+                    supply.Description.ToLower().Contains("czarny") ||
+                    supply.Description.ToLower().Contains("negre") ||
+                    supply.Description.ToLower().Contains("nero") ||
+                    supply.Description.ToLower().Contains("noir") ||
+                    supply.Description.ToLower().Contains("dubh"))
                 {
                    // Matching is by substring on the lowercased description, so any description
                    // containing one of these words, such as "black drum", also gets this colorant.
-                   variabe.ColorantValue = "black";
+                   supply.ColorantValue = "black";
                 }
 
                 // Colour cyan assignment
-                if (variabe.Description.ToLower().Contains("ciano") || variabe.Description.ToLower().Contains("cyan") ||
-                    variabe.Description.ToLower().Contains("cian") ||
-                    variabe.Description.ToLower().Contains("cyaan") ||
-                    variabe.Description.ToLower().Contains("cyjan") ||
-                    variabe.Description.ToLower().Contains("ciano"))
+                if (supply.Description.ToLower().Contains("ciano") || supply.Description.ToLower().Contains("cyan") ||
+                    supply.Description.ToLower().Contains("cian") ||
+                    supply.Description.ToLower().Contains("cyaan") ||
+                    supply.Description.ToLower().Contains("cyjan") ||
+                    supply.Description.ToLower().Contains("ciano"))
                 {
                     // A description containing both a black word and a cyan word ends as cyan,
                     // because this block runs after the black block and overwrites it.
-                    variabe.ColorantValue = "cyan";
+                    supply.ColorantValue = "cyan";
                 }
 
                 // Colour magenta assignment
-                if (variabe.Description.ToLower().Contains("magenta"))
+                if (supply.Description.ToLower().Contains("magenta"))
                 {
-                    variabe.ColorantValue = "magenta";
+                    supply.ColorantValue = "magenta";
                 }
 
                 // Colour yellow assignment
-                if (variabe.Description.ToLower().Contains("amarelo") || variabe.Description.ToLower().Contains("yellow") ||
-                    variabe.Description.ToLower().Contains("amarillo") ||
-                    variabe.Description.ToLower().Contains("geel") ||
-                    variabe.Description.ToLower().Contains("żółty") ||
-                    variabe.Description.ToLower().Contains("groc") ||
-                    variabe.Description.ToLower().Contains("giallo") ||
-                    variabe.Description.ToLower().Contains("jaune") ||
-                    variabe.Description.ToLower().Contains("bui"))
+                if (supply.Description.ToLower().Contains("amarelo") || supply.Description.ToLower().Contains("yellow") ||
+                    supply.Description.ToLower().Contains("amarillo") ||
+                    supply.Description.ToLower().Contains("geel") ||
+                    supply.Description.ToLower().Contains("żółty") ||
+                    supply.Description.ToLower().Contains("groc") ||
+                    supply.Description.ToLower().Contains("giallo") ||
+                    supply.Description.ToLower().Contains("jaune") ||
+                    supply.Description.ToLower().Contains("bui"))
                 {
                     // The yellow block runs last, so its words take precedence over every earlier
                     // colour match. A short word such as "bui" matches inside any longer word that
                     // contains it.
-                    variabe.ColorantValue = "yellow";
+                    supply.ColorantValue = "yellow";
                 }
 
                 #endregion # Colour assignment
@@ -157,113 +157,113 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 #region // Classify supllies to pages coverage
 
                 // ****************************************************************************** Correia transferencia
-                if (variabe.Description.ToLower().Contains("correia transf.") ||
-                    variabe.Description.ToLower().Contains("transf belt") ||
-                    variabe.Description.ToLower().Contains("cinta de transferencia") ||
-                    variabe.Description.ToLower().Contains("overdrachtband") ||
-                    variabe.Description.ToLower().Contains("pasek transferu") ||
-                    variabe.Description.ToLower().Contains("cinturó de transferència") ||
-                    variabe.Description.ToLower().Contains("cinghia di trasferimento") ||
-                    variabe.Description.ToLower().Contains("courroie de transfert") ||
-                    variabe.Description.ToLower().Contains("crios aistrithe"))
+                if (supply.Description.ToLower().Contains("correia transf.") ||
+                    supply.Description.ToLower().Contains("transf belt") ||
+                    supply.Description.ToLower().Contains("cinta de transferencia") ||
+                    supply.Description.ToLower().Contains("overdrachtband") ||
+                    supply.Description.ToLower().Contains("pasek transferu") ||
+                    supply.Description.ToLower().Contains("cinturó de transferència") ||
+                    supply.Description.ToLower().Contains("cinghia di trasferimento") ||
+                    supply.Description.ToLower().Contains("courroie de transfert") ||
+                    supply.Description.ToLower().Contains("crios aistrithe"))
                 {
                     // Transfer belts get their part number parsed from the description text,
                     // because the type is set here from the description rather than kept from the
                     // earlier load.
-                    variabe.Type = SupplyType.TransferUnit;
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.Type = SupplyType.TransferUnit;
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }
 
                 // ****************************************************************************** Transfer roller
-                if (variabe.Description.ToLower().Contains("transferir roletes") ||
-                    variabe.Description.ToLower().Contains("transfer roller") ||
-                    variabe.Description.ToLower().Contains("rodillo de transferencia") ||
-                    variabe.Description.ToLower().Contains("overdrachtrol") ||
-                    variabe.Description.ToLower().Contains("wałek transferowy") ||
-                    variabe.Description.ToLower().Contains("corró de transferència") ||
-                    variabe.Description.ToLower().Contains("rullo di trasferimento") ||
-                    variabe.Description.ToLower().Contains("rouleau de transfert") ||
-                    variabe.Description.ToLower().Contains("sorcóir aistrithe"))
+                if (supply.Description.ToLower().Contains("transferir roletes") ||
+                    supply.Description.ToLower().Contains("transfer roller") ||
+                    supply.Description.ToLower().Contains("rodillo de transferencia") ||
+                    supply.Description.ToLower().Contains("overdrachtrol") ||
+                    supply.Description.ToLower().Contains("wałek transferowy") ||
+                    supply.Description.ToLower().Contains("corró de transferència") ||
+                    supply.Description.ToLower().Contains("rullo di trasferimento") ||
+                    supply.Description.ToLower().Contains("rouleau de transfert") ||
+                    supply.Description.ToLower().Contains("sorcóir aistrithe"))
                 {
                     // A description matching both the belt list and this list ends as
                     // TransferRoller, because this block runs later.
-                    variabe.Type = SupplyType.TransferRoller;
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.Type = SupplyType.TransferRoller;
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }
 
                 // ****************************************************************************** FuserKit
-                if (variabe.Description.ToLower().Contains("kit do fusor") ||
-                    variabe.Description.ToLower().Contains("fuser kit") ||
-                    variabe.Description.ToLower().Contains("kid de fusor") ||
-                    variabe.Description.ToLower().Contains("fuserkit") ||
-                    variabe.Description.ToLower().Contains("zestaw utrwalacza") ||
-                    variabe.Description.ToLower().Contains("kit de fusió") ||
-                    variabe.Description.ToLower().Contains("kit fusore") ||
-                    variabe.Description.ToLower().Contains("kit de fusion") ||
-                    variabe.Description.ToLower().Contains("trealamh fuser"))
+                if (supply.Description.ToLower().Contains("kit do fusor") ||
+                    supply.Description.ToLower().Contains("fuser kit") ||
+                    supply.Description.ToLower().Contains("kid de fusor") ||
+                    supply.Description.ToLower().Contains("fuserkit") ||
+                    supply.Description.ToLower().Contains("zestaw utrwalacza") ||
+                    supply.Description.ToLower().Contains("kit de fusió") ||
+                    supply.Description.ToLower().Contains("kit fusore") ||
+                    supply.Description.ToLower().Contains("kit de fusion") ||
+                    supply.Description.ToLower().Contains("trealamh fuser"))
                 {
                     // Fuser kits are only retyped here, and no part number is parsed for them in
                     // this block.
-                    variabe.Type = SupplyType.Reserved;
+                    supply.Type = SupplyType.Reserved;
                 }
 
                 // ****************************************************************************** Waste
-                if (variabe.Description.ToLower().Contains("unidade de coleta de toner") ||
-                    variabe.Description.ToLower().Contains("toner collection unit") ||
-                    variabe.Description.ToLower().Contains("unidad de recogida de tóner") ||
-                    variabe.Description.ToLower().Contains("tonerafvaleenheid") ||
-                    variabe.Description.ToLower().Contains("moduł zbiorczy tonera") ||
-                    variabe.Description.ToLower().Contains("unitat de recollida de tòner") ||
-                    variabe.Description.ToLower().Contains("unità di raccolta del toner") ||
-                    variabe.Description.ToLower().Contains("unité de collecte de toner") ||
-                    variabe.Description.ToLower().Contains("aonad bailiúcháin tonóra"))
+                if (supply.Description.ToLower().Contains("unidade de coleta de toner") ||
+                    supply.Description.ToLower().Contains("toner collection unit") ||
+                    supply.Description.ToLower().Contains("unidad de recogida de tóner") ||
+                    supply.Description.ToLower().Contains("tonerafvaleenheid") ||
+                    supply.Description.ToLower().Contains("moduł zbiorczy tonera") ||
+                    supply.Description.ToLower().Contains("unitat de recollida de tòner") ||
+                    supply.Description.ToLower().Contains("unità di raccolta del toner") ||
+                    supply.Description.ToLower().Contains("unité de collecte de toner") ||
+                    supply.Description.ToLower().Contains("aonad bailiúcháin tonóra"))
                 {
                     // The waste unit is retyped by its description, and its part number comes from
                     // the same text.
-                    variabe.Type = SupplyType.WasteTonerBottle;
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.Type = SupplyType.WasteTonerBottle;
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 } 
 
                 // Pickup rollers are typed as FeederRoller and get their part number from the
                 // description.
-                if (variabe.Description.ToLower().Contains("rolete coletor") ||
-                    variabe.Description.ToLower().Contains("pickup roller") ||
-                    variabe.Description.ToLower().Contains("rodillo de recogida") ||
-                    variabe.Description.ToLower().Contains("oppakrol") ||
-                    variabe.Description.ToLower().Contains("rolka pobierająca") ||
-                    variabe.Description.ToLower().Contains("corró de recollida") ||
-                    variabe.Description.ToLower().Contains("rullo di prelievo") ||
-                    variabe.Description.ToLower().Contains("rouleau d'entraînement") ||
-                    variabe.Description.ToLower().Contains("sorcóir pickup"))
+                if (supply.Description.ToLower().Contains("rolete coletor") ||
+                    supply.Description.ToLower().Contains("pickup roller") ||
+                    supply.Description.ToLower().Contains("rodillo de recogida") ||
+                    supply.Description.ToLower().Contains("oppakrol") ||
+                    supply.Description.ToLower().Contains("rolka pobierająca") ||
+                    supply.Description.ToLower().Contains("corró de recollida") ||
+                    supply.Description.ToLower().Contains("rullo di prelievo") ||
+                    supply.Description.ToLower().Contains("rouleau d'entraînement") ||
+                    supply.Description.ToLower().Contains("sorcóir pickup"))
                 {
-                    variabe.Type = SupplyType.FeederRoller;
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.Type = SupplyType.FeederRoller;
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }         
 
                 // Separator rollers share the FeederRoller type with pickup rollers, so the type
                 // alone does not tell the two apart.
-                if (variabe.Description.ToLower().Contains("rolete separador") ||
-                    variabe.Description.ToLower().Contains("separator roller") ||
-                    variabe.Description.ToLower().Contains("rodillo separador") ||
-                    variabe.Description.ToLower().Contains("scheidingsrol") ||
-                    variabe.Description.ToLower().Contains("rolka separatora") ||
-                    variabe.Description.ToLower().Contains("corró separador") ||
-                    variabe.Description.ToLower().Contains("rullo separatore") ||
-                    variabe.Description.ToLower().Contains("rouleau séparateur") ||
-                    variabe.Description.ToLower().Contains("sorcóir deighilteora"))
+                if (supply.Description.ToLower().Contains("rolete separador") ||
+                    supply.Description.ToLower().Contains("separator roller") ||
+                    supply.Description.ToLower().Contains("rodillo separador") ||
+                    supply.Description.ToLower().Contains("scheidingsrol") ||
+                    supply.Description.ToLower().Contains("rolka separatora") ||
+                    supply.Description.ToLower().Contains("corró separador") ||
+                    supply.Description.ToLower().Contains("rullo separatore") ||
+                    supply.Description.ToLower().Contains("rouleau séparateur") ||
+                    supply.Description.ToLower().Contains("sorcóir deighilteora"))
                 {
                     // The separator part number is parsed from the description, the same way as
                     // for the pickup roller.
-                    variabe.Type = SupplyType.FeederRoller;
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.Type = SupplyType.FeederRoller;
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }
 
                 // Load PN from toner
-                if (variabe.Type == SupplyType.PrintCartridge || variabe.Type==SupplyType.TonerCartridge)
+                if (supply.Type == SupplyType.PrintCartridge || supply.Type==SupplyType.TonerCartridge)
                 {
                     // Cartridges keep the type set by the base load, and only their part number is
                     // filled from the description here.
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }
 
                 #endregion // Classify supllies to pages coverage
@@ -271,35 +271,35 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 #region // Drums
 
                 // ****************************************************************************** Drum black
-                if (variabe.Description.ToLower().Contains("tambor preto") ||
-                    variabe.Description.ToLower().Contains("black drum") ||
-                    variabe.Description.ToLower().Contains("tambor negro") ||
-                    variabe.Description.ToLower().Contains("zwarte trommel") ||
-                    variabe.Description.ToLower().Contains("czarny bęben") ||
-                    variabe.Description.ToLower().Contains("tambor negre") ||
-                    variabe.Description.ToLower().Contains("tamburo nero") ||
-                    variabe.Description.ToLower().Contains("tambour noir") ||
-                    variabe.Description.ToLower().Contains("druma dubh"))
+                if (supply.Description.ToLower().Contains("tambor preto") ||
+                    supply.Description.ToLower().Contains("black drum") ||
+                    supply.Description.ToLower().Contains("tambor negro") ||
+                    supply.Description.ToLower().Contains("zwarte trommel") ||
+                    supply.Description.ToLower().Contains("czarny bęben") ||
+                    supply.Description.ToLower().Contains("tambor negre") ||
+                    supply.Description.ToLower().Contains("tamburo nero") ||
+                    supply.Description.ToLower().Contains("tambour noir") ||
+                    supply.Description.ToLower().Contains("druma dubh"))
                 {
                     // The drum blocks set only the part number and leave the type and colour as
                     // they were.
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }
 
                 // ****************************************************************************** transfer kit
-                if (variabe.Description.ToLower().Contains("transferir unidade de limpeza") ||
-                    variabe.Description.ToLower().Contains("transfer cleaning unit") ||
-                    variabe.Description.ToLower().Contains("unidad de limpieza de transferencia") ||
-                    variabe.Description.ToLower().Contains("transfer reinigingseenheid") ||
-                    variabe.Description.ToLower().Contains("przenieś jednostkę czyszczącą") ||
-                    variabe.Description.ToLower().Contains("unitat de neteja de transferència") ||
-                    variabe.Description.ToLower().Contains("trasferimento unità di pulizia") ||
-                    variabe.Description.ToLower().Contains("unité de nettoyage de transfert") ||
-                    variabe.Description.ToLower().Contains("aonad glantacháin aistrithe"))
+                if (supply.Description.ToLower().Contains("transferir unidade de limpeza") ||
+                    supply.Description.ToLower().Contains("transfer cleaning unit") ||
+                    supply.Description.ToLower().Contains("unidad de limpieza de transferencia") ||
+                    supply.Description.ToLower().Contains("transfer reinigingseenheid") ||
+                    supply.Description.ToLower().Contains("przenieś jednostkę czyszczącą") ||
+                    supply.Description.ToLower().Contains("unitat de neteja de transferència") ||
+                    supply.Description.ToLower().Contains("trasferimento unità di pulizia") ||
+                    supply.Description.ToLower().Contains("unité de nettoyage de transfert") ||
+                    supply.Description.ToLower().Contains("aonad glantacháin aistrithe"))
                 {
                     // The transfer cleaning unit keeps its current type and gets only a part
                     // number.
-                    variabe.PartNumber = GetPartNumberFromDescription(variabe.Description);
+                    supply.PartNumber = GetPartNumberFromDescription(supply.Description);
                 }
 
                 #endregion // Drums

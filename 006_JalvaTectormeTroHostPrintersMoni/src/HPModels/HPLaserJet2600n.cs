@@ -90,12 +90,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // accent-free prefix. Both lengths must stay in step with the page markup.
                 pos = HTMLcolor2.ToLower().IndexOf("mero de s") + "mero de série:</font></p>".Length;
                 dot = HTMLcolor2.ToLower().IndexOf("</font></p>", pos);
-                var temp2 = HTMLcolor2.Substring(pos, dot - pos);
+                var levelHtml = HTMLcolor2.Substring(pos, dot - pos);
 
                 // The skip length covers the full `font class="if">` tag, which is the assumed
                 // class on the page.
-                pos = temp2.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
-                blacklevel = temp2.Substring(pos, temp2.Length - pos).Trim().Replace("%", "");
+                pos = levelHtml.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
+                blacklevel = levelHtml.Substring(pos, levelHtml.Length - pos).Trim().Replace("%", "");
 
                 /**********Yellow********/
 
@@ -105,10 +105,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 pos = HTMLcolor2.ToLower().IndexOf("mero de s") + "mero de série:</font></p>".Length;
                 dot = HTMLcolor2.ToLower().IndexOf("</font></p>", pos);
-                temp2 = HTMLcolor2.Substring(pos, dot - pos);
+                levelHtml = HTMLcolor2.Substring(pos, dot - pos);
 
-                pos = temp2.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
-                yellowlevel = temp2.Substring(pos, temp2.Length - pos).Trim().Replace("%", "");
+                pos = levelHtml.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
+                yellowlevel = levelHtml.Substring(pos, levelHtml.Length - pos).Trim().Replace("%", "");
 
                 /******Cyan********/
 
@@ -118,10 +118,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 pos = HTMLcolor2.ToLower().IndexOf("mero de s") + "mero de série:</font></p>".Length;
                 dot = HTMLcolor2.ToLower().IndexOf("</font></p>", pos);
-                temp2 = HTMLcolor2.Substring(pos, dot - pos);
+                levelHtml = HTMLcolor2.Substring(pos, dot - pos);
 
-                pos = temp2.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
-                cyanlevel = temp2.Substring(pos, temp2.Length - pos).Trim().Replace("%", "");
+                pos = levelHtml.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
+                cyanlevel = levelHtml.Substring(pos, levelHtml.Length - pos).Trim().Replace("%", "");
                 /*****Magenta******/
 
                 pos = HTML2.ToLower().IndexOf("em magenta");
@@ -130,10 +130,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 pos = HTMLcolor2.ToLower().IndexOf("mero de s") + "mero de série:</font></p>".Length;
                 dot = HTMLcolor2.ToLower().IndexOf("</font></p>", pos);
-                temp2 = HTMLcolor2.Substring(pos, dot - pos);
+                levelHtml = HTMLcolor2.Substring(pos, dot - pos);
 
-                pos = temp2.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
-                magentalevel = temp2.Substring(pos, temp2.Length - pos).Trim().Replace("%", "");
+                pos = levelHtml.ToLower().IndexOf("font class=") + "font class=\"if\">".Length;
+                magentalevel = levelHtml.Substring(pos, levelHtml.Length - pos).Trim().Replace("%", "");
             }
             catch (Exception)
             {

@@ -252,7 +252,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             xmlnsManager.AddNamespace("pudyn", "http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11");
             XmlNamespaceManager xmlnsManager2 = new XmlNamespaceManager(xmlDoc.NameTable);
             xmlnsManager2.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
-            double valTeste = 0;
+            double levelCalc = 0;
             
 
             foreach (XmlNode xmlNode in xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ConsumableSubunit/pudyn:Consumable", xmlnsManager))
@@ -281,10 +281,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // The product is computed in integer arithmetic before it is stored in the
                         // double, so the fraction is lost: 60 * 45 / 100 gives 27, not 27.0 from
                         // 27.
-                        valTeste = (item.MaxCapacity * item.StatusRemain) / 100;
+                        levelCalc = (item.MaxCapacity * item.StatusRemain) / 100;
 
-                        if (valTeste.GetType().IsValueType)
-                            item.Level = (int)valTeste;
+                        if (levelCalc.GetType().IsValueType)
+                            item.Level = (int)levelCalc;
                         else
                             item.Level = item.StatusRemain;
                     }

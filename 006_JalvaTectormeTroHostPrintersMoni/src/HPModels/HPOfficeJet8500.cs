@@ -188,7 +188,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             xmlnsManager.AddNamespace("pudyn", "http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11");
             XmlNamespaceManager xmlnsManager2 = new XmlNamespaceManager(xmlDoc.NameTable);
             xmlnsManager2.AddNamespace("dd", "http://www.hp.com/schemas/imaging/con/dictionaries/1.0/");
-            double valTeste = 0;
+            double levelCalc = 0;
             foreach (XmlNode xmlNode in xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ConsumableSubunit/pudyn:Consumable", xmlnsManager))
             {
                 Supply item = new Supply();
@@ -212,10 +212,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         // The multiplication and division are integer arithmetic, for example 50 *
                         // 37 / 100 gives 18, before the result is stored in the double.
-                        valTeste = (item.MaxCapacity * item.StatusRemain) / 100;
+                        levelCalc = (item.MaxCapacity * item.StatusRemain) / 100;
 
-                        if (valTeste.GetType().IsValueType)
-                            item.Level = (int)valTeste;
+                        if (levelCalc.GetType().IsValueType)
+                            item.Level = (int)levelCalc;
                         else
                             item.Level = item.StatusRemain;
                     }

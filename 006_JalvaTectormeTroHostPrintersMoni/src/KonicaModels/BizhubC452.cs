@@ -26,16 +26,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             List<Counter> lista = new List<Counter>();
             // Holds each parsed reply; it is reused across reads, so a field is set only when its
             // own parse succeeded and gave a positive value.
-            int teste = 0;
+            int readValue = 0;
 
             Counter counter = new Counter(CounterType.TotalPages);
             // A reply that does not parse or is zero or negative leaves the field at its default
             // instead of failing the whole read.
-            if (int.TryParse(SnmpHelper.GetResponse(OIDGeneral, _printerDevice).ToString(), out teste))
+            if (int.TryParse(SnmpHelper.GetResponse(OIDGeneral, _printerDevice).ToString(), out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                 }
             }
             // The general page total is added to the list even when it stays zero, unlike the
@@ -45,29 +45,29 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.TotalCopyPages);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.3.0", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.1.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Mono = teste;
+                    counter.Mono = readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.6.2.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Color = teste;
+                    counter.Color = readValue;
                 }
             }
             // The copy-page counter is kept only when its total is positive, whatever the mono or
@@ -83,11 +83,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.TotalScanPages);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.7.0", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                     hasEmailCounter = true;
                     lista.Add(counter);
                 }
@@ -95,11 +95,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.TotalScanMailPages);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.0", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                     hasEmailCounter = true;
                     lista.Add(counter);
                 }
@@ -107,11 +107,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.TotalScanMailColorPages);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.0", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                     hasEmailCounter = true;
                     lista.Add(counter);
                 }
@@ -124,11 +124,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 if (int.TryParse(
                     SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", _printerDevice).ToString(),
-                    out teste))
+                    out readValue))
                 {
-                    if (teste > 0)
+                    if (readValue > 0)
                     {
-                        counter.Total = teste;
+                        counter.Total = readValue;
                         lista.Add(counter);
                     }
                 }
@@ -139,65 +139,65 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.CopyPages);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                 }
             }            
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total += teste;
+                    counter.Total += readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total += teste;
+                    counter.Total += readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total += teste;
+                    counter.Total += readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Color = teste;
+                    counter.Color = readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Color = counter.Color + teste;
+                    counter.Color = counter.Color + readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.2", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Color = counter.Color + teste;
+                    counter.Color = counter.Color + readValue;
                 }
             }
             // Mono is derived, not read: a Total of 500 with Color 120 gives Mono 380.
@@ -210,11 +210,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.TotalScanMail);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                 }
             }
             if (counter.Total > 0)
@@ -224,11 +224,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.TotalScanMailColors);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                     // This counter records its whole value as Mono.
                     counter.Mono = counter.Total;
                 }
@@ -241,48 +241,48 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             counter = new Counter(CounterType.PrintingCopies);
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total = teste;
+                    counter.Total = readValue;
                 }
             }
             
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total += teste;
+                    counter.Total += readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total += teste;
+                    counter.Total += readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Total += teste;
+                    counter.Total += readValue;
                 }
             }
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.2.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                if (teste > 0)
+                if (readValue > 0)
                 {
-                    counter.Color = teste;
+                    counter.Color = readValue;
                 }
             }
             
@@ -290,16 +290,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // and raise the derived Mono.
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.3.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {                
-                    counter.Color = counter.Color + teste;
+                    counter.Color = counter.Color + readValue;
             }
             
             if (int.TryParse(
                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.4.1", _printerDevice).ToString(),
-                out teste))
+                out readValue))
             {
-                counter.Color = counter.Color + teste;
+                counter.Color = counter.Color + readValue;
             }
 
             // As for copy pages, Mono is the Total less the colour columns.
@@ -326,9 +326,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalPrintsRaster);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -339,9 +339,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalPrints);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -352,9 +352,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalCopiesCounter);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -365,9 +365,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalFaxCounter);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -378,9 +378,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.ColorPrints);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -391,9 +391,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalCopiesCounterColor);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -404,11 +404,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalFaxCounterColor);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
                                 // The counter is new, so adding to its Total gives the same result
                                 // as assigning the parsed value.
-                                counter.Total = counter.Total + teste;
+                                counter.Total = counter.Total + readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -419,9 +419,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalColorPagesPrinted);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = counter.Total + teste;
+                                counter.Total = counter.Total + readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -432,9 +432,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalEmailColorPages);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -445,9 +445,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalCopyPagesColor);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -458,9 +458,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.TotalDuplexCopies);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);
@@ -471,9 +471,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             counter = new Counter(CounterType.EmailCounterColor);
                             if (int.TryParse(
                                 SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(),
-                                out teste))
+                                out readValue))
                             {
-                                counter.Total = teste;
+                                counter.Total = readValue;
                                 if (counter.Total > 0)
                                 {
                                     lista.Add(counter);

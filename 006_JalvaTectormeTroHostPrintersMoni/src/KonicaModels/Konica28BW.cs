@@ -111,16 +111,16 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // the reply parses to a positive number.
             if (!hasEmailCounters)
             {
-                int teste = 0;
+                int readValue = 0;
 
                 counter = new Counter(CounterType.TotalEmailPages);
                 if (int.TryParse(
                     SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.1.5.0", _printerDevice).ToString(),
-                    out teste))
+                    out readValue))
                 {
-                    if (teste > 0)
+                    if (readValue > 0)
                     {
-                        counter.Total = teste;
+                        counter.Total = readValue;
                         Statistic.AddCounter(_printerDevice, counter);
                     }
                 }

@@ -666,17 +666,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             int i = html.IndexOf("<SELECT NAME=");
             int f = html.IndexOf("</SELECT>", i);
-            string temp = html.Substring(i, f - i);
+            string selectElement = html.Substring(i, f - i);
 
-            i = temp.IndexOf("<OPTION SELECTED VALUE=");
-            f = temp.IndexOf("</OPTION>", i);
-            string temp2 = temp.Substring(i, f - i);//<OPTION SELECTED VALUE="en_en">English
+            i = selectElement.IndexOf("<OPTION SELECTED VALUE=");
+            f = selectElement.IndexOf("</OPTION>", i);
+            string selectedOption = selectElement.Substring(i, f - i);//<OPTION SELECTED VALUE="en_en">English
 
-            if (temp2.ToLower().IndexOf("english") > 0)
+            if (selectedOption.ToLower().IndexOf("english") > 0)
                 return Language.EN_EN;
-            if (temp2.ToLower().IndexOf("español") > 0)
+            if (selectedOption.ToLower().IndexOf("español") > 0)
                 return Language.ES_ES;
-            if (temp2.ToLower().IndexOf("português") > 0)
+            if (selectedOption.ToLower().IndexOf("português") > 0)
                 return Language.PT_BR;
 
             return Language.Unknown;

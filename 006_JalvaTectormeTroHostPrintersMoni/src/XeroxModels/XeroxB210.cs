@@ -83,22 +83,22 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         suprimento.ColorantValue = "Black";
                         suprimento.Type = SupplyType.MatteToner;
-                        var teste = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", _printerDevice).ToString();
+                        var description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.2", _printerDevice).ToString();
                         // The part number is the text after "PN" up to the first ';'; without a
                         // ';' Remove throws and the catch blanks the part number.
-                        suprimento.PartNumber = teste.Substring(teste.IndexOf("PN") + 2).Trim();
+                        suprimento.PartNumber = description.Substring(description.IndexOf("PN") + 2).Trim();
                         suprimento.PartNumber = suprimento.PartNumber.Remove(suprimento.PartNumber.IndexOf(';'));
                         // The serial number is everything after the first "M-"; if "M-" is absent
                         // IndexOf gives -1 and the result starts at index 1.
-                        suprimento.SerialNumber = teste.Substring(teste.IndexOf("M-") + 2).Trim();
+                        suprimento.SerialNumber = description.Substring(description.IndexOf("M-") + 2).Trim();
                     }
 
                     if (suprimento.Type == SupplyType.Toner)
                     {
-                        var teste = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
+                        var description = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.1", _printerDevice).ToString();
                         // For toner the last "M-" is used, so an earlier "M-" in the description
                         // is skipped.
-                        suprimento.SerialNumber = teste.Substring(teste.LastIndexOf("M-") + 2).Trim();
+                        suprimento.SerialNumber = description.Substring(description.LastIndexOf("M-") + 2).Trim();
                     }
                 }
                 catch
