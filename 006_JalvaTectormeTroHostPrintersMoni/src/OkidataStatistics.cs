@@ -608,11 +608,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Capacity comes first from the brand's table; when that is zero or below, the
                 // standard printer MIB value is used and the unit switches to TenThousands.
                 supply.MaxCapacity = SnmpHelper.GetResponseInt32(_OIDMaximumLevel + Convert.ToString(i + 1), _printerDevice);
-                supply.Unit = (int)SupplyUnit.One;
+                supply.Unit = SupplyUnit.One;
                 if (supply.MaxCapacity <= 0)
                 {
                     supply.MaxCapacity = SnmpHelper.GetResponseInt32(_OIDMaximumLevel2 + Convert.ToString(i + 1), _printerDevice);
-                    supply.Unit = (int)SupplyUnit.TenThousands;
+                    supply.Unit = SupplyUnit.TenThousands;
                 }
                 supply.Type = (SupplyType)SnmpHelper.GetResponseInt32(_oidType + Convert.ToString(i + 1), _printerDevice);
                 supply.Level = SnmpHelper.GetResponseInt32(_OIDLevel + Convert.ToString(i + 1), _printerDevice);
@@ -628,7 +628,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 // The unit is reset here whatever the capacity branch chose, so after this the
                 // unit depends only on the level reads.
-                supply.Unit = (int)SupplyUnit.TenThousands;
+                supply.Unit = SupplyUnit.TenThousands;
                 // With no usable level, the standard MIB level is tried. Only a value of 0 or more
                 // marks the unit as One, which selects CalcStatusSupply. Otherwise the raw level,
                 // possibly negative, is passed straight to StatusRemain.
@@ -641,11 +641,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     if (supply.Level >= 0)
                     {
-                        supply.Unit = (int)SupplyUnit.One;
+                        supply.Unit = SupplyUnit.One;
                     }
                 }
 
-                if (supply.Unit != (int)SupplyUnit.TenThousands)
+                if (supply.Unit != SupplyUnit.TenThousands)
                 {
                     supply.CalcStatusSupply();
                 }

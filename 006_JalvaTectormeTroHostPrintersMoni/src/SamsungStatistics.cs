@@ -1068,14 +1068,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (Supply asupply in _printerDevice.SuppliesList)
             {
                 //Exceção para scx-5x30
-                if ((asupply.Unit == (int)SupplyUnit.TonnerUnit) && _printerDevice.Model.ToLower().Contains("scx-5x30"))
+                if ((asupply.Unit == SupplyUnit.TonnerUnit) && _printerDevice.Model.ToLower().Contains("scx-5x30"))
                 {
                     asupply.MaxCapacity = 8000;
                 }
 
                 // The OPC level is derived from capacity, not reported. For example, MaxCapacity
                 // 10000 × 3.09 = 30900. If conversion fails, the level is tripled instead.
-                if (asupply.Unit == (int)SupplyUnit.OPC)
+                if (asupply.Unit == SupplyUnit.OPC)
                 {
                     try
                     {

@@ -150,12 +150,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                     // Percent units are scaled by 2.5, so 100 percent is stored as 250 and 40
                     // percent as 100.
-                    if (supply.Unit == (int)SupplyUnit.Percent)
+                    if (supply.Unit == SupplyUnit.Percent)
                     {
                         var t = Convert.ToDouble(supply.MaxCapacity) * 2.5;
                         supply.MaxCapacity = Convert.ToInt32(t);
                     }
-                    else if (supply.Unit == (int)SupplyUnit.Cyclic)
+                    else if (supply.Unit == SupplyUnit.Cyclic)
                     {
                         // -2 marks a cyclic supply, which has no capacity, and such supplies skip
                         // the status calculation below.
@@ -182,7 +182,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supply.Level = SnmpHelper.GetResponseInt32(baseOidLevel + Convert.ToString(i + 1), _printerDevice);
                     // Unit was set in the capacity block. If that block failed before reading
                     // Unit, the previous Unit value decides the scaling.
-                    if (supply.Unit == (int)SupplyUnit.Percent)
+                    if (supply.Unit == SupplyUnit.Percent)
                     {
                         var t = Convert.ToDouble(supply.Level) * 2.5;
                         supply.Level = Convert.ToInt32(t);
@@ -193,7 +193,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supply.Level = -999;
                 }
 
-                if (supply.Unit != (int)SupplyUnit.Cyclic)
+                if (supply.Unit != SupplyUnit.Cyclic)
                 {
                     supply.CalcStatusSupply();
                 }

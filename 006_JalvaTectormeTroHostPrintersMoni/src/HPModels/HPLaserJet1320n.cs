@@ -108,7 +108,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             supply.ColorantValue = "Black";
             supply.Type = SupplyType.Toner;
-            supply.Unit = (int)SupplyUnit.Percent;
+            supply.Unit = SupplyUnit.Percent;
 
             var baseOidMaxCapacity = ".1.3.6.1.2.1.43.11.1.1.8.1.";
             var baseOidLevel = ".1.3.6.1.2.1.43.11.1.1.9.1.";
@@ -126,7 +126,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 * A unit of measurement representing a percentage, but in the range
                 * from 0 to 100 rather than 0 to 1.
                 */
-                if (supply.Unit == (int)SupplyUnit.Percent && supply.MaxCapacity > 0)
+                if (supply.Unit == SupplyUnit.Percent && supply.MaxCapacity > 0)
                 {
                     var t = Convert.ToDouble(supply.MaxCapacity) * 2.5;
                     supply.MaxCapacity = Convert.ToInt32(t);
@@ -135,7 +135,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Unlike the 1300n, these SNMP reads have no catch, so a failure aborts the whole
                 // supplies load.
                 supply.Level = SnmpHelper.GetResponseInt32(baseOidLevel + Convert.ToString(i + 1), _printerDevice);
-                if (supply.Unit == (int)SupplyUnit.Percent && supply.Level > 0)
+                if (supply.Unit == SupplyUnit.Percent && supply.Level > 0)
                 {
                     var t = Convert.ToDouble(supply.Level) * 2.5;
                     supply.Level = Convert.ToInt32(t);

@@ -100,11 +100,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // A vendor-table capacity above 0 is shown as a percent; otherwise the standard
                 // max-capacity value is used and the unit becomes Other.
                 s.MaxCapacity = SnmpHelper.GetResponseInt32(cvc147 + Convert.ToString(i4 + 1), _printerDevice);
-                s.Unit = (int)SupplyUnit.Percent;
+                s.Unit = SupplyUnit.Percent;
                 if (s.MaxCapacity <= 0)
                 {
                     s.MaxCapacity = SnmpHelper.GetResponseInt32(@".1.3.6.1.2.1.43.11.1.1.8.1." + Convert.ToString(i4 + 1), _printerDevice);
-                    s.Unit = (int)SupplyUnit.Other;
+                    s.Unit = SupplyUnit.Other;
                 }
                 s.Type = (tormeTro.Host.Business.Supplies.SupplyType) SnmpHelper.GetResponseInt32(cvc149 + Convert.ToString(i4 + 1), _printerDevice);
 
@@ -117,7 +117,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 
                 // This overrides the unit chosen from capacity above, so the unit depends only on
                 // which level source is used.
-                s.Unit = (int)SupplyUnit.Other;
+                s.Unit = SupplyUnit.Other;
                 // With no positive vendor level, the standard level is read instead, with -3 again
                 // mapped to -100 and the unit set to Percent.
                 if (s.Level <= 0)
@@ -127,11 +127,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         s.Level = -100;
                     }
-                    s.Unit = (int)SupplyUnit.Percent;
+                    s.Unit = SupplyUnit.Percent;
                 }
                 // Only percent levels go through CalcStatusSupply; for other units the raw level
                 // is copied into StatusRemain.
-                if (s.Unit != (int)SupplyUnit.Other)
+                if (s.Unit != SupplyUnit.Other)
                 {
                     s.CalcStatusSupply();
                 }

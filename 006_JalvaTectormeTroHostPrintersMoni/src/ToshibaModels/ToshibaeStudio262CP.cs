@@ -84,11 +84,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 JalvaTec.tormeTro.Host.Business.Supplies.Supply s = _printerDevice.SuppliesList[i4];
                 s.MaxCapacity = SnmpHelper.GetResponseInt32(cvc147 + Convert.ToString(i4 + 1), _printerDevice);
-                s.Unit = (int)SupplyUnit.Percent;
+                s.Unit = SupplyUnit.Percent;
                 if (s.MaxCapacity <= 0)
                 {
                     s.MaxCapacity = SnmpHelper.GetResponseInt32(@".1.3.6.1.2.1.43.11.1.1.8.1." + Convert.ToString(i4 + 1), _printerDevice);
-                    s.Unit = (int)SupplyUnit.Other;
+                    s.Unit = SupplyUnit.Other;
                 }
                 s.Type = (tormeTro.Host.Business.Supplies.SupplyType) SnmpHelper.GetResponseInt32(cvc149 + Convert.ToString(i4 + 1), _printerDevice);
 
@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if ((s.Level < -3) && (s.Level != -100)) { s.Level = -2; }
                 else if (s.Level == -3) { s.Level = -100; }
                 
-                s.Unit = (int)SupplyUnit.Other;
+                s.Unit = SupplyUnit.Other;
                 if (s.Level <= 0)
                 {
                     s.Level = SnmpHelper.GetResponseInt32(@".1.3.6.1.2.1.43.11.1.1.9.1." + Convert.ToString(i4 + 1), _printerDevice);
@@ -106,9 +106,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     {
                         s.Level = -100;
                     }
-                    s.Unit = (int)SupplyUnit.Percent;
+                    s.Unit = SupplyUnit.Percent;
                 }
-                if (s.Unit != (int) SupplyUnit.Other)
+                if (s.Unit != SupplyUnit.Other)
                 {
                     s.CalcStatusSupply();
                     // Developer levels are reported the other way round, so after the percent
@@ -135,7 +135,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         s.MaxCapacity = -2;
                         s.Level = -2;
                         s.StatusRemain = -2;
-                        s.Unit = (int)SupplyUnit.Other;
+                        s.Unit = SupplyUnit.Other;
                     }
                 }
             }

@@ -390,14 +390,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 #region Calculo Status do Suprimento
                 // Ratio is used only for non-piece units with a positive capacity, so -2 from unit
                 // 19 and 0 never reach it.
-                if (s.Unit != (int)SupplyUnit.One && s.MaxCapacity > 0)
+                if (s.Unit != SupplyUnit.One && s.MaxCapacity > 0)
                 {
                     //grava valor computado ( s.Level / s.MaxCapacity ) * 100
                     s.CalcStatusSupply();
                 }
                 else if (s.MaxCapacity == 0
                     && s.Level > 100
-                    && s.Unit == (int)SupplyUnit.Other)
+                    && s.Unit == SupplyUnit.Other)
                 {
                     //desconhecido
                     s.StatusRemain = -3;
