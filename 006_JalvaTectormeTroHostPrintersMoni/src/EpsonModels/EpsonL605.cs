@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // before this call.
             for (int i = 0; i < _printerDevice.SuppliesList.Count; i++)
             {
-                Supply s = (Supply)_printerDevice.SuppliesList[i];
+                Supply s = _printerDevice.SuppliesList[i];
                 s.ColorantIndex = SnmpHelper.GetResponseInt32(indentificadorIndex + Convert.ToString(i + 1), _printerDevice);
                 s.ClientControlID = "1.3.6.1.2.1.43.11.1.1.6.1." + Convert.ToString(i + 1);
             }
@@ -86,7 +86,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             for (int i = 0; i < _printerDevice.SuppliesList.Count; i++)
             {
-                Supply s = (Supply)_printerDevice.SuppliesList[i];
+                Supply s = _printerDevice.SuppliesList[i];
 
                 // A zero colorant index means no colorant row to query, so the colorant is
                 // inferred from the description text, including Spanish and Portuguese color
@@ -130,7 +130,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             for (int i = 0; i < _printerDevice.SuppliesList.Count; i++)
             {
-                Supply s = (Supply)_printerDevice.SuppliesList[i];
+                Supply s = _printerDevice.SuppliesList[i];
                 s.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMaxCapacity + Convert.ToString(i + 1), _printerDevice);                                
                 s.PartNumber = SnmpHelper.GetResponse(oidPartCode + Convert.ToString(i + 1), _printerDevice).ToString();
                 s.Unit = SnmpHelper.GetResponseInt32(OIDUnit + Convert.ToString(i + 1), _printerDevice);

@@ -535,7 +535,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // same order.
             for (int i1 = 0; i1 < _printerDevice.SuppliesList.Count; i1++)
             {
-                Supply supp = (Supply)_printerDevice.SuppliesList[i1];
+                Supply supp = _printerDevice.SuppliesList[i1];
                 try
                 {
                     finalOID = oidRED_cor + System.Convert.ToString(i1 + 1);
@@ -551,7 +551,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string oidRED_OCH = ".1.3.6.1.2.1.43.12.1.1.4.1.";
             for (int i1 = 0; i1 < _printerDevice.SuppliesList.Count; i1++)
             {
-                Supply supp = (Supply)_printerDevice.SuppliesList[i1];
+                Supply supp = _printerDevice.SuppliesList[i1];
                 try
                 {
                     if (supp.ColorantIndex == 0)
@@ -580,7 +580,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             for (int i1 = 0; i1 < _printerDevice.SuppliesList.Count; i1++)
             {
 
-                Supply supp = (Supply)_printerDevice.SuppliesList[i1];
+                Supply supp = _printerDevice.SuppliesList[i1];
 
                 try
                 {
@@ -608,7 +608,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             for (int i1 = 0; i1 < _printerDevice.SuppliesList.Count; i1++)
             {
 
-                Supply supp = (Supply)_printerDevice.SuppliesList[i1];
+                Supply supp = _printerDevice.SuppliesList[i1];
 
                 try
                 {

@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 //Obtendo PartNumber
                 for (var i = 0; i < _SuppliesList.Count; i++)
                 {
-                    Supply lexSupply = _SuppliesList[i] as Supply;
+                    Supply lexSupply = _SuppliesList[i];
                     try
                     {
                         // The singular "reorder number" form carries the part number as its last
@@ -88,7 +88,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 string _HeadOID = ".1.3.6.1.2.1.43.11.1.1.3.1.";
                 for (var i = 0; i < _SuppliesList.Count; i++)
                 {
-                    Supply lexSupply = _SuppliesList[i] as Supply;
+                    Supply lexSupply = _SuppliesList[i];
                     try
                     {
                         // Row i+1 of the supply table is assumed to be the supply at list position
@@ -102,7 +102,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 _HeadOID = ".1.3.6.1.2.1.43.12.1.1.4.1.";
                 for (var i = 0; i < _SuppliesList.Count; i++)
                 {
-                    Supply lexSupply = _SuppliesList[i] as Supply;
+                    Supply lexSupply = _SuppliesList[i];
                     try
                     {
                         // Colorant index 0 means the supply has no colorant row, so the colour is
