@@ -493,8 +493,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
         /// <param name="blockName">String contendo o nome do bloco do XML</param>
         /// <returns>Retorna o valor do bloco do XML</returns>
         private string GetBlock(string blockName) {
-                string value = this._root.Element(blockName).Value;
-                return value;
+                return this._root.Element(blockName).Value;
         }
 
         private string GetBlock(string blockName, string buffer) {

@@ -233,8 +233,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
       int minute = Convert.ToInt32(dateTimeFromFileName.Substring(10, 2));
       int second = Convert.ToInt32(dateTimeFromFileName.Substring(12, 2));
       int millisecond = Convert.ToInt32(dateTimeFromFileName.Substring(14));
-      DateTime dt = new DateTime(year, month, day, hour, minute, second, millisecond);
-      return dt;
+      return new DateTime(year, month, day, hour, minute, second, millisecond);
     }
 
     /// <summary>
