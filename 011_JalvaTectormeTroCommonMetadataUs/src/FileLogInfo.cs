@@ -207,16 +207,16 @@ namespace JalvaTec.tormeTro.Common.Metadata.UsersSync
             this._compressionMethod = default(CompressionMethod);
             this._cryptographyMethod = default(CryptographyMethod);
 
-            CompressionMethod auxZip = (CompressionMethod)Convert.ToInt32(attributes.Substring(0, 1));
-            if (Enum.IsDefined(typeof(CompressionMethod), auxZip))
+            CompressionMethod compressionMethod = (CompressionMethod)Convert.ToInt32(attributes.Substring(0, 1));
+            if (Enum.IsDefined(typeof(CompressionMethod), compressionMethod))
             {
-                this._compressionMethod = auxZip;
+                this._compressionMethod = compressionMethod;
             }
 
-            CryptographyMethod auxCrypt = (CryptographyMethod)Convert.ToInt32(attributes.Substring(1, 1));
-            if (Enum.IsDefined(typeof(CryptographyMethod), auxCrypt))
+            CryptographyMethod cryptographyMethod = (CryptographyMethod)Convert.ToInt32(attributes.Substring(1, 1));
+            if (Enum.IsDefined(typeof(CryptographyMethod), cryptographyMethod))
             {
-                this._cryptographyMethod = auxCrypt;
+                this._cryptographyMethod = cryptographyMethod;
             }
         }
 

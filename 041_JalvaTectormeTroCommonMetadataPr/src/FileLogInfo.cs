@@ -225,17 +225,17 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
             _cryptographyMethod = default(CryptographyMethod);
 
             //Compression
-            CompressionMethod _tempCompMethod = (CompressionMethod)Convert.ToInt32(attributes.Substring(0, 1));
-            if (Enum.IsDefined(typeof(CompressionMethod), _tempCompMethod))
+            CompressionMethod compressionMethod = (CompressionMethod)Convert.ToInt32(attributes.Substring(0, 1));
+            if (Enum.IsDefined(typeof(CompressionMethod), compressionMethod))
             {
-                _compressionMethod = _tempCompMethod;
+                _compressionMethod = compressionMethod;
             }
 
             //Crypto
-            CryptographyMethod _tempCryptoMethod = (CryptographyMethod)Convert.ToInt32(attributes.Substring(1, 1));
-            if (Enum.IsDefined(typeof(CryptographyMethod), _tempCryptoMethod))
+            CryptographyMethod cryptographyMethod = (CryptographyMethod)Convert.ToInt32(attributes.Substring(1, 1));
+            if (Enum.IsDefined(typeof(CryptographyMethod), cryptographyMethod))
             {
-                _cryptographyMethod = _tempCryptoMethod;
+                _cryptographyMethod = cryptographyMethod;
             }
         }
         #endregion
