@@ -137,7 +137,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.UsersSync
         private string GenerateNameIP(string ip)
         {
 
-            string auxIP = string.Empty;
+            string nameIP = string.Empty;
             
             string[] strLstIP = new string[4];
             strLstIP = ip.Split('.');
@@ -146,14 +146,14 @@ namespace JalvaTec.tormeTro.Common.Metadata.UsersSync
             {
                 switch(strLstIP[i].Length)
                 {
-                    case 1: auxIP = auxIP + "00" + strLstIP[i];  break; //1
-                    case 2: auxIP = auxIP + "0"  + strLstIP[i];  break; //10
-                    default: auxIP += strLstIP[i]; break; 
+                    case 1: nameIP = nameIP + "00" + strLstIP[i];  break; //1
+                    case 2: nameIP = nameIP + "0"  + strLstIP[i];  break; //10
+                    default: nameIP += strLstIP[i]; break; 
 
                 }
             }
 
-            return auxIP;
+            return nameIP;
 
         }
 

@@ -224,16 +224,16 @@ namespace JalvaTec.tormeTro.Common.Metadata.CredentialsImporter
         private string GetIPAddress(string ipFromFileName)
         {
             //Isolando os trechos
-            string s01 = ipFromFileName.Substring(0, 3);
-            string s02 = ipFromFileName.Substring(3, 3);
-            string s03 = ipFromFileName.Substring(6, 3);
-            string s04 = ipFromFileName.Substring(9, 3);
+            string ipPart1 = ipFromFileName.Substring(0, 3);
+            string ipPart2 = ipFromFileName.Substring(3, 3);
+            string ipPart3 = ipFromFileName.Substring(6, 3);
+            string ipPart4 = ipFromFileName.Substring(9, 3);
 
             //Transforma String em Inteiro 
-            string sIP = Convert.ToInt32(s01).ToString() + "."; 
-                   sIP += Convert.ToInt32(s02).ToString() + ".";
-                   sIP += Convert.ToInt32(s03).ToString() + ".";
-                   sIP += Convert.ToInt32(s04).ToString();
+            string sIP = Convert.ToInt32(ipPart1).ToString() + "."; 
+                   sIP += Convert.ToInt32(ipPart2).ToString() + ".";
+                   sIP += Convert.ToInt32(ipPart3).ToString() + ".";
+                   sIP += Convert.ToInt32(ipPart4).ToString();
 
             return sIP;
         }
