@@ -207,18 +207,18 @@ namespace JalvaTec.tormeTro.Common.Metadata.General
             return retDecrypt;
         }
 
-        private static byte[] GetDecryptedDefault(RijndaelManaged objRijndaelManaged, byte[] objBYTES3)
+        private static byte[] GetDecryptedDefault(RijndaelManaged objRijndaelManaged, byte[] objBYTES)
         {
-            MemoryStream objMemoryStream3 = new MemoryStream();
+            MemoryStream objMemoryStream = new MemoryStream();
             
-            CryptoStream objCryptoStream3 = new CryptoStream(objMemoryStream3, objRijndaelManaged.CreateDecryptor(KeyRijndael, IVRijndael), CryptoStreamMode.Write);
-            objCryptoStream3.Write(objBYTES3, 0, objBYTES3.Length);
-            objCryptoStream3.FlushFinalBlock();
+            CryptoStream objCryptoStream = new CryptoStream(objMemoryStream, objRijndaelManaged.CreateDecryptor(KeyRijndael, IVRijndael), CryptoStreamMode.Write);
+            objCryptoStream.Write(objBYTES, 0, objBYTES.Length);
+            objCryptoStream.FlushFinalBlock();
             
-            byte[] retDecrypt = objMemoryStream3.ToArray();
+            byte[] retDecrypt = objMemoryStream.ToArray();
 
-            objCryptoStream3.Close();
-            objMemoryStream3.Close();
+            objCryptoStream.Close();
+            objMemoryStream.Close();
 
             return retDecrypt;
         }
@@ -533,10 +533,10 @@ namespace JalvaTec.tormeTro.Common.Metadata.General
         #region NSL4-Helpers
         private static byte[] ReadCommonFiles(string filePath)
         {
-            StreamReader objFile1 = new StreamReader(filePath, System.Text.Encoding.UTF8);
+            StreamReader objFile = new StreamReader(filePath, System.Text.Encoding.UTF8);
 
-            byte[] bytes = System.Text.Encoding.Default.GetBytes(objFile1.ReadToEnd());
-            objFile1.Close();
+            byte[] bytes = System.Text.Encoding.Default.GetBytes(objFile.ReadToEnd());
+            objFile.Close();
 
             return RemoveInvalidBytes(bytes);
         }
