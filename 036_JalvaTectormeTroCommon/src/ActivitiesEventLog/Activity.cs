@@ -34,9 +34,9 @@ namespace JalvaTec.tormeTro.Common.ActivitiesEventLog
                     break;
                 case ActivitiesSources.tormeTroReleaser:
                     #region Logs tormeTro Releaser
-                    EventLog eventLog2 = ReleaserSourceEventLog.ReleaserInstance();
+                    EventLog releaserEventLog = ReleaserSourceEventLog.ReleaserInstance();
 
-                    eventLog2.WriteEntry(message, eventEntryType, activityType.GetHashCode());
+                    releaserEventLog.WriteEntry(message, eventEntryType, activityType.GetHashCode());
                     #endregion Logs tormeTro Releaser
                     break;
             }
