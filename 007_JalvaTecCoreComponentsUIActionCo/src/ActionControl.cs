@@ -581,9 +581,9 @@ namespace JalvaTec.Core.Components.UI.ActionControl
                 {
                     if (c is VScrollBar)
                     {
-                        VScrollBar tmp = (VScrollBar)c;
+                        VScrollBar scrollBar = (VScrollBar)c;
 
-                        if (tmp.Visible)
+                        if (scrollBar.Visible)
                         {
                             // Scrolls only when the selected row is below the visible area.
                             // Example: first shown row 0, 10 rows shown, selected row 12. Since 0
