@@ -116,20 +116,20 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Encoding.Asn
             bool isAsnObject = false;
             bool done = false;
 
-            Type tmp_type = type;
+            Type currentType = type;
 
             while (!done)
             {
-                if (tmp_type.BaseType == null)
+                if (currentType.BaseType == null)
                 {
                     done = true;
                 }
-                else if (tmp_type.BaseType == typeof(AsnObjectBase))
+                else if (currentType.BaseType == typeof(AsnObjectBase))
                 {
                     isAsnObject = true;
                     done = true;
                 }
-                else tmp_type = tmp_type.BaseType;
+                else currentType = currentType.BaseType;
             }
 
             return isAsnObject;
