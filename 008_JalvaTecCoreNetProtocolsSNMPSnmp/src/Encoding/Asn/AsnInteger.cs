@@ -56,7 +56,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Encoding.Asn
                 while (--length > 0)
                 {
                     int_integer <<= 8;
-                    int_integer |= (int)(byte)buffer.Cut(0, 1)[0];
+                    int_integer |= (int)buffer.Cut(0, 1)[0];
                 }
 
                 _integer = int_integer;
