@@ -20,8 +20,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
         private StringBuilder _fileContent;
 
         private XmlManipulation _xman;
-        private XmlManipulation _xmani;
-        private XmlManipulation _xmanii;
+        private XmlManipulation _innerXman;
+        private XmlManipulation _innermostXman;
         private ComputerMetadata _computer;
         private int _version;
         private string _enterpriseKey;
@@ -283,11 +283,11 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
             _xman.IsSerialized = true;
             _xman.InitializeComponent();
 
-            _xmani = new XmlManipulation();
-            _xmani.InitializeComponent();
+            _innerXman = new XmlManipulation();
+            _innerXman.InitializeComponent();
 
-            _xmanii = new XmlManipulation();
-            _xmanii.InitializeComponent();
+            _innermostXman = new XmlManipulation();
+            _innermostXman.InitializeComponent();
             try
             {
                 _version = Convert.ToInt32(_xman.TagSeek(content, "Version"));
@@ -345,42 +345,42 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
                     // An invalid MAC is stored as an empty string and does not raise an error.
                     printer.AddressMac = ValidateMAC(_xman.TagSeek(_xman.XMLResult, "AddressMAC"));
 
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "Events", "Event");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "Events", "Event");
+                    while (_innerXman.Read())
                     {
                         EventItem item = new EventItem();
-                        item.EventStatus = (EventsStatus)Convert.ToInt32(_xmani.TagSeek(_xmani.XMLResult, "EventStatus"));
+                        item.EventStatus = (EventsStatus)Convert.ToInt32(_innerXman.TagSeek(_innerXman.XMLResult, "EventStatus"));
                         // Only the dates that belong to the status are read. The others keep their
                         // default, and an unlisted status reads no dates.
                         switch (item.EventStatus)
                         {
                             case EventsStatus.Closed:
-                                item.ResolvedDateTime = GetDate(_xmani.TagSeek(_xmani.XMLResult, "ResolvedDateTime")); //Data em que o evento se tornou fechado (ou Resolvido)
+                                item.ResolvedDateTime = GetDate(_innerXman.TagSeek(_innerXman.XMLResult, "ResolvedDateTime")); //Data em que o evento se tornou fechado (ou Resolvido)
                                 break;
                             case EventsStatus.Open:
-                                item.StartedDateTime = GetDate(_xmani.TagSeek(_xmani.XMLResult, "StartedDateTime")); //Data em que o evento se tornou aberto (ou Não Resolvido).
+                                item.StartedDateTime = GetDate(_innerXman.TagSeek(_innerXman.XMLResult, "StartedDateTime")); //Data em que o evento se tornou aberto (ou Não Resolvido).
                                 break;
                             case EventsStatus.Historic:
-                                item.StartedDateTime = GetDate(_xmani.TagSeek(_xmani.XMLResult, "StartedDateTime"));    //Data em que o evento se tornou aberto (ou Não Resolvido).
-                                item.ResolvedDateTime = GetDate(_xmani.TagSeek(_xmani.XMLResult, "ResolvedDateTime"));  //Data em que o evento se tornou fechado (ou Resolvido)
+                                item.StartedDateTime = GetDate(_innerXman.TagSeek(_innerXman.XMLResult, "StartedDateTime"));    //Data em que o evento se tornou aberto (ou Não Resolvido).
+                                item.ResolvedDateTime = GetDate(_innerXman.TagSeek(_innerXman.XMLResult, "ResolvedDateTime"));  //Data em que o evento se tornou fechado (ou Resolvido)
                                 break;
                         }
                         // These fields must be integer text. A non-numeric value throws, and the
                         // outer catch turns that into a parse error for the whole log.
-                        item.RFCCode = Convert.ToInt32(_xmani.TagSeek(_xmani.XMLResult, "RFCCode"));        //Numérico. Tamanho máximo: 10 caracteres
-                        item.TrainingLevel = Convert.ToInt32(_xmani.TagSeek(_xmani.XMLResult, "TrainingLevel"));
-                        item.SeverityLevel = Convert.ToInt32(_xmani.TagSeek(_xmani.XMLResult, "SeverityLevel"));
-                        item.Unit = Convert.ToInt32(_xmani.TagSeek(_xmani.XMLResult, "Unit"));
-                        item.AdditionalInfo = _xmani.TagSeek(_xmani.XMLResult, "AdditionalInfo");
-                        item.ErrorResourceString = _xmani.TagSeek(_xmani.XMLResult, "ErrorResourceString");
+                        item.RFCCode = Convert.ToInt32(_innerXman.TagSeek(_innerXman.XMLResult, "RFCCode"));        //Numérico. Tamanho máximo: 10 caracteres
+                        item.TrainingLevel = Convert.ToInt32(_innerXman.TagSeek(_innerXman.XMLResult, "TrainingLevel"));
+                        item.SeverityLevel = Convert.ToInt32(_innerXman.TagSeek(_innerXman.XMLResult, "SeverityLevel"));
+                        item.Unit = Convert.ToInt32(_innerXman.TagSeek(_innerXman.XMLResult, "Unit"));
+                        item.AdditionalInfo = _innerXman.TagSeek(_innerXman.XMLResult, "AdditionalInfo");
+                        item.ErrorResourceString = _innerXman.TagSeek(_innerXman.XMLResult, "ErrorResourceString");
 
-                        _xmanii.ExecuteXMLReader(_xmani.XMLResult, "DataEx", "DataExField");
-                        while (_xmanii.Read())
+                        _innermostXman.ExecuteXMLReader(_innerXman.XMLResult, "DataEx", "DataExField");
+                        while (_innermostXman.Read())
                         {
                             // The list is created only if it is still null when the first field is
                             // found.
                             if (item.DataEx == null) { item.DataEx = new List<DataExField>(); }
-                            DataExField dataEx = new DataExField(_xmanii.TagSeek(_xmanii.XMLResult, "Name"), _xmanii.TagSeek(_xmanii.XMLResult, "Value"));
+                            DataExField dataEx = new DataExField(_innermostXman.TagSeek(_innermostXman.XMLResult, "Name"), _innermostXman.TagSeek(_innermostXman.XMLResult, "Value"));
                             item.DataEx.Add(dataEx);
                         }
 

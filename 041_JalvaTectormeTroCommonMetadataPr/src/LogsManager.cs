@@ -27,11 +27,11 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
         private FileLogInfo _fileLogInfo;
 
         /// <summary>
-        /// _xman walks top-level sections and _xmani walks nested lists inside the current record;
+        /// _xman walks top-level sections and _innerXman walks nested lists inside the current record;
         /// both are rebuilt on every parse.
         /// </summary>
         XmlManipulation _xman;
-        XmlManipulation _xmani;
+        XmlManipulation _innerXman;
 
         int _version;
         string _enterpriseKey;
@@ -436,8 +436,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
             _xman.IsSerialized = true;
             _xman.InitializeComponent();
 
-            _xmani = new XmlManipulation();
-            _xmani.InitializeComponent();
+            _innerXman = new XmlManipulation();
+            _innerXman.InitializeComponent();
 
             try
             {
@@ -564,18 +564,18 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                     string isLargeMedia = _xman.TagSeek(_xman.XMLResult, "IsLargeMedia");
                     printer.IsLargeMedia = !string.IsNullOrEmpty(isLargeMedia) && bool.Parse(isLargeMedia);
 
-                    // _xmani is reused for every nested DataEx list, so each inner loop must
+                    // _innerXman is reused for every nested DataEx list, so each inner loop must
                     // finish before the outer reader moves on. DataEx stays null when a record has
                     // no fields.
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
+                    while (_innerXman.Read())
                     {
                         if (printer.DataEx == null)
                             printer.DataEx = new List<DataExField>();
 
                         printer.DataEx.Add(new DataExField(
-                                        _xmani.TagSeek(_xmani.XMLResult, "Name"),
-                                        _xmani.TagSeek(_xmani.XMLResult, "Value")));
+                                        _innerXman.TagSeek(_innerXman.XMLResult, "Name"),
+                                        _innerXman.TagSeek(_innerXman.XMLResult, "Value")));
                     }
                     _printers.Add(printer);
                 }
@@ -591,15 +591,15 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                     user.DomainName = _xman.TagSeek(_xman.XMLResult, "DomainName");
                     user.DomainType = (DomainTypes)Convert.ToInt32(_xman.TagSeek(_xman.XMLResult, "DomainType"));
 
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
+                    while (_innerXman.Read())
                     {
                         if (user.DataEx == null)
                             user.DataEx = new List<DataExField>();
 
                         user.DataEx.Add(new DataExField(
-                                        _xmani.TagSeek(_xmani.XMLResult, "Name"),
-                                        _xmani.TagSeek(_xmani.XMLResult, "Value")));
+                                        _innerXman.TagSeek(_innerXman.XMLResult, "Name"),
+                                        _innerXman.TagSeek(_innerXman.XMLResult, "Value")));
                     }
 
                     _users.Add(user);
@@ -642,13 +642,13 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 
                     // DataEx is created before AddDataExField runs, because that method appends
                     // unknown names to it.
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
+                    while (_innerXman.Read())
                     {
                         if (printJob.DataEx == null)
                             printJob.DataEx = new List<DataExField>();
 
-                        DataExField item = new DataExField(_xmani.TagSeek(_xmani.XMLResult, "Name"), _xmani.TagSeek(_xmani.XMLResult, "Value"));
+                        DataExField item = new DataExField(_innerXman.TagSeek(_innerXman.XMLResult, "Name"), _innerXman.TagSeek(_innerXman.XMLResult, "Value"));
                         AddDataExField(printJob, item);
                     }
 
@@ -673,28 +673,28 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
 
                     PlotterSupply plotterSupply = null;
                     // PlotterSuppliesUsed stays null when the job lists no supplies.
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "PlotterSuppliesUsed", "PlotterSupply");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "PlotterSuppliesUsed", "PlotterSupply");
+                    while (_innerXman.Read())
                     {
                         if (printJob.PlotterSuppliesUsed == null)
                             printJob.PlotterSuppliesUsed = new List<PlotterSupply>();
                         plotterSupply = new PlotterSupply();
 
-                        plotterSupply.PlotterSupplyUnit = _xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyUnit");
-                        plotterSupply.PlotterSupplyName = _xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyName");
-                        plotterSupply.PlotterSupplyValue = Convert.ToDouble(_xmani.TagSeek(_xmani.XMLResult, "PlotterSupplyValue"), CultureInfo.InvariantCulture);
+                        plotterSupply.PlotterSupplyUnit = _innerXman.TagSeek(_innerXman.XMLResult, "PlotterSupplyUnit");
+                        plotterSupply.PlotterSupplyName = _innerXman.TagSeek(_innerXman.XMLResult, "PlotterSupplyName");
+                        plotterSupply.PlotterSupplyValue = Convert.ToDouble(_innerXman.TagSeek(_innerXman.XMLResult, "PlotterSupplyValue"), CultureInfo.InvariantCulture);
 
                         printJob.PlotterSuppliesUsed.Add(plotterSupply);
                     }
 
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
+                    while (_innerXman.Read())
                     {
                         if (printJob.DataEx == null)
                             printJob.DataEx = new List<DataExField>();
 
-                        printJob.DataEx.Add(new DataExField(_xmani.TagSeek(_xmani.XMLResult, "Name"),
-                                                _xmani.TagSeek(_xmani.XMLResult, "Value")));
+                        printJob.DataEx.Add(new DataExField(_innerXman.TagSeek(_innerXman.XMLResult, "Name"),
+                                                _innerXman.TagSeek(_innerXman.XMLResult, "Value")));
                     }
 
                     if (!_distinctPrintersPlotterList.Contains(printJob.Data.PrinterID))
@@ -731,8 +731,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
             _xman.IsSerialized = true;
             _xman.InitializeComponent();
 
-            _xmani = new XmlManipulation();
-            _xmani.InitializeComponent();
+            _innerXman = new XmlManipulation();
+            _innerXman.InitializeComponent();
 
             try
             {
@@ -868,12 +868,12 @@ namespace JalvaTec.tormeTro.Common.Metadata.PrintLogs9
                     PrintJob printJob = new PrintJob(_xman.TagSeek(_xman.XMLResult, "Data"), Version);
                     printJob.ErrorResourceString = _xman.TagSeek(_xman.XMLResult, "ErrorResourceString");
 
-                    _xmani.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
-                    while (_xmani.Read())
+                    _innerXman.ExecuteXMLReader(_xman.XMLResult, "DataEx", "DataExField");
+                    while (_innerXman.Read())
                     {
                         DataExField item = new DataExField(
-                                                _xmani.TagSeek(_xmani.XMLResult, "Name"),
-                                                _xmani.TagSeek(_xmani.XMLResult, "Value"));
+                                                _innerXman.TagSeek(_innerXman.XMLResult, "Name"),
+                                                _innerXman.TagSeek(_innerXman.XMLResult, "Value"));
 
                         AddDataExField(printJob, item);
                     }
