@@ -242,8 +242,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.CredentialsImporter
         {
             // Both start at 0, which stays in place when a digit does not map to a defined enum
             // member.
-            this._compressionMethod = 0;
-            this._cryptographyMethod = 0;
+            this._compressionMethod = CompressionMethod.cmpNone;
+            this._cryptographyMethod = CryptographyMethod.crtNone;
 
             //Compression Method
             CompressionMethod cpMethod = (CompressionMethod)Convert.ToInt32(attributes.Substring(0, 1));

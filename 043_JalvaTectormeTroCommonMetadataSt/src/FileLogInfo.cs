@@ -258,8 +258,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
     {
       // Both methods default to value 0 first, so an undefined digit leaves 0 instead of an
       // invalid enum value.
-      _compressionMethod = (CompressionMethod)0;
-      _cryptographyMethod = (CryptographyMethod)0;
+      _compressionMethod = CompressionMethod.cmpNone;
+      _cryptographyMethod = CryptographyMethod.crtNone;
 
       // The first character is the compression digit and the second the cryptography digit; a
       // non-digit character throws FormatException.
