@@ -398,7 +398,7 @@ namespace DCSClientNET
 		{
 			// The native side takes the flags as an int, so NONE is 0 and REPLACE_EXISTING |
 			// DELETE_AFTER_TRANSFER is 3.
-			int tmpFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
+			int nativeFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
 			errorMessage = string.Empty;
 			// A null remote file name or compression is sent as an empty string, not as a null
 			// pointer.
@@ -409,7 +409,7 @@ namespace DCSClientNET
 				localFilePath,
 				fileBox,
 				remoteFileName,
-				tmpFileFlags,
+				nativeFileFlags,
 				compression,
 				ref errorMessage);
 
@@ -426,7 +426,7 @@ namespace DCSClientNET
 			DCSFileFlags fileFlags,
 			string compression)
 		{
-			int tmpFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
+			int nativeFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
 			string errorMessage = string.Empty;
 			EnsureNotNull(ref remoteFileName);
 			EnsureNotNull(ref compression);
@@ -435,7 +435,7 @@ namespace DCSClientNET
 				localFilePath,
 				fileBox,
 				remoteFileName,
-				tmpFileFlags,
+				nativeFileFlags,
 				compression,
 				ref errorMessage);
 
@@ -457,7 +457,7 @@ namespace DCSClientNET
 			string compression,
 			out string errorMessage)
 		{
-			int tmpFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
+			int nativeFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
 			errorMessage = string.Empty;
 			EnsureNotNull(ref remoteFileName);
 			EnsureNotNull(ref compression);
@@ -466,7 +466,7 @@ namespace DCSClientNET
 				localFilePath,
 				fileBox,
 				remoteFileName,
-				tmpFileFlags,
+				nativeFileFlags,
 				compression,
 				ref errorMessage);
 
@@ -480,7 +480,7 @@ namespace DCSClientNET
 			DCSFileFlags fileFlags,
 			string compression)
 		{
-			int tmpFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
+			int nativeFileFlags = (int)Convert.ChangeType(fileFlags, typeof(int));
 			string errorMessage = string.Empty;
 			EnsureNotNull(ref remoteFileName);
 			EnsureNotNull(ref compression);
@@ -489,7 +489,7 @@ namespace DCSClientNET
 				localFilePath,
 				fileBox,
 				remoteFileName,
-				tmpFileFlags,
+				nativeFileFlags,
 				compression,
 				ref errorMessage);
 
