@@ -90,7 +90,7 @@ namespace Pollux.Parser
        
        /// <summary>
        /// For the current match of Read, this returns the inner text of the group. With
-       /// ResultWithTag set, it puts the TagAux wrapper back. If a '&gt;' appears before any
+       /// ResultWithTag set, it puts the ResultTag wrapper back. If a '&gt;' appears before any
        /// '&lt;', the capture began inside the attribute list of the start tag, so only "&lt;Tag "
        /// is added in front.
        /// </summary>
@@ -114,9 +114,9 @@ namespace Pollux.Parser
                     }
 
                     if (Open) {
-                        return "<" + TagAux + ">" + MtReader.Groups[1].Value + "</" + TagAux + ">";
+                        return "<" + ResultTag + ">" + MtReader.Groups[1].Value + "</" + ResultTag + ">";
                     } else {
-                        return "<" + TagAux + " " + MtReader.Groups[1].Value + "</" + TagAux + ">";
+                        return "<" + ResultTag + " " + MtReader.Groups[1].Value + "</" + ResultTag + ">";
                     }
                 } 
 
@@ -152,7 +152,7 @@ namespace Pollux.Parser
 
         private string Prefix = "";
         private string TagPrefix = "";
-        private string TagAux = "";
+        private string ResultTag = "";
         private string Quote = "'";
         
         private XmlSchemaCollection xmlSchColl = null;
@@ -1034,7 +1034,7 @@ namespace Pollux.Parser
         {
             ExecuteXMLReader(ValidXml, TagRepet, TagGroup); 
             ResultWithTag = CompleteXMLResult;
-            TagAux = TagGroup;
+            ResultTag = TagGroup;
         }
 
         /// <summary>
