@@ -12,16 +12,16 @@ namespace JalvaTec.DCS.BaseServices
 	public class DCSParameterCollection
 	{
 		private const char FINALIZADOR = '.';
-		private Hashtable me;
+		private Hashtable _items;
 
 		public DCSParameterCollection()
 		{
-			me = new Hashtable();
+			_items = new Hashtable();
 		}
 
 		public void Add(string name, object _value)
 		{
-			me[name] = _value.ToString();
+			_items[name] = _value.ToString();
 		}
 
 		public void Add(ref DCSParameterCollection anotherCollection)
@@ -30,21 +30,21 @@ namespace JalvaTec.DCS.BaseServices
 			{
 				return;
 			}
-			IDictionaryEnumerator en = anotherCollection.me.GetEnumerator();
+			IDictionaryEnumerator en = anotherCollection._items.GetEnumerator();
 			while (en.MoveNext())
 			{
-				me[en.Key] = en.Value;
+				_items[en.Key] = en.Value;
 			}
 		}
 
 		public void Remove(string name)
 		{
-			me.Remove(name);
+			_items.Remove(name);
 		}
 
 		public bool Get(string name, ref object _value)
 		{
-			_value = me[name];
+			_value = _items[name];
 			if (_value != null)
 			{
 				return true;
@@ -54,7 +54,7 @@ namespace JalvaTec.DCS.BaseServices
 
 		public bool CompareValue(string name, object _value)
 		{
-			object current = me[name];
+			object current = _items[name];
 			if (current != null && current.ToString() == _value.ToString())
 			{
 				return true;
@@ -64,12 +64,12 @@ namespace JalvaTec.DCS.BaseServices
 
 		public void Clear()
 		{
-			me.Clear();
+			_items.Clear();
 		}
 
 		public int Count()
 		{
-			return me.Count;
+			return _items.Count;
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace JalvaTec.DCS.BaseServices
 		/// </summary>
 		public void Serialize(ref string outString)
 		{
-			IDictionaryEnumerator en = me.GetEnumerator();
+			IDictionaryEnumerator en = _items.GetEnumerator();
 			outString = "";
 			while (en.MoveNext())
 			{
@@ -108,13 +108,13 @@ namespace JalvaTec.DCS.BaseServices
 		public void DeSerialize(ref string inString)
 		{
 			int position = 0;
-			me.Clear();
+			_items.Clear();
 			while (position < inString.Length)
 			{
 				string name = GetNextName(ref inString, ref position);
 				string value = GetNextName(ref inString, ref position);
 				// Add throws on a duplicate key in the input.
-				me.Add(name, value);
+				_items.Add(name, value);
 			}
 		}
 
@@ -122,39 +122,39 @@ namespace JalvaTec.DCS.BaseServices
 		{
 			// Array is sized by the whole count but fills only the contiguous run prefix0,
 			// prefix1, ...; the remaining slots stay null.
-			string[] values = new string[me.Count];
+			string[] values = new string[_items.Count];
 			int index = 0;
-			string current = (string)me[prefix + index.ToString()];
+			string current = (string)_items[prefix + index.ToString()];
 			while (current != null)
 			{
 				values[index] = current;
 				index++;
-				current = (string)me[prefix + index.ToString()];
+				current = (string)_items[prefix + index.ToString()];
 			}
 			return values;
 		}
 
 		public void ArrayToValues(string[] values, string prefix)
 		{
-			me.Clear();
+			_items.Clear();
 			for (int t = 0; t < values.Length; t++)
 			{
 				if (values[t] != null)
 				{
-					me.Add(prefix + t.ToString(), values[t]);
+					_items.Add(prefix + t.ToString(), values[t]);
 				}
 			}
 		}
 
 		public void ArrayToValues(string[][] values, string prefix)
 		{
-			me.Clear();
+			_items.Clear();
 			for (int t = 0; t < values.Length; t++)
 			{
 				if (values[t] != null)
 				{
 					// Only the first element of each inner array is kept.
-					me.Add(prefix + t.ToString(), values[t][0]);
+					_items.Add(prefix + t.ToString(), values[t][0]);
 				}
 			}
 		}
