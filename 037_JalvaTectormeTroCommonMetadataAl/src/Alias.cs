@@ -61,17 +61,17 @@ namespace JalvaTec.tormeTro.Common.Metadata.AliasesData
         /// </summary>
         public override string ToString()
         {
-            List<string> a = new List<string>();
+            List<string> parts = new List<string>();
 
             const string FORMATTED_MESSAGE = "{0}: {1}";
 
-            a.Add(string.Format(FORMATTED_MESSAGE, "MainDomainName", MainDomainName));
-            a.Add(string.Format(FORMATTED_MESSAGE, "MainLogonName", MainLogonName));
-            a.Add(string.Format(FORMATTED_MESSAGE, "MainFullName", MainFullName));
-            a.Add(string.Format(FORMATTED_MESSAGE, "SlaveDomainName", SlaveDomainName));
-            a.Add(string.Format(FORMATTED_MESSAGE, "SlaveLogonName", SlaveLogonName));
+            parts.Add(string.Format(FORMATTED_MESSAGE, "MainDomainName", MainDomainName));
+            parts.Add(string.Format(FORMATTED_MESSAGE, "MainLogonName", MainLogonName));
+            parts.Add(string.Format(FORMATTED_MESSAGE, "MainFullName", MainFullName));
+            parts.Add(string.Format(FORMATTED_MESSAGE, "SlaveDomainName", SlaveDomainName));
+            parts.Add(string.Format(FORMATTED_MESSAGE, "SlaveLogonName", SlaveLogonName));
 
-            return string.Join(", ", a);
+            return string.Join(", ", parts);
         }
 
     }
