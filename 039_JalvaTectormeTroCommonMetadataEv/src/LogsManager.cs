@@ -90,10 +90,10 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
                 // so the name must be parsed before the content can be read.
                 _fileEventInfo = new FileEventInfo(_logName);
             }
-            catch (Exception error1)
+            catch (Exception ex)
             {
 
-                throw new Exception("Erro ao carregar informações referente ao nome do arquivo: " + _logName + ". Descrição: " + error1.Message + ". Stacktrace: " + error1.StackTrace);
+                throw new Exception("Erro ao carregar informações referente ao nome do arquivo: " + _logName + ". Descrição: " + ex.Message + ". Stacktrace: " + ex.StackTrace);
             }
 
             try
@@ -102,9 +102,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
                 _fileContent.Append(Manager.GetDataFile(sourceContent, isFilePath, _fileEventInfo.CompMethod, _fileEventInfo.CryptoMethod));
                 _contentXML = _fileContent.ToString();
             }
-            catch (Exception error2)
+            catch (Exception ex)
             {
-                throw new Exception("Erro ao descriptografar arquivo: " + _logName + ". Descrição: " + error2.Message);
+                throw new Exception("Erro ao descriptografar arquivo: " + _logName + ". Descrição: " + ex.Message);
             }
 
             try
@@ -114,9 +114,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
                 else
                     _errorResourceString = ("Componente suporta somente arquivos da versão nº 2. Versão do arquivo: " + _fileEventInfo.Version + ". O arquivo não será processado.");
             }
-            catch (Exception error3)
+            catch (Exception ex)
             {
-                throw new Exception("Erro ao processar arquivo " + logName + ". Descrição: " + error3.Message + ". Stacktrace: " + error3.StackTrace);
+                throw new Exception("Erro ao processar arquivo " + logName + ". Descrição: " + ex.Message + ". Stacktrace: " + ex.StackTrace);
             }
         }
         #endregion [BUILDER]
@@ -548,9 +548,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
                     enc = null;
                 }
             }
-            catch (Exception error1)
+            catch (Exception ex)
             {
-                throw new Exception(error1.Message);
+                throw new Exception(ex.Message);
             }
         }
 
@@ -599,9 +599,9 @@ namespace JalvaTec.tormeTro.Common.Metadata.EventLogs2
                     result = _xman.TagSeek(content, "EnterpriseKey");
                 }
             }
-            catch (Exception error1)
+            catch (Exception ex)
             {
-                throw new Exception("Erro ao ler a EnterpriseKey." + error1.Message);
+                throw new Exception("Erro ao ler a EnterpriseKey." + ex.Message);
             }
             return result;
         }
