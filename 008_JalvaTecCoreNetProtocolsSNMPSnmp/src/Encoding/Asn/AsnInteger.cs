@@ -70,16 +70,16 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Encoding.Asn
             byte[] buffer = null;
             ByteBuffer tempbuffer = new ByteBuffer();
 
-            int temp = _integer;
+            int remaining = _integer;
             byte length = 1;
 
-            uint uintTest = (uint)((temp < 0 ? -temp : temp) >> 7); 
+            uint uintTest = (uint)((remaining < 0 ? -remaining : remaining) >> 7); 
 
-            tempbuffer.Write((byte)(temp & 0xFF));
+            tempbuffer.Write((byte)(remaining & 0xFF));
             while ((uintTest) != 0)
             {
-                temp >>= 8;
-                tempbuffer.Write((byte)(temp & 0xFF));
+                remaining >>= 8;
+                tempbuffer.Write((byte)(remaining & 0xFF));
                 length++;
                 uintTest >>= 8;
             }          

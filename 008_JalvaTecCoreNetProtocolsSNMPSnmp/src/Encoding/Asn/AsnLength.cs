@@ -65,16 +65,16 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Encoding.Asn
         {
             ByteBuffer tempbuffer = new ByteBuffer();
 
-            uint temp = length;
+            uint remaining = length;
 
-            if (temp > 127)
+            if (remaining > 127)
             {
                 byte size = 0x80 | 1;
 
-                tempbuffer.Write((byte)(temp & 0xFF));
-                while ((temp = temp >> 8) != 0)
+                tempbuffer.Write((byte)(remaining & 0xFF));
+                while ((remaining = remaining >> 8) != 0)
                 {
-                    tempbuffer.Write((byte)(temp & 0xFF));
+                    tempbuffer.Write((byte)(remaining & 0xFF));
                     size++;
                 }
 
@@ -82,7 +82,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Encoding.Asn
             }
             else
             {
-                tempbuffer.Write((byte)(temp & 0xFF));
+                tempbuffer.Write((byte)(remaining & 0xFF));
             }
 
             byte[] buffer = tempbuffer.Cut(0, tempbuffer.Length);

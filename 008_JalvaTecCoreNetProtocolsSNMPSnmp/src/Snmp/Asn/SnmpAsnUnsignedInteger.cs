@@ -32,7 +32,7 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Snmp.Asn
 
           AsnType.Decode(buffer);
           uint length = AsnLength.Decode(buffer);
-          uint temp = 0;
+          uint value = 0;
 
           if (length > buffer.Length)
           {
@@ -41,30 +41,30 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec.Snmp.Asn
 
           if (length != 0)
           {
-              temp = (uint)buffer.Cut(0, 1)[0];
+              value = (uint)buffer.Cut(0, 1)[0];
 
               while (--length != 0)
               {
-                  temp <<= 8;
-                  temp |= (uint)buffer.Cut(0, 1)[0];
+                  value <<= 8;
+                  value |= (uint)buffer.Cut(0, 1)[0];
               }
           }
-          _unsignedinteger = temp;
+          _unsignedinteger = value;
       }
 
       public override byte[] Encode()
       {
           byte[] buffer = null;
           ByteBuffer tempbuffer = new ByteBuffer();
-          uint temp = _unsignedinteger;
+          uint remaining = _unsignedinteger;
           byte length = 1;
 
-          tempbuffer.Write((byte)(temp & 0xFF));
+          tempbuffer.Write((byte)(remaining & 0xFF));
 
-          while ((temp = temp >> 7) != 0)
+          while ((remaining = remaining >> 7) != 0)
           {
-              temp >>= 1;
-              tempbuffer.Write((byte)(temp & 0xFF));
+              remaining >>= 1;
+              tempbuffer.Write((byte)(remaining & 0xFF));
               length++;
           }
 
