@@ -88,14 +88,14 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
             sqlbulk.Columns.Add(new DataColumn("OwnerID", typeof(int)));
             sqlbulk.Columns.Add(new DataColumn("Unsynced", typeof(bool)));
 
-            foreach (PhysicalIdentifier dtaNew in physicalIdentifiers)
+            foreach (PhysicalIdentifier physicalIdentifier in physicalIdentifiers)
             {
-                DataRow drawNew = sqlbulk.NewRow();
-                drawNew["PhysicalIdentifierID"] = dtaNew.PhysicalIdentifierID;
-                drawNew["Code"] = dtaNew.Code;
-                drawNew["OwnerID"] = dtaNew.OwnerID;
-                drawNew["Unsynced"] = dtaNew.Unsynced;
-                sqlbulk.Rows.Add(drawNew);
+                DataRow row = sqlbulk.NewRow();
+                row["PhysicalIdentifierID"] = physicalIdentifier.PhysicalIdentifierID;
+                row["Code"] = physicalIdentifier.Code;
+                row["OwnerID"] = physicalIdentifier.OwnerID;
+                row["Unsynced"] = physicalIdentifier.Unsynced;
+                sqlbulk.Rows.Add(row);
             }
 
             // Sql Bulk insert process
@@ -120,10 +120,10 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                     // three deletes of 1000, 1000 and 500 ids. If the setting returned zero or
                     // less, Take would yield nothing, index would never advance, and the loop
                     // would not end.
-                    List<PhysicalIdentifier> testPhysicalIdentifiers = physicalIdentifiers.Skip(index).Take(rowsToProcess).ToList();
+                    List<PhysicalIdentifier> physicalIdentifiersChunk = physicalIdentifiers.Skip(index).Take(rowsToProcess).ToList();
                     StringBuilder sqlQue = new StringBuilder();
                     sqlQue.Append("DELETE FROM PhysicalIdentifiers WHERE PhysicalIdentifierID IN (");
-                    foreach (var item in testPhysicalIdentifiers)
+                    foreach (var item in physicalIdentifiersChunk)
                     {
                         sqlQue.Append(item.PhysicalIdentifierID.ToString() + ",");
                     }
@@ -136,7 +136,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
 
                     // Advancing by the actual batch count, not by rowsToProcess, lets the last
                     // short batch end the loop exactly on the list count.
-                    index = index + testPhysicalIdentifiers.Count;
+                    index = index + physicalIdentifiersChunk.Count;
 
                 } while (index < physicalIdentifiers.Count);
             }

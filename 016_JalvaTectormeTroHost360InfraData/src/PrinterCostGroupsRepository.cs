@@ -241,26 +241,26 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
                     var sqlCommand = new StringBuilder();
                     sqlCommand.Append("DELETE FROM PrinterCostGroups WHERE PrinterCostGroupID IN (");
 
-                    var sqlCommand2 = new StringBuilder();
-                    sqlCommand2.Append("UPDATE Printers SET PrinterCostGroupID = NULL WHERE PrinterCostGroupID IN (");
+                    var detachPrintersSqlCommand = new StringBuilder();
+                    detachPrintersSqlCommand.Append("UPDATE Printers SET PrinterCostGroupID = NULL WHERE PrinterCostGroupID IN (");
 
                     foreach (var printerCostGroup in printerCostGroupsBatchToDelete)
                     {
                         // IDs are integers, so they are written straight into the SQL text.
-                        sqlCommand2.Append(printerCostGroup.PrinterCostGroupID + ",");
+                        detachPrintersSqlCommand.Append(printerCostGroup.PrinterCostGroupID + ",");
                         sqlCommand.Append(printerCostGroup.PrinterCostGroupID + ",");
                     }
 
                     // Drops the trailing comma, e.g. "IN (3,7," becomes "IN (3,7)".
-                    sqlCommand2.Remove(sqlCommand2.Length - 1, 1);
-                    sqlCommand2.Append(")");
+                    detachPrintersSqlCommand.Remove(detachPrintersSqlCommand.Length - 1, 1);
+                    detachPrintersSqlCommand.Append(")");
 
                     sqlCommand.Remove(sqlCommand.Length - 1, 1);
                     sqlCommand.Append(")");
 
                     // Printers are set to NULL before the groups go, so no printer is left
                     // pointing at a deleted group.
-                    DBContext.Database.ExecuteSqlCommand(sqlCommand2.ToString());
+                    DBContext.Database.ExecuteSqlCommand(detachPrintersSqlCommand.ToString());
                     DBContext.Database.ExecuteSqlCommand(sqlCommand.ToString());
 
                     skipIndex += printerCostGroupsBatchToDelete.Count;

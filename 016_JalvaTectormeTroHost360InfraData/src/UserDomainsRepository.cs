@@ -43,18 +43,18 @@ public class UserDomainsRepository : Domain.IUserDomainsRepository
         if (userDomainsToRemove.Any())
         {
             var sqlText = new System.Text.StringBuilder();
-            var sqlText2 = new System.Text.StringBuilder();
+            var deleteUserGroupsSqlText = new System.Text.StringBuilder();
             sqlText.Append("DELETE FROM UserDomains WHERE UserDomainID IN (");
-            sqlText2.Append("DELETE FROM UserGroups WHERE DomainID IN (");
+            deleteUserGroupsSqlText.Append("DELETE FROM UserGroups WHERE DomainID IN (");
             // Both statements use the same id list, e.g. domains 2 and 5 give "IN (2,5)" in each.
             sqlText.Append(string.Join(",", userDomainsToRemove.Select(d => d.UserDomainID)));
-            sqlText2.Append(string.Join(",", userDomainsToRemove.Select(d => d.UserDomainID)));
+            deleteUserGroupsSqlText.Append(string.Join(",", userDomainsToRemove.Select(d => d.UserDomainID)));
             sqlText.Append(")");
-            sqlText2.Append(")");
+            deleteUserGroupsSqlText.Append(")");
             // UserGroups rows pointing at the domains are deleted first, so no group is left
             // referring to a removed domain; reversing the two statements can fail where a foreign
             // key exists.
-            DBContext.Database.ExecuteSqlCommand(sqlText2.ToString());
+            DBContext.Database.ExecuteSqlCommand(deleteUserGroupsSqlText.ToString());
             DBContext.Database.ExecuteSqlCommand(sqlText.ToString());
         }
     }

@@ -54,13 +54,13 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
                 {
                     // Each pass deletes at most batchSize rows; with 250 items and a batch of 100
                     // it runs three statements of 100, 100 and 50 rows.
-                    var auxList = groupUserMembershipsToRemove.Skip(index).Take(batchSize).ToList();
+                    var groupUserMembershipsChunk = groupUserMembershipsToRemove.Skip(index).Take(batchSize).ToList();
 
                     StringBuilder deleteSql = new StringBuilder();
 
                     deleteSql.Append("DELETE FROM GroupUserMemberships WHERE GroupUserMembershipID IN (");
 
-                    foreach (var item in auxList)
+                    foreach (var item in groupUserMembershipsChunk)
                         deleteSql.Append(item.GroupUserMembershipID.ToString() + ",");
 
                     // Drops the trailing comma left by the loop; the list is never empty here, so
@@ -73,7 +73,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
 
                     // Advancing by the rows actually taken makes the loop end once the last short
                     // batch is done.
-                    index += auxList.Count;
+                    index += groupUserMembershipsChunk.Count;
                 }
                 while (index < groupUserMembershipsToRemove.Count);
             }
