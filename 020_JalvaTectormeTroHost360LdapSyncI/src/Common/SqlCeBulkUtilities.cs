@@ -13,7 +13,7 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF.Common
         {
             // Options start at zero, so only the flag with value 8 ends up set.
             SqlCeBulkCopyOptions options = 0;
-            int uBulkCopyFlags = (int)options | 8;
+            int uBulkCopyFlags = (int)options | (int)SqlCeBulkCopyOptions.KeepNulls;
             options = (SqlCeBulkCopyOptions)uBulkCopyFlags;
 
             using (var bulkCopy = new SqlCeBulkCopy(connectionString, options))
