@@ -175,8 +175,7 @@ namespace JalvaTec.tormeTro.Host._360.Application.Sync
             usersPrimaryKeysDC.AddRange(serverChangesReport.ChangedItems.SelectMany(a => a.SelectionAllowedUsers.Select(u => u.PrimaryKeyDC)));
             using (var hostUnitOfWork = _host360UnitOfWorkFactory.Create())
             {
-                var users = hostUnitOfWork.Users.RetrieveManyByPrimaryKeyDC(usersPrimaryKeysDC, false, false).ToList();
-                return users;
+                return hostUnitOfWork.Users.RetrieveManyByPrimaryKeyDC(usersPrimaryKeysDC, false, false).ToList();
             }
         }
 

@@ -38,8 +38,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api
                 string commandSerialized = JsonHelper.Serialize(command, CultureInfo.InvariantCulture);
 
                 // Returns the raw response body, which is left to the caller to parse.
-                string result = _webClient.ExecutePOSTOperation(_serverDC + "balance", commandSerialized);
-                return result;
+                return _webClient.ExecutePOSTOperation(_serverDC + "balance", commandSerialized);
             }
             catch (WebException webEx)
             {
@@ -69,8 +68,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api
             {
                 string commandSerialized = JsonHelper.Serialize(command, CultureInfo.InvariantCulture);
 
-                string result = _webClient.ExecutePOSTOperation(_serverDC + "debit", commandSerialized);
-                return result;
+                return _webClient.ExecutePOSTOperation(_serverDC + "debit", commandSerialized);
             }
             catch (WebException webEx)
             {
@@ -98,8 +96,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data._360Api
             {
                 string commandSerialized = JsonHelper.Serialize(command, CultureInfo.InvariantCulture);
 
-                string result = _webClient.ExecutePOSTOperation(_serverDC + "update-debit", commandSerialized);
-                return result;
+                return _webClient.ExecutePOSTOperation(_serverDC + "update-debit", commandSerialized);
             }
             catch (WebException webEx)
             {

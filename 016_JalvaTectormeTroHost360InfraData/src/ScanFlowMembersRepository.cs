@@ -224,18 +224,14 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         /// </summary>
         public IEnumerable<ScanFlowMember> RetrieveManyByUserID(int userID)
         {
-            var userScanFlowMembers = DBContext.ScanFlowMembers.OfType<UserScanFlowMember>().Where(pm => pm.UserID == userID);
-
-            return userScanFlowMembers;
+            return DBContext.ScanFlowMembers.OfType<UserScanFlowMember>().Where(pm => pm.UserID == userID);
         }
 
         public IEnumerable<ScanFlowMember> RetrieveManyByUserGroupIDs(List<int> userGroupIDList)
         {
             // Deferred query. The user-group ID list is turned into an IN list when the query is
             // enumerated.
-            var userGroupScanFlowMembers = DBContext.ScanFlowMembers.OfType<UserGroupScanFlowMember>().Include(pm => pm.UserGroup).Where(pm => userGroupIDList.Contains(pm.UserGroup.UserGroupID));
-
-            return userGroupScanFlowMembers;
+            return DBContext.ScanFlowMembers.OfType<UserGroupScanFlowMember>().Include(pm => pm.UserGroup).Where(pm => userGroupIDList.Contains(pm.UserGroup.UserGroupID));
         }
     }
 }

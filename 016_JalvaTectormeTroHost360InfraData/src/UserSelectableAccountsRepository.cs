@@ -46,20 +46,16 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF
         {
             // This returns an unexecuted query against the ambient context, so it has to be
             // enumerated while that context is still alive.
-            var accountsByEveryone = DBContext.Accounts.Where(ac => ac.SelectionType == AccountSelectionType.Everyone);
-
-            return accountsByEveryone;
+            return DBContext.Accounts.Where(ac => ac.SelectionType == AccountSelectionType.Everyone);
         }
 
         public IEnumerable<Account> RetrieveUserSelectableAccounts(int userPrimaryKeyDC)
         {
             // The user's PrimaryKeyDC filters the links, and only the linked accounts are
             // returned. The query is deferred in the same way as the one above.
-            var usersSelectableAccounts = DBContext.UserSelectableAccounts.Include(p => p.Account).Include(p => p.User).Include(p => p.User.Domain)
+            return DBContext.UserSelectableAccounts.Include(p => p.Account).Include(p => p.User).Include(p => p.User.Domain)
                 .Where(uAcc => uAcc.User.PrimaryKeyDC == userPrimaryKeyDC)
                 .Select(uAcc => uAcc.Account);
-
-            return usersSelectableAccounts;
         }
         #endregion
 

@@ -92,9 +92,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Framework._360ApiHelper
 
             // Only the first returned balance is used; an empty response makes First() throw
             // InvalidOperationException.
-            var printerQuota = this.ParsePrinterQuota(balanceModels.First(), quotaBalanceUnitType);
-
-            return printerQuota;
+            return this.ParsePrinterQuota(balanceModels.First(), quotaBalanceUnitType);
         }
 
         public void SendDebits(int hostID, List<Debit> debits, QuotaBalanceUnitType quotaBalanceUnitType)

@@ -11,9 +11,7 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.RepositoryServices
             var inSqlOperationBatchSizeAsString =
                 parametersRepository.Retrieve(Domain.ParametersModule.ParameterType.IN_SqlOperationBatchSize).ParameterValue;
 
-            var inSqlOperationBatchSize = int.Parse(inSqlOperationBatchSizeAsString);
-
-            return inSqlOperationBatchSize;
+            return int.Parse(inSqlOperationBatchSizeAsString);
         }
     }
 }

@@ -65,8 +65,7 @@ namespace tormeTro.Host.Application.SyncManager
         {
             // OrderBy is stable, so among equal priorities the earliest-added item wins, e.g. two
             // priority 1 tasks come out in insertion order.
-            var item = queue.OrderBy(x => x.Priority).FirstOrDefault();
-            return item;
+            return queue.OrderBy(x => x.Priority).FirstOrDefault();
         }
 
         public bool Contains(ISyncTask item)
