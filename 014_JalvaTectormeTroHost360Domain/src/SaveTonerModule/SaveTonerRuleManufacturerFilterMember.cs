@@ -48,13 +48,13 @@ namespace JalvaTec.tormeTro.Host._360.Domain.SaveTonerModule
         /// </summary>
         public override bool IsEqual(SaveTonerRuleMember saveTonerRuleMember)
         {
-            SaveTonerRuleManufacturerFilterMember saveTonerRul = (saveTonerRuleMember as SaveTonerRuleManufacturerFilterMember);
+            SaveTonerRuleManufacturerFilterMember manufacturerFilterMember = (saveTonerRuleMember as SaveTonerRuleManufacturerFilterMember);
             // Manufacturer and Model are compared ordinally and by case here, unlike the
             // case-insensitive name comparisons on the rules and printers.
-            return base.IsEqual(saveTonerRul)
-                && this.ApplicableToAll == saveTonerRul.ApplicableToAll
-                && string.Equals(this.Manufacturer, saveTonerRul.Manufacturer)
-                && string.Equals(this.Model, (saveTonerRul).Model);
+            return base.IsEqual(manufacturerFilterMember)
+                && this.ApplicableToAll == manufacturerFilterMember.ApplicableToAll
+                && string.Equals(this.Manufacturer, manufacturerFilterMember.Manufacturer)
+                && string.Equals(this.Model, (manufacturerFilterMember).Model);
         }
     }
 }
