@@ -214,20 +214,20 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
         /// </summary>
         private void AddBulkSqlCe(List<User> usersToAdd)
         {
-            var myDataTable = new DataTable();
-            myDataTable.Columns.Add(new DataColumn("UserID", typeof(int)));
-            myDataTable.Columns.Add(new DataColumn("Logon", typeof(string)));
-            myDataTable.Columns.Add(new DataColumn("FullName", typeof(string)));
-            myDataTable.Columns.Add(new DataColumn("Email", typeof(string)));
-            myDataTable.Columns.Add(new DataColumn("Pin", typeof(string)));
-            myDataTable.Columns.Add(new DataColumn("SecurePin", typeof(string)));
-            myDataTable.Columns.Add(new DataColumn("PhysicalIdentifier", typeof(string)));
-            myDataTable.Columns.Add(new DataColumn("AccountID", typeof(int)));
-            myDataTable.Columns.Add(new DataColumn("DomainID", typeof(int)));
+            var usersDataTable = new DataTable();
+            usersDataTable.Columns.Add(new DataColumn("UserID", typeof(int)));
+            usersDataTable.Columns.Add(new DataColumn("Logon", typeof(string)));
+            usersDataTable.Columns.Add(new DataColumn("FullName", typeof(string)));
+            usersDataTable.Columns.Add(new DataColumn("Email", typeof(string)));
+            usersDataTable.Columns.Add(new DataColumn("Pin", typeof(string)));
+            usersDataTable.Columns.Add(new DataColumn("SecurePin", typeof(string)));
+            usersDataTable.Columns.Add(new DataColumn("PhysicalIdentifier", typeof(string)));
+            usersDataTable.Columns.Add(new DataColumn("AccountID", typeof(int)));
+            usersDataTable.Columns.Add(new DataColumn("DomainID", typeof(int)));
 
             foreach (var user in usersToAdd)
             {
-                var newRow = myDataTable.NewRow();
+                var newRow = usersDataTable.NewRow();
 
                 // UserID is copied from the entity, so IDs must already be assigned before adding.
                 newRow["UserID"] = user.UserID;
@@ -241,10 +241,10 @@ namespace JalvaTec.tormeTro.Host._360.LdapSync.Infra.Data.EF
                 // DomainID comes from the loaded Domain navigation, not the DomainID property, so
                 // Domain must be set on every user.
                 newRow["DomainID"] = user.Domain.DomainObjectID;
-                myDataTable.Rows.Add(newRow);
+                usersDataTable.Rows.Add(newRow);
             }
 
-            SqlCeBulkUtilities.AddBulk(DBContext.Database.Connection.ConnectionString, myDataTable, "Users");
+            SqlCeBulkUtilities.AddBulk(DBContext.Database.Connection.ConnectionString, usersDataTable, "Users");
         }
     }
 }
