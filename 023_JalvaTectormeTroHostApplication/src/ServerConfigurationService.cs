@@ -52,43 +52,43 @@ namespace JalvaTec.tormeTro.Host.Application
                     case ServerType.Local:
                         // Convert.ToBoolean throws on any text other than "True" or "False",
                         // ignoring case. A null value gives false.
-                        var useClustering = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalUseHTTPS).ParameterValue);
+                        var useHttps = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalUseHTTPS).ParameterValue);
                         var localAddress = hostUnitOfWork.Parameters.Retrieve(ParameterType.LocalServerAddress).ParameterValue;
-                        return ServerSettings.GetLocalInstance(useClustering, localAddress);
+                        return ServerSettings.GetLocalInstance(useHttps, localAddress);
 
                     case ServerType.Cloud:
-                        string address140Cloud = hostUnitOfWork.Parameters
+                        string serverAddressCloud = hostUnitOfWork.Parameters
                             .Retrieve(ParameterType.CloudOtherAddress).ParameterValue;
                         bool useSSLCloud = Convert.ToBoolean(hostUnitOfWork
                             .Parameters.Retrieve(ParameterType.CloudUseHTTPS).ParameterValue);
                         bool isClouPremiseEnabled = Convert.ToBoolean(hostUnitOfWork
                             .Parameters.Retrieve(ParameterType.CloudIsDatacenterJalvaTec).ParameterValue);
-                        string tokenAuthCloud = hostUnitOfWork.Parameters
+                        string enterpriseKeyCloud = hostUnitOfWork.Parameters
                             .Retrieve(ParameterType.CloudEnterpriseKey).ParameterValue;
                         string nplServeAddresRegionCloud = hostUnitOfWork.Parameters
                            .Retrieve(ParameterType.UriDatacenterJalvaTecNplServer).ParameterValue;
                         
                         DatacenterRegion regionCloud = GetJalvaTecDatacenterRegion(nplServeAddresRegionCloud);
 
-                        return ServerSettings.GetCloudInstance(tokenAuthCloud, useSSLCloud, isClouPremiseEnabled, regionCloud, address140Cloud);
+                        return ServerSettings.GetCloudInstance(enterpriseKeyCloud, useSSLCloud, isClouPremiseEnabled, regionCloud, serverAddressCloud);
 
                     case ServerType.Hybrid:
-                        string address140Hybrid = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridEnterpriseKeyMPS).ParameterValue;
+                        string enterpriseKeyMPS = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridEnterpriseKeyMPS).ParameterValue;
                         bool useNPLHybrid = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseEnterpriseKeyFor360).ParameterValue);
                         // The 360 enterprise key is read only when it is used for 360. Otherwise it is
                         // passed as an empty string, never null.
-                        string address90 = useNPLHybrid ? hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridEnterpriseKey360).ParameterValue : string.Empty;
-                        bool connectedToInternet = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseHTTPSMPS).ParameterValue);
+                        string enterpriseKey360 = useNPLHybrid ? hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridEnterpriseKey360).ParameterValue : string.Empty;
+                        bool useHttpsMPS = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseHTTPSMPS).ParameterValue);
                         bool useSSLNPL = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridUseHTTPS360).ParameterValue);
                         bool isHybridCluodPremiseEnable = Convert.ToBoolean(hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridIsDatacenterJalvaTecMPS).ParameterValue);
-                        string wsAuthTokenNPL = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridOtherAddressMPS).ParameterValue;
-                        string identityAuthTokenNPL = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridOtherAddress360).ParameterValue;
+                        string serverAddressMPS = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridOtherAddressMPS).ParameterValue;
+                        string serverAddress360 = hostUnitOfWork.Parameters.Retrieve(ParameterType.HybridOtherAddress360).ParameterValue;
                         string nplServeAddresHybrid = hostUnitOfWork.Parameters
                            .Retrieve(ParameterType.UriDatacenterJalvaTecNplServer).ParameterValue;
                         DatacenterRegion regionHybrid = GetJalvaTecDatacenterRegion(nplServeAddresHybrid);
 
-                        return ServerSettings.GetHybridInstance(address140Hybrid, address90, useSSLNPL, connectedToInternet,
-                            isHybridCluodPremiseEnable, regionHybrid, wsAuthTokenNPL, identityAuthTokenNPL);
+                        return ServerSettings.GetHybridInstance(enterpriseKeyMPS, enterpriseKey360, useSSLNPL, useHttpsMPS,
+                            isHybridCluodPremiseEnable, regionHybrid, serverAddressMPS, serverAddress360);
 
                     // Reached only when the parsed value is none of Local, Cloud or Hybrid.
                     default:
