@@ -102,8 +102,7 @@ namespace JalvaTec.tormeTro.Host.Application
             using (IHostUnitOfWork hostUnitOfWork = _hostUnitOfWorkFactory.Create())
             {
                 Parameter parameter = hostUnitOfWork.Parameters.Retrieve(ParameterType.ServerType);
-                var serverType = (ServerType)Enum.Parse(typeof(ServerType), parameter.ParameterValue);
-                return serverType;
+                return (ServerType)Enum.Parse(typeof(ServerType), parameter.ParameterValue);
             }
         }
 

@@ -28,8 +28,7 @@ namespace tormeTro.Host.Infra.Framework.Ssl
             File.Delete(keyFile);
             File.Delete(crtFile);
 
-            var p12Certificate = Directory.GetFiles(output, "*.p12", SearchOption.AllDirectories).FirstOrDefault();
-            return p12Certificate;
+            return Directory.GetFiles(output, "*.p12", SearchOption.AllDirectories).FirstOrDefault();
         }
 
         private void ExecuteProcess(string executablePath, string arguments, bool useShellExecute = false, ProcessWindowStyle windowStyle = ProcessWindowStyle.Hidden)
