@@ -56,14 +56,14 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                 // catch below does not wrap it a second time.
                 throw;
             }
-            catch(WebException hex)
+            catch(WebException webException)
             {
                 // With HttpClient a non-success status arrives as a response, not as a
                 // WebException. This branch therefore only runs if something in the call throws
                 // one.
-                if (hex.Response != null)
+                if (webException.Response != null)
                 {
-                    var response = hex.Response as HttpWebResponse;
+                    var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
                         // A 404 is taken to mean the host service is not reachable, not that the
@@ -72,13 +72,13 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     }
                     else
                     {
-                        string responseData = new System.IO.StreamReader(hex.Response.GetResponseStream()).ReadToEnd();
-                        throw new HostApiException("Error in ScanFlowOcrApi Execute: " + hex.Message + " \r\n Response: " + responseData, hex);
+                        string responseData = new System.IO.StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
+                        throw new HostApiException("Error in ScanFlowOcrApi Execute: " + webException.Message + " \r\n Response: " + responseData, webException);
                     }
                 }
                 else
                 {
-                    throw new HostApiException("Error in ScanFlowOcrApi Execute: " + hex.Message, hex);
+                    throw new HostApiException("Error in ScanFlowOcrApi Execute: " + webException.Message, webException);
                 }
             }
             catch (System.Exception ex)
@@ -108,24 +108,24 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
             {
                 throw;
             }
-            catch(WebException hex)
+            catch(WebException webException)
             {
-                if (hex.Response != null)
+                if (webException.Response != null)
                 {
-                    var response = hex.Response as HttpWebResponse;
+                    var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
                         throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
-                        string responseData = new System.IO.StreamReader(hex.Response.GetResponseStream()).ReadToEnd();
-                        throw new HostApiException("Error in ScanFlowOcrApi IsExecuting: " + hex.Message + " \r\n Response: " + responseData, hex);
+                        string responseData = new System.IO.StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
+                        throw new HostApiException("Error in ScanFlowOcrApi IsExecuting: " + webException.Message + " \r\n Response: " + responseData, webException);
                     }
                 }
                 else
                 {
-                    throw new HostApiException("Error in ScanFlowOcrApi IsExecuting: " + hex.Message, hex);
+                    throw new HostApiException("Error in ScanFlowOcrApi IsExecuting: " + webException.Message, webException);
                 }
             }
             catch (System.Exception ex)

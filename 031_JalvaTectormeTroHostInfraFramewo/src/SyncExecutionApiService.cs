@@ -57,11 +57,11 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     throw new HostApiException("Error in HostApi ForceSyncNow: " + responseJson);
                 }
             }
-            catch (WebException hex)
+            catch (WebException webException)
             {
-                if (hex.Response != null)
+                if (webException.Response != null)
                 {
-                    var response = hex.Response as HttpWebResponse;
+                    var response = webException.Response as HttpWebResponse;
                     // A 404 is reported as HostApiNotFound, with no response text attached.
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
@@ -71,15 +71,15 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     {
                         // For other error statuses, the host's response body is added to the
                         // message to help diagnosis.
-                        string responseData = new System.IO.StreamReader(hex.Response.GetResponseStream()).ReadToEnd();
-                        throw new HostApiException("Error in HostApi ForceSyncNow: " + hex.Message + " \r\n Response: " + responseData, hex);
+                        string responseData = new System.IO.StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
+                        throw new HostApiException("Error in HostApi ForceSyncNow: " + webException.Message + " \r\n Response: " + responseData, webException);
                     }
                 }
                 else
                 {
                     // No response at all, for example a refused connection or a timeout, leaves
                     // only the transport message.
-                    throw new HostApiException("Error in HostApi ForceSyncNow: " + hex.Message, hex);
+                    throw new HostApiException("Error in HostApi ForceSyncNow: " + webException.Message, webException);
                 }
             }
             catch (System.Exception ex)
@@ -111,24 +111,24 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                 // wrapped as a HostApiException.
                 return bool.Parse(responseJson);
             }
-            catch (WebException hex)
+            catch (WebException webException)
             {
-                if (hex.Response != null)
+                if (webException.Response != null)
                 {
-                    var response = hex.Response as HttpWebResponse;
+                    var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
                         throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
-                        string responseData = new System.IO.StreamReader(hex.Response.GetResponseStream()).ReadToEnd();
-                        throw new HostApiException("Error in HostApi IsProcessing: " + hex.Message + " \r\n Response: " + responseData, hex);
+                        string responseData = new System.IO.StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
+                        throw new HostApiException("Error in HostApi IsProcessing: " + webException.Message + " \r\n Response: " + responseData, webException);
                     }
                 }
                 else
                 {
-                    throw new HostApiException("Error in HostApi IsProcessing: " + hex.Message, hex);
+                    throw new HostApiException("Error in HostApi IsProcessing: " + webException.Message, webException);
                 }
             }
             catch (System.Exception ex)
@@ -169,24 +169,24 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                     throw new HostApiException("Error in HostApi QueueSync: " + responseJson);
                 }
             }
-            catch (WebException hex)
+            catch (WebException webException)
             {
-                if (hex.Response != null)
+                if (webException.Response != null)
                 {
-                    var response = hex.Response as HttpWebResponse;
+                    var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
                         throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
-                        string responseData = new System.IO.StreamReader(hex.Response.GetResponseStream()).ReadToEnd();
-                        throw new HostApiException("Error in HostApi QueueSync: " + hex.Message + " \r\n Response: " + responseData, hex);
+                        string responseData = new System.IO.StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
+                        throw new HostApiException("Error in HostApi QueueSync: " + webException.Message + " \r\n Response: " + responseData, webException);
                     }
                 }
                 else
                 {
-                    throw new HostApiException("Error in HostApi QueueSync: " + hex.Message, hex);
+                    throw new HostApiException("Error in HostApi QueueSync: " + webException.Message, webException);
                 }
             }
             catch (System.Exception ex)

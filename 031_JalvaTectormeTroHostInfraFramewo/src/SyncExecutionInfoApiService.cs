@@ -48,26 +48,26 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.SyncApiHelper
                 // in the general catch and is wrapped.
                 return JsonHelper.Deserialize<List<SyncExecutionInfo>>(responseJson, null, true);
             }
-            catch (WebException hex)
+            catch (WebException webException)
             {
-                if (hex.Response != null)
+                if (webException.Response != null)
                 {
-                    var response = hex.Response as HttpWebResponse;
+                    var response = webException.Response as HttpWebResponse;
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
                         throw new HostApiException(HostApiExceptionType.HostApiNotFound);
                     }
                     else
                     {
-                        string responseData = new System.IO.StreamReader(hex.Response.GetResponseStream()).ReadToEnd();
+                        string responseData = new System.IO.StreamReader(webException.Response.GetResponseStream()).ReadToEnd();
                         // The response body is read here but not included in the message, unlike
                         // the sibling services.
-                        throw new HostApiException("Error in HostApi GetAllSyncExecutionsInfo: " + hex.Message, hex);
+                        throw new HostApiException("Error in HostApi GetAllSyncExecutionsInfo: " + webException.Message, webException);
                     }
                 }
                 else
                 {
-                    throw new HostApiException("Error in HostApi GetAllSyncExecutionsInfo: " + hex.Message, hex);
+                    throw new HostApiException("Error in HostApi GetAllSyncExecutionsInfo: " + webException.Message, webException);
                 }
             }
             catch (System.Exception ex)
