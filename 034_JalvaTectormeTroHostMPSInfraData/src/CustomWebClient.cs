@@ -82,13 +82,13 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi
         private WebProxy GetProxy()
         {
             // The true argument bypasses the proxy for local addresses.
-            var cliExNetWebProxy = new WebProxy(SendFileSettings.ProxyServer, true);
+            var webProxy = new WebProxy(SendFileSettings.ProxyServer, true);
             if (SendFileSettings.UseCredentials)
             {
-                cliExNetWebProxy.Credentials = new NetworkCredential(SendFileSettings.ProxyUser, SendFileSettings.ProxyPassword, SendFileSettings.ProxyDomain);
+                webProxy.Credentials = new NetworkCredential(SendFileSettings.ProxyUser, SendFileSettings.ProxyPassword, SendFileSettings.ProxyDomain);
             }
 
-            return cliExNetWebProxy;
+            return webProxy;
         }
     }
 }

@@ -53,15 +53,15 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
         public List<Parameter> GetParameters()
         {
             List<Parameter> parameters = new List<Parameter>();
-            List<ConfigurationModel> auxParamList;
+            List<ConfigurationModel> configurations;
 
-            auxParamList = _parametersApi.GetConfigurations();
+            configurations = _parametersApi.GetConfigurations();
             // List.Remove with null, which is what Find returns when nothing matches, simply
             // returns false. A missing identifier therefore needs no separate check.
-            auxParamList.Remove(auxParamList.Find(o => o.PrintHostConfigurationKey.Equals("DALVALIN_AGENT_ORGANIZATION_ID", StringComparison.InvariantCultureIgnoreCase)));
-            auxParamList.Remove(auxParamList.Find(o => o.PrintHostConfigurationKey.Equals("DALVALIN_AGENT_TENANT_ID", StringComparison.InvariantCultureIgnoreCase)));
-            ConfigurationModel sendTime = auxParamList.Find(p => p.PrintHostConfigurationKey.Equals("SEND_DATA_TIME_VALUE", StringComparison.InvariantCultureIgnoreCase));
-            ConfigurationModel sendOption = auxParamList.Find(p => p.PrintHostConfigurationKey.Equals("USE_FIXED_TIME", StringComparison.InvariantCultureIgnoreCase));
+            configurations.Remove(configurations.Find(o => o.PrintHostConfigurationKey.Equals("DALVALIN_AGENT_ORGANIZATION_ID", StringComparison.InvariantCultureIgnoreCase)));
+            configurations.Remove(configurations.Find(o => o.PrintHostConfigurationKey.Equals("DALVALIN_AGENT_TENANT_ID", StringComparison.InvariantCultureIgnoreCase)));
+            ConfigurationModel sendTime = configurations.Find(p => p.PrintHostConfigurationKey.Equals("SEND_DATA_TIME_VALUE", StringComparison.InvariantCultureIgnoreCase));
+            ConfigurationModel sendOption = configurations.Find(p => p.PrintHostConfigurationKey.Equals("USE_FIXED_TIME", StringComparison.InvariantCultureIgnoreCase));
 
             if (sendTime == null)
             {
@@ -88,10 +88,10 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
             // These two are removed so the loop below does not map them one by one. USE_FIXED_TIME
             // would otherwise be added again as SendTimeType, and SEND_DATA_TIME_VALUE has no case
             // in the mapper.
-            auxParamList.Remove(sendTime);
-            auxParamList.Remove(sendOption);
+            configurations.Remove(sendTime);
+            configurations.Remove(sendOption);
 
-            foreach (ConfigurationModel param in auxParamList)
+            foreach (ConfigurationModel param in configurations)
             {
                 try
                 {
