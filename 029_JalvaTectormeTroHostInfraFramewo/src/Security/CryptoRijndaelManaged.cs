@@ -131,10 +131,10 @@ namespace JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security
             if (item == "")
                 return item;
 
-            var texto = Convert.FromBase64String(item);
-            var texto2 = Encoding.GetEncoding(28591).GetString(texto);
+            var encryptedBytes = Convert.FromBase64String(item);
+            var encryptedText = Encoding.GetEncoding(28591).GetString(encryptedBytes);
 
-            return CryptoRijndaelManaged.GetCryptoRijndaelManaged(Encoding.GetEncoding(28591).GetBytes(texto2));
+            return CryptoRijndaelManaged.GetCryptoRijndaelManaged(Encoding.GetEncoding(28591).GetBytes(encryptedText));
         }
     }
 }
