@@ -39,9 +39,9 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
 
             using (var hostUnitOfWork = IoC.GetInstance().Get<IHostUnitOfWorkFactory>().Create())
             {
-                var hasChanged = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
-                hasChanged.ParameterValue = Convert.ToString(false);
-                hostUnitOfWork.Parameters.Save(hasChanged);
+                var cacheSyncRunningParameter = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
+                cacheSyncRunningParameter.ParameterValue = Convert.ToString(false);
+                hostUnitOfWork.Parameters.Save(cacheSyncRunningParameter);
                 hostUnitOfWork.Commit();
             }
 
