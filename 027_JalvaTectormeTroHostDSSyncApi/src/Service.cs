@@ -100,7 +100,7 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi
         /// <summary>
         /// Registers the host at MPS (a key when it has none, then its info), migrates its settings
         /// when MPS asks for it, takes its monitoring mode and, in cloud mode, its settings, then
-        /// sends the monitored printers, then lets 075 stop or start the host's services. A local server has no MPS. The next run is
+        /// sends the monitored printers, then lets HostServicesManager stop or start the host's services. A local server has no MPS. The next run is
         /// DownloadMonitorationConfigurationFromMPSInterval minutes later (60 until MPS sets it).
         /// </summary>
         private void MpsSync(object context)

@@ -9,7 +9,7 @@ using JalvaTec.tormeTro.LiveUpdate.Client.Business;
 namespace JalvaTec.tormeTro.LiveUpdate.Client.Service
 {
     /// <summary>
-    /// The LiveUpdate host service: publishes 083's <see cref="Updater"/> by remoting at
+    /// The LiveUpdate host service: publishes the <see cref="Updater"/> by remoting at
     /// tcp://localhost:56665/LiveUpdateRemoting, where the administration's automatic updates screen
     /// reaches it. The LiveUpdate server it calls is the client endpoint of this program's config.
     /// </summary>
