@@ -71,7 +71,7 @@ namespace JalvaTec.tormeTro.Host.Application
         {
             // Falls back to an empty string when the WorkFolder value is absent, so callers get an
             // empty path rather than null.
-            return Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", "").ToString();
+            return Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec", "WorkFolder", "");
         }
 
         public HostServerSettings GetHostServerSettings()

@@ -16,7 +16,7 @@ namespace tormeTro.Host.Application.Recovery
         /// Falls back to an empty string when the Version value is absent, so an export still
         /// succeeds on a machine with no recorded version.
         /// </summary>
-        public string ProductVersion => Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Version", "").ToString();
+        public string ProductVersion => Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "Version", "");
 
         public List<RegisterSettingsRecovery> Export()
         {
@@ -46,7 +46,7 @@ namespace tormeTro.Host.Application.Recovery
                 var registeRecovery = new RegisterSettingsRecovery();
 
                 registeRecovery.Key = registeColected;
-                registeRecovery.Value = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", registeColected, "").ToString();
+                registeRecovery.Value = Registry.Read(RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", registeColected, "");
 
                 // Values that are absent or whitespace are skipped, so the backup never holds an
                 // empty entry and import never overwrites a value with blank text.
