@@ -53,9 +53,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi
             // ServicePointManager's callback is process-wide. Assigning it here affects every
             // HTTPS request in the process, not only this client's.
             ServicePointManager.ServerCertificateValidationCallback = ValidateCertificate;
-            string response = this.DownloadString(route);
-
-            return response;
+            return this.DownloadString(route);
         }
 
         /// <summary>
@@ -66,9 +64,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi
             this.Headers[HttpRequestHeader.ContentType] = "application/json";
             this.Headers[HttpRequestHeader.Accept] = "application/json";
             ServicePointManager.ServerCertificateValidationCallback = ValidateCertificate;
-            string response = this.UploadString(route, "POST", data);
-
-            return response;
+            return this.UploadString(route, "POST", data);
         }
 
         /// <summary>

@@ -77,7 +77,7 @@ namespace tormeTro.Host.Infra.Settings
             // Convert.ToInt32 returns 0 for a null string and throws FormatException on
             // non-numeric text, so a missing provider type becomes enum value 0.
             var response = _hostSettingsApi.GetHostSettings();
-            HostInstallSettings settings = new HostInstallSettings()
+            return new HostInstallSettings()
             {
                 HostStrongName = response.HostStrongName,
                 Workfolder = response.Workfolder,
@@ -90,8 +90,6 @@ namespace tormeTro.Host.Infra.Settings
                 LdapSyncCacheDatabaseProviderType = (DatabaseProviderType)Convert.ToInt32(response.LdapSyncCacheDatabaseProviderType),
                 LdapSyncCacheConnectionString = response.LdapSyncCacheConnectionString
             };
-
-            return settings;
         }
 
         #endregion

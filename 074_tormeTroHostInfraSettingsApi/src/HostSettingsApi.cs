@@ -25,9 +25,7 @@ namespace tormeTro.Host.Infra.Settings.Api
             {
                 var route = $"http://{this._hostAddress}:56562/JalvaTec/tormeTro/Host/Settings/HostInstallSettings";
 
-                var hostSettings = JsonHelper.Deserialize<HostInstallSettingsModel>(this._webClient.ExecuteGETOperation(route), null, false);
-
-                return hostSettings;
+                return JsonHelper.Deserialize<HostInstallSettingsModel>(this._webClient.ExecuteGETOperation(route), null, false);
             }
             catch (Exception exception)
             {
