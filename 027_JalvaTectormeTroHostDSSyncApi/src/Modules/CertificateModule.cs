@@ -13,11 +13,9 @@ namespace JalvaTec.tormeTro.Host.DS.SyncApi.Modules
             {
                 var certificateBytes = NancyUtils.GetRawPostContent(Request);
 
-                var result = IoC.GetInstance()
+                return IoC.GetInstance()
                     .Get<ICertificateService>()
                     .InstallCertificate(certificateBytes);
-
-                return result;
             });
         }
     }
