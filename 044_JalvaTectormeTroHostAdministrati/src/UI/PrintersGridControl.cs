@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
             // _dsPrinters and dsPrinters refer to the same DataSet, the one bound to the grid.
             _dsPrinters = dsPrinters;
-            gdPrinters.DataSource = (object) _dsPrinters;
+            gdPrinters.DataSource = _dsPrinters;
 
             // Loads the grid before the localized captions and menu texts are applied.
             RefreshDataSet(true);
@@ -138,7 +138,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     printersIDs.AddRange(FindSelectedPrinterID(selectRow));
                 else
                     printersIDs.Add(
-                        Convert.ToInt32(((object) selectRow.Cells["clId"].Value).ToString()));
+                        Convert.ToInt32(selectRow.Cells["clId"].Value.ToString()));
             }
 
             Cursor.Current = Cursors.WaitCursor;
@@ -657,7 +657,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     if (childRow.IsGroupByRow)
                         printersIDs.AddRange(FindSelectedPrinterID(childRow));
                     else if (childRow.Cells.Exists("clId"))
-                        printersIDs.Add(Convert.ToInt32(((object)childRow.Cells["clId"].Value).ToString()));
+                        printersIDs.Add(Convert.ToInt32(childRow.Cells["clId"].Value.ToString()));
             return printersIDs;
         }
 
