@@ -678,8 +678,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                 _snmpEntries = SnmpEntry.GetAllSnmpCommunities();
 
                 // Muda o texto do botão após a inicialização (invocado por única vez)
-                var temp = ToolbarsManager.Tools["ExecuteSearchButton"].SharedProps;
-                temp.Caption = ResourceHelper.GetString("Running");
+                ToolbarsManager.Tools["ExecuteSearchButton"].SharedProps.Caption = ResourceHelper.GetString("Running");
 
                 // ExecuteSearch restores the caption itself when the discovery ends on its own.
                 _threadSearch = new Thread(ExecuteSearch);
@@ -706,8 +705,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
 
                     _isRunning = false;
                     // Muda o texto do botão após a inicialização (invocado por única vez)
-                    var temp = ToolbarsManager.Tools["ExecuteSearchButton"].SharedProps;
-                    temp.Caption = ResourceHelper.GetString("ExecuteNow");
+                    ToolbarsManager.Tools["ExecuteSearchButton"].SharedProps.Caption = ResourceHelper.GetString("ExecuteNow");
                 }
             }
         }
@@ -743,8 +741,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
             if (this.InvokeRequired)
                 this.BeginInvoke((MethodInvoker)delegate()
                 {
-                    var temp = ToolbarsManager.Tools["ExecuteSearchButton"].SharedProps;
-                    temp.Caption = ResourceHelper.GetString("ExecuteNow");
+                    ToolbarsManager.Tools["ExecuteSearchButton"].SharedProps.Caption = ResourceHelper.GetString("ExecuteNow");
                 });
         }
 

@@ -124,7 +124,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         private void InitializeComponent()
         {
             int y = 15;
-            Label NewLabel(string text) { var l = new Label { AutoSize = true, Location = new Point(15, y + 3), Text = text }; return l; }
+            Label NewLabel(string text) { return new Label { AutoSize = true, Location = new Point(15, y + 3), Text = text }; }
             TextBox NewTextBox() { var t = new TextBox { Location = new Point(150, y), Size = new Size(250, 20) }; y += 28; return t; }
 
             lblServerAddress = NewLabel("Server:"); txtServerAddress = NewTextBox();
