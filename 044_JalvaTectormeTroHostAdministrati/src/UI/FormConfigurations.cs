@@ -235,10 +235,10 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
         /// </summary>
         private bool IsDateTimeValid(string strDate)
         {
-            var male = strDate.Split(':')[0];
-            var female = strDate.Split(':')[1];
+            var hours = strDate.Split(':')[0];
+            var minutes = strDate.Split(':')[1];
 
-            if (Convert.ToInt32(male) > 23 || Convert.ToInt32(female) > 59)
+            if (Convert.ToInt32(hours) > 23 || Convert.ToInt32(minutes) > 59)
                 return false;
             return true;
         }

@@ -112,9 +112,9 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                     _user.UserSearchBaseDN = txtBaseDn.Text;
                     _user.UserSearchLoginFilter = txtLoginFilter.Text;
 
-                    DomainManager dibp = new DomainManager();
+                    DomainManager domainManager = new DomainManager();
 
-                    List<Domain> listDomain = dibp.GetDomains();
+                    List<Domain> listDomain = domainManager.GetDomains();
 
                     // A name counts as a duplicate when it matches another domain with a different
                     // DomainID, ignoring case. For example, "Corp" clashes with a stored "CORP"
@@ -124,7 +124,7 @@ namespace JalvaTec.tormeTro.Host.Administration.UI
                         throw new Exception(String.Format(ResourceHelper.GetString("DomainAlreadyRegistered"), _domain.Name));
                     }
 
-                    dibp.ChangeDomain(_domain, _user);
+                    domainManager.ChangeDomain(_domain, _user);
                     btnApply.Enabled = false;
                     #endregion
                 }
