@@ -323,10 +323,10 @@ namespace JalvaTec.tormeTro.Host.Administration.ContractManager
                     var mStream = new MemoryStream(Encoding.GetEncoding(28591).GetBytes(data));
 
                     // Criar o anexo
-                    var atc = new DimeAttachment("text/plain", TypeFormat.MediaType, mStream);
+                    var attachment = new DimeAttachment("text/plain", TypeFormat.MediaType, mStream);
                     // The attachment must be added to the request context before the web method is
                     // called, or the call goes out without it.
-                    fileTransf.RequestSoapContext.Attachments.Add(atc);
+                    fileTransf.RequestSoapContext.Attachments.Add(attachment);
 
                     // Chamar o método
                     fileTransf.IsItWorkingAttach();
@@ -334,9 +334,9 @@ namespace JalvaTec.tormeTro.Host.Administration.ContractManager
                     // Receber o anexo(s)
                     if (fileTransf.ResponseSoapContext.Attachments.Count >= 1)
                     {
-                        using (Stream TI_stream = fileTransf.ResponseSoapContext.Attachments[0].Stream)
+                        using (Stream responseStream = fileTransf.ResponseSoapContext.Attachments[0].Stream)
                         {
-                            Console.WriteLine(TI_stream.ToString());
+                            Console.WriteLine(responseStream.ToString());
                         }
                     }
                 }
@@ -563,11 +563,11 @@ namespace JalvaTec.tormeTro.Host.Administration.ContractManager
             {
                 // Devices are joined to contract printers by serial number only. The first
                 // contract printer with the same serial supplies the server.
-                Printer printerAux = listPrintersFromManager.Find(p => p.SerialNumber == printer.SerialNumber);
-                if (printerAux != null)
+                Printer contractPrinter = listPrintersFromManager.Find(p => p.SerialNumber == printer.SerialNumber);
+                if (contractPrinter != null)
                 {
-                    printer.ServerID = printerAux.ServerID;
-                    printer.ServerName = printerAux.ServerName;
+                    printer.ServerID = contractPrinter.ServerID;
+                    printer.ServerName = contractPrinter.ServerName;
                 }
                 printers.Add(printer);
             }
