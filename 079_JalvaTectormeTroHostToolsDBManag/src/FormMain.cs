@@ -358,18 +358,18 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
             string Config = JalvaTec.tormeTro.Host.Cache.Business.Settings.AccountsCacheConnectString;
             if (!String.IsNullOrEmpty(Config) && Config.Contains("Password"))
             {
-                int IO;
-                var nIo = 0;
+                int valueStart;
+                var valueEnd = 0;
 
                 // Offsets are the key lengths: "password=" 9, "data source=" 12, "user id=" and
                 // "catalog=" 8. Keys are found case-insensitively, while the Password gate above
                 // is case-sensitive. The password runs to the last ';'; each other value runs to
                 // the next ';' after its key. Example: "Data Source=SRV;Initial Catalog=Db;User
                 // Id=sa;Password=pw;" gives SRV, Db, sa and pw.
-                IO = Config.ToLower().IndexOf("password=") + 9; nIo = Config.LastIndexOf(";"); txtPass2.Text = Config.Substring(IO, nIo - IO);
-                IO = Config.ToLower().IndexOf("data source=") + 12; nIo = Config.IndexOf(";", IO); txtServer2.Text = Config.Substring(IO, nIo - IO);
-                IO = Config.ToLower().IndexOf("user id=") + 8; nIo = Config.IndexOf(";", IO); txtUser2.Text = Config.Substring(IO, nIo - IO);
-                IO = Config.ToLower().IndexOf("catalog=") + 8; nIo = Config.IndexOf(";", IO); txtDBName2.Text = Config.Substring(IO, nIo - IO);
+                valueStart = Config.ToLower().IndexOf("password=") + 9; valueEnd = Config.LastIndexOf(";"); txtPass2.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                valueStart = Config.ToLower().IndexOf("data source=") + 12; valueEnd = Config.IndexOf(";", valueStart); txtServer2.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                valueStart = Config.ToLower().IndexOf("user id=") + 8; valueEnd = Config.IndexOf(";", valueStart); txtUser2.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                valueStart = Config.ToLower().IndexOf("catalog=") + 8; valueEnd = Config.IndexOf(";", valueStart); txtDBName2.Text = Config.Substring(valueStart, valueEnd - valueStart);
 
             }
 
@@ -393,13 +393,13 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     String Config = Settings.PrintersMonitorConnectString;
                     if (!String.IsNullOrEmpty(Config) && Config.Contains("Password"))
                     {
-                        int IO;
-                        var nIo = 0;
+                        int valueStart;
+                        var valueEnd = 0;
 
-                        IO = Config.ToLower().IndexOf("password=") + 9; nIo = Config.LastIndexOf(";"); txtPass.Text = Config.Substring(IO, nIo - IO);
-                        IO = Config.ToLower().IndexOf("data source=") + 12; nIo = Config.IndexOf(";", IO); txtServer.Text = Config.Substring(IO, nIo - IO);
-                        IO = Config.ToLower().IndexOf("user id=") + 8; nIo = Config.IndexOf(";", IO); txtUser.Text = Config.Substring(IO, nIo - IO);
-                        IO = Config.ToLower().IndexOf("catalog=") + 8; nIo = Config.IndexOf(";", IO); txtDBName.Text = Config.Substring(IO, nIo - IO);
+                        valueStart = Config.ToLower().IndexOf("password=") + 9; valueEnd = Config.LastIndexOf(";"); txtPass.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                        valueStart = Config.ToLower().IndexOf("data source=") + 12; valueEnd = Config.IndexOf(";", valueStart); txtServer.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                        valueStart = Config.ToLower().IndexOf("user id=") + 8; valueEnd = Config.IndexOf(";", valueStart); txtUser.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                        valueStart = Config.ToLower().IndexOf("catalog=") + 8; valueEnd = Config.IndexOf(";", valueStart); txtDBName.Text = Config.Substring(valueStart, valueEnd - valueStart);
                     }
                 }
                 else
@@ -420,13 +420,13 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                     String Config = JalvaTec.tormeTro.Host.Cache.Business.Settings.AccountsCacheConnectString;
                     if (!String.IsNullOrEmpty(Config) && Config.Contains("Password"))
                     {
-                        int IO;
-                        var nIo = 0;
+                        int valueStart;
+                        var valueEnd = 0;
 
-                        IO = Config.ToLower().IndexOf("password=") + 9; nIo = Config.LastIndexOf(";"); txtPass2.Text = Config.Substring(IO, nIo - IO);
-                        IO = Config.ToLower().IndexOf("data source=") + 12; nIo = Config.IndexOf(";", IO); txtServer2.Text = Config.Substring(IO, nIo - IO);
-                        IO = Config.ToLower().IndexOf("user id=") + 8; nIo = Config.IndexOf(";", IO); txtUser2.Text = Config.Substring(IO, nIo - IO);
-                        IO = Config.ToLower().IndexOf("catalog=") + 8; nIo = Config.IndexOf(";", IO); txtDBName2.Text = Config.Substring(IO, nIo - IO);
+                        valueStart = Config.ToLower().IndexOf("password=") + 9; valueEnd = Config.LastIndexOf(";"); txtPass2.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                        valueStart = Config.ToLower().IndexOf("data source=") + 12; valueEnd = Config.IndexOf(";", valueStart); txtServer2.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                        valueStart = Config.ToLower().IndexOf("user id=") + 8; valueEnd = Config.IndexOf(";", valueStart); txtUser2.Text = Config.Substring(valueStart, valueEnd - valueStart);
+                        valueStart = Config.ToLower().IndexOf("catalog=") + 8; valueEnd = Config.IndexOf(";", valueStart); txtDBName2.Text = Config.Substring(valueStart, valueEnd - valueStart);
                     }
                 }
                 else
