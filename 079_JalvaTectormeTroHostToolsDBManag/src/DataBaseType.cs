@@ -1,7 +1,7 @@
 namespace JalvaTec.tormeTro.Host.Tools.DBManager
 {
     /// <summary>
-    /// The database a password dialog is about; the Host 360 tab passes its value as the number 1.
+    /// The database a password dialog is about.
     /// </summary>
     public enum DataBaseType
     {

@@ -1050,7 +1050,7 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager
                 {
                     #region Update password - Modify the database to the password - The current user must inform the original password
 
-                    var frmLogin = new FormLogin(cePassword, 1);
+                    var frmLogin = new FormLogin(cePassword, (int)DataBaseType.Host360);
 
                     if (frmLogin.ShowDialog() == DialogResult.OK)
                         connectionString = $"Data Source={drivePath};Password={Cryptography.Decrypt(cePassword)}";
