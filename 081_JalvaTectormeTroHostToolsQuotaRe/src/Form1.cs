@@ -166,16 +166,16 @@ namespace JalvaTec.tormeTro.Host.Tools.QuotaRefresh
         /// Used for both corporate and private balances. An unknown quota type returns an empty
         /// string, so that balance line ends right after its label.
         /// </summary>
-        private string GetBalanceValueByType(int quotasType, SyncBalancesValues updatedCorporativeBalance)
+        private string GetBalanceValueByType(int quotasType, SyncBalancesValues updatedBalance)
         {
             switch (quotasType)
             {
                 case TOTAL_PAGES_QUOTA_TYPE:
-                    return updatedCorporativeBalance.PagesMono + " páginas.";
+                    return updatedBalance.PagesMono + " páginas.";
                 case COLOR_QUOTA_TYPE:
-                    return updatedCorporativeBalance.PagesMono + " páginas monocromáticas e " + updatedCorporativeBalance.PagesColor + " páginas coloridas.";
+                    return updatedBalance.PagesMono + " páginas monocromáticas e " + updatedBalance.PagesColor + " páginas coloridas.";
                 case CURRENCY_QUOTA_TYPE:
-                    return $"{updatedCorporativeBalance.Value}.";
+                    return $"{updatedBalance.Value}.";
                 default:
                     return string.Empty;
             }
