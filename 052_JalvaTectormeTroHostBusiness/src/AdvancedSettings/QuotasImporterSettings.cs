@@ -26,8 +26,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB router = new ParametersDB();
-                string resultRead = router.Retrieve("QuotasLastExecution");
+                ParametersDB parametersDB = new ParametersDB();
+                string resultRead = parametersDB.Retrieve("QuotasLastExecution");
                 if (resultRead == null)
                 {
                     return DateTime.MinValue;
@@ -39,16 +39,16 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasLastExecution") == null)
+                if (parametersDB.Retrieve("QuotasLastExecution") == null)
                 {
                     // Stored without seconds, so a value read back always has zero seconds.
-                    router.Insert("QuotasLastExecution", value.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture));
+                    parametersDB.Insert("QuotasLastExecution", value.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("QuotasLastExecution", value.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture));
+                    parametersDB.Update("QuotasLastExecution", value.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -62,9 +62,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = router.Retrieve("QuotasImporterType");
+                string resultRead = parametersDB.Retrieve("QuotasImporterType");
 
                 if (resultRead == null)
                 {
@@ -81,15 +81,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasImporterType") == null)
+                if (parametersDB.Retrieve("QuotasImporterType") == null)
                 {
-                    router.Insert("QuotasImporterType", value.ToString());
+                    parametersDB.Insert("QuotasImporterType", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotasImporterType", value.ToString());
+                    parametersDB.Update("QuotasImporterType", value.ToString());
                 }
             }
         }
@@ -102,9 +102,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotasImporterHour");
+                string resultRead = parametersDB.Retrieve("QuotasImporterHour");
 
                 if (resultRead == null)
                 {
@@ -117,15 +117,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasImporterHour") == null)
+                if (parametersDB.Retrieve("QuotasImporterHour") == null)
                 {
-                    router.Insert("QuotasImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
+                    parametersDB.Insert("QuotasImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("QuotasImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
+                    parametersDB.Update("QuotasImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
                 }
 
             }
@@ -140,9 +140,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotasImporterDay");
+                string resultRead = parametersDB.Retrieve("QuotasImporterDay");
 
                 int result = 0;
 
@@ -157,15 +157,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasImporterDay") == null)
+                if (parametersDB.Retrieve("QuotasImporterDay") == null)
                 {
-                    router.Insert("QuotasImporterDay", value.ToString());
+                    parametersDB.Insert("QuotasImporterDay", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotasImporterDay", value.ToString());
+                    parametersDB.Update("QuotasImporterDay", value.ToString());
                 }
             }
         }
@@ -179,26 +179,26 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
                 // The stored text is returned as is, and is null when the value was never set.
-                string result = reader.Retrieve("QuotasImporterWeekday");
+                string result = parametersDB.Retrieve("QuotasImporterWeekday");
 
                 return result;
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasImporterWeekday") == null)
+                if (parametersDB.Retrieve("QuotasImporterWeekday") == null)
                 {
                     // value must not be null, because value.ToString() throws before anything is
                     // written.
-                    router.Insert("QuotasImporterWeekday", value.ToString());
+                    parametersDB.Insert("QuotasImporterWeekday", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotasImporterWeekday", value.ToString());
+                    parametersDB.Update("QuotasImporterWeekday", value.ToString());
                 }
             }
         }
@@ -212,23 +212,23 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string result = reader.Retrieve("QuotasFileCharacteristics");
+                string result = parametersDB.Retrieve("QuotasFileCharacteristics");
 
                 return result;
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasFileCharacteristics") == null)
+                if (parametersDB.Retrieve("QuotasFileCharacteristics") == null)
                 {
-                    router.Insert("QuotasFileCharacteristics", value);
+                    parametersDB.Insert("QuotasFileCharacteristics", value);
                 }
                 else
                 {
-                    router.Update("QuotasFileCharacteristics", value);
+                    parametersDB.Update("QuotasFileCharacteristics", value);
                 }
             }
         }
@@ -241,9 +241,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotasImportType");
+                string resultRead = parametersDB.Retrieve("QuotasImportType");
 
                 int result = 0;
 
@@ -256,15 +256,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasImportType") == null)
+                if (parametersDB.Retrieve("QuotasImportType") == null)
                 {
-                    router.Insert("QuotasImportType", value.ToString());
+                    parametersDB.Insert("QuotasImportType", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotasImportType", value.ToString());
+                    parametersDB.Update("QuotasImportType", value.ToString());
                 }
             }
         }
@@ -277,10 +277,10 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
                 // This key has no "Quotas" prefix. The string must match the stored rows exactly.
-                string resultRead = reader.Retrieve("QuotaType");
+                string resultRead = parametersDB.Retrieve("QuotaType");
 
                 int result = 0;
 
@@ -293,15 +293,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotaType") == null)
+                if (parametersDB.Retrieve("QuotaType") == null)
                 {
-                    router.Insert("QuotaType", value.ToString());
+                    parametersDB.Insert("QuotaType", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotaType", value.ToString());
+                    parametersDB.Update("QuotaType", value.ToString());
                 }
             }
         }
@@ -314,9 +314,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotasCreditsRecurrenceInterval");
+                string resultRead = parametersDB.Retrieve("QuotasCreditsRecurrenceInterval");
 
                 int result = 0;
 
@@ -329,15 +329,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotasCreditsRecurrenceInterval") == null)
+                if (parametersDB.Retrieve("QuotasCreditsRecurrenceInterval") == null)
                 {
-                    router.Insert("QuotasCreditsRecurrenceInterval", value.ToString());
+                    parametersDB.Insert("QuotasCreditsRecurrenceInterval", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotasCreditsRecurrenceInterval", value.ToString());
+                    parametersDB.Update("QuotasCreditsRecurrenceInterval", value.ToString());
                 }
             }
         }
@@ -350,9 +350,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotaCreditsRecurrenceUnit");
+                string resultRead = parametersDB.Retrieve("QuotaCreditsRecurrenceUnit");
 
                 int result = 0;
 
@@ -365,15 +365,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotaCreditsRecurrenceUnit") == null)
+                if (parametersDB.Retrieve("QuotaCreditsRecurrenceUnit") == null)
                 {
-                    router.Insert("QuotaCreditsRecurrenceUnit", value.ToString());
+                    parametersDB.Insert("QuotaCreditsRecurrenceUnit", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotaCreditsRecurrenceUnit", value.ToString());
+                    parametersDB.Update("QuotaCreditsRecurrenceUnit", value.ToString());
                 }
             }
         }
@@ -387,9 +387,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotaRecurrenceDay");
+                string resultRead = parametersDB.Retrieve("QuotaRecurrenceDay");
 
                 int result = 0;
 
@@ -402,15 +402,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotaRecurrenceDay") == null)
+                if (parametersDB.Retrieve("QuotaRecurrenceDay") == null)
                 {
-                    router.Insert("QuotaRecurrenceDay", value.ToString());
+                    parametersDB.Insert("QuotaRecurrenceDay", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotaRecurrenceDay", value.ToString());
+                    parametersDB.Update("QuotaRecurrenceDay", value.ToString());
                 }
             }
         }
@@ -424,9 +424,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotaRecurrenceTimes");
+                string resultRead = parametersDB.Retrieve("QuotaRecurrenceTimes");
 
                 int result = 0;
 
@@ -439,15 +439,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotaRecurrenceTimes") == null)
+                if (parametersDB.Retrieve("QuotaRecurrenceTimes") == null)
                 {
-                    router.Insert("QuotaRecurrenceTimes", value.ToString());
+                    parametersDB.Insert("QuotaRecurrenceTimes", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotaRecurrenceTimes", value.ToString());
+                    parametersDB.Update("QuotaRecurrenceTimes", value.ToString());
                 }
             }
         }
@@ -460,9 +460,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("QuotaEnableRecurrence");
+                string resultRead = parametersDB.Retrieve("QuotaEnableRecurrence");
 
                 bool result = false;
 
@@ -476,15 +476,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("QuotaEnableRecurrence") == null)
+                if (parametersDB.Retrieve("QuotaEnableRecurrence") == null)
                 {
-                    router.Insert("QuotaEnableRecurrence", value.ToString());
+                    parametersDB.Insert("QuotaEnableRecurrence", value.ToString());
                 }
                 else
                 {
-                    router.Update("QuotaEnableRecurrence", value.ToString());
+                    parametersDB.Update("QuotaEnableRecurrence", value.ToString());
                 }
             }
         }

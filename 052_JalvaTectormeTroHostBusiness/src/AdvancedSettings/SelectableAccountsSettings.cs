@@ -35,11 +35,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
                 // Only a missing key (null) is mapped to DateTime.MinValue. Any other text that
                 // cannot be parsed throws from Convert.ToDateTime.
-                string resultRead = router.Retrieve("SelectableAccountsImporterLastExecution");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsImporterLastExecution");
 
                 if (resultRead == null)
                 {
@@ -54,18 +54,18 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             // absent, otherwise Update. Each write therefore costs one extra read first.
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsImporterLastExecution") == null)
+                if (parametersDB.Retrieve("SelectableAccountsImporterLastExecution") == null)
                 {
                     // The value is written in invariant culture so that the invariant parse in the
                     // getter reads it back. Seconds are kept and fractions of a second are
                     // dropped, so a time of 14:05:09.7 is stored as 14:05:09.
-                    router.Insert("SelectableAccountsImporterLastExecution", value.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
+                    parametersDB.Insert("SelectableAccountsImporterLastExecution", value.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("SelectableAccountsImporterLastExecution", value.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
+                    parametersDB.Update("SelectableAccountsImporterLastExecution", value.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -79,9 +79,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = router.Retrieve("SelectableAccountsImporterType");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsImporterType");
 
                 if (resultRead == null)
                 {
@@ -99,15 +99,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsImporterType") == null)
+                if (parametersDB.Retrieve("SelectableAccountsImporterType") == null)
                 {
-                    router.Insert("SelectableAccountsImporterType", value.ToString());
+                    parametersDB.Insert("SelectableAccountsImporterType", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountsImporterType", value.ToString());
+                    parametersDB.Update("SelectableAccountsImporterType", value.ToString());
                 }
             }
         }
@@ -121,12 +121,12 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
                 int result;
 
                 // TryParse also fails on null, so a missing key and non-numeric text both give 0.
-                if (int.TryParse(router.Retrieve("SelectableAccountsImporterDay"), out result))
+                if (int.TryParse(parametersDB.Retrieve("SelectableAccountsImporterDay"), out result))
                 {
                     return result;
                 }
@@ -137,15 +137,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsImporterDay") == null)
+                if (parametersDB.Retrieve("SelectableAccountsImporterDay") == null)
                 {
-                    router.Insert("SelectableAccountsImporterDay", value.ToString(CultureInfo.InvariantCulture));
+                    parametersDB.Insert("SelectableAccountsImporterDay", value.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("SelectableAccountsImporterDay", value.ToString(CultureInfo.InvariantCulture));
+                    parametersDB.Update("SelectableAccountsImporterDay", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -158,9 +158,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = router.Retrieve("SelectableAccountsImporterHour");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsImporterHour");
 
                 if (resultRead == null)
                 {
@@ -173,18 +173,18 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsImporterHour") == null)
+                if (parametersDB.Retrieve("SelectableAccountsImporterHour") == null)
                 {
                     // Only hour and minute are stored. Parsing "HH:mm" back gives that time on the
                     // current date, so the date part of a read value is never the date that was
                     // saved.
-                    router.Insert("SelectableAccountsImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
+                    parametersDB.Insert("SelectableAccountsImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("SelectableAccountsImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
+                    parametersDB.Update("SelectableAccountsImporterHour", value.ToString("HH:mm", CultureInfo.InvariantCulture));
                 }
 
             }
@@ -199,9 +199,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountsFirstLineIsName");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsFirstLineIsName");
 
                 bool result = false;
 
@@ -214,15 +214,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsFirstLineIsName") == null)
+                if (parametersDB.Retrieve("SelectableAccountsFirstLineIsName") == null)
                 {
-                    router.Insert("SelectableAccountsFirstLineIsName", value.ToString());
+                    parametersDB.Insert("SelectableAccountsFirstLineIsName", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountsFirstLineIsName", value.ToString());
+                    parametersDB.Update("SelectableAccountsFirstLineIsName", value.ToString());
                 }
             }
         }
@@ -236,9 +236,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountsDomainColumn");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsDomainColumn");
 
                 int result = 0;
 
@@ -253,15 +253,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsDomainColumn") == null)
+                if (parametersDB.Retrieve("SelectableAccountsDomainColumn") == null)
                 {
-                    router.Insert("SelectableAccountsDomainColumn", value.ToString());
+                    parametersDB.Insert("SelectableAccountsDomainColumn", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountsDomainColumn", value.ToString());
+                    parametersDB.Update("SelectableAccountsDomainColumn", value.ToString());
                 }
             }
         }
@@ -275,9 +275,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountsLogonColumn");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsLogonColumn");
 
                 int result = 0;
 
@@ -290,15 +290,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsLogonColumn") == null)
+                if (parametersDB.Retrieve("SelectableAccountsLogonColumn") == null)
                 {
-                    router.Insert("SelectableAccountsLogonColumn", value.ToString(CultureInfo.InvariantCulture));
+                    parametersDB.Insert("SelectableAccountsLogonColumn", value.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("SelectableAccountsLogonColumn", value.ToString(CultureInfo.InvariantCulture));
+                    parametersDB.Update("SelectableAccountsLogonColumn", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -311,9 +311,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountsAccountNameColumn");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsAccountNameColumn");
 
                 int result = 0;
 
@@ -326,15 +326,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsAccountNameColumn") == null)
+                if (parametersDB.Retrieve("SelectableAccountsAccountNameColumn") == null)
                 {
-                    router.Insert("SelectableAccountsAccountNameColumn", value.ToString(CultureInfo.InvariantCulture));
+                    parametersDB.Insert("SelectableAccountsAccountNameColumn", value.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    router.Update("SelectableAccountsAccountNameColumn", value.ToString(CultureInfo.InvariantCulture));
+                    parametersDB.Update("SelectableAccountsAccountNameColumn", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -348,9 +348,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountsAccountCodeColumn");
+                string resultRead = parametersDB.Retrieve("SelectableAccountsAccountCodeColumn");
 
                 int result = 0;
 
@@ -364,15 +364,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountsAccountCodeColumn") == null)
+                if (parametersDB.Retrieve("SelectableAccountsAccountCodeColumn") == null)
                 {
-                    router.Insert("SelectableAccountsAccountCodeColumn", value.ToString());
+                    parametersDB.Insert("SelectableAccountsAccountCodeColumn", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountsAccountCodeColumn", value.ToString());
+                    parametersDB.Update("SelectableAccountsAccountCodeColumn", value.ToString());
                 }
             }
         }
@@ -386,11 +386,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
                 // These keys use the singular prefix "SelectableAccount", unlike the keys above.
                 // The strings must stay exactly as they are for stored rows to be found.
-                string resultRead = reader.Retrieve("SelectableAccountIsSelectableColumn");
+                string resultRead = parametersDB.Retrieve("SelectableAccountIsSelectableColumn");
 
                 int result = 0;
 
@@ -403,15 +403,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountIsSelectableColumn") == null)
+                if (parametersDB.Retrieve("SelectableAccountIsSelectableColumn") == null)
                 {
-                    router.Insert("SelectableAccountIsSelectableColumn", value.ToString());
+                    parametersDB.Insert("SelectableAccountIsSelectableColumn", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountIsSelectableColumn", value.ToString());
+                    parametersDB.Update("SelectableAccountIsSelectableColumn", value.ToString());
                 }
             }
         }
@@ -425,9 +425,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountIsStandardSelectable");
+                string resultRead = parametersDB.Retrieve("SelectableAccountIsStandardSelectable");
 
                 bool result = false;
 
@@ -437,15 +437,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountIsStandardSelectable") == null)
+                if (parametersDB.Retrieve("SelectableAccountIsStandardSelectable") == null)
                 {
-                    router.Insert("SelectableAccountIsStandardSelectable", value.ToString());
+                    parametersDB.Insert("SelectableAccountIsStandardSelectable", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountIsStandardSelectable", value.ToString());
+                    parametersDB.Update("SelectableAccountIsStandardSelectable", value.ToString());
                 }
             }
         }
@@ -459,9 +459,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("SelectableAccountStandardSelectableOption");
+                string resultRead = parametersDB.Retrieve("SelectableAccountStandardSelectableOption");
 
                 int result = 0;
 
@@ -475,15 +475,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("SelectableAccountStandardSelectableOption") == null)
+                if (parametersDB.Retrieve("SelectableAccountStandardSelectableOption") == null)
                 {
-                    router.Insert("SelectableAccountStandardSelectableOption", value.ToString());
+                    parametersDB.Insert("SelectableAccountStandardSelectableOption", value.ToString());
                 }
                 else
                 {
-                    router.Update("SelectableAccountStandardSelectableOption", value.ToString());
+                    parametersDB.Update("SelectableAccountStandardSelectableOption", value.ToString());
                 }
             }
         }

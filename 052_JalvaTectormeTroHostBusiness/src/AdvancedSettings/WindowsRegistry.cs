@@ -116,15 +116,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         {
             get
             {
-                ParametersDB reader = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                string resultRead = reader.Retrieve("IgnoratedSequenceValues");
+                string resultRead = parametersDB.Retrieve("IgnoratedSequenceValues");
 
                 if (resultRead == null)
                 {
                     // The first read seeds the store with the default list as JSON. The caller
                     // gets a fresh copy of that list.
-                    reader.Insert("IgnoratedSequenceValues", JsonConvert.SerializeObject(GetIgnoratedSequenceValuesDefalt()));
+                    parametersDB.Insert("IgnoratedSequenceValues", JsonConvert.SerializeObject(GetIgnoratedSequenceValuesDefalt()));
 
                     return GetIgnoratedSequenceValuesDefalt();
                 }
@@ -135,15 +135,15 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             }
             set
             {
-                ParametersDB router = new ParametersDB();
+                ParametersDB parametersDB = new ParametersDB();
 
-                if (router.Retrieve("IgnoratedSequenceValues") == null)
+                if (parametersDB.Retrieve("IgnoratedSequenceValues") == null)
                 {
-                    router.Insert("IgnoratedSequenceValues", JsonConvert.SerializeObject(value));
+                    parametersDB.Insert("IgnoratedSequenceValues", JsonConvert.SerializeObject(value));
                 }
                 else
                 {
-                    router.Update("IgnoratedSequenceValues", JsonConvert.SerializeObject(value));
+                    parametersDB.Update("IgnoratedSequenceValues", JsonConvert.SerializeObject(value));
                 }
             }
         }
