@@ -113,11 +113,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
 
 				string value = db.Retrieve("AccountsImporterDay");
 
-				Int32 tmp;
+				Int32 day;
 
 				// A missing or non-numeric value reads as 0.
-				if (Int32.TryParse(value, out tmp))
-					return tmp;
+				if (Int32.TryParse(value, out day))
+					return day;
 				else
 					return 0;
 			}

@@ -400,14 +400,14 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
 			get
 			{
 				ParametersDB pdb = new ParametersDB();
-				string p0 = pdb.Retrieve("SendPrinterLocation");
+				string storedValue = pdb.Retrieve("SendPrinterLocation");
 				bool option = true;
 
 				// A missing entry keeps true, but text that is present and unparsable makes
 				// TryParse return false.
-				if (p0 != null)
+				if (storedValue != null)
 				{
-					bool.TryParse(p0, out option);
+					bool.TryParse(storedValue, out option);
 				}
 
 				return option;

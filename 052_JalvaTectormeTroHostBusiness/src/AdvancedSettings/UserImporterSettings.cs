@@ -58,12 +58,12 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("UserImporterType");
+                string storedValue = parametersDb.Retrieve("UserImporterType");
 
                 // Each setter looks the key up first so that the first save inserts the row and
                 // later saves update it; the lookup and the write are separate calls, so two
                 // writers racing on a new key could both try to insert.
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("UserImporterType", value.ToString());
                 else
                     parametersDb.Update("UserImporterType", value.ToString());
@@ -88,9 +88,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("LastExecutionUserImporter");
+                string storedValue = parametersDb.Retrieve("LastExecutionUserImporter");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("LastExecutionUserImporter", value.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                 else
                     parametersDb.Update("LastExecutionUserImporter", value.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
@@ -114,11 +114,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("UserImporterHour");
+                string storedValue = parametersDb.Retrieve("UserImporterHour");
 
                 // The 24-hour "HH:mm" format drops seconds and the date, e.g. 14:30:59 on any day
                 // is stored as "14:30".
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("UserImporterHour", value.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture));
                 else
                     parametersDb.Update("UserImporterHour", value.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture));
@@ -142,9 +142,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("UserImporterDay");
+                string storedValue = parametersDb.Retrieve("UserImporterDay");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("UserImporterDay", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 else
                     parametersDb.Update("UserImporterDay", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
@@ -168,8 +168,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdImportType");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("AdImportType");
+                if (storedValue == null)
                     parametersDb.Insert("AdImportType", value.ToString());
                 else
                     parametersDb.Update("AdImportType", value.ToString());
@@ -190,11 +190,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdServerAddress");
+                string storedValue = parametersDb.Retrieve("AdServerAddress");
                 // value.ToString() on a null string throws, so this setter (like the others that
                 // call ToString on a string) rejects null, while AdDomain and AdUsername pass it
                 // straight to the store.
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdServerAddress", value.ToString());
                 else
                     parametersDb.Update("AdServerAddress", value.ToString());
@@ -215,8 +215,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdDomain");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("AdDomain");
+                if (storedValue == null)
                     parametersDb.Insert("AdDomain", value);
                 else
                     parametersDb.Update("AdDomain", value);
@@ -237,8 +237,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdUsername");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("AdUsername");
+                if (storedValue == null)
                     parametersDb.Insert("AdUsername", value);
                 else
                     parametersDb.Update("AdUsername", value);
@@ -260,9 +260,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdDirectoryEntryPath");
+                string storedValue = parametersDb.Retrieve("AdDirectoryEntryPath");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdDirectoryEntryPath", value.ToString());
                 else
                     parametersDb.Update("AdDirectoryEntryPath", value.ToString());
@@ -285,9 +285,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdPropertyName");
+                string storedValue = parametersDb.Retrieve("AdPropertyName");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdPropertyName", value.ToString());
                 else
                     parametersDb.Update("AdPropertyName", value.ToString());
@@ -311,9 +311,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdAccessProvider");
+                string storedValue = parametersDb.Retrieve("AdAccessProvider");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdAccessProvider", value.ToString());
                 else
                     parametersDb.Update("AdAccessProvider", value.ToString());
@@ -336,11 +336,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdPassword");
+                string storedValue = parametersDb.Retrieve("AdPassword");
 
                 // Encryption happens before the value reaches the store, so the plain password is
                 // never written to it by this setter.
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdPassword", JalvaTec.Core.Security.Cryptography.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", value));
                 else
                     parametersDb.Update("AdPassword", JalvaTec.Core.Security.Cryptography.Encrypt("ENCRYPTION_KEY_PLACEHOLDER", value));
@@ -364,8 +364,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdImportUsersWithoutProperty");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("AdImportUsersWithoutProperty");
+                if (storedValue == null)
                     parametersDb.Insert("AdImportUsersWithoutProperty", value.ToString());
                 else
                     parametersDb.Update("AdImportUsersWithoutProperty", value.ToString());
@@ -389,9 +389,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdPageSize");
+                string storedValue = parametersDb.Retrieve("AdPageSize");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdPageSize", value.ToString());
                 else
                     parametersDb.Update("AdPageSize", value.ToString());
@@ -415,9 +415,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdSizeLimit");
+                string storedValue = parametersDb.Retrieve("AdSizeLimit");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdSizeLimit", value.ToString());
                 else
                     parametersDb.Update("AdSizeLimit", value.ToString());
@@ -441,9 +441,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdFullNameOrigin");
+                string storedValue = parametersDb.Retrieve("AdFullNameOrigin");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdFullNameOrigin", value.ToString());
                 else
                     parametersDb.Update("AdFullNameOrigin", value.ToString());
@@ -466,9 +466,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdPropertyFullName");
+                string storedValue = parametersDb.Retrieve("AdPropertyFullName");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdPropertyFullName", value.ToString());
                 else
                     parametersDb.Update("AdPropertyFullName", value.ToString());
@@ -496,9 +496,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdUserImporterType");
+                string storedValue = parametersDb.Retrieve("AdUserImporterType");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdUserImporterType", value.ToString());
                 else
                     parametersDb.Update("AdUserImporterType", value.ToString());
@@ -521,9 +521,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdUserImporterHour");
+                string storedValue = parametersDb.Retrieve("AdUserImporterHour");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdUserImporterHour", value.ToShortTimeString());
                 else
                     parametersDb.Update("AdUserImporterHour", value.ToShortTimeString());
@@ -545,11 +545,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdUserImporterDay");
+                string storedValue = parametersDb.Retrieve("AdUserImporterDay");
 
                 // Stored with the current culture's integer format, whereas Day uses the invariant
                 // culture.
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdUserImporterDay", value.ToString());
                 else
                     parametersDb.Update("AdUserImporterDay", value.ToString());
@@ -574,9 +574,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("LastExecutionUserImporterByCSV");
+                string storedValue = parametersDb.Retrieve("LastExecutionUserImporterByCSV");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("LastExecutionUserImporterByCSV", value.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                 else
                     parametersDb.Update("LastExecutionUserImporterByCSV", value.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
@@ -599,9 +599,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdHistoryAccounting");
+                string storedValue = parametersDb.Retrieve("AdHistoryAccounting");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdHistoryAccounting", value.ToString());
                 else
                     parametersDb.Update("AdHistoryAccounting", value.ToString());
@@ -623,11 +623,11 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("ADCodePropertie");
+                string storedValue = parametersDb.Retrieve("ADCodePropertie");
 
                 // A null value is passed to the store unchanged; the getter turns a missing row
                 // into an empty string.
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("ADCodePropertie", value);
                 else
                     parametersDb.Update("ADCodePropertie",value);
@@ -650,8 +650,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("ADIsToImportAccounts");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("ADIsToImportAccounts");
+                if (storedValue == null)
                     parametersDb.Insert("ADIsToImportAccounts", value.ToString());
                 else
                     parametersDb.Update("ADIsToImportAccounts", value.ToString());
@@ -674,9 +674,9 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("AdBaseDN");
+                string storedValue = parametersDb.Retrieve("AdBaseDN");
 
-                if (value2 == null)
+                if (storedValue == null)
                     parametersDb.Insert("AdBaseDN", value.ToString());
                 else
                     parametersDb.Update("AdBaseDN", value.ToString());
@@ -699,8 +699,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("ADUseSSL");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("ADUseSSL");
+                if (storedValue == null)
                     parametersDb.Insert("ADUseSSL", value.ToString());
                 else
                     parametersDb.Update("ADUseSSL", value.ToString());
@@ -723,8 +723,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("ADValidateCertificate");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("ADValidateCertificate");
+                if (storedValue == null)
                     parametersDb.Insert("ADValidateCertificate", value.ToString());
                 else
                     parametersDb.Update("ADValidateCertificate", value.ToString());
@@ -749,8 +749,8 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             set
             {
                 ParametersDB parametersDb = new ParametersDB();
-                string value2 = parametersDb.Retrieve("ADPort");
-                if (value2 == null)
+                string storedValue = parametersDb.Retrieve("ADPort");
+                if (storedValue == null)
                     parametersDb.Insert("ADPort", value.ToString());
                 else
                     parametersDb.Update("ADPort", value.ToString());
