@@ -182,9 +182,7 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
                 ParametersDB parametersDB = new ParametersDB();
 
                 // The stored text is returned as is, and is null when the value was never set.
-                string result = parametersDB.Retrieve("QuotasImporterWeekday");
-
-                return result;
+                return parametersDB.Retrieve("QuotasImporterWeekday");
             }
             set
             {
@@ -214,9 +212,7 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
             {
                 ParametersDB parametersDB = new ParametersDB();
 
-                string result = parametersDB.Retrieve("QuotasFileCharacteristics");
-
-                return result;
+                return parametersDB.Retrieve("QuotasFileCharacteristics");
             }
             set
             {

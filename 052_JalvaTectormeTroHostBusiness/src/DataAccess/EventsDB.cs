@@ -266,9 +266,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
         {
             this.CloseOtherEvents(printerID);
 
-            List<Event> _objEvents = this.RetrieveAllOpenByPrinter(printerID);
-
-            return _objEvents;
+            return this.RetrieveAllOpenByPrinter(printerID);
         }
 
         internal List<Event> RetrieveAllToServerSync(int pdId)

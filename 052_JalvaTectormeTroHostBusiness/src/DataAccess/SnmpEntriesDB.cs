@@ -398,7 +398,7 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
             // ignored.
             if (reader.Read())
             {
-                SnmpEntry snmpEntry = new SnmpEntry()
+                return new SnmpEntry()
                 {
                     Name = Convert.ToString(reader["SnmpEntryName"]),
                     Version = (SnmpVersion)Enum.Parse(typeof(SnmpVersion), reader["Version"].ToString()),
@@ -416,8 +416,6 @@ namespace JalvaTec.tormeTro.Host.Business.DataAccess
                     Retries = Convert.ToInt32(reader["Retries"]),
                     ContextNameV3 = Convert.ToString(reader["ContextV3"])
                 };
-
-                return snmpEntry;
             }
             return null;
         }
