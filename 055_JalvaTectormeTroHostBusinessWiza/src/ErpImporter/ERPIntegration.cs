@@ -25,7 +25,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
         { 
             // The work folder comes from the registry with an empty default, so an unset value
             // makes every path below relative to the current directory.
-            string destFolder = (string)JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine,@"SOFTWARE\JalvaTec","WorkFolder", "");
+            string destFolder = JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine,@"SOFTWARE\JalvaTec","WorkFolder", "");
            
             if (!Directory.Exists(destFolder)) 
             {
@@ -342,7 +342,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
         /// </summary>
         public void SaveFileNPL(JalvaTec.tormeTro.Common.Metadata.PrintLogs9.LogsManager logMgr, DataSet dsPrinters)
         {
-            string destFolder = (string)JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", "");
+            string destFolder = JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", "");
             destFolder = destFolder + @"\JalvaTec\tormeTro\Host\ERP";
 
             if (!Directory.Exists(destFolder))

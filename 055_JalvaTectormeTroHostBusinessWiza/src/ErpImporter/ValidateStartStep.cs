@@ -91,7 +91,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
 
             try
             {
-                erpPath = (string)Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "PathInstall", "");
+                erpPath = Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "PathInstall", "");
             }
             catch { }
 

@@ -111,7 +111,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
         /// </summary>
         public bool ExistFileNpl()
         {
-            string strPathInstall = (string)Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "PathInstall", "");
+            string strPathInstall = Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "PathInstall", "");
             string[] arqErp = null;
 
             if (_erpType == "SAP")

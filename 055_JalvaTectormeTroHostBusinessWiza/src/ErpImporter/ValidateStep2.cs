@@ -58,7 +58,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
 
             // The log goes in the install folder, where ValidateStep1.ExistFileNpl and
             // ValidateStartStep look for "*SAP.npl", "*CYP.npl" and "*ERP.npl".
-            string strPathInstall = (string)Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "PathInstall", "");
+            string strPathInstall = Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec\tormeTro\Host", "PathInstall", "");
 
             //creating the log that will become the ERP file
             _logMgr = new JalvaTec.tormeTro.Common.Metadata.PrintLogs9.LogsManager();

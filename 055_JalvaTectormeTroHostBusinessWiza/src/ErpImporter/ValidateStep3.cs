@@ -66,7 +66,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
             _lstPrinters = new List<string>();
             _erpType = erpType;
 
-            _workFolder = (string)Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", "");
+            _workFolder = Registry.Read(RegistryRoot.LocalMachine, @"SOFTWARE\JalvaTec", "WorkFolder", "");
 
             _sapAutoSearchEnabled = JalvaTec.tormeTro.Host.Business.ErpSettings.ErpSapSettings.SAPAutoSearchEnabled;
 

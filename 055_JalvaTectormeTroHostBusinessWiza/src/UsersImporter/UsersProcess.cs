@@ -1093,7 +1093,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
         private string GetAdLogonAttribute()
         {
             RegistryRoot registryRoot = RegistryRoot.LocalMachine;
-            string emailValue = (string)Registry.Read(registryRoot, @"Software\JalvaTec\tormeTro\Host", "AdSearchUserByEmail", "");
+            string emailValue = Registry.Read(registryRoot, @"Software\JalvaTec\tormeTro\Host", "AdSearchUserByEmail", "");
 
             return emailValue == "1" ? "cn" : "uid";
         }
