@@ -536,10 +536,10 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
         /// </summary>
         private Common.Metadata.StatusLogs6.LogsManager GetNewInstaceOfLogsManager(TraceHelper trace, Common.Metadata.StatusLogs6.LogsManager log)
         {
-            var log5 = new Common.Metadata.StatusLogs6.LogsManager();
+            var newLog = new Common.Metadata.StatusLogs6.LogsManager();
             var finalPath = WorkFolder + @"\FilesToSend";
             if (!Directory.Exists(finalPath)) Directory.CreateDirectory(finalPath);
-            log5.Folder = WorkFolder + @"\FilesToSend";
+            newLog.Folder = WorkFolder + @"\FilesToSend";
             var computerMetadata = GetComputerMetadata();
 
             string filename;
@@ -555,18 +555,18 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
                     Common.Metadata.General.CompressionMethod.cmpGZipStream, Common.Metadata.General.CryptographyMethod.crtRijndaelManaged);
             }
 
-            log5.FileLogInfo = new Common.Metadata.StatusLogs6.FileLogInfo(filename);
-            log5.Filename = filename;
-            log5.ComputerMetadata = log != null ? log.ComputerMetadata : computerMetadata;
-            log5.EnterpriseKey = EnterpriseKey;
-            trace.Write("EnterpriseKey: " + log5.EnterpriseKey);
-            log5.ProductName = log != null ? log.ProductName : "tormeTro Host";
-            log5.ProductVersion = log != null ? log.ProductVersion : Settings.Version;
-            log5.TimeZoneID = !Settings.IsToForceTimeZoneLocal
+            newLog.FileLogInfo = new Common.Metadata.StatusLogs6.FileLogInfo(filename);
+            newLog.Filename = filename;
+            newLog.ComputerMetadata = log != null ? log.ComputerMetadata : computerMetadata;
+            newLog.EnterpriseKey = EnterpriseKey;
+            trace.Write("EnterpriseKey: " + newLog.EnterpriseKey);
+            newLog.ProductName = log != null ? log.ProductName : "tormeTro Host";
+            newLog.ProductVersion = log != null ? log.ProductVersion : Settings.Version;
+            newLog.TimeZoneID = !Settings.IsToForceTimeZoneLocal
                 ? Common.Metadata.General.TimeZoneHelper.GetLocalTimeZone(TimeZoneInfo.Local.Id)
                 : Settings.TimeZoneLocal;
-            log5.PrintersDevicesList = new List<Common.Metadata.StatusLogs6.PrinterDevice>();
-            return log5;
+            newLog.PrintersDevicesList = new List<Common.Metadata.StatusLogs6.PrinterDevice>();
+            return newLog;
         }
 
         private Common.Metadata.StatusLogs6.ComputerMetadata GetComputerMetadata()

@@ -279,38 +279,38 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.ErpImporter
         /// </summary>
         private string[] FormatJobLine(string line)// este método é necessário para separar o item quando que uma aspas próximo da vírgula
         {
-            string[] tmp = line.Split(',');
+            string[] pieces = line.Split(',');
             // The result keeps the raw length; merged fields leave trailing null slots at the end.
-            string[] tmp2 = new string[tmp.Length];
+            string[] fields = new string[pieces.Length];
 
             int j = 0;
 
-            for(int i = 0; i < tmp.Length; i++) 
+            for(int i = 0; i < pieces.Length; i++) 
             {
-                if (tmp[i].IndexOf('"') == 0 && tmp[i].LastIndexOf('"') != tmp[i].Length - 1) 
+                if (pieces[i].IndexOf('"') == 0 && pieces[i].LastIndexOf('"') != pieces[i].Length - 1) 
                 {
                     int a;
                     // An opening quote with no closing piece runs past the array end and throws.
                     for (a = i; true; a++) 
                     {                       
-                        if (tmp[a].LastIndexOf('"') == tmp[a].Length - 1) 
+                        if (pieces[a].LastIndexOf('"') == pieces[a].Length - 1) 
                         {
-                            tmp2[j] += tmp[a];
+                            fields[j] += pieces[a];
                             j++;
                             break;
                         }
-                        tmp2[j] += tmp[a] + ",";
+                        fields[j] += pieces[a] + ",";
                     }
                     i = a;
                 }
                 else 
                 {
-                    tmp2[j] = tmp[i];
+                    fields[j] = pieces[i];
                     j++;
                 }
             } 
 
-            return tmp2;
+            return fields;
         }
         
         /// <summary>

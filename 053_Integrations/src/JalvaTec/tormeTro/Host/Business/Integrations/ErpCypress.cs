@@ -453,14 +453,14 @@ namespace JalvaTec.tormeTro.Host.Business.Integrations
 
                     // The end tag uses only the first word of blockName, so DEVICE OBJ_NAME="Q"
                     // closes at </DEVICE>. A missing start or end tag gives an empty string.
-                    string tmp = buffer.Substring(posInicio);
+                    string blockFromStart = buffer.Substring(posInicio);
 
                     /** Pega o fim do bloco */
-                    int posFinal = tmp.IndexOf("</" + blockName.Split(' ')[0] + ">");
+                    int posFinal = blockFromStart.IndexOf("</" + blockName.Split(' ')[0] + ">");
 
                     if (posFinal != -1)
                     {
-                        retorno = tmp.Substring(0, posFinal);
+                        retorno = blockFromStart.Substring(0, posFinal);
                     }
                 }
             }
