@@ -609,12 +609,12 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.AccountsImporter
                         // Completando na mascara
                         string[] arrMask = _intermediateStep4.Mask.Split(_intermediateStep4.Character.ToCharArray());
                         string[] arrCode = new string[arrMask.Length];
-                        string[] arrAux = arrValores[_intermediateStep2.PosCode].Split(_intermediateStep4.Character.ToCharArray());
+                        string[] arrCodeSegments = arrValores[_intermediateStep2.PosCode].Split(_intermediateStep4.Character.ToCharArray());
 
                         // Segments beyond the mask are ignored.
-                        for (int i = 0; i <= arrAux.Length - 1 && i < arrCode.Length; i++)
+                        for (int i = 0; i <= arrCodeSegments.Length - 1 && i < arrCode.Length; i++)
                         {
-                            arrCode[i] = arrAux[i];
+                            arrCode[i] = arrCodeSegments[i];
                         }
 
                         for (int i = 0; i <= arrMask.Length - 1; i++)

@@ -159,9 +159,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SelectableAccountsImpo
             double quantityOfAccessFiles = _importManager.UsersList.Count / 1000d;
             // The full lists are kept here because the manager's lists are replaced by each
             // batch's subset in the loop below; every batch has to slice from these originals.
-            List<User> usersListAux = _importManager.UsersList;
-            List<Account> accountsListAux = _importManager.AccountsList;
-            List<Domain> domainsListAux = _importManager.DomainsList;
+            List<User> allUsers = _importManager.UsersList;
+            List<Account> allAccounts = _importManager.AccountsList;
+            List<Domain> allDomains = _importManager.DomainsList;
             if (quantityOfAccessFiles >= 1) {
                 for (int i = 0; i < (int)quantityOfAccessFiles; i++) {
                     // The flags passed to Generate read the manager's current lists, which after
@@ -171,31 +171,31 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SelectableAccountsImpo
                     tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, tormeTro.Common.Metadata.General.CryptographyMethod.crtNone,
                     (_importManager.AccountsList.Count > 0), (_importManager.GroupsList.Count > 0), (_importManager.UsersList.Count > 0));
                     _importManager.FileASDName = fileAsdName;
-                    _importManager.UsersList = usersListAux.GetRange(i * 1000, 1000);
+                    _importManager.UsersList = allUsers.GetRange(i * 1000, 1000);
                     // Each batch carries only the selectable entries of its own users, then only
                     // the accounts those entries allow or deny, then only the domains used by
                     // those accounts or users. The order matters because each filter reads the
                     // list set just before it.
                     _importManager.SelectablesAccountsList = _selectableAccountObjects.FindAll(sa => _importManager.UsersList.Find(u => u.ID == sa.UserID) != null);
-                    _importManager.AccountsList = accountsListAux.FindAll(a => _importManager.SelectablesAccountsList.Find(sa => sa.AllowedAccountsList.Contains(a.AccountID) || sa.DeniedAccountsList.Contains(a.AccountID)) != null);
-                    _importManager.DomainsList = domainsListAux.FindAll(d => _importManager.AccountsList.Find(a => a.DomainID == d.DomainID) != null || _importManager.UsersList.Find(u => u.DomainID == d.DomainID) != null);
+                    _importManager.AccountsList = allAccounts.FindAll(a => _importManager.SelectablesAccountsList.Find(sa => sa.AllowedAccountsList.Contains(a.AccountID) || sa.DeniedAccountsList.Contains(a.AccountID)) != null);
+                    _importManager.DomainsList = allDomains.FindAll(d => _importManager.AccountsList.Find(a => a.DomainID == d.DomainID) != null || _importManager.UsersList.Find(u => u.DomainID == d.DomainID) != null);
                     _importManager.WriteFile();
                 }
             }
             // Writes the remaining users that do not fill a whole batch. With an exact multiple of
             // 1000 nothing is left and no extra file is written; with no users at all no file is
             // written.
-            if (usersListAux.Count % 1000 != 0) {
+            if (allUsers.Count % 1000 != 0) {
                 fileAsdName = new FileASDInfo().Generate(MiscUtils.LocalIPAddress(), DateTime.Now,
                     tormeTro.Common.Metadata.General.CompressionMethod.cmpNone, tormeTro.Common.Metadata.General.CryptographyMethod.crtNone,
                     (_importManager.AccountsList.Count > 0), (_importManager.GroupsList.Count > 0), (_importManager.UsersList.Count > 0));
                 _importManager.FileASDName = fileAsdName;
                 // Starts right after the last full batch. Example: 2500 users gives start 2000 and
                 // count 500.
-                _importManager.UsersList = usersListAux.GetRange((int)quantityOfAccessFiles * 1000, usersListAux.Count - (int)quantityOfAccessFiles * 1000);
+                _importManager.UsersList = allUsers.GetRange((int)quantityOfAccessFiles * 1000, allUsers.Count - (int)quantityOfAccessFiles * 1000);
                 _importManager.SelectablesAccountsList = _selectableAccountObjects.FindAll(sa => _importManager.UsersList.Find(u => u.ID == sa.UserID) != null);
-                _importManager.AccountsList = accountsListAux.FindAll(a => _importManager.SelectablesAccountsList.Find(sa => sa.AllowedAccountsList.Contains(a.AccountID) || sa.DeniedAccountsList.Contains(a.AccountID)) != null);
-                _importManager.DomainsList = domainsListAux.FindAll(d => _importManager.AccountsList.Find(a => a.DomainID == d.DomainID) != null || _importManager.UsersList.Find(u => u.DomainID == d.DomainID) != null);
+                _importManager.AccountsList = allAccounts.FindAll(a => _importManager.SelectablesAccountsList.Find(sa => sa.AllowedAccountsList.Contains(a.AccountID) || sa.DeniedAccountsList.Contains(a.AccountID)) != null);
+                _importManager.DomainsList = allDomains.FindAll(d => _importManager.AccountsList.Find(a => a.DomainID == d.DomainID) != null || _importManager.UsersList.Find(u => u.DomainID == d.DomainID) != null);
                 _importManager.WriteFile();
             }
         }
