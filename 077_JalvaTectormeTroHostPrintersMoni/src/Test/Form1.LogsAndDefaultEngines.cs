@@ -735,21 +735,21 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         {
             // The same button toggles the window: a visible one is closed instead of opening a
             // second.
-            if (teste != null && teste.Visible)
+            if (firmwareListWindow != null && firmwareListWindow.Visible)
             {
-                teste.Close();
+                firmwareListWindow.Close();
                 return;
             }
 
-            teste = new Form();
-            teste.FormBorderStyle = FormBorderStyle.FixedSingle;
-            teste.MaximizeBox = false;
-            teste.MinimizeBox = false;
-            teste.Size = new Size(380, 400);
-            teste.StartPosition = FormStartPosition.Manual;
+            firmwareListWindow = new Form();
+            firmwareListWindow.FormBorderStyle = FormBorderStyle.FixedSingle;
+            firmwareListWindow.MaximizeBox = false;
+            firmwareListWindow.MinimizeBox = false;
+            firmwareListWindow.Size = new Size(380, 400);
+            firmwareListWindow.StartPosition = FormStartPosition.Manual;
             // The window is placed relative to the papers button, 450 pixels to its right at a
             // fixed height of 270.
-            teste.Location = new Point(btnHpPapers.Location.X + 450, 270);
+            firmwareListWindow.Location = new Point(btnHpPapers.Location.X + 450, 270);
             TextBox tb = new TextBox();
             tb.Multiline = true;
             tb.Location = new Point(5, 5);
@@ -757,9 +757,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
             // for reading.
             tb.Text = txtFirmwareVersion.Text.Replace("¬", "\r\n");
             tb.Size = new Size(355, 350);
-            teste.Controls.Add(tb);
+            firmwareListWindow.Controls.Add(tb);
 
-            teste.Show();
+            firmwareListWindow.Show();
         }
 
         private void btnThirdLevel_Click(object sender, EventArgs e)

@@ -141,15 +141,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
             }
             foreach (var m in list)
             {
-                var l1 = new ListViewItem();
-                l1.SubItems[0].Text = m.Description;
-                l1.SubItems.Add(m.DescriptionCode.ToString());
-                l1.SubItems.Add(m.Location.ToString());
-                l1.SubItems.Add(m.Training.ToString());
-                l1.SubItems.Add(m.Unit.ToString());
-                l1.SubItems.Add(m.Severity.ToString());
+                var lvi = new ListViewItem();
+                lvi.SubItems[0].Text = m.Description;
+                lvi.SubItems.Add(m.DescriptionCode.ToString());
+                lvi.SubItems.Add(m.Location.ToString());
+                lvi.SubItems.Add(m.Training.ToString());
+                lvi.SubItems.Add(m.Unit.ToString());
+                lvi.SubItems.Add(m.Severity.ToString());
 
-                lvAlerts.Items.Add(l1);
+                lvAlerts.Items.Add(lvi);
             }
         }
 
@@ -262,17 +262,17 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
             }
             foreach (var m in list)
             {
-                var l1 = new ListViewItem();
-                l1.SubItems[0].Text = m.Description;
-                l1.SubItems.Add(m.MaxCapacity.ToString());
-                l1.SubItems.Add(m.Level.ToString());
-                l1.SubItems.Add(m.StatusRemain.ToString());
-                l1.SubItems.Add(m.SerialNumber);
-                l1.SubItems.Add(m.PartNumber);
-                l1.SubItems.Add(m.Type.ToString());
-                l1.SubItems.Add(m.ColorantValue);
+                var lvi = new ListViewItem();
+                lvi.SubItems[0].Text = m.Description;
+                lvi.SubItems.Add(m.MaxCapacity.ToString());
+                lvi.SubItems.Add(m.Level.ToString());
+                lvi.SubItems.Add(m.StatusRemain.ToString());
+                lvi.SubItems.Add(m.SerialNumber);
+                lvi.SubItems.Add(m.PartNumber);
+                lvi.SubItems.Add(m.Type.ToString());
+                lvi.SubItems.Add(m.ColorantValue);
 
-                lvSupplies.Items.Add(l1);
+                lvSupplies.Items.Add(lvi);
                 // In WinForms, a width of -1 sizes the column to its longest item and -2 sizes it
                 // to fit the header. Resetting the widths after each row keeps the columns fitted
                 // to everything added so far.
@@ -312,13 +312,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
 
             foreach (Host.Business.Counters.Counter m in OrderList(list))
             {
-                var l1 = new ListViewItem();
-                l1.SubItems[0].Text = m.Type.ToString();
-                l1.SubItems.Add(m.Total.ToString());
-                l1.SubItems.Add(m.Mono.ToString());
-                l1.SubItems.Add(m.Color.ToString());
+                var lvi = new ListViewItem();
+                lvi.SubItems[0].Text = m.Type.ToString();
+                lvi.SubItems.Add(m.Total.ToString());
+                lvi.SubItems.Add(m.Mono.ToString());
+                lvi.SubItems.Add(m.Color.ToString());
 
-                lvCountersList.Items.Add(l1);
+                lvCountersList.Items.Add(lvi);
                 // Same auto-sizing as the supplies view: -1 fits the content and -2 fits the
                 // header.
                 lvCountersList.Columns[0].Width = -1;

@@ -241,7 +241,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test
         /// Field initializers run before the constructor body, so this form exists before
         /// InitializeComponent. Dispose below releases only the components container.
         /// </summary>
-        private System.Windows.Forms.Form teste = new Form();
+        private System.Windows.Forms.Form firmwareListWindow = new Form();
         private System.Windows.Forms.TabPage tabPage14;
         private System.Windows.Forms.Button button13;
         private System.Windows.Forms.Button button14;

@@ -47,14 +47,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider
             try
             {
                 string resp = "";
-                string[] strArray = value.Split(' ');
+                string[] tokens = value.Split(' ');
                 List<byte> values = new List<byte>();
-                foreach (string str2 in strArray)
+                foreach (string token in tokens)
                 {
                     // Each token must be one hex byte, with or without 0x. A longer token returns
                     // the input unchanged, and a non-hex token falls to the catch. "41 42" decodes
                     // as ISO-8859-1 to "AB", with NUL bytes removed.
-                    string s = str2.ToUpper().Replace("0X", "");
+                    string s = token.ToUpper().Replace("0X", "");
 
                     if (s.Length > 2)
                         return value;

@@ -82,25 +82,25 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
                 // here.
                 char spliter = reader.ReadLine().Contains('\t') ? '\t' : ',';
 
-                string aux;
-                while ((aux = reader.ReadLine()) != null)
+                string currentLine;
+                while ((currentLine = reader.ReadLine()) != null)
                 {
-                    if (aux.Contains(oid))
+                    if (currentLine.Contains(oid))
                     {
-                        aux = reader.ReadLine();
+                        currentLine = reader.ReadLine();
                         find = true;
-                        string[] attr = aux.Split(spliter);
+                        string[] attr = currentLine.Split(spliter);
                         oid = oid.Trim();
                         oid = oid.Insert(0, ".");
 
                         // If the line after the match is the queried OID itself, one more line is
                         // read so the answer is the next OID.
                         if (attr[3].Trim().Equals(oid))
-                            aux = reader.ReadLine();
+                            currentLine = reader.ReadLine();
 
-                        var tt = new char[] { ',' };
+                        var separators = new char[] { ',' };
 
-                        string[] line = aux.Split(tt);
+                        string[] line = currentLine.Split(separators);
 
                         oid = line[1];
 
@@ -138,11 +138,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
 
             pos2 = val2.LastIndexOf(",");
 
-            var tt = val2.Substring(0, pos2);
+            var withoutLastField = val2.Substring(0, pos2);
 
-            pos2 = tt.LastIndexOf(",");
+            pos2 = withoutLastField.LastIndexOf(",");
 
-            val = tt.Substring(0, pos2);
+            val = withoutLastField.Substring(0, pos2);
 
             // Returns -1 for an empty value and 0 when the text does not parse or the OID is
             // absent.
@@ -192,9 +192,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.MibProvider.FilesFormat
 
         public object GetResponseArray(string oid)
         {
-            var tt = GetResponse(oid).ToString();
-            if (!string.IsNullOrEmpty(tt))
-                return tt.Split(' ').Select(s => Convert.ToByte(s, 16)).ToArray();
+            var response = GetResponse(oid).ToString();
+            if (!string.IsNullOrEmpty(response))
+                return response.Split(' ').Select(s => Convert.ToByte(s, 16)).ToArray();
 
             return null;
         }
