@@ -11,7 +11,7 @@ namespace tormeTro.Host.Tools.TroubleshootTool.ReleaserModule
     public class DCSCallHelper : CallHelper
     {
         //dcs variables
-        object p1, p2, p3, p4, p5;
+        object userJson, terminal, preloadDocuments, releaserId, resultText;
 
         byte ret;
 
@@ -33,11 +33,11 @@ namespace tormeTro.Host.Tools.TroubleshootTool.ReleaserModule
 
             GET_NEW_SESSION = terminalReleaserBase + ".GetNewSession";
 
-            p1 = new object();
-            p2 = new object();
-            p3 = new object();
-            p4 = new object();
-            p5 = new object();
+            userJson = new object();
+            terminal = new object();
+            preloadDocuments = new object();
+            releaserId = new object();
+            resultText = new object();
 
             ret = 0;
         }
@@ -69,31 +69,31 @@ namespace tormeTro.Host.Tools.TroubleshootTool.ReleaserModule
             {
                 this.OpenDcsChannel();
 
-                p1 = GetUserJson(logon, domain);
-                p2 = DEFAULT_TERMINAL;
-                p3 = PRELOAD_DOCUMENTS;
-                p4 = DEFAULT_RELEASER_ID;
-                p5 = string.Empty;
-                // The order of p1 to p5 is the parameter order of the remote method; reordering
+                userJson = GetUserJson(logon, domain);
+                terminal = DEFAULT_TERMINAL;
+                preloadDocuments = PRELOAD_DOCUMENTS;
+                releaserId = DEFAULT_RELEASER_ID;
+                resultText = string.Empty;
+                // The order of userJson to resultText is the parameter order of the remote method; reordering
                 // sends values to the wrong parameters.
                 this.dcsClient.CallService(
                     GET_NEW_SESSION,
                     out ret,
-                    ref p1,
-                    ref p2,
-                    ref p3,
-                    ref p4,
-                    ref p5);
+                    ref userJson,
+                    ref terminal,
+                    ref preloadDocuments,
+                    ref releaserId,
+                    ref resultText);
 
-                // Only 1 counts as success; the error text appends whatever came back in p5.
+                // Only 1 counts as success; the error text appends whatever came back in resultText.
                 if (ret != 1)
                     throw new Exception(ResourceHelper.GetString("InvalidtormeTroReleaserReturn") + " " + this.ServerIpAddress + " " +
                         ResourceHelper.GetString("Error") +
-                            ": " + p5?.ToString());
+                            ": " + resultText?.ToString());
 
                 // Unlike the HTTP helper, failures here propagate as exceptions rather than a 0
                 // return.
-                outResult = (string)p5;
+                outResult = (string)resultText;
                 return 1;
             }
             finally
