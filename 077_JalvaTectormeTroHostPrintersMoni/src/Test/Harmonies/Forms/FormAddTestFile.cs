@@ -81,10 +81,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Forms
                 }
             }
 
-            // Kinds 2 and 5 must parse as XML; 0 and 1 must be .txt; any other kind is accepted
-            // unchecked.
-            if ((TestFile.FileTypeID == 2
-                || (TestFile.FileTypeID == 5)))
+            // Reasoning walks and HTTP XML must parse as XML; Probe and Utilg walks must be .txt;
+            // any other kind is accepted unchecked.
+            if ((TestFile.FileTypeID == (int)TestFileType.SNMP_Walk_Reasoning
+                || (TestFile.FileTypeID == (int)TestFileType.HTTP_XML)))
             {
                 try
                 {
@@ -107,8 +107,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Test.Harmonies.Forms
                     this.TestFile = null;
                 }
             }
-            else if (TestFile.FileTypeID == 0
-                || TestFile.FileTypeID == 1)
+            else if (TestFile.FileTypeID == (int)TestFileType.SNMP_Walk_Probe
+                || TestFile.FileTypeID == (int)TestFileType.SNMP_Walk_Utilg)
             {
                 try
                 {
