@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
                 byte[] brodcastArray = new byte[addressArray.Length];
                 for (int i = 0; i < brodcastArray.Length; i++)
                 {
-                    brodcastArray[i] = (byte)((byte)(addressArray[i]) | ((byte)(maskArray[i]) ^ 255));
+                    brodcastArray[i] = (byte)(addressArray[i] | (maskArray[i] ^ 255));
                 }
 
                 return new IPAddress(brodcastArray);
