@@ -97,10 +97,10 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
                 return null;
             for (int i = 0; i < ipSplit.Length; i++)
             {
-                byte bAux = 0;
-                if (Byte.TryParse(ipSplit[i], out bAux))
+                byte octet = 0;
+                if (Byte.TryParse(ipSplit[i], out octet))
                 {
-                    ipStack.Push(bAux);
+                    ipStack.Push(octet);
                 }
                 else
                 {
@@ -109,7 +109,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             }
 
             Stack<byte> ipStackResult = new Stack<byte>();
-            bool nextA = false;
+            bool carry = false;
             int position = 0;
             while (ipStack.Count > 0)
             {
@@ -119,27 +119,27 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
                     if (b == 255)
                     {
                         b = 0;
-                        nextA = true;
+                        carry = true;
                     }
                     else
                     {
                         b = (byte)(b + 1);
-                        nextA = false;
+                        carry = false;
                     }
                 }
                 else
                 {
-                    if (nextA)
+                    if (carry)
                     {
                         if (b == 255)
                         {
                             b = 0;
-                            nextA = true;
+                            carry = true;
                         }
                         else
                         {
                             b = (byte)(b + 1);
-                            nextA = false;
+                            carry = false;
                         }
                     }
                 }
