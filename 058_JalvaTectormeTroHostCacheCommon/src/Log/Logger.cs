@@ -67,15 +67,15 @@ namespace JalvaTec.tormeTro.Host.Cache.Common.Log
                             var method = System.Reflection.MethodBase.GetCurrentMethod();
                             var type = method.DeclaringType;
 
-                            var x = 1;
-                            var originalMethod = new StackFrame(x).GetMethod();
+                            var frameIndex = 1;
+                            var originalMethod = new StackFrame(frameIndex).GetMethod();
 
                             // Walks up the stack past frames of Logger itself, so the caller that
                             // is logged is the first method outside this class.
                             while (originalMethod.DeclaringType == type)
                             {
-                                x += 1;
-                                originalMethod = new StackFrame(x).GetMethod();
+                                frameIndex += 1;
+                                originalMethod = new StackFrame(frameIndex).GetMethod();
                             }
 
                             string strargs = "";
