@@ -31,10 +31,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.CryptoRijndaelManaged
                 return item;
             }
 
-            byte[] teste = Convert.FromBase64String(item);
-            string decrypt = Encoding.GetEncoding(28591).GetString(teste);
-            byte[] teste1 = Encoding.GetEncoding(28591).GetBytes(decrypt);
-            decrypt = CryptoRijndaelManaged.GetCryptoRijndaelManaged(teste1);
+            byte[] decodedBytes = Convert.FromBase64String(item);
+            string decrypt = Encoding.GetEncoding(28591).GetString(decodedBytes);
+            byte[] encryptedBytes = Encoding.GetEncoding(28591).GetBytes(decrypt);
+            decrypt = CryptoRijndaelManaged.GetCryptoRijndaelManaged(encryptedBytes);
 
             return decrypt;
         }
