@@ -14,7 +14,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Common.Log
         /// Read once when the class is first used, so a later change to PathInstall takes effect
         /// only after the process restarts.
         /// </summary>
-        private static String path = ((object)JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "")).ToString();
+        private static String path = JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "PathInstall", "").ToString();
 
         private static void CreateFolder()
         {
@@ -43,7 +43,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Common.Log
             {
                 // Read on every call, so tracing can be switched on or off without a restart; an
                 // unreadable or non-numeric value leaves tracing off.
-                iOption = Convert.ToInt32(((object)JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheLog", "0")).ToString());
+                iOption = Convert.ToInt32(JalvaTec.Core.Win32.Registry.Read(JalvaTec.Core.Win32.RegistryRoot.LocalMachine, @"Software\JalvaTec\tormeTro\Host", "CacheLog", "0").ToString());
             }
             catch
             {
