@@ -67,7 +67,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
                                 case 2:
                                     // Type 2 packs both counts into one string, for example
                                     // "120¬30" gives 120 mono and 30 colour pages.
-                                    string[] values = ((object)balancesList["BalanceValue"]).ToString().Split('¬');
+                                    string[] values = balancesList["BalanceValue"].ToString().Split('¬');
                                     balances.PagesMono = Convert.ToInt32(values[0]);
                                     balances.PagesColor = Convert.ToInt32(values[1]);
                                     break;

@@ -80,7 +80,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
                                     balanceList.PagesMono = (int)balancesList["BalanceValue"];
                                     break;
                                 case 2:
-                                    string[] values = ((object)balancesList["BalanceValue"]).ToString().Split('¬');
+                                    string[] values = balancesList["BalanceValue"].ToString().Split('¬');
                                     balanceList.PagesMono = Convert.ToInt32(values[0]);
                                     balanceList.PagesColor = Convert.ToInt32(values[1]);
                                     break;

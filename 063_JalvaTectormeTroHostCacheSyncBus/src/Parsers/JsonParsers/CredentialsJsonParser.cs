@@ -30,7 +30,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
             try 
             {
                 // A missing flag converts to false.
-                cacheCredentials.AllowedMultiPhysicalAccess = Convert.ToBoolean((object)jsonObj["AllowedMultiPhysicalAccess"]);
+                cacheCredentials.AllowedMultiPhysicalAccess = Convert.ToBoolean(jsonObj["AllowedMultiPhysicalAccess"]);
 
                 var jsonObjCacheAccounts = (JToken) jsonObj["ListObjects"];
 

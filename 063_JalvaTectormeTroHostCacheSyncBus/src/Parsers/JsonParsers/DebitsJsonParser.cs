@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
                                 balance.PagesMono = (int)balanceItem["BalanceValue"];
                                 break;
                             case 2:
-                                string[] values = ((object)balanceItem["BalanceValue"]).ToString().Split('¬');
+                                string[] values = balanceItem["BalanceValue"].ToString().Split('¬');
                                 balance.PagesMono = Convert.ToInt32(values[0]);
                                 balance.PagesColor = Convert.ToInt32(values[1]);
                                 break;
