@@ -49,8 +49,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             // they were.
             if (response is Stream)
             {
-                var t = new DataAttachmentParser();
-                var quoataInfoOnJson = (string)t.Parse((Stream)response);
+                var attachmentParser = new DataAttachmentParser();
+                var quoataInfoOnJson = (string)attachmentParser.Parse((Stream)response);
                 var quotaInfo = new QuotaInfoJsonParser();
                 Logger.Debug("GetInformation SalveQuotaInfo");
 				SalveQuotaInfo((QuotaInfo)quotaInfo.Parse(quoataInfoOnJson));

@@ -57,8 +57,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 Logger.Debug("Retornou String:  ", response.ToString());
                 return;
             }
-            var t = new DataAttachmentParser();
-            var balacesOnJson = (string)t.Parse((Stream)response);
+            var attachmentParser = new DataAttachmentParser();
+            var balacesOnJson = (string)attachmentParser.Parse((Stream)response);
             var balance = new BalancesJsonParser();
             QuotaBalanceHelper.SalveQuotasBalances((Balances)balance.Parse(balacesOnJson));
         }

@@ -16,42 +16,42 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         public Dictionary<string, bool> GetChanges(string enterpriseKey, string listaDeIDs)
         {
             List<string> results = null;
-            Dictionary<string, bool> re = null;
+            Dictionary<string, bool> changes = null;
             try
             {
                 var syncInfo = (string)new SyncPolicies().GetChanges(enterpriseKey, listaDeIDs);                
                 ChangesParser parser = new ChangesParser();
                 results = (List<string>)parser.Parse(syncInfo);
-                re = new Dictionary<string, bool>();
+                changes = new Dictionary<string, bool>();
                 // Convert.ToByte followed by ToBoolean turns "0" into false and any value from 1
                 // to 255 into true. Non-numeric text, or fewer than 20 items, throws and is
                 // rethrown below with the localized prefix.
-                re.Add("CacheAccounts", Convert.ToBoolean(Convert.ToByte(results[0])));
-                re.Add("CacheDomains", Convert.ToBoolean(Convert.ToByte(results[1])));
-                re.Add("CacheCostAccounts", Convert.ToBoolean(Convert.ToByte(results[2])));
-                re.Add("CacheAccountsGroups", Convert.ToBoolean(Convert.ToByte(results[3])));
-                re.Add("CachePrintersDevices", Convert.ToBoolean(Convert.ToByte(results[4])));
-                re.Add("CachePrintersQueues", Convert.ToBoolean(Convert.ToByte(results[5])));
-                re.Add("CacheMachines", Convert.ToBoolean(Convert.ToByte(results[6])));
-                re.Add("CachePrintersDevicesGroups", Convert.ToBoolean(Convert.ToByte(results[7])));
-                re.Add("CachePrintersDevicesBillingRules", Convert.ToBoolean(Convert.ToByte(results[8])));
-                re.Add("CachePrintApplications", Convert.ToBoolean(Convert.ToByte(results[9])));
-                re.Add("CachePrintQualities", Convert.ToBoolean(Convert.ToByte(results[10])));
-                re.Add("CachePolicies", Convert.ToBoolean(Convert.ToByte(results[11])));
-                re.Add("CachePoliciesFeaturesParameters", Convert.ToBoolean(Convert.ToByte(results[12])));
-                re.Add("CachePoliciesMembers", Convert.ToBoolean(Convert.ToByte(results[13])));
-                re.Add("CachePoliciesMessages", Convert.ToBoolean(Convert.ToByte(results[14])));
-                re.Add("CachePoliciesBehaviorsParameters", Convert.ToBoolean(Convert.ToByte(results[15])));
-                re.Add("CachePoliciesParameters", Convert.ToBoolean(Convert.ToByte(results[16])));
-                re.Add("CacheAccountsAliases", Convert.ToBoolean(Convert.ToByte(results[17])));
-                re.Add("CachePrintersDevicesConsolidation", Convert.ToBoolean(Convert.ToByte(results[18])));
-                re.Add("CacheDriversQualities", Convert.ToBoolean(Convert.ToByte(results[19])));  
+                changes.Add("CacheAccounts", Convert.ToBoolean(Convert.ToByte(results[0])));
+                changes.Add("CacheDomains", Convert.ToBoolean(Convert.ToByte(results[1])));
+                changes.Add("CacheCostAccounts", Convert.ToBoolean(Convert.ToByte(results[2])));
+                changes.Add("CacheAccountsGroups", Convert.ToBoolean(Convert.ToByte(results[3])));
+                changes.Add("CachePrintersDevices", Convert.ToBoolean(Convert.ToByte(results[4])));
+                changes.Add("CachePrintersQueues", Convert.ToBoolean(Convert.ToByte(results[5])));
+                changes.Add("CacheMachines", Convert.ToBoolean(Convert.ToByte(results[6])));
+                changes.Add("CachePrintersDevicesGroups", Convert.ToBoolean(Convert.ToByte(results[7])));
+                changes.Add("CachePrintersDevicesBillingRules", Convert.ToBoolean(Convert.ToByte(results[8])));
+                changes.Add("CachePrintApplications", Convert.ToBoolean(Convert.ToByte(results[9])));
+                changes.Add("CachePrintQualities", Convert.ToBoolean(Convert.ToByte(results[10])));
+                changes.Add("CachePolicies", Convert.ToBoolean(Convert.ToByte(results[11])));
+                changes.Add("CachePoliciesFeaturesParameters", Convert.ToBoolean(Convert.ToByte(results[12])));
+                changes.Add("CachePoliciesMembers", Convert.ToBoolean(Convert.ToByte(results[13])));
+                changes.Add("CachePoliciesMessages", Convert.ToBoolean(Convert.ToByte(results[14])));
+                changes.Add("CachePoliciesBehaviorsParameters", Convert.ToBoolean(Convert.ToByte(results[15])));
+                changes.Add("CachePoliciesParameters", Convert.ToBoolean(Convert.ToByte(results[16])));
+                changes.Add("CacheAccountsAliases", Convert.ToBoolean(Convert.ToByte(results[17])));
+                changes.Add("CachePrintersDevicesConsolidation", Convert.ToBoolean(Convert.ToByte(results[18])));
+                changes.Add("CacheDriversQualities", Convert.ToBoolean(Convert.ToByte(results[19])));  
             }
             catch (Exception ex)
             {
                 throw new Exception(ResourceHelper.GetString("SyncServerChanges") + " " + ex.Message, ex);
             }
-            return re;
+            return changes;
         }
 
         /// <summary>
@@ -60,13 +60,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         /// </summary>
         public string GetData(string enterpriseKey, int objectId, out string lastId)
         {
-            string re = string.Empty;
+            string data = string.Empty;
             try
             {
                 string dataLastUpdate;
                 var attachment = (System.IO.Stream)new SyncPolicies().GetData(enterpriseKey, objectId, out dataLastUpdate);
                 DataAttachmentParser attachmentParse = new DataAttachmentParser();
-                re = (string)attachmentParse.Parse(attachment);
+                data = (string)attachmentParse.Parse(attachment);
 
                 DataResponseParser dataResponse = new DataResponseParser();
                 // lastId is assigned only on success. On any failure the wrapping exception is
@@ -77,7 +77,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             {                
                 throw new Exception("Erro ao buscar obejto atualizado:", ex);
             }
-            return re;
+            return data;
         }
 
 
@@ -86,13 +86,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         /// </summary>
         public string GetData_v520(string enterpriseKey, int objectId, out string lastId)
         {
-            string re = string.Empty;
+            string data = string.Empty;
             try
             {
                 string dataLastUpdate;
                 var attachment = (System.IO.Stream)new SyncPolicies().GetData_v520(enterpriseKey, objectId, out dataLastUpdate);
                 DataAttachmentParser attachmentParse = new DataAttachmentParser();
-                re = (string)attachmentParse.Parse(attachment);
+                data = (string)attachmentParse.Parse(attachment);
 
                 DataResponseParser dataResponse = new DataResponseParser();
                 lastId = dataResponse.Parse(dataLastUpdate).ToString();
@@ -101,7 +101,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             {
                 throw new Exception("Erro ao buscar obejto atualizado:", ex);
             }
-            return re;
+            return data;
         }
       
     }

@@ -20,10 +20,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         public void SetCacheData(bool isForceSync)
         {
             Logger.Debug("SetCacheData Inicio");
-            var  cs = new ControlIds();
+            var  controlIds = new ControlIds();
             // The control id values are sent with the change request so the server can report
             // which data sets changed since the last run.
-            string s = cs.GetControlIdValues(isForceSync);
+            string controlIdValues = controlIds.GetControlIdValues(isForceSync);
             // Stays empty for any server type not listed in the switch below.
             string enterpriseKey = "";
 
@@ -46,7 +46,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
             var syncUpdateData = new SyncUpdateData();
             Logger.Debug("SetCacheData", string.IsNullOrEmpty(enterpriseKey) ? "EnterpriseKey empty" : "EnterpriseKey set");
             Logger.Debug("GetChanges");
-            var ds = syncUpdateData.GetChanges(enterpriseKey, s);
+            var changes = syncUpdateData.GetChanges(enterpriseKey, controlIdValues);
             
             // The counter is the parser id passed to ParseFactory and UpdateDB, so the order of
             // entries in the change list must match the factory's numbering.
@@ -62,10 +62,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                 Logger.Debug("Force SetCacheData remove CacheAccounts");
                 // Without a force the counter starts at 2, on the assumption that removing this
                 // entry drops the first slot from the sequence.
-                ds.Remove("CacheAccounts");//quando é o sincronizador essa cache não pode ser atualizada
+                changes.Remove("CacheAccounts");//quando é o sincronizador essa cache não pode ser atualizada
             }
 
-                foreach (KeyValuePair<string, bool> keyValuePair in ds)
+                foreach (KeyValuePair<string, bool> keyValuePair in changes)
                 {
                     try
                     {
