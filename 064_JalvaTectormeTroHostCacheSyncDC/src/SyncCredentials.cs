@@ -81,7 +81,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         public Object GetAccountsData(string enterpriseKey)
         {
-            Object c = null;
+            Object result = null;
             try
             {
                 // The certificate callback is process-wide through ServicePointManager and is set
@@ -90,12 +90,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(OnValidationCallback);
 
                  logger.DebugFormat("chamada GetAccountsData on WS",_wsEvents.Url);                 
-                c = _wsEvents.GetAccountsData(enterpriseKey);
+                result = _wsEvents.GetAccountsData(enterpriseKey);
 
                 // The attachment check runs only after the call returns, since ResponseSoapContext
                 // describes the most recent reply.
                 if (_wsEvents.ResponseSoapContext.Attachments.Count >= 1)
-                    c = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
+                    result = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
 
                 // A failure to record the communication time is only logged. It must not turn a
                 // successful fetch into a communication error.
@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
             }
 
             logger.DebugFormat("chamada GetAccountsData Final");
-            return c;
+            return result;
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         public object GetAccountsDatav520(string enterpriseKey, int controlCredentialId, out string response)
         {
-            Object c = null;
+            Object result = null;
 
             response = "";
             try
@@ -139,7 +139,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 string responseGet = _wsEvents.GetAccountsData_v520(enterpriseKey, controlCredentialId);
                 response = ParseResponse(responseGet);
                 if (_wsEvents.ResponseSoapContext.Attachments.Count >= 1)
-                    c = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
+                    result = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
 
                 try
                 {
@@ -157,7 +157,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 throw new HostCommunicationException(ex.Message, 1101001);
             }
             logger.DebugFormat("chamada GetAccountsDatav520 Final");
-            return c;
+            return result;
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         private void ResetIdSync(String lastId, String cacheName)
         {
-            var c = new ControlUpdate
+            var controlUpdate = new ControlUpdate
             {
                 ControlIdName = cacheName,
                 Value = Convert.ToInt32(lastId)
@@ -176,8 +176,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
 
             // Insert or Update is chosen by whether a row already exists for the name.
             if (repositorio.RetrieveByControlIdName(cacheName) == null)
-                repositorio.Insert(c);
-            else repositorio.Update(c);
+                repositorio.Insert(controlUpdate);
+            else repositorio.Update(controlUpdate);
         }
 
         /// <summary>
@@ -226,11 +226,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         private System.Net.WebProxy GetProxy()
         {
             // The true argument bypasses the proxy for local addresses.
-            var w = new WebProxy(AdvancedSettings.SendFileSettings.ProxyServer, true);
+            var proxy = new WebProxy(AdvancedSettings.SendFileSettings.ProxyServer, true);
             if (AdvancedSettings.SendFileSettings.UseCredentials)
-                w.Credentials = new NetworkCredential(AdvancedSettings.SendFileSettings.ProxyUser, AdvancedSettings.SendFileSettings.ProxyPassword, AdvancedSettings.SendFileSettings.ProxyDomain);
+                proxy.Credentials = new NetworkCredential(AdvancedSettings.SendFileSettings.ProxyUser, AdvancedSettings.SendFileSettings.ProxyPassword, AdvancedSettings.SendFileSettings.ProxyDomain);
 
-            return w;
+            return proxy;
         }
 
         /// <summary>

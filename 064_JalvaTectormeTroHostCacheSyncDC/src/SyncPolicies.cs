@@ -76,13 +76,13 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         public Object GetChanges(string enterpriseKey, string listaDeIDs)
         {
-            Object c = null;
+            Object result = null;
             try
             {
                 // Replaces the process-wide certificate callback on every call.
                 System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(OnValidationCallback);
                 
-                c = _wsEvents.GetChanges(enterpriseKey, listaDeIDs);
+                result = _wsEvents.GetChanges(enterpriseKey, listaDeIDs);
                 try
                 {
                     Settings.LastCommunication360 = DateTime.Now;
@@ -98,7 +98,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 throw new HostCommunicationException(ex.Message, 1101001);
             }
 
-            return c;
+            return result;
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         public Object GetData(string enterpriseKey, int objectId, out string response)
         {
-            Object c = null;
+            Object result = null;
             try
             {
                 System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(OnValidationCallback);
@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 logger.InfoFormat("chamada GetData no WS", _wsEvents.Url);
                 response = _wsEvents.GetData_v530(enterpriseKey, objectId);
                 if (_wsEvents.ResponseSoapContext.Attachments.Count >= 1)
-                    c = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
+                    result = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
 
                 try
                 {
@@ -136,7 +136,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
             }
 
             logger.InfoFormat("chamada GetData Final");
-            return c;
+            return result;
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         public Object GetData_v520(string enterpriseKey, int objectId, out string response)
         {
-            Object c = null;
+            Object result = null;
             try
             {
                 System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(OnValidationCallback);
@@ -153,7 +153,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 logger.InfoFormat("chamada GetData_v520 no WS", _wsEvents.Url);
                 response = _wsEvents.GetData_v520(enterpriseKey, objectId);
                 if (_wsEvents.ResponseSoapContext.Attachments.Count >= 1)
-                    c = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
+                    result = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
 
                 try
                 {
@@ -172,7 +172,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 throw new HostCommunicationException(ex.Message, 1101001);
             }
 
-            return c;
+            return result;
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         /// </summary>
         public Object GetCacheAccounts(string enterpriseKey, int policyControlAccountId, out string response)
         {
-            Object c = null;
+            Object result = null;
             response = "";
 
             try
@@ -194,7 +194,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
 
                     response = ParseResponse(responseGet);
                     if (_wsEvents.ResponseSoapContext.Attachments.Count >= 1)
-                        c = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
+                        result = _wsEvents.ResponseSoapContext.Attachments[0].Stream;
 
                 // A failure to store the time is only logged, so it does not fail the fetch.
                 try
@@ -212,7 +212,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
                 throw new HostCommunicationException(ex.Message, 1101001);
             }
 
-            return c;
+            return result;
         }
 
         private Boolean OnValidationCallback(Object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors errors)
@@ -248,11 +248,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.DC
         {
             // The true argument bypasses the proxy for local addresses. Proxy credentials are
             // added only when UseCredentials is set.
-            var w = new WebProxy(AdvancedSettings.SendFileSettings.ProxyServer, true);
+            var proxy = new WebProxy(AdvancedSettings.SendFileSettings.ProxyServer, true);
             if (AdvancedSettings.SendFileSettings.UseCredentials)
-                w.Credentials = new NetworkCredential(AdvancedSettings.SendFileSettings.ProxyUser, AdvancedSettings.SendFileSettings.ProxyPassword, AdvancedSettings.SendFileSettings.ProxyDomain);
+                proxy.Credentials = new NetworkCredential(AdvancedSettings.SendFileSettings.ProxyUser, AdvancedSettings.SendFileSettings.ProxyPassword, AdvancedSettings.SendFileSettings.ProxyDomain);
 
-            return w;
+            return proxy;
         }
     }
 }
