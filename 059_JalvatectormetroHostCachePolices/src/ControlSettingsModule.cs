@@ -36,13 +36,13 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                     // route match.
                     Context.Trace.TraceLog.WriteLog(s => s.AppendLine("GetControlSettings/" + UrlSafeHelper.SafeDecode(parameters.machineStrongName)+"/"+ UrlSafeHelper.SafeDecode(parameters.machineName) + "/" + UrlSafeHelper.SafeDecode(parameters.machineAddress)+"/"+ UrlSafeHelper.SafeDecode(parameters.macAddress)));
 
-                    var x = new ControlSettings().GetSettings(UrlSafeHelper.SafeDecode(parameters.machineStrongName), UrlSafeHelper.SafeDecode(parameters.machineName), UrlSafeHelper.SafeDecode(parameters.machineAddress), UrlSafeHelper.SafeDecode(parameters.macAddress));
+                    var settings = new ControlSettings().GetSettings(UrlSafeHelper.SafeDecode(parameters.machineStrongName), UrlSafeHelper.SafeDecode(parameters.machineName), UrlSafeHelper.SafeDecode(parameters.machineAddress), UrlSafeHelper.SafeDecode(parameters.macAddress));
 
                     // The full result is logged as well as the request, so large settings payloads
                     // grow the trace log accordingly.
-                    Context.Trace.TraceLog.WriteLog(s => s.AppendLine(x));
+                    Context.Trace.TraceLog.WriteLog(s => s.AppendLine(settings));
 
-                    return x;
+                    return settings;
                 });
 
             Get("/JalvaTec/tormeTro/Host/Cache/ControlSettings/GetControlSettings52/{machineStrongName}/{machineName}/{machineAddress}/{macAddress}",
@@ -50,11 +50,11 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 {
                     Context.Trace.TraceLog.WriteLog(s => s.AppendLine("GetControlSettings52/" + UrlSafeHelper.SafeDecode(parameters.machineStrongName) + "/" + UrlSafeHelper.SafeDecode(parameters.machineName) + "/" + UrlSafeHelper.SafeDecode(parameters.machineAddress) + "/" + UrlSafeHelper.SafeDecode(parameters.macAddress)));
 
-                    var x = new ControlSettings().GetSettings52(UrlSafeHelper.SafeDecode(parameters.machineStrongName), UrlSafeHelper.SafeDecode(parameters.machineName), UrlSafeHelper.SafeDecode(parameters.machineAddress), UrlSafeHelper.SafeDecode(parameters.macAddress));
+                    var settings = new ControlSettings().GetSettings52(UrlSafeHelper.SafeDecode(parameters.machineStrongName), UrlSafeHelper.SafeDecode(parameters.machineName), UrlSafeHelper.SafeDecode(parameters.machineAddress), UrlSafeHelper.SafeDecode(parameters.macAddress));
 
-                    Context.Trace.TraceLog.WriteLog(s => s.AppendLine(x));
+                    Context.Trace.TraceLog.WriteLog(s => s.AppendLine(settings));
 
-                    return x;
+                    return settings;
                 });
 
             Get("/JalvaTec/tormeTro/Host/Cache/ControlSettings/GetCosts/{lastPrinterGroupUpdateId}/{lastPrinterUpdateId}",
@@ -64,11 +64,11 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
 
                    // Unlike the POST routes, these GET handlers have no try/catch, so a bad number
                    // here leaves the error to Nancy's own handling.
-                   var x = new ControlSettings().GetCosts(Convert.ToInt32(UrlSafeHelper.SafeDecode(parameters.lastPrinterGroupUpdateId)), Convert.ToInt32(UrlSafeHelper.SafeDecode(parameters.lastPrinterUpdateId)));
+                   var costs = new ControlSettings().GetCosts(Convert.ToInt32(UrlSafeHelper.SafeDecode(parameters.lastPrinterGroupUpdateId)), Convert.ToInt32(UrlSafeHelper.SafeDecode(parameters.lastPrinterUpdateId)));
 
-                   Context.Trace.TraceLog.WriteLog(s => s.AppendLine(x));
+                   Context.Trace.TraceLog.WriteLog(s => s.AppendLine(costs));
 
-                   return x;
+                   return costs;
                });
 
             Post<string>("/JalvaTec/tormeTro/Host/Cache/ControlSettings/GetControlSettings",

@@ -20,14 +20,14 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
             {
                 // The user credential is written as asterisks so it never reaches the trace log;
                 // the other segments are logged decoded.
-                var aux = 
+                var traceLine = 
                     "DebitJob/" + 
                     UrlSafeHelper.SafeDecode(parameters.deviceSerialNumber) + "/" +
                     "***" + "/" +
                     UrlSafeHelper.SafeDecode(parameters.jobInfo) + "/" +
                     UrlSafeHelper.SafeDecode(parameters.forceDebit);
 
-                Context.Trace.TraceLog.WriteLog(s => s.AppendLine(aux));
+                Context.Trace.TraceLog.WriteLog(s => s.AppendLine(traceLine));
 
                 Quota quota = new Quota();
                 // Each segment is decoded again rather than reusing the trace string, because that
@@ -44,11 +44,11 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
             });
             Get(@"/JalvaTec/tormeTro/Host/Cache/Quota/AddQuotaCard/{userAuthentication}/{cardData}", parameters =>
             {
-                var aux =
+                var traceLine =
                     "AddQuotaCard/" +
                     "***" + "/" +
                     "***";
-                Context.Trace.TraceLog.WriteLog(s => s.AppendLine(aux));
+                Context.Trace.TraceLog.WriteLog(s => s.AppendLine(traceLine));
 
                 Quota quota = new Quota();
                 var ret = quota.AddQuotaCard(
@@ -60,13 +60,13 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
             });
             Get(@"/JalvaTec/tormeTro/Host/Cache/Quota/GetQuotaHistory/{userCredential}/{initialTime}/{endTime}/{isCorporative}", parameters =>
             {
-                var aux =
+                var traceLine =
                     "GetQuotaHistory/" +
                     "***" + "/" +
                     UrlSafeHelper.SafeDecode(parameters.initialTime) + "/" +
                     UrlSafeHelper.SafeDecode(parameters.endTime) + "/" +
                     UrlSafeHelper.SafeDecode(parameters.isCorporative);
-                Context.Trace.TraceLog.WriteLog(s => s.AppendLine(aux));
+                Context.Trace.TraceLog.WriteLog(s => s.AppendLine(traceLine));
 
                 Quota quota = new Quota();
                 var ret = quota.GetQuotaHistory(
