@@ -14,12 +14,12 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
 			// Under a debugger the service is started in-process, because ServiceBase.Run cannot
 			// run it outside the service control manager.
 			if (System.Diagnostics.Debugger.IsAttached) {
-				new Service1().Start();
+				new Service().Start();
 			}
 			// The handler is subscribed only after the debug start, so failures during that start
 			// are not logged to file.
 			AppDomain.CurrentDomain.UnhandledException += UnahdledExceptionHandler;
-			ServiceBase.Run(new ServiceBase[] {new Service1() });
+			ServiceBase.Run(new ServiceBase[] {new Service() });
 		}
 
 		/// <summary>

@@ -9,13 +9,13 @@ using System.Threading;
 
 namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
 {
-    class Service1 : ServiceBase
+    class Service : ServiceBase
     {
         private IAgentsSdkManager _agentsSdkManager;
         private Timer _timerAgentSdkSetup;
         private readonly Logger _logger;
 
-        public Service1()
+        public Service()
         {
             InitializeComponent();
             _logger = Logger.GetLogger(LogType.Service);
