@@ -73,10 +73,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 IRepositorioAccount ra = CacheRepositoryIoC.GetInstance().Get<IRepositorioAccount>();
                 // Malformed JSON throws here and surfaces as error 1100000. A JSON null
                 // deserializes to null and then fails in the loop.
-                List<int> aux = JsonConvert.DeserializeObject<List<int>>(accountIdList);
+                List<int> accountIds = JsonConvert.DeserializeObject<List<int>>(accountIdList);
                 AccessAccounts ret = new AccessAccounts();
 
-                foreach (int accountId in aux)
+                foreach (int accountId in accountIds)
                 {
                     Account account = ra.Retrieve(accountId);
                     if (account != null)

@@ -266,10 +266,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             foreach (var port in CacheRepositoryIoC.GetInstance().Get<IRepositorioPrinterDeviceBillingRule>().RetrieveAll())
             {
                 // Each ignored port is sent as a pair of billing rule and rule type id.
-                var aux = new List<string>();
-                aux.Add(port.BillingRule);
-                aux.Add(port.BillingRuleTypeID.ToString());
-                objAccessControlSettings.ignoredPorts.data.Add(aux);
+                var ignoredPort = new List<string>();
+                ignoredPort.Add(port.BillingRule);
+                ignoredPort.Add(port.BillingRuleTypeID.ToString());
+                objAccessControlSettings.ignoredPorts.data.Add(ignoredPort);
             }
             return objAccessControlSettings;
         }

@@ -141,8 +141,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                         if (string.IsNullOrEmpty(fullDn))
                         {
                             _traceHelper.Write($"fullDn: {fullDn}");
-                            var aux = $"{Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\tormeTro\\Host", "LDAPFullDnFilter", "cn")}";
-                            remotelogon = $"{aux}={logon},{searchBaseDN}";
+                            var fullDnFilter = $"{Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\tormeTro\\Host", "LDAPFullDnFilter", "cn")}";
+                            remotelogon = $"{fullDnFilter}={logon},{searchBaseDN}";
                         }
                     }
                     _traceHelper.Write($"domainName:\" {domainName}\" login sem trim:\"{logon}");
