@@ -62,14 +62,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
 
             for(int i = 0; i < expressionList.Count; i++)
             {
-                var objTemp = (ExpressionData)expressionList[i];
+                var objTemp = expressionList[i];
                 if ((objTemp.Type == ExpressionData.ExpressionValueType.TYPE_OPERATOR) &&
                     (objTemp.Value == (int)operatorType))
                 {
                     processed = true;
 
-                    var objFirst = (ExpressionData)expressionList[i - 1];
-                    var objLast = (ExpressionData)expressionList[i + 1];
+                    var objFirst = expressionList[i - 1];
+                    var objLast = expressionList[i + 1];
 
                     var result = ProcessClause(objFirst, objLast, operatorType);
                     var objData = new ExpressionData(ExpressionData.ExpressionValueType.TYPE_RESULT, ((result) ? 1 : 0));
