@@ -297,7 +297,7 @@ public class ActiveDirectoryManager : IActiveDirectory
     public List<UserProperties> GetUsersOpenLDAPSSL(string domain, string ipadress, string port, bool validateCertificate, string baseDN, string userLogon, string userPassWord, string filterlogin, string userlogin = "")
     {
         var pageSize = 500;
-        var typeLogin = (string)Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\tormeTro\\Host", "AdSearchUserByEmail", "");
+        var typeLogin = Registry.Read(RegistryRoot.LocalMachine, "Software\\JalvaTec\\tormeTro\\Host", "AdSearchUserByEmail", "");
         List<UserProperties> results;
         string filter;
 
