@@ -34,8 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             try
             {
-                var id = db.Insert(sql.ToString());
-                return id;
+                return db.Insert(sql.ToString());
             }
             catch (Exception ex)
             {

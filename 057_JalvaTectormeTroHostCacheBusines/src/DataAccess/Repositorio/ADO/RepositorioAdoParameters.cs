@@ -39,8 +39,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             try
             {
-                var ddlId = db.Insert(sql.ToString());
-                return ddlId;
+                return db.Insert(sql.ToString());
             }
             catch (Exception ex)
             {
@@ -95,8 +94,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             try
             {
-                var ddlId = db.Insert(sql.ToString());
-                return ddlId;
+                return db.Insert(sql.ToString());
             }
             catch (Exception ex)
             {

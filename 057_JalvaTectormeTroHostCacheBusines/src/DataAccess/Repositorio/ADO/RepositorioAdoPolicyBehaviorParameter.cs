@@ -37,9 +37,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
 
             try
             {
-                var Id = db.Insert(sql.ToString());
-
-                return Id;
+                return db.Insert(sql.ToString());
             }
             catch (Exception ex)
             {

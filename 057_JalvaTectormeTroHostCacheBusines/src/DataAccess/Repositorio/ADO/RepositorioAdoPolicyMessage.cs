@@ -14,9 +14,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            PolicyMessage policyMessage = db.Retrieve<PolicyMessage>("Select * From PoliciesMessages Where PolicyMessageID = '" + id + "'",Converter);
-
-            return policyMessage;
+            return db.Retrieve<PolicyMessage>("Select * From PoliciesMessages Where PolicyMessageID = '" + id + "'",Converter);
         }
 
         public int Insert(PolicyMessage policyMessage)

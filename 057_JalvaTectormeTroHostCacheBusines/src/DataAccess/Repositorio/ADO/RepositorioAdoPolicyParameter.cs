@@ -14,18 +14,14 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            PolicyParameter policyParameter = db.Retrieve<PolicyParameter>("Select * From PoliciesParameters Where PolicyParameterID = '" + id + "'",Converter);
-
-            return policyParameter;
+            return db.Retrieve<PolicyParameter>("Select * From PoliciesParameters Where PolicyParameterID = '" + id + "'",Converter);
         }
 
         public PolicyParameter RetrieveByName(string policyParameterName)
         {
             DB db = new DB();
 
-            PolicyParameter policyParameter = db.Retrieve<PolicyParameter>("Select * From PoliciesParameters Where PolicyParameterName = '" + EscapeSql(policyParameterName) + "'",Converter);
-
-            return policyParameter;
+            return db.Retrieve<PolicyParameter>("Select * From PoliciesParameters Where PolicyParameterName = '" + EscapeSql(policyParameterName) + "'",Converter);
         }
 
         public int Insert(PolicyParameter policyParameter)
@@ -67,9 +63,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {   
             DB db = new DB();
 
-            List<PolicyParameter> PolicyParameterList = db.RetrieveAll<PolicyParameter>("Select * From PoliciesParameters ",Converter);
-
-            return PolicyParameterList;
+            return db.RetrieveAll<PolicyParameter>("Select * From PoliciesParameters ",Converter);
         }
 
         public PolicyParameter Converter(IDataReader reader)

@@ -25,9 +25,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            PrinterDevice printerDevice = db.Retrieve<PrinterDevice>("Select * from PrintersDevices where  PrinterDeviceID  = '" + id + "'", ConverterPrinter);
-
-            return printerDevice;
+            return db.Retrieve<PrinterDevice>("Select * from PrintersDevices where  PrinterDeviceID  = '" + id + "'", ConverterPrinter);
         }
 
         public int Insert(PrinterDevice printerDevice)

@@ -14,9 +14,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {
             DB db = new DB();
 
-            PrinterDeviceBillingRule printerDeviceBillingRule = db.Retrieve<PrinterDeviceBillingRule>("Select * From PrintersDevicesBillingRules Where BillingRuleID = '" + id + "'",Converter);
-
-            return printerDeviceBillingRule;
+            return db.Retrieve<PrinterDeviceBillingRule>("Select * From PrintersDevicesBillingRules Where BillingRuleID = '" + id + "'",Converter);
         }
 
         public int Insert(PrinterDeviceBillingRule printerDeviceBillingRule)
@@ -68,9 +66,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO
         {   
             DB db = new DB();
 
-            List<PrinterDeviceBillingRule> PrinterDeviceBillingRuleList = db.RetrieveAll<PrinterDeviceBillingRule>("Select * From PrintersDevicesBillingRules",Converter);
-
-            return PrinterDeviceBillingRuleList;
+            return db.RetrieveAll<PrinterDeviceBillingRule>("Select * From PrintersDevicesBillingRules",Converter);
         }
 
         public void RemoveAll()
