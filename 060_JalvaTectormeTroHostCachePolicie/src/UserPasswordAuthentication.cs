@@ -289,8 +289,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             _traceHelper.Write("Achou users no ad");
 
             AccessUsers au = JsonConvert.DeserializeObject<AccessUsers>(users);
-            RootUser theRoot = au.userList.FirstOrDefault(u => u.logon.Equals(enteredLogonName, StringComparison.InvariantCultureIgnoreCase));
-            return theRoot;
+            return au.userList.FirstOrDefault(u => u.logon.Equals(enteredLogonName, StringComparison.InvariantCultureIgnoreCase));
 
         }
         private Host.Cache.Business.Domain GetDomainOnDB(string enteredDomainName)

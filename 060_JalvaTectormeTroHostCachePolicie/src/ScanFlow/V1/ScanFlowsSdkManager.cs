@@ -109,9 +109,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V1
         public ScanFlowFileSdkModel GetScanFlowFile(int scanFlowFileID)
         {
             var scanFlowFileFromDb = this._scanFlowBatchesService.GetScanFlowFile(scanFlowFileID);
-            ScanFlowFileSdkModel scanFlowFileSdkModel = ParseScanFlowFile(scanFlowFileFromDb);
-
-            return scanFlowFileSdkModel;
+            return ParseScanFlowFile(scanFlowFileFromDb);
         }
 
         public ScanFlowFileStreamSdkModel GetScanFlowFileStreamSdk(int scanFlowFileID)
@@ -120,8 +118,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V1
             // The stream is fetched from the loaded file entity, so the file must be read first.
             MemoryStream scanFlowFileStream = this._scanFlowBatchesService.GetScanFlowFileStream(scanFlowFileFromDb);
 
-            var scanFlowFileSdkModel = ParseScanFlowFileStreamSdkModel(scanFlowFileFromDb, scanFlowFileStream);
-            return scanFlowFileSdkModel;
+            return ParseScanFlowFileStreamSdkModel(scanFlowFileFromDb, scanFlowFileStream);
         }
 
         public ScanFlowXmlContentSdkModel GetScanFlowXmlContentByScanFlowBatchID(Guid scanFlowBatchID)
