@@ -82,8 +82,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 {
                     try
                     {
-                        var printer2 = IoC.GetInstance().Get<IPrintersService>();
-                        objQuotaManager.Printer = printer2.GetPrinter(objAccessPrinterInfo.serialNumber, objAccessPrinterInfo.macAddress, objAccessPrinterInfo.address);
+                        var printersService = IoC.GetInstance().Get<IPrintersService>();
+                        objQuotaManager.Printer = printersService.GetPrinter(objAccessPrinterInfo.serialNumber, objAccessPrinterInfo.macAddress, objAccessPrinterInfo.address);
                         
                         if (objQuotaManager.Printer == null)
                         {

@@ -29,11 +29,11 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 // unknown printer that does not answer ping gets a reply with no device.
                 if (printer == null && NetworkTools.DoPing(ipAddress))
                 {
-                    var ler360 = SnmpEntry.GetAllSnmpCommunities();
+                    var snmpEntries = SnmpEntry.GetAllSnmpCommunities();
 
                     // Tries each SNMP community in turn and keeps the first that gives a device.
                     // Failures on one community are swallowed so the next can be tried.
-                    foreach (var snmpEntry in ler360)
+                    foreach (var snmpEntry in snmpEntries)
                     {
                         try
                         {
