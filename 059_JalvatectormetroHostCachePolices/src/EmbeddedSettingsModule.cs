@@ -35,11 +35,11 @@ namespace Jalvatec.tormetro.Host.Cache.Polices.NancyService
                 var ret = "";
                 try
                 {
-                    var param1 = Request.Files.FirstOrDefault();
+                    var file = Request.Files.FirstOrDefault();
                     string searchParam;
-                    if (param1 != null)
+                    if (file != null)
                     {
-                        searchParam = ByteReaderHelper.ReadFully(param1.Value);
+                        searchParam = ByteReaderHelper.ReadFully(file.Value);
                     }
                     else
                     {
