@@ -53,9 +53,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi
             // ServicePointManager's callback is process-wide. Assigning it here affects every
             // HTTPS request in the process, not only this client's.
             ServicePointManager.ServerCertificateValidationCallback = ValidateCertificate;
-            string response = this.DownloadString(route);
-
-            return response;
+            return this.DownloadString(route);
         }
 
         /// <summary>
@@ -66,9 +64,7 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi
             this.Headers[HttpRequestHeader.ContentType] = "application/json";
             this.Headers[HttpRequestHeader.Accept] = "application/json";
             ServicePointManager.ServerCertificateValidationCallback = ValidateCertificate;
-            string response = this.UploadString(route, "POST", data);
-
-            return response;
+            return this.UploadString(route, "POST", data);
         }
 
         /// <summary>
@@ -82,13 +78,13 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Data.DcApi
         private WebProxy GetProxy()
         {
             // The true argument bypasses the proxy for local addresses.
-            var cliExNetWebProxy = new WebProxy(SendFileSettings.ProxyServer, true);
+            var webProxy = new WebProxy(SendFileSettings.ProxyServer, true);
             if (SendFileSettings.UseCredentials)
             {
-                cliExNetWebProxy.Credentials = new NetworkCredential(SendFileSettings.ProxyUser, SendFileSettings.ProxyPassword, SendFileSettings.ProxyDomain);
+                webProxy.Credentials = new NetworkCredential(SendFileSettings.ProxyUser, SendFileSettings.ProxyPassword, SendFileSettings.ProxyDomain);
             }
 
-            return cliExNetWebProxy;
+            return webProxy;
         }
     }
 }

@@ -233,8 +233,7 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
       int minute = Convert.ToInt32(dateTimeFromFileName.Substring(10, 2));
       int second = Convert.ToInt32(dateTimeFromFileName.Substring(12, 2));
       int millisecond = Convert.ToInt32(dateTimeFromFileName.Substring(14));
-      DateTime dt = new DateTime(year, month, day, hour, minute, second, millisecond);
-      return dt;
+      return new DateTime(year, month, day, hour, minute, second, millisecond);
     }
 
     /// <summary>
@@ -259,8 +258,8 @@ namespace JalvaTec.tormeTro.Common.Metadata.StatusLogs6
     {
       // Both methods default to value 0 first, so an undefined digit leaves 0 instead of an
       // invalid enum value.
-      _compressionMethod = (CompressionMethod)0;
-      _cryptographyMethod = (CryptographyMethod)0;
+      _compressionMethod = CompressionMethod.cmpNone;
+      _cryptographyMethod = CryptographyMethod.crtNone;
 
       // The first character is the compression digit and the second the cryptography digit; a
       // non-digit character throws FormatException.
