@@ -598,7 +598,7 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
             {
             }
 
-            var strong = Win32.Registry.Read(Win32.RegistryRoot.LocalMachine,
+            var strong = (string) Win32.Registry.Read(Win32.RegistryRoot.LocalMachine,
                 @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers", "JalvaTecSN", "");
             if (strong == "")
             {

@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.SplashFiery
             {
             }
 
-            StrongName = Registry.Read(RegistryRoot.LocalMachine, @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers", "JalvaTecSN", "");
+            StrongName = (string)Registry.Read(RegistryRoot.LocalMachine, @"Software\Microsoft\Windows NT\CurrentVersion\Print\Printers", "JalvaTecSN", "");
             // The identifier is created once and then reused from the registry. Creating it reads
             // the first valid address, or an empty string when there is none.
             if (StrongName == "")
