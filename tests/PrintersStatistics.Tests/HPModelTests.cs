@@ -103,5 +103,52 @@ namespace PrintersStatistics.Tests
                 Assert.Equal(2500, printer.CountersList.Single(c => c.Type == CounterType.CopyBlackAndWhiteMediaSizeA4).Total);
             }
         }
+
+        [Fact]
+        public void HPOfficeJetPro7740LoadsItsSuppliesWhenAMaximumCapacityIsZero()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Officejet Pro 7740;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Officejet Pro 7740\"",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Cyan Ink Cartridge HP 953XL\"",
+                ".1.3.6.1.2.1.43.11.1.1.8.1.1 integer 0",
+                ".1.3.6.1.2.1.43.11.1.1.9.1.1 integer 0"))
+            using (ServeUsage(agent, ""))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+                data.LoadSupplies();
+
+                Assert.Equal("953XL", data.PrinterDevice.SuppliesList.Single().PartNumber);
+            }
+        }
+
+        /// <summary>
+        /// Answers every request for the printer's /DevMgmt/ pages with a ProductUsageDyn page
+        /// holding the given subunits.
+        /// </summary>
+        private static System.Net.HttpListener ServeUsage(PrinterAgent agent, string subunits)
+        {
+            System.Net.HttpListener web = new System.Net.HttpListener();
+            web.Prefixes.Add("http://" + agent.Address + ":80/DevMgmt/");
+            web.Start();
+            byte[] page = System.Text.Encoding.UTF8.GetBytes("<pudyn:ProductUsageDyn xmlns:pudyn=\"http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11\" xmlns:dd=\"http://www.hp.com/schemas/imaging/con/dictionaries/1.0/\">" + subunits + "</pudyn:ProductUsageDyn>");
+            AsyncCallback answer = null;
+            answer = result =>
+            {
+                try
+                {
+                    System.Net.HttpListenerContext context = web.EndGetContext(result);
+                    web.BeginGetContext(answer, null);
+                    context.Response.OutputStream.Write(page, 0, page.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The listener is closed at the end of the test.
+                }
+            };
+            web.BeginGetContext(answer, null);
+            return web;
+        }
     }
 }

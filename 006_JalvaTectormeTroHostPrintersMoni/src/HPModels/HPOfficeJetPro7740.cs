@@ -60,14 +60,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string OIDCapacity = ".1.3.6.1.2.1.43.11.1.1.9.1.";
 
             // The supply at list position i uses SNMP row i+1. The percentage is integer maths:
-            // 37*100/80 = 46. A maximum of zero throws.
+            // 37*100/80 = 46. With no maximum above zero, StatusRemain stays as it was.
             for (int i = 0; i < _printerDevice.SuppliesList.Count; i++)
             {
                 Supply item = _printerDevice.SuppliesList[i];
 
                 item.MaxCapacity = SnmpHelper.GetResponseInt32(OIDMaxCapacity + Convert.ToString(i + 1), _printerDevice);
                 item.Level = SnmpHelper.GetResponseInt32(OIDCapacity + Convert.ToString(i + 1), _printerDevice);
-                item.StatusRemain = item.Level * 100 / item.MaxCapacity;
+                if (item.MaxCapacity > 0)
+                    item.StatusRemain = item.Level * 100 / item.MaxCapacity;
             }
             // MaxCapacity is replaced with -2 only after StatusRemain has been computed from the
             // real value.
