@@ -105,6 +105,20 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void HPOfficeJet6500RecordsItsDuplexSheets()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Officejet 6500;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Officejet 6500\""))
+            using (ServeUsage(agent, "<pudyn:PrinterSubunit><dd:TotalImpressions>1200</dd:TotalImpressions><dd:MonochromeImpressions>900</dd:MonochromeImpressions><dd:DuplexSheets>150</dd:DuplexSheets></pudyn:PrinterSubunit>"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(150, printer.CountersList.Single(c => c.Type == CounterType.Duplex).Total);
+            }
+        }
+
+        [Fact]
         public void HPOfficeJetPro7740LoadsItsSuppliesWhenAMaximumCapacityIsZero()
         {
             using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",

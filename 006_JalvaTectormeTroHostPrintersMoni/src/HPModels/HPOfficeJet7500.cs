@@ -82,7 +82,6 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 _trace.Write("Counter duplex");
                 counter = new Counter(CounterType.Duplex);
-                // Unlike the 6500 class, the duplex count is recorded.
                 counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:DuplexSheets", nsmgr).InnerText);
 				Statistic.AddCounter(_printerDevice, counter);
 
