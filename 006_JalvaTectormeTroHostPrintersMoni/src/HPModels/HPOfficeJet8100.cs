@@ -176,7 +176,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             Statistic.AddCounter(_printerDevice, counter);
                             break;                            
                         case "jpn_hagaki_100x148mm":
-                            counter = new Counter(CounterType.b5jis_counter);
+                            counter = new Counter(CounterType.Postcard100hagakiPages);
                             counter.Total = Convert.ToInt32(currentNode.SelectSingleNode("dd:TotalImpressions", xmlnsManager2).InnerText);
                             counter.Mono = Convert.ToInt32(currentNode.SelectSingleNode("dd:MonochromeImpressions", xmlnsManager2).InnerText);
                             counter.Color = counter.Total - counter.Mono;                          

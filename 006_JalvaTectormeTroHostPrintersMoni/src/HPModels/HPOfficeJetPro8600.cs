@@ -148,7 +148,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             Statistic.AddCounter(_printerDevice, counter);
                             break;
                         case "jpn_hagaki_100x148mm":
-                            counter = new Counter(CounterType.B5);
+                            counter = new Counter(CounterType.Postcard100hagakiPages);
                             counter.Total = Convert.ToInt32(itemruleta.SelectSingleNode("dd:TotalImpressions", nsmgr2).InnerText);
                             counter.Mono = Convert.ToInt32(itemruleta.SelectSingleNode("dd:MonochromeImpressions", nsmgr2).InnerText);
                             counter.Color = counter.Total - counter.Mono;
