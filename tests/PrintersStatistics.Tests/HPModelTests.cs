@@ -155,6 +155,24 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Fact]
+        public void HPPageWide352dwRecordsDuplexSheetsAsDuplexNotAsCopies()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP PageWide 352dw;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP PageWide 352dw\""))
+            using (ServeUsage(agent, "<pudyn:PrinterSubunit><dd:TotalImpressions>1200</dd:TotalImpressions><dd:MonochromeImpressions>900</dd:MonochromeImpressions><dd:ColorImpressions>300</dd:ColorImpressions>"
+                + "<dd:A4EquivalentImpressions><dd:TotalImpressions>1200</dd:TotalImpressions><dd:MonochromeImpressions>900</dd:MonochromeImpressions><dd:ColorImpressions>300</dd:ColorImpressions></dd:A4EquivalentImpressions>"
+                + "<dd:DuplexSheets>150</dd:DuplexSheets></pudyn:PrinterSubunit>"))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+                data.LoadCounters();
+
+                Assert.DoesNotContain(data.PrinterDevice.CountersList, c => c.Type == CounterType.CopiedTotalPages);
+                Assert.Equal(150, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.TotalPrintedDuplex).Total);
+            }
+        }
+
         /// <summary>
         /// Answers every request for the printer's /DevMgmt/ pages with a ProductUsageDyn page
         /// holding the given subunits.

@@ -68,8 +68,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 countera4.Color = (int)Convert.ToDouble(n.SelectSingleNode("dd:A4EquivalentImpressions/dd:ColorImpressions", manager1).InnerText, CultureInfo.InvariantCulture);
                 Statistic.AddCounter(_printerDevice, countera4);
 
-                // The copied-pages counter is fed from DuplexSheets, and only its Total is set.
-                Counter countercopypage = new Counter(CounterType.CopiedTotalPages);
+                // The printer subunit's DuplexSheets; only its Total is set.
+                Counter countercopypage = new Counter(CounterType.TotalPrintedDuplex);
                 countercopypage.Total = Convert.ToInt32(n.SelectSingleNode("dd:DuplexSheets", manager1).InnerText);
                 Statistic.AddCounter(_printerDevice, countercopypage);
                 // Only A4 and Letter media entries produce counters; every other size name is
