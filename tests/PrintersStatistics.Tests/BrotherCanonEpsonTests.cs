@@ -31,6 +31,26 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Theory]
+        [InlineData("HL-4150CDN", CounterType.Copies)]
+        [InlineData("HL-3040CN", CounterType.TotalPrinted)]
+        public void BrotherColourSplitIsTakenFromTheFallbackTotal(string model, CounterType type)
+        {
+            // No general total; the counter block reports colour 300 (id 02, tag 01, 4 bytes) and
+            // the vendor table a total of 1000.
+            using (PrinterAgent agent = new PrinterAgent("Brother NC-6800h, Firmware Ver.1.01",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Brother " + model + "\"",
+                ".1.3.6.1.2.1.43.10.2.1.6.1.1 integer 4",
+                ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0 octet_str 0x0201040000012C",
+                ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1 integer 1000"))
+            {
+                Counter counter = agent.Read().PrinterDevice.CountersList.Single(c => c.Type == type);
+                Assert.Equal(1000, counter.Total);
+                Assert.Equal(300, counter.Color);
+                Assert.Equal(700, counter.Mono);
+            }
+        }
+
         [Fact]
         public void CanonWithOnlyTheSecondaryCounterTableIsReadFromIt()
         {

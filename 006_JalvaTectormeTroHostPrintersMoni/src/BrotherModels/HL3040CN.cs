@@ -81,6 +81,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             // The printed total is read before the hex entries are parsed, because both the mono
             // and the colour split are derived by subtracting from it.
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
+            BrotherHexId? reportedId = null;
             if (!string.IsNullOrEmpty(hexInfo))
             {
                 //Pode ser separado por espaço ou por hífen
@@ -102,21 +103,27 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         counter.Color = item.Value;
                         _trace.Write("Color value: " + counter.Color.ToString());
                         counter.Mono = counter.Total - counter.Color;
+                        reportedId = item.Id;
                     }
                     else if (item.Id == BrotherHexId.TotalMono)
                     {
                         counter.Mono = item.Value;
                         _trace.Write("Mono value: " + counter.Mono.ToString());
                         counter.Color = counter.Total - counter.Mono;
+                        reportedId = item.Id;
                     }
                 }
             }
-            // A total of zero or less falls back to a second OID. The mono and colour values
-            // already derived from the earlier total are not recalculated.
+            // A total of zero or less falls back to a second OID, and the counterpart of the
+            // reported colour or mono value is derived again from it.
             if (counter.Total <= 0)
             {
                 //Volta com valor antigo
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", _printerDevice);
+                if (reportedId == BrotherHexId.TotalColor)
+                    counter.Mono = counter.Total - counter.Color;
+                else if (reportedId == BrotherHexId.TotalMono)
+                    counter.Color = counter.Total - counter.Mono;
             }
             // On a mono device, mono is set to the whole total and overrides any split taken from
             // the hex data. Colour is left as it was.

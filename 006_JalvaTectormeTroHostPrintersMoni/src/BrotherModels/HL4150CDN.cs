@@ -57,6 +57,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             string wcsHex = BitConverter.ToString(Encoding.GetEncoding("iso-8859-1").GetBytes(cntPageCounters.Trim()));
 
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
+            BrotherHexId? reportedId = null;
 
             if (!string.IsNullOrEmpty(cntPageCounters))
             {
@@ -75,19 +76,27 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         // Whichever of color or mono is reported, the other is total minus it;
                         // e.g. total 1000 with color 300 gives mono 700.
                         counter.Mono = counter.Total - counter.Color;
+                        reportedId = item.Id;
                     }
                     else if (item.Id == BrotherHexId.TotalMono)
                     {
                         counter.Mono = item.Value;
                         counter.Color = counter.Total - counter.Mono;
+                        reportedId = item.Id;
                     }
                 }
             }
 
-            // When OIDGeneral gives no positive total, the vendor table is read instead; the color
-            // split above was already made from the old total.
+            // When OIDGeneral gives no positive total, the vendor table is read instead, and the
+            // counterpart of the reported color or mono is made again from that total.
             if (counter.Total <= 0)
+            {
                 counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.31.1.3.1", _printerDevice);
+                if (reportedId == BrotherHexId.TotalColor)
+                    counter.Mono = counter.Total - counter.Color;
+                else if (reportedId == BrotherHexId.TotalMono)
+                    counter.Color = counter.Total - counter.Mono;
+            }
 
             if (!_printerDevice.IsColor)
                 counter.Mono = counter.Total;
