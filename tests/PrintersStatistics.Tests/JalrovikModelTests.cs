@@ -43,6 +43,21 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void ColourTonersTakeThePartNumberOfTheirOwnRow()
+        {
+            const string description = ".1.3.6.1.2.1.43.11.1.1.6.1.";
+            PrinterDevice printer = Read(
+                Model + "\"ECOSYS M6035cidn\"",
+                description + "1 octet_str \"TK-5270C Cyan Toner\"",
+                description + "2 octet_str \"TK-5270M Magenta Toner\"",
+                description + "3 octet_str \"TK-5270Y Yellow Toner\"",
+                description + "4 octet_str \"TK-5270K Black Toner\"");
+
+            Assert.Equal(new[] { "TK-5270C Cyan Toner", "TK-5270M Magenta Toner", "TK-5270Y Yellow Toner", "TK-5270K Black Toner" },
+                printer.SuppliesList.Select(s => s.PartNumber));
+        }
+
+        [Fact]
         public void MonoDeviceCountsItsTotalAsMonoOnce()
         {
             const string reverse = ".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.";

@@ -38,13 +38,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         {
             base.LoadSuppliesList();
             // PartNumber starts out as the description. Any entry whose description contains
-            // "toner" then gets the value at index 4 instead, and a waste toner box gets an empty
-            // part number.
+            // "toner" then gets the value at its own row of the description column instead, and a
+            // waste toner box gets an empty part number.
             foreach (var s in PrinterDevice.SuppliesList.ToList())
             {
                 s.PartNumber = s.Description;
                 if (s.Description.ToLower().Contains("toner"))
-                    s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.4", _printerDevice).ToString();
+                    s.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1." + (PrinterDevice.SuppliesList.IndexOf(s) + 1), _printerDevice).ToString();
                 // This check comes after the "toner" check on purpose, because "waste toner box"
                 // also contains "toner" and must override it.
                 if (s.Description.ToLower().Contains("waste toner box"))
