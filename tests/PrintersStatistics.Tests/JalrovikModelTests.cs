@@ -58,6 +58,15 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void SimplexSessionsAreReadFromTheSessionTable()
+        {
+            PrinterDevice printer = Read(Model + "\"FS-3540MFP\"",
+                ".1.3.6.1.4.1.1347.42.3.1.3.1.1.4 integer 40", ".1.3.6.1.4.1.1347.42.3.1.4.1.1.4 integer 7");
+
+            Assert.Equal(40, printer.CountersList.Single(c => c.Type == CounterType.SimplexSessions).Total);
+        }
+
+        [Fact]
         public void MonoDeviceCountsItsTotalAsMonoOnce()
         {
             const string reverse = ".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.";

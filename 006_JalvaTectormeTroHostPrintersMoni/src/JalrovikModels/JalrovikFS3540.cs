@@ -68,9 +68,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             ApplyMonoAndAdd(counter, false);
 
             counter = new Counter(CounterType.SimplexSessions);
-            // The OIDs below differ from the 3140MFP reader, where 3.1.4.1.1.4 fed the duplex
-            // mono-and-colour sum. Here that OID feeds SimplexSessions.
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.4.1.1.4", _printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", _printerDevice);
             ApplyMonoAndAdd(counter, false);
 
             counter = new Counter(CounterType.DuplexSessionsColor);
