@@ -67,6 +67,15 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void A3CopiesAreReadFromTheA3CopyRow()
+        {
+            const string copies = ".1.3.6.1.4.1.1347.42.3.1.3.1.1.";
+            PrinterDevice printer = Read(Model + "\"TASKalfa 250ci\"", copies + "3 integer 25", copies + "4 integer 9");
+
+            Assert.Equal(25, printer.CountersList.Single(c => c.Type == CounterType.ctCopiasA3P_B).Total);
+        }
+
+        [Fact]
         public void MonoDeviceCountsItsTotalAsMonoOnce()
         {
             const string reverse = ".1.3.6.1.4.1.1347.42.3.1.2.1.1.3.";

@@ -73,7 +73,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, counter);
 
             counter = new Counter(CounterType.ctCopiasA3P_B);
-            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.4", this._printerDevice);
+            counter.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.1347.42.3.1.3.1.1.3", this._printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
 
             // This is read as a single Total value with no mono or colour split.
