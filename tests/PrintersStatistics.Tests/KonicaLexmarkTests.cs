@@ -37,6 +37,21 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void KonicaColorKeepsTheFullSizeRowApartFromItsMonoCounter()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C352",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"KONICA MINOLTA bizhub C352\"",
+                ".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1 integer 100",
+                Functions + "4.1.1 integer 1540", Functions + "5.1.1 integer 77"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(100, printer.CountersList.Single(c => c.Type == CounterType.Mono).Total);
+                Assert.Equal(77, printer.CountersList.Single(c => c.Type == CounterType.FullSize).Total);
+            }
+        }
+
+        [Fact]
         public void BizhubC454CopyCounterIsTheTotalOfAllCopies()
         {
             using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C454",

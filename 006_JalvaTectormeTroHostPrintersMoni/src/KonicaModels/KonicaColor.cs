@@ -464,7 +464,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         case "1540":
 
                             // == Paper Full Size 12.6" x 18.0" == 32 x 45.6 cm
-                            cTemp = new Counter(CounterType.Mono);
+                            cTemp = new Counter(CounterType.FullSize);
 
                             if (int.TryParse(SnmpHelper.GetResponse(@".1.3.6.1.4.1.18334.1.1.1.5.7.2.4.1.5.1." + i.ToString(), _printerDevice).ToString(), out result))
                             {
