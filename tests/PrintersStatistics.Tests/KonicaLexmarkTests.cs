@@ -52,6 +52,21 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void BizhubC220CopiedMonochromeAndFullColourKeepTheirColumns()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C220",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"KONICA MINOLTA bizhub C220\"",
+                ".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.9.1 integer 40",
+                ".1.3.6.1.4.1.18334.1.1.1.5.7.2.3.1.10.1 integer 60"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(40, printer.CountersList.Single(c => c.Type == CounterType.CopiedMonochrome).Total);
+                Assert.Equal(60, printer.CountersList.Single(c => c.Type == CounterType.CopiedFullColor).Total);
+            }
+        }
+
+        [Fact]
         public void BizhubC454CopyCounterIsTheTotalOfAllCopies()
         {
             using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C454",
