@@ -67,6 +67,21 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void BizhubC253CopyAndPrintPagesReadTheirOwnFunctions()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C253",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"KONICA MINOLTA bizhub C253\"",
+                ".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.1 integer 100",
+                ".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.7.1.2 integer 20"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(100, printer.CountersList.Single(c => c.Type == CounterType.CopyPage).Total);
+                Assert.Equal(20, printer.CountersList.Single(c => c.Type == CounterType.PrintPage).Total);
+            }
+        }
+
+        [Fact]
         public void BizhubC454CopyCounterIsTheTotalOfAllCopies()
         {
             using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA bizhub C454",
