@@ -47,6 +47,19 @@ namespace Business.Tests
         }
 
         [Fact]
+        public void PinImporterDirectoryPasswordIsStoredEncrypted()
+        {
+            // A password saved in plain text before still reads back.
+            Parameters.Set("PinPassAD", "old pass");
+            Assert.Equal("old pass", CodePINImporterSettings.PinPassAD);
+
+            CodePINImporterSettings.PinPassAD = "s3cret!";
+
+            Assert.NotEqual("s3cret!", Parameters.Get("PinPassAD"));
+            Assert.Equal("s3cret!", CodePINImporterSettings.PinPassAD);
+        }
+
+        [Fact]
         public void TraceHelperAppendsToTheDeviceTraceUnderWorkFolder()
         {
             new TraceHelper("Monitoration", "printer-a").Write("first line");

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using JalvaTec.tormeTro.Host.Business.DataAccess;
+using JalvaTec.Core.Security;
 
 namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
 {
@@ -308,22 +309,31 @@ namespace JalvaTec.tormeTro.Host.Business.AdvancedSettings
         }
 
         /// <summary>
-        /// Stored and returned as the plain string held in the parameter table.
+        /// Stored encrypted in the parameter table, as the group importer keeps its password, and
+        /// decrypted on each read; a password saved in plain text before reads back as it is.
         /// </summary>
         public static string PinPassAD
         {
             get
             {
                 var parameterDb = new ParametersDB();
-                return parameterDb.Retrieve("PinPassAD");
+                string password = parameterDb.Retrieve("PinPassAD");
+                try
+                {
+                    return password == null ? null : Cryptography.Decrypt("<ENCRYPTION_KEY>", password);
+                }
+                catch (Exception e) when (e is FormatException || e is System.Security.Cryptography.CryptographicException)
+                {
+                    return password;
+                }
             }
             set
             {
                 var parameterDb = new ParametersDB();
                 if (parameterDb.Retrieve("PinPassAD") == null)
-                    parameterDb.Insert("PinPassAD", value);
+                    parameterDb.Insert("PinPassAD", Cryptography.Encrypt("<ENCRYPTION_KEY>", value));
                 else
-                    parameterDb.Update("PinPassAD", value);
+                    parameterDb.Update("PinPassAD", Cryptography.Encrypt("<ENCRYPTION_KEY>", value));
             }
         }
 
