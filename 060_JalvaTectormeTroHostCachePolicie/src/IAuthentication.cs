@@ -314,5 +314,19 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
             }
             return parameters.Value;
         }
+
+        /// <summary>
+        /// Compares the typed secure PIN with the stored one in a time that does not depend on
+        /// where they first differ.
+        /// </summary>
+        protected static bool SecurePinMatches(string storedPin, string typedPin)
+        {
+            int difference = storedPin.Length ^ typedPin.Length;
+            for (int index = 0; index < storedPin.Length && index < typedPin.Length; index++)
+            {
+                difference |= storedPin[index] ^ typedPin[index];
+            }
+            return difference == 0;
+        }
     }
 }

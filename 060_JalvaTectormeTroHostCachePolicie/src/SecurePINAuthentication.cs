@@ -53,7 +53,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 }
 
                 // User Autheticate
-                if (!userSecurePin.PinSecure.Equals(securePin))
+                if (!SecurePinMatches(userSecurePin.PinSecure, securePin))
                 {
                     _errorId = 1001001;
                     _errorDescription = "Login inválido!";

@@ -4,6 +4,7 @@ using JalvaTec.tormeTro.Host.Cache.Business.LegacyIoC;
 using JalvaTec.Core.Globalization;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 
 namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
@@ -58,7 +59,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 }
 
                 // User Autheticate
-                if (!securePin.Equals(userSecurePin.PinSecure, StringComparison.CurrentCultureIgnoreCase))
+                if (!SecurePinMatches(userSecurePin.PinSecure.ToUpper(CultureInfo.CurrentCulture), securePin.ToUpper(CultureInfo.CurrentCulture)))
                 {
                     _errorId = 1001001;
                     _errorDescription = "Login inválido!";
