@@ -321,6 +321,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
         /// </summary>
         protected static bool SecurePinMatches(string storedPin, string typedPin)
         {
+            if (typedPin == null)
+                return false;
             int difference = storedPin.Length ^ typedPin.Length;
             for (int index = 0; index < storedPin.Length && index < typedPin.Length; index++)
             {
