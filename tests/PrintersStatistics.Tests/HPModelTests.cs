@@ -118,21 +118,24 @@ namespace PrintersStatistics.Tests
             }
         }
 
-        [Fact]
-        public void HPOfficeJet8100KeepsHagakiPagesApartFromB5()
+        [Theory]
+        [InlineData("Officejet Pro 8100 N811a", CounterType.b5jis_counter)]
+        [InlineData("Officejet 7500 E910", CounterType.B5)]
+        [InlineData("Officejet Pro X451dw Printer", CounterType.B5_Pages)]
+        public void HPOfficeJetKeepsHagakiPagesApartFromB5(string model, CounterType b5)
         {
             using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
-                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:Officejet Pro 8100 N811a;\"",
-                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Officejet Pro 8100 N811a\""))
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:" + model + ";\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"" + model + "\""))
             using (ServeUsage(agent, "<pudyn:PrinterSubunit><dd:A4EquivalentImpressions><dd:TotalImpressions>100</dd:TotalImpressions><dd:MonochromeImpressions>60</dd:MonochromeImpressions><dd:ColorImpressions>40</dd:ColorImpressions></dd:A4EquivalentImpressions>"
-                + "<dd:MonochromeImpressions>60</dd:MonochromeImpressions><dd:ColorImpressions>40</dd:ColorImpressions><dd:DuplexSheets>0</dd:DuplexSheets>"
+                + "<dd:TotalImpressions>100</dd:TotalImpressions><dd:MonochromeImpressions>60</dd:MonochromeImpressions><dd:ColorImpressions>40</dd:ColorImpressions><dd:DuplexSheets>0</dd:DuplexSheets>"
                 + "<pudyn:UsageByMedia><dd:MediaSizeName>jis_b5_182x257mm</dd:MediaSizeName><dd:TotalImpressions>30</dd:TotalImpressions><dd:MonochromeImpressions>30</dd:MonochromeImpressions></pudyn:UsageByMedia>"
                 + "<pudyn:UsageByMedia><dd:MediaSizeName>jpn_hagaki_100x148mm</dd:MediaSizeName><dd:TotalImpressions>20</dd:TotalImpressions><dd:MonochromeImpressions>5</dd:MonochromeImpressions></pudyn:UsageByMedia></pudyn:PrinterSubunit>"))
             {
                 DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
                 data.LoadCounters();
 
-                Assert.Equal(30, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.b5jis_counter).Total);
+                Assert.Equal(30, data.PrinterDevice.CountersList.Single(c => c.Type == b5).Total);
                 Assert.Equal(20, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.Postcard100hagakiPages).Total);
             }
         }

@@ -137,9 +137,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                             break;
 
                         case "jpn_hagaki_100x148mm":
-                            // This case records under CounterType.B5, the same type as the JIS B5
-                            // case above.
-                            counter = new Counter(CounterType.B5);
+                            counter = new Counter(CounterType.Postcard100hagakiPages);
                             counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:TotalImpressions", nsmgr).InnerText);
                             counter.Mono = Convert.ToInt32(productUsageOidTotalImpressionsMediaSizeNode.SelectSingleNode("dd:MonochromeImpressions", nsmgr).InnerText);
                             counter.Color = counter.Total - counter.Mono;

@@ -140,9 +140,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     else if (mediaSizeName == "jpn_hagaki_100x148mm")
                     {
-                        // Hagaki sizes are recorded with the B5 counter type, so with both sizes
-                        // present two B5_Pages counters are added.
-                        counter = new Counter(CounterType.B5_Pages);
+                        counter = new Counter(CounterType.Postcard100hagakiPages);
                         counter.Total = Convert.ToInt32(usageByMediaNode.SelectSingleNode("dd:TotalImpressions", nsmd).InnerText);
                         counter.Mono = Convert.ToInt32(usageByMediaNode.SelectSingleNode("dd:MonochromeImpressions", nsmd).InnerText);
                         counter.Color = counter.Total - counter.Mono;
