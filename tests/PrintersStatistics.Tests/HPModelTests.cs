@@ -103,5 +103,106 @@ namespace PrintersStatistics.Tests
                 Assert.Equal(2500, printer.CountersList.Single(c => c.Type == CounterType.CopyBlackAndWhiteMediaSizeA4).Total);
             }
         }
+
+        [Fact]
+        public void HPOfficeJet6500RecordsItsDuplexSheets()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Officejet 6500;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Officejet 6500\""))
+            using (ServeUsage(agent, "<pudyn:PrinterSubunit><dd:TotalImpressions>1200</dd:TotalImpressions><dd:MonochromeImpressions>900</dd:MonochromeImpressions><dd:DuplexSheets>150</dd:DuplexSheets></pudyn:PrinterSubunit>"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(150, printer.CountersList.Single(c => c.Type == CounterType.Duplex).Total);
+            }
+        }
+
+        [Theory]
+        [InlineData("Officejet Pro 8100 N811a", CounterType.b5jis_counter)]
+        [InlineData("Officejet 7500 E910", CounterType.B5)]
+        [InlineData("Officejet Pro X451dw Printer", CounterType.B5_Pages)]
+        public void HPOfficeJetKeepsHagakiPagesApartFromB5(string model, CounterType b5)
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:" + model + ";\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"" + model + "\""))
+            using (ServeUsage(agent, "<pudyn:PrinterSubunit><dd:A4EquivalentImpressions><dd:TotalImpressions>100</dd:TotalImpressions><dd:MonochromeImpressions>60</dd:MonochromeImpressions><dd:ColorImpressions>40</dd:ColorImpressions></dd:A4EquivalentImpressions>"
+                + "<dd:TotalImpressions>100</dd:TotalImpressions><dd:MonochromeImpressions>60</dd:MonochromeImpressions><dd:ColorImpressions>40</dd:ColorImpressions><dd:DuplexSheets>0</dd:DuplexSheets>"
+                + "<pudyn:UsageByMedia><dd:MediaSizeName>jis_b5_182x257mm</dd:MediaSizeName><dd:TotalImpressions>30</dd:TotalImpressions><dd:MonochromeImpressions>30</dd:MonochromeImpressions></pudyn:UsageByMedia>"
+                + "<pudyn:UsageByMedia><dd:MediaSizeName>jpn_hagaki_100x148mm</dd:MediaSizeName><dd:TotalImpressions>20</dd:TotalImpressions><dd:MonochromeImpressions>5</dd:MonochromeImpressions></pudyn:UsageByMedia></pudyn:PrinterSubunit>"))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+                data.LoadCounters();
+
+                Assert.Equal(30, data.PrinterDevice.CountersList.Single(c => c.Type == b5).Total);
+                Assert.Equal(20, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.Postcard100hagakiPages).Total);
+            }
+        }
+
+        [Fact]
+        public void HPOfficeJetPro7740LoadsItsSuppliesWhenAMaximumCapacityIsZero()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Officejet Pro 7740;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Officejet Pro 7740\"",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Cyan Ink Cartridge HP 953XL\"",
+                ".1.3.6.1.2.1.43.11.1.1.8.1.1 integer 0",
+                ".1.3.6.1.2.1.43.11.1.1.9.1.1 integer 0"))
+            using (ServeUsage(agent, ""))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+                data.LoadSupplies();
+
+                Assert.Equal("953XL", data.PrinterDevice.SuppliesList.Single().PartNumber);
+            }
+        }
+
+        [Fact]
+        public void HPPageWide352dwRecordsDuplexSheetsAsDuplexNotAsCopies()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP PageWide 352dw;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP PageWide 352dw\""))
+            using (ServeUsage(agent, "<pudyn:PrinterSubunit><dd:TotalImpressions>1200</dd:TotalImpressions><dd:MonochromeImpressions>900</dd:MonochromeImpressions><dd:ColorImpressions>300</dd:ColorImpressions>"
+                + "<dd:A4EquivalentImpressions><dd:TotalImpressions>1200</dd:TotalImpressions><dd:MonochromeImpressions>900</dd:MonochromeImpressions><dd:ColorImpressions>300</dd:ColorImpressions></dd:A4EquivalentImpressions>"
+                + "<dd:DuplexSheets>150</dd:DuplexSheets></pudyn:PrinterSubunit>"))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+                data.LoadCounters();
+
+                Assert.DoesNotContain(data.PrinterDevice.CountersList, c => c.Type == CounterType.CopiedTotalPages);
+                Assert.Equal(150, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.TotalPrintedDuplex).Total);
+            }
+        }
+
+        /// <summary>
+        /// Answers every request for the printer's /DevMgmt/ pages with a ProductUsageDyn page
+        /// holding the given subunits.
+        /// </summary>
+        private static System.Net.HttpListener ServeUsage(PrinterAgent agent, string subunits)
+        {
+            System.Net.HttpListener web = new System.Net.HttpListener();
+            web.Prefixes.Add("http://" + agent.Address + ":80/DevMgmt/");
+            web.Start();
+            byte[] page = System.Text.Encoding.UTF8.GetBytes("<pudyn:ProductUsageDyn xmlns:pudyn=\"http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11\" xmlns:dd=\"http://www.hp.com/schemas/imaging/con/dictionaries/1.0/\">" + subunits + "</pudyn:ProductUsageDyn>");
+            AsyncCallback answer = null;
+            answer = result =>
+            {
+                try
+                {
+                    System.Net.HttpListenerContext context = web.EndGetContext(result);
+                    web.BeginGetContext(answer, null);
+                    context.Response.OutputStream.Write(page, 0, page.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The listener is closed at the end of the test.
+                }
+            };
+            web.BeginGetContext(answer, null);
+            return web;
+        }
     }
 }
