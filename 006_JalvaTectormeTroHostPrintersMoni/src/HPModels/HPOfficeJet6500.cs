@@ -74,10 +74,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                     counter = new Counter(CounterType.Duplex);
                     counter.Total = Convert.ToInt32(productUsageOidTotalImpressionsNode.SelectSingleNode("dd:DuplexSheets", nsmgr).InnerText);
-                    if (counter.Total > 0)
-                    {
-                        Statistic.AddCounter(_printerDevice, counter);
-                    }
+                    Statistic.AddCounter(_printerDevice, counter);
 
                     // This is an absolute path, so every UsageByMedia under every PrinterSubunit
                     // is visited on each pass of the outer loop. With a single PrinterSubunit,
