@@ -140,12 +140,14 @@ namespace PrintersStatistics.Tests
             }
         }
 
-        [Fact]
-        public void HPOfficeJetPro7740LoadsItsSuppliesWhenAMaximumCapacityIsZero()
+        [Theory]
+        [InlineData("HP Officejet Pro 7740")]
+        [InlineData("HP Officejet Pro 7720")]
+        public void HPOfficeJetProLoadsItsSuppliesWhenAMaximumCapacityIsZero(string model)
         {
             using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
-                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Officejet Pro 7740;\"",
-                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Officejet Pro 7740\"",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:" + model + ";\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"" + model + "\"",
                 ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Cyan Ink Cartridge HP 953XL\"",
                 ".1.3.6.1.2.1.43.11.1.1.8.1.1 integer 0",
                 ".1.3.6.1.2.1.43.11.1.1.9.1.1 integer 0"))

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.Business.Supplies;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -119,6 +120,22 @@ namespace PrintersStatistics.Tests
                 PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(9100, printer.CountersList.Single(c => c.Type == CounterType.FeedCount).Total);
+            }
+        }
+
+        [Fact]
+        public void LexmarkCS921deLoadsItsSuppliesWhenARowHasNoMaximumCapacity()
+        {
+            // The black toner's own row (6) is not served, so its maximum capacity reads 0.
+            using (PrinterAgent agent = new PrinterAgent("Lexmark CS921de version CSTPP.081.225 kernel 4.11.12",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Lexmark CS921de\"",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Black Toner\"", ".1.3.6.1.2.1.43.11.1.1.5.1.1 integer 3",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.2 octet_str \"Fuser Kit\"",
+                ".1.3.6.1.2.1.43.11.1.1.8.1.10 integer 100", ".1.3.6.1.2.1.43.11.1.1.9.1.10 integer 40"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(40, printer.SuppliesList.Single(s => s.Type == SupplyType.FuserKit).StatusRemain);
             }
         }
     }

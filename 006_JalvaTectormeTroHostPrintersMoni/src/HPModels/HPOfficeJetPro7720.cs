@@ -83,12 +83,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
         }
 
         /// <summary>
-        /// Integer division truncates the result. A level of 37 with a maximum of 80 gives 46. A
-        /// maxCapacity of zero throws DivideByZeroException, which nothing in this class catches.
+        /// Integer division truncates the result. A level of 37 with a maximum of 80 gives 46. With
+        /// no maximum above zero, the level is kept, as the base supplies load does.
         /// </summary>
         private int CalcStatusSupply(int maxCapacity, int level)
         {
-            return Convert.ToInt32((level * 100) / maxCapacity);
+            return maxCapacity > 0 ? Convert.ToInt32((level * 100) / maxCapacity) : level;
         }
 
         /// <summary>

@@ -189,11 +189,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         /// <summary>
         /// Sets the remaining percentage with integer division. For example, level 4500 of 15000
-        /// gives 30. A MaxCapacity of zero throws DivideByZeroException.
+        /// gives 30. With no MaxCapacity above zero, or a negative level, the level is kept.
         /// </summary>
         private void CalcStatusSupply(Host.Business.Supplies.Supply item)
         {
-            item.StatusRemain = Convert.ToInt32((item.Level * 100) / item.MaxCapacity);
+            item.CalcStatusSupply();
         }
     }
 }
