@@ -44,5 +44,19 @@ namespace PrintersStatistics.Tests
                 Assert.Equal(5100, printer.CountersList.Single(c => c.Type == CounterType.Total).Total);
             }
         }
+
+        [Fact]
+        public void OkidataES5461ReadsTheColorantOfItsSupplies()
+        {
+            using (PrinterAgent agent = new PrinterAgent("OKI OkiLAN 8450e",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"OKI ES5461\"",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Toner Cartridge\"", ".1.3.6.1.2.1.43.11.1.1.3.1.1 integer 1",
+                ".1.3.6.1.2.1.43.12.1.1.4.1.1 octet_str \"black\""))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal("black", printer.SuppliesList.Single().ColorantValue);
+            }
+        }
     }
 }

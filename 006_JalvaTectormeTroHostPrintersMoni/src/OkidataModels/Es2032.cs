@@ -77,10 +77,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             for (int i = 0; i < this._printerDevice.SuppliesList.Count; i++)
             {
                 Supply objSupply = this._printerDevice.SuppliesList[i];
-                objSupply.ColorantIndex = SnmpHelper.GetResponseInt32(vOIDColorantIndexTag + Convert.ToString(i + 1),
-                    this._printerDevice);
-
-                objSupply.ColorantIndex = 0;
+                try
+                {
+                    objSupply.ColorantIndex = SnmpHelper.GetResponseInt32(vOIDColorantIndexTag + Convert.ToString(i + 1),
+                        this._printerDevice);
+                }
+                catch
+                {
+                    objSupply.ColorantIndex = 0;
+                }
                 // ClientControlID stores the description OID of the row. For example, the third
                 // supply gets the description prefix followed by "3".
                 objSupply.ClientControlID = this.oIDDescriptionInitial + Convert.ToString((i + 1));
