@@ -28,7 +28,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             COUNT.Total = array[offset];
             COUNT.Color = array[offset + 1];
             COUNT.Mono = array[offset + 2];
-            Statistic.AddCounter(_printerDevice, COUNT);
+            if (Statistic.AddCounter(_printerDevice, COUNT))
+                ret.Add(COUNT);
         }
 
         private void InteractCoverage(HtmlHelper parser, string local, List<Counter> ret, CounterType type)
@@ -40,7 +41,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 Counter COUNT;
                 COUNT = new Counter(type);
                 COUNT.Total = parser.ValueBuffer;
-                Statistic.AddCounter(_printerDevice, COUNT);
+                if (Statistic.AddCounter(_printerDevice, COUNT))
+                    ret.Add(COUNT);
             }
         }
 
@@ -100,7 +102,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             // The SNMP general counter is already registered before this request, so it is kept
             // even if the download fails.
-            if (parser.Download("http://" + _printerDevice.IpAddressResolved + "/counter.asp?Lang=en-us"))
+            if (parser.Download("http://" + _printerDevice.IpAddressResolved + "/counter.asp?Lang=en-us", false))
             {
                 // At most 12 values are taken. If fewer are found, the remaining slots stay 0 and
                 // the counters built from them report 0.
@@ -141,7 +143,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     COUNT = new Counter(CounterType.NUM_DUP_A3A4_LARGE_PAPER);
                     COUNT.Total = parser.ValueBuffer;
-                    Statistic.AddCounter(_printerDevice, COUNT);
+                    if (Statistic.AddCounter(_printerDevice, COUNT))
+                        ret.Add(COUNT);
                 }
             }
 
@@ -157,7 +160,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             if (lst != null && lst.Count > 0)
             {
-                _printerDevice.CountersList = lst;
+                // The page counters are already in CountersList, after the general counter.
                 return;
             }
 
