@@ -79,6 +79,25 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Fact]
+        public void RicohFamily134WithoutItsCounterPageKeepsItsSnmpPrintAndScanCounts()
+        {
+            const string counters = ".1.3.6.1.4.1.367.3.2.1.2.19.";
+            using (PrinterAgent agent = new PrinterAgent("RICOH SP 8300DN 1.00 / RICOH Network Printer C model",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"RICOH SP 8300DN 1.00\"", Family134,
+                counters + "2.0 integer 600", counters + "5.1.9.2 integer 400",
+                counters + "4.0 integer 70", counters + "5.1.9.4 integer 60"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Counter prints = printer.CountersList.Single(c => c.Type == CounterType.NUM_PRINT_PAGES);
+                Assert.Equal(200, prints.Color);
+                Counter scans = printer.CountersList.Single(c => c.Type == CounterType.NUM_SCAN_PAGES);
+                Assert.Equal(70, scans.Total);
+                Assert.Equal(10, scans.Color);
+            }
+        }
+
         /// <summary>
         /// Answers every request to the printer's web server with the given page.
         /// </summary>

@@ -174,12 +174,14 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
             COUNT.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.2", _printerDevice);
             COUNT.Color = COUNT.Total - COUNT.Mono;
+            Statistic.AddCounter(_printerDevice, COUNT);
 
             COUNT = new Counter(CounterType.NUM_SCAN_PAGES);
             COUNT.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.4.0", _printerDevice);
 
-            COUNT.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", _printerDevice);
+            COUNT.Mono = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.5.1.9.4", _printerDevice);
             COUNT.Color = COUNT.Total - COUNT.Mono;
+            Statistic.AddCounter(_printerDevice, COUNT);
 
             COUNT = new Counter(CounterType.TOTAL_COPIES);
             COUNT.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.367.3.2.1.2.19.3.0", _printerDevice);
