@@ -166,20 +166,18 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 if (cPrint.Type == CounterType.PagesLessOrEqualsThen25 || cPrint.Type == CounterType.PagesBetween26by100)
                 {
-                    // Each source counter adds only one side: its Color when Color is positive,
-                    // otherwise its Mono. A counter with Color 5 and Mono 40 adds 5 to Color and
-                    // nothing to Mono.
+                    // Each source counter adds its Color and its Mono, each when positive.
                     if (cPrint.Color > 0)
                     {
                         cTotalPrintPages25.Color += cPrint.Color;
                     }
-                    else
+                    if (cPrint.Mono > 0)
                     {
                         cTotalPrintPages25.Mono += cPrint.Mono;
                     }
                     // Total is recomputed from the running sums, so it holds Mono plus Color after
                     // the last match; with sources (Color 5, Mono 40) and (Color 0, Mono 12), the
-                    // result is Color 5, Mono 12 and Total 17.
+                    // result is Color 5, Mono 52 and Total 57.
                     cTotalPrintPages25.Total = cTotalPrintPages25.Mono + cTotalPrintPages25.Color;
                 }
             }
@@ -211,13 +209,12 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             {
                 if (cPrint.Type == CounterType.TotalFaxesReceived || cPrint.Type == CounterType.PagesBetween100and501)
                 {
-                    // This uses the same one-sided rule as above: a positive Color wins and that
-                    // counter's Mono is not added.
+                    // Both sides are added as above.
                     if (cPrint.Color > 0)
                     {
                         cTotalPrintPages0.Color += cPrint.Color;
                     }
-                    else
+                    if (cPrint.Mono > 0)
                     {
                         cTotalPrintPages0.Mono += cPrint.Mono;
                     }
