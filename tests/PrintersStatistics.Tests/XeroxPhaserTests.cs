@@ -65,6 +65,23 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void Phaser4620ReadsTheDrumAfterATonerWithoutAPartNumber()
+        {
+            using (PrinterAgent agent = new PrinterAgent("Xerox Phaser 4620DN; Net 11.74",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Xerox Phaser 4620\"",
+                Description + "1 octet_str \"Black Toner Cartridge\"",
+                Description + "2 octet_str \"Imaging Drum; P/N 108R00645; SN 1234\""))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal("", printer.SuppliesList.Single(s => s.ClientControlID == "1").PartNumber);
+                Supply drum = printer.SuppliesList.Single(s => s.ClientControlID == "2");
+                Assert.Equal(SupplyType.BlackDrumUnit, drum.Type);
+                Assert.Equal("108R00645", drum.PartNumber);
+            }
+        }
+
+        [Fact]
         public void ColorC75ParsesTheSuppliesAfterA110VoltFuser()
         {
             using (PrinterAgent agent = new PrinterAgent("Xerox Color C75 Press; Net 1.0",

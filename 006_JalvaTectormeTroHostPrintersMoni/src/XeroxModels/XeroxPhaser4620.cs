@@ -58,17 +58,23 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         /// <summary>
         /// Takes the text between "P/N " and the next ';'. For "Toner; P/N 016-1234; SN 9" the
-        /// result is "016-1234". If either marker is missing, this throws, because there is no
-        /// catch here.
+        /// result is "016-1234". If either marker is missing, the part number is left empty.
         /// </summary>
         private void GetPartNumber(Supply item, string oid)
         {
-            string strPartNumber = SnmpHelper.GetResponse(oid, _printerDevice).ToString();
-            int indexOf = strPartNumber.IndexOf("P/N ");
-            string partNumber = strPartNumber.Remove(0, indexOf).Replace("P/N ", "");
-            int idx = partNumber.IndexOf(';');
-            partNumber = partNumber.Remove(idx, partNumber.Length - idx);
-            item.PartNumber = partNumber;
+            try
+            {
+                string strPartNumber = SnmpHelper.GetResponse(oid, _printerDevice).ToString();
+                int indexOf = strPartNumber.IndexOf("P/N ");
+                string partNumber = strPartNumber.Remove(0, indexOf).Replace("P/N ", "");
+                int idx = partNumber.IndexOf(';');
+                partNumber = partNumber.Remove(idx, partNumber.Length - idx);
+                item.PartNumber = partNumber;
+            }
+            catch
+            {
+                item.PartNumber = string.Empty;
+            }
         }
 
         #endregion
