@@ -27,6 +27,25 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void WorkCentre7556And7835WorkOutTheStatusOfEveryToner()
+        {
+            foreach (string model in new[] { "WorkCentre 7556", "WorkCentre 7835" })
+            {
+                using (PrinterAgent agent = new PrinterAgent("Xerox " + model + " v1 Multifunction System", new[]
+                {
+                    ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Xerox " + model + "\"",
+                }.Concat(SupplyRow(1, "Black Toner", 3, 8000, 80))
+                 .Concat(SupplyRow(2, "Cyan Toner", 3, 8000, 80)).ToArray()))
+                {
+                    PrinterDevice printer = agent.Read().PrinterDevice;
+
+                    Assert.Equal(model, printer.Model);
+                    Assert.All(printer.SuppliesList, s => Assert.Equal(1, s.StatusRemain));
+                }
+            }
+        }
+
+        [Fact]
         public void WorkCentre3550ParsesTheSuppliesAfterA110VoltFuser()
         {
             using (PrinterAgent agent = new PrinterAgent("Xerox WorkCentre 3550; Net 11.0", new[]

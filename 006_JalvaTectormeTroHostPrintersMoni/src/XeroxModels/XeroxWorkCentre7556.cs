@@ -369,13 +369,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 {
                     Supply.StatusRemain = Supply.Level;
                 }
-                // Runs inside the outer loop, so after the first supply every entry in the list
-                // has MaxCapacity -2. Later supplies then skip CalcStatusSupply, unless the
-                // capacity table above sets a new value first.
-                foreach (Supply cLexOtherSupply in _printerDevice.SuppliesList)
-                {
-                    cLexOtherSupply.MaxCapacity = -2;
-                }
+            }
+            // Runs once every supply has its status, so each supply ends with MaxCapacity -2.
+            foreach (Supply cLexOtherSupply in _printerDevice.SuppliesList)
+            {
+                cLexOtherSupply.MaxCapacity = -2;
             }
         }
 

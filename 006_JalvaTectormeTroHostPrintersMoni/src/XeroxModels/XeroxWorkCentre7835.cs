@@ -439,14 +439,13 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 						}
 					}
 				}
-				// This runs on every outer iteration and sets every toner to -2, so a capacity
-				// assigned to a toner above is lost before the next supply is processed.
-				foreach (Supply otherSupply in this._printerDevice.SuppliesList)
+			}
+			// This runs once every supply has its status, and sets every toner to -2.
+			foreach (Supply otherSupply in this._printerDevice.SuppliesList)
+			{
+				if (otherSupply.Type == SupplyType.Toner)
 				{
-					if (otherSupply.Type == SupplyType.Toner)
-					{
-						otherSupply.MaxCapacity = -2;
-					}
+					otherSupply.MaxCapacity = -2;
 				}
 			}
 		}
