@@ -121,6 +121,15 @@ namespace JalvaTec.Core.Net.Protocols.SNMP.SnmpJalvaTec {
                 getpdu.AsnObjects.Add(pdu.Variables.Encode());
                 return (AsnObjectBase)getpdu;
             }
+            else if (pdutype == typeof(InformPdu)) {
+                InformPdu pdu = (InformPdu)(this);
+                SnmpAsnInformPDU getpdu = new SnmpAsnInformPDU();
+                getpdu.AsnObjects.Add(new AsnInteger(pdu.RequestID));
+                getpdu.AsnObjects.Add(new AsnInteger((int)pdu.ErrorStatus));
+                getpdu.AsnObjects.Add(new AsnInteger(pdu.ErrorIndex));
+                getpdu.AsnObjects.Add(pdu.Variables.Encode());
+                return (AsnObjectBase)getpdu;
+            }
             else if (pdutype == typeof(ReportPdu)) {
                 ReportPdu pdu = (ReportPdu)(this);
                 SnmpAsnReportPDU getpdu = new SnmpAsnReportPDU();
