@@ -173,7 +173,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                         int fDataInit = Convert.ToInt32(data[0]);
                         int fDataFinal = Convert.ToInt32(data[1]);
 
-                        if (fDataInit < fDataFinal)
+                        if (fDataInit <= fDataFinal)
                         {
                             return (fDataInit <= (int)jobData && fDataFinal >= (int)jobData); //Sunday < Saturday
                         }

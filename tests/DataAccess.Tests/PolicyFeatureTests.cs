@@ -43,5 +43,14 @@ namespace DataAccess.Tests
 
             Assert.True(Holds(FeatureType.Times, CompareType.Between, window, new Job()));
         }
+
+        [Fact]
+        public void ADayRangeOfOneDayHoldsOnThatDayAlone()
+        {
+            // Three days on, so a run across midnight still falls outside the day.
+            string day = (((int)DateTime.Now.DayOfWeek + 3) % 7).ToString(CultureInfo.InvariantCulture);
+
+            Assert.False(Holds(FeatureType.DayOfWeek, CompareType.Between, day + "¬" + day, new Job()));
+        }
     }
 }

@@ -46,8 +46,9 @@ namespace JalvaTec.tormeTro.Host._360.Domain.PoliciesModule.PolicyFiltersModule.
                 return GetRuleOperationResult((Int32)(DateTime.Now.DayOfWeek));
             else
             {
-                // When MinDay is before MaxDay the range lies inside one week, bounds included.
-                if (MinDay < MaxDay)
+                // When MinDay is not after MaxDay the range lies inside one week, bounds included,
+                // so equal days match that day alone.
+                if (MinDay <= MaxDay)
                 {
                     if (MinDay <= DateTime.Now.DayOfWeek)
                     {
@@ -62,7 +63,7 @@ namespace JalvaTec.tormeTro.Host._360.Domain.PoliciesModule.PolicyFiltersModule.
                 else
                 {
                     // Otherwise the range wraps past Saturday: "5¬1" matches Friday, Saturday,
-                    // Sunday and Monday. Equal days take this branch too and match every day.
+                    // Sunday and Monday.
                     if (MinDay <= DateTime.Now.DayOfWeek)
                         return true;
                     else
