@@ -64,11 +64,14 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.RepositoryServices
         }
 
         /// <summary>
-        /// Yields the chain tail first and the given rule last: for rules 5 -&gt; 8 -&gt; 9 the
-        /// order is 9, 8, 5.
+        /// Yields the given rule first and the chain tail last: for rules 5 -&gt; 8 -&gt; 9 the
+        /// order is 5, 8, 9, so a batch never deletes a rule that a later batch's rule still
+        /// points to.
         /// </summary>
         private static IEnumerable<int> GetPolicyFilterRuleIdsToDelete(PolicyFilterRule policyFilterRuleToDelete)
         {
+            yield return policyFilterRuleToDelete.PolicyFilterRuleID;
+
             if (policyFilterRuleToDelete.NextFilterRuleID.HasValue)
             {
                 foreach (var nextPolicyFilterRuleId in GetPolicyFilterRuleIdsToDelete(policyFilterRuleToDelete.NextFilterRule))
@@ -76,8 +79,6 @@ namespace JalvaTec.tormeTro.Host._360.Infra.Data.EF.RepositoryServices
                     yield return nextPolicyFilterRuleId;
                 }
             }
-
-            yield return policyFilterRuleToDelete.PolicyFilterRuleID;
         }
 
         private static void DeleteBulkPolicyFilterRules(Host360Context dbContext, List<int> policyFilterRuleIdsToDelete, IParametersRepository parametersRepository)
