@@ -154,10 +154,10 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
             switch (hostParameterName.ToUpper())
             {
                 case "HOSTMONITORINGCONFIGURATIONMODE":
-                    // The value must be "true" or "false". The integer form written by
-                    // GetHostParameter would make bool.Parse throw here.
-                    cloudConfig = bool.Parse(hostParameterValue) ? HostMonitoringConfigurationMode.Cloud : HostMonitoringConfigurationMode.Local;
-                    return new Parameter() { Name = "USE_CLOUD_CONFIG", Value = ((int)cloudConfig).ToString() };
+                    // The value is the enum's integer text written by GetHostParameter; the cloud
+                    // key takes "true" or "false".
+                    cloudConfig = (HostMonitoringConfigurationMode)int.Parse(hostParameterValue);
+                    return new Parameter() { Name = "USE_CLOUD_CONFIG", Value = cloudConfig == HostMonitoringConfigurationMode.Cloud ? "true" : "false" };
                 case "COUNTERSSUPPLIESMONITORENABLED":
                     return new Parameter() { Name = "COUNTERS_AND_SUPPLIES_MONITORING", Value = hostParameterValue };
                 case "EVENTSMONITORENABLED":

@@ -5,6 +5,7 @@ using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using JalvaTec.tormeTro.Host.MPS.Application.Sync.Interfaces;
 using JalvaTec.tormeTro.Host.MPS.Domain.Exceptions;
+using JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -112,6 +113,21 @@ namespace Mps.Tests
             Assert.Equal("01:30", sent["SEND_MONITORED_INFO_INTERVAL"]);
             Assert.Equal("[NONE]", sent["SCHEDULE_SEARCH_PRINTERS_ADDITIONAL"]);
             Assert.Equal("true", sent["EVENTS_MONITORING"]);
+        }
+
+        /// <summary>
+        /// The configuration mode is kept locally as the enum's number and goes back to the cloud
+        /// as the "true" or "false" it came as.
+        /// </summary>
+        [Theory]
+        [InlineData("true")]
+        [InlineData("false")]
+        public void ConfigurationModeGoesBackToTheCloudAsItCame(string useCloudConfig)
+        {
+            var local = MPSParameterManager.GetHostParameter("USE_CLOUD_CONFIG", useCloudConfig);
+            var cloud = MPSParameterManager.GetMPSEquivalentParameter(local.Name, local.Value);
+
+            Assert.Equal(new[] { "USE_CLOUD_CONFIG", useCloudConfig }, new[] { cloud.Name, cloud.Value });
         }
     }
 }
