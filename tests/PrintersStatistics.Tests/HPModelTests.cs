@@ -184,27 +184,7 @@ namespace PrintersStatistics.Tests
         /// </summary>
         private static System.Net.HttpListener ServeUsage(PrinterAgent agent, string subunits)
         {
-            System.Net.HttpListener web = new System.Net.HttpListener();
-            web.Prefixes.Add("http://" + agent.Address + ":80/DevMgmt/");
-            web.Start();
-            byte[] page = System.Text.Encoding.UTF8.GetBytes("<pudyn:ProductUsageDyn xmlns:pudyn=\"http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11\" xmlns:dd=\"http://www.hp.com/schemas/imaging/con/dictionaries/1.0/\">" + subunits + "</pudyn:ProductUsageDyn>");
-            AsyncCallback answer = null;
-            answer = result =>
-            {
-                try
-                {
-                    System.Net.HttpListenerContext context = web.EndGetContext(result);
-                    web.BeginGetContext(answer, null);
-                    context.Response.OutputStream.Write(page, 0, page.Length);
-                    context.Response.Close();
-                }
-                catch (Exception)
-                {
-                    // The listener is closed at the end of the test.
-                }
-            };
-            web.BeginGetContext(answer, null);
-            return web;
+            return agent.Serve("/DevMgmt/", "<pudyn:ProductUsageDyn xmlns:pudyn=\"http://www.hp.com/schemas/imaging/con/ledm/productusagedyn/2007/12/11\" xmlns:dd=\"http://www.hp.com/schemas/imaging/con/dictionaries/1.0/\">" + subunits + "</pudyn:ProductUsageDyn>");
         }
     }
 }

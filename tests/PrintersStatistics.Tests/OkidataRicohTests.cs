@@ -68,9 +68,9 @@ namespace PrintersStatistics.Tests
             using (PrinterAgent agent = new PrinterAgent("RICOH SP 8300DN 1.00 / RICOH Network Printer C model",
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"RICOH SP 8300DN 1.00\"", Family134,
                 ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 720", ".1.3.6.1.4.1.367.3.2.1.2.19.3.0 integer 50"))
-            using (Serve(agent, "<h2>Page Counter</h2><table><tr><td>Print</td><td>600</td><td>200</td><td>400</td></tr>"
+            using (agent.Serve("/", "<html><body><h2>Page Counter</h2><table><tr><td>Print</td><td>600</td><td>200</td><td>400</td></tr>"
                 + "<tr><td>Duplex</td><td>100</td><td>0</td><td>100</td></tr><tr><td>Scan</td><td>70</td><td>0</td><td>70</td></tr>"
-                + "<tr><td>Copy</td><td>50</td><td>10</td><td>40</td></tr></table>"))
+                + "<tr><td>Copy</td><td>50</td><td>10</td><td>40</td></tr></table></body></html>"))
             {
                 PrinterDevice printer = agent.Read().PrinterDevice;
 
@@ -96,34 +96,6 @@ namespace PrintersStatistics.Tests
                 Assert.Equal(70, scans.Total);
                 Assert.Equal(10, scans.Color);
             }
-        }
-
-        /// <summary>
-        /// Answers every request to the printer's web server with the given page.
-        /// </summary>
-        private static System.Net.HttpListener Serve(PrinterAgent agent, string html)
-        {
-            System.Net.HttpListener web = new System.Net.HttpListener();
-            web.Prefixes.Add("http://" + agent.Address + ":80/");
-            web.Start();
-            byte[] page = System.Text.Encoding.UTF8.GetBytes("<html><body>" + html + "</body></html>");
-            AsyncCallback answer = null;
-            answer = result =>
-            {
-                try
-                {
-                    System.Net.HttpListenerContext context = web.EndGetContext(result);
-                    web.BeginGetContext(answer, null);
-                    context.Response.OutputStream.Write(page, 0, page.Length);
-                    context.Response.Close();
-                }
-                catch (Exception)
-                {
-                    // The listener is closed at the end of the test.
-                }
-            };
-            web.BeginGetContext(answer, null);
-            return web;
         }
     }
 }

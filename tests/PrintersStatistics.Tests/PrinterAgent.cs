@@ -131,6 +131,34 @@ namespace PrintersStatistics.Tests
             throw new InvalidOperationException("no loopback address with port 161 free (the tests need root)");
         }
 
+        /// <summary>
+        /// Answers every request for the given path of the printer's web server with the page.
+        /// </summary>
+        public HttpListener Serve(string path, string page)
+        {
+            HttpListener web = new HttpListener();
+            web.Prefixes.Add("http://" + Address + ":80" + path);
+            web.Start();
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(page);
+            AsyncCallback answer = null;
+            answer = result =>
+            {
+                try
+                {
+                    HttpListenerContext context = web.EndGetContext(result);
+                    web.BeginGetContext(answer, null);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The listener is closed at the end of the test.
+                }
+            };
+            web.BeginGetContext(answer, null);
+            return web;
+        }
+
         public void Dispose()
         {
             if (!_process.HasExited)
