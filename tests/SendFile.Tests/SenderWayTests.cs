@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
 using CloudServices;
+using JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.SendFile;
 using JalvaTec.tormeTro.Host.Business.SendFile.Files;
@@ -73,6 +76,28 @@ namespace SendFile.Tests
             Assert.Equal(contents[1], File.ReadAllBytes(Received("2", Path.GetFileName(queued[1]))));
             Assert.Equal(contents[2], File.ReadAllBytes(Received("5", Path.GetFileName(queued[2]))));
             Assert.All(queued, file => Assert.False(File.Exists(file)));
+        }
+
+        [Fact]
+        public void AMasterOfOverAThousandJobsWithNoTimestampAtTheDatePositionIsSplitIntoNamedBatches()
+        {
+            // The wider attribute field moves the date off the position that the host date is read from.
+            string name = "09-110-20240506070809000-010001002003-A1B.npl";
+            LogsManager master = new LogsManager { Folder = Path.Combine(_host.Folder, "Logs"), LogName = name, FileLogInfo = new FileLogInfo(name) };
+            master.Users.Add(new User { UserID = 1, LogonName = "ann", DomainName = "DOM", FullName = "Ann Lee" });
+            for (int i = 0; i < 1001; i++)
+            {
+                PrintJob job = new PrintJob();
+                job.Data.AccountID = 1;
+                master.PrintJobs.Add(job);
+            }
+            NplFile npl = new NplFile();
+            npl.LoadFilesToConsolidate();
+
+            Assert.True(Task.Run(() => typeof(NplFile).GetMethod("BreakLogs", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(npl, new object[] { Path.Combine(master.Folder, name), master })).Wait(60000));
+
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(_host.Folder, "Logs", "FilesToSend"), "*.npl").Length);
         }
 
         [Fact]

@@ -839,6 +839,9 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
         FileInfo fileMaster = new FileInfo(filePath);
         DateTime firstDate = GetHostDate(filePath);
         DateTime fileDate = firstDate;
+        // A name without the timestamp in yyyyMMddHHmmss form gets it before its extension, so each
+        // batch name below still changes with fileDate.
+        string masterName = fileMaster.Name.Contains(firstDate.ToString("yyyyMMddHHmmss")) ? fileMaster.Name : Path.GetFileNameWithoutExtension(fileMaster.Name) + firstDate.ToString("yyyyMMddHHmmss") + fileMaster.Extension;
         string fullPathFileName = this._filesToSendPath + "\\" + fileMaster.Name;
 
         for (int i = 0; i < QuantBreaks; i++)
@@ -849,20 +852,18 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
           // Each batch name swaps the master's timestamp for a later second, so batches of one
           // host get distinct names in FilesToSend.
           fileDate = fileDate.AddSeconds(1);
-          // The replacement only takes effect if the file name contains the timestamp in
-          // yyyyMMddHHmmss form; otherwise every batch gets the master's name.
-          fullPathFileName = this._filesToSendPath + "\\" + fileMaster.Name.Replace(firstDate.ToString("yyyyMMddHHmmss"), fileDate.ToString("yyyyMMddHHmmss"));
+          fullPathFileName = this._filesToSendPath + "\\" + masterName.Replace(firstDate.ToString("yyyyMMddHHmmss"), fileDate.ToString("yyyyMMddHHmmss"));
           // Skips seconds already taken by files waiting to upload, so an earlier batch is never
           // overwritten.
           while (File.Exists(fullPathFileName))
           {
             fileDate = fileDate.AddSeconds(1);
-            fullPathFileName = this._filesToSendPath + "\\" + fileMaster.Name.Replace(firstDate.ToString("yyyyMMddHHmmss"), fileDate.ToString("yyyyMMddHHmmss"));
+            fullPathFileName = this._filesToSendPath + "\\" + masterName.Replace(firstDate.ToString("yyyyMMddHHmmss"), fileDate.ToString("yyyyMMddHHmmss"));
           }
           log.LogsManager ml = new log.LogsManager();
 
           ml.Folder = this._filesToSendPath;
-          ml.LogName = fileMaster.Name.Replace(firstDate.ToString("yyyyMMddHHmmss"), fileDate.ToString("yyyyMMddHHmmss"));
+          ml.LogName = masterName.Replace(firstDate.ToString("yyyyMMddHHmmss"), fileDate.ToString("yyyyMMddHHmmss"));
           ml.FileLogInfo = new log.FileLogInfo(ml.LogName);
           ml.EnterpriseKey = logMaster.EnterpriseKey;
           ml.CreateQueues = logMaster.CreateQueues;
