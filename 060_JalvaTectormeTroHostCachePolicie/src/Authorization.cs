@@ -298,7 +298,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     quotaType = qInfo.QuotasType;
                 }
 
-                if (qInfo.QuotaObjectType == QuotaObjectTypes.Printers)
+                if (qInfo != null && qInfo.QuotaObjectType == QuotaObjectTypes.Printers)
                 {
                     var srv = IoC.GetInstance().Get<IQuotaTransactionService>();
                     var debit = new DebitJob()
@@ -339,7 +339,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                 }
                 else if (qd == null)
                 {
-                    if (qInfo.SharedQuotas)
+                    if (qInfo != null && qInfo.SharedQuotas)
                     {
                         var sqh = new SharedQuotaHelper();
                         var pages = j.monoPages + j.colorPages;

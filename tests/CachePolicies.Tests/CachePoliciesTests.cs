@@ -99,6 +99,20 @@ namespace CachePolicies.Tests
         }
 
         [Fact]
+        public void AJobIsCancelledOnAHostThatHoldsNoQuotaSettings()
+        {
+            _host.ExecuteOnCache("DELETE FROM QuotaInfo", "INSERT INTO QuotaDebits (DebitID, QuotaType, PagesMono, ObjectID, DebitDate) VALUES (7001, 1, 1, 100, GETDATE())");
+            try
+            {
+                Assert.Equal("", _host.Post("Authorization/CancelJob", CacheServiceHost.PrinterSerial, "7001", CacheServiceHost.Jobs(1)));
+            }
+            finally
+            {
+                _host.ExecuteOnCache(CacheServiceHost.QuotaInfoRow);
+            }
+        }
+
+        [Fact]
         public void AJoiningHostReadsTheInstallSettingsThroughTheSettingsApi()
         {
             HostInstallSettingsModel settings = new HostSettingsApi("localhost").GetHostSettings();
