@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business.ScanFlow.V4.Commands
             // When OCR is requested, these rules apply to any file type.
             When(sf => sf.OCRIsRequired, () =>
             {
-                RuleFor(sf => sf.ScanFlowFileType == Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.ScanFlowFileType.Scan);
+                RuleFor(sf => sf.ScanFlowFileType).Equal(Host._360.Domain.ScanFlowModule.ScanFlowBatchModule.ScanFlowFileType.Scan);
                 // The extension check ignores case, so "scan.PDF" passes and "scan.pdf.tmp" fails.
                 RuleFor(sf => sf.FileName).Must(fn => fn != null && fn.EndsWith(".pdf", StringComparison.InvariantCultureIgnoreCase));
             });
