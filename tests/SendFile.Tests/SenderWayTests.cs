@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using CloudServices;
+using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.PrintLogs9;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.SendFile;
@@ -98,6 +100,26 @@ namespace SendFile.Tests
                 .Invoke(npl, new object[] { Path.Combine(master.Folder, name), master })).Wait(60000));
 
             Assert.Equal(2, Directory.GetFiles(Path.Combine(_host.Folder, "Logs", "FilesToSend"), "*.npl").Length);
+        }
+
+        [Fact]
+        public void APrintLogConsolidatedOnAHostWithNoServerTypeKeepsItsJobs()
+        {
+            Settings.ServerType = 0;
+            string logs = Path.Combine(_host.Folder, "Logs");
+            FileLogInfo info = new FileLogInfo("10.1.2.3", DateTime.Now, CompressionMethod.cmpGZipStream, CryptographyMethod.crtTripleDES);
+            LogsManager log = new LogsManager { Folder = logs, LogName = info.Name, FileLogInfo = info, ProductName = "tormeTro Client" };
+            log.Users.Add(new User { UserID = 1, LogonName = "ann", DomainName = "DOM", FullName = "Ann Lee" });
+            PrintJob job = new PrintJob();
+            job.Data.AccountID = 1;
+            job.Data.DatePrinted = DateTime.Now;
+            job.Data.Title = "Report";
+            log.PrintJobs.Add(job);
+            log.WriteFile();
+
+            new NplFile().ConsolidateFilesToSend();
+
+            Assert.Equal("Report", new LogsManager(Directory.GetFiles(Path.Combine(logs, "FilesToSend"), "*.npl").Single()).PrintJobs.Single().Data.Title);
         }
 
         [Fact]

@@ -58,10 +58,12 @@ namespace JalvaTec.tormeTro.Host.Business.SendFile.Files
       this._logsErrorPath = Settings.WorkFolder + @"\Errors";
       this._filesToSendPath = this._logsFilePath + @"\FilesToSend";
 
-      // The upload URL and key depend on the server type; other types leave both unset.
+      // The upload URL and key depend on the server type; other types leave the URL unset and the
+      // key empty.
       switch (Settings.ServerType)
       {
         default:
+          this._key = string.Empty;
           return;
 
         case ServerSettings.ServerType.Cloud:
