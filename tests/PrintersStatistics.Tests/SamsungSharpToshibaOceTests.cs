@@ -81,5 +81,27 @@ namespace PrintersStatistics.Tests
                 }
             }
         }
+
+        // Toshiba e-STUDIO counter table, completed with "<counter>.1.<column> integer VALUE" (column 1
+        // colour, 3 mono, 4 total).
+        private const string ToshibaCounters = ".1.3.6.1.4.1.1129.2.3.50.1.3.21.6.1.";
+
+        [Fact]
+        public void ToshibaSummedPageCountersKeepTheMonoPagesOfASourceThatAlsoHasColourPages()
+        {
+            using (PrinterAgent agent = new PrinterAgent("TOSHIBA e-STUDIO2518A",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"TOSHIBA e-STUDIO2518A\"",
+                ToshibaCounters + "210.1.1 integer 5", ToshibaCounters + "210.1.3 integer 40", ToshibaCounters + "210.1.4 integer 45",
+                ToshibaCounters + "209.1.3 integer 12", ToshibaCounters + "209.1.4 integer 12",
+                ToshibaCounters + "212.1.1 integer 3", ToshibaCounters + "212.1.3 integer 7", ToshibaCounters + "212.1.4 integer 10"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Counter upTo100 = printer.CountersList.Single(c => c.Type == CounterType.TotalDirectPrinted);
+                Assert.Equal(new[] { 5, 52, 57 }, new[] { upTo100.Color, upTo100.Mono, upTo100.Total });
+                Counter fromPage0 = printer.CountersList.Single(c => c.Type == CounterType.TotalPagesPrintedFromPage0);
+                Assert.Equal(new[] { 3, 7, 10 }, new[] { fromPage0.Color, fromPage0.Mono, fromPage0.Total });
+            }
+        }
     }
 }
