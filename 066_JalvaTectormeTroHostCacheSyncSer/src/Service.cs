@@ -201,15 +201,23 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Service
                 catch (Exception e)
                 {
                     // Resets the parameter set to true at the start, so a failed run is not left
-                    // marked as updating.
-                    using (var uow = _hostUnitOfWorkFactory.Create())
+                    // marked as updating. When the host database is what failed this fails too; the
+                    // flag and the log below must still follow, and no exception leave the tick (the
+                    // first tick would not re-arm the timer).
+                    try
                     {
-                        var status = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
-                        status.ParameterValue = Convert.ToString(false);
-                        uow.Parameters.Save(status);
+                        using (var uow = _hostUnitOfWorkFactory.Create())
+                        {
+                            var status = ParameterFactory.GetParameter(ParameterType.IsCacheSyncRunning);
+                            status.ParameterValue = Convert.ToString(false);
+                            uow.Parameters.Save(status);
 
-                        uow.Commit();
-                    }                    
+                            uow.Commit();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
 
                     // Re-enabled so that the next interval can retry.
                     _sync = true;

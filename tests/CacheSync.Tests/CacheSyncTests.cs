@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using CloudServices;
 using JalvaTec.tormeTro.Host.Cache.Business;
@@ -12,6 +13,8 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSyncServices;
+using JalvaTec.tormeTro.Host.Cache.Sync.Service;
+using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using Newtonsoft.Json.Linq;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using Xunit;
@@ -125,6 +128,30 @@ namespace CacheSync.Tests
             Assert.Equal(7, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT PagesMono FROM SyncBalancesValues WHERE UserID = 100")));
             Assert.Equal(3, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT PagesMono FROM SyncBalancesValues WHERE UserID = 101")));
             Assert.Equal(0, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM UnsyncBalancesValues")));
+        }
+
+        [Fact]
+        public void ASyncRunFailingOnTheHostDatabaseLetsTheNextRunSendTheDebits()
+        {
+            _host.Seed(cloudUp: true);
+            var service = new Service();
+            MethodInfo synchronize = typeof(Service).GetMethod("Synchronize", BindingFlags.NonPublic | BindingFlags.Instance);
+            string database = Path.Combine(_host.Root, "tormeTroHost.sdf");
+            // The service's container reads the host database once, when the service starts.
+            IoC.GetInstance();
+
+            File.Move(database, database + ".away");
+            try
+            {
+                synchronize.Invoke(service, null);
+            }
+            finally
+            {
+                File.Move(database + ".away", database);
+            }
+            synchronize.Invoke(service, null);
+
+            Assert.Equal(2, JArray.Parse(_host.CloudData("quotas", "debits.json")).Count);
         }
 
         [Fact]
