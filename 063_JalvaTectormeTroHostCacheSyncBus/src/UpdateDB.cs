@@ -578,10 +578,12 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         var localDomainGroup = new RepositorioAdoDomainGroup().Retrieve(domainGroup.DomainGroupID);
         if (localDomainGroup == null)
         {
-          // With SQL CE, new groups are collected in addition to the single insert below.
+          // With SQL CE, new groups are collected for the bulk insert below instead of being
+          // inserted one by one.
           if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition)
             loaclDomainGroupListInsert.Add(domainGroup);
-          new RepositorioAdoDomainGroup().Insert(domainGroup);
+          else
+            new RepositorioAdoDomainGroup().Insert(domainGroup);
         }
         else if (domainGroup.Name != localDomainGroup.Name || domainGroup.Domain.DomainID != localDomainGroup.Domain.DomainID)
         {
@@ -589,10 +591,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         }
       }
 
-      // The bulk insert is passed the whole server list, not only the collected new groups. The
-      // collected list only decides whether the bulk insert runs at all.
       if (JalvaTec.tormeTro.Host.Cache.Business.Settings.DataProviderType == DataProviderType.MicrosoftSQLCompactEdition && loaclDomainGroupListInsert.Count > 0)
-        new RepositorioAdoDomainGroup().InsertAll(objectList);
+        new RepositorioAdoDomainGroup().InsertAll(loaclDomainGroupListInsert);
     }
 
     private static void UpdadeDomains(List<Domain> objectList)

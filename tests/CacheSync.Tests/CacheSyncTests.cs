@@ -166,6 +166,23 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void AccountsGroupsSyncAddsANewGroupOnceBesideTheKnownOne()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root),
+                "DELETE FROM DomainsGroups",
+                "INSERT INTO DomainsGroups (DomainGroupID, Name, DomainID) VALUES (1, 'Staff', 10)");
+
+            UpdateDB.Updade(new List<DomainGroup>
+            {
+                new DomainGroup { DomainGroupID = 1, Name = "Staff", Domain = new Domain { DomainID = 10 } },
+                new DomainGroup { DomainGroupID = 2, Name = "Print", Domain = new Domain { DomainID = 10 } }
+            }, 4);
+
+            Assert.Equal(2, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM DomainsGroups")));
+        }
+
+        [Fact]
         public void AccountsSyncBringsTheUsersAddedSinceTheLastOne()
         {
             _host.Seed(cloudUp: true);
