@@ -13,6 +13,8 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSyncServices;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers;
 using JalvaTec.tormeTro.Host.Cache.Sync.Service;
 using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using Newtonsoft.Json.Linq;
@@ -128,6 +130,20 @@ namespace CacheSync.Tests
             Assert.Equal(7, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT PagesMono FROM SyncBalancesValues WHERE UserID = 100")));
             Assert.Equal(3, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT PagesMono FROM SyncBalancesValues WHERE UserID = 101")));
             Assert.Equal(0, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM UnsyncBalancesValues")));
+        }
+
+        [Fact]
+        public void AnAccountWithACorporateAndAPersonalBalanceKeepsBoth()
+        {
+            _host.Seed(cloudUp: true);
+
+            var balances = (AccountsBalances)new AccountsBalancesJsonParser().Parse(
+                "{\"ObjectName\":\"CacheAccountsBalances\",\"AccountsList\":[" +
+                "{\"AccountID\":100,\"DomainID\":\"10\",\"DomainName\":\"CORP\",\"BalancesList\":[" +
+                "{\"IsCorporative\":\"True\",\"UnlimitedQuotas\":\"False\",\"BalanceValue\":10}," +
+                "{\"IsCorporative\":\"False\",\"UnlimitedQuotas\":\"False\",\"BalanceValue\":4}]}]}");
+
+            Assert.Equal(new[] { "True 10", "False 4" }, balances.BalancesValues.Select(b => b.IsCorporative + " " + b.PagesMono));
         }
 
         [Fact]

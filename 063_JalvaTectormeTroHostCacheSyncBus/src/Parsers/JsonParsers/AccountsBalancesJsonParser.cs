@@ -49,13 +49,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers
 
                 foreach (JToken balancesValues in jsonObjCacheBalances)
                 {
-                    var balances = new SyncBalancesValues();
-                    balances.UserID = (int)balancesValues["AccountID"];
                     foreach (var balancesList in (JArray)balancesValues["BalancesList"])
                     {
-                        // One SyncBalancesValues object is reused for all entries in BalancesList,
-                        // so later entries overwrite earlier fields and the same object is added
-                        // repeatedly.
+                        var balances = new SyncBalancesValues();
+                        balances.UserID = (int)balancesValues["AccountID"];
                         balances.IsCorporative = Convert.ToBoolean((string)balancesList["IsCorporative"]);
                         if (!Convert.ToBoolean((string)balancesList["UnlimitedQuotas"]))
                         {
