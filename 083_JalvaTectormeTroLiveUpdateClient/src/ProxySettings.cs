@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.LiveUpdate.Client.Business
             _user = string.Empty;
             _domain = string.Empty;
             _pass = string.Empty;
-            // localhost stays the address unless a proxy with credentials is configured.
+            // localhost stays the address unless a proxy is configured.
             _serverAddress = "localhost";
         }
 
@@ -82,14 +82,13 @@ namespace JalvaTec.tormeTro.LiveUpdate.Client.Business
             if (_enabled)
             {
                 _needAuthentication = AdvancedSettings.SendFileSettings.UseCredentials;
-                // Server address and credentials are read only when both UseProxy and
-                // UseCredentials are set.
+                _serverAddress = AdvancedSettings.SendFileSettings.ProxyServer;
+                // Credentials are read only when both UseProxy and UseCredentials are set.
                 if (_needAuthentication)
                 {
                     _user = AdvancedSettings.SendFileSettings.ProxyUser;
                     _domain = AdvancedSettings.SendFileSettings.ProxyDomain;
                     _pass = AdvancedSettings.SendFileSettings.ProxyPassword;
-                    _serverAddress = AdvancedSettings.SendFileSettings.ProxyServer;
                 }
             }
         }

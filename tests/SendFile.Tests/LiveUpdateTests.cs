@@ -6,6 +6,8 @@ using System.Net;
 using System.ServiceModel.Configuration;
 using System.Threading;
 using CloudServices;
+using JalvaTec.tormeTro.Host.Business.AdvancedSettings;
+using JalvaTec.tormeTro.LiveUpdate.Client.Business;
 using Xunit;
 using RemotingUpdater = JalvaTec.tormeTro.LiveUpdate.Client.Business.Updater;
 using Updater = JalvaTec.tormeTro.LiveUpdate.Client.Proxy.Updater;
@@ -43,6 +45,25 @@ namespace SendFile.Tests
             string machine = File.ReadAllText(Path.Combine(_host.Folder, "LiveUpdate", "Machines", "PC1_SN1.xml"));
             Assert.Contains("<RequestedVersion>1.2.0.0</RequestedVersion>", machine);
             Assert.Contains("<ActionType>Requested</ActionType>", machine);
+        }
+
+        [Fact]
+        public void AProxyWithoutCredentialsIsReachedAtItsConfiguredAddress()
+        {
+            SendFileSettings.UseProxy = true;
+            SendFileSettings.UseCredentials = false;
+            SendFileSettings.ProxyServer = "proxy.example:3128";
+            try
+            {
+                var proxy = new ProxySettings();
+                proxy.Load();
+
+                Assert.Equal("proxy.example:3128", proxy.ServerAddress);
+            }
+            finally
+            {
+                SendFileSettings.UseProxy = false;
+            }
         }
 
         /// <summary>
