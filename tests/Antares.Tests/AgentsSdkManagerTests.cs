@@ -95,6 +95,30 @@ namespace Antares.Tests
         }
 
         [Fact]
+        public void AnAgentStartedAgainAfterItsRemovalSendsHeartbeatsAgain()
+        {
+            var organizationId = Guid.NewGuid();
+            RegisterOrganization("removal-test-key", organizationId, "tenant-removal");
+            var result = AgentSDK.Instance.Setup(o => o.SetWorkFolder(Path.Combine(_data, "sdk")).SetAgentDisplayName("Removal test")
+                .SetServiceName("RemovalTest").SetAgentType("Printer").SetVersion("1.0.0").SetModule("tormeTro Host")
+                .SetHostType("Server").SetTenantName("tenant-removal").SetOrganizationId(organizationId.ToString())
+                .SetServerAddress(_cloud.BaseAddress + "agent-sdk/"), true, true);
+            Assert.True(result.IsSuccess);
+            string agent = Directory.GetFiles(Path.Combine(_data, "agent-sdk", "agents")).Single();
+            File.WriteAllText(agent, File.ReadAllText(agent).Replace("\"Removed\": false", "\"Removed\": true"));
+            // The settings now say the agent is removed: its jobs are suspended.
+            Assert.True(AgentSDK.Instance.Start().IsFailure);
+
+            AgentSDK.Instance.Reset();
+            DateTime restart = DateTime.UtcNow;
+            Assert.True(AgentSDK.Instance.Start().IsSuccess);
+
+            Assert.True(SpinWait.SpinUntil(() => _cloud.Received.Any(r => r.ReceivedUtc > restart && r.Method == "PUT" && r.Path == "agent-sdk/v1/agentservices/heartbeat"),
+                TimeSpan.FromSeconds(20)));
+            AgentSDK.Instance.Dispose();
+        }
+
+        [Fact]
         public void KeysAreUpdatedWhenOnlyTheTenantChanges()
         {
             var organizationId = Guid.NewGuid();

@@ -79,7 +79,8 @@ namespace dalvaLin.Agent.SDK.Services
 
         /// <summary>
         /// Returns early if either of the first two jobs was never created, so nothing is disposed
-        /// or logged before UseTasks has run.
+        /// or logged before UseTasks has run. The disposed jobs are dropped, so the next UseTasks
+        /// creates them again.
         /// </summary>
         public void Suspend()
         {
@@ -91,6 +92,9 @@ namespace dalvaLin.Agent.SDK.Services
             _sendHeartbeatTask.Dispose();
             _sendMonitoringDataTask.Dispose();
             _sendBufferEventsTask.Dispose();
+            _sendHeartbeatTask = null;
+            _sendMonitoringDataTask = null;
+            _sendBufferEventsTask = null;
 
             AgentSDK.Log.Warning("Agent removed, all your services have been suspended");
         }
