@@ -2,8 +2,10 @@ using System;
 using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using JalvaTec.Core.Win32;
 using Xunit;
 
@@ -97,6 +99,34 @@ namespace DBManager.Tests
             Assert.Equal("0", SiteFixture.Read("UpdatetormeTroHostDBStatus"));
             Assert.Contains("17", SiteFixture.Read("UpdatePrintHostDescription"));
             Assert.Equal("16", _site.Scalar("tormeTroHost.sdf", "SELECT ParameterValue FROM Parameters WHERE ParameterName = 'DataBaseVersion'"));
+        }
+
+        [Fact]
+        public void AHost360UpdateWhoseLastStepFailsKeepsTheVersionBelowIt()
+        {
+            string file = Path.Combine(_site.Folder, "tormeTroHost360.sdf");
+            File.Move(file, file + ".kept");
+            try
+            {
+                // A first-version file that already holds the SyncExecutionInfo table step 2 creates last.
+                using (var engine = new SqlCeEngine("Data Source=" + file))
+                    engine.CreateDatabase();
+                string script = File.ReadAllText(Path.Combine(Setup.Installation.BinFolder, "Scripts", "Create", "tormeTroHost360.sql"));
+                foreach (string batch in Regex.Split(script, "^GO", RegexOptions.Multiline | RegexOptions.IgnoreCase)
+                             .SkipWhile(b => !Regex.IsMatch(b, @"^\s*USE\s", RegexOptions.Multiline | RegexOptions.IgnoreCase)).Skip(1)
+                             .Where(b => b.Trim().Length > 0).Concat(new[] { "CREATE TABLE [SyncExecutionInfo] (SyncExecutionInfoID INT)" }))
+                    _site.Scalar("tormeTroHost360.sdf", batch);
+
+                SiteFixture.DBManager("/UpdatetormeTroHost360DB:2");
+
+                Assert.Equal("0", SiteFixture.Read("UpdatetormeTroHost360DBStatus"));
+                Assert.Equal("1", _site.Scalar("tormeTroHost360.sdf", "SELECT ParameterValue FROM Parameters WHERE ParameterName = 'DataBaseVersion'"));
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Move(file + ".kept", file);
+            }
         }
 
         [Fact]

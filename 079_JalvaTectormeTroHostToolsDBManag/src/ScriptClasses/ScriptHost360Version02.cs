@@ -64,10 +64,9 @@ namespace JalvaTec.tormeTro.Host.Tools.DBManager.ScriptClasses
             CreatePolicyMembersTable();
             CreateMergedUsersTable();
             CreateServerParametersTable();
-            // The version is recorded before SyncExecutionInfo is created. If that last step
-            // fails, the database already reports version 2.
-            UpdateDataBaseVersionParameter();
             CreateSyncExecutionInfoTable();
+            // The version is recorded last, so a failed step leaves the database below version 2.
+            UpdateDataBaseVersionParameter();
         }
 
         /// <summary>
