@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
 using Business.Tests;
@@ -41,6 +43,26 @@ namespace Discovery.Tests
                 Assert.Equal("CNBCB12345", printer.SerialNumber);
                 Assert.Equal("public", printer.SnmpEntry.CommunityRead);
             }
+        }
+
+        [Fact]
+        public void ARangeSearchCancelledWhileItRunsEndsWithoutAnError()
+        {
+            DiscoverySettings.BroadcastSearchEnabled = false;
+            DiscoverySettings.UnicastSearchEnabled = true;
+            MonitorationSettings.EnablePingTest = true;
+            IPRange.RemoveAll();
+            new IPRange { InitialIP = "10.254.0.1", FinalIP = "10.254.255.250", Mask = "255.0.0.0" }.Save();
+            var manager = new ManagerDiscoveryPrinters(new[] { "public" });
+            Exception error = null;
+            var search = new Thread(() => { try { manager.Execute(); } catch (Exception e) { error = e; } });
+            search.Start();
+            Thread.Sleep(1000);
+
+            manager.Cancel();
+
+            Assert.True(search.Join(TimeSpan.FromSeconds(60)));
+            Assert.Null(error);
         }
 
         [Fact]
