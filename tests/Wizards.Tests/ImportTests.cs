@@ -216,6 +216,24 @@ namespace Wizards.Tests
         }
 
         [Fact]
+        public void CardIDFromSlapdWithAWrongPasswordFailsTheRun()
+        {
+            using (Slapd slapd = new Slapd())
+            {
+                string folder = _host.ImporterFolder("PhysicalAccess");
+                PhysicalAccessSettings.AdAccessProvider = 3;
+                PhysicalAccessSettings.AdServerAddress = "127.0.0.1:" + slapd.Port;
+                PhysicalAccessSettings.BaseDN = Slapd.BaseDN;
+                PhysicalAccessSettings.AdLoggon = Slapd.AdminDN;
+                PhysicalAccessSettings.AdPassword = "wrong";
+                PhysicalAccessSettings.AdCardID = "employeeNumber";
+
+                Assert.ThrowsAny<Exception>(() => new CardIDProcess().Execute());
+                Assert.Empty(Directory.GetFiles(folder, "*.nci"));
+            }
+        }
+
+        [Fact]
         public void CardIDWizardOpensFromItsProcessAsTheConsoleOpensItAndSendsTheImportedCards()
         {
             string csv = Path.Combine(_host.Root, "cards.csv");

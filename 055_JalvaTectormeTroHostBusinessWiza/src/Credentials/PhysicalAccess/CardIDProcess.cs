@@ -258,6 +258,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
                 catch (Exception ex)
                 {
                     _traceHelper.Write($"Erro ao realizar importação de indentificadores fisicos, descrição: {ex}");
+                    throw;
                 }
             }
 
@@ -483,6 +484,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.Credentials.PhysicalAc
             catch (Exception ex)
             {
                 _traceHelper.Write($"Erro ao processesar credenciais. Descrição: {ex}");
+                throw;
             }
         }
 
