@@ -16,7 +16,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel objWcfChannel = new WcfChannel();
+                using WcfChannel objWcfChannel = new WcfChannel();
                 return objWcfChannel.GetAccounts(deviceSerialNumber, lastUpdateID);
             }
             catch (Exception ex)
@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetAccounts(accountIdList);
             }
             catch (Exception ex)
@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetAccount(accountId);
             }
             catch (Exception ex)

@@ -11,7 +11,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel wcfChannel = new WcfChannel();
+                using WcfChannel wcfChannel = new WcfChannel();
                 return wcfChannel.AddCardByUser(deviceSerialNumber, userCredential, cardInformation);
             }
             catch (Exception ex)
@@ -25,7 +25,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.AuthenticateUser(deviceSerialNumber, userAuthentication);
             }
             catch (Exception)
@@ -42,7 +42,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.AuthenticateUserToSession(deviceSerialNumber, userAuthentication);
             }
             catch (Exception)

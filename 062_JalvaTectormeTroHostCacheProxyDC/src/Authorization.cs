@@ -11,7 +11,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetAuthorization(deviceSerialNumber, userCredential, targetBilling, accountID);
             }
             catch (Exception ex)
@@ -31,7 +31,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetJobsAuthorizations(deviceSerialNumber, userCredential, jobs, isPrivate);
             }
             catch (Exception ex)
@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.CancelJob(deviceSerialNumber, quotaTransaction, jobs);
             }
             catch (Exception ex)

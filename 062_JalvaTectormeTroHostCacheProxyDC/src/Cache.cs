@@ -18,13 +18,13 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
 
         private static void CleanWcfCache()
         {
-            WcfChannel channel = new WcfChannel();
+            using WcfChannel channel = new WcfChannel();
             channel.CleanWcfCache();
         }
 
         private static void CleanBusinessCache()
         {
-            WcfChannel channel = new WcfChannel();
+            using WcfChannel channel = new WcfChannel();
             channel.CleanBusinessCache();
         }
     }

@@ -15,7 +15,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetSessionInformation(deviceSerialNumber, userCredential);
             }
             catch (Exception ex)
@@ -29,7 +29,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetCompcatSession(userCredential);
             }
             catch (Exception ex)
@@ -47,7 +47,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetUserProfileLocalPrint(machineStrongName, userCredential, printerInfo, jobInfo);
             }
             catch (Exception ex)
@@ -61,7 +61,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetUserProfileRemotePrint(machineStrongName, userCredential, printerInfo, jobInfo);
             }
             catch (Exception ex)
@@ -78,7 +78,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetUserInfo(userCredential);
             }
             catch (Exception ex)
@@ -96,7 +96,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetJobCost(userCredential, jobInfo);
             }
             catch (Exception ex)

@@ -15,7 +15,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetControlSettings(machineStrongName, machineName, machineAddress, macAddress);
             }
             catch (Exception ex)
@@ -33,7 +33,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetControlSettings52(machineStrongName, machineName, machineAddress, macAddress);
             }
             catch (Exception ex)
@@ -51,7 +51,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetCosts(lastUpdateId, lastPrinterUpdateId);
             }
             catch (Exception ex)
@@ -69,7 +69,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetCosts(lastUpdateId, 0);
             }
             catch (Exception ex)

@@ -15,7 +15,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetInfo(deviceSerialNumber, userCredential);
             }
             catch (Exception ex)

@@ -15,7 +15,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.DebitJob(deviceSerialNumber, userCredential, jobInfo, forceDebit);
             }
             catch (Exception ex)
@@ -34,7 +34,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.AddQuotaCard(userAuthentication, carId);
             }
             catch (Exception ex)
@@ -48,7 +48,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetQuotaHistory(userCredential, initialTime, endTime, isCorporative);
             }
             catch (Exception ex)

@@ -15,7 +15,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetDomains();
             }
             catch (Exception ex)
@@ -32,7 +32,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetUsers(domains, filter);
             }
             catch (Exception ex)
@@ -45,7 +45,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetUserByEmail(userEmail);
             }
             catch (Exception ex)
@@ -59,7 +59,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         {
             try
             {
-                WcfChannel channel = new WcfChannel();
+                using WcfChannel channel = new WcfChannel();
                 return channel.GetGroups(domain, filter);
             }
             catch (Exception ex)
@@ -75,7 +75,7 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
         [DCSServiceMethod()]
         public static byte IsMember(string domain, string group, string userLogon)
         {
-            WcfChannel channel = new WcfChannel();
+            using WcfChannel channel = new WcfChannel();
             return channel.IsMember(domain, group, userLogon);
         }
     }

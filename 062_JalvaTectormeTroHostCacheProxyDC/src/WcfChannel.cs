@@ -7,9 +7,9 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
     /// <summary>
     /// A thin wrapper over one channel to the policy service's IAccessService. Each relay call
     /// builds a new instance, so the binding, factory and channel are created per call and never
-    /// shared.
+    /// shared; disposing it closes them.
     /// </summary>
-    public class WcfChannel
+    public class WcfChannel : IDisposable
     {
         public NetTcpBinding MyBinding;
         public EndpointAddress MyEndpoint;
@@ -53,6 +53,24 @@ namespace JalvaTec.tormeTro.Host.Cache.ProxyDCS
             // CreateChannel does not connect. The connection opens on the first operation call, so
             // an unreachable service surfaces there and not in this constructor.
             _wcfClient1 = _myChannelFactory.CreateChannel();
+        }
+
+        /// <summary>
+        /// Closes the channel and its factory, so the connection to the service ends with the
+        /// call; a channel the call left faulted cannot close and is aborted instead.
+        /// </summary>
+        public void Dispose()
+        {
+            try
+            {
+                ((IClientChannel)_wcfClient1).Close();
+                _myChannelFactory.Close();
+            }
+            catch (Exception)
+            {
+                ((IClientChannel)_wcfClient1).Abort();
+                _myChannelFactory.Abort();
+            }
         }
 
         public string GetAccounts(string deviceSerialNumber, int lastUpdateId)
