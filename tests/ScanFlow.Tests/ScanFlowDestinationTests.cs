@@ -14,7 +14,9 @@ using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowDestinationModul
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowFtpSettingsModule;
 using JalvaTec.tormeTro.Host._360.Domain.ScanFlowModule.ScanFlowSharePointModule;
 using JalvaTec.tormeTro.Host._360.Domain.UnitOfWork;
+using JalvaTec.tormeTro.Host._360.Infra.Data.EF.Common;
 using JalvaTec.tormeTro.Host.Domain.HttpModule;
+using JalvaTec.tormeTro.Host.Infra.EFManager;
 using JalvaTec.tormeTro.Host.Infra.Framework.DataUtils.Security;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings;
 using Ninject;
@@ -237,6 +239,20 @@ namespace ScanFlow.Tests
 
                 Assert.Single(read.Destination.IntegrationBehavior.XMLTags);
             }
+        }
+
+        /// <summary>
+        /// Listing the API flows, or their groups, leaves no unit of work open for later ones to
+        /// join.
+        /// </summary>
+        [Fact]
+        public void ListingTheApiFlowsLeavesNoUnitOfWorkOpen()
+        {
+            var scanFlows = _env.Kernel.Get<IScanFlowsService>();
+            scanFlows.GetScanFlows(IntegrationDestinationType.Api);
+            scanFlows.GetApiScanFlowGroups();
+
+            Assert.Null(_env.Kernel.Get<IAmbientDbContextLocator>().Get<Host360Context>());
         }
 
         /// <summary>

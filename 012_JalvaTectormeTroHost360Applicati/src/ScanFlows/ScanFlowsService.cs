@@ -129,7 +129,10 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
 
         public List<ScanFlow> GetScanFlows(IntegrationDestinationType destinationType)
         {
-            return _host360UnitOfWorkFactory.Create().ScanFlows.RetrieveAllByIntegrationDestinationType(destinationType);
+            using (var unitOfWork = _host360UnitOfWorkFactory.Create())
+            {
+                return unitOfWork.ScanFlows.RetrieveAllByIntegrationDestinationType(destinationType);
+            }
         }
 
         /// <summary>
@@ -159,7 +162,10 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
         public List<string> GetApiScanFlowGroups()
         {
             // Group names of API-integration flows, each listed once.
-            return _host360UnitOfWorkFactory.Create().ScanFlows.RetrieveAllByIntegrationDestinationType(IntegrationDestinationType.Api).Select(x=>x.ScanFlowGroupName).Distinct().ToList();
+            using (var unitOfWork = _host360UnitOfWorkFactory.Create())
+            {
+                return unitOfWork.ScanFlows.RetrieveAllByIntegrationDestinationType(IntegrationDestinationType.Api).Select(x=>x.ScanFlowGroupName).Distinct().ToList();
+            }
         }
 
         public List<ScanFlow> GetScanFlows()
