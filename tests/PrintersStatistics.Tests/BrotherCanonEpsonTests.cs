@@ -52,6 +52,21 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void BrotherDcpJ140WReadsItsScannerTotalFromItsOwnRow()
+        {
+            const string table = ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.";
+            using (PrinterAgent agent = new PrinterAgent("Brother NC-8300w, Firmware Ver.1.04",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Brother DCP-J140W\"",
+                table + "2 integer 30",
+                table + "7 integer 120"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(120, printer.CountersList.Single(c => c.Type == CounterType.TotalPageAsScanner).Total);
+            }
+        }
+
+        [Fact]
         public void CanonWithOnlyTheSecondaryCounterTableIsReadFromIt()
         {
             const string secondary = ".1.3.6.1.4.1.1602.1.11.1.3.1.4.";
