@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -64,6 +66,19 @@ namespace PrintersStatistics.Tests
 
                 Assert.Equal(120, printer.CountersList.Single(c => c.Type == CounterType.TotalPageAsScanner).Total);
             }
+        }
+
+        [Fact]
+        public void BrotherDrumCountLeavesTheRemainingLevel()
+        {
+            // The drum has done 600 of its 3000 pages.
+            Supply drum = new Supply(SupplyType.PaperFeed) { ColorantValue = "Black", MaxCapacity = 3000, Level = -2 };
+            Supply count = new Supply(SupplyType.PaperFeed) { ColorantValue = "Black", Description = "Drum Black Count", Level = 600 };
+
+            DeviceExtensions.SetStatusAndLevel(new List<Supply> { count }, new List<Supply> { drum });
+
+            Assert.Equal(80, drum.StatusRemain);
+            Assert.Equal(2400, drum.Level);
         }
 
         [Fact]

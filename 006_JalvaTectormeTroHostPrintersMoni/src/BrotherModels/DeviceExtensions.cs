@@ -123,7 +123,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                         {
                             if (supply.Level <= 0)
                             {
-                                supply.Level = hex.Level;
+                                // The reading is the count used, so the level left is the
+                                // capacity less that count.
+                                supply.Level = supply.MaxCapacity > 100 ? supply.MaxCapacity - hex.Level : hex.Level;
                                 supply.StatusRemain = SetPercentFromCount(supply, hex);                                
                             }
                         }
