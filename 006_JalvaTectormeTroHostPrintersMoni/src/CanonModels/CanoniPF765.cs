@@ -26,25 +26,25 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (supply.Description.ToLower().Equals("blackinkcartridge"))
                 {
                     supply.ColorantValue = "Black";
-                    supply.Type = SupplyType.TonerCartridge;
+                    supply.Type = SupplyType.INK_CARTRIDGE;
                 }
 
                 if (supply.Description.ToLower().Equals("cyaninkcartridge"))
                 {
                     supply.ColorantValue = "Cyan";
-                    supply.Type = SupplyType.TonerCartridge;
+                    supply.Type = SupplyType.INK_CARTRIDGE;
                 }
 
                 if (supply.Description.ToLower().Equals("yellowinkcartridge"))
                 {
                     supply.ColorantValue = "Yellow";
-                    supply.Type = SupplyType.TonerCartridge;
+                    supply.Type = SupplyType.INK_CARTRIDGE;
                 }
 
                 if (supply.Description.ToLower().Equals("magentainkcartridge"))
                 {
                     supply.ColorantValue = "Magenta";
-                    supply.Type = SupplyType.TonerCartridge;
+                    supply.Type = SupplyType.INK_CARTRIDGE;
                 }
 
                 // The waste ink tank is classed as a waste collection unit, not as waste water as
