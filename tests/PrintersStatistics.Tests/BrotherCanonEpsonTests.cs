@@ -99,6 +99,20 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void EpsonScS40600CountsItsPrintedPagesAsImpressionsNotScans()
+        {
+            using (PrinterAgent agent = new PrinterAgent("EPSON Built-in 11b/g/n Print Server",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"EPSON SC-S40600 Series\"",
+                ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 5000"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(5000, printer.CountersList.Single(c => c.Type == CounterType.ImpCounter).Total);
+                Assert.DoesNotContain(printer.CountersList, c => c.Type == CounterType.ScanQtde);
+            }
+        }
+
+        [Fact]
         public void EpsonEcotankCounterWithZeroBytesKeepsItsValue()
         {
             // Counter block after eight FF bytes, four little-endian bytes a counter: colour

@@ -25,8 +25,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            // The general OID counter is stored as a scan-count counter type.
-            Counter counter = new Counter(CounterType.ScanQtde);
+            Counter counter = new Counter(CounterType.ImpCounter);
             counter.Total = SnmpHelper.GetResponseInt32(OIDGeneral, _printerDevice);
             Statistic.AddCounter(_printerDevice, counter);
         }
