@@ -113,6 +113,24 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void EpsonWfC879RRecordsItsScannerRowsAsScannerNotTotal()
+        {
+            const string table = ".1.3.6.1.4.1.1248.1.4.2.6.1.1.";
+            using (PrinterAgent agent = new PrinterAgent("EPSON Built-in 11b/g/n Print Server",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"EPSON WF-C879R Series\"",
+                table + "4.3.1 integer 300", table + "4.3.2 integer 200",
+                table + "7.3.1 integer 100", table + "7.3.2 integer 50"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Counter scanner = printer.CountersList.Single(c => c.Type == CounterType.Scanner);
+                Assert.Equal(500, scanner.Total);
+                Assert.Equal(150, scanner.Color);
+                Assert.DoesNotContain(printer.CountersList, c => c.Type == CounterType.Total);
+            }
+        }
+
+        [Fact]
         public void EpsonEcotankCounterWithZeroBytesKeepsItsValue()
         {
             // Counter block after eight FF bytes, four little-endian bytes a counter: colour

@@ -6,7 +6,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 {
     /// <summary>
     /// Capabilities are fixed to true for this model, and supplies come straight from the default
-    /// engine; only the total counter is assembled here from two device rows.
+    /// engine; only the scanner counter is assembled here from two device rows.
     /// </summary>
     internal class EpsonWFC879R : EpsonStatistics
     {
@@ -58,15 +58,15 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
         public override void LoadCountersList()
         {
-            // The default engine runs first so the total counter built below is added after the
+            // The default engine runs first so the scanner counter built below is added after the
             // counters it loads.
             new EpsonDefaultEngine(_printerDevice).LoadCountersList();
 
             var counter = new Counter();
-            counter.Type = CounterType.Total;
+            counter.Type = CounterType.Scanner;
 
             // Total is the sum of rows 1 and 2 of the same counter column. Convert.ToInt32 throws
-            // on a non-numeric or out-of-range reply, and then no total counter is added.
+            // on a non-numeric or out-of-range reply, and then no scanner counter is added.
             counter.Total = Convert.ToInt32(
                                    SnmpHelper.GetResponse(".1.3.6.1.4.1.1248.1.4.2.6.1.1.4.3.1", _printerDevice)
                                        .ToString()) +
