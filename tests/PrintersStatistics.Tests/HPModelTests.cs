@@ -178,6 +178,23 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Fact]
+        public void HPLaserJetFlowMfpE52645KeepsScansToOtherDestinationsOutOfTheCopies()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet Flow MFP E52645;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet Flow MFP E52645\"",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.5.0 octet_str \"32 34 2E 31\"",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.3.6.0 octet_str \"32 34 2E 32\"",
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0 integer 400"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.DoesNotContain(printer.CountersList, c => c.Type == CounterType.TotalCopies);
+                Assert.Equal(400, printer.CountersList.Single(c => c.Type == CounterType.TotalScanPages).Total);
+            }
+        }
+
         /// <summary>
         /// Answers every request for the printer's /DevMgmt/ pages with a ProductUsageDyn page
         /// holding the given subunits.

@@ -125,7 +125,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             Statistic.AddCounter(_printerDevice, CountToUSB);
 
             //--TmpleScanPages - 1.4.1.8.5.25--//
-            Counter CountToOtherLocals = new Counter(CounterType.TotalCopies);
+            Counter CountToOtherLocals = new Counter(CounterType.TotalScanPages);
             //Scan to other lacals - 1.4.1.8.5.25.0
             CountToOtherLocals.Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.11.2.3.9.4.2.1.4.1.8.5.1.25.0", _printerDevice);
             Statistic.AddCounter(_printerDevice, CountToOtherLocals);
