@@ -195,6 +195,22 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Fact]
+        public void HPLaserJet400ColorMfpM475dwCountsFlatbedImagesOnce()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet 400 colorMFP M475dw;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet 400 colorMFP M475dw\""))
+            using (ServeUsage(agent, "<pudyn:ScanApplicationSubunit><dd:ImagesSentToEmail>10</dd:ImagesSentToEmail><dd:ImagesSentToFolder>5</dd:ImagesSentToFolder><dd:ScanToHostImages>3</dd:ScanToHostImages><dd:FlatbedImages>7</dd:FlatbedImages></pudyn:ScanApplicationSubunit>"
+                + "<pudyn:ScannerEngineSubunit><dd:AdfImages>20</dd:AdfImages><dd:FlatbedImages>7</dd:FlatbedImages></pudyn:ScannerEngineSubunit>"))
+            {
+                DataInformation data = new DataInformation(agent.NewPrinterDevice(), new PrinterCustomFeatures(), false);
+                data.LoadCounters();
+
+                Assert.Equal(45, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.Scanning).Total);
+            }
+        }
+
         /// <summary>
         /// Answers every request for the printer's /DevMgmt/ pages with a ProductUsageDyn page
         /// holding the given subunits.

@@ -83,11 +83,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             foreach (XmlNode scannerNode in this.xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScanApplicationSubunit", nsmgrpudyn))
             {
                 // Assigning with = instead of += means only the last application subunit is kept
-                // if there are several. Engine ADF and flatbed images are added on top of it, so
-                // flatbed images may be counted from both subunits.
+                // if there are several. Engine ADF and flatbed images are added on top of it.
                 scans.Total = Convert.ToInt32(scannerNode.SelectSingleNode("dd:ImagesSentToEmail", nsmgr).InnerText);
                 scans.Total += Convert.ToInt32(scannerNode.SelectSingleNode("dd:ImagesSentToFolder", nsmgr).InnerText);
-                scans.Total += Convert.ToInt32(scannerNode.SelectSingleNode("dd:FlatbedImages", nsmgr).InnerText);
+                scans.Total += Convert.ToInt32(scannerNode.SelectSingleNode("dd:ScanToHostImages", nsmgr).InnerText);
             }
             foreach (XmlNode scannerNode in this.xmlDoc.SelectNodes("/pudyn:ProductUsageDyn/pudyn:ScannerEngineSubunit", nsmgrpudyn))
             {
