@@ -97,6 +97,21 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void Magicolor5450KeepsItsCopyColumnApartFromItsFaxCounter()
+        {
+            using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA magicolor 5450",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"KONICA MINOLTA magicolor 5450\"",
+                Pages + "1.2 integer 500", Pages + "2.2 integer 40",
+                Pages + "1.1 integer 300", Pages + "2.1 integer 20"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(540, printer.CountersList.Single(c => c.Type == CounterType.TotalFaxPages).Total);
+                Assert.Equal(320, printer.CountersList.Single(c => c.Type == CounterType.Copy).Total);
+            }
+        }
+
+        [Fact]
         public void Generic22BW3IsReadByThe28BWReader()
         {
             using (PrinterAgent agent = new PrinterAgent("KONICA MINOLTA Generic 22BW-3",

@@ -216,9 +216,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             var totalScanDup = new Counter(CounterType.scannedDuplexColorPages);
             var totalScanDupBW = new Counter(CounterType.scannedDuplexBWPages);
 
-            // A second counter of the same type is built from the index-1 column and may be added
-            // alongside the earlier one.
-            totalCounter = new Counter(CounterType.TotalFaxPages);
+            // The index-1 column holds the copy pages, so it is listed as its own Copy counter
+            // beside the index-2 one above.
+            totalCounter = new Counter(CounterType.Copy);
 
             if (Int32.TryParse(SnmpHelper.GetResponse(".1.3.6.1.4.1.18334.1.1.1.5.7.2.2.1.5.1.1", _printerDevice).ToString(), out intTest)
                 && intTest > 0)
