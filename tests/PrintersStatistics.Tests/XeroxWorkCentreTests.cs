@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
+using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
 using Xunit;
 
@@ -42,6 +43,21 @@ namespace PrintersStatistics.Tests
                     Assert.Equal(model, printer.Model);
                     Assert.All(printer.SuppliesList, s => Assert.Equal(1, s.StatusRemain));
                 }
+            }
+        }
+
+        [Fact]
+        public void AltaLinkC8055ReadsTheScanCounterOfTheScannerItFinds()
+        {
+            using (PrinterAgent agent = new PrinterAgent("Xerox AltaLink C8055; SS 100.002.008.05702",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Xerox AltaLink C8055\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.13 octet_str \"Xerox Scanner\"",
+                ".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14 integer 7",
+                ".1.3.6.1.4.1.253.8.53.13.2.1.6.13.20.14 integer 450"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(450, printer.CountersList.Single(c => c.Type == CounterType.Scan2Email_Storage).Total);
             }
         }
 

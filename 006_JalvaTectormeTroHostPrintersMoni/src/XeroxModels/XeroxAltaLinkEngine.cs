@@ -110,11 +110,11 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
             #endregion
 
             #region Scanner
-            // The scan counter is read from a fixed subunit 12, not from the discovered scanner
-            // index.
+            // The scan counter is read from the discovered scanner subunit, or from subunit 12
+            // when none was found.
             var sisScanCounter = new Counter(CounterType.Scan2Email_Storage)
             {
-                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6.12.20.14", _printerDevice),
+                Total = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.253.8.53.13.2.1.6." + (sisScanEngineNumber.Length > 0 ? sisScanEngineNumber : "12") + ".20.14", _printerDevice),
                 Color = 0,
                 Mono = 0
             };
