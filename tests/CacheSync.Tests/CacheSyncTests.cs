@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using CloudServices;
 using JalvaTec.tormeTro.Host.Cache.Business;
@@ -12,6 +13,10 @@ using JalvaTec.tormeTro.Host.Cache.Business.DataAccess.Repositorio.ADO;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync;
 using JalvaTec.tormeTro.Host.Cache.Sync.Business.ManagerSync.CredentialsSyncServices;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.Entities;
+using JalvaTec.tormeTro.Host.Cache.Sync.Business.Parsers.JsonParsers;
+using JalvaTec.tormeTro.Host.Cache.Sync.Service;
+using JalvaTec.tormeTro.Host.Infra.Framework.IoC;
 using Newtonsoft.Json.Linq;
 using tormeTro.Host.CacheSyncManager.Contracts;
 using Xunit;
@@ -128,6 +133,44 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void AnAccountWithACorporateAndAPersonalBalanceKeepsBoth()
+        {
+            _host.Seed(cloudUp: true);
+
+            var balances = (AccountsBalances)new AccountsBalancesJsonParser().Parse(
+                "{\"ObjectName\":\"CacheAccountsBalances\",\"AccountsList\":[" +
+                "{\"AccountID\":100,\"DomainID\":\"10\",\"DomainName\":\"CORP\",\"BalancesList\":[" +
+                "{\"IsCorporative\":\"True\",\"UnlimitedQuotas\":\"False\",\"BalanceValue\":10}," +
+                "{\"IsCorporative\":\"False\",\"UnlimitedQuotas\":\"False\",\"BalanceValue\":4}]}]}");
+
+            Assert.Equal(new[] { "True 10", "False 4" }, balances.BalancesValues.Select(b => b.IsCorporative + " " + b.PagesMono));
+        }
+
+        [Fact]
+        public void ASyncRunFailingOnTheHostDatabaseLetsTheNextRunSendTheDebits()
+        {
+            _host.Seed(cloudUp: true);
+            var service = new Service();
+            MethodInfo synchronize = typeof(Service).GetMethod("Synchronize", BindingFlags.NonPublic | BindingFlags.Instance);
+            string database = Path.Combine(_host.Root, "tormeTroHost.sdf");
+            // The service's container reads the host database once, when the service starts.
+            IoC.GetInstance();
+
+            File.Move(database, database + ".away");
+            try
+            {
+                synchronize.Invoke(service, null);
+            }
+            finally
+            {
+                File.Move(database + ".away", database);
+            }
+            synchronize.Invoke(service, null);
+
+            Assert.Equal(2, JArray.Parse(_host.CloudData("quotas", "debits.json")).Count);
+        }
+
+        [Fact]
         public void CacheDomainsSyncFillsTheCacheFromTheServer()
         {
             _host.Seed(cloudUp: true);
@@ -136,6 +179,23 @@ namespace CacheSync.Tests
 
             Assert.Equal("LAB", CacheSyncSite.Scalar(_host.Root, "SELECT Name FROM Domains WHERE DomainID = 11"));
             Assert.Equal(7, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT ControlIDValue FROM ControlUpdate WHERE ControlIdName = 'CacheDomains'")));
+        }
+
+        [Fact]
+        public void AccountsGroupsSyncAddsANewGroupOnceBesideTheKnownOne()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root),
+                "DELETE FROM DomainsGroups",
+                "INSERT INTO DomainsGroups (DomainGroupID, Name, DomainID) VALUES (1, 'Staff', 10)");
+
+            UpdateDB.Updade(new List<DomainGroup>
+            {
+                new DomainGroup { DomainGroupID = 1, Name = "Staff", Domain = new Domain { DomainID = 10 } },
+                new DomainGroup { DomainGroupID = 2, Name = "Print", Domain = new Domain { DomainID = 10 } }
+            }, 4);
+
+            Assert.Equal(2, Convert.ToInt32(CacheSyncSite.Scalar(_host.Root, "SELECT COUNT(*) FROM DomainsGroups")));
         }
 
         [Fact]

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.BrotherModels;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -52,6 +54,34 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void BrotherDcpJ140WReadsItsScannerTotalFromItsOwnRow()
+        {
+            const string table = ".1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.";
+            using (PrinterAgent agent = new PrinterAgent("Brother NC-8300w, Firmware Ver.1.04",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Brother DCP-J140W\"",
+                table + "2 integer 30",
+                table + "7 integer 120"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(120, printer.CountersList.Single(c => c.Type == CounterType.TotalPageAsScanner).Total);
+            }
+        }
+
+        [Fact]
+        public void BrotherDrumCountLeavesTheRemainingLevel()
+        {
+            // The drum has done 600 of its 3000 pages.
+            Supply drum = new Supply(SupplyType.PaperFeed) { ColorantValue = "Black", MaxCapacity = 3000, Level = -2 };
+            Supply count = new Supply(SupplyType.PaperFeed) { ColorantValue = "Black", Description = "Drum Black Count", Level = 600 };
+
+            DeviceExtensions.SetStatusAndLevel(new List<Supply> { count }, new List<Supply> { drum });
+
+            Assert.Equal(80, drum.StatusRemain);
+            Assert.Equal(2400, drum.Level);
+        }
+
+        [Fact]
         public void CanonWithOnlyTheSecondaryCounterTableIsReadFromIt()
         {
             const string secondary = ".1.3.6.1.4.1.1602.1.11.1.3.1.4.";
@@ -65,6 +95,38 @@ namespace PrintersStatistics.Tests
                 Counter pages = printer.CountersList.First(c => c.Type == CounterType.Pages);
                 Assert.Equal(5000, pages.Total);
                 Assert.Equal(3000, pages.Mono);
+            }
+        }
+
+        [Fact]
+        public void EpsonScS40600CountsItsPrintedPagesAsImpressionsNotScans()
+        {
+            using (PrinterAgent agent = new PrinterAgent("EPSON Built-in 11b/g/n Print Server",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"EPSON SC-S40600 Series\"",
+                ".1.3.6.1.2.1.43.10.2.1.4.1.1 counter 5000"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(5000, printer.CountersList.Single(c => c.Type == CounterType.ImpCounter).Total);
+                Assert.DoesNotContain(printer.CountersList, c => c.Type == CounterType.ScanQtde);
+            }
+        }
+
+        [Fact]
+        public void EpsonWfC879RRecordsItsScannerRowsAsScannerNotTotal()
+        {
+            const string table = ".1.3.6.1.4.1.1248.1.4.2.6.1.1.";
+            using (PrinterAgent agent = new PrinterAgent("EPSON Built-in 11b/g/n Print Server",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"EPSON WF-C879R Series\"",
+                table + "4.3.1 integer 300", table + "4.3.2 integer 200",
+                table + "7.3.1 integer 100", table + "7.3.2 integer 50"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Counter scanner = printer.CountersList.Single(c => c.Type == CounterType.Scanner);
+                Assert.Equal(500, scanner.Total);
+                Assert.Equal(150, scanner.Color);
+                Assert.DoesNotContain(printer.CountersList, c => c.Type == CounterType.Total);
             }
         }
 
