@@ -2,10 +2,8 @@ using System;
 using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.RegularExpressions;
 using JalvaTec.Core.Win32;
 using Xunit;
 
@@ -109,13 +107,8 @@ namespace DBManager.Tests
             try
             {
                 // A first-version file that already holds the SyncExecutionInfo table step 2 creates last.
-                using (var engine = new SqlCeEngine("Data Source=" + file))
-                    engine.CreateDatabase();
-                string script = File.ReadAllText(Path.Combine(Setup.Installation.BinFolder, "Scripts", "Create", "tormeTroHost360.sql"));
-                foreach (string batch in Regex.Split(script, "^GO", RegexOptions.Multiline | RegexOptions.IgnoreCase)
-                             .SkipWhile(b => !Regex.IsMatch(b, @"^\s*USE\s", RegexOptions.Multiline | RegexOptions.IgnoreCase)).Skip(1)
-                             .Where(b => b.Trim().Length > 0).Concat(new[] { "CREATE TABLE [SyncExecutionInfo] (SyncExecutionInfoID INT)" }))
-                    _site.Scalar("tormeTroHost360.sdf", batch);
+                Setup.Installation.Create("Data Source=" + file, Path.Combine(Setup.Installation.BinFolder, "Scripts", "Create", "tormeTroHost360.sql"));
+                _site.Scalar("tormeTroHost360.sdf", "CREATE TABLE [SyncExecutionInfo] (SyncExecutionInfoID INT)");
 
                 SiteFixture.DBManager("/UpdatetormeTroHost360DB:2");
 

@@ -98,7 +98,7 @@ namespace Setup
         /// A new file with the batches of the create script that follow USE (the CREATE DATABASE
         /// and USE batches are SQL Server's; a SQL Server Compact file is the database itself).
         /// </summary>
-        private static void Create(string connectionString, string script)
+        public static void Create(string connectionString, string script)
         {
             using (SqlCeEngine engine = new SqlCeEngine(connectionString))
                 engine.CreateDatabase();
