@@ -665,6 +665,7 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
         }
         else
         {
+          new RepositorioAdoUser().UpdateCacheUser(user);
           UpdadeUserDomainGroups(user.UserID, user.GroupsList);
         }
 

@@ -199,6 +199,20 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void AForcedAccountsSyncWritesTheServersDataOfAKnownUser()
+        {
+            _host.Seed(cloudUp: true);
+
+            UpdateDB.Updade(new UserList
+            {
+                ReleaseStorageQuota = new ReleaseStorageQuota { UserID = -1 },
+                Users = new List<User> { new User { UserID = 100, LogonName = "ana", FullName = "Ana Souza", Email = "ana@corp.example", Domain = new Domain { DomainID = 10 }, GroupsList = new List<int>() } }
+            }, 1);
+
+            Assert.Equal("Ana Souza", CacheSyncSite.Scalar(_host.Root, "SELECT FullName FROM Users WHERE UserID = 100"));
+        }
+
+        [Fact]
         public void AccountsSyncBringsTheUsersAddedSinceTheLastOne()
         {
             _host.Seed(cloudUp: true);
