@@ -120,8 +120,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
 
             foreach (User user in users)
             {
-                // New users are inserted and existing ones are not updated; in both cases the
-                // group links are rebuilt.
+                // New users are inserted and existing ones are updated; in both cases the group
+                // links are rebuilt.
                 var existingUser = repositorioAdoUser.Retrieve(user.UserID);
                 if (existingUser == null)
                 {
@@ -129,7 +129,10 @@ namespace JalvaTec.tormeTro.Host.Cache.Sync.Business
                     UpdadeUserDomainGroups(user.UserID, user.GroupsList);
                 }
                 else
+                {
+                    new RepositorioAdoUser().UpdateCacheUser(user);
                     UpdadeUserDomainGroups(user.UserID, user.GroupsList);
+                }
 
                 if (user.ReleaseStorageQuota != null)
                     UpdateReleaseStorageQuota(user.ReleaseStorageQuota);

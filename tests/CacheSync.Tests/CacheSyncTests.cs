@@ -213,6 +213,19 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void TheLegacyAccountsSyncWritesTheServersDataOfAKnownUser()
+        {
+            _host.Seed(cloudUp: true);
+            File.WriteAllText(Path.Combine(_host.Root, "cloud", "ncws", "local", "data", "CacheAccounts_v520.json"),
+                "{\"ObjectName\":\"CacheAccounts_v520\",\"LastId\":3,\"ListObjects\":{\"Updated\":[{\"AccountID\":100,\"LogonName\":\"ana\"," +
+                "\"FullName\":\"Ana Souza\",\"Email\":\"ana@corp.example\",\"CostAccountID\":0,\"HasAliases\":\"False\",\"DomainID\":10,\"GroupsList\":[]}],\"Removed\":[]}}");
+
+            new SyncCacheAccounts().GetCacheAccounts(false);
+
+            Assert.Equal("Ana Souza", CacheSyncSite.Scalar(_host.Root, "SELECT FullName FROM Users WHERE UserID = 100"));
+        }
+
+        [Fact]
         public void AccountsSyncBringsTheUsersAddedSinceTheLastOne()
         {
             _host.Seed(cloudUp: true);
