@@ -101,7 +101,8 @@ namespace JalvaTec.tormeTro.Host.Cache.Policies.Business
                     {
                         ja.policyAllowance = "allowed";
                         ja.policyMessage = "";
-                        ajs.jobAuthorizationStatus = "success";
+                        if (ajs.jobAuthorizationList.All(job => job.policyAllowance == "allowed" || (job.policyAllowance == "notify" && job.policyActions.Count == 0)))
+                            ajs.jobAuthorizationStatus = "success";
                     }
                 }
 

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using JalvaTec.tormeTro.Host.Infra.Framework.EnvironmentSettings.DatabaseSettingsModule;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -96,6 +97,39 @@ namespace CachePolicies.Tests
             Assert.Equal("quotasExceeded", (string)result["jobAuthorizationStatus"]);
             Assert.Equal("denied", (string)result["jobAuthorizationList"][0]["policyAllowance"]);
             Assert.Equal(before, _host.CorporativePages(100));
+        }
+
+        [Fact]
+        public void ABatchWithADeniedJobBesideANotifiedOneIsNotASuccess()
+        {
+            // For ana's print jobs: a notice without actions on every job, a denial over 5 pages.
+            _host.ExecuteOnCache(
+                "INSERT INTO Policies (PolicyID, PolicyName, JobTypeID, PolicyType, PolicyMessageID, Enabled) VALUES (2, 'Notice', 1, 0, 1, 1)",
+                "INSERT INTO Policies (PolicyID, PolicyName, JobTypeID, PolicyType, PolicyMessageID, Enabled) VALUES (3, 'Pages', 1, 0, 1, 1)",
+                "INSERT INTO PoliciesBehaviorsParameters (PolicyBehaviorParameterID, PolicyBehaviorID, PolicyBehaviorValue, PolicyID) VALUES (2, 1, 0, 2)",
+                "INSERT INTO PoliciesBehaviorsParameters (PolicyBehaviorParameterID, PolicyBehaviorID, PolicyBehaviorValue, PolicyID) VALUES (3, 3, 0, 2)",
+                "INSERT INTO PoliciesBehaviorsParameters (PolicyBehaviorParameterID, PolicyBehaviorID, PolicyBehaviorValue, PolicyID) VALUES (4, 5, 0, 3)",
+                "INSERT INTO PoliciesFeaturesParameters (PolicyFeatureParameterID, PolicyID, PolicyFeatureID, PolicyCompareTypeID, Value, OperatorType, [Order]) VALUES (2, 3, 3, 4, '5', 0, 1)",
+                "INSERT INTO PoliciesMember (PolicyMemberID, PolicyID, ObjectID, PolicyMemberType) VALUES (2, 2, 100, 1)",
+                "INSERT INTO PoliciesMember (PolicyMemberID, PolicyID, ObjectID, PolicyMemberType) VALUES (3, 3, 100, 1)");
+            try
+            {
+                JObject jobs = JObject.Parse(CacheServiceHost.Jobs(1));
+                JToken large = JObject.Parse(CacheServiceHost.Jobs(6))["jobs"][0];
+                large["jobId"] = 2;
+                ((JArray)jobs["jobs"]).Add(large);
+
+                JObject result = JObject.Parse(_host.Post("Authorization/GetJobsAuthorizations", CacheServiceHost.PrinterSerial,
+                    CacheServiceHost.Credential(CacheServiceHost.PinUser), jobs.ToString(), "0"));
+
+                Assert.Equal(new[] { "allowed", "denied" }, result["jobAuthorizationList"].Select(job => (string)job["policyAllowance"]));
+                Assert.Equal("policyIssues", (string)result["jobAuthorizationStatus"]);
+            }
+            finally
+            {
+                _host.ExecuteOnCache("DELETE FROM PoliciesMember WHERE PolicyID > 1", "DELETE FROM PoliciesFeaturesParameters WHERE PolicyID > 1",
+                    "DELETE FROM PoliciesBehaviorsParameters WHERE PolicyID > 1", "DELETE FROM Policies WHERE PolicyID > 1");
+            }
         }
 
         [Fact]
