@@ -226,6 +226,19 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void AGroupNameWithAnApostropheStaysAsWrittenWhenItsObjectIsSavedAgain()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root), "DELETE FROM DomainsGroups");
+            var group = new DomainGroup { DomainGroupID = 3, Name = "O'Neil", Domain = new Domain { DomainID = 10 } };
+
+            new RepositorioAdoDomainGroup().Insert(group);
+            new RepositorioAdoDomainGroup().Update(group);
+
+            Assert.Equal("O'Neil", CacheSyncSite.Scalar(_host.Root, "SELECT Name FROM DomainsGroups WHERE DomainGroupID = 3"));
+        }
+
+        [Fact]
         public void AccountsSyncBringsTheUsersAddedSinceTheLastOne()
         {
             _host.Seed(cloudUp: true);
