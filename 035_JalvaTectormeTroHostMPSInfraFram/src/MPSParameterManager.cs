@@ -54,13 +54,12 @@ namespace JalvaTec.tormeTro.Host.MPS.Infra.Framework.SyncHelper
                 case "NSL_MAXPRINTERS_VALUE":
                     return new Parameter() { Name = "AmountPrintersDevicesByNSL", Value = mpsParameterValue };
                 case "PRINTER_CONTACTANDLOCATION_SEND":
-                    // This inverts the cloud flag, so a cloud value of "true" becomes "False"
-                    // locally. The reverse mapping in GetMPSEquivalentParameter passes the value
-                    // through without inverting it, so the two directions do not round-trip.
-                    var isToNotSendPrinterLocation = !bool.Parse(mpsParameterValue);
+                    // Both sides mean "send": locally, True puts location and contact in the
+                    // NSL. The reverse mapping in GetMPSEquivalentParameter passes it through.
+                    var isToSendPrinterLocation = bool.Parse(mpsParameterValue);
                     // bool.ToString yields "True" or "False", capitalised, unlike the raw cloud
                     // text.
-                    return new Parameter() { Name = "SendPrinterLocation", Value = isToNotSendPrinterLocation.ToString() };
+                    return new Parameter() { Name = "SendPrinterLocation", Value = isToSendPrinterLocation.ToString() };
                 case "ENABLE_REGISTRATION_PRINTERS_CONSOLIDATION":
                     return new Parameter() { Name = "AddPrintersByConsolidation", Value = mpsParameterValue };
                 case "SCHEDULE_SEARCH_PRINTERS":

@@ -129,5 +129,18 @@ namespace Mps.Tests
 
             Assert.Equal(new[] { "USE_CLOUD_CONFIG", useCloudConfig }, new[] { cloud.Name, cloud.Value });
         }
+
+        /// <summary>
+        /// The cloud's "send contact and location" flag keeps its meaning locally, where true
+        /// means the NSL carries them, and goes back to the cloud unflipped.
+        /// </summary>
+        [Fact]
+        public void SendingPrinterLocationKeepsItsMeaningBothWays()
+        {
+            var local = MPSParameterManager.GetHostParameter("PRINTER_CONTACTANDLOCATION_SEND", "true");
+            var cloud = MPSParameterManager.GetMPSEquivalentParameter(local.Name, local.Value);
+
+            Assert.Equal(new[] { "SendPrinterLocation", "True", "True" }, new[] { local.Name, local.Value, cloud.Value });
+        }
     }
 }
