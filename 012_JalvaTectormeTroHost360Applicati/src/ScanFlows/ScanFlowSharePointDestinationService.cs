@@ -107,15 +107,17 @@ namespace JalvaTec.tormeTro.Host._360.Application.ScanFlows
             scanFlowBatch.Status = ScanFlowBatchStatus.Sending;
             _scanFlowBatchesService.UpdateScanFlowBatch(scanFlowBatch);
 
-            // ssfsp is null if no settings row matches the ID. That would throw here, outside the
-            // try, so the batch would not get the Failure handling below.
+            // ssfsp is null if no settings row matches the ID, as when a sync removed it during
+            // this run. The URL is built inside the try, so such a batch gets the Failure handling
+            // below instead of staying Sending.
             var ssfsp = scanFlowSharePointSettings.FirstOrDefault(sfsps => sfsps.ScanFlowSharePointSettingsID == scanFlowBatch.ScanFlow.ScanFlowSharePointSettingsID.Value);
-            var urlSite = UrlCombine(ssfsp.ServerUrl, scanFlowBatch.ScanFlow.Destination.SharePointProperties.Site);
 
             // Any upload or rename error fails the whole batch. Files already uploaded and deleted
             // stay on SharePoint, and the rest go to the error folder.
             try
             {
+                var urlSite = UrlCombine(ssfsp.ServerUrl, scanFlowBatch.ScanFlow.Destination.SharePointProperties.Site);
+
                 foreach (ScanFlowFile scanFlowFile in scanFlowFiles)
                 {
                     var fileToBeUploaded = _scanFlowFilesService.GetFileInfoRenamingFileName(scanFlowFile, scanFlowSettings, workFolder);
