@@ -192,14 +192,14 @@ namespace JalvaTec.tormeTro.Common.Metadata.QuotasData2 {
                      new AccountQuota {
                          Code = x.Element ( "Code" ).Value ,
                          Name = x.Element ( "AccountName" ).Value ,
-                         DateExpire =  x.Element ( "DateExpirate" ).Value != String.Empty ? DateTime.Parse( x.Element ( "DateExpirate" ).Value.ToString ( CultureInfo.InvariantCulture )):DateTime.MinValue,
+                         DateExpire =  x.Element ( "DateExpirate" ).Value != String.Empty ? DateTime.Parse( x.Element ( "DateExpirate" ).Value, CultureInfo.InvariantCulture ):DateTime.MinValue,
                          IsUnlimited = Convert.ToBoolean ( x.Element ( "IsUnlimited" ).Value ) ,
                          IsPrivateQuota = Convert.ToBoolean ( x.Element ( "IsPrivateQuota" ).Value ) ,
                          IsExpireQuota = Convert.ToBoolean ( x.Element ( "IsExpireQuota" ).Value ) ,
                          PagesBoth = int.Parse ( x.Element ("PagesBoth").Value.ToString(CultureInfo.InvariantCulture) ),
                          PagesMono = int.Parse(x.Element("PagesMono").Value.ToString(CultureInfo.InvariantCulture) ),
                          PagesColor =  int.Parse(x.Element("PagesColor").Value.ToString(CultureInfo.InvariantCulture) ),
-                         PagesValue = double.Parse(x.Element("PagesValue").Value.ToString(CultureInfo.InvariantCulture) )})
+                         PagesValue = double.Parse(x.Element("PagesValue").Value, CultureInfo.InvariantCulture )})
             );
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.QuotasData2;
 using JalvaTec.tormeTro.Common.Metadata.QuotasData2.ObjectsQuota;
@@ -33,6 +35,29 @@ namespace Metadata.Tests
             Assert.Equal(12.5, accounts[0].PagesValue);
             Assert.True(accounts[1].IsUnlimited);
             Assert.Equal(new[] { "Sales", "R&D" }, fromContent.ObjectsQuotasList.Cast<AccountQuota>().Select(a => a.Name));
+        }
+
+        [Fact]
+        public void AnAccountQuotaSavedReadsBackTheSameValueAndDateOnAPortugueseHost()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                var writer = new QuoteManager();
+                writer.FullPathXML = Path.Combine(TestFolder.Create(), "quotas.qtd");
+                writer.ObjectsQuotaType = ObjectsQuotaTypes.Account;
+                writer.ObjectsQuotasList.Add(new AccountQuota { Code = "A1", Name = "Sales", IsExpireQuota = true, DateExpire = new DateTime(2030, 12, 31), PagesValue = 1.5 });
+                writer.Save();
+
+                AccountQuota read = (AccountQuota)new QuoteManager(writer.FullPathXML).ObjectsQuotasList.Single();
+                Assert.Equal(1.5, read.PagesValue);
+                Assert.Equal(new DateTime(2030, 12, 31), read.DateExpire);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
