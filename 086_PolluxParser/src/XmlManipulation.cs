@@ -644,9 +644,9 @@ namespace Pollux.Parser
             // before parsing, so the reader sees only the element content.
             if (XML.Length >= 5 && XML.Substring(0, 5).ToLower() == "<?xml")
             {
-                // Without RegexOptions.Singleline, group 2 stops at the first line break, so any
-                // line ending left after the declaration cuts off the rest of the input.
-                Rg = new Regex("(<?.*?>)(.*)");
+                // Singleline lets group 2 run across line breaks, so a line ending after the
+                // declaration keeps the rest of the input.
+                Rg = new Regex("(<?.*?>)(.*)", RegexOptions.Singleline);
                 Mt = Rg.Match(XML);
 
                 XML = Mt.Groups[2].Value;

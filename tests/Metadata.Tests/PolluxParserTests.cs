@@ -64,5 +64,15 @@ namespace Metadata.Tests
             Assert.Equal("<Order><Item code='T2' unit='box'>Toner</Item></Order>",
                          xman.ProcessXML("<Order><Item code='T1' unit='each'>Toner</Item></Order>"));
         }
+
+        [Fact]
+        public void ProcessXML_KeepsTheDocumentAfterADeclarationOnItsOwnLine()
+        {
+            var xman = new XmlManipulation();
+            xman.UpdateTagValue("Quantity", "3");
+
+            Assert.Equal("<?xml version=\"1.0\"?><Order><Item>Toner</Item><Quantity>3</Quantity></Order>",
+                         xman.ProcessXML("<?xml version=\"1.0\"?>\r\n<Order><Item>Toner</Item><Quantity>0</Quantity></Order>"));
+        }
     }
 }
