@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using CloudServices;
+using JalvaTec.Core.Components.UI.ActionControl;
 using JalvaTec.Core.Components.UI.WizardControl;
 using JalvaTec.tormeTro.Common.Metadata.General;
 using JalvaTec.tormeTro.Common.Metadata.UserImporter;
@@ -83,14 +84,14 @@ namespace Wizards.Tests
         {
             string folder = _host.ImporterFolder("Users");
             File.WriteAllText(Path.Combine(folder, "users.csv"), UsersCsv);
-            // The mapper the file wizard saves: logon, domain as they are, the other columns one
-            // less than the process takes them (-1 for none).
+            // The mapper the file wizard saves: logon, domain and the optional columns as they
+            // are (-1 for none), the full name one less than the process takes it.
             new XElement("XMLSync", new XAttribute("Name", "AccountsSyncMapper"),
                 new XElement("RefreshHistoric", "NoHistory"),
                 new XElement("validFirstLine", true),
                 new XElement("Fields",
                     Field("domainName", 1), Field("logonName", 0), Field("fullName", 1), Field("costCenterName", -1),
-                    Field("code", -1), Field("email", 2), Field("password", -1)))
+                    Field("code", -1), Field("email", 3), Field("password", -1)))
                 .Save(Path.Combine(folder, "AccountsSyncMapper.asm"));
             UserImporterSettings.IntervalType = UserImporterSettings.Type.Daily;
             UserImporterSettings.Hour = DateTime.Today;
@@ -103,6 +104,37 @@ namespace Wizards.Tests
             Assert.Equal(new[] { "alice", "bob" }, Logons(ReadNui(Directory.GetFiles(folder, "*.nui").Single())));
             Assert.True(UserImporterSettings.LastExecution >= start);
             Assert.Empty(ScheduleProcess.GetWizardsToExecute().OfType<UsersProcess>());
+        }
+
+        [Fact]
+        public void UsersScheduledByTheFileWizardWithTheEmailInTheFirstColumnImportTheEmails()
+        {
+            string folder = _host.ImporterFolder("Users");
+            string csv = Path.Combine(_host.Root, "users-email-first.csv");
+            File.WriteAllText(csv, "email;logon;domain;name\nalice@example.org;alice;EXAMPLE;Alice Able\n");
+            using (var form = new Form())
+            {
+                var actions = new ActionControl();
+                form.Controls.Add(actions);
+                form.Show();
+                // As the file wizard passes them: logon, full name and domain as columns, the
+                // optional ones as combo positions (0 for none), so 1 is the email's first column;
+                // on the schedule only, daily from midnight.
+                var step = new IntermediateStep3(actions, new JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter.Manager(), csv, true, 1, 3, 0, 2, 1, 0, 0, 3, 1, DateTime.Today, 0,
+                    AccountsHistoryBehavior.NoHistory, 0, "", false);
+                step.StartProcess();
+                while (!step.ProcessFinished)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.False(step.HasError);
+            }
+
+            Assert.Single(ScheduleProcess.GetWizardsToExecute().OfType<UsersProcess>()).Execute();
+
+            XElement user = ReadNui(Directory.GetFiles(folder, "*.nui").Single()).Descendants("User").Single();
+            Assert.Equal("alice@example.org", (string)user.Element("Email"));
         }
 
         private static XElement Field(string name, int index)

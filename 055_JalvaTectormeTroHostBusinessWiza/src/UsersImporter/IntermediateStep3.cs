@@ -381,10 +381,8 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             xmlw.WriteRaw("fullName");
             xmlw.WriteEndAttribute();
             xmlw.WriteStartElement("Index");
-            // 0 and -1 both mean "not mapped" and are written as -1. Any other value is reduced by
-            // one. Full name is raw (e.g. 3 becomes 2). Cost center name, code and email were
-            // already shifted in the constructor, so they are reduced twice (e.g. 4 becomes 3,
-            // then 2).
+            // 0 and -1 are both written as -1. Any other value is reduced by one (e.g. 3 becomes
+            // 2); the scheduled import adds the one back.
             if (_iFullName == 0 || _iFullName == -1)
                 xmlw.WriteString(Convert.ToString("-1"));
             else
@@ -397,12 +395,9 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             xmlw.WriteRaw("costCenterName");
             xmlw.WriteEndAttribute();
             xmlw.WriteStartElement("Index");
-            // After the earlier shift, a raw 1 becomes 0 and is written as -1, so column 1 cannot
-            // be mapped for these fields.
-            if (_iCostCenterName == 0 || _iCostCenterName == -1)
-                xmlw.WriteString(Convert.ToString("-1"));
-            else
-                xmlw.WriteString(Convert.ToString(_iCostCenterName - 1));
+            // Cost center name, code and email are written as shifted in the constructor: -1 when
+            // unmapped, otherwise 0-based.
+            xmlw.WriteString(Convert.ToString(_iCostCenterName));
             xmlw.WriteEndElement();
             xmlw.WriteEndElement();
             //CostCenterCode
@@ -411,10 +406,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             xmlw.WriteRaw("code");
             xmlw.WriteEndAttribute();
             xmlw.WriteStartElement("Index");
-            if (_iCostCenterCode == 0 || _iCostCenterCode == -1)
-                xmlw.WriteString(Convert.ToString("-1"));
-            else
-                xmlw.WriteString(Convert.ToString(_iCostCenterCode - 1));
+            xmlw.WriteString(Convert.ToString(_iCostCenterCode));
             xmlw.WriteEndElement();
             xmlw.WriteEndElement();
             //Email
@@ -423,10 +415,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             xmlw.WriteRaw("email");
             xmlw.WriteEndAttribute();
             xmlw.WriteStartElement("Index");
-            if (_iEmail == 0 || _iEmail == -1)
-                xmlw.WriteString(Convert.ToString("-1"));
-            else
-                xmlw.WriteString(Convert.ToString(_iEmail - 1));
+            xmlw.WriteString(Convert.ToString(_iEmail));
             xmlw.WriteEndElement();
             xmlw.WriteEndElement();
             //Password

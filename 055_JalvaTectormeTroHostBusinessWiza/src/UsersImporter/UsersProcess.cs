@@ -196,7 +196,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
             }
             var fileName = fp[0];
 
-            return new UsersProcess(fileName, logonName, domainName, ++fullName, costCenterName != -1 ? ++costCenterName : costCenterName, code != -1 ? ++code : code, email != -1 ? ++email : email, headers, ahb, password);
+            return new UsersProcess(fileName, logonName, domainName, ++fullName, costCenterName, code, email, headers, ahb, password);
         }
 
         internal static IProcess GetUsersProcessByDomainController()
