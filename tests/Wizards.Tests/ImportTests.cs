@@ -80,6 +80,20 @@ namespace Wizards.Tests
         }
 
         [Fact]
+        public void UsersCsvWithAPasswordColumnTakesARowThatEndsBeforeIt()
+        {
+            string folder = _host.ImporterFolder("Users");
+            string passwords = _host.ImporterFolder("Passwords");
+            string csv = Path.Combine(_host.Root, "users-passwords.csv");
+            File.WriteAllText(csv, "alice;EXAMPLE;Alice Able;secret\nbob;EXAMPLE;Bob Baker\n");
+
+            new UsersProcess(csv, 0, 1, 2, -1, -1, -1, false, AccountsHistoryBehavior.NoHistory, 3).Execute();
+
+            Assert.Equal(new[] { "alice", "bob" }, Logons(ReadNui(Directory.GetFiles(folder, "*.nui").Single())));
+            Assert.Equal(new[] { "secret", "" }, new LogsManager(Directory.GetFiles(passwords, "*.nci").Single()).CredentialList.Select(c => c.Password));
+        }
+
+        [Fact]
         public void ScheduledUsersImportDueNowIsReturnedRunsAndIsNotDueAgain()
         {
             string folder = _host.ImporterFolder("Users");

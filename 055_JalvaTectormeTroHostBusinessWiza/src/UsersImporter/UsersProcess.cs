@@ -314,7 +314,7 @@ namespace JalvaTec.tormeTro.Host.Business.WizardsImporter.UsersImporter
                             var password = "";
                             if (lineSPlit.Length != 0)
                             {
-                                if (lineSPlit.Length >= _passwordColumn)
+                                if (lineSPlit.Length > _passwordColumn)
                                 {
                                     password = lineSPlit[_passwordColumn];
                                 }
