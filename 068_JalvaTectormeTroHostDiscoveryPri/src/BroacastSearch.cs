@@ -60,9 +60,10 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             // Without it the send to a broadcast address is refused.
             _socket.EnableBroadcast = true;
             // Send and receive timeouts are given in milliseconds, so a receive with no reply
-            // after 10 ms throws and ends ReceivePackage.
+            // after 1000 ms (the wait of the range search's SNMP requests) throws and ends
+            // ReceivePackage.
             _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10);
-            _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
+            _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 1000);
 
             _endPoint = serverIEP;
 
@@ -142,7 +143,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             byte[] data = new byte[1024];
             EndPoint senderIEP = new IPEndPoint(IPAddress.Any, 0);
             // The loop runs until Cancel clears _socket or a receive throws, including on timeout,
-            // so a single quiet interval of 10 ms ends it.
+            // so a single quiet interval of 1000 ms ends it.
             while (_socket != null)
             {
                 try

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.DiscoveryPrinters.Business;
@@ -63,6 +65,29 @@ namespace Discovery.Tests
 
             Assert.True(search.Join(TimeSpan.FromSeconds(60)));
             Assert.Null(error);
+        }
+
+        [Fact]
+        public void ABroadcastSearchReportsAPrinterThatAnswersAfterFiftyMilliseconds()
+        {
+            string address = PrinterAgent.FreeLoopbackAddress();
+            using (UdpClient printer = new UdpClient(new IPEndPoint(IPAddress.Parse(address), 161)))
+            using (ManualResetEventSlim found = new ManualResetEventSlim())
+            {
+                printer.Client.ReceiveTimeout = 5000;
+                BroacastSearch search = new BroacastSearch(new IPBroadcast { IPAddress = address }, new[] { "public" });
+                search.FoundPrinterDeviceEvent += (ip, community) => { if (ip == address && community == "public") found.Set(); };
+                search.Start();
+
+                // BroacastSearch reads only the sender and the community of a reply, so the request
+                // sent back serves as the printer's answer.
+                IPEndPoint searcher = null;
+                byte[] request = printer.Receive(ref searcher);
+                Thread.Sleep(50);
+                printer.Send(request, request.Length, searcher);
+
+                Assert.True(found.Wait(TimeSpan.FromSeconds(5)));
+            }
         }
 
         [Fact]

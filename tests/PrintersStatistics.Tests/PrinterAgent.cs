@@ -111,7 +111,7 @@ namespace PrintersStatistics.Tests
             return data;
         }
 
-        private static string FreeLoopbackAddress()
+        internal static string FreeLoopbackAddress()
         {
             for (int attempt = 0; attempt < 50; attempt++)
             {
