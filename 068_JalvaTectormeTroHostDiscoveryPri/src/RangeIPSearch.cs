@@ -18,6 +18,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
     {
         private IPRange _iPRange;
         private SmartThreadPool _smartThreadPool;
+        private readonly object _smartThreadPoolLock = new object();
         private int _concurrency;
         private List<IWaitableResult> _resultsList;
 
@@ -58,7 +59,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
         {
             if (_isRunning)
             {
-                lock (_smartThreadPool)
+                lock (_smartThreadPoolLock)
                 {
                     if (_smartThreadPool != null)
                     {
@@ -89,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
 
             do
             {
-                lock (_smartThreadPool)
+                lock (_smartThreadPoolLock)
                 {
                     if (!_isRunning || _smartThreadPool == null)
                     {
@@ -134,8 +135,11 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             // is over.
             SmartThreadPool.WaitAll(_resultsList.ToArray());
             // Cancel may already have shut the pool down and cleared it.
-            if (_smartThreadPool != null) _smartThreadPool.Shutdown();
-            _smartThreadPool = null;
+            lock (_smartThreadPoolLock)
+            {
+                if (_smartThreadPool != null) _smartThreadPool.Shutdown();
+                _smartThreadPool = null;
+            }
             _isRunning = false;
         }
 
