@@ -40,13 +40,14 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
 
         /// <summary>
         /// Setting _socket to null is what ends the send loop and the receive loop, and closing it
-        /// makes a blocked ReceiveFrom throw, which the receive loop treats as the end.
+        /// makes a blocked ReceiveFrom throw, which the receive loop treats as the end. The socket
+        /// is never connected (it sends with SendTo), and Mono refuses to shut down one that is not.
         /// </summary>
         public void Cancel()
         {
             if (_socket != null)
             {
-                _socket.Shutdown(SocketShutdown.Both);
+                if (_socket.Connected) _socket.Shutdown(SocketShutdown.Both);
                 _socket.Close(0);
             }
             _socket = null;

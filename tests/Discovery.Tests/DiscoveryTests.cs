@@ -91,6 +91,15 @@ namespace Discovery.Tests
         }
 
         [Fact]
+        public void ABroadcastSearchCancelledAfterItsStartEndsWithoutAnError()
+        {
+            BroacastSearch search = new BroacastSearch(new IPBroadcast { IPAddress = PrinterAgent.FreeLoopbackAddress() }, new[] { "public" });
+            search.Start();
+
+            search.Cancel();
+        }
+
+        [Fact]
         public void APrinterUnderADiscardRuleIsNotReported()
         {
             using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
