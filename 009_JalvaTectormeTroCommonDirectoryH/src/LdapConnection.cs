@@ -150,8 +150,9 @@ namespace JalvaTec.tormeTro.Common.DirectoryHelper {
             connection.SessionOptions.SecureSocketLayer = _sessionOptions.UseSSL;
 
             if (_sessionOptions.UseSSL) {
-                // The server certificate is accepted only if a chain can be built for it.
-                connection.SessionOptions.VerifyServerCertificate = (ldapConnection, certificate) => { return new X509Chain().Build(new X509Certificate2(certificate)); };
+                // The session's certificate callback decides when the caller set one; otherwise the
+                // server certificate is accepted only if a chain can be built for it.
+                connection.SessionOptions.VerifyServerCertificate = (ldapConnection, certificate) => { return _sessionOptions.VerifyCertificate != null ? _sessionOptions.VerifyCertificate(this, certificate) : new X509Chain().Build(new X509Certificate2(certificate)); };
                 if (_certificates != null)
                     connection.ClientCertificates.AddRange(_certificates);
             }

@@ -161,6 +161,19 @@ namespace LdapSync.Tests
         }
 
         [Fact]
+        public void TestConnectionOverSslTakesASelfSignedCertificateWhenValidationIsOff()
+        {
+            DomainConnectionSettings settings = Settings(Slapd.AdminPassword);
+            settings.Port = _hosts.Slapd.SslPort;
+            settings.EnableSSL = true;
+            settings.ValidateCertificate = false;
+
+            var result = _domainConnectionSettingsService.TestConnection(settings);
+
+            Assert.True(result.IsSuccess, result.IsFailure ? result.Failure.Message : null);
+        }
+
+        [Fact]
         public void SearchByOuListsTheOrganizationalUnitsUnderTheBase()
         {
             var result = _domainConnectionSettingsService.SearchAccountsByOuWithLdapDistinguishedNames(Settings(Slapd.AdminPassword));

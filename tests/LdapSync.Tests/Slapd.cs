@@ -11,7 +11,8 @@ namespace LdapSync.Tests
     /// Debian's slapd on a free 127.0.0.1 port, run from a temporary folder (slapd.conf and an mdb
     /// database) with the memberof overlay, loaded with directory.ldif through ldapadd: the OU
     /// Sales, the users alice and bob in it, carol under the base, and the groups Printing (alice,
-    /// bob) and Managers (carol).
+    /// bob) and Managers (carol). It also listens for LDAPS, with a self-signed certificate made by
+    /// openssl.
     /// </summary>
     public sealed class Slapd : IDisposable
     {
@@ -25,6 +26,7 @@ namespace LdapSync.Tests
         public Slapd()
         {
             Directory.CreateDirectory(Path.Combine(_folder, "db"));
+            Execute("openssl", "req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=127.0.0.1 -keyout " + Path.Combine(_folder, "key.pem") + " -out " + Path.Combine(_folder, "cert.pem"));
             File.WriteAllText(Path.Combine(_folder, "slapd.conf"), string.Join("\n",
                 "include /etc/ldap/schema/core.schema",
                 "include /etc/ldap/schema/cosine.schema",
@@ -38,14 +40,17 @@ namespace LdapSync.Tests
                 "suffix \"" + BaseDN + "\"",
                 "rootdn \"" + AdminDN + "\"",
                 "rootpw " + AdminPassword,
+                "TLSCertificateFile " + Path.Combine(_folder, "cert.pem"),
+                "TLSCertificateKeyFile " + Path.Combine(_folder, "key.pem"),
                 "directory " + Path.Combine(_folder, "db"),
                 "overlay memberof",
                 ""));
 
             Port = FreePort();
+            SslPort = FreePort();
             string slapd = File.Exists("/usr/sbin/slapd") ? "/usr/sbin/slapd" : "slapd";
             _process = Process.Start(new ProcessStartInfo(slapd,
-                "-f " + Path.Combine(_folder, "slapd.conf") + " -h ldap://127.0.0.1:" + Port + "/ -d 0")
+                "-f " + Path.Combine(_folder, "slapd.conf") + " -h \"ldap://127.0.0.1:" + Port + "/ ldaps://127.0.0.1:" + SslPort + "/\" -d 0")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -61,6 +66,8 @@ namespace LdapSync.Tests
         }
 
         public int Port { get; }
+
+        public int SslPort { get; }
 
         public void Delete(string distinguishedName)
         {
@@ -91,8 +98,12 @@ namespace LdapSync.Tests
 
         private void Run(string tool, string arguments)
         {
-            using (Process process = Process.Start(new ProcessStartInfo(tool,
-                "-x -H ldap://127.0.0.1:" + Port + "/ -D " + AdminDN + " -w " + AdminPassword + " " + arguments)
+            Execute(tool, "-x -H ldap://127.0.0.1:" + Port + "/ -D " + AdminDN + " -w " + AdminPassword + " " + arguments);
+        }
+
+        private static void Execute(string tool, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(tool, arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
