@@ -211,6 +211,23 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Fact]
+        public void HPColorLaserJetMfpE87640CountsItsA4DuplexPagesOnce()
+        {
+            const string a4 = ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.";
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Color LaserJet MFP E87640;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Color LaserJet MFP E87640\"",
+                a4 + "1.1.0 integer 50", a4 + "2.1.0 integer 20", a4 + "1.2.0 integer 30", a4 + "2.2.0 integer 10",
+                // The A4 print pages come as float bytes; "ABCD" reads as 12.
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.1.0 octet_str \"ABCD\"", ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.2.0 octet_str \"ABCD\""))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(40, printer.CountersList.Single(c => c.Type == CounterType.a4PrintDuplex).Total);
+            }
+        }
+
         /// <summary>
         /// Answers every request for the printer's /DevMgmt/ pages with a ProductUsageDyn page
         /// holding the given subunits.

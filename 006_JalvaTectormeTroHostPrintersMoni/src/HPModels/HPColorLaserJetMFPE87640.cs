@@ -483,7 +483,9 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 						return 0;
 					}	
 					counter . Total = counter . Mono +  counter . Color;
-					Statistic.AddCounter( _printerDevice , counter );
+					// The counter was added above already, before the checks.
+					if (!_printerDevice.CountersList.Contains(counter))
+						Statistic.AddCounter( _printerDevice , counter );
 				}
 				catch(Exception) 
 				{
