@@ -139,6 +139,23 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
+        public void LexmarkC935AddsItsA4CardsAndNotTheA3CardsToTheA4Pages()
+        {
+            using (PrinterAgent agent = new PrinterAgent("Lexmark C935 version LC.JP.P150 kernel 2.6.10",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"Lexmark C935\""))
+            using (agent.Serve("/cgi-bin/dynamic/config/reports/", "<html><body><TABLE><tr><td><p>Contagem lados de papel</p></td></tr>"
+                + "<tr><td><p>Lados selecionados</p></td><td><p> 112</p></td></tr>"
+                + "<tr><td><p><b>Lados monocromáticos impressos</b></p></td><td><p>112</p></td></tr>"
+                + "<tr><td><p>A3-Cartões</p></td><td><p>7</p></td></tr><tr><td><p>A4-Papel comum</p></td><td><p>100</p></td></tr>"
+                + "<tr><td><p>A4-Cartões</p></td><td><p>5</p></td></tr><tr><td><p>Total</p></td><td><p>112</p></td></tr></TABLE></body></html>"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(105, printer.CountersList.Single(c => c.Type == CounterType.A4).Mono);
+            }
+        }
+
+        [Fact]
         public void LexmarkCS921deLoadsItsSuppliesWhenARowHasNoMaximumCapacity()
         {
             // The black toner's own row (6) is not served, so its maximum capacity reads 0.

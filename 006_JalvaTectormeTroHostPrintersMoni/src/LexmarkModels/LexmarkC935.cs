@@ -316,10 +316,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     }
                     try
                     {
-                        // "es" matches the first row label in the mono section ending in "es"
-                        // followed by a value cell, whichever size it belongs to. Its value is
-                        // added to A4.
-                        i = paginasMonocromaticas.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+                        // "es" ends the A4 card row ("A4-Cartões"), looked for from that row on so
+                        // that no other row ending in "es" is taken. Its value is added to A4.
+                        i = paginasMonocromaticas.IndexOf("es</p></td><td><p>", paginasMonocromaticas.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
                         f = paginasMonocromaticas.IndexOf("</p></td>", i);
                         buffer = paginasMonocromaticas.Substring(i, f - i).Replace(" ", "");
                         c.Mono += Convert.ToInt32(buffer);
@@ -362,7 +361,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                         try
                         {
-                            i = paginasColoridas.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+                            i = paginasColoridas.IndexOf("es</p></td><td><p>", paginasColoridas.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
                             f = paginasColoridas.IndexOf("</p></td>", i);
                             buffer = paginasColoridas.Substring(i, f - i).Replace(" ", "");
                             c.Color += Convert.ToInt32(buffer);

@@ -437,9 +437,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 try
                 {
-                    // This takes the first row in the mono section whose label ends in "es",
-                    // wherever it sits.
-                    i = strPagesPrint.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+                    // This takes the A4 card row ("A4-Cartões"), whose label ends in "es"; it is
+                    // looked for from that row on so that no other row ending in "es" is taken.
+                    i = strPagesPrint.IndexOf("es</p></td><td><p>", strPagesPrint.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
                     j = strPagesPrint.IndexOf("</p></td>", i);
                     printMono = strPagesPrint.Substring(i, j - i).Replace(" ", "");
                     counter.Mono += Convert.ToInt32(printMono);
@@ -527,9 +527,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                     try
                     {
-                        // As in the mono section, this adds the first row in the colour section
-                        // whose label ends in "es".
-                        i = strFacesPrint.IndexOf("es</p></td><td><p>") + "es</p></td><td><p>".Length;
+                        // As in the mono section, this adds the A4 card row of the colour section.
+                        i = strFacesPrint.IndexOf("es</p></td><td><p>", strFacesPrint.IndexOf("A4-Cart")) + "es</p></td><td><p>".Length;
                         j = strFacesPrint.IndexOf("</p></td>", i);
                         printMono = strFacesPrint.Substring(i, j - i).Replace(" ", "");
                         counter.Color += Convert.ToInt32(printMono);

@@ -507,9 +507,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                 try
                 {                    
-                    // "es</p></td>" is a very short marker and matches the first label in the mono
-                    // slice that ends in "es". Whichever row that is, its value is added to A4.
-                    indexOfStart = monocrom.IndexOf("es</p></td>") + "es</p></td>".Length;
+                    // "es</p></td>" ends the A4 card row ("a4-cartões"); it is looked for from
+                    // that row on so that no other row ending in "es" is added to A4.
+                    indexOfStart = monocrom.IndexOf("es</p></td>", monocrom.IndexOf("a4-cart")) + "es</p></td>".Length;
                     indexOfStart = monocrom.IndexOf("<p>", indexOfStart) + "<p>".Length;
                     indexOfEnd = monocrom.IndexOf("</p></td>", indexOfStart);
                     counterA4 = monocrom.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
@@ -659,9 +659,8 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
 
                     try
                     {
-                        // The same short "es" marker is used on the color slice, so the first
-                        // color label ending in "es" is counted here.
-                        indexOfStart = color.IndexOf("es</p></td>") + "es</p></td>".Length;
+                        // The same A4 card row is looked for on the color slice.
+                        indexOfStart = color.IndexOf("es</p></td>", color.IndexOf("a4-cart")) + "es</p></td>".Length;
                         indexOfStart = color.IndexOf("<p>", indexOfStart) + "<p>".Length;
                         indexOfEnd = color.IndexOf("</p></td>", indexOfStart);
                         counterA4 = color.Substring(indexOfStart, indexOfEnd - indexOfStart).Replace(" ", "");
