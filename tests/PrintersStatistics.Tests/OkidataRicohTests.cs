@@ -3,6 +3,7 @@ using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
 using JalvaTec.tormeTro.Host.Business.Supplies;
+using JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics;
 using Xunit;
 
 namespace PrintersStatistics.Tests
@@ -57,6 +58,32 @@ namespace PrintersStatistics.Tests
 
                 Assert.Equal("black", printer.SuppliesList.Single().ColorantValue);
             }
+        }
+
+        [Fact]
+        public void OkidataC5750WithTenSuppliesReadsItsLastTwo()
+        {
+            // Four toners, four drums, then the belt (row 9) and the fuser (row 10).
+            using (PrinterAgent agent = new PrinterAgent("OKI OkiLAN 8450e", Enumerable.Range(1, 10)
+                .Select(row => ".1.3.6.1.2.1.43.11.1.1.6.1." + row + " octet_str \"Supply " + row + "\"")
+                .Concat(new[] { ".1.3.6.1.2.1.43.11.1.1.5.1.10 integer 15" }).ToArray()))
+            {
+                PrinterDevice printer = ReadC5750Supplies(agent);
+
+                Assert.Equal(SupplyType.Fuser, printer.SuppliesList[9].Type);
+            }
+        }
+
+        /// <summary>
+        /// Loads the supplies with the C5750 reader, which no model name selects.
+        /// </summary>
+        private static PrinterDevice ReadC5750Supplies(PrinterAgent agent)
+        {
+            PrinterDevice printer = agent.NewPrinterDevice();
+            printer.IpAddressResolved = agent.Address;
+            Type c5750 = typeof(Statistic).Assembly.GetType("JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manufacturers.OkidataModels.c5750");
+            ((Statistic)Activator.CreateInstance(c5750, printer)).LoadSuppliesList();
+            return printer;
         }
 
         // A Ricoh of family 4.134: its counters come from the web counter page, else from SNMP.

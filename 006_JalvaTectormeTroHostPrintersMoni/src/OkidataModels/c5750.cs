@@ -165,11 +165,10 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
             }
 
-            // The guard is Count > 7, yet slots 8-10 are read, so a list of exactly eight to ten
-            // entries still throws here.
+            // Slots 8-10 are read as far as the list reaches.
             if (_printerDevice.SuppliesList.Count > 7)
             {
-                for (int i = 8; i <= 10; i++)
+                for (int i = 8; i <= 10 && i < _printerDevice.SuppliesList.Count; i++)
                 {
                     var s = _printerDevice.SuppliesList[i];
 
