@@ -74,6 +74,20 @@ namespace PrintersStatistics.Tests
             }
         }
 
+        [Fact]
+        public void OkidataC5750DrumWithSomeLeftIsNotReportedEmpty()
+        {
+            // Level -3 on the first drum (row 5) means some remains.
+            using (PrinterAgent agent = new PrinterAgent("OKI OkiLAN 8450e", Enumerable.Range(1, 8)
+                .Select(row => ".1.3.6.1.2.1.43.11.1.1.6.1." + row + " octet_str \"Supply " + row + "\"")
+                .Concat(new[] { ".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.4.1 integer 20000", ".1.3.6.1.4.1.2001.1.1.1.1.100.4.1.1.3.1 integer -3" }).ToArray()))
+            {
+                PrinterDevice printer = ReadC5750Supplies(agent);
+
+                Assert.Equal(-100, printer.SuppliesList[4].StatusRemain);
+            }
+        }
+
         /// <summary>
         /// Loads the supplies with the C5750 reader, which no model name selects.
         /// </summary>

@@ -32,8 +32,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 supple.Unit = 7;
                 // Nível Atual
                 supple.Level = SnmpHelper.GetResponseInt32(".1.3.6.1.4.1.2001.1.1.1.1.100.3.1.1.3.1", _printerDevice);
-                // -3 becomes -100, but for toner, unlike the drum, that code is not kept; it ends
-                // up as 0.
+                // -3 becomes -100, and that code is kept as the status, as for the drum.
                 if (supple.Level == -3)
                 {
                     supple.Level = -100;
@@ -41,7 +40,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 // Tipo do suprimento
                 supple.Type = SupplyType.Toner;
 
-                if (supple.Level > supple.MaxCapacity || supple.Level < 0)
+                if (supple.Level > supple.MaxCapacity || supple.Level < 0 && supple.Level != -100)
                 {
                     if (supple.Type == SupplyType.WasteTonerContainer || supple.Description.ToLower().IndexOf("waste") > -1)
                     {

@@ -55,9 +55,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     supple.Level = -100;
                 }
 
-                // Any out-of-range toner level, including the special codes and the -100 set
-                // above, becomes StatusRemain 0.
-                if (supple.Level > supple.MaxCapacity || supple.Level < 0)
+                // Any out-of-range toner level other than the -100 set above becomes
+                // StatusRemain 0.
+                if (supple.Level > supple.MaxCapacity || supple.Level < 0 && supple.Level != -100)
                 {
                     supple.StatusRemain = 0;
                 }

@@ -155,7 +155,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     s.Level = -100;
 
                 s.Unit = 7;
-                if (s.Level > s.MaxCapacity || s.Level < 0)
+                if (s.Level > s.MaxCapacity || (s.Level < 0 && s.Level != -100))
                 {
                     s.StatusRemain = 0;
                 }
