@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.Business.Supplies;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
@@ -225,6 +226,20 @@ namespace PrintersStatistics.Tests
                 PrinterDevice printer = agent.Read().PrinterDevice;
 
                 Assert.Equal(40, printer.CountersList.Single(c => c.Type == CounterType.a4PrintDuplex).Total);
+            }
+        }
+
+        [Fact]
+        public void HPLaserJetFlowMfpE72525TypesItsFuserKitAsAFuserKit()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet Flow MFP E72525;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet Flow MFP E72525\"",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Kit do fusor HP 110V\"", ".1.3.6.1.2.1.43.11.1.1.5.1.1 integer 1"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(SupplyType.FuserKit, printer.SuppliesList.Single().Type);
             }
         }
 

@@ -120,10 +120,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     sup.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.14");
                 }
 
-                // Fuser kit descriptions are typed as ADFRollerKit.
                 if (sup.Description.ToLower().Contains("kit do fusor"))
                 {
-                    sup.Type = SupplyType.ADFRollerKit;
+                    sup.Type = SupplyType.FuserKit;
                 }
 
                 // Developer supplies are always given the black colorant.

@@ -112,7 +112,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 if (supply.Description.ToLower().Contains("kit do fusor"))
                 {
-                    supply.Type = SupplyType.DeveloperUnit;
+                    supply.Type = SupplyType.FuserKit;
                 }
                 if (supply.Description.ToLower().Contains("unid col toner"))
                 {

@@ -80,7 +80,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 if (supply.Description.ToLower().Contains("kit de fusor"))
                 {
-                    supply.Type = SupplyType.DeveloperUnit;
+                    supply.Type = SupplyType.FuserKit;
                 }
                 if (supply.Description.ToLower().Contains("unidad de recogida"))
                 {
