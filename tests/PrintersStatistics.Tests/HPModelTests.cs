@@ -230,16 +230,18 @@ namespace PrintersStatistics.Tests
         }
 
         [Fact]
-        public void HPLaserJetFlowMfpE72525TypesItsFuserKitAsAFuserKit()
+        public void HPLaserJetFlowMfpE72525TypesItsFuserKitAndTonerCollectionUnit()
         {
             using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
                 ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet Flow MFP E72525;\"",
                 ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet Flow MFP E72525\"",
-                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Kit do fusor HP 110V\"", ".1.3.6.1.2.1.43.11.1.1.5.1.1 integer 1"))
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Kit do fusor HP 110V\"", ".1.3.6.1.2.1.43.11.1.1.5.1.1 integer 1",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.2 octet_str \"Unid col toner HP\"", ".1.3.6.1.2.1.43.11.1.1.5.1.2 integer 1"))
             {
                 PrinterDevice printer = agent.Read().PrinterDevice;
 
-                Assert.Equal(SupplyType.FuserKit, printer.SuppliesList.Single().Type);
+                Assert.Equal(SupplyType.FuserKit, printer.SuppliesList[0].Type);
+                Assert.Equal(SupplyType.WASTE_TONER_BOTTLE, printer.SuppliesList[1].Type);
             }
         }
 

@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (sup.Description.ToLower().Contains("unid col toner"))
                 {
                     sup.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.6");
-                    sup.Type = SupplyType.Toner;
+                    sup.Type = SupplyType.WASTE_TONER_BOTTLE;
                 }
 
                 if (sup.Description.ToLower().Contains("rolete coletor"))

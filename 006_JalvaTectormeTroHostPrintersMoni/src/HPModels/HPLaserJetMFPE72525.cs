@@ -116,7 +116,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 if (supply.Description.ToLower().Contains("unid col toner"))
                 {
-                    supply.Type = SupplyType.FuserKit;
+                    supply.Type = SupplyType.WASTE_TONER_BOTTLE;
                     supply.PartNumber = SnmpHelper.GetResponse(".1.3.6.1.2.1.43.11.1.1.6.1.6", _printerDevice).ToString().Remove(0, 18);
                 }
                 if (supply.Description.ToLower().Contains("rolete coletor"))

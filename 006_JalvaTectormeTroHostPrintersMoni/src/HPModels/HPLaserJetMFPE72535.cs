@@ -84,7 +84,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 }
                 if (supply.Description.ToLower().Contains("unidad de recogida"))
                 {
-                    supply.Type = SupplyType.FuserKit;
+                    supply.Type = SupplyType.WASTE_TONER_BOTTLE;
                 }
                 // Any roller other than a transfer roller becomes a maintenance part, and this
                 // check comes after the take-up unit check, so it can override that type.
