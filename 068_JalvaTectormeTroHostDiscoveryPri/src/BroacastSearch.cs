@@ -40,13 +40,14 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
 
         /// <summary>
         /// Setting _socket to null is what ends the send loop and the receive loop, and closing it
-        /// makes a blocked ReceiveFrom throw, which the receive loop treats as the end.
+        /// makes a blocked ReceiveFrom throw, which the receive loop treats as the end. The socket
+        /// is never connected (it sends with SendTo), and Mono refuses to shut down one that is not.
         /// </summary>
         public void Cancel()
         {
             if (_socket != null)
             {
-                _socket.Shutdown(SocketShutdown.Both);
+                if (_socket.Connected) _socket.Shutdown(SocketShutdown.Both);
                 _socket.Close(0);
             }
             _socket = null;
@@ -60,9 +61,10 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             // Without it the send to a broadcast address is refused.
             _socket.EnableBroadcast = true;
             // Send and receive timeouts are given in milliseconds, so a receive with no reply
-            // after 10 ms throws and ends ReceivePackage.
+            // after 1000 ms (the wait of the range search's SNMP requests) throws and ends
+            // ReceivePackage.
             _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10);
-            _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10);
+            _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 1000);
 
             _endPoint = serverIEP;
 
@@ -142,7 +144,7 @@ namespace JalvaTec.tormeTro.Host.DiscoveryPrinters.Business
             byte[] data = new byte[1024];
             EndPoint senderIEP = new IPEndPoint(IPAddress.Any, 0);
             // The loop runs until Cancel clears _socket or a receive throws, including on timeout,
-            // so a single quiet interval of 10 ms ends it.
+            // so a single quiet interval of 1000 ms ends it.
             while (_socket != null)
             {
                 try

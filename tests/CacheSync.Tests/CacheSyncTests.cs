@@ -199,6 +199,46 @@ namespace CacheSync.Tests
         }
 
         [Fact]
+        public void AForcedAccountsSyncWritesTheServersDataOfAKnownUser()
+        {
+            _host.Seed(cloudUp: true);
+
+            UpdateDB.Updade(new UserList
+            {
+                ReleaseStorageQuota = new ReleaseStorageQuota { UserID = -1 },
+                Users = new List<User> { new User { UserID = 100, LogonName = "ana", FullName = "Ana Souza", Email = "ana@corp.example", Domain = new Domain { DomainID = 10 }, GroupsList = new List<int>() } }
+            }, 1);
+
+            Assert.Equal("Ana Souza", CacheSyncSite.Scalar(_host.Root, "SELECT FullName FROM Users WHERE UserID = 100"));
+        }
+
+        [Fact]
+        public void TheLegacyAccountsSyncWritesTheServersDataOfAKnownUser()
+        {
+            _host.Seed(cloudUp: true);
+            File.WriteAllText(Path.Combine(_host.Root, "cloud", "ncws", "local", "data", "CacheAccounts_v520.json"),
+                "{\"ObjectName\":\"CacheAccounts_v520\",\"LastId\":3,\"ListObjects\":{\"Updated\":[{\"AccountID\":100,\"LogonName\":\"ana\"," +
+                "\"FullName\":\"Ana Souza\",\"Email\":\"ana@corp.example\",\"CostAccountID\":0,\"HasAliases\":\"False\",\"DomainID\":10,\"GroupsList\":[]}],\"Removed\":[]}}");
+
+            new SyncCacheAccounts().GetCacheAccounts(false);
+
+            Assert.Equal("Ana Souza", CacheSyncSite.Scalar(_host.Root, "SELECT FullName FROM Users WHERE UserID = 100"));
+        }
+
+        [Fact]
+        public void AGroupNameWithAnApostropheStaysAsWrittenWhenItsObjectIsSavedAgain()
+        {
+            _host.Seed(cloudUp: true);
+            CacheSyncSite.Execute(CacheSyncSite.CacheConnectionString(_host.Root), "DELETE FROM DomainsGroups");
+            var group = new DomainGroup { DomainGroupID = 3, Name = "O'Neil", Domain = new Domain { DomainID = 10 } };
+
+            new RepositorioAdoDomainGroup().Insert(group);
+            new RepositorioAdoDomainGroup().Update(group);
+
+            Assert.Equal("O'Neil", CacheSyncSite.Scalar(_host.Root, "SELECT Name FROM DomainsGroups WHERE DomainGroupID = 3"));
+        }
+
+        [Fact]
         public void AccountsSyncBringsTheUsersAddedSinceTheLastOne()
         {
             _host.Seed(cloudUp: true);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using JalvaTec.tormeTro.Host.Business;
 using JalvaTec.tormeTro.Host.Business.Counters;
+using JalvaTec.tormeTro.Host.Business.Supplies;
 using JalvaTec.tormeTro.Host.PrintersMonitor.Business;
 using Xunit;
 
@@ -208,6 +209,39 @@ namespace PrintersStatistics.Tests
                 data.LoadCounters();
 
                 Assert.Equal(45, data.PrinterDevice.CountersList.Single(c => c.Type == CounterType.Scanning).Total);
+            }
+        }
+
+        [Fact]
+        public void HPColorLaserJetMfpE87640CountsItsA4DuplexPagesOnce()
+        {
+            const string a4 = ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.44.";
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP Color LaserJet MFP E87640;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP Color LaserJet MFP E87640\"",
+                a4 + "1.1.0 integer 50", a4 + "2.1.0 integer 20", a4 + "1.2.0 integer 30", a4 + "2.2.0 integer 10",
+                // The A4 print pages come as float bytes; "ABCD" reads as 12.
+                ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.1.0 octet_str \"ABCD\"", ".1.3.6.1.4.1.11.2.3.9.4.2.1.1.16.1.47.2.0 octet_str \"ABCD\""))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(40, printer.CountersList.Single(c => c.Type == CounterType.a4PrintDuplex).Total);
+            }
+        }
+
+        [Fact]
+        public void HPLaserJetFlowMfpE72525TypesItsFuserKitAndTonerCollectionUnit()
+        {
+            using (PrinterAgent agent = new PrinterAgent("HP ETHERNET MULTI-ENVIRONMENT",
+                ".1.3.6.1.4.1.11.2.3.9.1.1.7.0 octet_str \"MFG:Hewlett-Packard;CMD:PJL,PCL;MDL:HP LaserJet Flow MFP E72525;\"",
+                ".1.3.6.1.2.1.25.3.2.1.3.1 octet_str \"HP LaserJet Flow MFP E72525\"",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.1 octet_str \"Kit do fusor HP 110V\"", ".1.3.6.1.2.1.43.11.1.1.5.1.1 integer 1",
+                ".1.3.6.1.2.1.43.11.1.1.6.1.2 octet_str \"Unid col toner HP\"", ".1.3.6.1.2.1.43.11.1.1.5.1.2 integer 1"))
+            {
+                PrinterDevice printer = agent.Read().PrinterDevice;
+
+                Assert.Equal(SupplyType.FuserKit, printer.SuppliesList[0].Type);
+                Assert.Equal(SupplyType.WASTE_TONER_BOTTLE, printer.SuppliesList[1].Type);
             }
         }
 

@@ -90,7 +90,7 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                 if (sup.Description.ToLower().Contains("unid col toner"))
                 {
                     sup.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.6");
-                    sup.Type = SupplyType.Toner;
+                    sup.Type = SupplyType.WASTE_TONER_BOTTLE;
                 }
 
                 if (sup.Description.ToLower().Contains("rolete coletor"))
@@ -120,10 +120,9 @@ namespace JalvaTec.tormeTro.Host.PrintersMonitor.Business.DeviceStatistics.Manuf
                     sup.PartNumber = GetPartNumber(".1.3.6.1.2.1.43.11.1.1.6.1.14");
                 }
 
-                // Fuser kit descriptions are typed as ADFRollerKit.
                 if (sup.Description.ToLower().Contains("kit do fusor"))
                 {
-                    sup.Type = SupplyType.ADFRollerKit;
+                    sup.Type = SupplyType.FuserKit;
                 }
 
                 // Developer supplies are always given the black colorant.
