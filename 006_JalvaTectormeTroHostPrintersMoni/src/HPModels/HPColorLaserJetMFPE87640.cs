@@ -483,9 +483,8 @@ namespace JalvaTec . tormeTro . Host . PrintersMonitor . Business . DeviceStatis
 						return 0;
 					}	
 					counter . Total = counter . Mono +  counter . Color;
-					// The counter was added above already, before the checks.
-					if (!_printerDevice.CountersList.Contains(counter))
-						Statistic.AddCounter( _printerDevice , counter );
+					// Added above already, before the checks: a second add would list it twice.
+					// Statistic.AddCounter( _printerDevice , counter );
 				}
 				catch(Exception) 
 				{
